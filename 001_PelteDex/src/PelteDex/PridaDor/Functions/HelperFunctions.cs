@@ -1,0 +1,35 @@
+using Autodesk.Revit.DB;
+using DevExpress.XtraBars.Docking2010.Customization;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB.Plumbing;
+using Autodesk.Revit.UI;
+using PelteDex.Models;
+
+namespace PelteDex.PridaDor.Functions
+{
+    public static partial class HelperFunctions
+    {
+        /// <summary>
+        /// Keeps ids whose element's family name starts with the prefix. A null prefix matches
+        /// every name. Each id must resolve in the view's document to a FamilyInstance, since the
+        /// cast result is dereferenced. Filtering is deferred until enumeration.
+        /// </summary>
+        public static IEnumerable<ElementId> FilterElementIdsBySymbolUniqueName(this IEnumerable<ElementId> elementIds, View view, string symbolUniqueName)
+        {
+            return elementIds.Where(a => (view.Document.GetElement(a) as FamilyInstance).Symbol.Family.Name.StartsWith(symbolUniqueName ?? string.Empty));
+        }
+
+        public static IEnumerable<ElementId> FilterElementIdsBySymbolUniqueNameAndType(this IEnumerable<ElementId> elementIds,
+                                                                                        View view,
+                                                                                        string symbolUniqueName,
+                                                                                        ElementId symbolTypeId)
+        {
+            // The second test compares the element id itself to symbolTypeId by integer value, not
+            // the instance's type id; symbolTypeId must be non-null.
+            return elementIds.Where(a => (view.Document.GetElement(a) as FamilyInstance).Symbol.Family.Name.StartsWith(symbolUniqueName ?? string.Empty))
+                             .Where(a => a.IntegerValue == symbolTypeId.IntegerValue);
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using Autodesk.Revit.UI;
+using PelteDex.CommonFunctions;
+using PelteDex.Properties;
+
+internal sealed class ButtonFactory
+{
+	/// <summary>
+	/// Creates the settings button data for the Insights panel.
+	/// </summary>
+	public static PushButtonData CreateSettingsButton(string ribbonPanelName)
+	{
+		// The command class is given by its full name as a string, so renaming that class without
+		// changing this string stops the button from resolving it.
+		PushButtonData pushButtonData = new PushButtonData("Insights_Settings_Basic", "Insights_Settings_Basic", ribbonPanelName, "PelteDex.Insights.Settings.SettingsCommand");
+		pushButtonData.ToolTip = "Setting for Insights Panel";
+		PushButtonData result = pushButtonData;
+		// Both icon sizes come from the same 32x32 resource.
+		result.LargeImage = Images.Get(Resources.General_Settings_32x32_yellow.GetHbitmap());
+		result.Image = Images.Get(Resources.General_Settings_32x32_yellow.GetHbitmap());
+		return result;
+	}
+}

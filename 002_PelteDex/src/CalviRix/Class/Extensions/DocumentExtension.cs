@@ -1,0 +1,240 @@
+using CalviRix.Class.Enums;
+using Autodesk.Revit.DB;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace CalviRix.Class.Extensions
+{
+    // Extension methods for Revit SDK Document class
+    public static class DocumentExtension
+    {
+        /// <summary>
+        /// The element must exist in the document, or this throws; a missing parameter name returns
+        /// false instead.
+        /// </summary>
+        public static bool HasParameter(this Document revitDoc, ElementId id, string parameterName)
+        {
+
+
+
+            var item = revitDoc.GetElement(id);
+
+            if (item == null)
+            {
+                throw new Exception($"Item not found:{id}");
+            }
+            var param = item.LookupParameter(parameterName);
+
+            if (param == null)
+            {
+                return false;
+            }
+
+            object value = null;
+
+            // The value read below is not returned, so the result depends only on whether the
+            // parameter was found.
+            switch (param.StorageType)
+            {
+                case StorageType.Double:
+                    // Doubles are stored in internal units and are converted with the document's
+                    // display unit for this parameter's spec.
+                    Units un = item.Document.GetUnits();
+                    var decimalPlaces = un.GetFormatOptions(param.Definition.GetDataType());
+                    var val = UnitUtils.ConvertFromInternalUnits(param.AsDouble(), decimalPlaces.GetUnitTypeId());
+                    value = val;
+
+                    break;
+                case StorageType.ElementId:
+
+                    value = param.AsElementId();
+
+                    break;
+                case StorageType.Integer:
+                    // Yes/No parameters are stored as integers, so 1 becomes "True" and any other
+                    // value becomes "False".
+                    if (param.Definition.GetDataType() == SpecTypeId.Boolean.YesNo)
+                    {
+                        value = (param.AsInteger() == 1).ToString();
+                    }
+                    else
+                    {
+                        value = param.AsInteger().ToString();
+                    }
+
+                    break;
+                case StorageType.None:
+                    value = param.AsValueString();
+                    break;
+                case StorageType.String:
+                    value = param.AsString();
+
+                    break;
+
+            }
+
+            string str = value?.ToString() ?? string.Empty;
+            return true;
+
+
+
+        }
+
+        /// <summary>
+        /// Each category bound to the enum value gets one list entry in attribute order, and
+        /// duplicates are kept.
+        /// </summary>
+        public static List<Category> GetCategories(this Document doc, SharedParameters sharedParameter)
+        {
+            var categories = new List<Category>();
+
+            var boundCategory = sharedParameter.GetCategories();
+            foreach (var bc in boundCategory)
+            {
+                // get_Item returns null for a category the document lacks, and that null is still
+                // added.
+                var cat = doc.Settings.Categories.get_Item(bc);
+                categories.Add(cat);
+            }
+            return categories;
+        }
+
+        public static List<Category> GetAllAnnotationCategories(this Document doc)
+        {
+            var categoryList = doc.Settings.Categories.Cast<Category>().Where(a => a.CategoryType == CategoryType.Annotation).ToList();
+            return categoryList;
+        }
+
+        public static List<Category> GetAllModelCategories(this Document doc)
+        {
+            var categoryList = doc.Settings.Categories.Cast<Category>().Where(a => a.CategoryType == CategoryType.Model).ToList();
+            return categoryList;
+
+        }
+
+        /// <summary>
+        /// A match needs both the definition name, compared ordinally and case-sensitively, and the
+        /// bound category to be the same.
+        /// </summary>
+        public static bool AlreadyAddedSharedParameter(this Document doc, string paraName, BuiltInCategory boundCategory)
+        {
+
+
+            try
+            {
+                var map = doc.ParameterBindings;
+                var iterator = map.ForwardIterator();
+
+                 bool nameCondition = false;
+
+                while (iterator.MoveNext())
+                {
+                    // Bindings of any other name are skipped, but every binding with this name is
+                    // checked, not only the first one.
+                    nameCondition = iterator.Key.Name.Equals(paraName);
+                    if (!nameCondition)
+                        continue;
+
+                    var elementBinding = iterator.Current as ElementBinding;
+                    var categories = elementBinding.Categories;
+                    foreach (var entry in categories)
+                    {
+                        var cat = entry as Category;
+
+                        // Built-in categories have negative ids, so the enum value cast to long is
+                        // compared against the id value.
+                        var condition = cat.Id.Value.Equals(((long)boundCategory));
+
+                        if (condition)
+                        {
+                            return true;
+                        }
+
+
+                    }
+                }
+
+            }
+            catch (Exception e)
+            {
+                // Any failure while walking the bindings is reported the same way as not found.
+                return false;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Does nothing unless the enum value's attribute allows the parameter to vary between
+        /// groups.
+        /// </summary>
+        private static void SetVaryBetweenGroupsForDef(Document doc, SharedParameters param)
+        {
+            
+
+            if (param.AllowVaryBetweenGroups())
+            {
+
+                var map =doc.ParameterBindings;
+                var iterator = map.ForwardIterator();
+                while (iterator.MoveNext())
+                {
+                    var def = iterator.Key;
+                    if (def.Name == param.GetName())
+                    {
+                        if (def is InternalDefinition idef)
+                        {
+                            // The SubTransaction can only start inside a transaction that the
+                            // caller has already opened.
+                            using (var tg = new SubTransaction (doc))
+                            {
+                                tg.Start();
+                                try
+                                {
+
+                                    idef.SetAllowVaryBetweenGroups(doc, true); // Necessary to init property
+                                    tg.Commit();
+
+                                }
+                                catch(Exception e)
+                                {
+                                    tg.RollBack();
+                                }
+                            }
+                        }
+                        // The loop stops at the first binding with a matching name, even if it is
+                        // not an InternalDefinition.
+                        break;
+                    }
+                }
+
+            }
+
+        }
+
+        /// <summary>
+        /// Lists the spec types for which this returns true; every other value returns false.
+        /// </summary>
+        private static bool IsPlainTextType(SpecTypeEnum type)
+        {
+            if (type == SpecTypeEnum.Text)
+                return true;
+            if (type == SpecTypeEnum.Area)
+                return true;
+            if (type == SpecTypeEnum.Volume)
+                return true;
+            if (type == SpecTypeEnum.Currency)
+                return true;
+            if (type == SpecTypeEnum.MassDensity)
+                return true;
+            if (type == SpecTypeEnum.URL)
+                return true;
+            if (type == SpecTypeEnum.Material)
+                return true;
+            if (type == SpecTypeEnum.Image)
+                return true;
+            return false;
+
+        }
+    }
+}

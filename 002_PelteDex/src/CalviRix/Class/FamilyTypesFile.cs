@@ -1,0 +1,238 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace CalviRix.Class
+{
+	public class FamilyTypesFile
+	{
+		/// <summary>
+		/// Read and UpdateVersion compare headers against this same literal, so all three must stay
+		/// identical.
+		/// </summary>
+		public const string VersionParameterName = "AXIS Version##OTHER##";
+
+		private FileInfo _file;
+
+		private Encoding encoding;
+
+		private List<string> _headers = new List<string>();
+
+		private List<FamilyTypeLine> _familytypelines = new List<FamilyTypeLine>();
+
+		public List<FamilyTypeLine> FamilyTypeLines
+		{
+			get
+			{
+				return _familytypelines;
+			}
+			set
+			{
+				_familytypelines = value;
+			}
+		}
+
+		/// <summary>
+		/// A file without this header column has no version; it is never added by this class.
+		/// </summary>
+		public bool HasVersion => _headers.Contains("AXIS Version##OTHER##");
+
+		public string FamilyTypes => string.Join(",", FamilyTypeLines.Select((FamilyTypeLine x) => x.TypeName).ToList());
+
+		public List<string> FamilyTypeNames => FamilyTypeLines.Select((FamilyTypeLine x) => x.TypeName).ToList();
+
+		/// <summary>
+		/// Column index of the version, or -1 when the header lacks it.
+		/// </summary>
+		private int _CarrierIndex
+		{
+			get
+			{
+				if (!HasVersion)
+				{
+					return -1;
+				}
+				return _headers.IndexOf("AXIS Version##OTHER##");
+			}
+		}
+
+		/// <summary>
+		/// The version is taken from the first type line only; empty when there is no version
+		/// column or no types.
+		/// </summary>
+		public string Version
+		{
+			get
+			{
+				if (!HasVersion)
+				{
+					return string.Empty;
+				}
+				if (FamilyTypeLines.Count == 0)
+				{
+					return string.Empty;
+				}
+				return FamilyTypeLines.FirstOrDefault()?.Version;
+			}
+		}
+
+		/// <summary>
+		/// The first line is the header and is split on bare commas, while every later line goes
+		/// through SplitCSV. An empty line still yields one type with a single empty value.
+		/// </summary>
+		public static FamilyTypesFile Read(FileInfo TextFile)
+		{
+			FamilyTypesFile familyTypesFile = new FamilyTypesFile();
+			familyTypesFile._file = TextFile;
+			familyTypesFile.encoding = GetEncoding(TextFile.FullName);
+			string[] array = File.ReadAllLines(TextFile.FullName, familyTypesFile.encoding);
+			int num = 0;
+			string[] array2 = array;
+			foreach (string input in array2)
+			{
+				if (num == 0)
+				{
+					familyTypesFile._headers = new List<string>(input.Split(','));
+					num++;
+					continue;
+				}
+				FamilyTypeLine familyTypeLine = new FamilyTypeLine();
+				familyTypesFile.FamilyTypeLines.Add(familyTypeLine);
+				int num2 = 0;
+				string[] array3 = SplitCSV(input);
+				// Sized to the fields actually found on this line, not to the header count.
+				familyTypeLine.Values = new List<string>(new string[array3.Length]);
+				string[] array5 = array3;
+				foreach (string text in array5)
+				{
+					string text2 = familyTypesFile._headers[num2];
+					if (num2 == 0)
+					{
+						// Column 0 is always the type name, whatever its header says.
+						familyTypeLine.TypeName = text;
+					}
+					else if (text2 == "AXIS Version##OTHER##")
+					{
+						familyTypeLine.Version = text;
+					}
+					familyTypeLine.Values[num2] = text;
+					num2++;
+				}
+			}
+			return familyTypesFile;
+		}
+
+		/// <summary>
+		/// Returns true if any line changed; false when no line differed or there is no version
+		/// column, in which case nothing is touched.
+		/// </summary>
+		public bool UpdateVersion(string Version)
+		{
+			bool result = false;
+			int carrierIndex = _CarrierIndex;
+			if (carrierIndex < 0)
+			{
+				return false;
+			}
+			foreach (FamilyTypeLine familyTypeLine in FamilyTypeLines)
+			{
+				if (Version != familyTypeLine.Version)
+				{
+					result = true;
+					familyTypeLine.Version = Version;
+					// Values is what Save writes, so the version must be set here too, not only on
+					// the Version property.
+					familyTypeLine.Values[carrierIndex] = Version;
+				}
+			}
+			return result;
+		}
+
+		public void Save()
+		{
+			// Deleting first means a shorter rewrite cannot leave old bytes at the end of the
+			// OpenOrCreate stream.
+			if (_file.Exists)
+			{
+				File.Delete(_file.FullName);
+			}
+			Encoding aSCII = Encoding.ASCII;
+			// The encoding found by Read is reused so the file keeps its original byte-order
+			// marker.
+			if (encoding != null)
+			{
+				aSCII = encoding;
+			}
+			_file.Directory.Create();
+			using StreamWriter streamWriter = new StreamWriter(new FileStream(_file.FullName, FileMode.OpenOrCreate, FileAccess.ReadWrite), aSCII);
+			string value = string.Join(",", _headers.ToArray()) ?? string.Empty;
+			streamWriter.WriteLine(value);
+			foreach (FamilyTypeLine familyTypeLine in FamilyTypeLines)
+			{
+				string value2 = string.Join(",", familyTypeLine.Values.ToArray()) ?? string.Empty;
+				streamWriter.WriteLine(value2);
+			}
+		}
+
+		/// <summary>
+		/// Only the first four bytes are checked; a file with no recognised marker is read and
+		/// written as ASCII.
+		/// </summary>
+		public static Encoding GetEncoding(string filename)
+		{
+			byte[] array = new byte[4];
+			using (FileStream fileStream = new FileStream(filename, FileMode.Open, FileAccess.Read))
+			{
+				fileStream.Read(array, 0, 4);
+			}
+			if (array[0] == 43 && array[1] == 47 && array[2] == 118)
+			{
+				return Encoding.UTF7;
+			}
+			if (array[0] == 239 && array[1] == 187 && array[2] == 191)
+			{
+				return Encoding.UTF8;
+			}
+			if (array[0] == 255 && array[1] == 254)
+			{
+				return Encoding.Unicode;
+			}
+			if (array[0] == 254 && array[1] == 255)
+			{
+				return Encoding.BigEndianUnicode;
+			}
+			if (array[0] == 0 && array[1] == 0 && array[2] == 254 && array[3] == 255)
+			{
+				return Encoding.UTF32;
+			}
+			return Encoding.ASCII;
+		}
+
+		/// <summary>
+		/// Quoted fields keep their quotes, and empty fields are kept. Example: a,"b,c",,d gives a
+		/// | "b,c" | (empty) | d.
+		/// </summary>
+		public static string[] SplitCSV(string input)
+		{
+			List<string> list = new List<string>();
+			Regex regex = new Regex("(?<=^|,)(\"(?:[^\"]|\"\")*\"|[^,]*)", RegexOptions.Compiled);
+			string text = null;
+			foreach (Match item in regex.Matches(input))
+			{
+				text = item.Value;
+				if (text.Length == 0)
+				{
+					list.Add(string.Empty);
+				}
+				else
+				{
+					list.Add(text.TrimStart(','));
+				}
+			}
+			return list.ToArray();
+		}
+	}
+}

@@ -1,0 +1,42 @@
+using System.IO;
+using System.Xml.Serialization;
+
+namespace CalviRix.Forms
+{
+	public static class DataStoreHelper
+	{
+		internal static object storedObject;
+
+		/// <summary>
+		/// An XML round trip stores a separate copy, so later edits to the caller's object do not
+		/// affect it. If it fails, the earlier stored copy is kept.
+		/// </summary>
+		public static void Save<T>(T storeobject)
+		{
+			XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
+			using MemoryStream stream = new MemoryStream();
+			try
+			{
+				xmlSerializer.Serialize(stream, storeobject);
+				stream.Seek(0L, SeekOrigin.Begin);
+				object storeobject2 = (T)xmlSerializer.Deserialize(stream);
+				storedObject = storeobject2;
+			}
+			catch
+			{
+			}
+		}
+
+		/// <summary>
+		/// Returns the same stored instance each time, or default when nothing of type T is stored.
+		/// </summary>
+		public static T Restore<T>()
+		{
+			if (!(storedObject is T))
+			{
+				return default(T);
+			}
+			return (T)storedObject;
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace CalviRix.Forms
+{
+    public enum PostActionType
+    {
+        /// <summary>
+        /// Runs after the main actions have finished.
+        /// </summary>
+        Cleanup,
+    }
+}

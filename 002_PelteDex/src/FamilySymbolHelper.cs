@@ -1,0 +1,271 @@
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using PelteDex.PridaDor.Functions.AllaZa.Classes;
+using PelteDex.RenraBex.RenraBex.Core.Utils;
+using PelteDex.RenraBex.Functions;
+using PelteDex.PluginSettings.Core.Enums;
+using CalviRix.Class.Commands;
+using TelnoBex.Classes;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+internal static class FamilySymbolHelper
+{
+    public static List<Autodesk.Revit.DB.FamilySymbol> LoadFamilySymbols(UIDocument revitAppUiDocument, List<ProductNew> products, List<ProductNew> filteredProductsX, string family_name, SiteDesignerSettings.SettingsItem settingsItem, out Boolean success)
+    {
+        using var tracker = new IntegrityTracker($"GetFamilySymbols:ProductId={settingsItem?.piaId}");
+        success = true;
+        // Lookup order is local products matching both id and series (case-insensitive), then
+        // local by id alone, then the online catalogue in the same two steps.
+        ProductNew productNew = products.FirstOrDefault(d => d.Id == settingsItem.piaId && d.ProductSystem.ToLower() == family_name.ToLower());
+        List<Autodesk.Revit.DB.FamilySymbol> list = new ();
+        Autodesk.Revit.DB.Document doc = revitAppUiDocument.Document;
+        tracker.LogInfo($"Looking for product '{settingsItem?.piaId}'");
+        tracker.LogInfo($"Series '{family_name}'");
+        DesignStandard design_std;
+        
+        design_std   = DesignStandardHelper.GetDesignStandard(doc);
+        if (productNew == null)
+        {
+            productNew = products.FirstOrDefault(d => d.Id == settingsItem.piaId);
+        }
+        // Only a product found in the online catalogue gets its file paths built here; a local
+        // product keeps its own Files.
+        if (productNew == null)
+        {
+            tracker.LogInfo("Looking in online catalog");
+            ProductNew productNew2 = filteredProductsX.FirstOrDefault(d => d.Id == settingsItem.piaId && d.ProductSystem.ToLower() == family_name.ToLower());
+            if (productNew2 == null)
+            {
+                productNew2 = filteredProductsX.FirstOrDefault(d => d.Id == settingsItem.piaId);
+            }
+            if (productNew2 == null)
+            {
+                tracker.LogWarning($"Product '{settingsItem.piaId}' not found");
+                success = false;
+                return list;
+            }
+            tracker.LogInfo($"Found product '{productNew2.Name}' and category '{productNew2.Category}'");
+          
+            ProjectSettingsStore.LoadProjectSettings(revitAppUiDocument.Document);
+            tracker.LogInfo($"design_std: '{design_std}'");
+            string text = string.Empty;
+            
+            DesignStandard orDefault = design_std;
+
+            DesignStandard designStandard   = orDefault;
+
+            // The prefix picks the library subfolder for the design standard; any other standard
+            // leaves it empty, giving paths such as "cameras\\name.rfa".
+            switch (designStandard)
+            {
+                case DesignStandard.Dori:
+                    text = "Spectrum";
+                    break;
+                case DesignStandard.Pcvs:
+                    text = "Revit";
+                    break;
+            }
+            tracker.LogInfo("Prefix: '" + text + "'");
+            string folder = "cameras";
+            string cameraLibraryFolder = "cameras";
+            string productSystem = productNew2.Category;
+            string value = productSystem;
+            if (value == "Indoor Cameras")
+            {
+                folder = "Indoor_cameras";
+                cameraLibraryFolder = "Indoor_cameras";
+            }
+            // The library file name drops "Camera " from the product name, so "Camera X1" becomes
+            // "camerasX1_Combine.3dm".
+            string text2 = productNew2.Name.Replace("Camera ", string.Empty);
+            productNew2.Files = new Files
+            {
+                Filename = $"{cameraLibraryFolder}{text2}_Combine.3dm",
+                Rfa = $"{folder}{text}\\{family_name}.rfa",
+                Txt = $"{folder}{text}\\{family_name}.txt",
+                File = $"{folder}{text}\\{family_name}.rfa"
+            };
+            productNew = productNew2;
+            tracker.LogInfo("File: " + productNew.Files.File);
+        }
+        else
+        {
+            tracker.LogInfo($"Found product '{productNew.Name}'");
+            tracker.LogInfo("File: " + productNew.Files?.File);
+            tracker.LogInfo("System: " + productNew.ProductSystem);
+        }
+        ProductFileUpdater.UpdateFilePaths(productNew, tracker);
+        string destinationPath = ProductDownloader.GetStandardFolder();
+        tracker.LogInfo("LocalRootFolder: " + destinationPath);
+        if (!ProductDownloader.ProductBlobExists(productNew))
+        {
+            tracker.LogWarning("Couldn't find root folder " + destinationPath);
+            success = false;
+            return null;
+        }
+        // Failure here returns null rather than an empty list, so callers must check both null and
+        // the out flag.
+        tracker.LogInfo("Root Folder exists");
+        List<FileInfo> list2 = ProductDownloader.DownloadProductFiles(destinationPath, productNew);
+        // At least two files are expected, the .rfa and its .txt type catalogue; one file alone is
+        // treated as incomplete and yields an empty list with success still true.
+        if (list2 != null && list2.Count > 1)
+        {
+            FileInfo fileInfo = list2.FirstOrDefault((FileInfo log) => log.Extension.ToLower().Contains(".rfa"));
+            FileInfo fileInfo2 = list2.FirstOrDefault((FileInfo log) => log.Extension.ToLower().Contains(".txt"));
+            tracker.LogInfo($"Found {list2.Count} files. RFA: {fileInfo?.Name}, TXT: {fileInfo2?.Name}");
+            Autodesk.Revit.DB.Family family = null;
+            // The reload options let a family already in the project be loaded again from the
+            // downloaded file instead of being skipped.
+            IFamilyLoadOptions val = new AlwaysReloadFamilyOptions();
+            string fileName = FamilyResolver.ResolveFamilyPath("Cameras", doc, productNew?.Id ?? 0, productNew?.Name, fileInfo.FullName, tracker);
+            if (!revitAppUiDocument.Document.LoadFamily(fileName, val, out family) || family == null)
+            {
+                tracker.LogError("LoadFamily : " + fileInfo?.FullName, null);
+                return list;
+            }
+            tracker.LogInfo($"Family {family.Name} loaded");
+            // Every type of the loaded family is collected; the choice among them is made later by
+            // SelectSymbol.
+            foreach (ElementId item in family.GetFamilySymbolIds())
+            {
+                Autodesk.Revit.DB.FamilySymbol familySymbol = revitAppUiDocument.Document.GetElement(item) as Autodesk.Revit.DB.FamilySymbol;
+                list.Add(familySymbol);
+            }
+            tracker.LogInfo($"Found {list.Count} family symbols to choose from");
+        }
+        else
+        {
+            tracker.LogWarning($"GetFamilySymbols: Couldn't find all files({list2?.Count ?? 0})");
+        }
+        return list;
+    }
+
+    /// <summary>
+    /// Keeps the non-null types that the accessory matches; despite the name, matching types are
+    /// the ones returned.
+    /// </summary>
+    public static List<Autodesk.Revit.DB.FamilySymbol> ExcludeMatchingSymbols(SiteDesignerSettings.AccessoryInfo ai, List<Autodesk.Revit.DB.FamilySymbol> familySymbols)
+    {
+        Autodesk.Revit.DB.FamilySymbol familySymbol = null;
+        List<Autodesk.Revit.DB.FamilySymbol> list = new List<Autodesk.Revit.DB.FamilySymbol>();
+        foreach (Autodesk.Revit.DB.FamilySymbol familySymbol2 in familySymbols)
+        {
+            familySymbol = familySymbol2;
+            if (familySymbol == null)
+            {
+                continue;
+            }
+            if (!ai.Match(familySymbol))
+            {
+                continue;
+            }
+            list.Add(familySymbol);
+        }
+        return list;
+    }
+
+    public static Autodesk.Revit.DB.FamilySymbol SelectSymbol(SiteDesignerSettings.SettingsItem si, List<Autodesk.Revit.DB.FamilySymbol> familySymbols)
+    {
+        if (familySymbols == null || familySymbols.Count == 0)
+        {
+            return null;
+        }
+        string name = si?.environment?.name;
+        if (string.IsNullOrWhiteSpace(name))
+        {
+            return familySymbols.FirstOrDefault();
+        }
+        // Environment matching is a case-insensitive substring test on the type name, so "Outdoor"
+        // also matches "Outdoor Wing".
+        List<Autodesk.Revit.DB.FamilySymbol> list = familySymbols.Where(d => d != null && d.Name != null && d.Name.Contains(name, StringComparison.OrdinalIgnoreCase)).ToList();
+        if (list.Count > 0)
+        {
+            Autodesk.Revit.DB.FamilySymbol familySymbol2 = null;
+            // Accessory keywords are tried in the order Cone, Wing, Down, with Cone only when more
+            // than one type fits the environment; the first hit wins.
+            if (list.Count > 1)
+            {
+                // The keyword search runs over all types, not just those matching the environment,
+                // so its pick may belong to another environment.
+                familySymbol2 = FindSymbolByAccessoryKeyword(si, familySymbols, "Cone");
+            }
+            if (familySymbol2 == null)
+            {
+                familySymbol2 = FindSymbolByAccessoryKeyword(si, familySymbols, "Wing");
+            }
+            if (familySymbol2 == null)
+            {
+                familySymbol2 = FindSymbolByAccessoryKeyword(si, familySymbols, "Down");
+            }
+            if (familySymbol2 == null)
+            {
+                familySymbol2 = list.FirstOrDefault();
+            }
+            return familySymbol2;
+        }
+        // With no type naming the environment, the first type is used as a fallback rather than
+        // returning null.
+        return familySymbols.FirstOrDefault();
+    }
+
+    private static Autodesk.Revit.DB.FamilySymbol FindSymbolByAccessoryKeyword(SiteDesignerSettings.SettingsItem si, List<Autodesk.Revit.DB.FamilySymbol> familySymbols, string searchKey)
+    {
+        string key = searchKey.ToLower();
+        // Only accessories whose category contains "cone" count, and their model name must contain
+        // the keyword; a null category or model name throws here.
+        if (si.accessories != null && si.accessories.Any(d => d.category.ToLower().Contains("cone") && d.modelName.ToLower().Contains(key)))
+        {
+            List<Autodesk.Revit.DB.FamilySymbol> list = familySymbols.Where(d => d.Name.ToLower().Contains(key)).ToList();
+            if (list.Count > 0)
+            {
+                return list.FirstOrDefault();
+            }
+        }
+        return null;
+    }
+
+    public static void AssignSymbol(SiteDesignerSettings.SettingsItem si, FamilyInstance cameraSymbolInstance, List<Autodesk.Revit.DB.FamilySymbol> familySymbols)
+    {
+        // A null selection means there were no types, so the instance is left unchanged.
+        Autodesk.Revit.DB.FamilySymbol familySymbol = SelectSymbol(si, familySymbols);
+        if (familySymbol == null)
+        {
+            return;
+        }
+        if (cameraSymbolInstance != null)
+        {
+            // With a single type it is assigned directly; otherwise the selected type is used.
+            if (familySymbols.Count == 1)
+            {
+                cameraSymbolInstance.Symbol = familySymbols.First();
+            }
+            else if (familySymbol != null)
+            {
+                cameraSymbolInstance.Symbol = familySymbol;
+            }
+            else
+            {
+                cameraSymbolInstance.Symbol = familySymbols.First();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Returns null when no type can be selected; otherwise the instance is placed at the given
+    /// point in the active view, which requires an open transaction.
+    /// </summary>
+    public static FamilyInstance CreateFamilyInstance(UIDocument revitAppUiDocument, SiteDesignerSettings.SettingsItem settingsItem, XYZ location, List<Autodesk.Revit.DB.FamilySymbol> familySymbols)
+    {
+        Autodesk.Revit.DB.FamilySymbol fs = null;
+        fs = SelectSymbol(settingsItem, familySymbols);
+        if (fs == null)
+        {
+            return null;
+        }
+        return revitAppUiDocument.Document.FamilyCreate.NewFamilyInstance(location, fs, revitAppUiDocument.ActiveView);
+    }
+}

@@ -1,0 +1,8 @@
+namespace PelteDex.Classes.Email;
+
+/// <summary>
+/// The JSON names are fixed by attributes, but attachments and tags carry none, so their names
+/// follow the property names or any naming policy in the serializer options. Port 587 stays when
+/// the JSON omits it, and both lists start empty rather than null.
+/// </summary>
+internal sealed class MailRequest(){[System.Text.Json.Serialization.JsonPropertyName("key")]public string Key{get;set;}[System.Text.Json.Serialization.JsonPropertyName("sender-host")]public string SenderHost{get;set;}=null;[System.Text.Json.Serialization.JsonPropertyName("sender-host-port")]public int SenderHostPort{get;set;}=587;[System.Text.Json.Serialization.JsonPropertyName("sender-user")]public string SenderUser{get;set;}=null;[System.Text.Json.Serialization.JsonPropertyName("sender-pass")]public string SenderPass{get;set;}=null;[System.Text.Json.Serialization.JsonPropertyName("from")]public string From{get;set;}=null;[System.Text.Json.Serialization.JsonPropertyName("to")]public string To{get;set;}=null;[System.Text.Json.Serialization.JsonPropertyName("cc")]public string Cc{get;set;}=null;[System.Text.Json.Serialization.JsonPropertyName("bcc")]public string Bcc{get;set;}=null;[System.Text.Json.Serialization.JsonPropertyName("subject")]public string Subject{get;set;}=null;[System.Text.Json.Serialization.JsonPropertyName("body")]public string Body{get;set;}=null;public System.Collections.Generic.List<PelteDex.Classes.Email.Attachment> attachments{get;set;}=new System.Collections.Generic.List<PelteDex.Classes.Email.Attachment>();public System.Collections.Generic.List<string> tags{get;set;}=new System.Collections.Generic.List<string>();}

@@ -1,0 +1,10 @@
+namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
+/// <summary>
+/// Network settings of a device; ipV4 may be null when no address is given.
+/// </summary>
+public class Networksetting
+{
+    public bool dhcp { get; set; }
+
+    public Ipv4 ipV4 { get; set; }
+}

@@ -1,0 +1,1002 @@
+using PelteDex.PluginSettings;
+using PelteDex.Classes.RevitExtensions;
+using PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache;
+using TelnoBex.PIAAPI;
+using TelnoBex.PIAAPI.Classes.DataSource;
+using log4net;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using PIAAPI;
+using RestSharp;
+using System.Globalization;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Electrical;
+using Autodesk.Revit.UI;
+using Document = Autodesk.Revit.DB.Document;
+
+namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
+{
+    /// <summary>
+    ///     Primary class for the additional addin data not already captured in a telepresence settings file.
+    /// </summary>
+    public class SiteDesignerSettings
+    {
+        private string fileVersion;
+        private string fileType;
+        private Settings settings;
+        private AecSettings aecSettings = new AecSettings();
+
+        // Define a static logger variable so that it references the
+        // Logger instance named after the current class.
+        private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+
+        /// <summary>
+        ///     Gets or Sets the FileVersion.
+        /// </summary>
+        [JsonProperty("fileVersion", NullValueHandling = NullValueHandling.Ignore, Order = 1)]
+        public string FileVersion
+        {
+            get => fileVersion;
+            set => fileVersion = value;
+        }
+
+        /// <summary>
+        ///     Gets or Sets the FileType.
+        /// </summary>
+        [JsonProperty("fileType", NullValueHandling = NullValueHandling.Ignore, Order = 2)]
+        public string FileType
+        {
+            get => fileType;
+            set => fileType = value;
+        }
+
+        /// <summary>
+        ///     Gets or Sets the AecSettings.
+        /// </summary>
+        [JsonProperty("aecSettings", NullValueHandling = NullValueHandling.Ignore, Order = 2)]
+        public AecSettings AecSettings
+        {
+            get => aecSettings;
+            set => aecSettings = value;
+        }
+
+        /// <summary>
+        ///     Gets or Sets the Settings.
+        /// </summary>
+        [JsonProperty("settings", NullValueHandling = NullValueHandling.Ignore, Order = 2)]
+        public Settings Settings
+        {
+            get => settings;
+            set => settings = value;
+        }
+
+        /// Generates a json string from the SiteDesignerSettings instance
+        public string ToJsonString(JsonFormat jsonFormat)
+        {
+            // Used to define a culturally correct datetime formatter
+            CultureInfo originalCulture = CultureInfo.CurrentCulture;
+            // The culture is switched to en-US while serializing so dates and numbers do not
+            // follow the user's locale. If Serialize throws, the original culture is not restored.
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+
+            JsonSerializer jsonSerializer = new JsonSerializer();
+            jsonSerializer.Converters.Add(new IsoDateTimeConverter
+            {
+                DateTimeFormat = "yyyy-MM-ddTHH:mm:ssZ",
+                DateTimeStyles = DateTimeStyles.AdjustToUniversal
+            });
+            jsonSerializer.NullValueHandling = NullValueHandling.Ignore;
+
+            StringWriter stringwriter = new StringWriter();
+            using (JsonTextWriter jsonTextWriter = new JsonTextWriter(stringwriter))
+            {
+                // Any format other than these two keeps the writer's default, unindented output.
+                switch (jsonFormat)
+                {
+                    case JsonFormat.Pretty:
+                        jsonTextWriter.Formatting = Formatting.Indented;
+                        jsonTextWriter.Indentation = 4;
+                        break;
+                    case JsonFormat.PrettyTabbed:
+                        jsonTextWriter.IndentChar = '\t';
+                        jsonTextWriter.Formatting = Formatting.Indented;
+                        break;
+                }
+
+                jsonSerializer.Serialize(jsonTextWriter, this);
+            }
+
+            CultureInfo.CurrentCulture = originalCulture;
+
+            return stringwriter.ToString();
+        }
+
+        /// <summary>
+        /// Serializes the characterization object to a json file.
+        /// </summary>
+        /// <param name="path">The path.</param>
+        /// <param name="jsonFormat">The json format.</param>
+        /// <returns><see cref="bool"/></returns>
+        public bool ToJson(string path, JsonFormat jsonFormat)
+        {
+            // An existing file is deleted before writing, and a failed delete throws to the
+            // caller. A failure during the write itself only returns false, and by then the old
+            // file is already gone.
+            if (File.Exists(path))
+            {
+                try
+                {
+                    File.Delete(path);
+                }
+                catch
+                {
+                    throw;
+                }
+            }
+
+            JsonSerializer jsonSerializer = new JsonSerializer();
+            jsonSerializer.Converters.Add(new IsoDateTimeConverter
+            {
+                DateTimeFormat = "yyyy-MM-ddTHH:mm:ssZ",
+                DateTimeStyles = DateTimeStyles.AdjustToUniversal
+            });
+            jsonSerializer.NullValueHandling = NullValueHandling.Ignore;
+
+            try
+            {
+                using (var stringwriter = new StreamWriter(path))
+                using (JsonTextWriter jsonTextWriter = new JsonTextWriter(stringwriter))
+                {
+                    switch (jsonFormat)
+                    {
+                        case JsonFormat.Pretty:
+                            jsonTextWriter.Formatting = Formatting.Indented;
+                            jsonTextWriter.Indentation = 4;
+                            break;
+                        case JsonFormat.PrettyTabbed:
+                            jsonTextWriter.IndentChar = '\t';
+                            jsonTextWriter.Formatting = Formatting.Indented;
+                            break;
+                    }
+
+                    jsonSerializer.Serialize(jsonTextWriter, this);
+                }
+            }
+            // Rolling exceptions up one level as an invalid file state here is the same as a file not existing.
+            catch
+            {
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Creates an Accessory entry for a given PIA relation (Mounting, Mounting accessories, Housing accessories)
+        /// and returns the Accessory.
+        /// </summary>
+        private static Accessory MakeAndAddAccessory(
+            Element element,
+            string prefix,
+            string category,
+            string relationType,
+            long piaId,
+            SettingsItem settingsItem)
+        {
+            // Only the first accessory with this relation type is compared for reuse; a later
+            // entry carrying the same piaId still leads to a new Accessory being built.
+            var existing = settingsItem.accessories
+                .Where(a => a.relationType == relationType)
+                .ToList();
+
+            // Optional: reuse any exact-PIA match if it exists
+            if (existing.Count > 0)
+            {
+                var match = existing.FirstOrDefault();
+                // When the first same-relation entry holds a different piaId, a fresh Accessory is
+                // built below. The older entry stays in settingsItem.accessories, because the new
+                // one is only returned and never added there.
+                if (match.piaId == piaId)
+                    return match;
+            }
+
+            // The id joins the project GUID, the element's UniqueId and the prefix. The same
+            // camera and prefix therefore always give the same id, so repeated runs rebuild an
+            // identical id instead of a new random one.
+            var si = new SettingsItem
+            {
+                id = $"{PelteDex.Classes.RevitExtensions.DocumentExtension.GetProjectGUID(element.Document)}{element.UniqueId}{prefix}",
+                piaId = piaId,
+                name = string.Empty,
+                quantity = 1
+            };
+
+            var acc = new Accessory(si)
+            {
+                category = category,
+                relationType = relationType
+            };
+            acc.categories.Add(category);
+
+            return acc;
+        }
+
+        /// <summary>
+        /// Builds the Accessory entries needed for a camera's PIAIDs
+        /// and returns them.
+        /// </summary>
+        internal static List<Accessory> BuildAccessories(FenbeVo cam, Element element, SettingsItem settingsItem)
+        {
+            var prefixes = new[] { "mntacctp", "mntacctp2", "haotype" };
+
+            //Mounting, Mounting accessories, Housing accessories
+
+            var toProcess = new[]
+            {
+                ("location", (long)cam.MountingTypePIA),
+                ("mount", (long)cam.MountingAccessoriesTypePIA),
+                ("housing", (long)cam.HousingAccessoriesTypePIA),
+            };
+
+            // p only moves forward when an accessory is actually built. So if "location" is
+            // skipped, "mount" gets the first prefix, not the second. Reordering toProcess or the
+            // skip checks changes which prefix each relation receives.
+            int p = 0;
+
+            List<Accessory> newAccessories = new List<Accessory>();
+
+            foreach ((string xAccessoryType, long xPiaid) in toProcess)
+            {
+                // A PIA id of zero means no type is chosen for this relation, so nothing is built.
+                if (xPiaid == 0)
+                {
+                    continue;
+                }
+
+                // Accessories that the camera's own item already lists as element accessories,
+                // directly or through their parent, are left out so they are not entered twice.
+                if (IsAccessoryIncluded(cam.PIAID, xPiaid))
+                {
+                    continue;
+                }
+
+                // The argument order here does not follow the parameter names. The accessory-type
+                // string goes in as prefix, the looked-up string as category, and prefixes[p] as
+                // relationType. In the later call the literal "Accessory of Element" lands in
+                // relationType, which is the value the else branch filters on.
+                newAccessories.Add(
+                    MakeAndAddAccessory(element, xAccessoryType, StringTable.bwk(-1962649675), prefixes[p++], xPiaid, settingsItem));
+            }
+
+            if (cam.AccessoriesTypePIA != 0)
+            {
+                if (!IsAccessoryIncluded(cam.PIAID, cam.AccessoriesTypePIA))
+                {
+                    newAccessories.Add(
+                        MakeAndAddAccessory(element, "macctp", StringTable.bwk(-1962649916), "Accessory of Element", cam.AccessoriesTypePIA, settingsItem));
+                }
+            }
+            else
+            {
+                // With no accessory type on the camera, existing "Accessory of Element" entries
+                // are carried over unchanged. A null settingsItem or accessories list gives an
+                // empty result here, unlike the calls above, which read settingsItem.accessories
+                // without a null check.
+                var existing = settingsItem?.accessories?
+                        .Where(a => a.relationType == "Accessory of Element")
+                        .ToList() ?? new List<Accessory>();
+
+                foreach (Accessory accessory in existing)
+                {
+                    newAccessories.Add(accessory);
+                }
+            }
+
+            return newAccessories;
+        }
+
+        internal static void ApplySettings(FenbeVo cam, Settings settings)
+        {
+
+        }
+
+        /// <summary>
+        /// Writes the placement environment of the camera to the settings item.
+        /// </summary>
+        /// <param name="cam">The camera.</param>
+        /// <param name="settingsItem">The settings item.</param>
+        internal static void EnsurePlacementEnvironment(FenbeVo cam, SettingsItem settingsItem)
+        {
+
+            if (cam.PlacementPIA == 0)
+            {
+                return;
+            }
+
+            // Check for pre-existing ones and if they aren't already in the model, add it.
+            if (settingsItem.environment?.piaId == cam.PlacementPIA && !string.IsNullOrEmpty(settingsItem.environment.name))
+            {
+                return;
+            }
+
+            string uiName = cam.PlacementEnvironmentName;
+
+            // Each rebuild creates a new random GUID in the id, so the environment id changes
+            // every time this branch runs.
+            settingsItem.environment =
+                new MountingEnvironment { id = $"{StringTable.bwk(-1962647949)}{System.Guid.NewGuid()}", piaId = cam.PlacementPIA, name = uiName };
+        }
+
+        /// <summary>
+        /// Writes the electrical information.
+        /// </summary>
+        internal static void AssignReadersToDoors(FenbeVo cam, Settings settings)
+        {
+            
+            ElectricalSystem? camera_es = null;
+
+            var electrical_systems = cam.FamilyInstance.MEPModel.GetElectricalSystems();
+            foreach (ElectricalSystem computer_es in electrical_systems)
+            {
+                // Only the first electrical system is ever kept. Later iterations reuse it, so the
+                // loop effectively scans that one system's connectors once for each system the
+                // camera has.
+                if (camera_es == null)
+                {
+                    camera_es = computer_es;
+                }
+
+                if (camera_es == null)
+                {
+                    continue;
+                }
+
+                List<Element> slfRefs = new List<Element>();
+                ConnectorSet? connectorsSet = camera_es is not null ?
+                    camera_es.ConnectorManager?.Connectors : null;
+                if (connectorsSet != null)
+                {
+                    foreach (Connector connector in connectorsSet)
+                    {
+                        foreach (Connector pairedConnector in connector.AllRefs)
+                        {
+                            slfRefs.Add(pairedConnector.Owner);
+                        }
+                    }
+                }
+
+                var slfRefs2 = slfRefs.Where(e => e != null && e.Category.BuiltInCategory == BuiltInCategory.OST_ElectricalEquipment).ToList();
+
+                // Get reader circuit
+                Element? computer_ep = null;
+                foreach (Element slfRef in slfRefs2)
+                {
+                    // A paired element counts as the controller when its name equals the circuit's
+                    // panel name, ignoring case. Only the first such match is used.
+                    if (slfRef?.Name.ToLower() == camera_es.PanelName.ToLower())
+                    {
+                        
+                        // Controllers are matched by their settings id containing the panel
+                        // element's UniqueId, because the stored ids embed it.
+                        Physicalaccesscontroller pac = settings.items.physicalAccessControllers.Where(a => a.id.Contains(slfRef.UniqueId)).FirstOrDefault();
+                        
+                        if (pac != null)
+                        {
+
+                            if (pac.doors == null)
+                            {
+                                pac.doors = new List<Door>();
+                            }
+
+                            // A controller that has no doors gets one placeholder door whose id is
+                            // derived from the panel's UniqueId. The reader always goes onto the
+                            // first door.
+                            if (pac.doors.Count == 0)
+                            {
+                                var door1 = new SettingsItem
+                                {
+                                    id = $"{slfRef.UniqueId.ToString()}-door1",
+                                    linkedId = $"{slfRef.UniqueId.ToString()}-door1",
+                                    name = "Door 1",
+                                };
+                                pac.doors.Add(new Door(door1));
+                            }
+
+                            var r = pac.doors.FirstOrDefault();
+
+                            DoorSide ds = null;
+                            // The reader fills side A first. Once side A exists, every further
+                            // call creates a new side B and replaces any earlier side B together
+                            // with its readers.
+                            if (r.sideA == null)
+                            {
+                                ds = new DoorSide();
+                                ds.readers = new List<SettingsItem>();
+                                r.sideA = ds;
+                            }
+                            else
+                            {
+                                ds = new DoorSide();
+                                ds.readers = new List<SettingsItem>();
+                                r.sideB = ds;
+                            }
+
+                            var si = new SettingsItem
+                            {
+                                id = $"{cam.FamilyInstance.UniqueId.ToString()}",
+                                linkedId = $"{cam.FamilyInstance.UniqueId.ToString()}",
+                                piaId = cam.PIAID,
+                                name = GetCameraName(cam),
+                                quantity = 1,
+                                ElementId = cam.FamilyInstance.Id.GetValue()
+                            };
+                            ds.readers.Add(si);
+
+                        }
+                        
+                        // The loop stops once the panel is found, even if there is no matching
+                        // controller in the settings.
+                        computer_ep = slfRef;
+                        break;
+                    }
+                }
+
+                if (computer_ep != null)
+                {
+                    break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Writes the electrical information.
+        /// </summary>
+        internal static void AssignSensorUnits(FenbeVo cam, Settings settings)
+        {
+            ElectricalSystem? camera_es = null;
+
+            var electrical_systems = cam.FamilyInstance.MEPModel.GetElectricalSystems();
+            foreach (ElectricalSystem computer_es in electrical_systems)
+            {
+                if (camera_es == null)
+                {
+                    camera_es = computer_es;
+                }
+
+                if (camera_es == null)
+                {
+                    continue;
+                }
+
+                List<Element> slfRefs = new List<Element>();
+                ConnectorSet? connectorsSet = camera_es is not null ?
+                    camera_es.ConnectorManager?.Connectors : null;
+                if (connectorsSet != null)
+                {
+                    foreach (Connector connector in connectorsSet)
+                    {
+                        foreach (Connector pairedConnector in connector.AllRefs)
+                        {
+                            slfRefs.Add(pairedConnector.Owner);
+                        }
+                    }
+                }
+
+                var slfRefs2 = slfRefs.Where(e => e != null && e.Category.BuiltInCategory == BuiltInCategory.OST_ElectricalEquipment).ToList();
+
+                // Get reader circuit
+                Element? computer_ep = null;
+                foreach (Element slfRef in slfRefs2)
+                {
+                    if (slfRef?.Name.ToLower() == camera_es.PanelName.ToLower())
+                    {
+                        // This mirrors AssignReadersToDoors but adds the camera as a sensor unit
+                        // of the matching main unit. sensorUnits must already exist, because it is
+                        // not created here. Calling this again adds a duplicate entry.
+                        MainUnit mu = settings.items.mainUnits.Where(a => a.id.Contains(slfRef.UniqueId)).FirstOrDefault();
+                        if (mu != null)
+                        {
+                            var door1 = new SettingsItem
+                            {
+                                id = $"{cam.FamilyInstance.UniqueId.ToString()}",
+                                linkedId = $"{cam.FamilyInstance.UniqueId.ToString()}",
+                                piaId = cam.PIAID,
+                                name = GetCameraName(cam),
+                                quantity = 1,
+                                ElementId = cam.FamilyInstance.Id.GetValue()
+                            };
+                            mu.sensorUnits.Add(door1);
+                        }
+                        computer_ep = slfRef;
+                        break;
+                    }
+                }
+
+                if (computer_ep != null)
+                {
+                    break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Loads a SD settings file from a json file.
+        /// </summary>
+        /// <param name="path">The path.</param>
+        /// <returns><see cref="SiteDesignerSettings"/></returns>
+        public static SiteDesignerSettings Load(string path)
+        {
+            // Plugin settings are loaded first, apparently because JsonConfig.DefaultJsonSettings
+            // relies on them.
+            PelteDex.PluginSettings.Settings.Load();
+
+            // Used to define a culturally correct datetime formatter
+            CultureInfo originalCulture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+
+            FileInfo fileInfo = new FileInfo(path);
+            // A missing file gives null instead of an exception. The culture is restored before
+            // returning on this path too.
+            if (!fileInfo.Exists)
+            {
+                CultureInfo.CurrentCulture = originalCulture;
+                return null;
+            }
+
+            string result = File.ReadAllText(path);
+            var sds = JsonConvert.DeserializeObject<SiteDesignerSettings>(result, JsonConfig.DefaultJsonSettings);
+
+            CultureInfo.CurrentCulture = originalCulture;
+
+            return sds;
+        }
+
+        /// <summary>
+        /// Gets the AccessCode JSON from REST API.
+        /// </summary>
+        /// <param name="accesscode">The access code.</param>
+        /// <returns><see cref="SiteDesignerSettings"/></returns>
+        public static SiteDesignerSettings ByAccessCode(string accesscode)
+        {
+            SiteDesignerSettings sds = null;
+
+            // Used to define a culturally correct datetime formatter
+            CultureInfo originalCulture = CultureInfo.CurrentCulture;
+
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("en-US");
+                var options = new RestClientOptions(StringTable.bwk(-1962647847));
+                RestRequest request = new RestRequest();
+                var client = new RestClient(options);
+                // The access code is inserted into the query string without escaping, so
+                // characters like & or # change the request.
+                request = new RestRequest($"/GetAllaZa?relationCode={accesscode}", Method.Get);
+                request.RequestFormat = DataFormat.Json;
+                // The async call is blocked on synchronously, which holds the calling (Revit)
+                // thread until the service answers.
+                var response = client.ExecuteAsync(request).GetAwaiter().GetResult();
+                // A network, HTTP or parse failure is swallowed and gives null. Callers must treat
+                // null as "not found or unavailable".
+                sds = JsonConvert.DeserializeObject<SiteDesignerSettings>(response.Content, JsonConfig.DefaultJsonSettings);
+            }
+            catch (System.Exception)
+            {
+            }
+
+            CultureInfo.CurrentCulture = originalCulture;
+
+            return sds;
+        }
+
+        /// <summary>
+        ///     Deserializes a json string to a SiteDesignerSettings instance
+        /// </summary>
+        /// <param name="json">The json.</param>
+        /// <returns><see cref="SiteDesignerSettings"/></returns>
+        public static SiteDesignerSettings FromJson(string json)
+        {
+            // Used to define a culturally correct datetime formatter
+            CultureInfo originalCulture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            SiteDesignerSettings result = JsonConvert.DeserializeObject<SiteDesignerSettings>(json, JsonConfig.DefaultJsonSettings);
+            CultureInfo.CurrentCulture = originalCulture;
+            return result;
+        }
+
+        /// <summary>
+        /// Gets the camera number.
+        /// </summary>
+        /// <param name="cam">The cam.</param>
+        /// <returns><see cref="string"/></returns>
+        public static string GetCameraNumber(FenbeVo cam)
+        {
+            return GetCameraNumber(cam.FamilyInstance);
+        }
+
+        /// <summary>
+        /// Gets the camera number.
+        /// </summary>
+        /// <param name="el">The element.</param>
+        /// <returns><see cref="string"/></returns>
+        public static string GetCameraNumber(Element el)
+        {
+            return el is FamilyInstance fi ? GetCameraNumber(fi) : string.Empty;
+        }
+
+        /// <summary>
+        /// Gets the camera number.
+        /// </summary>
+        /// <param name="fi">The fi.</param>
+        /// <returns><see cref="string"/></returns>
+        public static string GetCameraNumber(FamilyInstance fi)
+        {
+            Parameter p = fi.GetNumberParameter();
+            // A missing parameter and an unset value both give an empty string.
+            return p != null ? (p?.AsString() ?? string.Empty) : string.Empty;
+        }
+
+        /// <summary>
+        /// Sets the camera number.
+        /// </summary>
+        /// <param name="cam">The cam.</param>
+        /// <param name="value">The value.</param>
+        /// <returns><see cref="bool"/></returns>
+        public static bool SetCameraNumber(FenbeVo cam, string value)
+        {
+            return SetCameraNumber(cam.FamilyInstance, value);
+        }
+
+        /// <summary>
+        /// Sets the camera number.
+        /// </summary>
+        /// <param name="el">The element.</param>
+        /// <param name="value">The value.</param>
+        /// <returns><see cref="bool"/></returns>
+        public static bool SetCameraNumber(Element el, string value)
+        {
+            return el is FamilyInstance fi ? SetCameraNumber(fi, value) : false;
+        }
+
+        /// <summary>
+        /// Sets the camera number.
+        /// </summary>
+        /// <param name="fi">The fi.</param>
+        /// <param name="value">The value.</param>
+        /// <returns><see cref="bool"/></returns>
+        public static bool SetCameraNumber(FamilyInstance fi, string value)
+        {
+            Parameter p = fi.GetNumberParameter();
+            return p != null ? p.Set(value) : false;
+        }
+
+        /// <summary>
+        /// Gets the camera name.
+        /// </summary>
+        /// <param name="cam">The cam.</param>
+        /// <returns>A name with a parsed number.</returns>
+        public static string GetCameraName(FenbeVo cam)
+        {
+            string result = "FenbeVo";
+            string tempName = string.Empty;
+            string tempNumber = string.Empty;
+
+            Parameter tempNameParameter = cam.FamilyInstance.GetNameParameter();
+            if (tempNameParameter != null)
+            {
+                tempName = tempNameParameter?.AsString() ?? string.Empty;
+            }
+
+            Parameter tempNumberParameter = cam.FamilyInstance.GetNumberParameter();
+            if (tempNumberParameter != null)
+            {
+                tempNumber = tempNumberParameter?.AsString() ?? string.Empty;
+            }
+
+            // The name comes out as "Name [Number]", for example "Lobby [A12]". With only one part
+            // set, that part is returned alone, and with neither set the default "FenbeVo" is
+            // returned. ParseNameAndIdentifier reverses this format.
+            if (!string.IsNullOrEmpty(tempName) || !string.IsNullOrEmpty(tempNumber))
+            {
+                if (!string.IsNullOrEmpty(tempName) && string.IsNullOrEmpty(tempNumber))
+                {
+                    result = tempName ?? string.Empty;
+                }
+                else if (string.IsNullOrEmpty(tempName) && !string.IsNullOrEmpty(tempNumber))
+                {
+                    result = tempNumber ?? string.Empty;
+                }
+                else
+                {
+                    result = $"{tempName} [{tempNumber}]";
+                }
+            }
+
+            return result;
+        }
+        /// <summary>
+        /// Gets the camera name.
+        /// </summary>
+        /// <param name="el">The element.</param>
+        /// <returns>A name without number.</returns>
+        public static string GetCameraName(Element el)
+        {
+            return el is FamilyInstance fi ? GetCameraName(fi) : string.Empty;
+        }
+
+        /// <summary>
+        /// Determines whether an accessory is included based on item.settings.json.
+        /// Uses hierarchical logic: if accessory's parent is included, child accessories are also included.
+        /// </summary>
+        /// <param name="cameraPiaId">The camera PIA ID from the model assembly.</param>
+        /// <param name="accessoryPiaId">The accessory PIA ID to check (could be written as accessory.piaid in item.settings.json).</param>
+        /// <returns>True if the accessory should be included; otherwise false.</returns>
+        public static bool IsAccessoryIncluded(long cameraPiaId, long accessoryPiaId)
+        {
+            Item item = SDCache.GetItemById(cameraPiaId);
+            // Relation types are compared ignoring case. The item returned by the cache is used
+            // without a null check.
+            var maps = item.Relations.Where(a => a.Type.ToLower() == "element-accessories").ToList();
+            List<long> includedPiaIds = new List<long>();
+            foreach (var map in maps)
+            {
+                includedPiaIds.AddRange(map.Items.Select(a => a.Id).ToList());
+            }
+
+            if (accessoryPiaId != 0)
+            {
+
+                var accessory = SDCache.GetItemById(accessoryPiaId);
+
+                if (accessory == null)
+                {
+                    return false;
+                }
+
+                long parentPiaId = 0;
+
+                // Only model elements fall back to their parent id. For other types parentPiaId
+                // stays zero, and that zero only matches if zero is itself in the included list.
+                if (accessory.Type == TypeEnum.ModelElement)
+                {
+                    parentPiaId = accessory.ParentId;
+                }
+
+                if (includedPiaIds.Contains(accessoryPiaId))
+                {
+                    return true;
+                }
+
+                if (includedPiaIds.Contains(parentPiaId))
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Gets the camera name.
+        /// </summary>
+        /// <param name="fi">The fi.</param>
+        /// <returns>A name without number.</returns>
+        public static string GetCameraName(FamilyInstance fi)
+        {
+            Parameter p = fi.GetNameParameter();
+            return p != null ? (p.AsString() ?? string.Empty) : string.Empty;
+        }
+
+        /// <summary>
+        /// Sets the camera name.
+        /// </summary>
+        /// <param name="cam">The cam.</param>
+        /// <param name="value">A name without number.</param>
+        /// <returns><see cref="bool"/></returns>
+        public static bool SetCameraName(FenbeVo cam, string value)
+        {
+            return SetCameraName(cam.FamilyInstance, value);
+        }
+
+        /// <summary>
+        /// Sets the camera name.
+        /// </summary>
+        /// <param name="el">The element.</param>
+        /// <param name="value">A name without number.</param>
+        /// <returns><see cref="bool"/></returns>
+        public static bool SetCameraName(Element el, string value)
+        {
+            return el is FamilyInstance fi ? SetCameraName(fi, value) : false;
+        }
+
+        /// <summary>
+        /// Sets the camera name.
+        /// </summary>
+        /// <param name="fi">The fi.</param>
+        /// <param name="value">A name without number.</param>
+        /// <returns><see cref="bool"/></returns>
+        public static bool SetCameraName(FamilyInstance fi, string value)
+        {
+            Parameter p = fi.GetNameParameter();
+            return p != null ? p.Set(value) : false;
+        }
+
+        /// <summary>
+        /// Gets the camera name from settings item.
+        /// </summary>
+        /// <param name="item">The item.</param>
+        /// <returns>A name stripped of embedded numbers.</returns>
+        public static string GetCameraName(SettingsItem item)
+        {
+            if (item.name.Contains(" ["))
+            {
+                // If parsing fails, default leaves both parts null, so the full name is returned
+                // unchanged.
+                var (stripped, number) = ParseNameAndIdentifier(item.name) ?? default;
+                if (stripped != null)
+                {
+                    return stripped;
+                }
+            }
+
+            return item.name;
+        }
+
+        /// <summary>
+        /// Gets the camera number from settings item.
+        /// </summary>
+        /// <param name="item">The item.</param>
+        /// <returns>A number embedded in the name.</returns>
+        public static string GetCameraNumber(SettingsItem item)
+        {
+            // Only names containing " [" are parsed. A name like "Cam[A1]" has no space before the
+            // bracket and so gives an empty number here, even though the regex would accept it.
+            if (item.name.Contains(" ["))
+            {
+                var (stripped, number) = ParseNameAndIdentifier(item.name) ?? default;
+                if (number != null)
+                {
+                    return number;
+                }
+            }
+
+            return string.Empty;
+        }
+        /// <summary>
+        /// Gets the camera name from the SD multi-cameras.
+        /// </summary>
+        /// <param name="input">The input.</param>
+        /// <returns>The name and the index number.</returns>
+        public static (string Name, int Index)? ParseNameFromSDMultiCameras(string input)
+        {
+            if (string.IsNullOrWhiteSpace(input))
+                return null;
+
+            // Matches: name followed by " #" and a number
+            var regex = new Regex(@"^(.*?)\s+#(\d+)$");
+            var match = regex.Match(input);
+
+            if (!match.Success)
+                return null;
+
+            string name = match.Groups[1].Value.Trim();
+            int number = int.Parse(match.Groups[2].Value);
+
+            return (name, number);
+        }
+        /// <summary>
+        /// Parses a name and its embedded identifier.
+        /// </summary>
+        /// <param name="input">The input.</param>
+        /// <returns>The name stripped of the embedded number, and the number.</returns>
+        public static (string Name, string Number)? ParseNameAndIdentifier(string input)
+        {
+            if (string.IsNullOrWhiteSpace(input))
+                return null;
+
+            // Matches: name, optional space, [A12]
+            var regex = new Regex(@"^(?<name>.+?)\s*\[(?<number>[^\]]+)\]$");
+            var match = regex.Match(input);
+
+            if (!match.Success)
+                return null;
+
+            return (
+                match.Groups["name"].Value.Trim(),
+                match.Groups["number"].Value.Trim()
+            );
+        }
+
+        private static void InjectSVFDoc(FenbeVo cam, ref Camera camera)
+        {
+        }
+
+        /// <summary>
+        /// Exports the image from a predefined view. This assumes a "Camera Attachment Report" view template
+        /// has been applied to the target view.
+        /// </summary>
+        /// <param name="path">The path.</param>
+        /// <returns><see cref="bool"/></returns>
+        private static bool ExportImage(Document doc, string path)
+        {
+            bool success = false;
+            // The export runs inside a transaction that is always rolled back, so no change made
+            // in the model during the export is kept. success only reports that ExportImage did
+            // not throw.
+            using (Transaction t = new Transaction(doc))
+            {
+                t.Start("Export Image");
+                ImageExportOptions options = new ImageExportOptions
+                {
+                    ZoomType = ZoomFitType.FitToPage,
+                    PixelSize = 6400,
+                    ImageResolution = ImageResolution.DPI_300,
+                    FitDirection = FitDirectionType.Horizontal,
+                    ExportRange = ExportRange.VisibleRegionOfCurrentView,
+                    HLRandWFViewsFileType = ImageFileType.PNG,
+                    FilePath = path,
+                    ShadowViewsFileType = ImageFileType.PNG
+                };
+
+                doc.ExportImage(options);
+                t.RollBack();
+                success = true;
+            }
+
+            return success;
+        }
+
+        /// <summary>
+        /// Directly exports images from a view.
+        /// </summary>
+        /// <param name="path">The path.</param>
+        /// <returns><see cref="bool"/></returns>
+        private static bool ExportImages(UIDocument uidoc, string path)
+        {
+            var views = new FilteredElementCollector(uidoc.Document).OfCategory(BuiltInCategory.OST_Views)
+                .WhereElementIsNotElementType().ToElements();
+
+            foreach (var view in views)
+            {
+                var view1 = view as View;
+
+                // View templates cannot be shown, so they are skipped.
+                if (view1.IsTemplate)
+                {
+                    continue;
+                }
+
+                // RequestViewChange only queues the switch. The view is exported only if it is
+                // already among the open UI views in this pass.
+                if (view1.ViewType.ToString() == "FloorPlan")
+                {
+                    // Open the view
+                    uidoc.RequestViewChange(view1);
+
+                    IList<UIView> views2 = uidoc.GetOpenUIViews();
+
+                    foreach (UIView v in views2)
+                    {
+                        if (v.ViewId.Equals(view1.Id))
+                        {
+                            // Get the Revit window rectangle to zoom into.
+                            UIView uiview = v;
+                            uiview.ZoomToFit();
+                            var corners = uiview.GetZoomCorners();
+                            var c = view1.CropBox;
+
+                            // Every matching floor plan exports to the same path, so each export
+                            // replaces the previous file, and the per-view result is ignored.
+                            bool success = ExportImage(uidoc.Document, path);
+                            break;
+                        }
+                    }
+                }
+            }
+
+            return true;
+        }
+    }
+}

@@ -1,0 +1,89 @@
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using DevExpress.XtraEditors;
+using log4net;
+using RevitToolkit.External;
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+
+
+namespace PelteDex.PridaDor.Functions
+
+{
+    [Transaction(TransactionMode.Manual)]
+    [Regeneration(RegenerationOption.Manual)]
+
+    #region commands
+    /// <summary>
+    /// show all Axis Field of View Cameras in the active view
+    /// </summary>
+    public class AxisShowFieldOfViewCommand : ExternalCommand
+    {
+        public UIDocument _doc = null;
+
+        public AxisShowFieldOfViewCommand()
+        {
+        }
+
+        /// <summary>
+        /// This mirrors the hide command. It collects the same two sets of elements and unhides
+        /// only those currently hidden in the active view.
+        /// </summary>
+        public override void Execute()
+        {
+            ExternalCommandData commandData = ExternalCommandData;
+
+            HelperFunctions.SetDefaultAxisSkin();
+
+            this._doc = commandData.Application.ActiveUIDocument;
+
+            Document doc = commandData.Application.ActiveUIDocument.Document;
+
+            ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+            _logger.Info("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name);
+            Telemetry.TrackMethodStart("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name, null, null);
+
+            View v = commandData.Application.ActiveUIDocument.ActiveView;
+
+            //Turn on the field of view in all cameras in the document
+            try
+            {
+                //Get the field of view elements
+                List<ElementId> column1 = HelperFunctions.CollectFOVids(_doc, v, null);
+                // The second set is collected by group name and must match the group name used by
+                // the hide command, or these lines could be hidden but never shown again.
+                List<ElementId> column2 = HelperFunctions.CollectFOXids(_doc, v, null, "IfcLineElement.AxisGroup");
+                column1.AddRange(column2);
+
+                //check that the views can accomodate the unhides
+                List<ElementId> acceptedIds = HelperFunctions.GetHiddenElementIds(v, column1);
+
+                // UnhideElements fails on ids that are not hidden, so the transaction is skipped
+                // when the filtered list is empty.
+                if (acceptedIds.Count > 0)
+                {
+                    //Execute the edits
+                    using (Transaction trans = new Transaction(_doc.Document, "Unhide FOV"))
+                    {
+                        trans.Start();
+                        v.UnhideElements(acceptedIds);
+                        trans.Commit();
+                    }
+                }
+            }
+
+            catch (Exception e)
+            {
+                // Failures are recorded in ErrorMessage and shown to the user rather than thrown
+                // to Revit.
+                ErrorMessage = e.Message;
+                XtraMessageBox.Show("Something went wrong on " + MethodBase.GetCurrentMethod().DeclaringType.Name + ": " + e.Message, "Revit Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                _logger.Error(e.Message, e);
+            }
+        }
+    }
+    #endregion top level commands
+}

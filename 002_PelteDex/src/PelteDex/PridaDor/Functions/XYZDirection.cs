@@ -1,0 +1,19 @@
+using Autodesk.Revit.DB;
+
+namespace PelteDex.PridaDor.Functions;
+
+/// <summary>
+/// Pairs a direction vector with an angle; both remain settable.
+/// </summary>
+public class XYZDirection
+{
+    public XYZDirection(XYZ xyz, double a)
+    {
+        Direction = xyz;
+        Angle = a;
+    }
+    
+    public XYZ Direction { get; set; }
+
+    public double Angle { get; set; }
+}

@@ -1,0 +1,46 @@
+using System;
+using System.Diagnostics;
+using Autodesk.Revit.Attributes;
+using log4net;
+using RevitToolkit.External;
+using System.Reflection;
+using PelteDex.PridaDor.Functions;
+using PelteDex.Common;
+using DevExpress.XtraEditors;
+
+namespace PelteDex.CommonFunctions
+{
+    /// <summary>
+    /// Read-only command that opens the tutorials address in the default browser and records its
+    /// use.
+    /// </summary>
+    [Transaction( TransactionMode.ReadOnly )]
+    [Regeneration( RegenerationOption.Manual )]
+    [Journaling( JournalingMode.NoCommandData )]
+    public class AxisTutorialsCommand : ExternalCommand
+    {
+        public override void Execute()
+        {
+            var log = LogManager.GetLogger( System.Reflection.MethodBase.GetCurrentMethod().DeclaringType );
+            try
+            {
+                PelteDex.PridaDor.Functions.HelperFunctions.SetDefaultAxisSkin();
+                log.Info( StringConstants.CommandName.Tutorial );
+                Telemetry.Show2( StringConstants.CommandName.Tutorial, System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod()?.Name, null, null );
+                                // UseShellExecute is needed for the shell to open the URL in the
+                                // default browser on .NET 8.
+                                Process.Start( new ProcessStartInfo(( StringConstants.AxisSetup.RevitTutorialsUrl ))
+                {   UseShellExecute = true});
+            }
+            catch( Exception ex )
+            {
+                // Failures are logged, stored in ErrorMessage and shown, so Revit never receives
+                // an unhandled exception.
+                var log2 = LogManager.GetLogger( MethodBase.GetCurrentMethod().DeclaringType );
+                log2.Error( ex.Message ?? string.Empty );
+                ErrorMessage                                                   = ex.Message;
+                XtraMessageBox.Show( "Error in: " + System.Reflection.MethodBase.GetCurrentMethod()?.DeclaringType?.Name + "\n" + ex.Message,StringConstants.CommandName.Tutorial,System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Error);
+            }
+        }
+    }
+}

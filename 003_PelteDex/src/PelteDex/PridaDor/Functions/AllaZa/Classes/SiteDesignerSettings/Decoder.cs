@@ -1,0 +1,34 @@
+using Newtonsoft.Json;
+using System.Text;
+
+namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
+{
+    public class Decoder : SettingsItem
+    {
+        /// <summary>
+        /// Copies the shared fields from baseItem; a null argument gives a decoder with all fields
+        /// at their defaults.
+        /// </summary>
+        public Decoder(SettingsItem baseItem)
+        {
+            if (baseItem == null)
+                return;
+            id = baseItem.id;
+            linkedId = baseItem.linkedId;
+            revision = baseItem.revision;
+            description = baseItem.description;
+            name = baseItem.name;
+            notes = baseItem.notes;
+            quantity = baseItem.quantity;
+            networkSettings = baseItem.networkSettings;
+            modelName = baseItem.modelName;
+            modelShortName = baseItem.modelShortName;
+            productVariantName = baseItem.productVariantName;
+            piaId = baseItem.piaId;
+            accessories = baseItem.accessories;
+            environment = baseItem.environment;
+            recordingScenarioName = baseItem.recordingScenarioName;
+            ElementId = baseItem.ElementId;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
+
+/// <summary>
+/// Mounting environment referenced by a device.
+/// </summary>
+public class MountingEnvironment
+{
+    public string id { get; set; }
+    public string revision { get; set; }
+    public long? piaId { get; set; }
+    public string name { get; set; }
+}

@@ -1,0 +1,14 @@
+using DevExpress.XtraRichEdit.Model;
+
+namespace PelteDex
+{
+    public class Series
+    {
+        public string value;
+
+        /// <summary>
+        /// List and combo controls show this text, and a null value gives a null string.
+        /// </summary>
+        public override string ToString() { return this.value; }
+    }
+}

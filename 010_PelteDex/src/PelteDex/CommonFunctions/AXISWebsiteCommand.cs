@@ -1,0 +1,48 @@
+using System;
+using PelteDex.PridaDor.Functions;
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using log4net;
+using System.Diagnostics;
+using System.Reflection;
+
+namespace PelteDex.CommonFunctions;
+
+/// <summary>
+/// Opens the about section of the product website through the shell.
+/// </summary>
+[Transaction(TransactionMode.Manual)]
+[Regeneration(RegenerationOption.Manual)]
+[Journaling(JournalingMode.UsingCommandData)]
+public class AXISWebsiteCommand : IExternalCommand
+{
+    public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+    {
+        ILog log = null;
+        try
+        {
+            // Setting default AXIS skin style
+            HelperFunctions.SetDefaultAxisSkin();
+            
+            if (log == null) log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
+                
+            log.Info("AXISWebsiteCommand");
+            Logger.TrackOperation("AXISWebsiteCommand", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name, null, null);
+                
+            // UseShellExecute lets the shell choose the default browser. If that fails, the
+            // exception is caught below and shown to the user through message.
+            Process.Start(new ProcessStartInfo("http://www.product-site.example/v2/index.html#about") { UseShellExecute = true });
+            return Result.Succeeded;
+        }
+        catch (Exception ex)
+        {
+            // The logger is fetched again because the local one is still null if the skin call
+            // threw.
+            var _log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
+            _log.Error(ex.Message ?? string.Empty);
+            message = ex.Message;
+            return Result.Failed;
+        }
+    }
+}

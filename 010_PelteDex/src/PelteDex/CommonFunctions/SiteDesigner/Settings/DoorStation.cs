@@ -1,0 +1,29 @@
+namespace PelteDex.CommonFunctions.SiteDesigner.Settings
+{
+    /// <summary>
+    /// Door station made from a general SettingsItem. It adds no members of its own.
+    /// </summary>
+    public class DoorStation : SettingsItem
+    {
+        /// <summary>
+        /// A null baseItem leaves every copied property at its default.
+        /// </summary>
+        public DoorStation(SettingsItem baseItem)
+        {
+            if (baseItem == null)
+                return;
+            id = baseItem.id;
+            linkedId = baseItem.linkedId;
+            revision = baseItem.revision;
+            description = baseItem.description;
+            name = baseItem.name;
+            notes = baseItem.notes;
+            quantity = baseItem.quantity;
+            networkSettings = baseItem.networkSettings;
+            modelName = baseItem.modelName;
+            modelShortName = baseItem.modelShortName;
+            productVariantName = baseItem.productVariantName;
+            piaId = baseItem.piaId;
+        }
+    }
+}

@@ -1,0 +1,27 @@
+namespace PelteDex.CommonFunctions.SiteDesigner.Settings
+{
+    public class Networkinterface : SettingsItem
+    {
+        /// <summary>
+        /// Copies the common fields from a generic item. A null base leaves all fields at their
+        /// defaults, and networkSettings is the same list instance as the base item's.
+        /// </summary>
+        public Networkinterface(SettingsItem baseItem)
+        {
+            if (baseItem is null)
+                return;
+            id = baseItem.id;
+            linkedId = baseItem.linkedId;
+            revision = baseItem.revision;
+            description = baseItem.description;
+            name = baseItem.name;
+            notes = baseItem.notes;
+            quantity = baseItem.quantity;
+            networkSettings = baseItem.networkSettings;
+            modelName = baseItem.modelName;
+            modelShortName = baseItem.modelShortName;
+            productVariantName = baseItem.productVariantName;
+            piaId = baseItem.piaId;
+        }
+    }
+}

@@ -1,0 +1,126 @@
+using log4net;
+using Microsoft.ApplicationInsights.Extensibility;
+using Newtonsoft.Json;
+using RestSharp;
+using System;
+using System.ComponentModel;
+using System.Reflection;
+using System.Threading.Tasks;
+using System.Timers;
+using TelnoBex.Classes;
+using TelnoBex.Functions;
+
+namespace PelteDex
+{
+   /// <summary>
+   /// Add-in wide constants and shared state: version strings, registry and folder names, product
+   /// API addresses, and the product cache with its refresh timer.
+   /// </summary>
+   public static class Global
+    {
+        public const string STR_VERSION = "6.21";
+        public const string STR_MAJOR_RELEASE = "3";
+        public const string STR_FONT = "Open Sans";
+        /// <summary>
+        /// Two-digit Revit release. GetReleaseYear adds 2000 to it, so "21" gives "2021". int.Parse
+        /// throws if this is not numeric.
+        /// </summary>
+        public const string STR_REVIT_VERSION = "21";
+        public static string registryPath = "SOFTWARE\\NorroVo\\AxisAddon";
+        public static string localFolder = "axis.v21.addin";
+        
+        /// <summary>
+        /// Static initialisers run once, when Global is first used.
+        /// </summary>
+        public static string apiProductsURL = GetApiProductsUrl();
+        public static string apiConfigURL = GetApiConfigUrl();
+
+        public static LocalCache LocalCache { get; set; }
+        /// <summary>
+        /// Only SetLocalCacheTimer assigns this, so code outside the assembly can read the timer
+        /// but not replace it.
+        /// </summary>
+        public static Timer LocalCacheTimer { get; private set; }
+
+        internal static void SetLocalCacheTimer(Timer timer)
+        {
+            LocalCacheTimer = timer;
+        }
+
+        internal static string GetApiProductsUrl()
+        {
+            string url = string.Empty;
+
+            return url;
+        }
+
+        internal static string GetApiConfigUrl()
+        {
+            string url = string.Empty;
+
+            return url;
+        }
+
+        internal static string GetReleaseYear()
+        {
+            System.Version version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
+            int intRevitYr = int.Parse(STR_REVIT_VERSION) + 2000;
+            string revitYr = intRevitYr.ToString();
+            return revitYr;
+        }
+        internal static string GetReleaseNumber()
+        {
+            System.Version version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
+            // Returns the release without the century, so "21" stays "21".
+            int intRevitYr = int.Parse(STR_REVIT_VERSION);
+            string revitYr = intRevitYr.ToString();
+            return revitYr;
+        }
+        internal static string GetFullVersion()
+        {
+            // Returns the assembly version in major.minor.build.revision form.
+            System.Version version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
+            string strVersion = version.ToString();
+            return strVersion;
+        }
+    }
+
+    public class MaxVideoResolutionItem
+    {
+        string text = string.Empty;
+        int value = 0;
+
+        public string Text { get => text; set => text = value; }
+        public int Value { get => value; set => this.value = value; }
+    }
+
+    public class Panoramics
+    {
+        public string value;
+        public override string ToString()
+        {
+            return value;
+        }
+    }
+
+    /// <summary>
+    /// LastUpdate is DateTime.MinValue until a refresh sets it. Products starts empty, not null.
+    /// UpdateTask is null until a refresh task is stored.
+    /// </summary>
+    public class LocalCache
+    {
+        private DateTime lastUpdate = DateTime.MinValue;
+        private bool isUpdating = false;
+        private BindingList<ProductNew> products = new BindingList<ProductNew>();
+        private Task updateTask = null;
+
+        public LocalCache()
+        {
+        }
+
+        public DateTime LastUpdate { get => lastUpdate; set => lastUpdate = value; }
+        public bool IsUpdating { get => isUpdating; set => isUpdating = value; }
+        public BindingList<ProductNew> Products { get => products; set => products = value; }
+        public Task UpdateTask { get => updateTask; set => updateTask = value; }
+    }
+}

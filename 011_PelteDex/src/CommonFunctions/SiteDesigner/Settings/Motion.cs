@@ -1,0 +1,31 @@
+namespace PelteDex.CommonFunctions.SiteDesigner.Settings
+{
+
+
+
+    /// <summary>
+    /// Motion recording settings with estimated bandwidth in kbit and estimated storage in GB.
+    /// </summary>
+    public class Motion
+
+    {
+
+        public double fps { get; set; }
+
+        public Resolution resolution { get; set; }
+
+        public double compression { get; set; }
+
+        public string scheduleId { get; set; }
+
+        public string videoEncoding { get; set; }
+
+        public double estimatedBandwidthKbit { get; set; }
+
+        public double estimatedStorageGB { get; set; }
+
+
+
+    }
+
+}

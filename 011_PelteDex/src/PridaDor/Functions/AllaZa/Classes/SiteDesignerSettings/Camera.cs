@@ -1,0 +1,47 @@
+using PelteDex.Classes.RevitExtensions;
+
+using Autodesk.Revit.DB;
+
+using Newtonsoft.Json;
+
+
+using ElementId = Autodesk.Revit.DB.ElementId;
+
+namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
+{
+    public class Camera : SettingsItem
+    {
+        /// <summary>
+        /// Builds a camera from a generic item read from settings. ElementId is not copied, and
+        /// recording stays null until set.
+        /// </summary>
+        public Camera(SettingsItem baseItem)
+        {
+            // A null base item leaves every field at its default.
+            if (baseItem == null) return;
+
+            id = baseItem.id;
+            linkedId = baseItem.linkedId;
+            revision = baseItem.revision;
+            description = baseItem.description;
+            name = baseItem.name;
+            notes = baseItem.notes;
+            quantity = baseItem.quantity;
+            networkSettings = baseItem.networkSettings;
+            modelName = baseItem.modelName;
+            modelShortName = baseItem.modelShortName;
+            productVariantName = baseItem.productVariantName;
+            piaId = baseItem.piaId;
+            // accessories and networkSettings are assigned by reference, so both objects share the
+            // same list and object.
+            accessories = baseItem.accessories;
+            environment = baseItem.environment;
+        }
+
+        /// <summary>
+        /// Gets or sets the value of recording
+        /// </summary>
+        [JsonProperty(Order = 100)]
+        public Recording? recording { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
+{
+
+    /// <summary>
+    /// One camera view at an installation point; index tells sensors apart.
+    /// </summary>
+    public class Imagesensor
+    {
+        public int index { get; set; }
+        public double targetDistance { get; set; }
+        public double targetHeight { get; set; }
+        public double rotation { get; set; }
+        public double horizontalFov { get; set; }
+        public bool corridorFormat { get; set; }
+        public double tiltAngle { get; set; }
+    }
+}

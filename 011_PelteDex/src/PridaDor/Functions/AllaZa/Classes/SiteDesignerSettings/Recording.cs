@@ -1,0 +1,17 @@
+namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
+{
+    public class Recording
+    {
+        public Continuous continuous { get; set; }
+        public Motion motion { get; set; }
+        /// <summary>
+        /// Typed as object, so any JSON shape is accepted as it is.
+        /// </summary>
+        public object live { get; set; }
+        public Storage storage { get; set; }
+        public Audio audio { get; set; }
+        public Zipstream zipstream { get; set; }
+        public string sensorType { get; set; }
+        public string scenario { get; set; }
+    }
+}
