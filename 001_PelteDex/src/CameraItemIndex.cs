@@ -10,9 +10,7 @@ using PelteDex.PridaDor.Functions.AllaZa.Classes.CameraItemInfo;
 using PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
 using PelteDex.RenraBex.RenraBex.Core.Utils;
 using PelteDex.RenraBex.Infrastructure.Logger;
-using PelteDex.Classes.JsonExtensions;
 using PelteDex.Classes.RevitExtensions;
-using PelteDex.PluginContext;
 using PelteDex.PluginSettings;
 
 /// <summary>
@@ -28,7 +26,7 @@ internal static class CameraItemIndex
     /// </summary>
     public static void SaveSettingsToDocument(UIDocument uidoc, SiteDesignerSettings settings)
     {
-        Settings.Load();
+        PelteDex.RenraBex.Settings.Load();
         try
         {
             using Transaction transaction = new Transaction(uidoc.Document, "Sync Settings to Revit");
@@ -139,7 +137,7 @@ internal static class CameraItemIndex
             // Only encoders whose stored ParentLinkId equals this controller's linkedId. Pairs
             // whose element is missing from the filtered list are dropped.
             var encodersForController = dict
-                .Where(kvp => kvp.Value.ParentLinkId == controller.linkedId && kvp.Value.ItemType == GlobalConstants.Encoder)
+                .Where(kvp => kvp.Value.ParentLinkId == controller.linkedId && kvp.Value.ItemType == "F8FF5F06-B614-4FA7-A6A2-D41AAEC51035")
                 .Select(kvp => new ElementInfoPair<ElementId, CameraItemInfo, Element>(kvp.Key, kvp.Value, exist_elements.FirstOrDefault(el => el.Id == kvp.Key)))
                 .Where(pair => pair.Item3 != null)
                 .ToList();

@@ -204,7 +204,7 @@ internal static class CameraPlacer
                 return false;
             }
 
-            var sdFamilyInstanceDictionary = CameraItemIndex.GetCameraParameters(uidoc, sdFamilyInstancesOnView.Select(x => x.Id).ToList(), null);
+            var sdFamilyInstanceDictionary = CameraItemIndex.ReadCameraItems(uidoc, sdFamilyInstancesOnView.Select(x => x.Id).ToList(), null);
 
             // An entry matches when its stored ElementId is unset or equals its own element id.
             // The second case skips instances whose stored data points at another element. Only
@@ -266,7 +266,7 @@ internal static class CameraPlacer
                 return false;
             }
 
-            var sdFamilyInstanceDictionary = CameraItemIndex.GetCameraParameters(uidoc, sdFamilyInstancesOnView.Select(x => x.Id).ToList(), null);
+            var sdFamilyInstanceDictionary = CameraItemIndex.ReadCameraItems(uidoc, sdFamilyInstancesOnView.Select(x => x.Id).ToList(), null);
 
             return sdFamilyInstanceDictionary.Any(x => x.Value?.SiteDesignerLinkId == item.linkedId && (!x.Value.ElementId.HasValue || x.Value.ElementId.Value == x.Key.GetValue()));
         }

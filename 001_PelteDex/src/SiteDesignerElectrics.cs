@@ -120,7 +120,7 @@ internal static class SiteDesignerElectrics
 
             // The lookup yields pairs of element id and item info. The info may be null, and every
             // filter below guards against that.
-            var itemInfos = CameraItemIndex.cvd(uiDocument, devices.Select(element => element.Id).ToList(), null);
+            var itemInfos = CameraItemIndex.ReadCameraItems(uiDocument, devices.Select(element => element.Id).ToList(), null);
             // Children are the panels whose ParentLinkId equals this controller's linkedId. The
             // ItemType test keeps other kinds of children out.
             var panels = itemInfos
@@ -178,7 +178,7 @@ internal static class SiteDesignerElectrics
                 return null;
             }
 
-            var itemInfos = CameraItemIndex.cvd(uiDocument, devices.Select(element => element.Id).ToList(), null);
+            var itemInfos = CameraItemIndex.ReadCameraItems(uiDocument, devices.Select(element => element.Id).ToList(), null);
             // The parent is matched on SiteDesignerLinkId, while children are found through
             // ParentLinkId equal to linkedId. Both keys have to stay consistent in the settings
             // data.
@@ -345,7 +345,7 @@ internal static class SiteDesignerElectrics
                 return;
             }
 
-            var itemInfos = CameraItemIndex.cvd(uiDocument, devices.Select(element => element.Id).ToList(), null);
+            var itemInfos = CameraItemIndex.ReadCameraItems(uiDocument, devices.Select(element => element.Id).ToList(), null);
             // Same pattern as for panels: cameras whose ParentLinkId equals this main unit's
             // linkedId and whose ItemType marks them as cameras.
             var cameras = itemInfos

@@ -35,7 +35,7 @@ internal static class CameraInfoLookup
     public static void SaveSettings(UIDocument doc, SiteDesignerSettings settingsModel)
     {
         // Uppdaterar locale med värden fron properties 
-        PelteDex.PluginSettings.Settings.Load();
+        PelteDex.RenraBex.Settings.Load();
         
         try
         {

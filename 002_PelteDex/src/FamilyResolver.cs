@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using log4net;
 using Autodesk.Revit.DB;
-using PelteDex.FenbeVos.Functions;
+using PelteDex.PridaDor.Functions;
 using PelteDex.RenraBex.RenraBex.Core.Utils;
 
 /// <summary>
@@ -279,7 +279,7 @@ internal static class FamilyResolver
 					continue;
 				}
 
-				long piaId = FenbeVo.GetPIAIDFromFamilySymbol(fs);
+				long piaId = AxisCamera.GetPIAIDFromFamilySymbol(fs);
 
 				if (piaId != 0)
 				{
@@ -335,7 +335,7 @@ internal static class FamilyResolver
 		}
 
 		var fullPath = Path.Combine(
-			IntegrityTracker.SanitizePath(baseTemp),
+			IntegrityTracker.CleanEnvironmentVariablePath(baseTemp),
 			"PelteDex",
 			"UpdatedRFA");
 
@@ -394,7 +394,7 @@ internal static class FamilyResolver
 			// "FamilyRenamed", while the event name keeps the underscore.
 			string operationName = typeof(FamilyResolver).FullName + " " + eventName.Replace("_", string.Empty);
 
-			Telemetry.Track(eventName2, operationName, properties, null);
+			Telemetry.TrackEvent(eventName2, operationName, properties, null);
 		}
 		catch (Exception) { }
 	}

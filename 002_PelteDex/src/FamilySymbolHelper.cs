@@ -1,6 +1,7 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using PelteDex.PridaDor.Functions.AllaZa.Classes;
+using SiteDesignerSettings = PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
 using PelteDex.RenraBex.RenraBex.Core.Utils;
 using PelteDex.RenraBex.Functions;
 using PelteDex.PluginSettings.Core.Enums;
@@ -64,7 +65,7 @@ internal static class FamilySymbolHelper
                 case DesignStandard.Dori:
                     text = "Spectrum";
                     break;
-                case DesignStandard.Pcvs:
+                case DesignStandard.Iec62676Standard2025:
                     text = "Revit";
                     break;
             }

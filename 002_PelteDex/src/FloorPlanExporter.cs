@@ -13,6 +13,7 @@ using Category = Autodesk.Revit.DB.Category;
 using Image = PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.Image;
 using PelteDex.PridaDor.Functions;
 using PelteDex.PridaDor.Functions.AllaZa.Classes;
+using JtBoundingBoxXyz = PelteDex.PridaDor.Functions.JtBoundingBoxXyz;
 using System.Drawing;
 using System.Drawing.Imaging;
 using static PelteDex.PridaDor.Functions.RevitFunctions.AxSiteDocGeneration.SiteDesignerHandlerExternalEvent;

@@ -68,7 +68,7 @@ internal static class ProductDownloader
             // Fallback to local JSON
             try
             {
-                var localFolder = PelteDex.PluginSettings.Settings.LocalFolder;
+                var localFolder = PelteDex.RenraBex.Settings.LocalFolder;
                 if (!localFolder.EndsWith(@"\"))
                     localFolder += @"\";
                 // The fallback copy is written before NormalizeCategories runs, so products loaded
@@ -99,7 +99,7 @@ internal static class ProductDownloader
     {
         // The container follows the UseAxisFileBlob setting; LoadLoadableProducts uses the same
         // rule.
-        var container = PelteDex.PluginSettings.Settings.UseAxisFileBlob ? "axisfileblob" : "syncfiles";
+        var container = PelteDex.RenraBex.Settings.UseAxisFileBlob ? "axisfileblob" : "syncfiles";
         var searchPath = GetStandardFolder();
 
         // Single call to GetProducts
@@ -117,7 +117,7 @@ internal static class ProductDownloader
         // A result of "Offline" or an empty string is not saved, so the last good local copy is
         // kept for the fallback path.
         if (finalList != @"Offline" && !string.IsNullOrEmpty(finalList))
-            TelnoBex.API.SaveJsonFile(finalList, PelteDex.PluginSettings.Settings.LocalFolder +
+            TelnoBex.API.SaveJsonFile(finalList, PelteDex.RenraBex.Settings.LocalFolder +
                                                    @"\" + PelteDex.Properties.Settings.Default.ProductsOnlineFile);
 
         // Normalization runs after saving, so the saved file holds the categories as returned by
@@ -128,7 +128,7 @@ internal static class ProductDownloader
         // entry.
         if (deBugged)
         {
-            Telemetry.LogToFile("Deep Debug", System.Reflection.MethodBase.GetCurrentMethod()?.DeclaringType?.FullName
+            Telemetry.TrackEvent("Deep Debug", System.Reflection.MethodBase.GetCurrentMethod()?.DeclaringType?.FullName
                                                             + "." + System.Reflection.MethodBase.GetCurrentMethod()?.Name, dDBG, null);
         }
         return new BindingList<ProductNew>(lstProductsAll);
@@ -144,7 +144,7 @@ internal static class ProductDownloader
         // becomes just "catalogs/".
         categoryPath = designStandard switch
         {
-            DesignStandard.Pcvs => @"pcvs/categories",
+            DesignStandard.Iec62676Standard2025 => @"pcvs/categories",
             DesignStandard.Dori => @"dori/categories",
             DesignStandard.DoriLegacy => string.Empty ,
             _ => string.Empty,
@@ -179,11 +179,11 @@ internal static class ProductDownloader
 
         try
         {
-            var container = PelteDex.PluginSettings.Settings.UseAxisFileBlob ? "axisfileblob" : "syncfiles";
+            var container = PelteDex.RenraBex.Settings.UseAxisFileBlob ? "axisfileblob" : "syncfiles";
             var searchPath = GetStandardFolder();
             // The loadable filter comes from the OnlyLoadableFamilies setting, not from a
             // parameter.
-            lstProductsAll = TelnoBex.PIAAPI.PIAAPI.GetProducts(ref dDict, container, searchPath, PelteDex.PluginSettings.Settings.OnlyLoadableFamilies, isUsaJob).ToList();
+            lstProductsAll = TelnoBex.PIAAPI.PIAAPI.GetProducts(ref dDict, container, searchPath, PelteDex.RenraBex.Settings.OnlyLoadableFamilies, isUsaJob).ToList();
             externalServerProducts = new BindingList<ProductNew>(lstProductsAll);
         }
         catch (Exception ex)
@@ -441,7 +441,7 @@ internal static class ProductDownloader
 
             integrityTracker.LogInfo($"Product Info: {prod?.Name ?? DialogMessages.NullValue}, System: {prod?.ProductSystem}");
 
-            var path = PelteDex.PluginSettings.Settings.LocalFolder;
+            var path = PelteDex.RenraBex.Settings.LocalFolder;
             var fullPath = Path.Combine(path,"Product_Files", prod.ProductSystem);
             // Example: with ProductSystem "S1" and Filename "F", the target is
             // LocalFolder\Product_Files\S1\F\S1. The files then go into folder ...\S1\F as S1.pln
@@ -535,7 +535,7 @@ internal static class ProductDownloader
         }
         else
         {
-            integrityTracker?.LogFileExistence(source, false, 0);
+            integrityTracker?.LogFileExistence(source, false, 0, null);
         }
         
         try

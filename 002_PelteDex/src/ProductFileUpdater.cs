@@ -29,7 +29,7 @@ internal static class ProductFileUpdater
             case DesignStandard.Dori:
                 standardFolder = StringTable.bwk(-1962664139);
                 break;
-            case DesignStandard.Pcvs:
+            case DesignStandard.Iec62676Standard2025:
                 standardFolder = StringTable.bwk(-1962664191);
                 break;
             // Any other standard gives an empty folder, which sends every path down the stripping

@@ -20,7 +20,7 @@ internal static class SettingsBuilder
     {
         // existingSettings may be null; every read below is null-conditional, so a first export
         // starts fresh.
-        SiteDesignerSettings existingSettings = CameraInfoLookup.cdn(uiDoc);
+        SiteDesignerSettings existingSettings = CameraInfoLookup.LoadSettings(uiDoc);
 
         SiteDesignerSettings settings = new()
         {

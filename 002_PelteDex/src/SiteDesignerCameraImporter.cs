@@ -1,6 +1,6 @@
-using PelteDex.FenbeVos.Functions;
-using PelteDex.FenbeVos.Functions.AllaZa.Classes.SiteDesignerSettings;
-using PelteDex.FenbeVos.Functions.AllaZa.Functions.SDSettings;
+using PelteDex.PridaDor.Functions;
+using PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
+using PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings;
 using PelteDex.RenraBex.RenraBex.Core.Utils;
 using PelteDex.RenraBex.Infrastructure.Logger;
 using Autodesk.Revit.DB;
@@ -8,8 +8,8 @@ using Autodesk.Revit.UI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Location = PelteDex.FenbeVos.Functions.AllaZa.Classes.SiteDesignerSettings.Location;
-using Map = PelteDex.FenbeVos.Functions.AllaZa.Classes.SiteDesignerSettings.Map;
+using Location = PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.Location;
+using Map = PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.Map;
 
 internal static class SiteDesignerCameraImporter
 {
@@ -43,12 +43,12 @@ internal static class SiteDesignerCameraImporter
                 .Where(app => app.Key == activeView.GenLevel.Id)
                 .SelectMany(app => app).ToList();
 
-            var allCamerasDict = new Dictionary<string, FenbeVo>();
+            var allCamerasDict = new Dictionary<string, AxisCamera>();
             var pacsWithCamera = new List<Physicalaccesscontroller>();
             var missingCamerasId = 0;
             foreach (var obj in allCameras)
             {
-                var cameraObj = new FenbeVo(obj);
+                var cameraObj = new AxisCamera(obj);
                 // Elements with a PIAID of 0 are skipped before any settings lookup.
                 if (cameraObj?.PIAID == 0)
                 {
@@ -139,7 +139,7 @@ internal static class SiteDesignerCameraImporter
     }
 
     private static Installationpoint CreateInstallationPoint(
-        FenbeVo cameraObj,
+        AxisCamera cameraObj,
         XYZ linkOrigin,
         string linkedRevitModelName,
         SettingsItem installationPointSettingsItem,
@@ -186,7 +186,7 @@ internal static class SiteDesignerCameraImporter
     private static void AddDoors(
         Map map,
         List<Physicalaccesscontroller> pacs,
-        Dictionary<string, FenbeVo> allCamera,
+        Dictionary<string, AxisCamera> allCamera,
         XYZ linkOrigin,
         ref int missingCamerasId)
     {

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using PelteDex.FenbeVos.Functions;
-using PelteDex.FenbeVos.Functions.AllaZa.Classes;
-using PelteDex.FenbeVos.Functions.AllaZa.Classes.CameraItemInfo;
-using PelteDex.FenbeVos.Functions.AllaZa.Classes.SiteDesignerSettings;
-using PelteDex.FenbeVos.Functions.AllaZa.Functions.SDSettings.SDCache;
+using PelteDex.PridaDor.Functions;
+using PelteDex.PridaDor.Functions.AllaZa.Classes;
+using PelteDex.PridaDor.Functions.AllaZa.Classes.CameraItemInfo;
+using PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
+using PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache;
 using PelteDex.Classes.RevitExtensions;
 using DevExpress.XtraEditors;
 using Autodesk.Revit.UI;
@@ -34,7 +34,7 @@ internal static class SiteDesignerHelpers
         // Keeps only top-level instances. Nested family members (non-null SuperComponent) are left
         // out, so a device inside another family is neither counted nor imported on its own.
         var primaryElements = elements
-            .Where(x => FenbeVo.IsZenneRia(x as FamilyInstance))
+            .Where(x => AxisCamera.IsZenneRia(x as FamilyInstance))
             .Where(x => (x as FamilyInstance).SuperComponent == null)
             .ToList();
 
@@ -70,7 +70,7 @@ internal static class SiteDesignerHelpers
 
         // Settings are stored only after the import and export have finished. If either throws,
         // nothing is stored.
-        uiDocument.StoreInformationRoomLevel(familyTypes);
+        CameraInfoLookup.SaveSettings(uiDocument, familyTypes);
 
         if (progressReporter != null)
             progressReporter.ReportCompleted();
@@ -175,25 +175,25 @@ internal static class SiteDesignerHelpers
     public static Schema GetSchema(Document doc)
     {
         // The schema comes from the document, and is defined there if it does not already exist.
-        Schema schemaStore = doc.GetSchemaOrDefine();
+        Schema schemaStore = CameraInfoLookup.GetOrCreateSchema(doc);
         return schemaStore;
     }
 
     public static Dictionary<ElementId, CameraItemInfo> GetCameraItemInfos(UIDocument uiDocument, List<ElementId> cameraLevelIds, Transaction transaction)
     {
-        var cameraInformationFromStore = uiDocument.GetCameraStoreInformation(cameraLevelIds, transaction);
+        var cameraInformationFromStore = CameraInfoLookup.ReadCameraInfos(uiDocument, cameraLevelIds, transaction);
         return cameraInformationFromStore;
     }
 
     public static CameraItemInfo GetCameraItemInfo(UIDocument uiDocument, ElementId levelId)
     {
-        var cameraInformationFromStore = uiDocument.GetCameraStoreInformation(levelId);
+        var cameraInformationFromStore = CameraInfoLookup.ReadCameraInfo(uiDocument, levelId);
         return cameraInformationFromStore;
     }
 
     public static void SaveCameraItemInfo(Document document, Schema schemaStore, ElementId levelId, string xmlInformation)
     {
-        document.SetCameraStoreInformation(schemaStore, levelId, xmlInformation);
+        CameraInfoLookup.WriteCameraInfo(document, schemaStore, levelId, xmlInformation);
     }
 
     /// <summary>
@@ -201,7 +201,7 @@ internal static class SiteDesignerHelpers
     /// </summary>
     public static void SaveCameraItemInfo(Document document, Schema schemaStore, ElementId levelId, string xmlInformation, string username, string password)
     {
-        document.SetCameraStoreInformation(schemaStore, levelId, xmlInformation, username, password);
+        CameraInfoLookup.WriteCameraInfo(document, schemaStore, levelId, xmlInformation, username, password);
     }
 
     /// <summary>
@@ -209,18 +209,18 @@ internal static class SiteDesignerHelpers
     /// </summary>
     public static void ResetStorage(UIDocument uiDocument)
     {
-        uiDocument.RemoveStoreForDocument();
+        CameraInfoLookup.EraseSettingsSchema(uiDocument);
     }
 
     public static void StoreSettings(UIDocument uiDocument, SiteDesignerSettings settings)
     {
-        uiDocument.StoreInformationRoomLevel(settings);
+        CameraInfoLookup.SaveSettings(uiDocument, settings);
     }
 
     internal static SiteDesignerSettings LoadSettings(UIDocument uiDocument)
     {
         // The settings are read from the per-document cache, not rebuilt from the model.
-        var cachedDocument = uiDocument.GetCacheDocumentRoomLevel();
+        var cachedDocument = CameraInfoLookup.LoadSettings(uiDocument);
         return cachedDocument;
     }
 }

@@ -2,7 +2,6 @@ using PelteDex.PridaDor.Functions;
 using PelteDex.PridaDor.Functions.AllaZa.Classes;
 using PelteDex.PridaDor.Functions.AllaZa.Classes.CameraItemInfo;
 using PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
-using PelteDex.PridaDor.Functions.AllaZa.Functions.AxisExportedSettingsProcessor.Functions;
 using PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings;
 using PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache;
 using PelteDex.Classes.RevitExtensions;
@@ -62,7 +61,7 @@ internal static class SiteDesignerImporter
             if (orphanedCount > 0)
             {
                 Logger.Info($"  Total orphaned settings cleared on import: {orphanedCount}");
-                log.AddEntry(SDImportExportLogItemType.Information,
+                log.AddEntry(SDImportExportLogItemType.Info,
                     $"Cleared {orphanedCount} settings linked to deleted devices", 0);
             }
         }
@@ -89,7 +88,7 @@ internal static class SiteDesignerImporter
             // is still processed.
             try
             {
-                var itemInfo = CameraInfoLookup.GetCameraItemInfo(uiDoc, element.Id);
+                var itemInfo = CameraInfoLookup.ReadCameraInfo(uiDoc, element.Id);
 
                 if (itemInfo != null)
                 {
@@ -122,7 +121,7 @@ internal static class SiteDesignerImporter
             Logger.Debug($"  PIAID: {cam.PIAID}");
             // The log entry is written before the PIAID check, so skipped elements appear in the
             // log too.
-            log.AddEntry(SDImportExportLogItemType.Information, $"Processing element {element.Id}{element.Name}", 0);
+            log.AddEntry(SDImportExportLogItemType.Info, $"Processing element {element.Id}{element.Name}", 0);
 
             if (progressReporter != null)
             {
@@ -205,7 +204,7 @@ internal static class SiteDesignerImporter
         // the key is "item_0000_abc-123".
         var currentItem = savedImportSettings?.Settings?.items?.All?.Where(i => i.linkedId == $"item_0000_{cameraInstance.UniqueId}").FirstOrDefault();
         
-        var cameraItemInfo = CameraInfoLookup.GetCameraItemInfo(uiDoc, cameraInstance.Id);
+        var cameraItemInfo = CameraInfoLookup.ReadCameraInfo(uiDoc, cameraInstance.Id);
 
         // Stored info that names a different element is dropped, so a copied element does not take
         // over the original's saved item.
@@ -307,7 +306,7 @@ internal static class SiteDesignerImporter
 
         if (storedItem == null)
         {
-            var cameraItemInfo = CameraInfoLookup.GetCameraItemInfo(uiDoc, ((Autodesk.Revit.DB.Element)cameraInstance).Id);
+            var cameraItemInfo = CameraInfoLookup.ReadCameraInfo(uiDoc, ((Autodesk.Revit.DB.Element)cameraInstance).Id);
 
             if (cameraItemInfo != null && cameraItemInfo.ElementId.HasValue && 
                     cameraItemInfo.ElementId.Value != ((Autodesk.Revit.DB.Element)cameraInstance).Id.GetValue())
@@ -411,7 +410,7 @@ internal static class SiteDesignerImporter
                 case UnitType.SensorUnit:
                     // The sensor is attached through the parent link stored on the element.
                     // Without that link it is not added anywhere.
-                    var sensorCameraItemInfo = CameraInfoLookup.GetCameraItemInfo(
+                    var sensorCameraItemInfo = CameraInfoLookup.ReadCameraInfo(
                         uiDoc, 
                         ((Autodesk.Revit.DB.Element)cameraInstance).Id
                     );
@@ -582,7 +581,7 @@ internal static class SiteDesignerImporter
 
         if (progressReporter != null)
         {
-            progressReporter.Initialize(total);
+            progressReporter.Initialize(total, 0);
         }
 
         int idx = 0;

@@ -22,6 +22,7 @@ internal static class SerializerConfig
 		} }
 	};
 }
+#if false // another version of ImportExportLog: the one built is 001_PelteDex/src/ImportExportLog.cs
 internal sealed class ImportExportLog
 {
 	public ExportStatus status;
@@ -43,3 +44,4 @@ internal sealed class ImportExportLog
 		});
 	}
 }
+#endif

@@ -8,8 +8,9 @@ using System.Threading.Tasks;
 using TelnoBex.Classes;
 using TelnoBex.PIAAPI.Classes.DataSource;
 using TelnoBex.PIAAPI.Classes.DataSourceInfo;
-using TelnoBex.PIAAPI.Classes.DataSourcePropertyGroupInfo;
+using TelnoBex.ZALTAVEX.Classes.DataSourcePropertyGroupInfo;
 using RestSharp;
+using Properties = TelnoBex.PIAAPI.Classes.DataSourceInfo.Properties;
 
 internal static class ApiClient
 {

@@ -1,4 +1,4 @@
-using TelnoBex.PIAAPI.Classes;
+using DataSourceInfo = TelnoBex.PIAAPI.Classes.DataSourceInfo;
 using Newtonsoft.Json;
 using System;
 

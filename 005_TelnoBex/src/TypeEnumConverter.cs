@@ -1,4 +1,4 @@
-using TelnoBex.PIAAPI.Classes;
+using DataSource = TelnoBex.PIAAPI.Classes.DataSource;
 using Newtonsoft.Json;
 using System;
 

@@ -132,7 +132,7 @@ namespace PelteDex
             // Inside this delegate GetCurrentMethod reports the anonymous method, not OnStartup. A
             // null part concatenates as an empty string.
             MethodBase? currentMethod1 = MethodBase.GetCurrentMethod();
-            Telemetry.bly("Could not locate PrimaryFont.ttf at " + fileInfo.FullName, (currentMethod1 != null ? currentMethod1.DeclaringType?.FullName : (string) null) + "::" + (System.Reflection.MethodBase.GetCurrentMethod()?.Name), additionalData);
+            Telemetry.TrackEvent("Could not locate PrimaryFont.ttf at " + fileInfo.FullName, (currentMethod1 != null ? currentMethod1.DeclaringType?.FullName : (string) null) + "::" + (System.Reflection.MethodBase.GetCurrentMethod()?.Name), additionalData, null);
             myLogger.Error((object) ("Could not locate PrimaryFont.ttf at " + fileInfo.FullName));
           }
           DXFontRepository.Instance.GetFonts();
@@ -147,19 +147,19 @@ namespace PelteDex
       {
         performanceTracker.Measure("Setting up telemetry", delegate
         {
-          Telemetry.blh = "login";
-          Telemetry.bli = this.Application.ControlledApplication.VersionNumber;
-          Telemetry.blj = this.Application.ControlledApplication.VersionName;
-          Telemetry.blk = Assembly.GetExecutingAssembly().GetName().Version.ToString();
+          Telemetry.CustomPropertyOne = "login";
+          Telemetry.CustomPropertyTwo = this.Application.ControlledApplication.VersionNumber;
+          Telemetry.CustomPropertyThree = this.Application.ControlledApplication.VersionName;
+          Telemetry.CustomPropertyFour = Assembly.GetExecutingAssembly().GetName().Version.ToString();
           MethodBase? currentMethod2 = MethodBase.GetCurrentMethod();
-          Telemetry.bly("Revit document has been opened by selected user", (currentMethod2 != null ? currentMethod2.DeclaringType?.FullName : (string) null) + "::" + (System.Reflection.MethodBase.GetCurrentMethod()?.Name));
+          Telemetry.TrackEvent("Revit document has been opened by selected user", (currentMethod2 != null ? currentMethod2.DeclaringType?.FullName : (string) null) + "::" + (System.Reflection.MethodBase.GetCurrentMethod()?.Name), null, null);
           AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(this.OnAppDomainUnhandledException);
           TaskScheduler.UnobservedTaskException += delegate(object a, UnobservedTaskExceptionEventArgs args)
           {
             MethodBase? currentMethod3 = MethodBase.GetCurrentMethod();
             string str = (currentMethod3 != null ? currentMethod3.DeclaringType?.FullName : (string) null) + "::" + (System.Reflection.MethodBase.GetCurrentMethod()?.Name);
             Exception exception = args.Exception;
-            Telemetry.bma(str, exception);
+            Telemetry.TrackException(str, exception);
           };
         });
       }
@@ -409,15 +409,15 @@ namespace PelteDex
     private void OnUnobservedTaskException(object? sender, UnobservedTaskExceptionEventArgs e)
     {
       MethodBase? currentMethod = MethodBase.GetCurrentMethod();
-      Telemetry.bma((currentMethod?.DeclaringType?.FullName) + "::" + (System.Reflection.MethodBase.GetCurrentMethod()?.Name), e.Exception);
+      Telemetry.TrackException((currentMethod?.DeclaringType?.FullName) + "::" + (System.Reflection.MethodBase.GetCurrentMethod()?.Name), e.Exception);
     }
 
     private void OnAppDomainUnhandledException(object? sender, UnhandledExceptionEventArgs e)
     {
-      // ExceptionObject need not be an Exception. In that case a null is passed to bma.
+      // ExceptionObject need not be an Exception. In that case a null is passed to TrackException.
       Exception exception = e.ExceptionObject as Exception;
       MethodBase? currentMethod = MethodBase.GetCurrentMethod();
-      Telemetry.bma((currentMethod?.DeclaringType?.FullName) + "::" + (System.Reflection.MethodBase.GetCurrentMethod()?.Name), exception);
+      Telemetry.TrackException((currentMethod?.DeclaringType?.FullName) + "::" + (System.Reflection.MethodBase.GetCurrentMethod()?.Name), exception);
     }
 
     public override void OnShutdown()

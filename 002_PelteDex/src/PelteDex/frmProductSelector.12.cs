@@ -19,8 +19,6 @@ using System.Collections;
 using System.Globalization;
 using System.Threading;
 using System.Threading.Tasks;
-using SharedFunctionsHelpers;
-using PelteDex.PresetClasses;
 using DevExpress.XtraBars;
 
 namespace PelteDex

@@ -45,7 +45,7 @@ namespace PelteDex
             BonusSkins.Register();
             UserLookAndFeel.Default.SetSkinStyle("Watercolor Twilight Blue");
             UserLookAndFeel.Default.SkinMaskColor = System.Drawing.Color.FromArgb(255, 204, 51);
-            SkinImageColorizer.Default = new AxisProductBrowser.MainThemeColorizer();
+            SkinImageColorizer.Default = new PelteDex.RenraBex.MainThemeColorizer();
 
             // The selector is started standalone, with both constructor arguments null.
             Application.Run(new frmProductSelector(null, null));

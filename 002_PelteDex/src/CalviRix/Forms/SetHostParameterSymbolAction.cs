@@ -3,7 +3,8 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using PelteDex.CalviRix.Forms.FamilyManager;
 using PelteDex.Classes.RevitExtensions;
-using TelnoBex.Extensions;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace CalviRix.Forms;
 /// <summary>

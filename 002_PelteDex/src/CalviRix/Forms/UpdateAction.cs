@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using PelteDex.CalviRix.Forms.FamilyManager.Configurations;
 using Autodesk.Revit.UI;
 using DevExpress.XtraEditors;
 using Autodesk.Revit.DB;
@@ -152,7 +151,7 @@ public class UpdateAction : FamilyManagerActionBase
             SourcePath += Path.DirectorySeparatorChar;
         }
 
-        string result = file.FullName[SourcePath.Length..];
+        string result = file.FullName.Substring(SourcePath.Length);
         return result;
     }
 

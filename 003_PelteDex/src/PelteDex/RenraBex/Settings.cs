@@ -414,11 +414,11 @@ namespace PelteDex.RenraBex
               {
                      // What gets written depends on RegisterBase's handling of the Settings type.
                      // Global.registryPath is the key for both Save and Load.
-                     RegisterBase.Save(typeof(Settings), Global.registryPath);
+                     RegisterBase.SaveSettingsToRegistry(typeof(Settings), Global.registryPath);
               }
               public static void Load()
               {
-                     RegisterBase.Load(typeof(Settings), Global.registryPath);
+                     RegisterBase.LoadSettingsFromRegistry(typeof(Settings), Global.registryPath);
               }
        }
 

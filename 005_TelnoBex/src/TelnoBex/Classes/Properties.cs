@@ -1,4 +1,3 @@
-using Axis.Constants;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -5,8 +5,7 @@ using TelnoBex.PIAAPI.API;
 using TelnoBex.PIAAPI.Classes;
 using TelnoBex.PIAAPI.Classes.DataSource;
 using TelnoBex.PIAAPI.Classes.DataSourceInfo;
-using TelnoBex.PIAAPI.Classes.DataSourcePropertyGroupInfo;
-using TelnoBex.PIAAPI.Resources;
+using TelnoBex.ZALTAVEX.Classes.DataSourcePropertyGroupInfo;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -14,6 +13,8 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using Category = TelnoBex.PIAAPI.Classes.DataSource.Category;
 using Item = TelnoBex.PIAAPI.Classes.DataSource.Item;
+using Properties = TelnoBex.PIAAPI.Classes.DataSourceInfo.Properties;
+using Property = TelnoBex.PIAAPI.Classes.DataSource.Property;
 
 namespace TelnoBex.PIAAPI
 {

@@ -1,6 +1,7 @@
 using Autodesk.Revit.DB;
 using PelteDex.CalviRix.Class.Extensions;
 using PelteDex.Classes.RevitExtensions;
+using PelteDex.PridaDor.Functions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -76,7 +77,7 @@ namespace PelteDex.FenbeVos.Functions
                 // once and the tilt falls back to 0 radians.
                 if (_fovTilt == null)
                 {
-                    if (HelperFunctions.CheckForParameter("Tilt", FamilyInstance.ParametersMap))
+                    if (PridaDor.Functions.HelperFunctions.CheckForParameter("Tilt", FamilyInstance.ParametersMap))
                     {
                         if (FamilyInstance.ParametersMap.Contains("Tilt"))
                         {
@@ -255,7 +256,7 @@ namespace PelteDex.FenbeVos.Functions
 
         private void SetupResolutionGuides()
         {
-            if (HelperFunctions.CheckForParameter("Max_Distance_to_which_object_can_be_seen",
+            if (PridaDor.Functions.HelperFunctions.CheckForParameter("Max_Distance_to_which_object_can_be_seen",
                     FamilyInstance.ParametersMap))
             {
                 // In this layout a single Max guide carries the whole range.
@@ -268,7 +269,7 @@ namespace PelteDex.FenbeVos.Functions
                 });
                 _fovVersion = 1;
             }
-            else if (HelperFunctions.CheckForParameter(ParameterNameSetDetectMin, FamilyInstance.ParametersMap))
+            else if (PridaDor.Functions.HelperFunctions.CheckForParameter(ParameterNameSetDetectMin, FamilyInstance.ParametersMap))
             {
                 var detect = new ResolutionGuide
                 {
@@ -375,19 +376,19 @@ namespace PelteDex.FenbeVos.Functions
                 // each time, which produces duplicates.
                 if (_fovHorisontalAngle == 0 && !_paramsNotFound)
                 {
-                    if (HelperFunctions.CheckForParameter("Horizontal_Field_of_View", FamilyInstance.ParametersMap))
+                    if (PridaDor.Functions.HelperFunctions.CheckForParameter("Horizontal_Field_of_View", FamilyInstance.ParametersMap))
                     {
                         // Alternative parameter names are tried in this order, and the first one
                         // present wins.
                         _fovHorisontalAngle =
                             FamilyInstance.LookupParameter("Horizontal_Field_of_View").AsDouble();
                     }
-                    else if (HelperFunctions.CheckForParameter("Horiz_FOV__d", FamilyInstance.ParametersMap))
+                    else if (PridaDor.Functions.HelperFunctions.CheckForParameter("Horiz_FOV__d", FamilyInstance.ParametersMap))
                     {
                         _fovHorisontalAngle =
                             FamilyInstance.LookupParameter("Horiz_FOV__d").AsDouble();
                     }
-                    else if (HelperFunctions.CheckForParameter("Horizontal_FoV___d", FamilyInstance.ParametersMap))
+                    else if (PridaDor.Functions.HelperFunctions.CheckForParameter("Horizontal_FoV___d", FamilyInstance.ParametersMap))
                     {
                         _fovHorisontalAngle =
                             FamilyInstance.LookupParameter("Horizontal_FoV___d").AsDouble();
@@ -410,7 +411,7 @@ namespace PelteDex.FenbeVos.Functions
                 // stays 0.
                 if (_fovVerticalAngle == 0 && !_paramsNotFound)
                 {
-                    if (HelperFunctions.CheckForParameter("Vertical_FoV___d", FamilyInstance.ParametersMap))
+                    if (PridaDor.Functions.HelperFunctions.CheckForParameter("Vertical_FoV___d", FamilyInstance.ParametersMap))
                     {
                         _fovVerticalAngle =
                             FamilyInstance.LookupParameter("Vertical_FoV___d").AsDouble();
@@ -430,7 +431,7 @@ namespace PelteDex.FenbeVos.Functions
             {
                 if (_fovDistance == 0 && !_paramsNotFound)
                 {
-                    if (HelperFunctions.CheckForParameter("FOV_Distance", FamilyInstance.ParametersMap))
+                    if (PridaDor.Functions.HelperFunctions.CheckForParameter("FOV_Distance", FamilyInstance.ParametersMap))
                     {
                         _fovDistance = FamilyInstance.LookupParameter("FOV_Distance").AsDouble();
                     }
@@ -449,7 +450,7 @@ namespace PelteDex.FenbeVos.Functions
             {
                 if (_verticalResolution == 0 && !_paramsNotFound)
                 {
-                    if (HelperFunctions.CheckForParameter("Vertical_Resolution", FamilyInstance.ParametersMap))
+                    if (PridaDor.Functions.HelperFunctions.CheckForParameter("Vertical_Resolution", FamilyInstance.ParametersMap))
                     {
                         _verticalResolution = FamilyInstance.LookupParameter("Vertical_Resolution").AsInteger();
                     }
@@ -468,7 +469,7 @@ namespace PelteDex.FenbeVos.Functions
             {
                 if (_horizontalResolution == 0 && !_paramsNotFound)
                 {
-                    if (HelperFunctions.CheckForParameter("Horizontal_Resolution", FamilyInstance.ParametersMap))
+                    if (PridaDor.Functions.HelperFunctions.CheckForParameter("Horizontal_Resolution", FamilyInstance.ParametersMap))
                     {
                         _horizontalResolution = FamilyInstance.LookupParameter("Horizontal_Resolution").AsInteger();
                     }
@@ -493,7 +494,7 @@ namespace PelteDex.FenbeVos.Functions
             {
                 if (_distanceToObject == 0 && !_paramsNotFound)
                 {
-                    if (HelperFunctions.CheckForParameter("Distance_to_Object",
+                    if (PridaDor.Functions.HelperFunctions.CheckForParameter("Distance_to_Object",
                             FamilyInstance.ParametersMap))
                     {
                         _distanceToObject =
@@ -517,7 +518,7 @@ namespace PelteDex.FenbeVos.Functions
             {
                 if (_width == 0 && !_paramsNotFound)
                 {
-                    if (HelperFunctions.CheckForParameter("Shape_Width", FamilyInstance.ParametersMap))
+                    if (PridaDor.Functions.HelperFunctions.CheckForParameter("Shape_Width", FamilyInstance.ParametersMap))
                     {
                         _width = FamilyInstance.LookupParameter("Shape_Width").AsDouble();
                     }
@@ -538,7 +539,7 @@ namespace PelteDex.FenbeVos.Functions
             {
                 if (_height == 0 && !_paramsNotFound)
                 {
-                    if (HelperFunctions.CheckForParameter("Shape_Height", FamilyInstance.ParametersMap))
+                    if (PridaDor.Functions.HelperFunctions.CheckForParameter("Shape_Height", FamilyInstance.ParametersMap))
                     {
                         _height = FamilyInstance.LookupParameter("Shape_Height").AsDouble();
                     }
@@ -560,7 +561,7 @@ namespace PelteDex.FenbeVos.Functions
             {
                 if (_corridorFormat == null)
                 {
-                    if (HelperFunctions.CheckForParameter("Corridor_Format", FamilyInstance.ParametersMap))
+                    if (PridaDor.Functions.HelperFunctions.CheckForParameter("Corridor_Format", FamilyInstance.ParametersMap))
                     {
                         // Any nonzero integer value reads as true.
                         _corridorFormat = Convert.ToBoolean(FamilyInstance.LookupParameter("Corridor_Format").AsInteger());

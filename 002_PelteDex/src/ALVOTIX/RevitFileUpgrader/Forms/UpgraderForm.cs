@@ -8,7 +8,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using PelteDex.CalviRix.Class.Extensions;
 using CalviRix;
-using Microsoft.IdentityModel.Tokens;
 using Application = System.Windows.Forms.Application;
 using CheckBox = System.Windows.Forms.CheckBox;
 using Exception = System.Exception;
@@ -845,7 +844,7 @@ public class UpgraderForm : Form
         {
             // An empty list, which means no source family was found, is reported as a missing
             // source file.
-            if (!familyParameters.IsNullOrEmpty())
+            if (familyParameters?.Count > 0)
             {
                 foreach (var param in familyParameters)
                 {

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using AirWatchDashboard.Models;
 using PelteDex.CalviRix.Class.Extensions;
 using Icon =System.Drawing.Icon;
 

@@ -6,7 +6,6 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using PelteDex.PridaDor.Functions;
-using PelteDex.Classes.ResourceManagement;
 using PelteDex.Classes.RevitExtensions;
 using log4net;
 using System;
@@ -36,7 +35,7 @@ namespace PelteDex.Features.CollisionDetection
 
             log4net.ILog log = log4net.LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
             log.Info("Hide Collision Detection");
-            Telemetry.LogFunction("Hide Collision Detection", MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + "." + MethodBase.GetCurrentMethod()?.Name);
+            Telemetry.TrackPageView("Hide Collision Detection", MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + "." + MethodBase.GetCurrentMethod()?.Name);
 
             // These two lists default to every camera's overlays in the view. They are replaced
             // below only when a camera selection exists.
@@ -44,7 +43,7 @@ namespace PelteDex.Features.CollisionDetection
             var directShapeElementIds = document.GetCollisionDetectionDirectShapesIds(_revitViews);
 
             var selectedElements = new List<Autodesk.Revit.DB.Element>();
-            selectedElements = HelperFunctions.GetSelectedAxisCamerasNoPick(_doc);
+            selectedElements = HelperFunctions.GetSelectedPridaDorNoPick(_doc);
             // A null or empty selection keeps the view-wide lists, so running with nothing
             // selected hides all overlays.
             if(selectedElements != null && selectedElements.Count > 0)

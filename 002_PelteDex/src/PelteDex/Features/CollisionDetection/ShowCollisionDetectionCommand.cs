@@ -6,7 +6,6 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using PelteDex.PridaDor.Functions;
-using PelteDex.Classes.ResourceManagement;
 using PelteDex.Classes.RevitExtensions;
 using log4net;
 using System;
@@ -36,7 +35,7 @@ namespace PelteDex.Features.CollisionDetection
 
             log4net.ILog log = log4net.LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
             log.Info("Show Collision Detection");
-            Telemetry.LogFunction("Show Collision Detection", MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + "." + MethodBase.GetCurrentMethod()?.Name);
+            Telemetry.TrackPageView("Show Collision Detection", MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + "." + MethodBase.GetCurrentMethod()?.Name);
 
             // This cast is null for any view that is not a plan. It decides below whether direct
             // shapes may be unhidden.
@@ -50,7 +49,7 @@ namespace PelteDex.Features.CollisionDetection
                 var directShapeElementIds = document.GetHiddenCollisionDetectionDirectShapesIds(_revitViews);
 
                 var selectedElements = new List<Autodesk.Revit.DB.Element>();
-                selectedElements = HelperFunctions.GetSelectedAxisCamerasNoPick(_doc);
+                selectedElements = HelperFunctions.GetSelectedPridaDorNoPick(_doc);
                 // A null or empty selection keeps the view-wide hidden lists.
                 if (selectedElements != null && selectedElements.Count > 0)
                 {

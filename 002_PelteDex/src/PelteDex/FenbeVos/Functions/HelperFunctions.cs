@@ -1,4 +1,3 @@
-using PelteDex.FenbeVos.Commands.v25_3;
 using log4net;
 using DevExpress.Skins;
 using DevExpress.Utils.Svg;

@@ -10,8 +10,6 @@ namespace PelteDex.PridaDor.Functions
     using System.Linq;
     using Autodesk.Revit.DB;
     using Autodesk.Revit.DB.ExtensibleStorage;
-    using TelnoBex.Classes.Common;
-    using TelnoBex.Tools;
     using ProductNew = TelnoBex.Classes.ProductNew;
 
     /// <summary>

@@ -1,7 +1,6 @@
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using PelteDex.PridaDor.Functions.AllaZa.Functions;
-using PelteDex.RenraBex.Utils;
 using Autodesk.Revit.DB.Structure;
 using log4net;
 

@@ -1,7 +1,6 @@
 using PelteDex.CalviRix.Class;
 using CalviRix.Class.Extensions;
 using CalviRix.Forms;
-using CalviRix.Properties;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -47,7 +46,7 @@ public class AddParameterCommandNew : ExternalCommand
 			var log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 			const string eventName = "<event name>";
 			log.Info(eventName);
-			Telemetry.Show2(eventName, MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + Strings.Dot + MethodBase.GetCurrentMethod()?.Name, null, null);
+			Telemetry.TrackEvent(eventName, MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + "." + MethodBase.GetCurrentMethod()?.Name, null, null);
 
 			// The definition file is read once here and handed to the dialog, so the dialog works
 			// against this file rather than looking it up itself.

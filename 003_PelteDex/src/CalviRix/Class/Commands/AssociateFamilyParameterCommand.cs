@@ -1,6 +1,5 @@
 using PelteDex.CalviRix.Class;
 using CalviRix.Forms;
-using CalviRix.Properties;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -39,7 +38,7 @@ public class AssociateFamilyParameterCommand : ExternalCommand
 			var log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 			const string eventName = "<event name>";
 			log.Info(eventName);
-			Telemetry.Show2(eventName, MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + Strings.Dot + MethodBase.GetCurrentMethod()?.Name, null, null);
+			Telemetry.TrackEvent(eventName, MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + "." + MethodBase.GetCurrentMethod()?.Name, null, null);
 
 			var form = new frmAssociateFamilyParameter();
 			var res = form.ShowDialog();

@@ -1,6 +1,5 @@
 using PelteDex.CalviRix.Class;
 using CalviRix.Forms;
-using CalviRix.Properties;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI;
 using RevitToolkit.External;

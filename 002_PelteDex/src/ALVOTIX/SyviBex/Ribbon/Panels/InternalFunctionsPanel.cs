@@ -1,7 +1,5 @@
-using ALVOTIX.SyviBex.Ribbon.Class;
 using Autodesk.Revit.UI;
 using CalviRix.Class.Commands;
-using CalviRix.Class.System;
 using Newtonsoft.Json;
 using System;
 using System.Reflection;

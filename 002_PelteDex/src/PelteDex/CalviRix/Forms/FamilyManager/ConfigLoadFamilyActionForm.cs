@@ -9,7 +9,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using CalviRix.Class.Extensions;
 using DevExpress.XtraEditors.DXErrorProvider;
-using CalviRix.Class.Models.HMBI;
 
 namespace PelteDex.CalviRix.Forms.FamilyManager
 {

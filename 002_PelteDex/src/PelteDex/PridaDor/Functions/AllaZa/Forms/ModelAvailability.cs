@@ -1,7 +1,5 @@
 using System.Windows.Forms;
-using PelteDex.PridaDor.Functions.AllaZa.DataProcessing;
 using PelteDex.PridaDor.Functions.AllaZa.Functions;
-using PelteDex.RenraBex.Utils;
 using Autodesk.Revit.UI.Events;
 using Autodesk.Revit.UI;
 using DevExpress.Utils;
@@ -11,11 +9,8 @@ using DevExpress.XtraLayout;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using Autodesk.Revit.DB;
-using TelnoBex.Utils.Transaction;
 using DevExpress.XtraSplashScreen;
-using PelteDex.AxisWareHouse.Services;
 using log4net;
-using PelteDex.ExtensionMethods;
 
 namespace PelteDex.PridaDor.Functions.AllaZa.Forms
 {

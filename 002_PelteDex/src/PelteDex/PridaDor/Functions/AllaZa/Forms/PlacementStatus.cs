@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using PelteDex.PridaDor.Functions.AllaZa.DataProcessing;
 using Autodesk.Revit.UI.Events;
 using Autodesk.Revit.UI;
 using DevExpress.Utils;
@@ -8,11 +7,8 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraLayout;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
-using PelteDex.RenraBex.Utils;
 using Autodesk.Revit.DB;
 using PelteDex.PridaDor.Functions.AllaZa.Functions;
-using TelnoBex.Utils.Transaction;
-using PelteDex.AxisWareHouse.Services;
 using DevExpress.XtraSplashScreen;
 using log4net;
 

@@ -48,7 +48,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.CameraItemInfo
             CultureInfo.CurrentCulture = new CultureInfo("en-US");
 
             // A JSON value of null gives back null rather than an object.
-            var result = JsonConvert.DeserializeObject<CameraItemInfo>(json, JsonConfig.DefaultJsonSettings);
+            var result = JsonConvert.DeserializeObject<CameraItemInfo>(json, JsonConfig.SerializerSettings);
 
             CultureInfo.CurrentCulture = cultureBackup;
 

@@ -112,9 +112,9 @@ public class SiteDesignerData
             return null;
         }
         string json = System.IO.File.ReadAllText(path);
-        // Deserializes with JsonConfig.DefaultJsonSettings, not with the serializer settings used
+        // Deserializes with JsonConfig.SerializerSettings, not with the serializer settings used
         // by ToJson.
-        var siteDesignerData = Newtonsoft.Json.JsonConvert.DeserializeObject<SiteDesignerData>(json, JsonConfig.DefaultJsonSettings);
+        var siteDesignerData = Newtonsoft.Json.JsonConvert.DeserializeObject<SiteDesignerData>(json, JsonConfig.SerializerSettings);
         System.Globalization.CultureInfo.CurrentCulture = Culture;
         return siteDesignerData;
     }
@@ -122,6 +122,6 @@ public class SiteDesignerData
     /// <summary>
     /// Does not change the culture, unlike Load.
     /// </summary>
-    public static SiteDesignerData FromJson(string json) => Newtonsoft.Json.JsonConvert.DeserializeObject<SiteDesignerData>(json, JsonConfig.DefaultJsonSettings);
+    public static SiteDesignerData FromJson(string json) => Newtonsoft.Json.JsonConvert.DeserializeObject<SiteDesignerData>(json, JsonConfig.SerializerSettings);
     #endregion
 }

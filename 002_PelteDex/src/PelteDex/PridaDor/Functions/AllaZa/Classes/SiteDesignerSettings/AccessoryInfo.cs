@@ -1,6 +1,5 @@
 using Autodesk.Revit.DB;
 using PelteDex.Classes.RevitExtensions;
-using TelnoBex.Revit;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

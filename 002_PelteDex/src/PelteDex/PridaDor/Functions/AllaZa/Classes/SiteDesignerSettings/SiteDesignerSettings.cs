@@ -528,7 +528,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         /// <returns><see cref="SiteDesignerSettings"/></returns>
         public static SiteDesignerSettings Load(string path)
         {
-            // Plugin settings are loaded first, apparently because JsonConfig.DefaultJsonSettings
+            // Plugin settings are loaded first, apparently because JsonConfig.SerializerSettings
             // relies on them.
             PelteDex.PluginSettings.Settings.Load();
 
@@ -546,7 +546,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             }
 
             string result = File.ReadAllText(path);
-            var sds = JsonConvert.DeserializeObject<SiteDesignerSettings>(result, JsonConfig.DefaultJsonSettings);
+            var sds = JsonConvert.DeserializeObject<SiteDesignerSettings>(result, JsonConfig.SerializerSettings);
 
             CultureInfo.CurrentCulture = originalCulture;
 
@@ -580,7 +580,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                 var response = client.ExecuteAsync(request).GetAwaiter().GetResult();
                 // A network, HTTP or parse failure is swallowed and gives null. Callers must treat
                 // null as "not found or unavailable".
-                sds = JsonConvert.DeserializeObject<SiteDesignerSettings>(response.Content, JsonConfig.DefaultJsonSettings);
+                sds = JsonConvert.DeserializeObject<SiteDesignerSettings>(response.Content, JsonConfig.SerializerSettings);
             }
             catch (System.Exception)
             {
@@ -601,7 +601,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             // Used to define a culturally correct datetime formatter
             CultureInfo originalCulture = CultureInfo.CurrentCulture;
             CultureInfo.CurrentCulture = new CultureInfo("en-US");
-            SiteDesignerSettings result = JsonConvert.DeserializeObject<SiteDesignerSettings>(json, JsonConfig.DefaultJsonSettings);
+            SiteDesignerSettings result = JsonConvert.DeserializeObject<SiteDesignerSettings>(json, JsonConfig.SerializerSettings);
             CultureInfo.CurrentCulture = originalCulture;
             return result;
         }
@@ -677,7 +677,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         /// </summary>
         /// <param name="cam">The cam.</param>
         /// <returns>A name with a parsed number.</returns>
-        public static string GetCameraName(FenbeVo cam)
+        public static string GetCameraName(AxisCamera cam)
         {
             string result = "FenbeVo";
             string tempName = string.Empty;

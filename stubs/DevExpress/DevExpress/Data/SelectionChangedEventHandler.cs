@@ -1,0 +1,6 @@
+// Stand-in for DevExpress.Data.SelectionChangedEventHandler.
+using System;
+namespace DevExpress.Data
+{
+    public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
+}

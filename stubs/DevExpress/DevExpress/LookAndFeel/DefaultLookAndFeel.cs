@@ -1,0 +1,12 @@
+// Stand-in for DevExpress.LookAndFeel.DefaultLookAndFeel (designer component exposing UserLookAndFeel.Default).
+using System.ComponentModel;
+
+namespace DevExpress.LookAndFeel
+{
+    public class DefaultLookAndFeel : Component
+    {
+        public DefaultLookAndFeel() { }
+        public DefaultLookAndFeel(IContainer container) { container?.Add(this); }
+        public UserLookAndFeel LookAndFeel => UserLookAndFeel.Default;
+    }
+}

@@ -1,0 +1,20 @@
+// Stand-in for DevExpress.Utils.AppearanceOptions (which appearance settings are in use).
+namespace DevExpress.Utils
+{
+    public class AppearanceOptions
+    {
+        public bool UseFont { get; set; }
+        public bool UseForeColor { get; set; }
+        public bool UseBackColor { get; set; }
+        public bool UseBorderColor { get; set; }
+        public bool UseTextOptions { get; set; }
+        public bool UseImage { get; set; }
+
+        public void Assign(AppearanceOptions source)
+        {
+            if (source == null) return;
+            UseFont = source.UseFont; UseForeColor = source.UseForeColor; UseBackColor = source.UseBackColor;
+            UseBorderColor = source.UseBorderColor; UseTextOptions = source.UseTextOptions; UseImage = source.UseImage;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for DevExpress.Utils.KeyShortcut (a keyboard shortcut).
+using System.Windows.Forms;
+
+namespace DevExpress.Utils
+{
+    public class KeyShortcut
+    {
+        public static readonly KeyShortcut Empty = new KeyShortcut(Keys.None);
+
+        public KeyShortcut() : this(Keys.None) { }
+        public KeyShortcut(Keys key) { Key = key; }
+
+        public Keys Key { get; }
+        public bool IsExist => Key != Keys.None;
+
+        public override string ToString() => Key == Keys.None ? string.Empty : Key.ToString();
+    }
+}

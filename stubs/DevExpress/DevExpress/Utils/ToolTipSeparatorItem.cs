@@ -1,0 +1,7 @@
+// Stand-in for DevExpress.Utils.ToolTipSeparatorItem.
+namespace DevExpress.Utils
+{
+    public class ToolTipSeparatorItem : BaseToolTipItem
+    {
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in for DevExpress.Utils.WordWrap.
+namespace DevExpress.Utils
+{
+    public enum WordWrap { Default, NoWrap, Wrap }
+}

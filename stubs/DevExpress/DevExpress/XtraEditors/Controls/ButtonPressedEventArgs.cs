@@ -1,0 +1,13 @@
+// Stand-in for DevExpress.XtraEditors.Controls.ButtonPressedEventArgs / ButtonPressedEventHandler.
+using System;
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public class ButtonPressedEventArgs : EventArgs
+    {
+        public ButtonPressedEventArgs(EditorButton button) { Button = button; }
+        public EditorButton Button { get; }
+    }
+
+    public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
+}

@@ -1,0 +1,14 @@
+// Stand-in for DevExpress.XtraEditors.Controls.ChangingEventArgs / ChangingEventHandler (cancelable edit value change).
+using System.ComponentModel;
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public class ChangingEventArgs : CancelEventArgs
+    {
+        public ChangingEventArgs(object oldValue, object newValue) { OldValue = oldValue; NewValue = newValue; }
+        public object OldValue { get; }
+        public object NewValue { get; set; }
+    }
+
+    public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
+}

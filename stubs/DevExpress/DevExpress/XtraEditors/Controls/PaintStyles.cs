@@ -1,0 +1,5 @@
+// Stand-in for DevExpress.XtraEditors.Controls.PaintStyles.
+namespace DevExpress.XtraEditors.Controls
+{
+    public enum PaintStyles { Default, Light }
+}

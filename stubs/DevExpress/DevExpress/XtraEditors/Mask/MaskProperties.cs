@@ -1,0 +1,15 @@
+// Stand-in for DevExpress.XtraEditors.Mask.MaskProperties (legacy mask settings of a text editor).
+namespace DevExpress.XtraEditors.Mask
+{
+    public class MaskProperties
+    {
+        public MaskType MaskType { get; set; }
+        public string EditMask { get; set; } = string.Empty;
+        public bool UseMaskAsDisplayFormat { get; set; }
+        public bool BeepOnError { get; set; }
+        public bool IgnoreMaskBlank { get; set; } = true;
+        public bool SaveLiteral { get; set; } = true;
+        public bool ShowPlaceHolders { get; set; } = true;
+        public char PlaceHolder { get; set; } = '_';
+    }
+}

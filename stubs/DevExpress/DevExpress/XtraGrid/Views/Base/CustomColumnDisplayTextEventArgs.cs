@@ -1,0 +1,16 @@
+// Stand-in for DevExpress.XtraGrid.Views.Base.CustomColumnDisplayTextEventArgs: lets a handler change the text a cell shows.
+using System;
+using DevExpress.XtraGrid.Columns;
+namespace DevExpress.XtraGrid.Views.Base
+{
+    public class CustomColumnDisplayTextEventArgs : EventArgs
+    {
+        public CustomColumnDisplayTextEventArgs(GridColumn column, object value, string displayText, int listSourceRowIndex) { Column = column; Value = value; DisplayText = displayText; ListSourceRowIndex = listSourceRowIndex; }
+        public GridColumn Column { get; }
+        public object Value { get; }
+        public string DisplayText { get; set; }
+        public int ListSourceRowIndex { get; }
+        public int GroupRowHandle => 0;
+        public bool IsForGroupRow => false;
+    }
+}

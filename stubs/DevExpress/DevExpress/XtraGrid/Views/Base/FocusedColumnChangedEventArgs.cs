@@ -1,0 +1,12 @@
+// Stand-in for DevExpress.XtraGrid.Views.Base.FocusedColumnChangedEventArgs: old and new focused column.
+using System;
+using DevExpress.XtraGrid.Columns;
+namespace DevExpress.XtraGrid.Views.Base
+{
+    public class FocusedColumnChangedEventArgs : EventArgs
+    {
+        public FocusedColumnChangedEventArgs(GridColumn prevFocusedColumn, GridColumn focusedColumn) { PrevFocusedColumn = prevFocusedColumn; FocusedColumn = focusedColumn; }
+        public GridColumn PrevFocusedColumn { get; }
+        public GridColumn FocusedColumn { get; }
+    }
+}

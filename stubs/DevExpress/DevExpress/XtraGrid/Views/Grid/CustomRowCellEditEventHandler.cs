@@ -1,0 +1,6 @@
+// Stand-in for DevExpress.XtraGrid.Views.Grid.CustomRowCellEditEventHandler.
+using System;
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public delegate void CustomRowCellEditEventHandler(object sender, CustomRowCellEditEventArgs e);
+}

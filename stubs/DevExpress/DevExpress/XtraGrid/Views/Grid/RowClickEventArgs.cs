@@ -1,0 +1,12 @@
+// Stand-in for DevExpress.XtraGrid.Views.Grid.RowClickEventArgs: the mouse event and the clicked row.
+using System;
+using System.Windows.Forms;
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public class RowClickEventArgs : MouseEventArgs
+    {
+        public RowClickEventArgs(MouseEventArgs e, int rowHandle) : base(e.Button, e.Clicks, e.X, e.Y, e.Delta) { RowHandle = rowHandle; }
+        public int RowHandle { get; }
+        public bool Handled { get; set; }
+    }
+}

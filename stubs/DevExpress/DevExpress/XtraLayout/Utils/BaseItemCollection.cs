@@ -1,0 +1,13 @@
+// Stand-in for DevExpress.XtraLayout.Utils.BaseItemCollection: a list of layout items.
+using System.Collections.ObjectModel;
+using System.Linq;
+
+namespace DevExpress.XtraLayout.Utils
+{
+    public class BaseItemCollection : Collection<BaseLayoutItem>
+    {
+        public BaseLayoutItem FindByName(string name) => this.FirstOrDefault(i => i.Name == name);
+        public BaseLayoutItem this[string name] => FindByName(name);
+        public int ItemCount => Count;
+    }
+}

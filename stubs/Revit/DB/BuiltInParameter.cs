@@ -1,0 +1,26 @@
+// Stand-in for Autodesk.Revit.DB.BuiltInParameter: only the built-in parameters the add-in uses.
+namespace Autodesk.Revit.DB
+{
+    public enum BuiltInParameter
+    {
+        INVALID = -1,
+        ALL_MODEL_INSTANCE_COMMENTS = -1001001,
+        BASEPOINT_EASTWEST_PARAM = -1001002,
+        BASEPOINT_ELEVATION_PARAM = -1001003,
+        BASEPOINT_NORTHSOUTH_PARAM = -1001004,
+        FUNCTION_PARAM = -1001005,
+        INSTANCE_ELEVATION_PARAM = -1001006,
+        INSTANCE_FREE_HOST_OFFSET_PARAM = -1001007,
+        MODEL_GRAPHICS_STYLE = -1001008,
+        SYMBOL_FAMILY_NAME_PARAM = -1001009,
+        SYMBOL_NAME_PARAM = -1001010,
+        ELEM_FAMILY_PARAM = -1001011,
+        ELEM_TYPE_PARAM = -1001012,
+        ELEM_FAMILY_AND_TYPE_PARAM = -1001013,
+        ELEM_CATEGORY_PARAM = -1001014,
+        FAMILY_LEVEL_PARAM = -1001015,
+        VIEW_NAME = -1001016,
+        LEVEL_ELEV = -1001017,
+        ALL_MODEL_MARK = -1001018,
+    }
+}

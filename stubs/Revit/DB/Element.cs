@@ -1,0 +1,148 @@
+// Stand-in for Autodesk.Revit.DB.Element: an element of the in-memory model (id, name, category,
+// location, pinned state, parameters, extensible-storage entities). Changes are reported to the
+// owning Document so that transactions can run the registered updaters.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB.ExtensibleStorage;
+
+namespace Autodesk.Revit.DB
+{
+    public class Element : IDisposable
+    {
+        private string name = string.Empty;
+        private bool pinned;
+        private Location location;
+        internal readonly List<Parameter> parameterList = new List<Parameter>();
+        internal readonly Dictionary<Guid, Entity> entities = new Dictionary<Guid, Entity>();
+        internal bool deleted;
+
+        protected internal Element() { }
+
+        public Document Document { get; internal set; }
+        public ElementId Id { get; internal set; } = ElementId.InvalidElementId;
+        public string UniqueId { get; internal set; } = Guid.NewGuid().ToString();
+        public bool IsValidObject { get { return !deleted; } }
+
+        public virtual string Name
+        {
+            get { return name; }
+            set { name = value ?? string.Empty; Touch(false); }
+        }
+
+        public Category Category { get; internal set; }
+
+        public virtual Location Location
+        {
+            get { return location; }
+            internal set { location = value; if (value != null) value.Owner = this; }
+        }
+
+        public bool Pinned
+        {
+            get { return pinned; }
+            set { pinned = value; Touch(false); }
+        }
+
+        public ElementId LevelId { get; internal set; } = ElementId.InvalidElementId;
+        public ElementId OwnerViewId { get; internal set; } = ElementId.InvalidElementId;
+        internal ElementId TypeId { get; set; } = ElementId.InvalidElementId;
+
+        public ElementId GetTypeId() { return TypeId; }
+
+        public ParameterSet Parameters
+        {
+            get { var set = new ParameterSet(); foreach (var p in parameterList) set.Insert(p); return set; }
+        }
+
+        public ParameterMap ParametersMap
+        {
+            get { var map = new ParameterMap(); foreach (var p in parameterList) if (!map.Contains(p.Definition.Name)) map.Insert(p.Definition.Name, p); return map; }
+        }
+
+        public IList<Parameter> GetOrderedParameters() { return parameterList.ToList(); }
+
+        public IList<Parameter> GetParameters(string name)
+        {
+            return parameterList.Where(p => p.Definition.Name == name).ToList();
+        }
+
+        public Parameter LookupParameter(string name)
+        {
+            return parameterList.FirstOrDefault(p => p.Definition.Name == name);
+        }
+
+        public Parameter get_Parameter(BuiltInParameter parameterId)
+        {
+            var p = parameterList.FirstOrDefault(x => (x.Definition as InternalDefinition)?.BuiltInParameter == parameterId);
+            return p ?? BuiltInParameterValue(parameterId);
+        }
+
+        public Parameter get_Parameter(Guid guid)
+        {
+            return parameterList.FirstOrDefault(x => x.IsShared && x.GUID == guid);
+        }
+
+        public Parameter get_Parameter(Definition definition)
+        {
+            return definition == null ? null : parameterList.FirstOrDefault(x => x.Definition.Name == definition.Name);
+        }
+
+        // Built-in parameters answered from the element's own state (read-only views).
+        internal virtual Parameter BuiltInParameterValue(BuiltInParameter parameterId) { return null; }
+
+        // Adds a parameter (or returns the existing one of that name).
+        internal Parameter AddParameter(string name, StorageType storageType, BuiltInParameter builtIn = BuiltInParameter.INVALID)
+        {
+            var existing = LookupParameter(name);
+            if (existing != null) return existing;
+            var p = new Parameter(this, builtIn == BuiltInParameter.INVALID ? new InternalDefinition(name, storageType) : new InternalDefinition(name, storageType, builtIn));
+            parameterList.Add(p);
+            return p;
+        }
+
+        public virtual BoundingBoxXYZ get_BoundingBox(View view)
+        {
+            var lp = Location as LocationPoint;
+            if (lp == null) return null;
+            return new BoundingBoxXYZ { Min = lp.Point, Max = lp.Point };
+        }
+
+        public Entity GetEntity(Schema schema)
+        {
+            Entity e;
+            return schema != null && entities.TryGetValue(schema.GUID, out e) ? new Entity(e) : new Entity();
+        }
+
+        public void SetEntity(Entity entity)
+        {
+            if (entity?.Schema == null) throw new ArgumentException("The entity is not valid.");
+            entities[entity.Schema.GUID] = new Entity(entity);
+            Touch(false);
+        }
+
+        public bool DeleteEntity(Schema schema)
+        {
+            bool removed = schema != null && entities.Remove(schema.GUID);
+            if (removed) Touch(false);
+            return removed;
+        }
+
+        public IList<Guid> GetEntitySchemaGuids() { return entities.Keys.ToList(); }
+
+        // Reports a change of this element to its document's open transaction.
+        internal void Touch(bool geometry)
+        {
+            Document?.NoteModified(this, geometry);
+        }
+
+        public static ChangeType GetChangeTypeAny() { return new ChangeType(ChangeType.Kind.Any); }
+        public static ChangeType GetChangeTypeGeometry() { return new ChangeType(ChangeType.Kind.Geometry); }
+        public static ChangeType GetChangeTypeElementAddition() { return new ChangeType(ChangeType.Kind.Addition); }
+        public static ChangeType GetChangeTypeElementDeletion() { return new ChangeType(ChangeType.Kind.Deletion); }
+        public static ChangeType GetChangeTypeParameter(ElementId parameterId) { return new ChangeType(ChangeType.Kind.Parameter); }
+        public static ChangeType GetChangeTypeParameter(Parameter parameter) { return new ChangeType(ChangeType.Kind.Parameter); }
+
+        public void Dispose() { }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for Autodesk.Revit.DB.Events.DocumentClosingEventArgs.
+namespace Autodesk.Revit.DB.Events
+{
+    public class DocumentClosingEventArgs : RevitAPIEventArgs
+    {
+        internal DocumentClosingEventArgs(Document document) { Document = document; }
+
+        public Document Document { get; }
+        public int DocumentId { get { return Document.DocumentId; } }
+    }
+}

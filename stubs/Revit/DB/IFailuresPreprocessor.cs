@@ -1,0 +1,8 @@
+// Stand-in for Autodesk.Revit.DB.IFailuresPreprocessor.
+namespace Autodesk.Revit.DB
+{
+    public interface IFailuresPreprocessor
+    {
+        FailureProcessingResult PreprocessFailures(FailuresAccessor failuresAccessor);
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for Autodesk.Revit.DB.ViewPlan: a plan view of a level.
+namespace Autodesk.Revit.DB
+{
+    public class ViewPlan : View
+    {
+        protected internal ViewPlan() { ViewType = ViewType.FloorPlan; }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for Autodesk.Revit.Exceptions.ArgumentException.
+namespace Autodesk.Revit.Exceptions
+{
+    public class ArgumentException : ApplicationException
+    {
+        public ArgumentException() { }
+        public ArgumentException(string message) : base(message) { }
+    }
+}
