@@ -7,7 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
-using Autodesk.Revit.ApplicationServices;
+using Application = Autodesk.Revit.ApplicationServices.Application;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 

@@ -5,6 +5,8 @@ using PelteDex.PridaDor.Functions;
 using PelteDex.PridaDor.Functions.AllaZa;
 using PelteDex.PridaDor.Functions.AllaZa.Classes;
 using PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings;
+using SiteDesignerSettings = PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
+using SDCache = PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache;
 using PelteDex.Classes.RevitExtensions;
 using System;
 using System.Collections.Generic;
@@ -302,7 +304,7 @@ internal static class AccessoryPlacer {
                     // id is indexed again.
                     if (symbolIndices.FirstOrDefault(i => i.GetLabel() == nsymbol!.Name && i.GetElementId() == parameter.AsElementId()) == null) {
                         // decide
-                        var currentSymbolIsModification = currentSymbol.Family.Name.ToLowerInvariant().Contains(SiteDesignerConstants.MODIFICATION_FAMILY_CHECK_STRING);
+                        var currentSymbolIsModification = currentSymbol.Family.Name.ToLowerInvariant().Contains(MODIFICATION_CHECK_STRING);
                         // Types from families whose lowercased name contains the modification
                         // check string are left out of the index.
                         if (!currentSymbolIsModification) {

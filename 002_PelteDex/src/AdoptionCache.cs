@@ -25,7 +25,7 @@ internal sealed class AdoptionCache : IDesignStandardAdoption
     /// </summary>
     /// <param name="document">The Revit document to analyze</param>
     /// <returns>Dictionary of Family id -> AdoptionResult</returns>
-    public Dictionary<ElementId, DesignStandardAdoptionResult> AnalyzeDocumentFamilies(Document document)
+    public Dictionary<ElementId, DesignStandardAdoptionResult> GetAllAdoptionResults(Document document)
     {
         if (document == null) return new Dictionary<ElementId, DesignStandardAdoptionResult>();
 
@@ -438,7 +438,7 @@ internal sealed class AdoptionCache : IDesignStandardAdoption
             DocumentDesignStandard = DetectDesignStandard(document)
         };
 
-        var allResults = AnalyzeDocumentFamilies(document);
+        var allResults = GetAllAdoptionResults(document);
 
         // Groups by name, not id. For example, two entries both named "Camera" count as 1 here but
         // as 2 in PlacedProducts plus UnplacedProducts.
@@ -584,7 +584,7 @@ internal sealed class AdoptionCache : IDesignStandardAdoption
             if (isDoriFamily)
                 result.FamilyDesignStandard = DesignStandard.Dori;
             else
-                result.FamilyDesignStandard = DesignStandard.Pcvs;
+                result.FamilyDesignStandard = DesignStandard.Iec62676Standard2025;
 
             // Determine adoption need from the document and family standards
             result.NeedsAdoption = NeedsAdoption(documentDesignStandard, result.FamilyDesignStandard, isDoriFamily, isPcvsFamily, out string reason);
@@ -632,7 +632,7 @@ internal sealed class AdoptionCache : IDesignStandardAdoption
             {
                 // Any other document standard, such as None, falls through to false for every
                 // family.
-                if(documentDesignStandard == DesignStandard.Pcvs)
+                if(documentDesignStandard == DesignStandard.Iec62676Standard2025)
                 {
                     if (isDoriFamily)
                     {
@@ -712,7 +712,7 @@ internal sealed class AdoptionCache : IDesignStandardAdoption
             bool isDoriFamily = !isPcvsFamily;
 
             if (isPcvsFamily)
-                result.FamilyDesignStandard = DesignStandard.Pcvs;
+                result.FamilyDesignStandard = DesignStandard.Iec62676Standard2025;
             else
                 result.FamilyDesignStandard = DesignStandard.Dori;
 

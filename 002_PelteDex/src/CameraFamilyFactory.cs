@@ -1,12 +1,10 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using Autodesk.Revit.UI;
-using PelteDex.PridaDor.CommandCommon;
 using PelteDex.PridaDor.Functions;
 using PelteDex.PridaDor.Functions.AllaZa.Classes;
 using PelteDex.PridaDor.Functions.AllaZa.Classes.CameraItemInfo;
 using PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
-using PelteDex.PridaDor.Functions.AllaZa.Classes.Windows;
 using PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings;
 using PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache;
 using PelteDex.RenraBex.RenraBex.Core.Utils;
@@ -14,7 +12,6 @@ using PelteDex.RenraBex.Infrastructure.Logger;
 using PelteDex.Classes;
 using PelteDex.Classes.RevitExtensions;
 using TelnoBex.Classes;
-using TelnoBex.Functions.ProductBrowser;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -254,7 +251,7 @@ internal static class CameraFamilyFactory
                                     FamilyParameter parameter = familyManager.get_Parameter(entry.GetLabel());
                                     if (parameter != null)
                                     {
-                                        familyManager.Set(parameter, new ElementId(entry.GetAccessoryInfo().GetTypeId()));
+                                        familyManager.Set(parameter, new ElementId(entry.GetAccessoryInfo().GetAccessoryId()));
                                     }
                                 }
                             }
@@ -271,7 +268,7 @@ internal static class CameraFamilyFactory
                     }
                 }
 
-                familyDocument.LoadFamily(uiDoc.Document, new PelteDex.FamilyLoadOptions());
+                familyDocument.LoadFamily(uiDoc.Document, new CalviRix.Class.FamilyLoadOptions());
             }
             catch (Exception)
             {
@@ -1163,7 +1160,7 @@ internal static class CameraFamilyFactory
     private static FamilyInstance PlaceNewInstance(UIDocument uiDoc, SiteDesignerSettings settings, SettingsItem item, List<ProductNew> redisProducts, List<ProductNew> localProducts, string productSystem, Family accessoryFamily, ref ImportExportLog2 log, ref List<SettingsGroup> groups, Action beforePlacement, Action afterPlacement, double height)
     {
         PelteDex.PluginSettings.Settings.Load();
-        if (PelteDex.PluginSettings.Settings.OfflineMode)
+        if (PelteDex.RenraBex.Settings.OfflineMode)
         {
             return null;
         }
@@ -1274,7 +1271,7 @@ internal static class CameraFamilyFactory
     internal static FamilyInstance CreateCameraInstanceAtPoint(UIDocument uiDoc, SiteDesignerSettings settings, SettingsItem item, XYZ point, List<ProductNew> redisProducts, List<ProductNew> localProducts, string productSystem, Family accessoryFamily, ref ImportExportLog2 log, ref List<SettingsGroup> groups)
     {
         PelteDex.PluginSettings.Settings.Load();
-        if (PelteDex.PluginSettings.Settings.OfflineMode)
+        if (PelteDex.RenraBex.Settings.OfflineMode)
         {
             return null;
         }

@@ -16,7 +16,6 @@ using PelteDex.PridaDor.Functions.AllaZa.Classes;
 using JtBoundingBoxXyz = PelteDex.PridaDor.Functions.JtBoundingBoxXyz;
 using System.Drawing;
 using System.Drawing.Imaging;
-using static PelteDex.PridaDor.Functions.RevitFunctions.AxSiteDocGeneration.SiteDesignerHandlerExternalEvent;
 
 internal static class FloorPlanExporter
 {

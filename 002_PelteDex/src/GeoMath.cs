@@ -1,4 +1,3 @@
-using PelteDex.RenraBex.RenraBex.Core.Models;
 using Autodesk.Revit.DB;
 using System;
 using System.Linq;

@@ -1,6 +1,5 @@
 using PelteDex;
 using PelteDex.CommonFunctions;
-using PelteDex.SuperSelect.ViewModel;
 using TelnoBex;
 using TelnoBex.Classes;
 using DevExpress.XtraEditors;
@@ -24,11 +23,9 @@ using DevExpress.XtraLayout;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraEditors.Repository;
-using PelteDex.Common;
 using PelteDex.PluginSettings;
 using PelteDex.RenraBex.RenraBex.Core.Utils;
 using PelteDex.RenraBex.RenraBex.Core.Constants;
-using PelteDex.SmartSync;
 using static PelteDex.RenraBex.RenraBex.Core.Constants.OperationMessages;
 using PelteDex.PluginSettings.Core.Enums;
 using PelteDex.RenraBex.Functions;

@@ -3,7 +3,6 @@ using Autodesk.Revit.UI;
 using PelteDex.CommonFunctions;
 using PelteDex.Properties;
 using AxisActions;
-using PelteDex.Functions;
 
 /// <summary>
 /// Each factory returns a PushButtonData whose internal name and class name are the same key, so

@@ -1,9 +1,9 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.UI;
-using PelteDex.FenbeVos.Functions;
-using PelteDex.FenbeVos.Functions.AllaZa.Classes.CameraItemInfo;
-using PelteDex.FenbeVos.Functions.AllaZa.Classes.SiteDesignerSettings;
+using PelteDex.PridaDor.Functions;
+using PelteDex.PridaDor.Functions.AllaZa.Classes.CameraItemInfo;
+using PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
 using PelteDex.Classes.RevitExtensions;
 using System;
 using System.Collections.Generic;
@@ -100,7 +100,7 @@ internal static class SiteDesignerApplier
                     BuiltInCategory.OST_SecurityDevices,
                     BuiltInCategory.OST_ElectricalEquipment
                 }, true)
-                .Where(e => FenbeVo.IsZenneRia(e as FamilyInstance))
+                .Where(e => AxisCamera.IsZenneRia(e as FamilyInstance))
                 .ToList();
 
             // With no candidate elements there is nothing to look up, so the method returns early
@@ -114,7 +114,7 @@ internal static class SiteDesignerApplier
             // Only elements whose symbol info is found and carries this item's linkedId as
             // ParentLinkId, with type "accesscontroller", become children. Entries whose element
             // id no longer resolves to a FamilyInstance are dropped.
-            var children = CameraInfoLookup.GetRevitSymbols(uiDocument, elements.Select(e => e.Id).ToList(), null)
+            var children = CameraInfoLookup.ReadCameraInfos(uiDocument, elements.Select(e => e.Id).ToList(), null)
                 .Where(kvp => kvp.Value != null && kvp.Value.ParentLinkId == item.linkedId && string.Equals(kvp.Value.ItemType, "accesscontroller", StringComparison.OrdinalIgnoreCase))
                 .Select(kvp => uiDocument.Document.GetElement(kvp.Key) as FamilyInstance)
                 .Where(fi => fi != null)
@@ -177,7 +177,7 @@ internal static class SiteDesignerApplier
                 BuiltInCategory.OST_ElectricalEquipment
             };
             var elements = uiDocument.Document.GetElements(categories, true)
-                .Where(e => FenbeVo.IsZenneRia(e as FamilyInstance))
+                .Where(e => AxisCamera.IsZenneRia(e as FamilyInstance))
                 .ToList();
 
             if (elements.Count == 0)
@@ -188,7 +188,7 @@ internal static class SiteDesignerApplier
 
             // This uses the same filter as the controller case, but requires ItemType "mainunit",
             // so a main unit gathers only main-unit children.
-            var children = CameraInfoLookup.GetRevitSymbols(uiDocument, elements.Select(e => e.Id).ToList(), null)
+            var children = CameraInfoLookup.ReadCameraInfos(uiDocument, elements.Select(e => e.Id).ToList(), null)
                 .Where(kvp => kvp.Value != null && kvp.Value.ParentLinkId == item.linkedId && string.Equals(kvp.Value.ItemType, "mainunit", StringComparison.OrdinalIgnoreCase))
                 .Select(kvp => uiDocument.Document.GetElement(kvp.Key) as FamilyInstance)
                 .Where(fi => fi != null)
@@ -223,12 +223,12 @@ internal static class SiteDesignerApplier
         {
             var categories = new List<BuiltInCategory> { BuiltInCategory.OST_SecurityDevices, BuiltInCategory.OST_ElectricalEquipment };
             var elements = uiDocument.Document.GetElements(categories, true)
-                .Where(e => FenbeVo.IsZenneRia(e as FamilyInstance))
+                .Where(e => AxisCamera.IsZenneRia(e as FamilyInstance))
                 .ToList();
 
             if (elements.Count == 0) return null;
 
-            var symbols = CameraInfoLookup.GetRevitSymbols(uiDocument, elements.Select(e => e.Id).ToList(), null);
+            var symbols = CameraInfoLookup.ReadCameraInfos(uiDocument, elements.Select(e => e.Id).ToList(), null);
             // Parents are matched on SiteDesignerLinkId, while children are matched on
             // ParentLinkId against item.linkedId. If several elements share the link id, the first
             // one in lookup order wins.

@@ -3,19 +3,19 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using TelnoBex.Classes;
-using PelteDex.TelvonexCameras.Functions;
-using PelteDex.TelvonexCameras.Functions.AllaZa.Classes;
+using PelteDex.PridaDor.Functions;
+using PelteDex.PridaDor.Functions.AllaZa.Classes;
 using PelteDex.Classes.RevitExtensions;
-using PelteDex.TelvonexProductBrowser.Infrastructure.Logger;
+using PelteDex.RenraBex.Infrastructure.Logger;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using PelteDex.TelvonexCameras.Functions.AllaZa.Classes.SiteDesignerSettings;
+using PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
 using DevExpress.XtraEditors;
 using DevExpress.XtraSplashScreen;
 
 internal static class SiteDesignerCameraPlacer
 {
-    private static readonly PelteDex.TelvonexProductBrowser.TelvonexProductBrowser.Core.Utils.ILogger Logger = new ProductSelectorLogger(typeof(SiteDesignerCameraPlacer));
+    private static readonly PelteDex.RenraBex.RenraBex.Core.Utils.ILogger Logger = new ProductSelectorLogger(typeof(SiteDesignerCameraPlacer));
 
     /// <summary>
     /// Revit stores lengths in feet, so 0.15 m becomes about 0.492 ft. This is both the gap between
@@ -35,7 +35,7 @@ internal static class SiteDesignerCameraPlacer
             // The item counts as a controller when its own link id matches one in the settings.
             bool isPacItem = pacs != null && pacs.Any(p => p.linkedId == processedItem.linkedId);
 
-            bool isCameraCanvas = (processedItem.ItemType ?? "").Equals(SiteDesignerProductName.Camera, StringComparison.OrdinalIgnoreCase);
+            bool isCameraCanvas = (processedItem.ItemType ?? "").Equals(HelperFunctions.STR_Camera, StringComparison.OrdinalIgnoreCase);
             if (!isPacItem && !isCameraCanvas) return;
 
             var pac = FindPacContext(processedItem, info);
@@ -62,7 +62,7 @@ internal static class SiteDesignerCameraPlacer
 
                 Logger.Info($"[PAC-CANVAS] Starting to create device {device.name ?? device.modelShortName} on canvas at position ({position.X}, {position.Y}, {position.Z})");
 
-                var createdInstance = CameraFamilyFactory.CreateTelvonexDeviceInstance(uiDoc, info, device, position, cameras, hashes, domain, family, ref importLog, ref groups);
+                var createdInstance = CameraFamilyFactory.CreateCameraInstanceAtPoint(uiDoc, info, device, position, cameras, hashes, domain, family, ref importLog, ref groups);
                 if (createdInstance != null)
                 {
                     SiteDesignerApplier.ApplySettings(uiDoc, device, createdInstance, info);
@@ -134,13 +134,13 @@ internal static class SiteDesignerCameraPlacer
         try
         {
             var searchCategories = new List<BuiltInCategory> { BuiltInCategory.OST_SecurityDevices, BuiltInCategory.OST_ElectricalEquipment };
-            var allTelvonexFamilyInstances = uiDoc.Document.GetElements(searchCategories, true).Where(x => TelvonexCamera.IsZenneRia(x as FamilyInstance)).ToList();
+            var allTelvonexFamilyInstances = uiDoc.Document.GetElements(searchCategories, true).Where(x => AxisCamera.IsZenneRia(x as FamilyInstance)).ToList();
 
             if (allTelvonexFamilyInstances.Count == 0) return false;
 
             // An element counts as placed only if its link id matches and any stored ElementId
             // equals the element's own id.
-            return CameraInfoLookup.cameraItemInfo(uiDoc, allTelvonexFamilyInstances.Select(x => x.Id).ToList(), null).Any(x => x.Value?.SiteDesignerLinkId == item.linkedId && (x.Value.ElementId == null || x.Value.ElementId == x.Key.GetValue()));
+            return CameraInfoLookup.ReadCameraInfos(uiDoc, allTelvonexFamilyInstances.Select(x => x.Id).ToList(), null).Any(x => x.Value?.SiteDesignerLinkId == item.linkedId && (x.Value.ElementId == null || x.Value.ElementId == x.Key.GetValue()));
         }
         catch (Exception ex)
         {

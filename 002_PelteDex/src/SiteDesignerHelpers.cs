@@ -128,12 +128,12 @@ internal static class SiteDesignerHelpers
 
     public static void ApplySettings(UIDocument uiDocument, SiteDesignerSettings familyTypes, ref ImportExportLog2 logger, SDProgressReporter progressReporter)
     {
-        uiDocument.UpdateElements(familyTypes, ref logger, progressReporter, Properties.Strings.SD_Import_Process_Title);
+        CameraFamilyFactory.ImportCameras(uiDocument, familyTypes, ref logger, progressReporter, Properties.Strings.SD_Import_Process_Title);
     }
 
-    public static void ApplySettings(UIDocument uiDocument, SiteDesignerSettings siteDesignerSettings, SettingsItem accessory, ref ImportExportLog2 logger, SDProgressReporter progressReporter, AccessoryImportInfo accessoryImportInfo)
+    public static void ApplySettings(UIDocument uiDocument, SiteDesignerSettings siteDesignerSettings, SettingsItem accessory, ref ImportExportLog2 logger, SDProgressReporter progressReporter, ImportMode accessoryImportInfo)
     {
-        uiDocument.UpdateElements(siteDesignerSettings, accessory, ref logger, progressReporter, accessoryImportInfo, Properties.Strings.SD_Import_T_Export_result_title_update);
+        CameraFamilyFactory.ImportCameras(uiDocument, siteDesignerSettings, accessory, ref logger, progressReporter, accessoryImportInfo, Properties.Strings.SD_Import_T_Export_result_title_update);
     }
 
     /// <summary>

@@ -111,7 +111,7 @@ internal static class SiteDesignerPlacer
                     continue;
 
                 Logger.Info($"Placing {element.name ?? element.modelShortName} at ({offsetPoint.X:F2}, {offsetPoint.Y:F2}, {offsetPoint.Z:F2})");
-                FamilyInstance linkedElement = CameraFamilyFactory.CreateElementInExistingFamily(uiDocument, settings, element, offsetPoint, productsObjective, sensorUnits, xmlInstalledProducts, template, ref resultIE, ref settingsGroups);
+                FamilyInstance linkedElement = CameraFamilyFactory.CreateCameraInstanceAtPoint(uiDocument, settings, element, offsetPoint, productsObjective, sensorUnits, xmlInstalledProducts, template, ref resultIE, ref settingsGroups);
                 // Settings are applied only to elements the factory actually returned. A failed
                 // creation leaves that unit out without stopping the rest.
                 if (linkedElement != null)
@@ -231,7 +231,7 @@ internal static class SiteDesignerPlacer
             if (zenneRiasInDoc.Count == 0)
                 return false;
 
-            var cameraItemsInfo = CameraInfoLookup.GetCameraItemsInfo(uIDocument, zenneRiasInDoc.Select(x => x.Id).ToList(), (Transaction)null);
+            var cameraItemsInfo = CameraInfoLookup.ReadCameraInfos(uIDocument, zenneRiasInDoc.Select(x => x.Id).ToList(), (Transaction)null);
 
             // The match must have the same SiteDesignerLinkId. When an ElementId is also stored,
             // it must equal the element's own id, so copies that carry a stale link id do not
@@ -294,7 +294,7 @@ internal static class SiteDesignerPlacer
                 return false;
 
             // Get camera items info for all Axis objects
-            var cameraItemsInfo = CameraInfoLookup.GetCameraItemsInfo(uIDocument, zenneRiasInDoc.Select(x => x.Id).ToList(), (Transaction)null);
+            var cameraItemsInfo = CameraInfoLookup.ReadCameraInfos(uIDocument, zenneRiasInDoc.Select(x => x.Id).ToList(), (Transaction)null);
 
             // Find if any Zenneria has the SiteDesignerLinkId matching our element (and ElementId if available)
             return cameraItemsInfo.Any(kvp =>

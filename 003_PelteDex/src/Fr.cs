@@ -22,7 +22,6 @@ internal static class SerializerConfig
 		} }
 	};
 }
-#if false // another version of ImportExportLog: the one built is 001_PelteDex/src/ImportExportLog.cs
 internal sealed class ImportExportLog
 {
 	public ExportStatus status;
@@ -44,4 +43,3 @@ internal sealed class ImportExportLog
 		});
 	}
 }
-#endif

@@ -22,7 +22,7 @@ using PelteDex.RenraBex.RenraBex.Core.Utils;
 using LogType = PelteDex.RenraBex.RenraBex.Core.Utils.LogType;
 using PluginConstants = PelteDex.PluginSettings.Core.PluginConstants;
 
-internal static class ProductCatalog
+internal static partial class ProductCatalog
 {
     public static BindingList<ProductNew> LoadProducts(bool includeAll, bool downloadableOnly, ref Dictionary<string, string> errorReportStrings, bool forceDownload) //get products
     {
@@ -83,7 +83,7 @@ internal static class ProductCatalog
         }
 
         string jsonString = ProductNew.ListToJson(products);
-        if (jsonString != TelnoBex.Properties.Resources.RESULT_PIA_API && !string.IsNullOrEmpty(jsonString))
+        if (jsonString != "Offline" && !string.IsNullOrEmpty(jsonString))
         {
             TelnoBex.API.SaveJsonFile(jsonString, PelteDex.PluginSettings.Settings.LocalFolder + Path.DirectorySeparatorChar.ToString() + PelteDex.Properties.Settings.Default.ProductsOnlineFile);
         }
@@ -91,7 +91,7 @@ internal static class ProductCatalog
         NormalizeCategories(ref products);
 
         if (Warnings.Count > 0)
-            Telemetry.Show2(LogType.Memory, MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + PluginConstants.CommonStrings.DOT + MethodBase.GetCurrentMethod()?.Name, Warnings, null);
+            Telemetry.TrackEvent(LogType.Memory, MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + PluginConstants.CommonStrings.DOT + MethodBase.GetCurrentMethod()?.Name, Warnings, null);
 
         BindingList<ProductNew> productBindingList = new BindingList<ProductNew>(products);
         return productBindingList;
@@ -107,7 +107,7 @@ internal static class ProductCatalog
 
         switch (standard)
         {
-            case PelteDex.PluginSettings.Core.Enums.DesignStandard.Pcvs:
+            case PelteDex.PluginSettings.Core.Enums.DesignStandard.Iec62676Standard2025:
                 product = "PCVS";
                 break;
             case PelteDex.PluginSettings.Core.Enums.DesignStandard.Dori:
@@ -159,7 +159,7 @@ internal static class ProductCatalog
 
             if (innerWarningReport.Count > 0)
             {
-                Telemetry.Show2(LogType.Memory, MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + PluginConstants.CommonStrings.DOT + MethodBase.GetCurrentMethod()?.Name, innerWarningReport, null);
+                Telemetry.TrackEvent(LogType.Memory, MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + PluginConstants.CommonStrings.DOT + MethodBase.GetCurrentMethod()?.Name, innerWarningReport, null);
             }
         }
         catch (Exception ex) //Shows up to user if error with connection.
@@ -331,7 +331,7 @@ internal static class ProductCatalog
 
             if (product?.Files != null)
             {
-                ProductFileHelper.CheckForFileExtension(product, tracker);
+                ProductFileUpdater.UpdateFilePaths(product, tracker);
 
                 FileInfo fileInfo = new FileInfo(product.Files.File);
                 string productFilename = Path.GetFileNameWithoutExtension(fileInfo.Name);
@@ -350,7 +350,7 @@ internal static class ProductCatalog
         string productFilenameWithoutExtension;
         if (product?.Files != null)
         {
-            ProductFileHelper.CheckForFileExtension(product, null);
+            ProductFileUpdater.UpdateFilePaths(product, null);
             FileInfo fileInfo = new FileInfo(product?.Files.File);
 
            productFilenameWithoutExtension = Path.GetFileNameWithoutExtension(fileInfo.Name);
@@ -392,7 +392,7 @@ internal static class ProductCatalog
         }
         else
         {
-            tracker?.LogFileExistence(Path.GetFileName(AzureFileName), false, 0);
+            tracker?.LogFileExistence(Path.GetFileName(AzureFileName), false, 0, null);
         }
 
         try

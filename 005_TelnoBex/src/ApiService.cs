@@ -804,6 +804,22 @@ internal sealed partial class ApiService
 
    #region Token Manager
 
+   // Written from its callers (API.GetToken(key, secret, url); no copy was in the repo): the same
+   // Basic-credentials POST as TestToken, its reply read as the token.
+   internal static Token FetchToken(string P_UID, string P_PSS, string p_TokenServer)
+   {
+      var encodedAuthorization = @"Basic " + Convert.ToBase64String(Encoding.ASCII.GetBytes(P_UID + @":" + P_PSS));
+
+      var authClient = new RestClient(new RestClientOptions(p_TokenServer) { Encoding = Encoding.UTF8 });
+      var authRequest = new RestRequest();
+      authRequest.Method = Method.Post;
+      authRequest.RequestFormat = DataFormat.Json;
+      authRequest.AddHeader("Authorization", encodedAuthorization);
+
+      var reply = authClient.ExecuteAsync<TelnoBex.Message>(authRequest).GetAwaiter().GetResult().Data;
+      return new Token { TokenType = reply?.TokenType, AccessToken = reply?.AccessToken?.ToString() };
+   }
+
    internal static TokenTest TestToken(string P_UID, string P_PSS, string p_TokenServer, string p_proxyTokenServer, string p_disctrictCode)
    {
       

@@ -25,7 +25,7 @@ internal sealed class TypeEnumConverter : JsonConverter
         if (value == ResourceStrings.Lookup(-1074924987))
             return DataSource.TypeEnum.Environment;
         if (value == ResourceStrings.Lookup(-1074924937))
-            return DataSource.TypeEnum.Model;
+            return DataSource.TypeEnum.ModelElement;
         if (value == ResourceStrings.Lookup(-1074924933))
             return DataSource.TypeEnum.Product;
         if (value == ResourceStrings.Lookup(-1074924951))
@@ -46,7 +46,7 @@ internal sealed class TypeEnumConverter : JsonConverter
             case DataSource.TypeEnum.Environment:
                 serializer.Serialize(writer, ResourceStrings.Lookup(-1074924987));
                 break;
-            case DataSource.TypeEnum.Model:
+            case DataSource.TypeEnum.ModelElement:
                 serializer.Serialize(writer, ResourceStrings.Lookup(-1074924937));
                 break;
             case DataSource.TypeEnum.Product:

@@ -25,10 +25,10 @@ internal sealed class UpdateChecker
         // Settings must load before the environment is chosen, because that environment decides
         // where the version check looks.
         PelteDex.RenraBex.Settings.Load();
-        if (PelteDex.RenraBex.Settings.UseJalteDex)
-            Global.SetEnvironment(AzureEnvironment.FileBlob);
+        if (PelteDex.RenraBex.Settings.UseAxisFileBlob)
+            Global.SetEnvironment(AzureEnvironment.Axis);
         else
-            Global.SetEnvironment(AzureEnvironment.Default);
+            Global.SetEnvironment(AzureEnvironment.Jt);
 
         Version currentVersion = Assembly.GetExecutingAssembly().GetName().Version;
         // The && short-circuits, so the remote query runs only once a day has passed since the

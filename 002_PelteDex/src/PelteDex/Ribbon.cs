@@ -347,7 +347,7 @@ namespace PelteDex
       // the previous Products.
       if (Global.LocalCache.IsUpdating)
       {
-        DiagnosticLog.LogLine("Cache is already updating from another process, skipping...");
+        DiagnosticLog.LogInfo("Cache is already updating from another process, skipping...");
         return;
       }
       // GetCacheAgeHours returning a negative value is treated as no cache at all. A missing cache
@@ -363,12 +363,12 @@ namespace PelteDex
       bool should = !flag || cacheAgeHours >= (double) num;
       if (should)
       {
-        DiagnosticLog.LogLine($"Product cache {(!flag ? "is missing" : $"is {cacheAgeHours:F2} hours old")}, max age is {num} hours, refreshing now...");
+        DiagnosticLog.LogInfo($"Product cache {(!flag ? "is missing" : $"is {cacheAgeHours:F2} hours old")}, max age is {num} hours, refreshing now...");
         await RefreshProductCacheAsync();
       }
       else
       {
-        DiagnosticLog.LogLine($"Product cache is fresh ({cacheAgeHours:F2} hours old), skipping refresh for {(double) num - cacheAgeHours:F2} more hours");
+        DiagnosticLog.LogInfo($"Product cache is fresh ({cacheAgeHours:F2} hours old), skipping refresh for {(double) num - cacheAgeHours:F2} more hours");
       }
     }
 
@@ -380,7 +380,7 @@ namespace PelteDex
         // only on success, so a failed download keeps the previous list.
         Global.LocalCache.IsUpdating = true;
         Dictionary<string, string> errors = new Dictionary<string, string>();
-        DiagnosticLog.LogLine("Refreshing product cache...");
+        DiagnosticLog.LogInfo("Refreshing product cache...");
         Stopwatch sw = Stopwatch.StartNew();
         // LoadProducts is called synchronously, so the download runs on the thread that called
         // EnsureProductCacheLoadedAsync. At startup that is the Task.Run worker, not Revit's UI
@@ -388,7 +388,7 @@ namespace PelteDex
         BindingList<ProductNew> result =
             ProductDownloader.LoadProducts(useCache, true, ref errors, false);
         sw.Stop();
-        DiagnosticLog.LogLine($"PERF apache cache [GetAllProducts] Total ({sw.ElapsedMilliseconds}ms, result count: {result.Count}");
+        DiagnosticLog.LogInfo($"PERF apache cache [GetAllProducts] Total ({sw.ElapsedMilliseconds}ms, result count: {result.Count}");
         Global.LocalCache.Products = result;
         Global.LocalCache.LastUpdate = DateTime.Now;
         Global.LocalCache.IsUpdating = false;
@@ -396,7 +396,7 @@ namespace PelteDex
       }
       catch (Exception ex)
       {
-        DiagnosticLog.LogException("Failed to update cache", ex);
+        DiagnosticLog.LogError("Failed to update cache", ex);
         Global.LocalCache.IsUpdating = false;
         return false;
       }

@@ -85,11 +85,11 @@ namespace PelteDex
                 if (PluginSettings.Settings.UseAxisFileBlob)
                 {
                     //Axis plugin url
-                    Global.SetEnvironment(AzureEnvironment.Axis);
+                    AzureBlobRestAPI.DataTypes.Classes.Global.SetEnvironment(AzureEnvironment.Axis);
                 }
                 else
                 {
-                    Global.SetEnvironment(AzureEnvironment.Jt);
+                    AzureBlobRestAPI.DataTypes.Classes.Global.SetEnvironment(AzureEnvironment.Jt);
                 }
 
                 Version version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
@@ -122,7 +122,7 @@ namespace PelteDex
                             string result = readContentTask.Result;
 
                             // Parse JSON response
-                            ExportMetadata azureResponse = ExportMetadata.FromJson(result);
+                            ReleaseInfo azureResponse = ReleaseInfo.FromJson(result);
 
                             if (azureResponse != null)
                             {

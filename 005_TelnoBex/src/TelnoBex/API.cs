@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Net;
 using TelnoBex.Classes;
-using TelnoBex.PIA;
 using TelnoBex.PIAAPI.Classes.DataSource;
 using Newtonsoft.Json;
 using RestSharp;
@@ -45,6 +44,14 @@ namespace TelnoBex
             // Returns a fresh Token on every call; nothing here caches or reuses one, so any
             // acquisition cost is paid per call.
             return new Token();
+        }
+
+        /// <summary>
+        /// Gets a token from the token server with the given client key and secret.
+        /// </summary>
+        public static Token GetToken(string key, string secret, string url)
+        {
+            return ApiService.FetchToken(key, secret, url);
         }
 
         /// <summary>
@@ -103,6 +110,17 @@ namespace TelnoBex
             // call but read the outcome from them afterwards. A null product is passed through
             // unchanged.
             return ApiService.FetchProducts(token, ref json, url, useCache, cacheVersion, ref log, ref cacheusedsuccessfully, ref foundpiadata, product);
+        }
+        /// <summary>
+        /// Same as GetProducts above, each product returned carrying the given config (written
+        /// from its callers; no copy was in the repo).
+        /// </summary>
+        public static List<ProductNew> GetProducts(Token token, ref string json, Config config, string url, bool useCache,
+            string cacheVersion, ref Dictionary<string, string> log, ref bool cacheusedsuccessfully, ref bool foundpiadata, string product = null)
+        {
+            var products = GetProducts(token, ref json, url, useCache, cacheVersion, ref log, ref cacheusedsuccessfully, ref foundpiadata, product);
+            products?.ForEach(p => p.Config = config);
+            return products;
         }
         /// <summary>
         /// Gets the PIA items from cache.

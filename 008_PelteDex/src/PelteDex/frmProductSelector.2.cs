@@ -522,7 +522,7 @@ namespace PelteDex
 
         private void OnRefreshClick(object sender, EventArgs e)
         {
-            this.CheckForUpdates();
+            UpdateChecker.CheckForUpdates();
         }
 
         private void OnSelectRowsClick(object sender, ItemClickEventArgs e)

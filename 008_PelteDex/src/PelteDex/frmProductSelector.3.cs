@@ -451,7 +451,7 @@ namespace PelteDex
                     {
                         // Without the classic API, the catalogue fetches the files, and errors
                         // collects nothing for that product.
-                        ProductCatalog.GetProductFiles(prod);
+                        ProductCatalog.GetProductFiles(ProductCatalog.GetStandardFolder(), prod);
                     }
 
                     ProductNew tmpProduct = Products.Where(p => p.Key == prod.Key).FirstOrDefault();

@@ -142,7 +142,7 @@ namespace PelteDex
                     }
                     else
                     {
-                        ProductCatalog.GetProductFiles(selectedRow);
+                        ProductCatalog.GetProductFiles(ProductCatalog.GetStandardFolder(), selectedRow);
                     }
                 }
 
@@ -279,7 +279,7 @@ namespace PelteDex
                 }
                 else
                 {
-                    ProductCatalog.GetProductFiles(selectedRow);
+                    ProductCatalog.GetProductFiles(ProductCatalog.GetStandardFolder(), selectedRow);
                 }
                 // The FileInfo is recreated because an existing instance caches its Exists state.
                 fi = new FileInfo(localPath);
@@ -343,8 +343,8 @@ namespace PelteDex
 
             var panCameraTypes = filteredProducts
                 .Select(p => p.Properties)
-                .Where(p => !string.IsNullOrEmpty(p.panCameraType))
-                .Select(p => p.panCameraType)
+                .Where(p => !string.IsNullOrEmpty(p.PanCameraType))
+                .Select(p => p.PanCameraType)
                 .ToList();
 
             // Each distinct non-empty panoramic camera type is appended to the filter list; a

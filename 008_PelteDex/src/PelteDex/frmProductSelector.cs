@@ -8,16 +8,10 @@ using DevExpress.XtraGrid.Views.WinExplorer.ViewInfo;
 using TelnoBex.Classes;
 using WinForms = System.Windows.Forms;
 using TelnoBex;
-using PelteDex.Classes.Data;
-using PelteDex.Command;
-using TelnoBex.FileUploader;
 using DevExpress.XtraBars.Alerter;
 using DevExpress.XtraBars;
 using DevExpress.XtraRichEdit.API.Native;
 using DevExpress.XtraEditors.Repository;
-using TelnoBex.Classes.Data;
-using static TelnoBex.FileUploader.BlobService;
-using DuoVia.FuzzyStrings;
 
 namespace PelteDex
 {
@@ -72,14 +66,14 @@ namespace PelteDex
         /// This holds the Revit external-command data for the form. Revit API objects reached
         /// through it are only valid during the Revit context that supplied them.
         /// </summary>
-        private Autodesk.Revit.UI.ExternalCommandData CommandData2;
+        private Autodesk.Revit.UI.ExternalCommandData CommandData;
         private TelnoBex.Classes.ProductNew CurrentProduct;
         /// <summary>
         /// This product list is static, so all instances of the form share one catalogue.
         /// BindingList raises ListChanged on every edit, and bound WinForms controls react to that
         /// event on whatever thread made the change. Edits should therefore stay on the UI thread.
         /// </summary>
-        private static System.ComponentModel.BindingList<TelnoBex.Classes.ProductNew> Products2;
+        private static System.ComponentModel.BindingList<TelnoBex.Classes.ProductNew> Products;
         private TelnoBex.Classes.ProductNew PreviousProduct;
         /// <summary>
         /// This keeps the last search string so a new search can be compared with the one before
@@ -148,7 +142,7 @@ namespace PelteDex
         private DevExpress.XtraBars.Ribbon.BackstageViewControl BackstageControl;
         private DevExpress.XtraBars.Ribbon.BackstageViewClientControl BackstageClientControl;
         private DevExpress.XtraLayout.LayoutControl BackstageLayout;
-        private DevExpress.XtraEditors.ButtonEdit BackstageButtonEdit;
+        private DevExpress.XtraEditors.ButtonEdit can;
         private DevExpress.XtraLayout.LayoutControlGroup BackstageLayoutGroup;
         private DevExpress.XtraLayout.LayoutControlItem BackstageLayoutItem;
         private DevExpress.XtraLayout.EmptySpaceItem BackstageSpacerItem;

@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Threading.Tasks;
 using System.Timers;
 using TelnoBex.Classes;
-using TelnoBex.Functions;
 
 namespace PelteDex
 {
@@ -28,6 +27,54 @@ namespace PelteDex
         public const string STR_REVIT_VERSION = "21";
         public static string registryPath = "SOFTWARE\\NorroVo\\AxisAddon";
         public static string localFolder = "axis.v21.addin";
+        /// <summary>
+        /// Name of the DWORD under registryPath that, when 1, shows the product list button.
+        /// </summary>
+        public static string registryAccess = "PluginAccess";
+
+        // Ribbon: the tab (Ribbon looks it up by Id "Axis") and its panels and help buttons.
+        public const string TAB_NAME = "Axis";
+        public const string TAB_AXIS_GENERAL_NAME = "General";
+        public const string TAB_BELVONIA_NAME = "Help";
+        public const string TAB_AXIS_REPORT_A_PROBLEM_NAME = "Report An Issue";
+        public const string TAB_AXIS_SHOW_HELP_NAME = "Instructions";
+        public const string TAB_AXIS_SHOW_WORKFLOW_HELP_NAME = "Website";
+        public const string TAB_AXIS_COLLISION_DETECTION_NAME = "Collision Detection";
+        public const string TAB_AXIS_CAMERAVIEWS3D_NAME = "Create 3D Camera Views";
+        public const string TAB_AXIS_FIELD_OF_VIEW_NAME = "Field of View";
+        public const string TAB_AXIS_BACKUP_NAME = "Backup Data";
+        public const string TAB_AXIS_SQL_REPORT_NAME = "Export Data";
+        public const string TAB_ALLAZA_NAME = "Site Designer";
+
+        // Site designer settings export (SettingsBuilder): file header, project id prefix, and the
+        // name and notes used when the document gives none.
+        public const string FileVersion = "1";
+        public const string FileType = "SiteDesignerSettings";
+        public const string PROJECT_ID_PREFIX = "revit-";
+        public const string XmlSettingName = "Site Designer Settings";
+        public const string XMLSettingNotes = "";
+
+        /// <summary>
+        /// The document the add-in works on: set by Ribbon when a document is opened or activated,
+        /// cleared when it closes.
+        /// </summary>
+        public static Autodesk.Revit.DB.Document CurrentDocument { get; private set; }
+
+        internal static void SetCurrentDocument(Autodesk.Revit.DB.Document document)
+        {
+            CurrentDocument = document;
+        }
+
+        /// <summary>
+        /// Whether the developer settings are shown in the settings form for the rest of this
+        /// session.
+        /// </summary>
+        public static bool DeveloperSettingsVisibleThisRevitSession { get; set; }
+
+        /// <summary>
+        /// While true, the model updaters skip their work.
+        /// </summary>
+        public static bool TemporarilyDisableUpdaters { get; set; }
         
         /// <summary>
         /// Static initialisers run once, when Global is first used.

@@ -40,6 +40,9 @@ namespace Autodesk.Revit.ApplicationServices
             return new DefinitionFile(SharedParametersFilename);
         }
 
+        public double ShortCurveTolerance { get { return 1.0 / 384.0; } }
+        public Autodesk.Revit.Creation.Application Create { get; } = new Autodesk.Revit.Creation.Application();
+
         public DocumentSet Documents
         {
             get { var set = new DocumentSet(); foreach (var d in documents) set.Insert(d); return set; }

@@ -4,6 +4,10 @@ namespace Autodesk.Revit.DB
     public enum BuiltInCategory
     {
         INVALID = -1,
+        OST_CurtainGrids = -2000320,
+        OST_CurtainGridsRoof = -2000321,
+        OST_CurtainGridsWall = -2000322,
+        OST_CurtainWallMullionsCut = -2000323,
         OST_AreaTags = -2009001,
         OST_Areas = -2003200,
         OST_CableTray = -2009002,

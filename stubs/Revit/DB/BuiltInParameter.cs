@@ -22,5 +22,9 @@ namespace Autodesk.Revit.DB
         VIEW_NAME = -1001016,
         LEVEL_ELEV = -1001017,
         ALL_MODEL_MARK = -1001018,
+        ALL_MODEL_FAMILY_NAME = -1001030,
+        ALL_MODEL_MODEL = -1001033,
+        VIEWER_BOUND_OFFSET_FAR = -1001031,
+        VIEWER_BOUND_ACTIVE = -1001032,
     }
 }

@@ -19,6 +19,21 @@ namespace Autodesk.Revit.DB
         public BuiltInCategory BuiltInCategory { get; }
         public Category Parent { get { return null; } }
         public bool AllowsBoundParameters { get { return true; } }
+        public bool IsCuttable { get { return CuttableCategories.Contains(BuiltInCategory); } }
+        public CategoryType CategoryType { get { return BuiltInCategory.ToString().EndsWith("Tags") || BuiltInCategory == BuiltInCategory.OST_Lines ? CategoryType.Annotation : CategoryType.Model; } }
+        public CategoryNameMap SubCategories { get { return new CategoryNameMap(); } }
+        public Color LineColor { get; set; } = new Color(0, 0, 0);
+
+        public bool get_Visible(View view) { return view == null || !view.GetCategoryHidden(Id); }
+        public void set_Visible(View view, bool visible) { view.SetCategoryHidden(Id, !visible); }
+
+        private static readonly System.Collections.Generic.HashSet<BuiltInCategory> CuttableCategories = new System.Collections.Generic.HashSet<BuiltInCategory>
+        {
+            BuiltInCategory.OST_Walls, BuiltInCategory.OST_Floors, BuiltInCategory.OST_Roofs, BuiltInCategory.OST_Ceilings,
+            BuiltInCategory.OST_Doors, BuiltInCategory.OST_Windows, BuiltInCategory.OST_Columns, BuiltInCategory.OST_StructuralColumns,
+            BuiltInCategory.OST_StructuralFraming, BuiltInCategory.OST_StructuralFoundation, BuiltInCategory.OST_Stairs, BuiltInCategory.OST_Ramps,
+            BuiltInCategory.OST_GenericModel, BuiltInCategory.OST_CurtainWallPanels, BuiltInCategory.OST_CurtainWallMullions,
+        };
 
         public static Category GetCategory(Document document, BuiltInCategory categoryId) { return new Category(categoryId); }
 

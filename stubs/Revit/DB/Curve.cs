@@ -10,5 +10,12 @@ namespace Autodesk.Revit.DB
         public virtual double Length { get { return start.DistanceTo(end); } }
         public XYZ GetEndPoint(int index) { return index == 0 ? start : end; }
         public abstract XYZ Evaluate(double parameter, bool normalized);
+
+        public Curve CreateTransformed(Transform transform) { return Transformed(transform); }
+        internal abstract Curve Transformed(Transform transform);
+
+        public abstract double Distance(XYZ point);
+        public abstract void MakeBound(double startParameter, double endParameter);
+        public void MakeUnbound() { IsBound = false; }
     }
 }

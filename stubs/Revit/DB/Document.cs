@@ -72,6 +72,23 @@ namespace Autodesk.Revit.DB
             }
         }
 
+        private DocumentPreviewSettings previewSettings;
+
+        public DocumentPreviewSettings GetDocumentPreviewSettings() { return previewSettings ?? (previewSettings = new DocumentPreviewSettings(this)); }
+
+        /// <summary>Draws the view(s) of the model into image files.</summary>
+        public void ExportImage(ImageExportOptions options) { ImageExporter.Export(this, options); }
+
+        public ModelPath GetWorksharingCentralModelPath() { return new ModelPath(string.Empty); }
+
+        public void EraseSchemaAndAllEntities(Autodesk.Revit.DB.ExtensibleStorage.Schema schema)
+        {
+            if (schema == null) throw new ArgumentNullException(nameof(schema));
+            foreach (var e in order) if (e.entities.Remove(schema.GUID)) NoteModified(e, false);
+        }
+
+        public Settings Settings { get; } = new Settings();
+
         public BindingMap ParameterBindings { get; } = new BindingMap();
 
         private FamilyManager familyManager;
@@ -252,6 +269,8 @@ namespace Autodesk.Revit.DB
                 nextElementId = element.Id.Value + 1;
             element.Document = this;
             element.deleted = false;
+            // Host-style unique id: a GUID and the element id in hex.
+            if (string.IsNullOrEmpty(element.UniqueId)) element.UniqueId = Guid.NewGuid().ToString() + "-" + element.Id.Value.ToString("x8");
             elements[element.Id.Value] = element;
             order.Add(element);
         }

@@ -21,7 +21,7 @@ namespace Autodesk.Revit.DB
 
         public Document Document { get; internal set; }
         public ElementId Id { get; internal set; } = ElementId.InvalidElementId;
-        public string UniqueId { get; internal set; } = Guid.NewGuid().ToString();
+        public string UniqueId { get; internal set; }
         public bool IsValidObject { get { return !deleted; } }
 
         public virtual string Name
@@ -75,6 +75,12 @@ namespace Autodesk.Revit.DB
         public Parameter get_Parameter(BuiltInParameter parameterId)
         {
             var p = parameterList.FirstOrDefault(x => (x.Definition as InternalDefinition)?.BuiltInParameter == parameterId);
+            if (p == null)
+            {
+                // A parameter of the built-in one's name added without the flag (e.g. "Comments").
+                string name = ModelFile.BuiltInNames.FirstOrDefault(kv => kv.Value == parameterId).Key;
+                if (name != null) p = LookupParameter(name);
+            }
             return p ?? BuiltInParameterValue(parameterId);
         }
 
@@ -108,8 +114,28 @@ namespace Autodesk.Revit.DB
             return new BoundingBoxXYZ { Min = lp.Point, Max = lp.Point };
         }
 
+        public bool IsHidden(View view) { return view != null && view.IsHidden(Id); }
+        public bool CanBeHidden(View view) { return view != null && !(this is View) && !(this is ElementType); }
+
+        public GeometryObject GetGeometryObjectFromReference(Reference reference)
+        {
+            if (reference == null || reference.ElementId != Id) return null;
+            if (Location is LocationCurve lc) return lc.Curve;
+            return null;
+        }
+
+        public Parameter GetParameter(ForgeTypeId parameterTypeId)
+        {
+            if (parameterTypeId == null) return null;
+            if (parameterTypeId == ParameterTypeId.AllModelModel) return get_Parameter(BuiltInParameter.ALL_MODEL_MODEL);
+            if (parameterTypeId == ParameterTypeId.AllModelInstanceComments) return get_Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS);
+            if (parameterTypeId == ParameterTypeId.AllModelMark) return get_Parameter(BuiltInParameter.ALL_MODEL_MARK);
+            return null;
+        }
+
         public Entity GetEntity(Schema schema)
         {
+            if (schema == null) throw new ArgumentNullException(nameof(schema));
             Entity e;
             return schema != null && entities.TryGetValue(schema.GUID, out e) ? new Entity(e) : new Entity();
         }
@@ -129,6 +155,10 @@ namespace Autodesk.Revit.DB
         }
 
         public IList<Guid> GetEntitySchemaGuids() { return entities.Keys.ToList(); }
+
+        // Model-file hooks for class-specific state (see ModelFile.cs).
+        internal virtual void WriteExtra(Newtonsoft.Json.Linq.JObject item) { }
+        internal virtual void ReadExtra(Newtonsoft.Json.Linq.JObject item) { }
 
         // Reports a change of this element to its document's open transaction.
         internal void Touch(bool geometry)

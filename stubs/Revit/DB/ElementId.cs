@@ -18,6 +18,7 @@ namespace Autodesk.Revit.DB
         public bool Equals(ElementId other) { return !ReferenceEquals(other, null) && other.Value == Value; }
         public override bool Equals(object obj) { return Equals(obj as ElementId); }
         public override int GetHashCode() { return Value.GetHashCode(); }
+        public int Compare(ElementId id) { return CompareTo(id); }
         public int CompareTo(ElementId other) { return Value.CompareTo(other?.Value ?? long.MinValue); }
         public override string ToString() { return Value.ToString(); }
         public void Dispose() { }

@@ -25,7 +25,8 @@ namespace Autodesk.Revit.DB
         internal static StorageType StorageTypeOf(ForgeTypeId spec)
         {
             if (spec == null) return StorageType.String;
-            if (spec == SpecTypeId.String.Text) return StorageType.String;
+            if (spec == SpecTypeId.String.Text || spec == SpecTypeId.String.Url) return StorageType.String;
+            if (spec == SpecTypeId.Reference.Image || spec == SpecTypeId.Reference.Material) return StorageType.ElementId;
             if (spec == SpecTypeId.Boolean.YesNo || spec == SpecTypeId.Int.Integer) return StorageType.Integer;
             return StorageType.Double;
         }

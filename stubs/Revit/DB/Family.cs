@@ -8,7 +8,9 @@ namespace Autodesk.Revit.DB
     {
         protected internal Family() { }
 
-        public Category FamilyCategory { get { return Category; } set { Category = value; Touch(false); } }
+        // The category of the family's types and instances (a Family element itself has no category).
+        public Category FamilyCategory { get { return familyCategory; } set { familyCategory = value; Touch(false); } }
+        private Category familyCategory;
         public bool IsEditable { get { return true; } }
         public bool IsInPlace { get { return false; } }
         public bool IsOwnerFamily { get; internal set; }

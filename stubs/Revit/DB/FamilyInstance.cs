@@ -21,6 +21,9 @@ namespace Autodesk.Revit.DB
         public override string Name { get { return Symbol?.Name ?? base.Name; } set { base.Name = value; } }
 
         public Element Host { get; internal set; }
+        public MEPModel MEPModel { get { return Document == null ? null : new MEPModel(this); } }
+        public WorksetId WorksetId { get { return new WorksetId(0); } }
+        public bool Mirrored { get { return FacingFlipped != HandFlipped; } }
         public FamilyInstance SuperComponent { get { return Document?.GetElement(SuperComponentId) as FamilyInstance; } }
         internal ElementId SuperComponentId { get; set; } = ElementId.InvalidElementId;
         public bool FacingFlipped { get; internal set; }
@@ -41,6 +44,8 @@ namespace Autodesk.Revit.DB
             if (Document == null) return new List<ElementId>();
             return Document.AllElements.OfType<FamilyInstance>().Where(f => f.SuperComponentId == Id).Select(f => f.Id).ToList();
         }
+
+        public Transform GetTotalTransform() { return GetTransform(); }
 
         public Transform GetTransform()
         {

@@ -84,6 +84,22 @@ namespace Autodesk.Revit.DB
             return p;
         }
 
+        /// <summary>Replaces a family parameter by a shared one in the same place; the types keep their values.</summary>
+        public FamilyParameter ReplaceParameter(FamilyParameter currentParameter, ExternalDefinition familyDefinition, ForgeTypeId groupTypeId, bool isInstance)
+        {
+            int index = parameters.IndexOf(currentParameter);
+            if (index < 0) throw new Autodesk.Revit.Exceptions.ArgumentException("The parameter does not belong to this family.");
+            if (parameters.Any(x => x != currentParameter && x.Definition.Name == familyDefinition.Name)) throw new Autodesk.Revit.Exceptions.InvalidOperationException("A parameter with this name already exists: " + familyDefinition.Name);
+            var p = new FamilyParameter(this, new InternalDefinition(familyDefinition.Name, familyDefinition.StorageType) { DataType = familyDefinition.GetDataType(), GroupTypeId = groupTypeId }, isInstance, familyDefinition.GUID);
+            parameters[index] = p;
+            foreach (var t in types)
+            {
+                if (t.values.TryGetValue(currentParameter, out object value)) { t.values.Remove(currentParameter); t.values[p] = value; }
+            }
+            Changed();
+            return p;
+        }
+
         public void RemoveParameter(FamilyParameter familyParameter)
         {
             if (!parameters.Remove(familyParameter)) throw new Autodesk.Revit.Exceptions.ArgumentException("The parameter does not belong to this family.");
@@ -103,14 +119,6 @@ namespace Autodesk.Revit.DB
                 throw new Autodesk.Revit.Exceptions.ArgumentException("The list must hold exactly the family's parameters.");
             this.parameters.Clear();
             this.parameters.AddRange(parameters);
-            Changed();
-        }
-
-        public void SortParameters(ParametersOrder order)
-        {
-            var sorted = order == ParametersOrder.Ascending ? parameters.OrderBy(p => p.Definition.Name).ToList() : parameters.OrderByDescending(p => p.Definition.Name).ToList();
-            parameters.Clear();
-            parameters.AddRange(sorted);
             Changed();
         }
 

@@ -13,11 +13,12 @@ namespace Autodesk.Revit.DB
         // loaded and the options (or their absence) say not to reload it.
         internal static bool Load(Document project, Document familyDoc, string familyName, IFamilyLoadOptions options, out Family family)
         {
-            family = project.AllElements.OfType<Family>().FirstOrDefault(f => f.Name == familyName);
+            var found = project.AllElements.OfType<Family>().FirstOrDefault(f => f.Name == familyName);
+            family = found;
             bool overwriteValues = true;
             if (family != null)
             {
-                bool inUse = project.AllElements.OfType<FamilyInstance>().Any(i => i.Symbol?.FamilyId == family.Id);
+                bool inUse = project.AllElements.OfType<FamilyInstance>().Any(i => i.Symbol?.FamilyId == found.Id);
                 if (options == null || !options.OnFamilyFound(inUse, out overwriteValues)) return false;
             }
             else
@@ -28,7 +29,7 @@ namespace Autodesk.Revit.DB
             }
 
             var owner = familyDoc.OwnerFamily;
-            family.Category = owner?.Category;
+            family.FamilyCategory = owner?.FamilyCategory;
             family.FamilyPlacementType = owner?.FamilyPlacementType ?? FamilyPlacementType.OneLevelBased;
             var manager = familyDoc.FamilyManager;
 
@@ -43,13 +44,14 @@ namespace Autodesk.Revit.DB
             }
 
             var types = manager.types.Count > 0 ? manager.types.ToList() : new List<FamilyType> { new FamilyType(familyName) };
+            var loaded = family;
             foreach (var type in types)
             {
-                var symbol = project.AllElements.OfType<FamilySymbol>().FirstOrDefault(s => s.FamilyId == family.Id && s.Name == type.Name);
+                var symbol = project.AllElements.OfType<FamilySymbol>().FirstOrDefault(s => s.FamilyId == loaded.Id && s.Name == type.Name);
                 bool isNew = symbol == null;
                 if (isNew)
                 {
-                    symbol = new FamilySymbol { FamilyId = family.Id, Category = family.Category };
+                    symbol = new FamilySymbol { FamilyId = family.Id, Category = family.FamilyCategory };
                     symbol.Name = type.Name;
                     project.AddElement(symbol);
                 }
@@ -71,7 +73,7 @@ namespace Autodesk.Revit.DB
             doc.Title = family.Name;
             var owner = doc.OwnerFamily;
             owner.Name = family.Name;
-            owner.Category = family.Category;
+            owner.FamilyCategory = family.FamilyCategory;
             owner.FamilyPlacementType = family.FamilyPlacementType;
             var manager = doc.FamilyManager;
             foreach (var template in family.instanceParameters)

@@ -64,7 +64,6 @@ namespace Autodesk.Revit.DB
         public Element FirstElement() { return Matching().FirstOrDefault(); }
         public ElementId FirstElementId() { return Matching().FirstOrDefault()?.Id ?? ElementId.InvalidElementId; }
         public int GetElementCount() { return Matching().Count(); }
-        public FilteredElementIdIterator GetElementIdIterator() { return new FilteredElementIdIterator(ToElementIds()); }
 
         public IEnumerator<Element> GetEnumerator() { return Matching().ToList().GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }

@@ -8,7 +8,7 @@ namespace Autodesk.Revit.DB
         public ForgeTypeId() { TypeId = string.Empty; }
         public ForgeTypeId(string typeId) { TypeId = typeId ?? string.Empty; }
 
-        public string TypeId { get; }
+        public string TypeId { get; set; }
         public bool Empty() { return TypeId.Length == 0; }
 
         public bool Equals(ForgeTypeId other) { return !ReferenceEquals(other, null) && other.TypeId == TypeId; }

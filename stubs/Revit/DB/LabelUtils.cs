@@ -11,6 +11,7 @@ namespace Autodesk.Revit.DB
             {
                 case BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS: return "Comments";
                 case BuiltInParameter.ALL_MODEL_MARK: return "Mark";
+                case BuiltInParameter.ALL_MODEL_MODEL: return "Model";
                 default: return parameter.ToString();
             }
         }

@@ -9,6 +9,7 @@
 //   "activeViewId": 3,                  id of the active view
 //   "selection": [10, 11],              selected element ids (Document.SelectedElementIds)
 //   "projectInformation": { "Project Name": "Demo" },      parameters of ProjectInfo
+//   "projectUniqueId": "...",           ProjectInfo's unique id; "projectEntities": its entities
 //   "elements": [
 //     { "id": 1, "class": "Level", "name": "Level 1", "elevation": 0.0 },
 //     { "id": 2, "class": "View3D", "name": "{3D}" },
@@ -26,6 +27,13 @@
 // an integer an integer parameter, a number with a fraction a double parameter; the object form
 // { "value": .., "type": "String|Integer|Double|ElementId", "guid": "..", "readOnly": true } gives the rest.
 // Extensible-storage entities are kept under "entities": { "<schema guid>": { "<field>": value } }.
+// Some classes keep a few keys of their own: ViewFamilyType "viewFamily"/"planViewDirection",
+// ElectricalSystem "memberIds"/"baseEquipmentId"/"systemType", DirectShape "applicationId"/
+// "applicationDataId", FilledRegionType "foregroundColor"/"backgroundColor" ([r, g, b]), "isMasking".
+// A family document ("isFamilyDocument": true, also read by Document.LoadFamily) adds
+//   "family": { "name": .., "category": .., "placementType": "OneLevelBased" },
+//   "familyParameters": [ { "name": .., "type": "Double", "instance": false, "guid": .., "formula": .. } ],
+//   "familyTypes": [ { "name": .., "values": { "<parameter>": value } } ], "currentType": ..
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -60,10 +68,11 @@ namespace Autodesk.Revit.DB
                 string className = (string)item["class"] ?? "Element";
                 Element e = className == "FamilyInstance" ? ReadInstance(doc, item) : Create(className);
                 if (item["id"] != null) e.Id = new ElementId((long)item["id"]);
-                if (item["uniqueId"] != null) e.UniqueId = (string)item["uniqueId"];
+                // Without a stored unique id the element gets a stable one made from its id.
+                e.UniqueId = (string)item["uniqueId"] ?? (item["id"] != null ? "00000000-0000-0000-0000-000000000000-" + ((long)item["id"]).ToString("x8") : null);
                 if (item["name"] != null && !(e is FamilyInstance)) e.Name = (string)item["name"];
                 BuiltInCategory bic;
-                if (Category.TryParse((string)item["category"], out bic)) e.Category = new Category(bic);
+                if (Category.TryParse((string)item["category"], out bic)) { if (e is Family readFamily) readFamily.FamilyCategory = new Category(bic); else e.Category = new Category(bic); }
                 if (item["levelId"] != null) e.LevelId = new ElementId((long)item["levelId"]);
                 if (item["ownerViewId"] != null) e.OwnerViewId = new ElementId((long)item["ownerViewId"]);
                 if (item["location"] is JArray p && p.Count == 3)
@@ -83,17 +92,87 @@ namespace Autodesk.Revit.DB
                         break;
                     case FamilySymbol symbol when item["family"] != null:
                         symbol.FamilyId = FindOrAddFamily(doc, (string)item["family"], symbol.Category).Id;
-                        if (symbol.Category == null) symbol.Category = symbol.Family?.Category;
+                        if (symbol.Category == null) symbol.Category = symbol.Family?.FamilyCategory;
                         break;
                 }
+                e.ReadExtra(item);
                 ReadParameters(e, item["parameters"] as JObject);
                 ReadEntities(e, item["entities"] as JObject);
                 doc.AddElementQuietly(e);
             }
 
-            if (root["projectInformation"] is JObject info) ReadParameters(doc.ProjectInformation, info);
+            var projectInfo = doc.ProjectInformation;
+            projectInfo.UniqueId = (string)root["projectUniqueId"] ?? "00000000-0000-0000-0000-000000000000-" + projectInfo.Id.Value.ToString("x8");
+            if (root["projectInformation"] is JObject info) ReadParameters(projectInfo, info);
+            ReadEntities(projectInfo, root["projectEntities"] as JObject);
+            if (doc.IsFamilyDocument) ReadFamily(doc, root);
             if (root["activeViewId"] != null) doc.ActiveViewId = new ElementId((long)root["activeViewId"]);
             doc.SelectedElementIds = (root["selection"] as JArray ?? new JArray()).Select(t => new ElementId((long)t)).Where(id => doc.GetElement(id) != null).ToList();
+        }
+
+        private static void ReadFamily(Document doc, JObject root)
+        {
+            var owner = doc.OwnerFamily;
+            var family = root["family"] as JObject ?? new JObject();
+            owner.Name = (string)family["name"] ?? doc.Title;
+            BuiltInCategory bic;
+            if (Category.TryParse((string)family["category"], out bic)) owner.FamilyCategory = new Category(bic);
+            FamilyPlacementType placement;
+            if (Enum.TryParse((string)family["placementType"], out placement)) owner.FamilyPlacementType = placement;
+            var manager = doc.FamilyManager;
+            foreach (var item in (root["familyParameters"] as JArray ?? new JArray()).OfType<JObject>())
+            {
+                StorageType type;
+                if (!Enum.TryParse((string)item["type"], out type)) type = StorageType.String;
+                Guid guid;
+                var def = new InternalDefinition((string)item["name"], type);
+                if (item["spec"] != null) def.DataType = new ForgeTypeId((string)item["spec"]);
+                var fp = manager.Add(def, (bool?)item["instance"] ?? false, Guid.TryParse((string)item["guid"], out guid) ? guid : (Guid?)null);
+                fp.Formula = (string)item["formula"];
+                fp.Description = (string)item["description"] ?? string.Empty;
+            }
+            foreach (var item in (root["familyTypes"] as JArray ?? new JArray()).OfType<JObject>())
+            {
+                var t = new FamilyType((string)item["name"] ?? owner.Name);
+                foreach (var prop in (item["values"] as JObject ?? new JObject()).Properties())
+                {
+                    var fp = manager.get_Parameter(prop.Name);
+                    if (fp == null || prop.Value.Type == JTokenType.Null) continue;
+                    switch (fp.StorageType)
+                    {
+                        case StorageType.Integer: t.values[fp] = prop.Value.Type == JTokenType.Boolean ? ((bool)prop.Value ? 1 : 0) : (int)prop.Value; break;
+                        case StorageType.Double: t.values[fp] = (double)prop.Value; break;
+                        case StorageType.ElementId: t.values[fp] = new ElementId((long)prop.Value); break;
+                        default: t.values[fp] = (string)prop.Value; break;
+                    }
+                }
+                manager.types.Add(t);
+            }
+            var current = manager.types.FirstOrDefault(t => t.Name == (string)root["currentType"]);
+            if (current != null) manager.CurrentType = current;
+        }
+
+        private static void WriteFamily(Document doc, JObject root)
+        {
+            var owner = doc.OwnerFamily;
+            var family = new JObject { ["name"] = owner.Name, ["placementType"] = owner.FamilyPlacementType.ToString() };
+            if (owner.FamilyCategory != null) family["category"] = owner.FamilyCategory.BuiltInCategory.ToString();
+            root["family"] = family;
+            var manager = doc.FamilyManager;
+            root["familyParameters"] = new JArray(manager.parameters.Select(fp =>
+            {
+                var item = new JObject { ["name"] = fp.Definition.Name, ["type"] = fp.StorageType.ToString(), ["instance"] = fp.IsInstance, ["spec"] = fp.Definition.GetDataType().TypeId };
+                if (fp.IsShared) item["guid"] = fp.GUID.ToString();
+                if (fp.Formula != null) item["formula"] = fp.Formula;
+                if (fp.Description.Length > 0) item["description"] = fp.Description;
+                return item;
+            }).ToArray());
+            root["familyTypes"] = new JArray(manager.types.Select(t => new JObject
+            {
+                ["name"] = t.Name,
+                ["values"] = new JObject(t.values.Where(kv => kv.Value != null && manager.parameters.Contains(kv.Key)).Select(kv => new JProperty(kv.Key.Definition.Name, kv.Value is ElementId id ? (object)id.Value : kv.Value))),
+            }).ToArray());
+            if (manager.CurrentType != null) root["currentType"] = manager.CurrentType.Name;
         }
 
         // Families, then types, then the rest, so that references resolve.
@@ -143,7 +222,7 @@ namespace Autodesk.Revit.DB
             var family = doc.AllElements.OfType<Family>().FirstOrDefault(f => f.Name == name);
             if (family == null)
             {
-                family = new Family { Category = category };
+                family = new Family { FamilyCategory = category };
                 family.Name = name;
                 doc.AddElementQuietly(family);
             }
@@ -185,6 +264,7 @@ namespace Autodesk.Revit.DB
         {
             { "Comments", BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS },
             { "Mark", BuiltInParameter.ALL_MODEL_MARK },
+            { "Model", BuiltInParameter.ALL_MODEL_MODEL },
         };
 
         private static void ReadEntities(Element e, JObject entities)
@@ -209,15 +289,19 @@ namespace Autodesk.Revit.DB
             if (doc.ActiveViewId != ElementId.InvalidElementId) root["activeViewId"] = doc.ActiveViewId.Value;
             root["selection"] = new JArray(doc.SelectedElementIds.Select(id => (object)id.Value).ToArray());
             var info = doc.AllElements.OfType<ProjectInfo>().FirstOrDefault();
+            if (info != null) root["projectUniqueId"] = info.UniqueId;
             if (info != null && info.parameterList.Count > 0) root["projectInformation"] = WriteParameters(info);
+            if (info != null && info.entities.Count > 0)
+                root["projectEntities"] = new JObject(info.entities.Select(kv => new JProperty(kv.Key.ToString(), kv.Value.ToStored())));
 
             var elements = new JArray();
             foreach (var e in doc.AllElements)
             {
-                if (e is ProjectInfo) continue;
+                if (e is ProjectInfo || (e is Family owned && owned.IsOwnerFamily)) continue;
                 var item = new JObject { ["id"] = e.Id.Value, ["class"] = e.GetType().Name };
                 if (!(e is FamilyInstance)) item["name"] = e.Name;
-                if (e.Category != null) item["category"] = e.Category.BuiltInCategory.ToString();
+                var category = e is Family fam ? fam.FamilyCategory : e.Category;
+                if (category != null) item["category"] = category.BuiltInCategory.ToString();
                 if (e is FamilyInstance fi)
                 {
                     item["family"] = fi.Symbol?.FamilyName ?? string.Empty;
@@ -244,12 +328,14 @@ namespace Autodesk.Revit.DB
                 }
                 if (e.Pinned) item["pinned"] = true;
                 item["uniqueId"] = e.UniqueId;
+                e.WriteExtra(item);
                 if (e.parameterList.Count > 0) item["parameters"] = WriteParameters(e);
                 if (e.entities.Count > 0)
                     item["entities"] = new JObject(e.entities.Select(kv => new JProperty(kv.Key.ToString(), kv.Value.ToStored())));
                 elements.Add(item);
             }
             root["elements"] = elements;
+            if (doc.IsFamilyDocument) WriteFamily(doc, root);
 
             string tmp = path + ".tmp";
             File.WriteAllText(tmp, root.ToString(Formatting.Indented));

@@ -28,6 +28,21 @@ namespace Autodesk.Revit.DB
             get { if (!GUIDValue.HasValue) throw new InvalidOperationException("The parameter is not a shared parameter."); return GUIDValue.Value; }
         }
 
+        // The unit the value is shown in: the document's display unit for the parameter's spec.
+        public ForgeTypeId GetUnitTypeId()
+        {
+            if (StorageType != StorageType.Double) throw new Autodesk.Revit.Exceptions.InvalidOperationException("Only a number with units has a unit.");
+            var units = Element?.Document?.GetUnits() ?? new Units(UnitSystem.Metric);
+            return units.GetFormatOptions(Definition.GetDataType()).GetUnitTypeId();
+        }
+
+        // The built-in parameter's id ("autodesk.revit.parameter:..."), empty for other parameters.
+        public ForgeTypeId GetTypeId()
+        {
+            var builtIn = (Definition as InternalDefinition)?.BuiltInParameter ?? BuiltInParameter.INVALID;
+            return builtIn == BuiltInParameter.INVALID ? new ForgeTypeId() : new ForgeTypeId("autodesk.revit.parameter:" + builtIn + "-1.0.0");
+        }
+
         public string AsString() { return StorageType == StorageType.String ? value as string : null; }
         public double AsDouble() { return StorageType == StorageType.Double && value != null ? Convert.ToDouble(value, CultureInfo.InvariantCulture) : 0.0; }
         public int AsInteger() { return StorageType == StorageType.Integer && value != null ? Convert.ToInt32(value, CultureInfo.InvariantCulture) : 0; }

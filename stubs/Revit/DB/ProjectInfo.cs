@@ -3,7 +3,10 @@ namespace Autodesk.Revit.DB
 {
     public class ProjectInfo : Element
     {
-        protected internal ProjectInfo() { Category = new Category(BuiltInCategory.OST_ProjectInformation); Name = "Project Information"; }
+        protected internal ProjectInfo() { Category = new Category(BuiltInCategory.OST_ProjectInformation); }
+
+        // The project name is the "Project Name" parameter.
+        public override string Name { get { return Text("Project Name"); } set { Set("Project Name", value); } }
 
         public string Number { get { return Text("Project Number"); } set { Set("Project Number", value); } }
         public string ClientName { get { return Text("Client Name"); } set { Set("Client Name", value); } }

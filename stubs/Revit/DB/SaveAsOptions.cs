@@ -6,5 +6,6 @@ namespace Autodesk.Revit.DB
         public bool OverwriteExistingFile { get; set; }
         public bool Compact { get; set; }
         public int MaximumBackups { get; set; } = 3;
+        public ElementId PreviewViewId { get; set; } = ElementId.InvalidElementId;
     }
 }

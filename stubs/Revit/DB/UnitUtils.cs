@@ -21,6 +21,12 @@ namespace Autodesk.Revit.DB
         {
             return ConvertFromInternalUnits(ConvertToInternalUnits(value, currentUnitTypeId), desiredUnitTypeId);
         }
+        // Specs whose values have units (lengths, angles, plain numbers).
+        public static bool IsMeasurableSpec(ForgeTypeId specTypeId)
+        {
+            return specTypeId == SpecTypeId.Length || specTypeId == SpecTypeId.Angle || specTypeId == SpecTypeId.Number;
+        }
+
         public static bool IsUnit(ForgeTypeId unitTypeId) { return unitTypeId != null && unitTypeId.TypeId.StartsWith("autodesk.unit.unit:"); }
     }
 }

@@ -17,10 +17,28 @@ namespace Autodesk.Revit.DB
         public bool CanBePrinted { get { return !IsTemplate && ViewType != ViewType.ProjectBrowser && ViewType != ViewType.SystemBrowser && ViewType != ViewType.Internal; } }
         public bool AreAnnotationCategoriesHidden { get; set; }
 
+        internal readonly HashSet<ElementId> hiddenCategoryIds = new HashSet<ElementId>();
+        private BoundingBoxXYZ cropBox;
+
+        public BoundingBoxXYZ CropBox { get { return cropBox ?? new BoundingBoxXYZ(); } set { cropBox = value; Touch(false); } }
+        public bool CropBoxActive { get; set; }
+        public bool CropBoxVisible { get; set; }
+
+        public bool CanCategoryBeHidden(ElementId categoryId) { return Category.GetCategory(Document, categoryId) != null; }
+        public bool GetCategoryHidden(ElementId categoryId) { return hiddenCategoryIds.Contains(categoryId); }
+
+        public void SetCategoryHidden(ElementId categoryId, bool hide)
+        {
+            if (hide) hiddenCategoryIds.Add(categoryId); else hiddenCategoryIds.Remove(categoryId);
+            Touch(false);
+        }
+
         public bool IsElementVisibleInView(ElementId elementId)
         {
             var e = Document?.GetElement(elementId);
-            return e != null && !hiddenIds.Contains(elementId) && (e.OwnerViewId == ElementId.InvalidElementId || e.OwnerViewId == Id);
+            // A plan view shows the elements of its own level (and those on no level).
+            if (e != null && this is ViewPlan && LevelId != ElementId.InvalidElementId && e.LevelId != ElementId.InvalidElementId && e.LevelId != LevelId && !(e is Level)) return false;
+            return e != null && !hiddenIds.Contains(elementId) && (e.Category == null || !hiddenCategoryIds.Contains(e.Category.Id)) && (e.OwnerViewId == ElementId.InvalidElementId || e.OwnerViewId == Id);
         }
 
         public void HideElements(ICollection<ElementId> elementIdSet)

@@ -34,6 +34,15 @@ namespace Autodesk.Revit.DB
             double d = GetLength() * o.GetLength();
             return d == 0 ? 0 : Math.Acos(Math.Max(-1, Math.Min(1, DotProduct(o) / d)));
         }
+        // Angle from this vector to the given one, counterclockwise about the normal, in [0, 2*PI).
+        public double AngleOnPlaneTo(XYZ right, XYZ normal)
+        {
+            XYZ n = normal.Normalize();
+            XYZ a = this - n * DotProduct(n), b = right - n * right.DotProduct(n);
+            double angle = Math.Atan2(n.DotProduct(a.CrossProduct(b)), a.DotProduct(b));
+            return angle < 0 ? angle + 2 * Math.PI : angle;
+        }
+
         public bool IsAlmostEqualTo(XYZ o) { return IsAlmostEqualTo(o, 1e-9); }
         public bool IsAlmostEqualTo(XYZ o, double tolerance) { return DistanceTo(o) <= tolerance; }
         public bool IsZeroLength() { return GetLength() == 0; }

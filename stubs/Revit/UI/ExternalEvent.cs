@@ -14,8 +14,6 @@ namespace Autodesk.Revit.UI
             this.handler = handler ?? throw new ArgumentNullException(nameof(handler));
         }
 
-        public bool IsPending { get { return false; } }
-
         public static ExternalEvent Create(IExternalEventHandler handler)
         {
             return new ExternalEvent(handler);

@@ -22,8 +22,6 @@ namespace Autodesk.Revit.UI
             return button;
         }
 
-        public void AddSeparator() { }
-
         public IList<PushButton> GetItems() { return items.ToList(); }
     }
 }

@@ -14,21 +14,12 @@ namespace Autodesk.Revit.UI
 
         public string Name { get; }
         public int Id { get; }
-        public bool CanHaveBinding { get { return CanPostCommand; } }
         internal bool CanPostCommand { get; }
 
         public static RevitCommandId LookupPostableCommandId(PostableCommand postableCommand)
         {
             if (!Enum.IsDefined(typeof(PostableCommand), postableCommand)) return null;
             return new RevitCommandId(postableCommand.ToString(), (int)postableCommand, true);
-        }
-
-        public static RevitCommandId LookupCommandId(string name)
-        {
-            if (string.IsNullOrEmpty(name)) return null;
-            foreach (PostableCommand c in Enum.GetValues(typeof(PostableCommand)))
-                if (string.Equals(c.ToString(), name, StringComparison.OrdinalIgnoreCase)) return LookupPostableCommandId(c);
-            return null;
         }
     }
 }

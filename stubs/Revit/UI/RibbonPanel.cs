@@ -42,10 +42,6 @@ namespace Autodesk.Revit.UI
             return AddStacked(item1, item2, item3);
         }
 
-        public void AddSeparator() { }
-
-        public void AddSlideOut() { }
-
         public IList<RibbonItem> GetItems() { return items.ToList(); }
 
         private IList<RibbonItem> AddStacked(params RibbonItemData[] data)

@@ -1,8 +1,7 @@
 // Stand-in for Autodesk.Revit.UI.TaskDialog: Show prints the dialog's text (title, main instruction, content)
-// to the console and answers with its default button: DefaultButton when set, else the first command link,
-// else the first of its common buttons (Close when it has none).
+// to the console and answers with its default button: DefaultButton when set, else the first of its
+// common buttons (Close when it has none).
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace Autodesk.Revit.UI
@@ -10,7 +9,6 @@ namespace Autodesk.Revit.UI
     public class TaskDialog
     {
         private static readonly TaskDialogCommonButtons[] ButtonOrder = { TaskDialogCommonButtons.Ok, TaskDialogCommonButtons.Yes, TaskDialogCommonButtons.No, TaskDialogCommonButtons.Cancel, TaskDialogCommonButtons.Retry, TaskDialogCommonButtons.Close };
-        private readonly SortedDictionary<TaskDialogCommandLinkId, string> commandLinks = new SortedDictionary<TaskDialogCommandLinkId, string>();
 
         public TaskDialog(string title)
         {
@@ -20,28 +18,14 @@ namespace Autodesk.Revit.UI
         public string Title { get; set; }
         public string MainInstruction { get; set; }
         public string MainContent { get; set; }
-        public string ExpandedContent { get; set; }
-        public string FooterText { get; set; }
-        public string VerificationText { get; set; }
         public TaskDialogCommonButtons CommonButtons { get; set; }
         public TaskDialogResult DefaultButton { get; set; }
-        public bool AllowCancellation { get; set; } = true;
-
-        public void AddCommandLink(TaskDialogCommandLinkId id, string mainContent)
-        {
-            commandLinks[id] = mainContent;
-        }
-
-        public bool WasVerificationChecked() { return false; }
 
         public TaskDialogResult Show()
         {
             Console.WriteLine("[TaskDialog] " + Title);
             if (!string.IsNullOrEmpty(MainInstruction)) Console.WriteLine(MainInstruction);
             if (!string.IsNullOrEmpty(MainContent)) Console.WriteLine(MainContent);
-            if (!string.IsNullOrEmpty(ExpandedContent)) Console.WriteLine(ExpandedContent);
-            foreach (var link in commandLinks) Console.WriteLine("  " + (int)link.Key % 1000 + ". " + link.Value);
-            if (!string.IsNullOrEmpty(FooterText)) Console.WriteLine(FooterText);
             var answer = Answer();
             Console.WriteLine("[TaskDialog answered] " + answer);
             return answer;
@@ -50,7 +34,6 @@ namespace Autodesk.Revit.UI
         private TaskDialogResult Answer()
         {
             if (DefaultButton != TaskDialogResult.None) return DefaultButton;
-            if (commandLinks.Count > 0) return (TaskDialogResult)(int)commandLinks.Keys.First();
             var first = ButtonOrder.FirstOrDefault(b => (CommonButtons & b) != 0);
             return first == TaskDialogCommonButtons.None ? TaskDialogResult.Close : ToResult(first);
         }

@@ -2,7 +2,6 @@
 // document, opening and activating model files, posting commands and the ViewActivated event.
 // The stand-in host creates it with "new UIApplication(application)".
 using System;
-using System.Collections.Generic;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Events;
@@ -25,8 +24,6 @@ namespace Autodesk.Revit.UI
         /// <summary>Stand-in only: the UIApplication last created (ExternalEvent.Raise hands it to its handler).</summary>
         internal static UIApplication Current { get; private set; }
 
-        internal UISession Session { get { return session; } }
-
         public Application Application { get; }
         public bool IsValidObject { get { return true; } }
 
@@ -47,13 +44,10 @@ namespace Autodesk.Revit.UI
             remove { session.Idling -= value; }
         }
 
-        /// <summary>Stand-in only: the host calls it when it is idle (between commands); it raises Idling once
-        /// and answers whether a handler asked to be raised again at once (SetRaiseWithoutDelay).</summary>
-        public bool RaiseIdling()
+        /// <summary>Stand-in only: the host calls it when it is idle (between commands); it raises Idling once.</summary>
+        public void RaiseIdling()
         {
-            var args = new IdlingEventArgs();
-            session.Idling?.Invoke(this, args);
-            return args.RaiseWithoutDelay;
+            session.Idling?.Invoke(this, new IdlingEventArgs());
         }
 
         /// <summary>Opens the model file (or takes it when already open), makes it the active document and raises ViewActivated.</summary>
@@ -66,18 +60,16 @@ namespace Autodesk.Revit.UI
             return new UIDocument(doc);
         }
 
-        /// <summary>The commands posted, in order; the host runs them after the current command returns (the stand-in only records them).</summary>
-        internal static readonly List<RevitCommandId> PostedCommands = new List<RevitCommandId>();
-
         public bool CanPostCommand(RevitCommandId commandId)
         {
             return commandId != null && commandId.CanPostCommand;
         }
 
+        /// <summary>The host runs a posted command once the current one returns; the stand-in has none of the host's own
+        /// commands to run, so it prints the command posted.</summary>
         public void PostCommand(RevitCommandId commandId)
         {
             if (!CanPostCommand(commandId)) throw new Autodesk.Revit.Exceptions.ArgumentException("The command cannot be posted.");
-            PostedCommands.Add(commandId);
             Console.WriteLine("[PostCommand] " + commandId.Name);
         }
 

@@ -38,7 +38,6 @@ namespace Autodesk.Revit.UI
 
         public ControlledApplication ControlledApplication { get; }
         public AddInId ActiveAddInId { get; }
-        public bool IsLateAddinLoading { get { return false; } }
 
         public event EventHandler<ViewActivatedEventArgs> ViewActivated
         {

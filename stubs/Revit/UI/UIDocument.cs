@@ -41,8 +41,6 @@ namespace Autodesk.Revit.UI
             }
         }
 
-        public View ActiveGraphicalView { get { return ActiveView; } }
-
         public IList<UIView> GetOpenUIViews()
         {
             return session.OpenViews(Document).Select(id => new UIView(Document, id)).ToList();
@@ -57,26 +55,6 @@ namespace Autodesk.Revit.UI
         /// <summary>Nothing is drawn in the stand-in: the view shows the model's current state already.</summary>
         public void RefreshActiveView() { }
 
-        public void ShowElements(ElementId elementId)
-        {
-            ShowElements(new List<ElementId> { elementId });
-        }
-
-        public void ShowElements(ICollection<ElementId> elementIds)
-        {
-            var view = ActiveView;
-            if (view == null) return;
-            XYZ min = null, max = null;
-            foreach (var e in elementIds.Select(Document.GetElement).Where(e => e != null))
-            {
-                var box = e.get_BoundingBox(view);
-                if (box == null) continue;
-                min = min == null ? box.Min : new XYZ(Math.Min(min.X, box.Min.X), Math.Min(min.Y, box.Min.Y), Math.Min(min.Z, box.Min.Z));
-                max = max == null ? box.Max : new XYZ(Math.Max(max.X, box.Max.X), Math.Max(max.Y, box.Max.Y), Math.Max(max.Z, box.Max.Z));
-            }
-            if (min != null) session.SetZoom(Document, view.Id, new[] { min, max });
-        }
-
         /// <summary>Saves the document to its file and closes it; false when it has no file yet (the user would be asked
         /// where to save it). Another open document then becomes the active one.</summary>
         public bool SaveAndClose()
@@ -86,7 +64,7 @@ namespace Autodesk.Revit.UI
             if (Document.IsModified) Document.Save();
             Document.Close(false);
             var next = session.ActiveDocument;
-            if (wasActive && next != null) session.Activate(next, null);
+            if (wasActive && next != null) session.Activate(next, null, null, null);
             return true;
         }
 

@@ -29,11 +29,6 @@ namespace Autodesk.Revit.UI
             return corners.ToList();
         }
 
-        public void ZoomAndCenterRectangle(XYZ viewCorner1, XYZ viewCorner2)
-        {
-            session.SetZoom(document, ViewId, new[] { Min(viewCorner1, viewCorner2), Max(viewCorner1, viewCorner2) });
-        }
-
         public void ZoomToFit()
         {
             var view = document.GetElement(ViewId) as View;

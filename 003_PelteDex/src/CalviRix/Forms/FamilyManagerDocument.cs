@@ -174,7 +174,7 @@ namespace CalviRix.Forms
             long id = GetActionId(PostActions);
             switch (postActionType)
             {
-                case PostActionType.CleanupFiles:
+                case PostActionType.Cleanup:
                     PostActions.Add(new CleanupFilesAction(id) { Name = addActionForm.ActionName.Text });
                     break;
             }

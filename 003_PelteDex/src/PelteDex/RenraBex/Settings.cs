@@ -405,6 +405,12 @@ namespace PelteDex.RenraBex
 
               private static bool _useTxtVersion = true;
 
+              /// <summary>
+              /// How many whole days a product counts as recently added in the product selector's
+              /// export.
+              /// </summary>
+              public static int MaxDays { get; set; } = 30;
+
               private static bool cutFOVin3dView = false;
               public static bool CutFOVin3dView { get { return cutFOVin3dView; } set { cutFOVin3dView = value; } }
 

@@ -23,7 +23,7 @@ namespace TelnoBex.PIAAPI
     /// and failure behaviour comes from those clients, except in GetItems(List&lt;long&gt;) and the
     /// recursive replacement walk.
     /// </summary>
-    public static class PIAAPI
+    public static partial class PIAAPI
     {
         /// <summary>
         /// Gets all the products - categories
@@ -35,6 +35,7 @@ namespace TelnoBex.PIAAPI
             return categories;
         }
 
+#if false // no copy of RedisClient in the repo has this reader, and nothing calls this wrapper
         /// <summary>
         /// cacheVersion selects which cached copy is read; the log collects messages from the Redis
         /// read.
@@ -44,6 +45,7 @@ namespace TelnoBex.PIAAPI
             var categories = RedisClient.GetAllCategories(cacheVersion, ref log);
             return categories;
         }
+#endif
 
         public static List<Category> GetAllCategories()
         {
@@ -228,11 +230,13 @@ namespace TelnoBex.PIAAPI
             return res;
         }
 
+#if false // no copy of RedisClient in the repo has this reader, and nothing calls this wrapper
         public static List<Item> GetAllItemsRedis(string cacheVersion, ref Dictionary<string, string> log)
         {
             var results = RedisClient.GetAllProductItems(cacheVersion, ref log);
             return results;
         }
+#endif
 
         public async static Task<List<Item>> GetAllItemsRedisAsync(string cacheVersion)
         {
@@ -254,11 +258,13 @@ namespace TelnoBex.PIAAPI
             return ApiClient.GetPropertyGroups();
         }
 
+#if false // no copy of RedisClient in the repo has this reader, and nothing calls this wrapper
         public static List<PropertyGroup> GetAllPropertyGroupsRedis(string cacheVersion, ref Dictionary<string, string> log)
         {
             var properties = RedisClient.GetAllPropertyGroups(cacheVersion, ref log);
             return properties;
         }
+#endif
 
         public static async Task<List<Properties>> GetPropertiesAsync()
         {
@@ -270,6 +276,7 @@ namespace TelnoBex.PIAAPI
             return ApiClient.GetPropertyInfos();
         }
 
+#if false // no copy of RedisClient in the repo has this reader, and nothing calls this wrapper
         /// <summary>
         /// Returns Property objects from the cache, while GetProperties returns Properties from the
         /// API, so the two sources are not interchangeable.
@@ -279,6 +286,7 @@ namespace TelnoBex.PIAAPI
             var properties = RedisClient.GetAllProperties(cacheVersion, ref log);
             return properties;
         }
+#endif
 
         /// <summary>
         /// An empty url leaves the choice of address to ApiClient.

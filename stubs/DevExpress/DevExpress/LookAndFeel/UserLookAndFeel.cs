@@ -38,6 +38,9 @@ namespace DevExpress.LookAndFeel
             this.skinName = skinName; this.paletteName = paletteName ?? string.Empty; style = LookAndFeelStyle.Skin;
             OnChanged();
         }
+        /// <summary>Re-applies the current settings (raises StyleChanged).</summary>
+        public void UpdateStyleSettings() => OnChanged();
+
         public void SetDefaultStyle() { UseDefaultLookAndFeel = true; OnChanged(); }
 
         public void Assign(UserLookAndFeel source)

@@ -1,4 +1,4 @@
-// Stand-in for DevExpress.Utils.HyperlinkClickEventArgs / HyperlinkClickEventHandler (a clicked link in HTML text).
+// Stand-in for DevExpress.Utils.HyperlinkClickEventArgs (a clicked link in HTML text).
 using System;
 using System.Windows.Forms;
 
@@ -10,6 +10,4 @@ namespace DevExpress.Utils
         public string Text { get; set; }
         public MouseEventArgs MouseArgs { get; set; }
     }
-
-    public delegate void HyperlinkClickEventHandler(object sender, HyperlinkClickEventArgs e);
 }

@@ -5,7 +5,7 @@ using System.Drawing;
 
 namespace DevExpress.Utils
 {
-    public class ImageCollection : Component
+    public class ImageCollection : Component, ISupportInitialize
     {
         public ImageCollection() { }
         public ImageCollection(IContainer container) { container?.Add(this); }
@@ -20,20 +20,15 @@ namespace DevExpress.Utils
             set { Images.Clear(); if (value != null) foreach (var i in value.Images) Images.Add(i); }
         }
 
+        /// <summary>Designer initialization: nothing to hold back (images are stored as they are set).</summary>
+        public void BeginInit() { }
+        public void EndInit() { }
+
         public void AddImage(Image image) => Images.Add(image);
         public void AddImage(Image image, string name) => Images.Add(image, name);
         public void Clear() => Images.Clear();
-    }
 
-    /// <summary>Stand-in for DevExpress.Utils.Images: named list of images.</summary>
-    public class Images : List<Image>
-    {
-        private readonly List<string> keys = new List<string>();
-
-        public new void Add(Image image) => Add(image, string.Empty);
-        public void Add(Image image, string name) { base.Add(image); keys.Add(name ?? string.Empty); }
-        public new void Clear() { base.Clear(); keys.Clear(); }
-        public Image this[string name] { get { int i = keys.IndexOf(name); return i >= 0 && i < Count ? this[i] : null; } }
-        public IList<string> Keys => keys.AsReadOnly();
+        /// <summary>Inserts a (resource) image under a name at an index.</summary>
+        public void InsertImage(Image image, string name, System.Type resourceType, int index) => Images.Insert(index, image, name);
     }
 }

@@ -24,19 +24,4 @@ namespace DevExpress.Utils
         /// <summary>Joined text of the items, one a line (what the WinForms tool tip shows).</summary>
         public override string ToString() => string.Join("\n", Items.Select(i => i.GetText()).Where(t => !string.IsNullOrEmpty(t)));
     }
-
-    /// <summary>The items of a SuperToolTip.</summary>
-    public class ToolTipItemCollection : List<BaseToolTipItem>
-    {
-        public ToolTipItem Add(string text) { var i = new ToolTipItem { Text = text }; Add(i); return i; }
-        public ToolTipTitleItem AddTitle(string text) { var i = new ToolTipTitleItem { Text = text }; Add(i); return i; }
-        public ToolTipSeparatorItem AddSeparator() { var i = new ToolTipSeparatorItem(); Add(i); return i; }
-    }
-
-    /// <summary>Title and contents used by SuperToolTip.Setup.</summary>
-    public class SuperToolTipSetupArgs
-    {
-        public ToolTipTitleItem Title { get; } = new ToolTipTitleItem();
-        public ToolTipItem Contents { get; } = new ToolTipItem();
-    }
 }

@@ -16,12 +16,4 @@ namespace DevExpress.Utils
 
         public override string GetText() => Text;
     }
-
-    /// <summary>Image settings of a tool tip item.</summary>
-    public class ToolTipItemImageOptions
-    {
-        public Image Image { get; set; }
-        public Svg.SvgImage SvgImage { get; set; }
-        public Size SvgImageSize { get; set; }
-    }
 }

@@ -7,9 +7,10 @@ namespace DevExpress.XtraBars
     {
         private object editValue;
 
-        public object Edit { get; set; }
+        public DevExpress.XtraEditors.Repository.RepositoryItem Edit { get; set; }
         public int EditWidth { get; set; } = -1;
         public int EditHeight { get; set; } = -1;
+        public DevExpress.Utils.HorzAlignment CaptionAlignment { get; set; } = DevExpress.Utils.HorzAlignment.Default;
 
         public object EditValue
         {

@@ -49,9 +49,13 @@ namespace DevExpress.XtraBars
             Manager?.RaiseItemClick(e);
         }
 
-        protected void OnItemChanged() => Changed?.Invoke(this, EventArgs.Empty);
+        protected void OnItemChanged() { if (updateCount == 0) Changed?.Invoke(this, EventArgs.Empty); }
 
         public void Refresh() => OnItemChanged();
+
+        private int updateCount;
+        public void BeginUpdate() => updateCount++;
+        public void EndUpdate() { if (updateCount > 0 && --updateCount == 0) OnItemChanged(); }
 
         public override string ToString() => Caption;
     }

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraBars
 {
-    public class BarManager : Component, ISupportInitialize
+    public class BarManager : Component, ISupportInitialize, DevExpress.Utils.Menu.IDXMenuManager
     {
         public BarManager() { Items = new BarItems(this); }
         public BarManager(IContainer container) : this() { container?.Add(this); }
@@ -14,6 +14,9 @@ namespace DevExpress.XtraBars
         public int MaxItemId { get; set; }
         public object Images { get; set; }
         public object LargeImages { get; set; }
+
+        /// <summary>The in-place editor of a bar edit item currently open (none in this stand-in, whose bar edit items open no in-place editor).</summary>
+        public DevExpress.XtraEditors.BaseEdit ActiveEditor { get; internal set; }
 
         public event ItemClickEventHandler ItemClick;
 

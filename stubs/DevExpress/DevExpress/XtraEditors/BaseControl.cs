@@ -10,7 +10,7 @@ namespace DevExpress.XtraEditors
 {
     public class BaseControl : Control
     {
-        private static readonly ToolTip sharedToolTip = new ToolTip();
+        private ToolTip toolTipComponent;
         private IStyleController styleController;
         private string toolTip = string.Empty;
         private string toolTipTitle = string.Empty;
@@ -52,17 +52,29 @@ namespace DevExpress.XtraEditors
             return string.IsNullOrEmpty(toolTipTitle) ? toolTip : toolTipTitle + "\n" + toolTip;
         }
 
+        /// <summary>Shows the tool-tip text over this control and its inner parts (a WinForms ToolTip made on first use).</summary>
         protected void UpdateToolTip()
         {
             string text = GetToolTipText();
-            sharedToolTip.SetToolTip(this, text);
-            foreach (Control c in Controls) sharedToolTip.SetToolTip(c, text);
+            if (toolTipComponent == null)
+            {
+                if (string.IsNullOrEmpty(text)) return;
+                toolTipComponent = new ToolTip();
+            }
+            toolTipComponent.SetToolTip(this, text);
+            foreach (Control c in Controls) toolTipComponent.SetToolTip(c, text);
         }
 
         protected override void OnControlAdded(ControlEventArgs e)
         {
             base.OnControlAdded(e);
-            sharedToolTip.SetToolTip(e.Control, GetToolTipText());
+            toolTipComponent?.SetToolTip(e.Control, GetToolTipText());
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) toolTipComponent?.Dispose();
+            base.Dispose(disposing);
         }
 
         protected virtual void OnStyleControllerChanged(object sender, EventArgs e) { }

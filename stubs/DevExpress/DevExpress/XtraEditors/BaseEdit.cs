@@ -35,6 +35,7 @@ namespace DevExpress.XtraEditors
         public string ErrorText { get; set; } = string.Empty;
         public bool ReadOnly { get => properties.ReadOnly; set => properties.ReadOnly = value; }
         public bool EnterMoveNextControl { get; set; }
+        public DevExpress.Utils.Menu.IDXMenuManager MenuManager { get; set; }
         public bool InplaceType => false;
 
         [Bindable(true)]
@@ -100,6 +101,13 @@ namespace DevExpress.XtraEditors
 
         protected internal virtual void OnPropertiesChanged() => UpdateDisplay();
 
+        /// <summary>Tab stop of the inner control (the editor itself is passed over by Tab so that focus is not bounced).</summary>
+        public new bool TabStop
+        {
+            get => innerControl?.TabStop ?? base.TabStop;
+            set { if (innerControl != null) innerControl.TabStop = value; else base.TabStop = value; }
+        }
+
         protected override void OnGotFocus(EventArgs e)
         {
             base.OnGotFocus(e);
@@ -145,6 +153,7 @@ namespace DevExpress.XtraEditors
         protected void HostInner(Control inner)
         {
             innerControl = inner;
+            base.TabStop = false;
             inner.Dock = DockStyle.Fill;
             ForwardEvents(inner);
             Controls.Add(inner);

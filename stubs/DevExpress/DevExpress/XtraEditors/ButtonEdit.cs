@@ -37,6 +37,8 @@ namespace DevExpress.XtraEditors
             Properties.RaiseButtonClick(e);
         }
 
+        protected override bool IsTextReadOnly => base.IsTextReadOnly || (Properties != null && Properties.TextEditStyle != TextEditStyles.Standard);
+
         protected internal override void OnPropertiesChanged()
         {
             base.OnPropertiesChanged();
@@ -57,8 +59,9 @@ namespace DevExpress.XtraEditors
             var btn = new Button
             {
                 Text = eb.DisplayCaption, Image = eb.ImageOptions.GetImage(), Enabled = eb.Enabled, TabStop = false,
-                Tag = eb, FlatStyle = FlatStyle.System, Margin = Padding.Empty
+                Tag = eb, Margin = Padding.Empty
             };
+            btn.FlatStyle = btn.Image == null ? FlatStyle.System : FlatStyle.Standard;
             btn.Click += (s, e) => OnClickButton(eb);
             return btn;
         }
@@ -71,7 +74,6 @@ namespace DevExpress.XtraEditors
             buttonControls.Clear();
             var style = Properties.TextEditStyle;
             TextBox.Visible = style != TextEditStyles.HideTextEditor;
-            TextBox.ReadOnly = Properties.ReadOnly || style == TextEditStyles.DisableTextEditor;
             foreach (var eb in Properties.Buttons)
             {
                 if (!eb.Visible) continue;
@@ -80,9 +82,8 @@ namespace DevExpress.XtraEditors
                 btn.Width = eb.Width > 0 ? eb.Width : 22;
                 buttonControls.Add(btn);
                 Controls.Add(btn);
-                btn.BringToFront();
             }
-            TextBox.BringToFront();
+            TextBox.BringToFront();   // docked last, so it fills what the buttons leave (first button leftmost)
             ResumeLayout(true);
         }
     }

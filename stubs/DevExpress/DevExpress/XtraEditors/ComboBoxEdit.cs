@@ -20,16 +20,19 @@ namespace DevExpress.XtraEditors
         public int SelectedIndex
         {
             get => IndexOfValue(EditValue);
-            set => EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value] : null;
+            set => EditValue = value >= 0 && value < Properties.Items.Count ? ValueOfItem(Properties.Items[value]) : null;
         }
 
         public object SelectedItem
         {
             get { int i = SelectedIndex; return i >= 0 ? Properties.Items[i] : null; }
-            set => EditValue = value;
+            set => EditValue = ValueOfItem(value);
         }
 
-        private int IndexOfValue(object value)
+        /// <summary>The edit value an item stands for (the item itself).</summary>
+        protected virtual object ValueOfItem(object item) => item;
+
+        protected virtual int IndexOfValue(object value)
         {
             var items = Properties.Items;
             int i = items.IndexOf(value);
@@ -54,7 +57,7 @@ namespace DevExpress.XtraEditors
         protected override IList<KeyValuePair<object, string>> GetPopupEntries()
         {
             var entries = new List<KeyValuePair<object, string>>();
-            foreach (var item in Properties.Items) entries.Add(new KeyValuePair<object, string>(item, Properties.GetDisplayText(item)));
+            foreach (var item in Properties.Items) entries.Add(new KeyValuePair<object, string>(ValueOfItem(item), Properties.GetDisplayText(ValueOfItem(item))));
             if (Properties.Sorted) entries.Sort((a, b) => string.Compare(a.Value, b.Value, StringComparison.CurrentCulture));
             return entries;
         }

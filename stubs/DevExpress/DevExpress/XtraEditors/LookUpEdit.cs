@@ -22,6 +22,13 @@ namespace DevExpress.XtraEditors
 
         public object GetColumnValue(string fieldName) => RepositoryItemLookUpEditBase.GetFieldValue(GetSelectedDataRow(), fieldName);
 
+        protected override void OnPopupEntryPicked(object value)
+        {
+            base.OnPopupEntryPicked(value);
+            int i = Properties.GetIndexByKeyValue(value);
+            Properties.RaiseSelectionChanged(new Controls.PopupSelectionChangedEventArgs(i, i >= 0 ? Properties.GetRows()[i] : null));
+        }
+
         protected override IList GetPopupRows() => Properties.GetSortedRows();
         protected override string GetPopupRowText(object row) => Properties.GetRowText(row);
     }

@@ -1,4 +1,5 @@
 // Stand-in for DevExpress.XtraEditors.PanelControl: a WinForms Panel with appearance and DevExpress border styles.
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.LookAndFeel;
@@ -7,7 +8,7 @@ using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors
 {
-    public class PanelControl : Panel
+    public class PanelControl : Panel, ISupportInitialize
     {
         private BorderStyles borderStyle;
 
@@ -23,6 +24,10 @@ namespace DevExpress.XtraEditors
             };
             base.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
         }
+
+        /// <summary>Designer initialization: holds back layout until EndInit.</summary>
+        public void BeginInit() => SuspendLayout();
+        public void EndInit() => ResumeLayout(true);
 
         public UserLookAndFeel LookAndFeel { get; }
         public AppearanceObject Appearance { get; }

@@ -40,10 +40,7 @@ namespace DevExpress.XtraEditors
 
         public override void ShowPopup()
         {
-            if (IsPopupOpen || !Properties.ShowDropDown || ReadOnly || !Enabled) return;
-            var q = new CancelEventArgs();
-            Properties.RaiseQueryPopUp(q);
-            if (q.Cancel) return;
+            if (!CanShowPopup()) return;
             var entries = GetPopupEntries();
             list = new ListBox { IntegralHeight = false, BorderStyle = BorderStyle.None, Font = Font };
             foreach (var en in entries) list.Items.Add(en.Value ?? string.Empty);
@@ -56,17 +53,33 @@ namespace DevExpress.XtraEditors
                 if (e.KeyCode == Keys.Enter) { Pick(entries); e.Handled = true; }
                 else if (e.KeyCode == Keys.Escape) { ClosePopup(PopupCloseMode.Cancel); e.Handled = true; }
             };
-            var host = new ToolStripControlHost(list) { Margin = Padding.Empty, Padding = Padding.Empty, AutoSize = false, Size = list.Size };
+            ShowDropDown(list, null);
+        }
+
+        /// <summary>False when the popup is open, disabled or cancelled by QueryPopUp.</summary>
+        protected bool CanShowPopup()
+        {
+            if (IsPopupOpen || !Properties.ShowDropDown || ReadOnly || !Enabled) return false;
+            var q = new CancelEventArgs();
+            Properties.RaiseQueryPopUp(q);
+            return !q.Cancel;
+        }
+
+        /// <summary>Shows content in a drop-down under the editor; onClosed gets the close mode.</summary>
+        protected void ShowDropDown(Control content, Action<PopupCloseMode> onClosed)
+        {
+            var host = new ToolStripControlHost(content) { Margin = Padding.Empty, Padding = Padding.Empty, AutoSize = false, Size = content.Size };
             dropDown = new ToolStripDropDown { Padding = Padding.Empty, AutoClose = true };
             dropDown.Items.Add(host);
             dropDown.Closed += (s, e) =>
             {
                 var mode = closingByPick ? PopupCloseMode.Normal : PopupCloseMode.Cancel;
                 closingByPick = false;
+                onClosed?.Invoke(mode);
                 Properties.RaiseClosed(new ClosedEventArgs(mode));
             };
             dropDown.Show(this, new Point(0, Height));
-            list.Focus();
+            content.Focus();
             Properties.RaisePopup(EventArgs.Empty);
         }
 
@@ -82,7 +95,7 @@ namespace DevExpress.XtraEditors
 
         public override void ClosePopup() => ClosePopup(PopupCloseMode.Normal);
 
-        private void ClosePopup(PopupCloseMode mode)
+        protected void ClosePopup(PopupCloseMode mode)
         {
             if (!IsPopupOpen) return;
             closingByPick = mode == PopupCloseMode.Normal;

@@ -17,6 +17,7 @@ namespace DevExpress.XtraEditors
             button.MouseDown += (s, e) => OnMouseDown(e);
             button.MouseUp += (s, e) => OnMouseUp(e);
             Controls.Add(button);
+            base.TabStop = false;
             ImageOptions = new SimpleButtonImageOptions();
             ImageOptions.Changed += (s, e) => UpdateImage();
             Size = new Size(75, 23);
@@ -32,6 +33,9 @@ namespace DevExpress.XtraEditors
         public bool AutoWidthInLayoutControl { get; set; }
         public Utils.DefaultBoolean AllowGlyphSkinning { get; set; }
         public Controls.PaintStyles PaintStyle { get; set; }
+
+        /// <summary>Tab stop of the inner button (the outer control is passed over by Tab).</summary>
+        public new bool TabStop { get => button.TabStop; set => button.TabStop = value; }
 
         protected override void OnTextChanged(EventArgs e) { button.Text = Text; base.OnTextChanged(e); }
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); button.Focus(); }

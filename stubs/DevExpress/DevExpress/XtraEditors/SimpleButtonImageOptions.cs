@@ -13,6 +13,6 @@ namespace DevExpress.XtraEditors
         public ImageAlignToText ImageToTextAlignment { get => imageToTextAlignment; set { imageToTextAlignment = value; OnChanged(); } }
         public ContentAlignment Location { get => location; set { location = value; OnChanged(); } }
         public int ImageToTextIndent { get => imageToTextIndent; set { imageToTextIndent = value; OnChanged(); } }
-        public bool AllowGlyphSkinning { get; set; }
+        public DefaultBoolean AllowGlyphSkinning { get; set; }
     }
 }

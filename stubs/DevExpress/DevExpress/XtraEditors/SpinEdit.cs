@@ -54,6 +54,13 @@ namespace DevExpress.XtraEditors
 
         protected override void OnTextBoxTextChanged()
         {
+            if (TextBox.Text.Trim().Length == 0)
+            {
+                var afterDelete = Properties.MaskSettings.Get("ValueAfterDelete");
+                if (afterDelete is DevExpress.Data.Mask.NumericMaskManager.ValueAfterDelete v)
+                    SetEditValueFromUser(v == DevExpress.Data.Mask.NumericMaskManager.ValueAfterDelete.Zero ? (object)0m : null);
+                return;
+            }
             if (decimal.TryParse(TextBox.Text, NumberStyles.Number, CultureInfo.CurrentCulture, out var d))
                 SetEditValueFromUser(Properties.Clamp(d));
         }

@@ -42,7 +42,12 @@ namespace DevExpress.XtraEditors
         }
 
         /// <summary>The text put in the box for the current value (the formatted display text).</summary>
-        protected virtual string GetEditingText() => base.Text;
+        /// <remarks>A null value shows Properties.NullText when the box cannot be typed in (it stays a prompt, not the Text).</remarks>
+        protected virtual string GetEditingText()
+        {
+            if ((EditValue == null || EditValue is DBNull) && textBox.ReadOnly && !string.IsNullOrEmpty(Properties.NullText)) return Properties.NullText;
+            return base.Text;
+        }
 
         protected internal override void OnPropertiesChanged()
         {
@@ -50,11 +55,14 @@ namespace DevExpress.XtraEditors
             base.OnPropertiesChanged();
         }
 
+        /// <summary>Whether the box refuses typing.</summary>
+        protected virtual bool IsTextReadOnly => Properties.ReadOnly;
+
         private void ApplyProperties()
         {
             if (textBox == null) return;
             var p = Properties;
-            textBox.ReadOnly = p.ReadOnly;
+            textBox.ReadOnly = IsTextReadOnly;
             textBox.MaxLength = p.MaxLength > 0 ? p.MaxLength : 32767;
             textBox.PasswordChar = p.PasswordChar;
             textBox.UseSystemPasswordChar = p.UseSystemPasswordChar;

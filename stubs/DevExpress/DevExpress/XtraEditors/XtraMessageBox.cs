@@ -14,7 +14,7 @@ namespace DevExpress.XtraEditors
     {
         public static bool AllowCustomLookAndFeel { get; set; }
         public static DefaultBoolean AllowHtmlText { get; set; }
-        public static DefaultBoolean SmartTextWrap { get; set; }
+        public static bool SmartTextWrap { get; set; }
 
         public static DialogResult Show(string text) => Show((IWin32Window)null, text, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
         public static DialogResult Show(string text, string caption) => Show((IWin32Window)null, text, caption, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
@@ -36,15 +36,38 @@ namespace DevExpress.XtraEditors
                 : MessageBox.Show(text, caption, buttons, icon, defaultButton);
         }
 
-        /// <summary>Shows the args: buttons from Buttons, else from the HTML template's "dialogresult-*" elements, else OK.</summary>
+        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton, DefaultBoolean allowHtmlText)
+            => Show(owner, allowHtmlText == DefaultBoolean.True ? StripHtml(text) : text, caption, buttons, icon, defaultButton);
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton, DefaultBoolean allowHtmlText)
+            => Show(null, text, caption, buttons, icon, defaultButton, allowHtmlText);
+
+        /// <summary>Plain text of an HTML-formatted message (tags dropped, &lt;br&gt; breaks the line).</summary>
+        private static string StripHtml(string text)
+        {
+            if (string.IsNullOrEmpty(text)) return text ?? string.Empty;
+            text = Regex.Replace(text, "<br\\s*/?>", "\n", RegexOptions.IgnoreCase);
+            return Regex.Replace(text, "<[^>]*>", string.Empty);
+        }
+
+        /// <summary>Shows the args in an XtraMessageBoxForm: buttons from Buttons, else from the HTML template's
+        /// "dialogresult-*" elements, else OK. A choice restored by a Load handler returns without showing.</summary>
         public static DialogResult Show(XtraMessageBoxArgs args)
         {
             if (args == null) throw new ArgumentNullException(nameof(args));
-            args.RaiseShowing();
-            var results = args.Buttons != null && args.Buttons.Length > 0 ? args.Buttons.ToList() : ButtonsFromTemplate(args.HtmlTemplate?.Template);
-            var buttons = ToMessageBoxButtons(results);
-            var def = args.DefaultButtonIndex == 1 ? MessageBoxDefaultButton.Button2 : args.DefaultButtonIndex == 2 ? MessageBoxDefaultButton.Button3 : MessageBoxDefaultButton.Button1;
-            return Show(args.Owner, args.Text, args.Caption, buttons, ToMessageBoxIcon(args.Icon), def);
+            var load = new XtraMessageBoxLoadArgs(args);
+            args.RaiseLoad(load);
+            if (!load.Visible) return load.DialogResult;
+            var buttons = args.Buttons != null && args.Buttons.Length > 0 ? args.Buttons.ToList() : ButtonsFromTemplate(args.HtmlTemplate?.Template);
+            if (buttons.Count == 0) buttons.Add(DialogResult.OK);
+            string text = args.AllowHtmlText == DefaultBoolean.True ? StripHtml(args.Text) : args.Text;
+            using (var form = new XtraMessageBoxForm(args, text, buttons.ToArray()))
+            {
+                args.RaiseShowing(form);
+                var result = args.Owner != null ? form.ShowDialog(args.Owner) : form.ShowDialog();
+                args.DoNotShowAgainChecked = form.DoNotShowAgainChecked;
+                args.RaiseClosed(new XtraMessageBoxClosedArgs(args, result, form.DoNotShowAgainChecked));
+                return result;
+            }
         }
 
         private static List<DialogResult> ButtonsFromTemplate(string template)
@@ -54,25 +77,6 @@ namespace DevExpress.XtraEditors
             foreach (Match m in Regex.Matches(template, "dialogresult-([a-z]+)", RegexOptions.IgnoreCase))
                 if (Enum.TryParse(m.Groups[1].Value, true, out DialogResult r) && !list.Contains(r)) list.Add(r);
             return list;
-        }
-
-        private static MessageBoxButtons ToMessageBoxButtons(List<DialogResult> r)
-        {
-            bool Has(DialogResult d) => r.Contains(d);
-            if (Has(DialogResult.Abort) || Has(DialogResult.Ignore)) return MessageBoxButtons.AbortRetryIgnore;
-            if (Has(DialogResult.Yes) || Has(DialogResult.No)) return Has(DialogResult.Cancel) ? MessageBoxButtons.YesNoCancel : MessageBoxButtons.YesNo;
-            if (Has(DialogResult.Retry)) return MessageBoxButtons.RetryCancel;
-            if (Has(DialogResult.Cancel)) return MessageBoxButtons.OKCancel;
-            return MessageBoxButtons.OK;
-        }
-
-        private static MessageBoxIcon ToMessageBoxIcon(Icon icon)
-        {
-            if (icon == null) return MessageBoxIcon.None;
-            if (icon == SystemIcons.Error || icon == SystemIcons.Hand) return MessageBoxIcon.Error;
-            if (icon == SystemIcons.Warning || icon == SystemIcons.Exclamation) return MessageBoxIcon.Warning;
-            if (icon == SystemIcons.Question) return MessageBoxIcon.Question;
-            return MessageBoxIcon.Information;
         }
     }
 }

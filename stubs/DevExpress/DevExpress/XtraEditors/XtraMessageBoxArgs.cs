@@ -30,17 +30,18 @@ namespace DevExpress.XtraEditors
         public MessageBeepSound MessageBeepSound { get; set; }
         public HtmlTemplate HtmlTemplate { get; } = new HtmlTemplate();
         public bool DoNotShowAgainCheckBoxVisible { get; set; }
-        public string DoNotShowAgainCheckBoxText { get; set; }
-        public Font Font { get; set; }
+        public string DoNotShowAgainCheckBoxText { get; set; } = "Do not show this message again";
+        public bool DoNotShowAgainChecked { get; set; }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public string RegistryPath { get; set; } = string.Empty;
+        public string RegistryKey { get; set; } = string.Empty;
 
         public event EventHandler<XtraMessageShowingArgs> Showing;
-        internal void RaiseShowing() => Showing?.Invoke(this, new XtraMessageShowingArgs(this));
-    }
+        public event XtraMessageBoxLoadEventHandler Load;
+        public event XtraMessageBoxClosedEventHandler Closed;
 
-    /// <summary>Stand-in for DevExpress.XtraEditors.XtraMessageShowingArgs.</summary>
-    public class XtraMessageShowingArgs : EventArgs
-    {
-        public XtraMessageShowingArgs(XtraMessageBoxArgs args) { MessageBoxArgs = args; }
-        public XtraMessageBoxArgs MessageBoxArgs { get; }
+        internal void RaiseShowing(XtraMessageBoxForm form) => Showing?.Invoke(this, new XtraMessageShowingArgs(this, form));
+        internal void RaiseLoad(XtraMessageBoxLoadArgs e) => Load?.Invoke(this, e);
+        internal void RaiseClosed(XtraMessageBoxClosedArgs e) => Closed?.Invoke(this, e);
     }
 }

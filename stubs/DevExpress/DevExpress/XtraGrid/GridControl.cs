@@ -7,7 +7,7 @@ using DevExpress.XtraGrid.Views.Base;
 
 namespace DevExpress.XtraGrid
 {
-    public class GridControl : Control, ISupportInitialize
+    public class GridControl : Control, ISupportInitialize, DevExpress.XtraEditors.ISearchControlClient
     {
         public const int InvalidRowHandle = int.MinValue;
         public const int NewItemRowHandle = int.MinValue + 1;
@@ -21,6 +21,7 @@ namespace DevExpress.XtraGrid
         public GridControl()
         {
             ViewCollection = new ViewRepositoryCollection(this);
+            EmbeddedNavigator = new GridControlNavigator(this);
             SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.ResizeRedraw | ControlStyles.Selectable, true);
         }
 
@@ -66,6 +67,9 @@ namespace DevExpress.XtraGrid
         public BaseView FocusedView { get => MainView; set => MainView = value; }
 
         public bool UseEmbeddedNavigator { get; set; }
+        public GridControlNavigator EmbeddedNavigator { get; }
+        public DevExpress.XtraEditors.Repository.RepositoryItemCollection RepositoryItems { get; } = new DevExpress.XtraEditors.Repository.RepositoryItemCollection();
+        public DevExpress.Utils.Menu.IDXMenuManager MenuManager { get; set; }
         public bool ShowOnlyPredefinedDetails { get; set; }
 
         public bool IsLoading => initCount > 0;
@@ -83,6 +87,9 @@ namespace DevExpress.XtraGrid
         public void ForceInitialize() => mainView?.OnDataSourceChanged();
 
         public void RefreshDataSource() => mainView?.RefreshData();
+
+        /// <summary>Filters the main view's rows by a SearchControl's text.</summary>
+        public void ApplyFindFilter(DevExpress.XtraEditors.SearchInfoBase searchInfo) => (mainView as ColumnView)?.ApplyFindFilter(searchInfo?.SearchText);
 
         private void OnListChanged(object sender, ListChangedEventArgs e)
         {

@@ -7,7 +7,7 @@ using DevExpress.XtraLayout.Utils;
 
 namespace DevExpress.XtraLayout
 {
-    public abstract class BaseLayoutItem : Component
+    public abstract class BaseLayoutItem : Component, ISupportInitialize
     {
         private LayoutVisibility visibility = LayoutVisibility.Always;
         private Point location;
@@ -49,6 +49,9 @@ namespace DevExpress.XtraLayout
         public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject();
         public AppearanceObject AppearanceItemCaptionDisabled { get; } = new AppearanceObject();
         public BaseLayoutItemOptionsToolTip OptionsToolTip { get; } = new BaseLayoutItemOptionsToolTip();
+        public BaseLayoutItemOptionsPrint OptionsPrint { get; } = new BaseLayoutItemOptionsPrint();
+        public Size MinSize { get; set; }
+        public Size MaxSize { get; set; }
 
         public LayoutGroup Parent { get; set; }
 
@@ -56,7 +59,11 @@ namespace DevExpress.XtraLayout
 
         public bool IsGroup => this is LayoutGroup;
 
-        protected internal virtual void Changed() => Owner?.UpdateLayout();
+        private int initCount;
+        public void BeginInit() => initCount++;
+        public void EndInit() { if (initCount > 0 && --initCount == 0) Changed(); }
+
+        protected internal virtual void Changed() { if (initCount == 0) Owner?.UpdateLayout(); }
 
         /// <summary>Bounds in the LayoutControl's client coordinates (parents' locations and group borders added).</summary>
         internal virtual Rectangle ScreenBounds

@@ -72,6 +72,8 @@ namespace DevExpress.XtraLayout
             Invalidate();
         }
 
+        public void LayoutChanged() => UpdateLayout();
+
         public new void Refresh() { UpdateLayout(); base.Refresh(); }
 
         protected override void OnControlAdded(ControlEventArgs e) { base.OnControlAdded(e); UpdateLayout(); }

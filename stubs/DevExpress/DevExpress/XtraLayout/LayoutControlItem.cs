@@ -18,8 +18,6 @@ namespace DevExpress.XtraLayout
             set { control = value; Changed(); }
         }
 
-        public Size MinSize { get; set; }
-        public Size MaxSize { get; set; }
         public SizeConstraintsType SizeConstraintsType { get; set; } = SizeConstraintsType.Default;
         public ContentAlignment ControlAlignment { get; set; } = ContentAlignment.MiddleCenter;
         public TextAlignModeItem TextAlignMode { get; set; } = TextAlignModeItem.UseParentOptions;

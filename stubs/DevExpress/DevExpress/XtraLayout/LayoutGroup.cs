@@ -17,6 +17,8 @@ namespace DevExpress.XtraLayout
         public bool GroupBordersVisible { get; set; } = true;
         public DefaultBoolean EnableIndentsWithoutBorders { get; set; } = DefaultBoolean.Default;
         public bool Expanded { get; set; } = true;
+        public bool AllowCustomizeChildren { get; set; } = true;
+        public DevExpress.XtraEditors.ButtonPanel.BaseButtonCollection CustomHeaderButtons { get; } = new DevExpress.XtraEditors.ButtonPanel.BaseButtonCollection();
         public bool ExpandButtonVisible { get; set; }
         public TextAlignModeGroup TextAlignMode { get; set; } = TextAlignModeGroup.UseParentOptions;
         public AppearanceObject AppearanceGroup { get; } = new AppearanceObject();

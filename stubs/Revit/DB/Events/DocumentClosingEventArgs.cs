@@ -7,5 +7,8 @@ namespace Autodesk.Revit.DB.Events
 
         public Document Document { get; }
         public int DocumentId { get { return Document.DocumentId; } }
+        public bool IsCancelled() { return Cancelled; }
+        public void Cancel() { Cancelled = true; }
+        internal bool Cancelled { get; private set; }
     }
 }

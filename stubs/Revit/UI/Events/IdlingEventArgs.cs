@@ -7,9 +7,5 @@ namespace Autodesk.Revit.UI.Events
     public class IdlingEventArgs : RevitAPIEventArgs
     {
         internal IdlingEventArgs() { }
-
-        internal bool RaiseWithoutDelay { get; private set; }
-
-        public void SetRaiseWithoutDelay() { RaiseWithoutDelay = true; }
     }
 }

@@ -1,7 +1,6 @@
 using PelteDex.PluginSettings.Core.Attributes;
 using PelteDex.PluginSettings.Core.Models;
 using PelteDex.PluginSettings.Core.Services;
-using PelteDex.Services;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

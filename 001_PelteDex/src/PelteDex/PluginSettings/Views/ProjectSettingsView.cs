@@ -367,7 +367,7 @@ namespace PelteDex.PluginSettings.Views
 
                 var uiDocument = new UIDocument(document);
 
-                var settings = SiteDesignerStore.bcd(uiDocument);
+                var settings = uiDocument.GetSavedSiteDesignerSettings();
 
                 if (settings != null)
                 {
@@ -720,7 +720,7 @@ namespace PelteDex.PluginSettings.Views
                         // The template choice is written to the document at once, not on
                         // SaveSettings; the origin value moves only once a document was there to
                         // hold it.
-                        SiteDesignerStore.bcc(uiDocument, _siteDesignerSettings);
+                        uiDocument.SetSiteDesignerSettings(_siteDesignerSettings);
                         viewTemplateOriginValue = elementId;
 
                         // notify parent

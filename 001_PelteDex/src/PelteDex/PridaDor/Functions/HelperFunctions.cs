@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.UI;
-using PelteDex.Models;
 
 namespace PelteDex.PridaDor.Functions
 {

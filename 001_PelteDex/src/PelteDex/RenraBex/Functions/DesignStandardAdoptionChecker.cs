@@ -15,16 +15,16 @@ namespace PelteDex.RenraBex.Functions
         /// Created lazily on first use and kept for the process lifetime; the null check is not
         /// locked, so concurrent first calls can each create an instance.
         /// </summary>
-        private static IAdoptionService _service;
+        private static IDesignStandardAdoption _service;
 
         /// <summary>
         /// Gets or creates the adoption service instance.
         /// </summary>
-        private static IAdoptionService GetService()
+        private static IDesignStandardAdoption GetService()
         {
             if (_service == null)
             {
-                _service = new AdoptionService();
+                _service = new AdoptionCache();
             }
             return _service;
         }
@@ -40,7 +40,7 @@ namespace PelteDex.RenraBex.Functions
             if (document == null)
                 return false;
 
-            var summary = GetService().CheckDocumentAdoption(document);
+            var summary = GetService().GetAdoptionSummary(document);
             return summary.HasAdoptionRequired;
         }
 
@@ -54,7 +54,7 @@ namespace PelteDex.RenraBex.Functions
             if (document == null)
                 return new DesignStandardAdoptionSummary { DocumentDesignStandard = DesignStandard.DoriLegacy };
 
-            return GetService().CheckDocumentAdoption(document);
+            return GetService().GetAdoptionSummary(document);
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace PelteDex.RenraBex.Functions
             if (document == null)
                 return new Dictionary<ElementId, DesignStandardAdoptionResult>();
 
-            return GetService().BuildAdoptionMap(document);
+            return GetService().GetAllAdoptionResults(document);
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace PelteDex.RenraBex.Functions
             if (familySymbol == null || document == null)
                 return null;
 
-            return GetService().CheckFamilySymbol(familySymbol, document);
+            return GetService().GetSymbolAdoptionResult(familySymbol, document);
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace PelteDex.RenraBex.Functions
             if (element == null)
                 return null;
 
-            return GetService().CheckElement(element);
+            return GetService().GetElementAdoptionResult(element);
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace PelteDex.RenraBex.Functions
             if (document == null)
                 return DesignStandard.DoriLegacy;
 
-            return GetService().GetDocumentDesignStandard(document);
+            return GetService().DetectDesignStandard(document);
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace PelteDex.RenraBex.Functions
         public static void ClearCache()
         {
             // Only affects cached data held by the shared service instance.
-            GetService().ClearAdoptionMapCache();
+            GetService().ClearAdoptionCache();
         }
 
         /// <summary>

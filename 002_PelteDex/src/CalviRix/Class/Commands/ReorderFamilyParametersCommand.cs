@@ -3,8 +3,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using PelteDex.CalviRix.Class;
 using CalviRix.Forms;
-using Common;
-using Common.Classes;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors;
 using log4net;

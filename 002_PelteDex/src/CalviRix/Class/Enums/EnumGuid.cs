@@ -13,6 +13,15 @@ namespace CalviRix.Class.Enums
     /// </summary>
     public class EnumGuid : Attribute
     {
+        // Written from its callers (SharedParameters in EnumShared.cs): name, GUID, binding, data type, group, two flags, categories.
+        public EnumGuid(string name, string guid, BindingType binding, SpecTypeEnum type, BuiltInParameterGroup group, bool allowVaryBetweenGroups, bool visible, params BuiltInCategory[] categories)
+        {
+            Name = name; Guid.TryParse(guid, out Guid); /* the GUID texts in EnumShared.cs are not well-formed: those leave Guid empty */ _binding = binding; Type = type; Group = group;
+            _allowVaryBetweenGroups = allowVaryBetweenGroups; _Visible = visible; _Categories = categories;
+        }
+        public SpecTypeEnum Type;
+        public BuiltInParameterGroup Group;
+
         /// <summary>
         /// This is the Enum Guid field. It holds the globally unique identifier (GUID), unique across computers, 
         /// for the shared parameters. 

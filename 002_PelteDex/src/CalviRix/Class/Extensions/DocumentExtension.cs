@@ -165,6 +165,56 @@ namespace CalviRix.Class.Extensions
         }
 
         /// <summary>
+        /// Binds the shared parameter to each of its categories that lacks it yet, creating its
+        /// definition in the group when the group has none of that name (brought in from the part
+        /// 010 copy of this class). Must run inside an open transaction.
+        /// </summary>
+        public static void CreateSharedParameter(this Document doc, DefinitionGroup group, SharedParameters sharedParameter)
+        {
+            BindingMap map = doc.ParameterBindings;
+            foreach (var boundCategory in sharedParameter.GetCategories())
+            {
+                if (!doc.AlreadyAddedSharedParameter(sharedParameter.GetName(), boundCategory))
+                {
+                    var categories = doc.Application.CreateCategorySet(doc, sharedParameter);
+                    var definition = group.Definitions[sharedParameter.GetName()];
+                    if (definition == null)
+                    {
+                        var options = new ExternalDefinitionCreationOptions(sharedParameter.GetName(), new ForgeTypeId().GetForgeTypeId(sharedParameter.GetAttribute<EnumGuid>().Type));
+                        options.Visible = sharedParameter.isVisible();
+                        options.GUID = sharedParameter.GetGuid();
+                        definition = group.Definitions.Create(options);
+                    }
+
+                    using (var sub = new SubTransaction(doc))
+                    {
+                        try
+                        {
+                            sub.Start();
+                            switch (sharedParameter.GetBidningType())
+                            {
+                                case BindingType.Element: break;
+                                case BindingType.Instance:
+                                    map.Insert(definition, doc.Application.Create.NewInstanceBinding(categories));
+                                    break;
+                                case BindingType.Type:
+                                    map.Insert(definition, doc.Application.Create.NewTypeBinding(categories));
+                                    break;
+                            }
+                            sub.Commit();
+                        }
+                        catch
+                        {
+                            sub.RollBack();
+                        }
+                    }
+
+                    SetVaryBetweenGroupsForDef(doc, sharedParameter);
+                }
+            }
+        }
+
+        /// <summary>
         /// Does nothing unless the enum value's attribute allows the parameter to vary between
         /// groups.
         /// </summary>

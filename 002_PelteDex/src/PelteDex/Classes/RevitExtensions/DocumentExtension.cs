@@ -1,5 +1,5 @@
 using Autodesk.Revit.DB;
-using PelteDex.FenbeVos.Functions;
+using PelteDex.PridaDor.Functions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +15,15 @@ namespace PelteDex.Classes.RevitExtensions
     {
 
         #region "Extensions"
+
+        /// <summary>
+        /// The project's id: the UniqueId of its Project Information element, the same id the
+        /// Site Designer export writes as project id. Empty when the document has none.
+        /// </summary>
+        public static string GetProjectGUID(Document doc)
+        {
+            return doc?.ProjectInformation?.UniqueId ?? string.Empty;
+        }
 
         /// <summary>
         ///  Retrieves a list of elements of a specified class from the given Revit document.
@@ -224,7 +233,7 @@ namespace PelteDex.Classes.RevitExtensions
                             ElementId camId = new ElementId(id);
                             // The id must resolve to a FamilyInstance that passes the axis check,
                             // so ids of deleted or other elements do not link the shape.
-                            if (FenbeVo.IsZenneRia(doc.GetElement(camId) as FamilyInstance))
+                            if (AxisCamera.IsZenneRia(doc.GetElement(camId) as FamilyInstance))
                             {
                                 AffectedCameras.Add(e.Id);
                             }

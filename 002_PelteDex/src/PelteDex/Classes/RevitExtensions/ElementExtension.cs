@@ -1,5 +1,4 @@
 using Autodesk.Revit.DB;
-using PelteDex.FenbeVos.Functions;
 using System;
 using System.Linq;
 using System.Reflection;

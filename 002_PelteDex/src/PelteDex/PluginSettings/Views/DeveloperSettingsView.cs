@@ -8,6 +8,7 @@ using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Utils;
 using System;
 using System.Windows.Forms;
+using Padding = System.Windows.Forms.Padding;
 
 namespace PelteDex.PluginSettings.Views
 {

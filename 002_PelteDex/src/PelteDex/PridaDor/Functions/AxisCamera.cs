@@ -1,4 +1,5 @@
 using PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache;
+using PelteDex.PridaDor.Functions.AllaZa.Functions;
 using PelteDex.Classes.RevitExtensions;
 using TelnoBex.Classes;
 
@@ -277,6 +278,12 @@ namespace PelteDex.PridaDor.Functions
         #endregion
 
         #region constructor
+
+        /// <summary>
+        /// Parameter of the collision detection filled regions and direct shapes that holds the id
+        /// of their camera (the instance Comments, see ElementExtension.GetComment).
+        /// </summary>
+        public const string axisCameraIdString = "Comments";
 
         /// <summary>
         /// Initializes a new instance of the <see cref="AxisCamera"/> class.

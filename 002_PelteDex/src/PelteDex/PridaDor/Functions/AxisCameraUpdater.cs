@@ -169,7 +169,7 @@ namespace PelteDex.PridaDor.Functions
 
     try
     {
-     HelperFunctions.UpdateCameras(doc, modifyTarget, t);
+     HelperFunctions.UpdateCameras(doc, modifyTarget, t, null);
 
      if (deleteTarget.Count > 0)
      {

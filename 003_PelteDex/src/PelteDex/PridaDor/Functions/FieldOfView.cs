@@ -431,7 +431,7 @@ namespace PelteDex.PridaDor.Functions
                         // Version 2 families are recognised by the warning distance and size
                         // parameters. Each zone takes the first of its listed names that the
                         // element has.
-                        if (HelperFunctions.CheckForParameter(defaultWarningResolutionGuideDistanceParameterNames, FamilyInstance.ParametersMap))
+                        if (defaultWarningResolutionGuideDistanceParameterNames.Any(name => HelperFunctions.CheckForParameter(name, FamilyInstance.ParametersMap)))
                         {
                             var detection = new ResolutionGuide()
                             {

@@ -114,7 +114,7 @@ namespace PelteDex.RenraBex.Functions
                     {
                         // An open window still holds the command data of an earlier run, so it is
                         // given the current one before reuse.
-                        _frmProductSelector.dre(commandData);
+                        _frmProductSelector.SetCommandData(commandData);
                         if (_frmProductSelector.ApplicationIdleEnabled == false)
                         {
                             commandData.Application.Idling += new EventHandler<Autodesk.Revit.UI.Events.IdlingEventArgs>(_frmProductSelector.Application_Idling);

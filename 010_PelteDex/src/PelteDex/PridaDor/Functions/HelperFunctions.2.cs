@@ -1,13 +1,5 @@
-using PelteDex.PridaDor.ModelObjects.Utilities;
-using PelteDex.ZenneRias;
-using PelteDex.RenraBex.UI.Events.Placement;
 using PelteDex.Classes;
-using PelteDex.Classes.Revit;
 using PelteDex.CommonFunctions;
-using PelteDex.CommonInterfaces;
-using PelteDex.LabelGraphicsStyles;
-using PelteDex.Utilities;
-using TelnoBex.Classes.Utilities.Products;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
@@ -28,6 +20,7 @@ namespace PelteDex.PridaDor.Functions
 		#region Public Method
 
 		#region RESOLUTION GUIDES
+#if false // never called; written against another version of ResolutionGuide and helpers missing from the sources (CreateFilledRegion, SetRegionComment, CreateProfileLoopsFromRegions, GetFilledRegionType)
 		//
 		// RESOLUTION GUIDES
 		//
@@ -161,6 +154,7 @@ namespace PelteDex.PridaDor.Functions
 			}
 		}
 
+#endif
 		#endregion
 
 		public static void SetFarClip(View3D view3D, double distance)
@@ -177,8 +171,8 @@ namespace PelteDex.PridaDor.Functions
 
 				// Settings are reloaded on every call so the latest choice for cutting the field
 				// of view in 3D applies.
-				AxisProductBrowser.Settings.Load();
-				var cutFovin3D = AxisProductBrowser.Settings.CutFOVin3dView;
+				RenraBex.Settings.Load();
+				var cutFovin3D = RenraBex.Settings.CutFOVin3dView;
 
 				if (cutFovin3D)
 				{

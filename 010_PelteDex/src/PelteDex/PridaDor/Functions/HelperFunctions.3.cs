@@ -14,6 +14,42 @@ namespace PelteDex.PridaDor.Functions
 	public static partial class HelperFunctions
 	{
 		/// <summary>
+		/// Only the value "Placeholder" is resolved; any other id is returned unchanged and
+		/// familySymbol is not read. Keywords are tested case-insensitively in a fixed order and
+		/// the first hit wins, so a type named "Corner Wall Mount" gives "Wall", not "Corner". When
+		/// no keyword is found the result stays "Placeholder".
+		/// </summary>
+		public static string GetResolvedPlacementID(string placementID, FamilySymbol familySymbol)
+		{
+			if ("Placeholder" == placementID)
+			{
+				var symbolName = familySymbol.Name;
+				// Moving a test changes the result for type names that contain more than one
+				// keyword.
+				if (symbolName.ToLower().Contains("wall"))
+					placementID = "Wall";
+				else if (symbolName.ToLower().Contains("ceiling"))
+					placementID = "Ceiling";
+				else if (symbolName.ToLower().Contains("hip"))
+					placementID = "Hip";
+				else if (symbolName.ToLower().Contains("ridge"))
+					placementID = "Ridge";
+				else if (symbolName.ToLower().Contains("slope"))
+					placementID = "Slope";
+				else if (symbolName.ToLower().Contains("yoke"))
+					placementID = "Yoke";
+				else if (symbolName.ToLower().Contains("valley"))
+					placementID = "Valley";
+				else if (symbolName.ToLower().Contains("corner"))
+					placementID = "Corner";
+				else
+					placementID = "Placeholder";
+			}
+
+			return placementID;
+		}
+
+		/// <summary>
 		/// Returns camera instances only, not types. Any exception gives an empty list instead of
 		/// being thrown.
 		/// </summary>
@@ -191,7 +227,7 @@ namespace PelteDex.PridaDor.Functions
 			{
 				// Returns true when the parameter already exists on security devices or was just
 				// created. Any exception gives false.
-				var paramExists = doc.AlreadyAddedSharedParameter("FOV_Auto Update View Name", BuiltInCategory.OST_SecurityDevices);
+				var paramExists = doc.AlreadyAddedSharedParameter(STR_AutoUpdate3dViewParameterName, BuiltInCategory.OST_SecurityDevices);
 				if ( !paramExists)
 				{
 					var sharedParameters = doc.Application.AccessOrCreateSharedParameterFile(true);
@@ -207,7 +243,7 @@ namespace PelteDex.PridaDor.Functions
 					var category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_SecurityDevices);
 					category_set.Insert(category);
 					var instanceBinding = doc.Application.Create.NewInstanceBinding(category_set);
-					doc.CreateSharedParameter(paramGroup, SharedParameters.AxisAutoUpdateViewName);
+					doc.CreateSharedParameter(paramGroup, SharedParameters.BrasaTec);
 				}
 				return true;
 			}
@@ -225,7 +261,7 @@ namespace PelteDex.PridaDor.Functions
 		public static bool GetIfAutoUpdateViewName(AxisCamera cam)
 		{
 			try {
-				var paramAutoUpdate = cam?.FamilyInstance?.LookupParameter("FOV_Auto Update View Name");
+				var paramAutoUpdate = cam?.FamilyInstance?.LookupParameter(STR_AutoUpdate3dViewParameterName);
 				if (paramAutoUpdate != null)
 				{
 					var autoUpdate = paramAutoUpdate.AsInteger();

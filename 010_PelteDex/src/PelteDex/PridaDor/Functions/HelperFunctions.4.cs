@@ -620,6 +620,35 @@ namespace PelteDex.PridaDor.Functions
             }
             return false;
         }
+
+        // From part 008 (HelperFunctions.4), with the "AXIS " model prefix the other checks here use.
+        internal static bool IsDoorControllerModel(string model)
+        {
+            string[] strArrays = new string[] { "AXIS A9188" };
+            foreach (string str in strArrays)
+            {
+                if (!(model?.ToLower().StartsWith(str.ToLower()) ?? false))
+                {
+                    continue;
+                }
+                return true;
+            }
+            return false;
+        }
+
+        internal static bool IsNetworkIORelayModel(string model)
+        {
+            string[] strArrays = new string[] { "AXIS A9210" };
+            foreach (string str in strArrays)
+            {
+                if (!(model?.ToLower().StartsWith(str.ToLower()) ?? false))
+                {
+                    continue;
+                }
+                return true;
+            }
+            return false;
+        }
         #endregion
     }
 }

@@ -11,7 +11,7 @@ using Autodesk.Revit.Attributes;
 using DevExpress.XtraLayout;
 
 using log4net;
-using PelteDex.PridaDor.functions;
+using PelteDex.PridaDor.Functions;
 using Color = System.Drawing.Color;
 
 namespace PelteDex.PridaDor.Functions

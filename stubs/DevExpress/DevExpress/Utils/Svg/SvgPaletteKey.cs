@@ -1,4 +1,4 @@
-// Stand-in for DevExpress.Skins.SvgPaletteKey (index + name of a skin's custom SVG palette).
+// Stand-in for DevExpress.Utils.Svg.SvgPaletteKey (index + name of a skin's custom SVG palette).
 using System;
 
 namespace DevExpress.Utils.Svg

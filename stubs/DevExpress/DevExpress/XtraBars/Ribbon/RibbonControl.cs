@@ -9,7 +9,7 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraBars.Ribbon
 {
-    public class RibbonControl : Control, ISupportInitialize
+    public class RibbonControl : Control, ISupportInitialize, DevExpress.Utils.Menu.IDXMenuManager
     {
         private RibbonPage selectedPage;
         private readonly List<KeyValuePair<Rectangle, object>> hitAreas = new List<KeyValuePair<Rectangle, object>>();
@@ -36,6 +36,8 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonControlStyle RibbonStyle { get; set; } = RibbonControlStyle.Default;
         public ShowPageHeadersMode ShowPageHeadersMode { get; set; } = ShowPageHeadersMode.Default;
         public object ApplicationButtonDropDownControl { get; set; }
+        public DevExpress.XtraEditors.Repository.RepositoryItemCollection RepositoryItems { get; } = new DevExpress.XtraEditors.Repository.RepositoryItemCollection();
+        public RibbonEmptyAreaImageOptions EmptyAreaImageOptions { get; } = new RibbonEmptyAreaImageOptions();
 
         private bool minimized;
         public bool Minimized { get => minimized; set { minimized = value; Height = value ? 30 : 140; Invalidate(); } }

@@ -14,6 +14,9 @@ namespace DevExpress.XtraBars.Ribbon
         public bool Visible { get; set; } = true;
         public object Tag { get; set; }
         public RibbonControl Ribbon { get; internal set; }
+        public DevExpress.Utils.AppearanceObject Appearance { get; } = new DevExpress.Utils.AppearanceObject();
+        public DevExpress.Utils.AppearanceObject AppearanceHovered { get; } = new DevExpress.Utils.AppearanceObject();
+        public DevExpress.Utils.AppearanceObject AppearanceSelected { get; } = new DevExpress.Utils.AppearanceObject();
 
         public override string ToString() => Text;
     }

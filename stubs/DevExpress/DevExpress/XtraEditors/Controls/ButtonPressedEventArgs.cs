@@ -1,4 +1,4 @@
-// Stand-in for DevExpress.XtraEditors.Controls.ButtonPressedEventArgs / ButtonPressedEventHandler.
+// Stand-in for DevExpress.XtraEditors.Controls.ButtonPressedEventArgs (the editor button pressed).
 using System;
 
 namespace DevExpress.XtraEditors.Controls
@@ -8,6 +8,4 @@ namespace DevExpress.XtraEditors.Controls
         public ButtonPressedEventArgs(EditorButton button) { Button = button; }
         public EditorButton Button { get; }
     }
-
-    public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
 }

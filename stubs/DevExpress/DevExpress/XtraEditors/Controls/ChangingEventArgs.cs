@@ -1,4 +1,4 @@
-// Stand-in for DevExpress.XtraEditors.Controls.ChangingEventArgs / ChangingEventHandler (cancelable edit value change).
+// Stand-in for DevExpress.XtraEditors.Controls.ChangingEventArgs (cancelable edit value change).
 using System.ComponentModel;
 
 namespace DevExpress.XtraEditors.Controls
@@ -9,6 +9,4 @@ namespace DevExpress.XtraEditors.Controls
         public object OldValue { get; }
         public object NewValue { get; set; }
     }
-
-    public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
 }

@@ -1,4 +1,4 @@
-// Stand-in for DevExpress.XtraEditors.Controls.CustomDisplayTextEventArgs / CustomDisplayTextEventHandler.
+// Stand-in for DevExpress.XtraEditors.Controls.CustomDisplayTextEventArgs (display text of a value, changeable by handlers).
 using System;
 
 namespace DevExpress.XtraEditors.Controls
@@ -9,6 +9,4 @@ namespace DevExpress.XtraEditors.Controls
         public object Value { get; }
         public string DisplayText { get; set; }
     }
-
-    public delegate void CustomDisplayTextEventHandler(object sender, CustomDisplayTextEventArgs e);
 }

@@ -6,6 +6,6 @@ namespace DevExpress.XtraEditors.Controls
     public class EditorButtonImageOptions : ImageOptions
     {
         public DevExpress.XtraEditors.ImageLocation Location { get; set; }
-        public bool AllowGlyphSkinning { get; set; }
+        public DefaultBoolean AllowGlyphSkinning { get; set; }
     }
 }

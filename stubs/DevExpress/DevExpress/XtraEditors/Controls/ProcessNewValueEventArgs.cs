@@ -1,4 +1,4 @@
-// Stand-in for DevExpress.XtraEditors.Controls.ProcessNewValueEventArgs / ProcessNewValueEventHandler (typed text that matches no lookup row).
+// Stand-in for DevExpress.XtraEditors.Controls.ProcessNewValueEventArgs (typed text that matches no lookup row).
 using System;
 
 namespace DevExpress.XtraEditors.Controls
@@ -9,6 +9,4 @@ namespace DevExpress.XtraEditors.Controls
         public object DisplayValue { get; set; }
         public bool Handled { get; set; }
     }
-
-    public delegate void ProcessNewValueEventHandler(object sender, ProcessNewValueEventArgs e);
 }

@@ -8,7 +8,7 @@ namespace DevExpress.XtraEditors.Mask
     {
         private readonly Dictionary<string, object> options = new Dictionary<string, object>();
 
-        public Type MaskManagerType { get; set; }
+        public Type MaskManagerType { get => Get<Type>("MaskManagerType"); set => Set("MaskManagerType", value); }
         public string MaskExpression { get => Get<string>("mask"); set => Set("mask", value); }
         public bool UseMaskAsDisplayFormat { get; set; }
 

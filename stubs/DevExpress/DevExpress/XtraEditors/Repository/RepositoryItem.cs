@@ -31,6 +31,8 @@ namespace DevExpress.XtraEditors.Repository
         public AppearanceObject AppearanceFocused { get; } = new AppearanceObject();
         public AppearanceObject AppearanceReadOnly { get; } = new AppearanceObject();
         public BorderStyles BorderStyle { get; set; }
+        public EditValueChangedFiringMode EditValueChangedFiringMode { get; set; }
+        public int EditValueChangedDelay { get; set; }
         public bool IsLoading => lockUpdate > 0;
 
         public event EventHandler EditValueChanged;

@@ -20,6 +20,7 @@ namespace DevExpress.XtraEditors.Repository
         public EditorButtonCollection Buttons { get; }
         public TextEditStyles TextEditStyle { get => textEditStyle; set { textEditStyle = value; OnPropertiesChanged(); } }
         public BorderStyles ButtonsStyle { get; set; }
+        public DevExpress.Utils.DefaultBoolean AllowGlyphSkinning { get; set; }
 
         public event ButtonPressedEventHandler ButtonClick;
         public event ButtonPressedEventHandler ButtonPressed;

@@ -59,14 +59,4 @@ namespace DevExpress.XtraEditors.Repository
             }
         }
     }
-
-    /// <summary>Stand-in for DevExpress.XtraEditors.CheckBoxOptions (check glyph settings).</summary>
-    public class CheckBoxOptions
-    {
-        public CheckBoxStyle Style { get; set; }
-        public Size SvgImageSize { get; set; }
-    }
-
-    /// <summary>Stand-in for DevExpress.XtraEditors.Controls.CheckBoxStyle.</summary>
-    public enum CheckBoxStyle { Default, SvgCheckBox1, SvgCheckBox2, SvgToggle1, SvgFlag1, SvgFlag2, SvgStar1, SvgStar2, SvgHeart1, SvgHeart2, SvgThumb1, SvgLock1, SvgYesNo1, Custom }
 }

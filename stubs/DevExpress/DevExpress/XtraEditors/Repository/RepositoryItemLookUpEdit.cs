@@ -17,6 +17,11 @@ namespace DevExpress.XtraEditors.Repository
         public override string EditorTypeName => "LookUpEdit";
         public LookUpColumnInfoCollection Columns { get; } = new LookUpColumnInfoCollection();
         public bool ShowHeader { get; set; } = true;
+
+        /// <summary>Raised when a row is picked in the drop-down (sender: the editor).</summary>
+        public event System.EventHandler<PopupSelectionChangedEventArgs> SelectionChanged;
+        protected internal void RaiseSelectionChanged(PopupSelectionChangedEventArgs e) => SelectionChanged?.Invoke(OwnerEdit ?? (object)this, e);
+        public int PopupWidth { get => PopupFormSize.Width; set => PopupFormSize = new System.Drawing.Size(value, PopupFormSize.Height); }
         public bool ShowFooter { get; set; } = true;
         public bool ShowLines { get; set; } = true;
         public BestFitMode BestFitMode { get; set; }

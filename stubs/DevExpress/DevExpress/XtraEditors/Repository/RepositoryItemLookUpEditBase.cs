@@ -103,15 +103,9 @@ namespace DevExpress.XtraEditors.Repository
         protected override string GetDisplayTextCore(object editValue)
         {
             int i = GetIndexByKeyValue(editValue);
-            if (i < 0) return NullText;
+            if (i < 0) return string.Empty;
             var d = GetDisplayValue(GetRows()[i]);
             return d == null ? string.Empty : DisplayFormat.GetDisplayText(d);
-        }
-
-        public override string GetDisplayText(object editValue)
-        {
-            if (editValue == null || editValue is DBNull) return NullText;
-            return base.GetDisplayText(editValue);
         }
 
         protected internal bool RaiseProcessNewValue(ProcessNewValueEventArgs e)

@@ -37,7 +37,4 @@ namespace DevExpress.XtraEditors.Repository
             if (item is RepositoryItemRadioGroup r) { Items.Assign(r.Items); columns = r.columns; SelectedIndexChanged += r.SelectedIndexChanged; }
         }
     }
-
-    /// <summary>Stand-in for DevExpress.XtraEditors.RadioGroupItemsLayout.</summary>
-    public enum RadioGroupItemsLayout { Default, Column, Flow }
 }

@@ -37,11 +37,8 @@ namespace DevExpress.XtraEditors.Repository
 
         protected override string GetDisplayTextCore(object editValue)
         {
-            if (!string.IsNullOrEmpty(DisplayFormat.FormatString)) return base.GetDisplayTextCore(editValue);
-            if (!string.IsNullOrEmpty(Mask.EditMask) && editValue is IFormattable f1)
-            {
-                try { return f1.ToString(Mask.EditMask, CultureInfo.CurrentCulture); } catch (FormatException) { }
-            }
+            if (!string.IsNullOrEmpty(DisplayFormat.FormatString) || (UseMaskAsDisplayFormat && !string.IsNullOrEmpty(GetMaskExpression())))
+                return base.GetDisplayTextCore(editValue);
             if (!isFloatValue && editValue is IConvertible c)
             {
                 try { return Convert.ToDecimal(c).ToString("0", CultureInfo.CurrentCulture); } catch (FormatException) { } catch (InvalidCastException) { }
@@ -57,7 +54,4 @@ namespace DevExpress.XtraEditors.Repository
             if (item is RepositoryItemSpinEdit s) { minValue = s.minValue; maxValue = s.maxValue; increment = s.increment; isFloatValue = s.isFloatValue; AllowMouseWheel = s.AllowMouseWheel; }
         }
     }
-
-    /// <summary>Stand-in for DevExpress.XtraEditors.Controls.SpinStyles (orientation of spin buttons).</summary>
-    public enum SpinStyles { Vertical, Horizontal }
 }

@@ -24,7 +24,33 @@ namespace DevExpress.XtraEditors.Repository
         public MaskProperties Mask { get; } = new MaskProperties();
         public MaskSettings MaskSettings { get; } = new MaskSettings();
         public bool AllowNullInput { get; set; } = true;
+        public ContextImageOptions ContextImageOptions { get; } = new ContextImageOptions();
         public DevExpress.Utils.HorzAlignment TextAlignment { get; set; }
+
+        /// <summary>The mask expression in use (MaskSettings, else the legacy Mask.EditMask).</summary>
+        public string GetMaskExpression()
+        {
+            string m = MaskSettings.MaskExpression;
+            return string.IsNullOrEmpty(m) ? Mask.EditMask : m;
+        }
+
+        /// <summary>With UseMaskAsDisplayFormat, numbers and dates are shown through their mask.</summary>
+        protected override string GetDisplayTextCore(object editValue)
+        {
+            string mask = GetMaskExpression();
+            if (UseMaskAsDisplayFormat && !string.IsNullOrEmpty(mask) && editValue is System.IFormattable f)
+            {
+                try
+                {
+                    if ((mask[0] == 'd' || mask[0] == 'D') && (editValue is decimal || editValue is double || editValue is float))
+                        return System.Convert.ToInt64(editValue).ToString(mask, System.Globalization.CultureInfo.CurrentCulture);
+                    return f.ToString(mask, System.Globalization.CultureInfo.CurrentCulture);
+                }
+                catch (System.FormatException) { }
+                catch (System.OverflowException) { }
+            }
+            return base.GetDisplayTextCore(editValue);
+        }
 
         protected override BaseEdit CreateEditorCore() => new TextEdit();
 

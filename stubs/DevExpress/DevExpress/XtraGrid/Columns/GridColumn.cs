@@ -49,6 +49,39 @@ namespace DevExpress.XtraGrid.Columns
         public ColumnView View { get; internal set; }
 
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
+        public DevExpress.XtraEditors.Repository.RepositoryItem ColumnEdit { get; set; }
+        public FormatInfo DisplayFormat { get; } = new FormatInfo();
+        public DevExpress.Data.UnboundColumnType UnboundType { get; set; } = DevExpress.Data.UnboundColumnType.Bound;
+        public Type UnboundDataType { get; set; }
+        public string UnboundExpression { get; set; }
+        internal bool IsUnbound => UnboundType != DevExpress.Data.UnboundColumnType.Bound || UnboundDataType != null;
+
+        private ColumnFilterInfo filterInfo = ColumnFilterInfo.Empty;
+        private ColumnFilterMode filterMode = ColumnFilterMode.Value;
+
+        /// <summary>The column's filter; setting it re-filters the view's rows.</summary>
+        public ColumnFilterInfo FilterInfo { get => filterInfo; set { SetFilterInfoCore(value); View?.ApplyFilter(); } }
+        internal void SetFilterInfoCore(ColumnFilterInfo value) => filterInfo = value ?? ColumnFilterInfo.Empty;
+        private DevExpress.Data.ColumnSortOrder sortOrder = DevExpress.Data.ColumnSortOrder.None;
+        private ColumnSortMode sortMode = ColumnSortMode.Default;
+        private int sortIndex = -1;
+
+        /// <summary>Sorting the view's rows by this column; setting it re-sorts the view.</summary>
+        public DevExpress.Data.ColumnSortOrder SortOrder
+        {
+            get => sortOrder;
+            set { SetSortOrderCore(value); View?.ApplyFilter(); }
+        }
+        internal void SetSortOrderCore(DevExpress.Data.ColumnSortOrder value)
+        {
+            sortOrder = value;
+            if (value == DevExpress.Data.ColumnSortOrder.None) sortIndex = -1;
+            else if (sortIndex < 0) sortIndex = View?.SortedColumns.Length ?? 0;
+        }
+        public int SortIndex { get => sortIndex; set { sortIndex = value; if (value < 0) sortOrder = DevExpress.Data.ColumnSortOrder.None; else if (sortOrder == DevExpress.Data.ColumnSortOrder.None) sortOrder = DevExpress.Data.ColumnSortOrder.Ascending; View?.ApplyFilter(); } }
+        public ColumnSortMode SortMode { get => sortMode; set { sortMode = value; if (sortOrder != DevExpress.Data.ColumnSortOrder.None) View?.ApplyFilter(); } }
+
+        public ColumnFilterMode FilterMode { get => filterMode; set { filterMode = value; if (!filterInfo.IsEmpty) View?.ApplyFilter(); } }
         public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
         public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
 

@@ -9,5 +9,6 @@ namespace DevExpress.XtraLayout.Utils
         public BaseLayoutItem FindByName(string name) => this.FirstOrDefault(i => i.Name == name);
         public BaseLayoutItem this[string name] => FindByName(name);
         public int ItemCount => Count;
+        public void AddRange(BaseLayoutItem[] items) { foreach (var i in items) if (!Contains(i)) Add(i); }
     }
 }

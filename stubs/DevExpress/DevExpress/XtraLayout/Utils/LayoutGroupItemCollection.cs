@@ -6,8 +6,6 @@ namespace DevExpress.XtraLayout.Utils
         private readonly LayoutGroup owner;
         public LayoutGroupItemCollection(LayoutGroup owner) { this.owner = owner; }
 
-        public void AddRange(BaseLayoutItem[] items) { foreach (var i in items) if (!Contains(i)) Add(i); }
-
         protected override void InsertItem(int index, BaseLayoutItem item)
         {
             base.InsertItem(index, item);

@@ -23,5 +23,9 @@ namespace PelteDex.PluginSettings.Core.Enums
 
         [Display("IEC 62676-4:2014", Description = "Current IEC standard for surveillance systems")]
         DoriLegacy = 3,
+
+        // Written from DesignStandardHelper, which derives these from metric / imperial display units.
+        DIN = 4,
+        ANSI = 5,
     }
 }

@@ -103,6 +103,39 @@ namespace PelteDex.PluginSettings.Views.Base
 
         #region 공통 설정 저장/검증 메서드
 
+        // Written from the views' calls (no copy was in the repo): loads the model from storage
+        // and copies it into the view, with model events swallowed meanwhile.
+        public virtual void LoadSettings(Action loadToViewAction)
+        {
+            _isLoading = true;
+            try
+            {
+                _settingModel?.Load();
+                loadToViewAction?.Invoke();
+            }
+            finally
+            {
+                _isLoading = false;
+            }
+        }
+
+        // Written from the views' calls: resets the model to its defaults, shows them in the
+        // view, then reports the change once.
+        public virtual void ResetSettings(Action loadToViewAction)
+        {
+            _isLoading = true;
+            try
+            {
+                _settingModel?.Reset();
+                loadToViewAction?.Invoke();
+            }
+            finally
+            {
+                _isLoading = false;
+            }
+            OnSettingsChanged();
+        }
+
         /// <summary>
         /// 설정을 저장합니다
         /// </summary>

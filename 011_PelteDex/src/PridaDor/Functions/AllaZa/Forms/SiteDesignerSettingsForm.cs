@@ -125,7 +125,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             {
                 foreach (var set in _settings.Settings.items.All)
                 {
-                    var cameraConfiguration = new SiteDesignerSettingsItem(set);
+                    var cameraConfiguration = new SiteDesignerSettingsItem(set, null);
                     _settingsItemBindings.Add(cameraConfiguration);
                 }
             }
@@ -287,8 +287,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             // The first list holds the products already available in the environment and the
             // second the full catalogue. BrowseObject checks the first and then falls back to the
             // second, asking the user whether to load the product.
-            _products = ProductLoader.GetProducts(RenraBex.Settings.UseRedisCache, true, ref errors);
-            _allProducts = ProductLoader.GetProducts(RenraBex.Settings.UseRedisCache, false, ref errors);
+            _products = ProductDownloader.LoadProducts(RenraBex.Settings.UseRedisCache, true, ref errors, false);
+            _allProducts = ProductDownloader.LoadProducts(RenraBex.Settings.UseRedisCache, false, ref errors, false);
 
             #region add the camera repository
 
@@ -570,6 +570,18 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
         private void clearMappingsBtn_ItemClick(object sender, ItemClickEventArgs e)
         {
             _useEmptyMapping = true;
+        }
+
+        // Written from the designer's wiring (no copy was in the repo): both buttons act on the one
+        // selected row, like the row's own buttons, and the work runs in the idle handler.
+        private void productBrowserBtn_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            BrowseObject(gridView1.GetRow(gridView1.GetSelectedRows().FirstOrDefault()) as SiteDesignerSettingsItem, ButtonPressed.Left, null);
+        }
+
+        private void btnManualChangeMapping_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            BrowseObject(gridView1.GetRow(gridView1.GetSelectedRows().FirstOrDefault()) as SiteDesignerSettingsItem, ButtonPressed.Right, null);
         }
 
         private void exportFamilyBtn_ItemClick(object sender, ItemClickEventArgs e)

@@ -39,6 +39,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public virtual void BeginDataUpdate() => BeginUpdate();
         public virtual void EndDataUpdate() => EndUpdate();
 
+        public virtual object GetRow(int rowHandle) => null;
+
         public virtual void RefreshData() { OnDataSourceChanged(); }
         public virtual void LayoutChanged() => Invalidate();
         public virtual void Invalidate() => GridControl?.Invalidate();

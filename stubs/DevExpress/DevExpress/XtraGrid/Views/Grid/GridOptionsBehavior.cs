@@ -8,5 +8,6 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         public bool AllowDetailTabs { get; set; } = true;
         public bool AutoExpandAllGroups { get; set; }
+        public DefaultBoolean AlignGroupSummaryInGroupRow { get; set; } = DefaultBoolean.Default;
     }
 }

@@ -7,5 +7,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         public GridMultiSelectMode MultiSelectMode { get; set; } = GridMultiSelectMode.RowSelect;
         public bool InvertSelection { get; set; }
+        /// <summary>Name of the bool data field the check-box selector column is bound to (kept as set).</summary>
+        public string CheckBoxSelectorField { get; set; }
     }
 }

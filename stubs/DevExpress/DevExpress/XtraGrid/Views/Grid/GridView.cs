@@ -35,7 +35,12 @@ namespace DevExpress.XtraGrid.Views.Grid
             set { topRowIndex = Math.Max(0, Math.Min(value, Math.Max(0, RowCount - 1))); Invalidate(); }
         }
 
+        public GridOptionsEditForm OptionsEditForm { get; } = new GridOptionsEditForm();
+        public int DetailHeight { get; set; } = 350;
+
         public event RowClickEventHandler RowClick;
+        public event RowCellStyleEventHandler RowCellStyle;
+        public event RowCellCustomDrawEventHandler CustomDrawCell;
         public event CustomRowCellEditEventHandler CustomRowCellEdit;
         public event EventHandler Click;
         public event EventHandler DoubleClick;
@@ -112,7 +117,16 @@ namespace DevExpress.XtraGrid.Views.Grid
                 foreach (var c in cols)
                 {
                     var r = new Rectangle(x, y, ColumnWidth(c, cols), LineHeight);
-                    TextRenderer.DrawText(g, GetRowCellDisplayText(h, c), font, r, selected ? SystemColors.HighlightText : SystemColors.WindowText, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+                    var appearance = new DevExpress.Utils.AppearanceObject();
+                    appearance.Assign(c.AppearanceCell);
+                    object value = GetRowCellValue(h, c);
+                    RowCellStyle?.Invoke(this, new RowCellStyleEventArgs(h, c, value, appearance));
+                    var draw = new RowCellCustomDrawEventArgs(g, r, appearance, h, c, value, GetRowCellDisplayText(h, c));
+                    CustomDrawCell?.Invoke(this, draw);
+                    if (draw.Handled) { x += r.Width; continue; }
+                    if (appearance.Options.UseBackColor && !selected) using (var b = new SolidBrush(appearance.BackColor)) g.FillRectangle(b, r);
+                    var fore = selected ? SystemColors.HighlightText : appearance.Options.UseForeColor ? appearance.ForeColor : SystemColors.WindowText;
+                    TextRenderer.DrawText(g, draw.DisplayText, appearance.Options.UseFont ? appearance.Font : font, r, fore, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
                     if (OptionsView.ShowVerticalLines != DevExpress.Utils.DefaultBoolean.False) g.DrawLine(SystemPens.ControlLight, r.Right - 1, r.Top, r.Right - 1, r.Bottom);
                     x += r.Width;
                 }

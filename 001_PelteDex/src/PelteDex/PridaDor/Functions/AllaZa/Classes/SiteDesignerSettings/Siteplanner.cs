@@ -8,23 +8,15 @@ using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
-using adWindowsFormIntegration;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
-using Axis.Services.Cloud.Storage;
-using PelteDex.PridaDor.Functions.AllaZa.CameraManager;
 using PelteDex.PridaDor.Functions.AllaZa.Classes;
 using PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
-using PelteDex.PridaDor.Functions.AllaZa.Classes.Web.AllaZa.Classes;
 using PelteDex.PridaDor.Functions.AllaZa.Forms;
-using PelteDex.PridaDor.Functions.AllaZa.Forms.CalibrateView;
-using PelteDex.PridaDor.Functions.AllaZa.Helpers;
-using AxisPelteDex;
 using TelnoBex.Classes;
 using Color = System.Drawing.Color;
-using F2d;
 using log4net;
 using Newtonsoft.Json;
 using DB = Autodesk.Revit.DB;
@@ -326,13 +318,13 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 
     public class Timedata
     {
-        public Monday[] monday { get; set; }
-        public Tuesday[] tuesday { get; set; }
-        public Wednesday[] wednesday { get; set; }
-        public Thursday[] thursday { get; set; }
-        public Friday[] friday { get; set; }
-        public Saturday[] saturday { get; set; }
-        public Sunday[] sunday { get; set; }
+        public Day[] monday { get; set; }
+        public Day[] tuesday { get; set; }
+        public Day[] wednesday { get; set; }
+        public Day[] thursday { get; set; }
+        public Day[] friday { get; set; }
+        public Day[] saturday { get; set; }
+        public Day[] sunday { get; set; }
     }
 
     public class Zipstream

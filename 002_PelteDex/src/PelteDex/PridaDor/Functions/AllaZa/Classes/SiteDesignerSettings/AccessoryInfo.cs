@@ -1,5 +1,6 @@
 using Autodesk.Revit.DB;
 using PelteDex.Classes.RevitExtensions;
+using PelteDex.PridaDor.Functions.AllaZa.Functions;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -181,7 +182,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         /// accessory ids all equal the settings item's. A missing accessory on either side counts
         /// as 0, so both missing still matches.
         /// </summary>
-        public bool Match( FenbeVo cam )
+        public bool Match( AxisCamera cam )
         {
             // If the PIA id doesn't match return false.
             if (cam.PIAID != SettingsItem.piaId)
@@ -297,7 +298,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         /// </summary>
         public bool Match( FamilySymbol familySymbol )
         {
-            var famIntParamValue = FenbeVo.GetPIAIDFromFamilySymbol( familySymbol );
+            var famIntParamValue = AxisCamera.GetPIAIDFromFamilySymbol( familySymbol );
 
             // The camera placement PIA id is set directly on camera placement Families.
             long placementID = 0;

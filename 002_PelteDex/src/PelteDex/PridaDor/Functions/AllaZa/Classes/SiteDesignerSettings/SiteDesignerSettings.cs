@@ -6,8 +6,11 @@ using TelnoBex.PIAAPI.Classes.DataSource;
 using log4net;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using PIAAPI;
 using RestSharp;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Globalization;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -15,6 +18,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.UI;
 using Document = Autodesk.Revit.DB.Document;
+using Parameter = Autodesk.Revit.DB.Parameter;
 
 namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 {
@@ -227,7 +231,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         /// Builds the Accessory entries needed for a camera's PIAIDs
         /// and returns them.
         /// </summary>
-        internal static List<Accessory> BuildAccessories(FenbeVo cam, Element element, SettingsItem settingsItem)
+        internal static List<Accessory> BuildAccessories(AxisCamera cam, Element element, SettingsItem settingsItem)
         {
             var prefixes = new[] { "mntacctp", "mntacctp2", "haotype" };
 
@@ -297,7 +301,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             return newAccessories;
         }
 
-        internal static void ApplySettings(FenbeVo cam, Settings settings)
+        internal static void ApplySettings(AxisCamera cam, Settings settings)
         {
 
         }
@@ -307,7 +311,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         /// </summary>
         /// <param name="cam">The camera.</param>
         /// <param name="settingsItem">The settings item.</param>
-        internal static void EnsurePlacementEnvironment(FenbeVo cam, SettingsItem settingsItem)
+        internal static void EnsurePlacementEnvironment(AxisCamera cam, SettingsItem settingsItem)
         {
 
             if (cam.PlacementPIA == 0)
@@ -332,7 +336,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         /// <summary>
         /// Writes the electrical information.
         /// </summary>
-        internal static void AssignReadersToDoors(FenbeVo cam, Settings settings)
+        internal static void AssignReadersToDoors(AxisCamera cam, Settings settings)
         {
             
             ElectricalSystem? camera_es = null;
@@ -453,7 +457,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         /// <summary>
         /// Writes the electrical information.
         /// </summary>
-        internal static void AssignSensorUnits(FenbeVo cam, Settings settings)
+        internal static void AssignSensorUnits(AxisCamera cam, Settings settings)
         {
             ElectricalSystem? camera_es = null;
 
@@ -573,7 +577,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                 var client = new RestClient(options);
                 // The access code is inserted into the query string without escaping, so
                 // characters like & or # change the request.
-                request = new RestRequest($"/GetAllaZa?relationCode={accesscode}", Method.Get);
+                request = new RestRequest($"/GetAllaZa?relationCode={accesscode}", RestSharp.Method.Get);
                 request.RequestFormat = DataFormat.Json;
                 // The async call is blocked on synchronously, which holds the calling (Revit)
                 // thread until the service answers.
@@ -611,7 +615,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         /// </summary>
         /// <param name="cam">The cam.</param>
         /// <returns><see cref="string"/></returns>
-        public static string GetCameraNumber(FenbeVo cam)
+        public static string GetCameraNumber(AxisCamera cam)
         {
             return GetCameraNumber(cam.FamilyInstance);
         }
@@ -644,7 +648,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         /// <param name="cam">The cam.</param>
         /// <param name="value">The value.</param>
         /// <returns><see cref="bool"/></returns>
-        public static bool SetCameraNumber(FenbeVo cam, string value)
+        public static bool SetCameraNumber(AxisCamera cam, string value)
         {
             return SetCameraNumber(cam.FamilyInstance, value);
         }
@@ -795,7 +799,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         /// <param name="cam">The cam.</param>
         /// <param name="value">A name without number.</param>
         /// <returns><see cref="bool"/></returns>
-        public static bool SetCameraName(FenbeVo cam, string value)
+        public static bool SetCameraName(AxisCamera cam, string value)
         {
             return SetCameraName(cam.FamilyInstance, value);
         }
@@ -909,7 +913,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             );
         }
 
-        private static void InjectSVFDoc(FenbeVo cam, ref Camera camera)
+        private static void InjectSVFDoc(AxisCamera cam, ref Camera camera)
         {
         }
 

@@ -9,7 +9,6 @@ using System.Globalization;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using System.Net.Http;
-using Simplifynet;
 
 namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
 {
@@ -22,7 +21,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
         /// installation point. Sensor indexes are 1-based. They follow the lens tag in IDFOV, not
         /// the order of cam.FOV.
         /// </summary>
-        public static void AddImageSensors(FenbeVo cam, Installationpoint ip, SiteDesignerSettings sett, SiteDesignerSettings storedsettings)
+        public static void AddImageSensors(AxisCamera cam, Installationpoint ip, SiteDesignerSettings sett, SiteDesignerSettings storedsettings)
         {
             // A field of view whose IDFOV matches no lens tag takes the index after the previous
             // one. The first such entry gets 1.
@@ -63,7 +62,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
         /// Adds one lens entry per field of view to the settings camera, using the same
         /// tag-to-index mapping as AddImageSensors.
         /// </summary>
-        public static void AddLensOptions(FenbeVo cam, Camera settingsitemascamera, Camera storedsettingscamera)
+        public static void AddLensOptions(AxisCamera cam, Camera settingsitemascamera, Camera storedsettingscamera)
         {
             FieldOfView storedsettingsimagesensorfov= null;
             int fovindex = 1;
@@ -112,7 +111,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
         /// Converts one field of view into an image sensor. Angles come in as radians and go out as
         /// degrees. Lengths come in as Revit internal units (feet) and go out as meters.
         /// </summary>
-        private static Imagesensor CreateImageSensor(FenbeVo cam, FieldOfView fov, int fovindex)
+        private static Imagesensor CreateImageSensor(AxisCamera cam, FieldOfView fov, int fovindex)
         {
             Imagesensor ims = new Imagesensor();
 
@@ -162,7 +161,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
             }
         }
 
-        private static void CalculateImageSensorVerticalFov(FenbeVo cam, FieldOfView fov, Imagesensor ims)
+        private static void CalculateImageSensorVerticalFov(AxisCamera cam, FieldOfView fov, Imagesensor ims)
         {
             // This is the upper limit from the lens's vertical range text. A value of 0 means no
             // limit.
@@ -211,7 +210,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
         /// Cameras with a single field of view use the generic range. Otherwise the lens tag picks
         /// the per-lens range, and an unknown tag falls back to lens 1.
         /// </summary>
-        private static string GetVerticalRangeString(FenbeVo cam, FieldOfView fov)
+        private static string GetVerticalRangeString(AxisCamera cam, FieldOfView fov)
         {
             if (cam.FOV.Count <= 1)
             {
@@ -241,7 +240,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
             return cam.FOVVerticalRangeLens1;
         }
 
-        private static string GetHorizontalRangeString(FenbeVo cam, FieldOfView fov)
+        private static string GetHorizontalRangeString(AxisCamera cam, FieldOfView fov)
         {
             if (cam.FOV.Count <= 1)
             {
@@ -313,9 +312,42 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
         #region CreateLensOptions
 
         /// <summary>
+        /// Lens of the camera's lens slot (0 gives LensID, 1 to 4 give LensID1 to LensID4): the
+        /// PIA id is the number after the last colon, as in SiteDesignerBuilder, and the name the
+        /// text before it. A slot without a number gives -1.
+        /// </summary>
+        internal static long GetLensId(AxisCamera cam, int index, out string lensName)
+        {
+            string lensText;
+            switch (index)
+            {
+                case 0: lensText = cam.LensID; break;
+                case 1: lensText = cam.LensID1; break;
+                case 2: lensText = cam.LensID2; break;
+                case 3: lensText = cam.LensID3; break;
+                case 4: lensText = cam.LensID4; break;
+                default: lensText = null; break;
+            }
+
+            lensName = string.Empty;
+            if (string.IsNullOrEmpty(lensText))
+                return -1;
+
+            int colon = lensText.LastIndexOf(':');
+            lensName = colon >= 0 ? lensText.Substring(0, colon).Trim() : lensText.Trim();
+            string idText = colon >= 0 ? lensText.Substring(colon + 1).Trim() : lensText.Trim();
+
+            long lensId;
+            if (long.TryParse(idText, out lensId))
+                return lensId;
+
+            return -1;
+        }
+
+        /// <summary>
         /// Skapar linser för aktuell kamera och dess FOV.
         /// </summary>
-        private static void CreateLensOptions(FenbeVo cam, FieldOfView fovAxis, int fovindex, Camera sitedesignersettingscamera, Camera storedsettingscamera)
+        private static void CreateLensOptions(AxisCamera cam, FieldOfView fovAxis, int fovindex, Camera sitedesignersettingscamera, Camera storedsettingscamera)
         {
             // Nothing is added when the settings camera is missing.
             if (sitedesignersettingscamera == null) return;

@@ -13,6 +13,7 @@ using TelnoBex.Classes;
 using TelnoBex.PIAAPI;
 using TelnoBex.PIAAPI.Classes.DataSource;
 using Autodesk.Revit.DB;
+using Settings = PelteDex.PluginSettings.Settings;
 
 namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
 {

@@ -1,0 +1,10 @@
+/// <summary>
+/// The default door CameraInfoLookup gives a door controller that has none (written from its
+/// callers; no copy was in the repo; CameraInfoReader writes the same values in place): its
+/// linkedId is Prefix followed by the controller id, for example "d-42".
+/// </summary>
+internal static class P
+{
+    public const string Prefix = "d-";
+    public const string DefaultName = "Door A";
+}

@@ -1,0 +1,19 @@
+// SupportRequest: a support e-mail request (written from its callers, the support forms and ApiService.SendSupportRequest; no copy of it was in the repo).
+namespace TelnoBex
+{
+    public class SupportRequest
+    {
+        public string Name { get; set; }
+
+        public string Email { get; set; }
+
+        public string Subject { get; set; }
+
+        public string Description { get; set; }
+
+        /// <summary>
+        /// Path of a file to attach; empty for none.
+        /// </summary>
+        public string Attatchment { get; set; }
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in for DevExpress.XtraBars.Navigation.ElementStyle: whether an accordion element is a group or an item.
+namespace DevExpress.XtraBars.Navigation
+{
+    public enum ElementStyle { Group, Item }
+}

@@ -1,0 +1,13 @@
+// Stand-in for DevExpress.XtraRichEdit.API.Native.DocumentPosition: a place in a document (or in a table cell).
+namespace DevExpress.XtraRichEdit.API.Native
+{
+    public class DocumentPosition
+    {
+        private readonly int offset;
+        internal DocumentPosition(Document document, int offset, TableCell cell = null) { Document = document; this.offset = offset; Cell = cell; }
+        internal Document Document { get; }
+        internal TableCell Cell { get; }
+        public int ToInt() => offset;
+        public override string ToString() => offset.ToString();
+    }
+}

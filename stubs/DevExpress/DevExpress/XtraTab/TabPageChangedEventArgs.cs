@@ -1,0 +1,12 @@
+// Stand-in for DevExpress.XtraTab.TabPageChangedEventArgs: the previously and newly selected tab pages.
+using System;
+
+namespace DevExpress.XtraTab
+{
+    public class TabPageChangedEventArgs : EventArgs
+    {
+        public TabPageChangedEventArgs(XtraTabPage prevPage, XtraTabPage page) { PrevPage = prevPage; Page = page; }
+        public XtraTabPage PrevPage { get; }
+        public XtraTabPage Page { get; }
+    }
+}

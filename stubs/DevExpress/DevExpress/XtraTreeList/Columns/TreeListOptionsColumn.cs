@@ -1,0 +1,14 @@
+// Stand-in for DevExpress.XtraTreeList.Columns.TreeListOptionsColumn: per-column behavior settings.
+namespace DevExpress.XtraTreeList.Columns
+{
+    public class TreeListOptionsColumn
+    {
+        public bool AllowEdit { get; set; } = true;
+        public bool ReadOnly { get; set; }
+        public bool AllowSort { get; set; } = true;
+        public bool AllowFocus { get; set; } = true;
+        public bool AllowMove { get; set; } = true;
+        public bool AllowSize { get; set; } = true;
+        public bool ShowInCustomizationForm { get; set; } = true;
+    }
+}

@@ -1,0 +1,6 @@
+// Stand-in for DevExpress.XtraTreeList.CustomDrawNodeImagesEventHandler.
+using System;
+namespace DevExpress.XtraTreeList
+{
+    public delegate void CustomDrawNodeImagesEventHandler(object sender, CustomDrawNodeImagesEventArgs e);
+}

@@ -1,0 +1,6 @@
+// Stand-in for DevExpress.XtraTreeList.DragNodesMode.
+using System;
+namespace DevExpress.XtraTreeList
+{
+    public enum DragNodesMode { None, Single, Multiple }
+}

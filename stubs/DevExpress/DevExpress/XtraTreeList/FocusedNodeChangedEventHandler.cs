@@ -1,0 +1,6 @@
+// Stand-in for DevExpress.XtraTreeList.FocusedNodeChangedEventHandler.
+using System;
+namespace DevExpress.XtraTreeList
+{
+    public delegate void FocusedNodeChangedEventHandler(object sender, FocusedNodeChangedEventArgs e);
+}

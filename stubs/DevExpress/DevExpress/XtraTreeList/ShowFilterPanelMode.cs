@@ -1,0 +1,6 @@
+// Stand-in for DevExpress.XtraTreeList.ShowFilterPanelMode.
+using System;
+namespace DevExpress.XtraTreeList
+{
+    public enum ShowFilterPanelMode { Default, ShowAlways, Never }
+}
