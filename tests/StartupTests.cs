@@ -1,8 +1,6 @@
-using System;
 using System.IO;
-using System.Linq;
+using Autodesk.Revit.UI;
 using Autodesk.Windows;
-using PelteDexHost;
 using Xunit;
 
 namespace PelteDex.Tests
@@ -12,9 +10,20 @@ namespace PelteDex.Tests
         [Fact]
         public void OnStartupAddsTheAxisTab()
         {
-            Host host = Host.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PelteDex.addin"));
-
+            Assert.Equal(Result.Succeeded, TestHost.Host.StartupResult);
             Assert.Contains(ComponentManager.Ribbon.Tabs, t => t.Id == "Axis");
+        }
+
+        [Fact]
+        public void TheHostRunsACommandOnAModelFileAndSavesIt()
+        {
+            string model = TestHost.CopyModel();
+            File.SetLastWriteTimeUtc(model, new System.DateTime(2000, 1, 1));
+
+            Result result = TestHost.Host.RunCommand("PelteDex.PridaDor.Functions.AxisPinCameraCommand", model, TextWriter.Null);
+
+            Assert.Equal(Result.Succeeded, result);
+            Assert.True(File.GetLastWriteTimeUtc(model).Year > 2000);
         }
     }
 }

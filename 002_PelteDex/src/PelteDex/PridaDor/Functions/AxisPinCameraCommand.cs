@@ -39,7 +39,7 @@ namespace PelteDex.PridaDor.Functions
 
             ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
             _logger.Info("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name);
-            Telemetry.TrackMethodStart("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name, null, null);
+            Telemetry.TrackEvent("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name, null, null);
 
             // The label string has to match what the helper looks for. Renaming the camera views
             // would leave them unpinned.
