@@ -18,7 +18,7 @@ internal static class ApiClient
 	/// One RestClient is created on first use and shared by every call in this class. Each
 	/// request's Resource is a relative path resolved against this base address.
 	/// </summary>
-	private static readonly Lazy<RestClient> Client = new(() => new RestClient(new RestClientOptions("http://203.0.113.10")
+	private static readonly Lazy<RestClient> Client = new(() => new RestClient(new RestClientOptions(PelteDex.Properties.Settings.Default.apiBaseURL)
 	{
 		Encoding = Encoding.UTF8
 	}, null));
@@ -539,7 +539,7 @@ internal static class ApiClient
 	{
 		// The default content file is used. An empty download, which is how DownloadTextAsync
 		// reports failure, gives null.
-		string text = await DownloadTextAsync("https://content.example/systemdata/content/165.json");
+		string text = await DownloadTextAsync(new Uri(new Uri(PelteDex.Properties.Settings.Default.apiBaseURL), "systemdata/content/165.json").ToString());
 		if (string.IsNullOrEmpty(text))
 		{
 			return null;
@@ -550,7 +550,7 @@ internal static class ApiClient
 	internal static AxisFileData ParseFileData(string url)
 	{
 		// A null or empty url falls back to the default content file.
-		string text = ((!string.IsNullOrEmpty(url)) ? DownloadText(url) : DownloadText("https://content.example/systemdata/content/165.json"));
+		string text = ((!string.IsNullOrEmpty(url)) ? DownloadText(url) : DownloadText(new Uri(new Uri(PelteDex.Properties.Settings.Default.apiBaseURL), "systemdata/content/165.json").ToString()));
 		if (string.IsNullOrEmpty(text))
 		{
 			return null;
@@ -562,7 +562,7 @@ internal static class ApiClient
 	{
 		// A null or empty url falls back to the default products file. A failed download gives
 		// null.
-		string text = ((!string.IsNullOrEmpty(url)) ? DownloadText(url) : DownloadText("https://content.example/systemdata/content/168.json"));
+		string text = ((!string.IsNullOrEmpty(url)) ? DownloadText(url) : DownloadText(new Uri(new Uri(PelteDex.Properties.Settings.Default.apiBaseURL), "systemdata/content/168.json").ToString()));
 		if (string.IsNullOrEmpty(text))
 		{
 			return null;

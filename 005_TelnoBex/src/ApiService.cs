@@ -26,9 +26,9 @@ internal sealed partial class ApiService
     // General
     internal static RestClient ProductClient;
     internal static RestClient ConfigClient;
-    internal static string RedisConnectionString = "redis-cache.example:6380,password=REDIS_PASSWORD,ssl=True,abortConnect=False";
-    internal static string RedisHost = "redis-cache.example";
-    internal static RestClient DownloadClient = new RestClient("https://downloads.example");
+    internal static string RedisConnectionString = PelteDex.Properties.Settings.Default.RedisConnectionString;
+    internal static string RedisHost = RedisConnectionString.Split(':', ',')[0];
+    internal static RestClient DownloadClient = new RestClient(new Uri(new Uri(PelteDex.Properties.Settings.Default.apiBaseURL), "downloads"));
 
     /// <summary>
     /// The connection is created on first use of LazyConnection.Value, not when the class loads, so
@@ -773,7 +773,7 @@ internal sealed partial class ApiService
    {
 
 
-      var _supportClient = new RestClient(new RestClientOptions("https://support.example") { Encoding = Encoding.UTF8 });
+      var _supportClient = new RestClient(new RestClientOptions(PelteDex.Properties.Settings.Default.apiSupportURL) { Encoding = Encoding.UTF8 });
       var _supportRequest = new RestRequest();
       _supportRequest.Method = Method.Post;
       _supportRequest.RequestFormat = DataFormat.Json;
@@ -816,7 +816,10 @@ internal sealed partial class ApiService
       authRequest.RequestFormat = DataFormat.Json;
       authRequest.AddHeader("Authorization", encodedAuthorization);
 
-      var reply = authClient.ExecuteAsync<TelnoBex.Message>(authRequest).GetAwaiter().GetResult().Data;
+      // Message's names are Newtonsoft's (access_token, token_type), so the reply is read with it,
+      // as Config and the products are; a failed call gives no token.
+      var response = authClient.ExecuteAsync(authRequest).GetAwaiter().GetResult();
+      var reply = response.IsSuccessful ? JsonConvert.DeserializeObject<TelnoBex.Message>(response.Content) : null;
       return new Token { TokenType = reply?.TokenType, AccessToken = reply?.AccessToken?.ToString() };
    }
 

@@ -96,14 +96,14 @@ namespace PelteDex
 
         internal static string GetApiProductsUrl()
         {
-            string url = string.Empty;
+            string url = PelteDex.Properties.Settings.Default.apiProductsURL;
 
             return url;
         }
 
         internal static string GetApiConfigUrl()
         {
-            string url = string.Empty;
+            string url = PelteDex.Properties.Settings.Default.apiConfigURL;
 
             return url;
         }
@@ -130,6 +130,13 @@ namespace PelteDex
             string strVersion = version.ToString();
             return strVersion;
         }
+
+        /// <summary>
+        /// Raised when a site designer import has stored its settings (AllaZaImportCommand), so an open
+        /// site designer form reloads them.
+        /// </summary>
+        public static event EventHandler SiteDesignerImportCompleted;
+        public static void OnSiteDesignerImportCompleted() => SiteDesignerImportCompleted?.Invoke(null, EventArgs.Empty);
     }
 
     public class MaxVideoResolutionItem

@@ -16,6 +16,15 @@ namespace Autodesk.Revit.DB
             }
         }
 
+        // PG_IDENTITY_DATA -> "Identity Data".
+        public static string GetLabelFor(BuiltInParameterGroup group)
+        {
+            if (group == BuiltInParameterGroup.INVALID) return "Other";
+            string s = group.ToString();
+            if (s.StartsWith("PG_")) s = s.Substring(3);
+            return System.Globalization.CultureInfo.InvariantCulture.TextInfo.ToTitleCase(s.Replace('_', ' ').ToLowerInvariant());
+        }
+
         public static string GetLabelForGroup(ForgeTypeId groupTypeId) { return Readable(groupTypeId); }
         public static string GetLabelForSpec(ForgeTypeId specTypeId) { return Readable(specTypeId); }
         public static string GetLabelForUnit(ForgeTypeId unitTypeId) { return Readable(unitTypeId); }

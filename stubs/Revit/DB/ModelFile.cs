@@ -32,7 +32,8 @@
 // "applicationDataId", FilledRegionType "foregroundColor"/"backgroundColor" ([r, g, b]), "isMasking".
 // A family document ("isFamilyDocument": true, also read by Document.LoadFamily) adds
 //   "family": { "name": .., "category": .., "placementType": "OneLevelBased" },
-//   "familyParameters": [ { "name": .., "type": "Double", "instance": false, "guid": .., "formula": .. } ],
+//   "familyParameters": [ { "name": .., "type": "Double", "instance": false, "guid": .., "formula": ..,
+//                          "associated": [ { "elementId": .., "parameter": .. } ] } ],
 //   "familyTypes": [ { "name": .., "values": { "<parameter>": value } } ], "currentType": ..
 using System;
 using System.Collections.Generic;
@@ -130,6 +131,12 @@ namespace Autodesk.Revit.DB
                 var fp = manager.Add(def, (bool?)item["instance"] ?? false, Guid.TryParse((string)item["guid"], out guid) ? guid : (Guid?)null);
                 fp.Formula = (string)item["formula"];
                 fp.Description = (string)item["description"] ?? string.Empty;
+                // Element parameters that follow this family parameter: { "elementId": .., "parameter": .. }.
+                foreach (var link in (item["associated"] as JArray ?? new JArray()).OfType<JObject>())
+                {
+                    var parameter = doc.GetElement(new ElementId((long)link["elementId"]))?.LookupParameter((string)link["parameter"]);
+                    if (parameter != null) fp.associated.Add(parameter);
+                }
             }
             foreach (var item in (root["familyTypes"] as JArray ?? new JArray()).OfType<JObject>())
             {
@@ -165,6 +172,7 @@ namespace Autodesk.Revit.DB
                 if (fp.IsShared) item["guid"] = fp.GUID.ToString();
                 if (fp.Formula != null) item["formula"] = fp.Formula;
                 if (fp.Description.Length > 0) item["description"] = fp.Description;
+                if (fp.associated.Count > 0) item["associated"] = new JArray(fp.associated.Select(ap => new JObject { ["elementId"] = ap.Element.Id.Value, ["parameter"] = ap.Definition.Name }));
                 return item;
             }).ToArray());
             root["familyTypes"] = new JArray(manager.types.Select(t => new JObject

@@ -44,6 +44,12 @@ namespace Autodesk.Revit.UI
             remove { session.Idling -= value; }
         }
 
+        /// <summary>The add-in's panels on the tab: the same ribbon UIControlledApplication built at startup.</summary>
+        public System.Collections.Generic.List<RibbonPanel> GetRibbonPanels(string tabName)
+        {
+            return UIControlledApplication.PanelsOn(tabName);
+        }
+
         /// <summary>Stand-in only: the host calls it when it is idle (between commands); it raises Idling once.</summary>
         public void RaiseIdling()
         {

@@ -82,6 +82,11 @@ namespace Autodesk.Revit.UI
 
         public List<RibbonPanel> GetRibbonPanels(string tabName)
         {
+            return PanelsOn(tabName);
+        }
+
+        internal static List<RibbonPanel> PanelsOn(string tabName)
+        {
             if (ComponentManager.Ribbon.FindTab(tabName) == null) throw new Autodesk.Revit.Exceptions.ArgumentException("There is no tab named \"" + tabName + "\".");
             return panels.Where(p => p.TabName == tabName).ToList();
         }

@@ -24,7 +24,7 @@ namespace CalviRix.Forms
         [System.Diagnostics.DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string definitionName;
         [System.Diagnostics.DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private ForgeTypeId definitionParameterGroup;
+        private ForgeTypeId definitionParameterGroup = new ForgeTypeId();
         [System.Diagnostics.DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private SpecTypeEnum type;
         [System.Diagnostics.DebuggerBrowsable(DebuggerBrowsableState.Never)]

@@ -432,7 +432,7 @@ namespace PelteDex.CommonForms
             tabbedControlGroup1.Name = "tabbedControlGroup1";
             ((DevExpress.XtraLayout.TabbedGroup)tabbedControlGroup1).SelectedTabPage = layoutControlGroup3;
             ((DevExpress.XtraLayout.BaseLayoutItem)tabbedControlGroup1).Size = new System.Drawing.Size(478, 164);
-            ((DevExpress.XtraLayout.Utils.BaseItemCollection)tabbedControlGroup1.TabPages).AddRange(new DevExpress.XtraLayout.BaseLayoutItem[] { layoutControlGroup3, layoutControlGroup4 });
+            tabbedControlGroup1.TabPages.AddRange(new DevExpress.XtraLayout.BaseLayoutItem[] { layoutControlGroup3, layoutControlGroup4 });
             ((DevExpress.XtraLayout.BaseLayoutItem)tabbedControlGroup1).Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
             // 
             // layoutControlGroup3
@@ -492,7 +492,7 @@ namespace PelteDex.CommonForms
             ((System.Windows.Forms.Form)this).ClientSize = new System.Drawing.Size(498, 368);
             ((System.Windows.Forms.Control)this).Controls.Add((System.Windows.Forms.Control)(object)lcMain);
             ((System.Windows.Forms.Form)this).FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-            ((DevExpress.Utils.ImageOptions)((DevExpress.XtraEditors.XtraForm)this).IconOptions).Image = global::PelteDex.Properties.Resources.Collision_Detection_32x32;
+            ((DevExpress.XtraEditors.XtraForm)this).IconOptions.Image = global::PelteDex.Properties.Resources.Collision_Detection_32x32;
             ((System.Windows.Forms.Form)this).IsMdiContainer = true;
             ((System.Windows.Forms.Control)this).Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             ((System.Windows.Forms.Form)this).MaximizeBox = false;

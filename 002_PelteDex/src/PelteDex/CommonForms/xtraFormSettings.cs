@@ -9,6 +9,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using x = DevExpress.XtraEditors;
 using PelteDex.PluginSettings;
+using Settings = PelteDex.PluginSettings.Settings;
 
 namespace PelteDex.CommonForms
 {

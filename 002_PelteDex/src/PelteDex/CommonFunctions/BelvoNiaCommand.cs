@@ -37,7 +37,7 @@ namespace PelteDex.CommonFunctions
                 var methodName = MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + "." + "." + MethodBase.GetCurrentMethod()?.Name;
                 IDictionary<string, string> properties1 = null;
                 IDictionary<string, double> metrics1 = null;
-                Telemetry.TrackTrace(s1, methodName, properties1, metrics1);
+                Telemetry.TrackEvent(s1, methodName, properties1, metrics1);
                 string pathLookUpHelpfiles = "<default help location>";
                 try
                 {

@@ -19,6 +19,7 @@ namespace PelteDex.PluginSettings
         private static int _cacheExpirationHours = 168;
         private static bool _loadProductCacheOnStartup = true;
         private static bool _usePersistentCache = true;
+        private static bool _offlineMode = false;
 
         /// <summary>
         /// Raised when a global setting changes, and for project settings through
@@ -128,6 +129,121 @@ namespace PelteDex.PluginSettings
         {
             get => _usePersistentCache;
             set => Set(ref _usePersistentCache, value, nameof(UsePersistentCache));
+        }
+
+        /// <summary>
+        /// Whether the add-in works offline (the product selector's offline toggle); the site designer
+        /// commands are then disabled.
+        /// </summary>
+        public static bool OfflineMode
+        {
+            get => _offlineMode;
+            set => Set(ref _offlineMode, value, nameof(OfflineMode));
+        }
+
+        /// <summary>
+        /// Whether field-of-view cones are cut in 3D views (xtraFormSettings; kept in RenraBex.Settings,
+        /// which the drawing reads).
+        /// </summary>
+        public static bool CutFOVin3dView
+        {
+            get => PelteDex.RenraBex.Settings.CutFOVin3dView;
+            set
+            {
+                var old = PelteDex.RenraBex.Settings.CutFOVin3dView;
+                PelteDex.RenraBex.Settings.CutFOVin3dView = value;
+                Changed(nameof(CutFOVin3dView), old, value);
+            }
+        }
+
+        /// <summary>
+        /// The collision categories (xtraFormCategorySelector), kept in RenraBex.Settings.
+        /// </summary>
+        public static string CollisionCategories
+        {
+            get => PelteDex.RenraBex.Settings.CollisionCategories;
+            set
+            {
+                var old = PelteDex.RenraBex.Settings.CollisionCategories;
+                PelteDex.RenraBex.Settings.CollisionCategories = value;
+                Changed(nameof(CollisionCategories), old, value);
+            }
+        }
+
+        public static string CollisionCategoriesSubZones
+        {
+            get => PelteDex.RenraBex.Settings.CollisionCategoriesSubZones;
+            set
+            {
+                var old = PelteDex.RenraBex.Settings.CollisionCategoriesSubZones;
+                PelteDex.RenraBex.Settings.CollisionCategoriesSubZones = value;
+                Changed(nameof(CollisionCategoriesSubZones), old, value);
+            }
+        }
+
+        public static List<long> GetCollisionCategoriesList() => PelteDex.RenraBex.Settings.GetCollisionCategoriesList();
+        public static List<long> GetCollisionCategoriesSubZonesList() => PelteDex.RenraBex.Settings.GetCollisionCategoriesSubZonesList();
+
+        public static void SetCollisionCategoriesList(List<long> categoriesList)
+        {
+            var old = CollisionCategories;
+            PelteDex.RenraBex.Settings.SetCollisionCategoriesList(categoriesList);
+            Changed(nameof(CollisionCategories), old, CollisionCategories);
+        }
+
+        public static void SetCollisionCategoriesSubZonesList(List<long> categoriesList)
+        {
+            var old = CollisionCategoriesSubZones;
+            PelteDex.RenraBex.Settings.SetCollisionCategoriesSubZonesList(categoriesList);
+            Changed(nameof(CollisionCategoriesSubZones), old, CollisionCategoriesSubZones);
+        }
+
+        /// <summary>
+        /// The local folders of the Azure content, its images and installs (frmAzureContentSettings),
+        /// kept in RenraBex.Settings.
+        /// </summary>
+        public static string LocalAzureContentFolder
+        {
+            get => PelteDex.RenraBex.Settings.LocalAzureContentFolder;
+            set
+            {
+                var old = PelteDex.RenraBex.Settings.LocalAzureContentFolder;
+                PelteDex.RenraBex.Settings.LocalAzureContentFolder = value;
+                Changed(nameof(LocalAzureContentFolder), old, value);
+            }
+        }
+
+        public static string LocalAzureImagesFolder
+        {
+            get => PelteDex.RenraBex.Settings.LocalAzureImagesFolder;
+            set
+            {
+                var old = PelteDex.RenraBex.Settings.LocalAzureImagesFolder;
+                PelteDex.RenraBex.Settings.LocalAzureImagesFolder = value;
+                Changed(nameof(LocalAzureImagesFolder), old, value);
+            }
+        }
+
+        public static string LocalAzureInstallsFolder
+        {
+            get => PelteDex.RenraBex.Settings.LocalAzureInstallsFolder;
+            set
+            {
+                var old = PelteDex.RenraBex.Settings.LocalAzureInstallsFolder;
+                PelteDex.RenraBex.Settings.LocalAzureInstallsFolder = value;
+                Changed(nameof(LocalAzureInstallsFolder), old, value);
+            }
+        }
+
+        private static string _sourceOfTruthFolder = string.Empty;
+
+        /// <summary>
+        /// The folder frmAzureContentSettings compares the Azure content with.
+        /// </summary>
+        public static string SourceOfTruthFolder
+        {
+            get => _sourceOfTruthFolder;
+            set => Set(ref _sourceOfTruthFolder, value, nameof(SourceOfTruthFolder));
         }
 
         /// <summary>

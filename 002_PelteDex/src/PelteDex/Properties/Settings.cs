@@ -3,8 +3,8 @@ namespace PelteDex.Properties
     /// <summary>
     /// The add-in's application settings (the designer-generated settings class was not in the
     /// repo; written from its callers). User-scoped values persist through Save() in the user's
-    /// settings file. File names are the local catalogue files; the product API addresses are left
-    /// empty in this repo, as Global's URLs are.
+    /// settings file. File names are the local catalogue files; the product API addresses default
+    /// to the local stand-in of the maker's service (stubs/CatalogueServer).
     /// </summary>
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     public sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase
@@ -59,13 +59,78 @@ namespace PelteDex.Properties
         }
 
         /// <summary>
-        /// Address of the product API's token endpoint (not in this repo: empty).
+        /// Address of the product API's token endpoint (the maker's is not in this repo: the default is
+        /// the local stand-in, stubs/CatalogueServer).
         /// </summary>
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:5077/api/token")]
         public string apiTokenURL
         {
             get { return ((string)(this["apiTokenURL"])); }
+        }
+
+        // The product service's other addresses and its Redis cache, read by Global and TelnoBex's
+        // ApiClient/ApiService; the defaults are the local stand-ins (stubs/CatalogueServer/start.sh).
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:5077/api/products")]
+        public string apiProductsURL
+        {
+            get { return ((string)(this["apiProductsURL"])); }
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:5077/api/config")]
+        public string apiConfigURL
+        {
+            get { return ((string)(this["apiConfigURL"])); }
+        }
+
+        /// <summary>
+        /// Base address of the catalogue API (PIA items, categories, content and download files).
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:5077/")]
+        public string apiBaseURL
+        {
+            get { return ((string)(this["apiBaseURL"])); }
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:5077/api/support")]
+        public string apiSupportURL
+        {
+            get { return ((string)(this["apiSupportURL"])); }
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("127.0.0.1:6380,abortConnect=False")]
+        public string RedisConnectionString
+        {
+            get { return ((string)(this["RedisConnectionString"])); }
+        }
+
+        /// <summary>
+        /// Address of the blob container the content manager, the catalogue and the sync code use
+        /// (AzureBlobRestAPI.DataTypes.Classes.Global); the maker's storage is not in this repo: the
+        /// default is container peltedex of the local storage emulator (stubs/azurite/start.sh),
+        /// account devstoreaccount1.
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:10000/devstoreaccount1/peltedex")]
+        public string BlobContainerURL
+        {
+            get { return ((string)(this["BlobContainerURL"])); }
+        }
+
+        /// <summary>
+        /// SAS token appended to every blob request; the default is the emulator account's token
+        /// (stubs/azurite/sas.js).
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("sv=2020-10-02&ss=b&srt=sco&sp=rwdlac&se=2099-12-31T00%3A00%3A00Z&spr=https%2Chttp&sig=N75K8hUVFiOP%2BTfe%2F77qyzjox%2FEgrRTgUl7%2Bu7TfkZ0%3D")]
+        public string BlobSasToken
+        {
+            get { return ((string)(this["BlobSasToken"])); }
         }
 
         /// <summary>

@@ -80,7 +80,7 @@ namespace CalviRix.Forms
             dataLayoutControl1.Text = "DataLayoutControl1";
             dataLayoutControl1.FieldRetrieved += delegate(object sender, DevExpress.XtraDataLayout.FieldRetrievedEventArgs e)
                                                                                                         {
-                                                                                                            if (e.FieldName == "FamilyDefinitionGroup")
+                                                                                                            if (e.FieldName == "DefinitionGroup")
                                                                                                             {
                                                                                                                 if (e.RepositoryItem is RepositoryItemComboBox repositoryItemComboBox)
                                                                                                                 {
@@ -270,7 +270,7 @@ namespace CalviRix.Forms
             this.Text = "Редактировать параметр";
             this.Load += delegate(object sender, EventArgs e)
                                                       {
-                                                          ControlFontUpdater.ApplyFont(this, this.Text);
+                                                          FontHelper.ApplyFont(this, this.Text);
                                                           StoreObjectInfo();
                                                       };
             ((System.ComponentModel.ISupportInitialize)LC).EndInit();

@@ -78,7 +78,7 @@ namespace CalviRix.Forms
             // свойства по умолчанию
             if (writeDefinitionParameterData)
             {
-                if (e.FieldName == "FamilyDefinitionGroup")
+                if (e.FieldName == "DefinitionGroup")
                 {
                     e.EditorType = typeof(ComboBoxEdit);
                 }

@@ -31,7 +31,7 @@ public class AXISLogCommand : IExternalCommand
             if (log == null) log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
                 
             log.Info("AXISLogCommand");
-            Logger.TrackOperation("AXISLogCommand", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name, null, null);
+            Telemetry.TrackEvent("AXISLogCommand", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name, null, null);
 
             // Only the first RollingFileAppender in the repository is used. If several are
             // configured, the others' files are never opened.

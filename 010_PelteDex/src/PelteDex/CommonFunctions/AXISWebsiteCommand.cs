@@ -28,7 +28,7 @@ public class AXISWebsiteCommand : IExternalCommand
             if (log == null) log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
                 
             log.Info("AXISWebsiteCommand");
-            Logger.TrackOperation("AXISWebsiteCommand", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name, null, null);
+            Telemetry.TrackEvent("AXISWebsiteCommand", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name, null, null);
                 
             // UseShellExecute lets the shell choose the default browser. If that fails, the
             // exception is caught below and shown to the user through message.

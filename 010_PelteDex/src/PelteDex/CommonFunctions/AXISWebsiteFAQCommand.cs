@@ -28,7 +28,7 @@ public class AXISWebsiteFAQCommand : IExternalCommand
             if (log == null) log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
                 
             log.Info("AXISWebsiteFAQCommand");
-            Logger.TrackOperation("AXISWebsiteFAQCommand", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name, null, null);
+            Telemetry.TrackEvent("AXISWebsiteFAQCommand", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name, null, null);
 
             // UseShellExecute hands the address to the default browser. If the start fails, the
             // error goes to message and Failed is returned.

@@ -28,7 +28,7 @@ public class AXISWebsiteSupportCommand : IExternalCommand
                 
             log.Info("AXISWebsiteSupportCommand");
             // Usage is tracked under the command name plus the declaring type and method name.
-            Logger.TrackOperation("AXISWebsiteSupportCommand", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name, null, null);
+            Telemetry.TrackEvent("AXISWebsiteSupportCommand", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name, null, null);
 
             // Succeeded is returned without opening any page or window.
             return Result.Succeeded;

@@ -28,7 +28,7 @@ public class AXISWebsiteUserGuideCommand : IExternalCommand
             if (log == null) log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
                 
             log.Info("AXISWebsiteUserGuideCommand");
-            Logger.TrackOperation("AXISWebsiteUserGuideCommand", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name, null, null);
+            Telemetry.TrackEvent("AXISWebsiteUserGuideCommand", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name, null, null);
 
             // The shell decides from its own associations whether a browser or a PDF viewer opens
             // the link. A failure is caught below and reported through message.

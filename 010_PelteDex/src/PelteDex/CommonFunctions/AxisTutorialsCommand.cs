@@ -28,7 +28,7 @@ public class AxisTutorialsCommand : IExternalCommand
             if (log == null) log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
                 
             log.Info("AxisTutorialsCommand");
-            Logger.TrackOperation("AxisTutorialsCommand", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name, null, null);
+            Telemetry.TrackEvent("AxisTutorialsCommand", System.Reflection.MethodBase.GetCurrentMethod().DeclaringType + "." + System.Reflection.MethodBase.GetCurrentMethod().Name, null, null);
 
             // UseShellExecute routes the address to the system's default handler. If no handler
             // starts, the exception becomes the failure message.

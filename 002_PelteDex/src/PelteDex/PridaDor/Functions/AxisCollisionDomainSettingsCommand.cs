@@ -44,7 +44,7 @@ namespace PelteDex.PridaDor.Functions
                 Document doc = commandData.Application.ActiveUIDocument.Document;
 
                 _logger.Info("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name);
-                Telemetry.TrackMethodStart("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name, null, null);
+                Telemetry.TrackEvent("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name, null, null);
                 PelteDex.PluginSettings.PluginSettingsForm settingsForm = new PelteDex.PluginSettings.PluginSettingsForm(commandData);
                 // The page key must match a view name known to PluginSettingsForm; this command
                 // depends on that string staying in step with the form.

@@ -45,9 +45,9 @@ namespace PelteDex.PridaDor.Functions
 
             ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
             _logger.Info("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name);
-            Telemetry.TrackMethodStart("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name, null, null);
+            Telemetry.TrackEvent("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name, null, null);
 
-            View v = commandData.Application.ActiveUIDocument.ActiveView;
+            Autodesk.Revit.DB.View v = commandData.Application.ActiveUIDocument.ActiveView;
 
             //Turn off the field of view in all cameras in the document
 

@@ -42,13 +42,13 @@ namespace PelteDex.PridaDor.Functions
 
             Document doc = commandData.Application.ActiveUIDocument.Document;
 
-            View view = doc.ActiveView;
+            Autodesk.Revit.DB.View view = doc.ActiveView;
 
             List<Element> Cameras = new List<Element>();
 
             ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
             _logger.Info("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name);
-            Telemetry.TrackMethodStart("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name, null, null);
+            Telemetry.TrackEvent("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name, null, null);
 
             try
             {

@@ -49,7 +49,7 @@ namespace PelteDex.PridaDor.Functions
 
                 ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
                 _logger.Info("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name);
-                Telemetry.TrackMethodStart("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name, null, null);
+                Telemetry.TrackEvent("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name, null, null);
 
                 var settingsForm = new PelteDex.PluginSettings.PluginSettingsForm(commandData);
                 // The page key must match a view name known to PluginSettingsForm.

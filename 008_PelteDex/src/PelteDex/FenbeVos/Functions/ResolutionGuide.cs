@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 
 using Autodesk.Revit.DB;
+using PelteDex.PridaDor.Functions;
 
 namespace PelteDex.FenbeVos.Functions
 {

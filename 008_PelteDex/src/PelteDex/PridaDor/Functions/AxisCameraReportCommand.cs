@@ -8,7 +8,6 @@ using Autodesk.Revit.DB.ExtensibleStorage;
 using Autodesk.Revit.UI;
 using PelteDex.Classes;
 using PelteDex.Classes.RevitExtensions;
-using PelteDex.Services;
 using log4net;
 
 namespace PelteDex.PridaDor.Functions
@@ -41,7 +40,7 @@ namespace PelteDex.PridaDor.Functions
             List<View3D> list = [];
             View3D val = null;
             var axisCameras = new List<Element>();
-            axisCameras = HelperFunctions.GetSelectedAxisCameras(_doc, "cameras");
+            axisCameras = HelperFunctions.GetSelectedPridaDor(_doc, "cameras");
 
             if (axisCameras != null)
             {

@@ -7,6 +7,7 @@ namespace DevExpress.XtraEditors.Controls
         public RadioGroupItem(object value, string description) { Value = value; Description = description; }
         public RadioGroupItem(object value, string description, bool enabled) : this(value, description) { Enabled = enabled; }
         public RadioGroupItem(object value, string description, bool enabled, object tag) : this(value, description, enabled) { Tag = tag; }
+        public RadioGroupItem(object value, string description, bool enabled, object tag, string name) : this(value, description, enabled, tag) { }
 
         public object Value { get; set; }
         public string Description { get; set; } = string.Empty;

@@ -12,7 +12,9 @@ namespace DevExpress.XtraEditors.Repository
         }
 
         public override string EditorTypeName => "ComboBoxEdit";
-        public ComboBoxItemCollection Items { get; } = new ComboBoxItemCollection();
+        private ComboBoxItemCollection items;
+        public ComboBoxItemCollection Items => items ?? (items = CreateItemCollection());
+        protected virtual ComboBoxItemCollection CreateItemCollection() => new ComboBoxItemCollection();
         public int DropDownRows { get; set; } = 7;
         public bool Sorted { get; set; }
         public bool CycleOnDblClick { get; set; } = true;

@@ -6,6 +6,8 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemImageComboBox : RepositoryItemComboBox
     {
         public override string EditorTypeName => "ImageComboBoxEdit";
+        public new ImageComboBoxItemCollection Items => (ImageComboBoxItemCollection)base.Items;
+        protected override ComboBoxItemCollection CreateItemCollection() => new ImageComboBoxItemCollection();
         public object SmallImages { get; set; }
         public object LargeImages { get; set; }
         public DevExpress.Utils.HorzAlignment GlyphAlignment { get; set; }

@@ -6,16 +6,9 @@ using Autodesk.Revit.UI;
 using DevExpress.UserSkins;
 using DevExpress.XtraEditors;
 using PelteDex.Classes.RevitExtensions;
-using PelteDex.AxisCableManager.Classes;
-using PelteDex.AxisAudioManager.Classes;
-using PelteDex.PridaDor.Classes.CameraSchedules;
-using PelteDex.PridaDor.Functions.PridaDorchedule.Functions.CameraSearch;
 using PelteDex.PridaDor.Functions.AllaZa.Functions;
 using RevitToolkit.External;
-using DevExpress.XtraLayout.Customization.Controls;
 using System.Reflection;
-using PelteDex.Classes.AxisAnalytics;
-using PelteDex.AxisFunctionsHelpers;
 
 namespace PelteDex.PridaDor.Functions.AllaZaCommand
 {
@@ -42,7 +35,7 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
             logger.Info("Confirm Reset");
 
             // Analytics
-            Telemetry.PushLogData("Confirm Reset",MethodInfo.GetCurrentMethod()?.DeclaringType?.FullName + " " + MethodInfo.GetCurrentMethod()?.Name);
+            Telemetry.TrackEvent("Confirm Reset",MethodInfo.GetCurrentMethod()?.DeclaringType?.FullName + " " + MethodInfo.GetCurrentMethod()?.Name, null, null);
 
             // set the current skin
             HelperFunctions.SetDefaultAxisSkin();

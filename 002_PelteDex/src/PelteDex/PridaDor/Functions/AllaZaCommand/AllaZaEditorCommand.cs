@@ -13,9 +13,9 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Reflection;
-using PelteDex.ZalbeNo.Functions;
+using PelteDex.RenraBex.Functions;
 using DevExpress.XtraSplashScreen;
-using HelperFunctions = PelteDex.PluginSettings.HelperFunctions;
+using HelperFunctions = PelteDex.PridaDor.Functions.HelperFunctions;
 using Settings = PelteDex.PluginSettings.Settings;
 using Form = System.Windows.Forms.Form;
 using SiteDesignerSettingsData = PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.SiteDesignerSettings;
@@ -140,7 +140,7 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
             var logger = log4net.LogManager.GetLogger(
                 System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
-            DiagnosticLog.BeginTiming("SiteDesigner_Editor");
+            DiagnosticLog.BeginTimer("SiteDesigner_Editor");
 
             try
             {
@@ -175,7 +175,7 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
                 tracker.Measure("Apply_Skin", () =>
                 {
                     logger.Info("Applying skin");
-                    Telemetry.bly("Applying skin", MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + "." + MethodBase.GetCurrentMethod()?.Name, null, null);
+                    Telemetry.TrackEvent("Applying skin", MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + "." + MethodBase.GetCurrentMethod()?.Name, null, null);
                     HelperFunctions.SetDefaultAxisSkin(false, null);
                 });
 
@@ -390,7 +390,7 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
                                 fss.Show(owner);
                                 // Timing stops once the window is displayed; on the reuse path and
                                 // on early returns EndTiming is never called.
-                                DiagnosticLog.EndTiming("SiteDesigner_Editor");
+                                DiagnosticLog.EndTimer("SiteDesigner_Editor");
                                 logger.Info("SiteDesignerSettingsForm shown");
                             });
 

@@ -64,7 +64,7 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
             var cData = ExternalCommandData;
             const string methodName = "AllaZaCommand";
             log.Info(methodName);
-            Telemetry.Debug(methodName, System.Reflection.MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + "." + System.Reflection.MethodBase.GetCurrentMethod()?.Name);
+            Telemetry.TrackEvent(methodName, System.Reflection.MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + "." + System.Reflection.MethodBase.GetCurrentMethod()?.Name, null, null);
 
             var internetConnected = IsInternetConnected();
             if (!internetConnected || Settings.OfflineMode)

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using PelteDex.PridaDor.Functions.AllaZa.Classes;
 using DevExpress.XtraEditors;

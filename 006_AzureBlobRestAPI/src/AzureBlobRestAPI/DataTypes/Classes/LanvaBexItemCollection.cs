@@ -1,0 +1,19 @@
+using System.ComponentModel;
+
+namespace AzureBlobRestAPI.DataTypes.Classes
+{
+    /// <summary>
+    /// The rows of one content container (written from its callers; no copy was in the repo).
+    /// </summary>
+    public class LanvaBexItemCollection
+    {
+        public LanvaBexItemCollection(string container)
+        {
+            Container = container;
+        }
+
+        public string Container { get; set; }
+
+        public BindingList<LanvaBexFileItem> Files { get; set; } = new BindingList<LanvaBexFileItem>();
+    }
+}

@@ -1,0 +1,120 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using CalviRix.Forms;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace PelteDex.Tests
+{
+    /// <summary>The family commands of part 003 (CalviRix.Class.Commands), run as a click on their buttons runs them.</summary>
+    public class FamilyCommandsTests
+    {
+        /// <summary>A family file: a family parameter (when given) and a nested viewing instance with its FOV parameter.</summary>
+        private static void WriteFamily(string path, string familyParameter)
+        {
+            var family = new JObject
+            {
+                ["title"] = Path.GetFileNameWithoutExtension(path),
+                ["isFamilyDocument"] = true,
+                ["family"] = new JObject { ["name"] = Path.GetFileNameWithoutExtension(path), ["category"] = "OST_SecurityDevices" },
+                ["familyParameters"] = familyParameter == null ? new JArray() : new JArray(new JObject { ["name"] = familyParameter, ["type"] = "Double" }),
+                ["familyTypes"] = new JArray(new JObject { ["name"] = "Default" }),
+                ["elements"] = new JArray(new JObject
+                {
+                    ["id"] = 10, ["class"] = "FamilyInstance", ["category"] = "OST_GenericModel", ["family"] = "3D - Viewing Cone", ["symbol"] = "Cone",
+                    ["location"] = new JArray(0.0, 0.0, 0.0), ["parameters"] = new JObject { ["FOV"] = 1.5 },
+                }),
+            };
+            File.WriteAllText(path, family.ToString());
+        }
+
+        private static JArray Associated(string path) =>
+            (JObject.Parse(File.ReadAllText(path))["familyParameters"] as JArray)?.OfType<JObject>().FirstOrDefault()?["associated"] as JArray;
+
+        /// <summary>The user picks a folder and names the family parameter and the viewing cone's parameter: in every family
+        /// of the folder that has both, the cone's parameter follows the family parameter; a family without it is left as it was.</summary>
+        [Fact]
+        public void AssociateFamilyParameterLinksTheViewingConeParameterInEveryFamilyOfTheFolder()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(TestHost.CopyModel()), "families")).FullName;
+            WriteFamily(Path.Combine(folder, "Dome.rfa"), "Camera FOV");
+            WriteFamily(Path.Combine(folder, "Bullet.rfa"), "Camera FOV");
+            WriteFamily(Path.Combine(folder, "Mount.rfa"), null);
+            string mount = File.ReadAllText(Path.Combine(folder, "Mount.rfa"));
+
+            using (FormUser.WhenShown<frmAssociateFamilyParameter>(form =>
+            {
+                form.Path.EditValue = folder;
+                form.FamilyParameter.EditValue = "Camera FOV";
+                form.FOVParameter.EditValue = "FOV";
+                ((DevExpress.XtraEditors.SimpleButton)form.Controls.Find("OK", true)[0]).PerformClick();
+            }))
+            {
+                Assert.Equal(Result.Succeeded, TestHost.Host.RunCommand("CalviRix.Class.Commands.AssociateFamilyParameterCommand", TestHost.CopyModel(), TextWriter.Null));
+            }
+
+            foreach (string name in new[] { "Dome.rfa", "Bullet.rfa" })
+            {
+                JObject link = (JObject)Assert.Single(Associated(Path.Combine(folder, name)));
+                Assert.Equal((10L, "FOV"), ((long)link["elementId"], (string)link["parameter"]));
+            }
+            Assert.Equal(mount, File.ReadAllText(Path.Combine(folder, "Mount.rfa")));
+        }
+
+        /// <summary>The add-parameters command opens its form over the active model and the host's shared parameter file.</summary>
+        [Fact]
+        public void AddParameterCommandOpensTheFormOverTheSharedParameterFile()
+        {
+            string model = TestHost.CopyModel();
+            string shared = Path.Combine(Path.GetDirectoryName(model), "shared.txt");
+            File.WriteAllLines(shared, new[] { "*GROUP\tID\tNAME", "GROUP\t1\tCamera", "*PARAM\tGUID\tNAME\tDATATYPE\tDATACATEGORY\tGROUP\tVISIBLE\tDESCRIPTION\tUSERMODIFIABLE",
+                "PARAM\t" + Guid.NewGuid() + "\tLens\tTEXT\t\t1\t1\t\t1" });
+            var app = TestHost.Host.Application;
+            string before = app.SharedParametersFilename;
+            DefinitionFile opened = null;
+            Document document = null;
+            using (FormUser.WhenShown<frmAddParameters>(form =>
+            {
+                opened = (DefinitionFile)typeof(frmAddParameters).GetField("sharedParameterFile", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
+                document = (Document)typeof(frmAddParameters).GetField("activeDocument", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
+                form.Close();
+            }))
+            {
+                try
+                {
+                    app.SharedParametersFilename = shared;
+                    Assert.Equal(Result.Succeeded, TestHost.Host.RunCommand("CalviRix.Class.Commands.AddParameterCommandNew", model, TextWriter.Null));
+                }
+                finally
+                {
+                    app.SharedParametersFilename = before;
+                }
+            }
+
+            Assert.Equal(shared, opened.Filename);
+            Assert.Equal(new[] { "Lens" }, opened.Groups["Camera"].Definitions.Select(d => d.Name).ToArray());
+            Assert.Equal(model, document.PathName);
+        }
+
+        /// <summary>The family manager command opens the family manager over the host's command data.</summary>
+        [Fact]
+        public void FamilyManagerCommandOpensTheFamilyManager()
+        {
+            string shown = null;
+            using (FormUser.WhenShown<FamilyManagerForm>(form =>
+            {
+                shown = form.Text;
+                form.Close();
+            }))
+            {
+                Assert.Equal(Result.Succeeded, TestHost.Host.RunCommand("CalviRix.Class.Commands.FamilyManagerCommand", TestHost.CopyModel(), TextWriter.Null));
+            }
+
+            Assert.Equal("Family Manager", shown);
+        }
+    }
+}

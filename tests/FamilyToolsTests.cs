@@ -1,0 +1,94 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using CalviRix.Forms;
+using Xunit;
+
+namespace PelteDex.Tests
+{
+    /// <summary>The family tools of the internal panel, on a folder of two family files.</summary>
+    public class FamilyToolsTests
+    {
+        private const string SharedGuid = "5a1f6e2c-0000-4000-8000-00000000c0de";
+
+        /// <summary>A folder holding A.rfa and B.rfa: both have the shared "Axis Code" and a "Width";
+        /// A has two types whose "Dis_WhiteRoom" is 1 and 0.</summary>
+        private static string FamilyFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "PelteDexTests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "A.rfa"), (@"{ 'isFamilyDocument': true, 'elements': [],
+  'family': { 'name': 'A', 'category': 'OST_SecurityDevices' },
+  'familyParameters': [ { 'name': 'Axis Code', 'type': 'String', 'guid': '" + SharedGuid + @"' }, { 'name': 'Width', 'type': 'Double' }, { 'name': 'Dis_WhiteRoom', 'type': 'Integer' } ],
+  'familyTypes': [ { 'name': 'A1', 'values': { 'Dis_WhiteRoom': 1 } }, { 'name': 'A2', 'values': { 'Dis_WhiteRoom': 0 } } ], 'currentType': 'A1' }").Replace('\'', '"'));
+            File.WriteAllText(Path.Combine(dir, "B.rfa"), (@"{ 'isFamilyDocument': true, 'elements': [],
+  'family': { 'name': 'B', 'category': 'OST_SecurityDevices' },
+  'familyParameters': [ { 'name': 'Axis Code', 'type': 'String', 'guid': '" + SharedGuid + @"' }, { 'name': 'Width', 'type': 'Double' } ],
+  'familyTypes': [ { 'name': 'B1', 'values': { } } ], 'currentType': 'B1' }").Replace('\'', '"'));
+            return dir;
+        }
+
+        private static object Field(object form, string name) =>
+            form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(form);
+
+        private static void Click(object form, string handler) =>
+            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
+
+        [Fact]
+        public void UpdateParametersFillListsEachParameterOnceAndClearsTheWhiteRoomFlag()
+        {
+            string dir = FamilyFolder();
+            using (var form = new frmUpdateParameter(new ExternalCommandData(TestHost.Host.UIApplication)))
+            {
+                form.Path.EditValue = dir;
+                Click(form, "btnFill_Click");
+
+                var rows = (BindingList<FamilyParameterNew>)((DevExpress.XtraGrid.GridControl)Field(form, "gridControl1")).DataSource;
+                Assert.Equal(2, rows.Single(r => r.DefinitionName == "Axis Code").Files.Distinct().Count());
+                Assert.Equal(2, rows.Single(r => r.DefinitionName == "Width").Files.Distinct().Count());
+            }
+            Document a = new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(Path.Combine(dir, "A.rfa"));
+            FamilyParameter whiteRoom = a.FamilyManager.get_Parameter("Dis_WhiteRoom");
+            Assert.All(a.FamilyManager.Types.Cast<FamilyType>(), t => Assert.Equal(0, t.AsInteger(whiteRoom)));
+        }
+
+        [Fact]
+        public void UpdateParametersFillWithNoFolderKeepsTheGridEmpty()
+        {
+            using (var form = new frmUpdateParameter(new ExternalCommandData(TestHost.Host.UIApplication)))
+            {
+                form.Path.EditValue = Path.Combine(Path.GetTempPath(), "PelteDexTests", "no such folder");
+                Click(form, "btnFill_Click");
+
+                Assert.Null(((DevExpress.XtraGrid.GridControl)Field(form, "gridControl1")).DataSource);
+            }
+        }
+        [Fact]
+        public void ReorderAppliesTheOrderTheFormHoldsToEachFamilyOfTheFolder()
+        {
+            string dir = FamilyFolder();
+            var data = new ExternalCommandData(TestHost.Host.UIApplication);
+            using (var form = new frmReorderParameters(data))
+            {
+                form.Path.EditValue = dir;
+                Click(form, "getPathParamsButton_Click");
+
+                global::CalviRix.Class.FamParameterGroup group = Assert.Single(form.OrderedParameters);
+                Assert.Equal(new[] { "Axis Code", "Width", "Dis_WhiteRoom" }, group.parameters.Select(p => p.Name));
+
+                // What the move buttons do: put the last parameter first; then OK, which the command follows.
+                var last = group.parameters.Last();
+                group.parameters.Remove(last);
+                group.parameters.Insert(0, last);
+                typeof(global::CalviRix.Class.Commands.ReorderFamilyParametersCommand).GetMethod("ProcessFile", BindingFlags.Static | BindingFlags.NonPublic)
+                    .Invoke(null, new object[] { data, form.OrderedParameters.ToList(), new FileInfo(Path.Combine(dir, "A.rfa")) });
+            }
+            Document a = new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(Path.Combine(dir, "A.rfa"));
+            Assert.Equal(new[] { "Dis_WhiteRoom", "Axis Code", "Width" }, a.FamilyManager.GetParameters().Select(p => p.Definition.Name));
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using DevExpress.XtraEditors;
+using PelteDex.CommonForms;
+using Xunit;
+
+namespace PelteDex.Tests
+{
+    /// <summary>The drawing settings window (xtraFormSettings): what Apply stores is what the field-of-view drawing reads.</summary>
+    public class SettingsFormTests
+    {
+        private static void Handle(object form, string handler) =>
+            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
+
+        [Fact]
+        public void ApplyStoresTheCutFovChoiceAndTheNextOpeningShowsIt()
+        {
+            bool stored = false;
+            try
+            {
+                using (var form = new xtraFormSettings(null))
+                {
+                    Handle(form, "onLoad");
+                    var box = (CheckEdit)typeof(xtraFormSettings).GetField("cutFovCheckEdit", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                    stored = box.Checked;
+                    box.Checked = !stored;
+                    Handle(form, "onAssistSave");
+                }
+                PelteDex.RenraBex.Settings.CutFOVin3dView = stored;   // forget the value held in memory
+
+                using (var form = new xtraFormSettings(null))
+                {
+                    Handle(form, "onLoad");
+                    var box = (CheckEdit)typeof(xtraFormSettings).GetField("cutFovCheckEdit", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                    Assert.Equal(!stored, box.Checked);
+                }
+                Assert.Equal(!stored, PelteDex.RenraBex.Settings.CutFOVin3dView);
+            }
+            finally
+            {
+                PelteDex.PluginSettings.Settings.CutFOVin3dView = stored;
+                PelteDex.PluginSettings.Settings.Save();
+            }
+        }
+        [Fact]
+        public void CategorySelectorSaveStoresTheCheckedObstacleCategories()
+        {
+            string categories = PelteDex.PluginSettings.Settings.CollisionCategories, subZones = PelteDex.PluginSettings.Settings.CollisionCategoriesSubZones;
+            try
+            {
+                Autodesk.Revit.DB.Document doc = new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(TestHost.CopyModel());
+                using (var form = new xtraFormCategorySelector(doc))
+                {
+                    Handle(form, "XtraFormCategorySelector_Load");
+                    var tree = (DevExpress.XtraTreeList.TreeList)typeof(xtraFormCategorySelector).GetField("tlModelObstacles", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                    Assert.True(tree.Nodes.Count >= 2);
+                    tree.UncheckAll();
+                    tree.Nodes[1].Checked = true;
+                    Handle(form, "Button3_Click");
+
+                    long id = ((PelteDex.Classes.RCategory)tree.Nodes[1].GetValue(0)).Id;
+                    // The stored list ends in ';', which the reader turns into a -1 entry.
+                    Assert.Equal(new[] { id }, PelteDex.PluginSettings.Settings.GetCollisionCategoriesList().Where(i => i != -1));
+                }
+            }
+            finally
+            {
+                PelteDex.PluginSettings.Settings.CollisionCategories = categories;
+                PelteDex.PluginSettings.Settings.CollisionCategoriesSubZones = subZones;
+                PelteDex.PluginSettings.Settings.Save();
+            }
+        }
+    }
+}
