@@ -200,5 +200,39 @@ namespace PelteDex.Tests
             Assert.Equal("Door", listed.Metadata["FamilyName"]);
             Assert.False(missing);
         }
+    
+
+        [Fact]
+        public void TheStartupUpdateCheckSeesOnlyANewerVersionOfTheReleaseFile()
+        {
+            // A container of its own, so the release file never reaches the add-in's startup.
+            string updates = AppSettings.Default.BlobContainerURL + "-" + container;
+            using (var client = new HttpClient())
+            {
+                client.PutAsync($"{updates}?restype=container&{AppSettings.Default.BlobSasToken}", new ByteArrayContent(new byte[0])).Result.EnsureSuccessStatusCode();
+            }
+            var release = new FileInfo(Path.Combine(contentFolder, "peltedexupdate.json"));
+            Directory.CreateDirectory(contentFolder);
+            BlobGlobal.ContainerUrls[AzureEnvironment.Axis] = updates;
+            BlobGlobal.SetEnvironment(AzureEnvironment.Axis);
+            bool none, newer, older;
+            try
+            {
+                none = HelperFunctions.NewerInstallAvailable(new Version(2, 0));
+                File.WriteAllText(release.FullName, "{\"Version\": \"2.1.0\"}");
+                HelperFunctions.UploadBlob("versionupdate", release.Name, release, null, null);
+                newer = HelperFunctions.NewerInstallAvailable(new Version(2, 0));
+                older = HelperFunctions.NewerInstallAvailable(new Version(2, 1, 0, 1));
+            }
+            finally
+            {
+                BlobGlobal.SetEnvironment(AzureEnvironment.Jt);
+                BlobGlobal.ContainerUrls[AzureEnvironment.Axis] = AppSettings.Default.BlobContainerURL;
+            }
+
+            Assert.False(none);
+            Assert.True(newer);
+            Assert.False(older);
+        }
     }
 }

@@ -129,6 +129,28 @@ namespace PelteDex.Tests
             Assert.Contains("\"fileType\": \"SiteDesignerSettings\"", SiteDesignerJson(model));
         }
 
+        [Fact]
+        public void InOfflineModeTheSiteDesignerButtonsAreDisabledAndTheEditorRunsNoScan()
+        {
+            string model = ModelWithDesignStandard();
+            PelteDex.PluginSettings.Settings.OfflineMode = true; // the product selector's offline toggle, kept as the settings are
+            PelteDex.PluginSettings.Settings.Save();
+            try
+            {
+                Assert.False(new PelteDex.PridaDor.Functions.AllaZaCommand.AllaZaImportCommand().IsCommandAvailable(TestHost.Host.UIApplication, new CategorySet()));
+                Assert.False(new PelteDex.PridaDor.Functions.AllaZaCommand.AllaZaEditorCommand().IsCommandAvailable(TestHost.Host.UIApplication, new CategorySet()));
+                TestHost.Host.RunCommand("PelteDex.PridaDor.Functions.AllaZaCommand.AllaZaEditorCommand", model, TextWriter.Null);
+            }
+            finally
+            {
+                PelteDex.PluginSettings.Settings.OfflineMode = false;
+                PelteDex.PluginSettings.Settings.Save();
+            }
+
+            Assert.DoesNotContain(new FilteredElementCollector(new RevitApp().OpenDocumentFile(model)).OfClass(typeof(DataStorage)),
+                e => e.GetEntity(StorageSchema()).IsValid());
+        }
+
         private static string ModelWithDesignStandard()
         {
             string model = TestHost.CopyModel();

@@ -158,6 +158,7 @@ namespace PelteDex
             // Local products get their folder assigned after the removals, so removed entries are
             // never touched.
             localProducts.All(DelegateCache.Instance.AssignLocalFolderCopy);
+            ProductGrid.DataSource = Products;
             BindingList<DisplayUnits> displayUnits = new BindingList<DisplayUnits>();
             // Each unit entry uses the same string for display and value, so EditValue can be
             // compared directly with the stored DefaultSystem text.
