@@ -2,6 +2,7 @@
 // loads the add-in's assembly, creates its application class and calls OnStartup; then runs a command
 // on a model file as the host does when a button is clicked.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -90,10 +91,11 @@ namespace PelteDexHost
     }
 
     /// <summary>Answers the dialogs the add-in shows, as a user would: prints a message box's text and clicks OK,
-    /// prints a form's title and closes it.</summary>
+    /// prints a form's title and closes it; a dialog is answered once it has been on screen for a tick.</summary>
     internal sealed class DialogAnswerer : IDisposable
     {
         private readonly Timer timer = new Timer { Interval = 300 };
+        private readonly HashSet<Form> seen = new HashSet<Form>();
 
         private DialogAnswerer()
         {
@@ -101,7 +103,7 @@ namespace PelteDexHost
             {
                 foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (!form.Visible || !form.Modal) continue;
+                    if (!form.Visible || !form.Modal || seen.Add(form)) continue;
                     string text = form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
                         .Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(form))
                         .FirstOrDefault(s => !string.IsNullOrEmpty(s) && s != form.Text);

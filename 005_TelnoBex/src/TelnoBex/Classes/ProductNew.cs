@@ -238,6 +238,7 @@ namespace TelnoBex.Classes
         [JsonIgnore, XmlIgnore] public string CameraNumber { get; set; }
         [JsonIgnore, XmlIgnore] public long FamilyInstanceId { get; set; }
         [JsonIgnore, XmlIgnore] public string FamilyName { get; set; }
+        [JsonIgnore, XmlIgnore] public BindingList<FamilySymbolSelection> SymbolNames { get; set; }
         [JsonIgnore, XmlIgnore] public string FOVTilt { get; set; }
         [JsonIgnore, XmlIgnore] public double FOVTiltValue { get; set; }
         [JsonIgnore, XmlIgnore] public string FOVPan { get; set; }
