@@ -14,7 +14,7 @@ internal sealed class ExportButtonFactory
             "SD Export",
             "Site Designer" + Environment.NewLine + "Export",
             assemblyPath,
-            "PelteDex.FenbeVos.Functions.AllaZaCommand.AllaZaExportCommand");
+            "PelteDex.PridaDor.Functions.AllaZaCommand.AllaZaExportCommand");
         buttonData.ToolTip = "Export the model to Site Designer";
         buttonData.LargeImage = PelteDex.CommonFunctions.Images.Get(PelteDex.Properties.Resources.Site_Designer_Export_32x32_yellow.GetHbitmap());
         buttonData.Image = PelteDex.CommonFunctions.Images.Get(PelteDex.Properties.Resources.Site_Designer_Export_32x32_yellow.GetHbitmap());

@@ -26,5 +26,6 @@ namespace Autodesk.Revit.DB
         ALL_MODEL_MODEL = -1001033,
         VIEWER_BOUND_OFFSET_FAR = -1001031,
         VIEWER_BOUND_ACTIVE = -1001032,
+        LEVEL_IS_BUILDING_STORY = -1001034,
     }
 }

@@ -59,6 +59,10 @@ namespace Autodesk.Revit.DB
             get { return GetElement(ActiveViewId) as View ?? order.OfType<View>().FirstOrDefault(v => !v.IsTemplate); }
         }
 
+        private ProjectLocation activeProjectLocation;
+        // The project's one site; it places the internal origin at shared (0,0,0) until moved.
+        public ProjectLocation ActiveProjectLocation { get { return activeProjectLocation ?? (activeProjectLocation = new ProjectLocation()); } }
+
         public ProjectInfo ProjectInformation
         {
             get

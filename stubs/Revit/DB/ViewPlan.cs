@@ -7,6 +7,11 @@ namespace Autodesk.Revit.DB
     {
         protected internal ViewPlan() { ViewType = ViewType.FloorPlan; }
 
+        private PlanViewRange viewRange;
+        // A copy, as the host gives: changes apply through SetViewRange.
+        public PlanViewRange GetViewRange() { var r = viewRange ?? new PlanViewRange(LevelId); var c = new PlanViewRange(LevelId); foreach (PlanViewPlane pl in System.Enum.GetValues(typeof(PlanViewPlane))) { c.SetLevelId(pl, r.GetLevelId(pl)); c.SetOffset(pl, r.GetOffset(pl)); } return c; }
+        public void SetViewRange(PlanViewRange newViewRange) { viewRange = newViewRange; Touch(true); }
+
         public static ViewPlan Create(Document document, ElementId viewFamilyTypeId, ElementId levelId)
         {
             if (!document.IsModifiable) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The document is not in a transaction.");

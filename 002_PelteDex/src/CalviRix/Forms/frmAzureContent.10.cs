@@ -1,8 +1,6 @@
 using CalviRix.Class;
-using CalviRix.Classes;
 using AzureBlobRestAPI;
 using AzureBlobRestAPI.DataTypes.Classes;
-using AxisRevitPluginService.Shared.Shared;
 
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraEditors;
@@ -24,8 +22,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 
-using static CalviRix.Global.VariableConstant;
-using static CalviRix.Global.FunctionScriptLibrary;
 
 namespace CalviRix.Forms
 {

@@ -1,5 +1,3 @@
-using DevExpress.Utils.Diagnostics;
-using DevExpress.XtraBars.Docking.Helpers;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -11,22 +9,17 @@ using DevExpress.XtraBars.Ribbon;
 
 using RestSharp;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraBars.ToolbarForm;
 using DevExpress.XtraBars;
 using DevExpress.Utils.Controls;
 using AzureBlobRestAPI.DataTypes.Classes;
-using AzureBlobRestAPI.DataTypes.Enums;
 using System.Diagnostics;
 using System.IO;
-using AzureBlobRestAPI.DataTypes.Classes.XMLCLasses;
 using DevExpress.Utils;
 using DevExpress.XtraSplashScreen;
 using DevExpress.XtraBars.Alerter;
 using DevExpress.XtraTab;
 using log4net;
-using CalviRix.ucLogs;
 using DevExpress.XtraGrid.Views.Grid;
-using static AzureBlobRestAPI.GlobalDefinitions.ProgramInitialDefinitions;
 
 namespace CalviRix.Forms
 {
@@ -200,7 +193,7 @@ namespace CalviRix.Forms
             this.ButtonOpen.Id = 1;
             this.ButtonOpen.Name = "btnAzureBlobRefresh";
             this.ButtonOpen.RibbonStyle = ((DevExpress.XtraBars.Ribbon.RibbonItemStyles)(DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large));
-            this.ButtonOpen.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.btnAzureBlobRefresh_ItemClick);
+            this.ButtonOpen.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.ReloadContent);
             // 
             // ButtonDownload
             // 
@@ -208,7 +201,7 @@ namespace CalviRix.Forms
             this.ButtonDownload.Id = 2;
             this.ButtonDownload.Name = "btnAzureBlobNewFolder";
             this.ButtonDownload.RibbonStyle = ((DevExpress.XtraBars.Ribbon.RibbonItemStyles)(DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large));
-            this.ButtonDownload.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.btnAzureBlobNewFolder_ItemClick);
+            this.ButtonDownload.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnBlankItemClick);
             // 
             // btnAzureBlobHardReset
             // 
@@ -216,7 +209,7 @@ namespace CalviRix.Forms
             this.btnAzureBlobHardReset.Id = 3;
             this.btnAzureBlobHardReset.Name = "btnAzureBlobHardReset";
             this.btnAzureBlobHardReset.RibbonStyle = ((DevExpress.XtraBars.Ribbon.RibbonItemStyles)(DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large));
-            this.btnAzureBlobHardReset.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.btnAzureBlobHardReset_ItemClick);
+            this.btnAzureBlobHardReset.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnBlankItemClick);
             // 
             // statusItem
             // 
@@ -283,14 +276,14 @@ namespace CalviRix.Forms
             this.ButtonCopy.Name = "btnInstallerApiUpdate";
             this.ButtonCopy.RibbonStyle = ((DevExpress.XtraBars.Ribbon.RibbonItemStyles)(DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large));
             this.ButtonCopy.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler((a, b) => {
-                var collections = GetSelectedCollections(true);
+                var collections = GetItemCollections(true);
                 if (collections.Count > 0)
                 {
                     foreach (LanvaBexItemCollection collection in collections)
                     {
                         foreach (LanvaBexFileItem file in collection.Files)
                             file.Selected = false;
-                        GetContainerGrid(collection.Container)?.RefreshDataSource();
+                        FindGridControlByName(collection.Container)?.RefreshDataSource();
                     }
                 }
                 else if (tabControl.SelectedTabPage.Text == "Resource Images")
@@ -305,7 +298,7 @@ namespace CalviRix.Forms
                         item.Selected = false;
                     installersGrid.RefreshDataSource();
                 }
-                UpdateSelectionStatus();
+                RefreshStatusCaption();
             });
             // 
             // ButtonSelectAll
@@ -333,7 +326,7 @@ namespace CalviRix.Forms
             this.barExtraItem.Caption = "More";
             this.barExtraItem.Id = 14;
             this.barExtraItem.Name = "barExtraItem";
-            this.barExtraItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barExtraItem_ItemClick);
+            this.barExtraItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnBlankItemClick);
             // 
             // showChangedItem
             // 
@@ -379,14 +372,14 @@ namespace CalviRix.Forms
             this.ButtonSettings.Id = 27;
             this.ButtonSettings.Name = "barAddAxisInstallerItem";
             this.ButtonSettings.RibbonStyle = ((DevExpress.XtraBars.Ribbon.RibbonItemStyles)(DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large));
-            this.ButtonSettings.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barAddAxisInstallerItem_ItemClick);
+            this.ButtonSettings.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnBlankItemClick);
             // 
             // ButtonInstall
             // 
             this.ButtonInstall.Caption = "File Existence Only";
             this.ButtonInstall.Id = 28;
             this.ButtonInstall.Name = "barCheckFileExistenceOnly";
-            this.ButtonInstall.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barCheckFileExistenceOnly_ItemClick);
+            this.ButtonInstall.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnBlankItemClick);
             // 
             // barIconUpdate
             // 
@@ -405,7 +398,7 @@ namespace CalviRix.Forms
             toolTipItem10.Text = "Show or hide tool tips.";
             superToolTip8.Items.Add(toolTipItem10);
             this.barToolTips.SuperTip = superToolTip8;
-            this.barToolTips.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barToolTips_CheckedChanged);
+            this.barToolTips.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnBlankItemClick);
             // 
             // useFileVersion
             // 
@@ -418,7 +411,7 @@ namespace CalviRix.Forms
             toolTipItem11.Text = "Compare items by file version.";
             superToolTip11.Items.Add(toolTipItem11);
             this.useFileVersion.SuperTip = superToolTip11;
-            this.useFileVersion.CheckedChanged += new DevExpress.XtraBars.ItemClickEventHandler(this.useFileVersion_CheckedChanged);
+            this.useFileVersion.CheckedChanged += new DevExpress.XtraBars.ItemClickEventHandler(this.SaveSettingsClick);
             // 
             // barTestBtn
             // 
@@ -438,14 +431,14 @@ namespace CalviRix.Forms
                     return remoteHash != localHash;
                 }
 
-                var collections = GetSelectedCollections(true);
+                var collections = GetItemCollections(true);
                 if (collections.Count > 0)
                 {
                     foreach (LanvaBexItemCollection collection in collections)
                     {
                         foreach (LanvaBexFileItem file in collection.Files)
                             file.Selected = HasChanged(file);
-                        GetContainerGrid(collection.Container)?.RefreshDataSource();
+                        FindGridControlByName(collection.Container)?.RefreshDataSource();
                     }
                 }
                 else if (tabControl.SelectedTabPage.Text == "Resource Images")
@@ -460,7 +453,7 @@ namespace CalviRix.Forms
                         item.Selected = HasChanged(item);
                     installersGrid.RefreshDataSource();
                 }
-                UpdateSelectionStatus();
+                RefreshStatusCaption();
             });
             // 
             // barCheckMissingFile
@@ -476,7 +469,7 @@ namespace CalviRix.Forms
             superToolTip10.Items.Add(toolTipTitleItem9);
             superToolTip10.Items.Add(toolTipItem9);
             this.barCheckMissingFile.SuperTip = superToolTip10;
-            this.barCheckMissingFile.CheckedChanged += new DevExpress.XtraBars.ItemClickEventHandler(this.barCheckMissingFile_CheckedChanged);
+            this.barCheckMissingFile.CheckedChanged += new DevExpress.XtraBars.ItemClickEventHandler(this.OnBlankItemClick);
             // 
             // ButtonHelp
             // 
@@ -484,7 +477,7 @@ namespace CalviRix.Forms
             this.ButtonHelp.Id = 35;
             this.ButtonHelp.Name = "creUpdateFromGitHub";
             this.ButtonHelp.RibbonStyle = ((DevExpress.XtraBars.Ribbon.RibbonItemStyles)(DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large));
-            this.ButtonHelp.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.creUpdateFromGitHub_ItemClick);
+            this.ButtonHelp.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnBlankItemClick);
             // 
             // creExtractAndBuild
             // 
@@ -492,7 +485,7 @@ namespace CalviRix.Forms
             this.creExtractAndBuild.Id = 36;
             this.creExtractAndBuild.Name = "creExtractAndBuild";
             this.creExtractAndBuild.RibbonStyle = ((DevExpress.XtraBars.Ribbon.RibbonItemStyles)(DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large));
-            this.creExtractAndBuild.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.creExtractAndBuild_ItemClick);
+            this.creExtractAndBuild.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnBlankItemClick);
             // 
             // ribbonPage
             // 
@@ -612,7 +605,7 @@ namespace CalviRix.Forms
             this.xtraTabPageFile,
             this.xtraTabPageInstaller,
             this.xtraTabPage3});
-            this.tabControl.Selected += new DevExpress.XtraTab.TabPageEventHandler(this.tabFileControl_Selected);
+            this.tabControl.Selected += new DevExpress.XtraTab.TabPageEventHandler(this.OnTabPageSelected);
             this.tabControl.TabIndexChanged += new System.EventHandler(this.OnSelectedTabChanged);
             // 
             // xtraTabPageFile
@@ -661,7 +654,7 @@ namespace CalviRix.Forms
             this.imagesView.RowStyle += new DevExpress.XtraGrid.Views.Grid.RowStyleEventHandler((a, b) => {
                 var view = imagesView.GetRow(b.RowHandle) as LanvaBexImageItem;
                 if (view == null) return;
-                onLanvaBexImageItemStyle(b, view);
+                ApplyFileStatusColor(b, view);
             });
             this.imagesView.CustomRowFilter += new DevExpress.XtraGrid.Views.Base.RowFilterEventHandler(this.OnRowFilterRelay);
             // 
@@ -861,7 +854,7 @@ namespace CalviRix.Forms
             this.btnAddAxisImageMetaValues.Id = 37;
             this.btnAddAxisImageMetaValues.Name = "btnAddAxisImageMetaValues";
             this.btnAddAxisImageMetaValues.RibbonStyle = ((DevExpress.XtraBars.Ribbon.RibbonItemStyles)(DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large));
-            this.btnAddAxisImageMetaValues.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.btnAddAxisImageMetaValues_ItemClick);
+            this.btnAddAxisImageMetaValues.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnBlankItemClick);
             // 
             // frmAzureContent
             // 
@@ -880,7 +873,7 @@ namespace CalviRix.Forms
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.StatusBar = this.ribbonStatusBar;
             this.Text = "API Controller";
-            this.Load += new System.EventHandler(this.frmAzureContent_Load);
+            this.Load += new System.EventHandler(this.LoadAzureBlobTabs);
             ((System.ComponentModel.ISupportInitialize)(this.ribbonControl)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.repositoryItemLookUpEdit1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.layoutControl1)).EndInit();

@@ -57,7 +57,7 @@ namespace CalviRix.Forms
             {
                 // FirstOrDefault yields null when no name matches, and that null is serialised as
                 // a null element.
-                ItemCompact itemCompact = PiaItems.Where<ItemCompact>((ItemCompact bb) => bb.Name.Equals(obj.Description)).FirstOrDefault<ItemCompact>();
+                ItemCompact itemCompact = PiaItems.Where<ItemCompact>((ItemCompact bb) => bb.name.Equals(obj.Description)).FirstOrDefault<ItemCompact>();
                 itemCompacts.Add(itemCompact);
             }
 
@@ -75,7 +75,7 @@ namespace CalviRix.Forms
                 return;
             }
 
-            BindingList<LanvaBexFileItem> lanvaBexFileItems = lvn();
+            BindingList<LanvaBexFileItem> lanvaBexFileItems = GetSelectedFiles();
             gridView.BeginUpdate();
 
             int num2 = b.ControllerRow;
@@ -91,7 +91,7 @@ namespace CalviRix.Forms
             if (flag)
             {
                 gridView.EndUpdate();
-                lvy();
+                RefreshStatusCaption();
             }
             else
             {
@@ -113,7 +113,7 @@ namespace CalviRix.Forms
                     else
                     {
                         gridView.EndUpdate();
-                        lvy();
+                        RefreshStatusCaption();
 
                         return;
                     }
@@ -132,7 +132,7 @@ namespace CalviRix.Forms
                 }
 
                 gridView.EndUpdate();
-                lvy();
+                RefreshStatusCaption();
             }
         }
 

@@ -44,7 +44,7 @@ namespace CalviRix.Forms
             // holds stays in use.
             if (PelteDex.PluginSettings.Settings.UseAxisFileBlob)
             {
-                AzureBlobRestAPI.DataTypes.Classes.Global.SetEnvironment(AzureBlobRestAPI.DataTypes.Classes.AzureEnvironment.Prod);
+                AzureBlobRestAPI.DataTypes.Classes.Global.SetEnvironment(AzureBlobRestAPI.DataTypes.Classes.AzureEnvironment.Axis);
                 if (!string.IsNullOrEmpty(FileBlobSasToken))
                 {
                     AzureBlobRestAPI.DataTypes.Classes.Global.OverrideSASToken(FileBlobSasToken);
@@ -52,7 +52,7 @@ namespace CalviRix.Forms
             }
             else
             {
-                AzureBlobRestAPI.DataTypes.Classes.Global.SetEnvironment(AzureBlobRestAPI.DataTypes.Classes.AzureEnvironment.Dev);
+                AzureBlobRestAPI.DataTypes.Classes.Global.SetEnvironment(AzureBlobRestAPI.DataTypes.Classes.AzureEnvironment.Jt);
                 if (!string.IsNullOrEmpty(DefaultSasToken))
                 {
                     AzureBlobRestAPI.DataTypes.Classes.Global.OverrideSASToken(DefaultSasToken);
@@ -78,12 +78,12 @@ namespace CalviRix.Forms
 
                     // Keeps only the first item for each Id, so the combo lists each Id once and
                     // in Id order.
-                    PiaItems = PiaItems.GroupBy(a => a.Id).Select(a =>
+                    PiaItems = PiaItems.GroupBy(a => a.id).Select(a =>
                     {
                         TelnoBex.PIAAPI.Classes.DataSource.ItemCompact firstItem = a.First();
                         return firstItem;
                     }).ToList();
-                    containerCombo.Properties.DataSource = PiaItems.OrderBy(a => a.Id);
+                    containerCombo.Properties.DataSource = PiaItems.OrderBy(a => a.id);
 
                 }
                 catch (Exception ex)
@@ -98,7 +98,7 @@ namespace CalviRix.Forms
             }
 
             // Cache element information, if need be
-            if (this.GetCheckedContainers(false).Count > 0 | refreshAll == true)
+            if (this.GetItemCollections(false).Count > 0 | refreshAll == true)
             {
                 // Maps container name to listing. A container name that appears twice in the
                 // source list makes Add throw, and the catch then ends the whole refresh.
@@ -125,10 +125,10 @@ namespace CalviRix.Forms
                     }
                 }
                 else { 
-                    if (this.GetCheckedContainers(false).Count > 0) {
+                    if (this.GetItemCollections(false).Count > 0) {
                         try
                         {
-                            List<LanvaBexItemCollection>? items = this.GetCheckedContainers(false);
+                            List<LanvaBexItemCollection>? items = this.GetItemCollections(false);
                             foreach (LanvaBexItemCollection? item in items)
                             {
                                 this.statusItem.Caption = item.Container + " Connecting to Azure BLOB Storage";
@@ -217,7 +217,7 @@ namespace CalviRix.Forms
                             }
 
                             // Link the local file to an existing blob item with the same id, if there is one
-                            string fileId = this.ReadFileId(localFile);
+                            string fileId = ReadFileId(localFile).ToString();
                             // ReadFileId supplies the key, which is compared with blob names.
                             // Among those matches, only items whose linked local file has the same
                             // extension are kept, and then the .xlsm or .json rule chooses which
@@ -254,7 +254,7 @@ namespace CalviRix.Forms
 
 
                         // Cache information 
-                        DevExpress.XtraGrid.GridControl containerGrid = this.GetContainerGrid(containername);
+                        DevExpress.XtraGrid.GridControl containerGrid = this.FindGridControlByName(containername);
                         // The cached collection is cleared and then refilled from the new list, so
                         // the cache and the grid show the same items. If no collection has this
                         // container name, nothing is cached and the grid is still bound.
@@ -423,7 +423,7 @@ namespace CalviRix.Forms
             RepositoryItemCheckEdit checkEdit = new RepositoryItemCheckEdit();
             // A new check editor and handler are created on every refresh. The Contains test only
             // catches this same instance, so each refresh adds another editor to each grid.
-            checkEdit.EditValueChanged += SelectedCheckEdit_EditValueChanged;
+            checkEdit.EditValueChanged += PostEditsAndUpdateRow;
             foreach (GridControl item in this.gridControls)
             {
                 // Every view that has a "Selected" column gets this editor, and RefreshData then
@@ -462,7 +462,7 @@ namespace CalviRix.Forms
 
             // Runs last, once the grids are bound and the editors attached, so the status reflects
             // the refreshed items.
-            this.UpdateSelectionStatus();
+            this.RefreshStatusCaption();
         }
     }
 }

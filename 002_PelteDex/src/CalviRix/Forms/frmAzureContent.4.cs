@@ -13,7 +13,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using static PelteDex.Globals.Definitions;
 
 namespace CalviRix.Forms
 {

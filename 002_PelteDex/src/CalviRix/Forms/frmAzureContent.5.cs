@@ -30,7 +30,7 @@ public partial class frmAzureContent : RibbonForm
 			frmAzureUpload uploadForm = new frmAzureUpload(false);
 			uploadForm.AxisVersion = timestamp.ToString();
 			int uploaded = 0;
-			List<LanvaBexItemCollection> collections = GetSelectedItemCollections(true);
+			List<LanvaBexItemCollection> collections = GetItemCollections(true);
 			if (collections.Count > 0)
 			{
 				uploadForm.VersionMessage = true;
@@ -41,7 +41,7 @@ public partial class frmAzureContent : RibbonForm
 				foreach (LanvaBexItemCollection collection in collections)
 				{
 					List<LanvaBexFileItem> files = collection.Files.Where(CachedSelectors.Instance.IsFileItemChecked).ToList();
-					DirectoryInfo contentFolder = new DirectoryInfo(Path.Combine(PluginSettings.Settings.LocalAzureContentFolder, collection.Container));
+					DirectoryInfo contentFolder = new DirectoryInfo(Path.Combine(PelteDex.PluginSettings.Settings.LocalAzureContentFolder, collection.Container));
 					contentFolder.Create();
 					int index = 0;
 					// Create does not throw when the folder already exists; the check skips the
@@ -70,7 +70,7 @@ public partial class frmAzureContent : RibbonForm
 						}
 						// A matching type catalogue, when one exists, supplies the family type
 						// names sent with the file.
-						FileInfo targetTypeFile = GetTargetTypeFile(file, collection);
+						FileInfo targetTypeFile = GetLocalFamilyFile(file, collection);
 						if (targetTypeFile != null && targetTypeFile.Exists)
 						{
 							FamilyTypesFile familyTypesFile = FamilyTypesFile.Read(targetTypeFile);
@@ -103,7 +103,7 @@ public partial class frmAzureContent : RibbonForm
 					return;
 				}
 				List<LanvaBexImageItem> images = imageItems.Where(image => ((LanvaBexItemBase)image).Selected).ToList();
-				DirectoryInfo imagesFolder = new DirectoryInfo(PluginSettings.Settings.LocalAzureImagesFolder);
+				DirectoryInfo imagesFolder = new DirectoryInfo(PelteDex.PluginSettings.Settings.LocalAzureImagesFolder);
 				imagesFolder.Create();
 				int index = 0;
 				if (imagesFolder.Exists)
@@ -133,7 +133,7 @@ public partial class frmAzureContent : RibbonForm
 			else if (tabControl.SelectedTabPage.Text == "Installers")
 			{
 				List<LanvaBexInstallerItem> installers = installerItems.Where(installer => ((LanvaBexItemBase)installer).Selected).ToList();
-				DirectoryInfo installsFolder = new DirectoryInfo(PluginSettings.Settings.LocalAzureInstallsFolder);
+				DirectoryInfo installsFolder = new DirectoryInfo(PelteDex.PluginSettings.Settings.LocalAzureInstallsFolder);
 				installsFolder.Create();
 				int index = 0;
 				if (installsFolder.Exists)
@@ -180,7 +180,7 @@ public partial class frmAzureContent : RibbonForm
 	{
 		try
 		{
-			List<LanvaBexItemCollection> collections = GetSelectedItemCollections(true);
+			List<LanvaBexItemCollection> collections = GetItemCollections(true);
 			if (collections.Count > 0)
 			{
 				foreach (LanvaBexItemCollection collection in collections)
@@ -188,7 +188,7 @@ public partial class frmAzureContent : RibbonForm
 					// Downloads take "marked" files, while uploads take "checked" ones, so the two
 					// actions can act on different sets.
 					List<LanvaBexFileItem> files = collection.Files.Where(CachedSelectors.Instance.IsFileItemMarked).ToList();
-					DirectoryInfo contentFolder = new DirectoryInfo(Path.Combine(PluginSettings.Settings.LocalAzureContentFolder, collection.Container));
+					DirectoryInfo contentFolder = new DirectoryInfo(Path.Combine(PelteDex.PluginSettings.Settings.LocalAzureContentFolder, collection.Container));
 					contentFolder.Create();
 					int index = 0;
 					if (!contentFolder.Exists)
@@ -214,7 +214,7 @@ public partial class frmAzureContent : RibbonForm
 			else if (tabControl.SelectedTabPage.Text == "Images")
 			{
 				List<LanvaBexImageItem> images = imageItems.Where(image => ((LanvaBexItemBase)image).Selected).ToList();
-				DirectoryInfo imagesFolder = new DirectoryInfo(PluginSettings.Settings.LocalAzureImagesFolder);
+				DirectoryInfo imagesFolder = new DirectoryInfo(PelteDex.PluginSettings.Settings.LocalAzureImagesFolder);
 				imagesFolder.Create();
 				if (imagesFolder.Exists)
 				{
@@ -236,7 +236,7 @@ public partial class frmAzureContent : RibbonForm
 			else if (tabControl.SelectedTabPage.Text == "Installers")
 			{
 				List<LanvaBexInstallerItem> installers = installerItems.Where(CachedSelectors.Instance.IsInstallerItemMarked).ToList();
-				DirectoryInfo installsFolder = new DirectoryInfo(PluginSettings.Settings.LocalAzureInstallsFolder);
+				DirectoryInfo installsFolder = new DirectoryInfo(PelteDex.PluginSettings.Settings.LocalAzureInstallsFolder);
 				installsFolder.Create();
 				if (installsFolder.Exists)
 				{

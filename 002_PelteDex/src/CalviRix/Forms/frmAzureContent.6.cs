@@ -28,8 +28,8 @@ namespace CalviRix.Forms
                 // The source-of-truth container supplies family names that take precedence over
                 // catalogue-derived names; null when no loaded container matches the configured
                 // folder.
-                LanvaBexItemCollection source = Enumerable.FirstOrDefault(from s in containerItems where (s.Container == PluginSettings.Settings.SourceOfTruthFolder) select s);
-                foreach (LanvaBexItemCollection value in GetSelectedCollections(false))
+                LanvaBexItemCollection source = Enumerable.FirstOrDefault(from s in containerItems where (s.Container == PelteDex.PluginSettings.Settings.SourceOfTruthFolder) select s);
+                foreach (LanvaBexItemCollection value in GetItemCollections(false))
                 {
                     // When any file in a collection is selected, only selected files are
                     // processed; with none selected, every file gets ids, images and versions.
@@ -125,7 +125,7 @@ namespace CalviRix.Forms
                     }
                     // Refreshes the grid for this container only; the images grid is refreshed
                     // after the loop even when an exception aborted processing.
-                    GetCollection(value.Container)?.RefreshDataSource();
+                    FindGridControlByName(value.Container)?.RefreshDataSource();
                 }
                 stopwatch.Stop();
             }
@@ -387,7 +387,7 @@ namespace CalviRix.Forms
                 filesGridView.RefreshData();
             }
             // Runs for every tab, including ones none of the branches match.
-            UpdateRibbonState();
+            RefreshStatusCaption();
         }
 
 
@@ -424,7 +424,7 @@ namespace CalviRix.Forms
 
             }
 
-            foreach (AzureBlobRestAPI.DataTypes.Classes.LanvaBexItemCollection c in GetSelectedCollections(false))
+            foreach (AzureBlobRestAPI.DataTypes.Classes.LanvaBexItemCollection c in GetItemCollections(false))
 
             {
                 foreach (AzureBlobRestAPI.DataTypes.Classes.LanvaBexFileItem maa in c.Files)
@@ -446,7 +446,7 @@ namespace CalviRix.Forms
 
                     }
                 }
-                GetGridView2(c.Container)?.RefreshData();
+                FindGridViewByName(c.Container)?.RefreshData();
             }
 
         }

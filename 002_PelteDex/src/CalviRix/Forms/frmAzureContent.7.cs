@@ -32,7 +32,7 @@ namespace CalviRix.Forms
             // A non-empty result from GetFileCollections takes precedence. The tab caption is only
             // checked when no file collections are returned, so the Images and Installers branches
             // depend on that list being empty.
-            var g = GetFileCollections(true);
+            var g = GetItemCollections(true);
             if (g.Count > 0)
             {
                 foreach (LanvaBexItemCollection i in g)
@@ -72,7 +72,7 @@ namespace CalviRix.Forms
                     foreach (LanvaBexImageItem vb in vt)
                     {
                         j++;
-                        statusItem.Caption = $"{j} of {GetImageItems().Count} ({vb.BlobName}";
+                        statusItem.Caption = $"{j} of {imageItems.Count} ({vb.BlobName}";
 
                         HelperFunctions.DeleteBlob(imageContainer, vb.BlobName);
                         Application.DoEvents();
@@ -112,7 +112,7 @@ namespace CalviRix.Forms
         }
         private void SelectAllItems(object a, ItemClickEventArgs b)
         {
-            var g = GetFileCollections(true);
+            var g = GetItemCollections(true);
             if (g.Count > 0)
             {
                 foreach (LanvaBexItemCollection i in g)
@@ -121,7 +121,7 @@ namespace CalviRix.Forms
                     {
                         vb.Selected = true;
                     }
-                    GetGridForContainer(i.Container)?.RefreshDataSource();
+                    FindGridControlByName(i.Container)?.RefreshDataSource();
                 }
             }
             else if (tabControl.SelectedTabPage.Text == "Images")
@@ -143,11 +143,11 @@ namespace CalviRix.Forms
 
             // The selection count is recalculated after every branch, including when no branch
             // matched.
-            UpdateSelectionCount();
+            RefreshStatusCaption();
         }
         private void DeselectAllItems(object a, ItemClickEventArgs b)
         {
-            var g = GetFileCollections(true);
+            var g = GetItemCollections(true);
             if (g.Count > 0)
             {
                 foreach (LanvaBexItemCollection i in g)
@@ -156,7 +156,7 @@ namespace CalviRix.Forms
                     {
                         vb.Selected = false;
                     }
-                    GetGridForContainer(i.Container)?.RefreshDataSource();
+                    FindGridControlByName(i.Container)?.RefreshDataSource();
                 }
             }
             else if (tabControl.SelectedTabPage.Text == "Images")
@@ -176,11 +176,11 @@ namespace CalviRix.Forms
                 installersGrid.RefreshDataSource();
             }
 
-            UpdateSelectionCount();
+            RefreshStatusCaption();
         }
         private void InvertItemSelection(object a, ItemClickEventArgs b)
         {
-            var g = GetFileCollections(true);
+            var g = GetItemCollections(true);
             if (g.Count > 0)
             {
                 foreach (LanvaBexItemCollection i in g)
@@ -198,7 +198,7 @@ namespace CalviRix.Forms
                             vb.Selected = false;
                         }
                     }
-                    GetGridForContainer(i.Container)?.RefreshDataSource();
+                    FindGridControlByName(i.Container)?.RefreshDataSource();
                 }
             }
             else if (tabControl.SelectedTabPage.Text == "Images")
@@ -232,11 +232,11 @@ namespace CalviRix.Forms
                 installersGrid.RefreshDataSource();
             }
 
-            UpdateSelectionCount();
+            RefreshStatusCaption();
         }
         private void SelectChangedItems(object a, ItemClickEventArgs b)
         {
-            var g = GetFileCollections(true);
+            var g = GetItemCollections(true);
             if (g.Count > 0)
             {
                 foreach (LanvaBexItemCollection i in g)
@@ -269,7 +269,7 @@ namespace CalviRix.Forms
                             vb.Selected = false;
                         }
                     }
-                    GetGridForContainer(i.Container)?.RefreshDataSource();
+                    FindGridControlByName(i.Container)?.RefreshDataSource();
                 }
             }
             else if (tabControl.SelectedTabPage.Text == "Images")
@@ -321,7 +321,7 @@ namespace CalviRix.Forms
                 installersGrid.RefreshDataSource();
             }
 
-            UpdateSelectionCount();
+            RefreshStatusCaption();
         }
         private void FilterHiddenRows(object a, RowFilterEventArgs b)
         {
@@ -376,7 +376,7 @@ namespace CalviRix.Forms
         }
         private void OpenLocalContent(object a, ItemClickEventArgs b)
         {
-            var kw = Path.Combine(Settings.LocalAzureContentFolder, GetSelectedContentPath());
+            var kw = Path.Combine(Settings.LocalAzureContentFolder, GetSelectedTabName());
             // If the selected item's local path is not an existing file, Explorer opens the root
             // content folder instead.
             if (File.Exists(kw))
@@ -400,7 +400,7 @@ namespace CalviRix.Forms
         {
             string kw = "https://blobstore.example/Content/Forms/AllItems.aspx";
             // The setting chooses which web portal address is opened.
-            if (!PelteDex.PluginSettings.Settings.UseJalteDex)
+            if (!PelteDex.PluginSettings.Settings.UseAxisFileBlob)
             {
                 kw = "https://contentportal.example/sites/RevitContentManagement/Shared%20Documents/Forms/AllItems.aspx";
             }
@@ -418,7 +418,7 @@ namespace CalviRix.Forms
                 g.Items.Clear();
                 // The result is null when the row is not a LanvaBexFileItem. Both menu handlers
                 // check for null before using it.
-                var d = GetCurrentGridView()?.GetRow(b.HitInfo.RowInfo.RowHandle) as LanvaBexFileItem;
+                var d = GetCurrentGridView()?.GetRow(b.HitInfo.RowHandle) as LanvaBexFileItem;
                 g.Items.Add(CreateMenuItem("Select / Deselect", d));
                 g.Items.Add(CreateInfoMenuItem("View Details", d, b));
             }

@@ -1,5 +1,4 @@
 using CalviRix.Class;
-using PelteDex.Update;
 using AzureBlobRestAPI.DataTypes.Classes;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
@@ -16,7 +15,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Windows.Forms;
-using static PelteDex.Update.AzureActions;
 using PluginSettings = PelteDex.PluginSettings;
 
 namespace CalviRix.Forms
@@ -29,7 +27,7 @@ namespace CalviRix.Forms
             {
                 string strFilePrefix = "_hash.json";
 
-                DirectoryInfo dirInfo = new DirectoryInfo(PluginSettings.Settings.LocalAzureImagesFolder);
+                DirectoryInfo dirInfo = new DirectoryInfo(PelteDex.PluginSettings.Settings.LocalAzureImagesFolder);
                 // Create does nothing if the folder already exists. If the folder still is not
                 // there afterwards, the run stops without a message.
                 dirInfo.Create();
@@ -173,9 +171,9 @@ namespace CalviRix.Forms
         {
             // Stored settings are reloaded first, so the save writes them back with only
             // UseTxtVersion changed.
-            PluginSettings.Settings.Load();
-            PluginSettings.Settings.UseTxtVersion = useFileVersion.Checked;
-            PluginSettings.Settings.Save();
+            PelteDex.PluginSettings.Settings.Load();
+            PelteDex.RenraBex.Settings.UseTxtVersion = useFileVersion.Checked;
+            PelteDex.PluginSettings.Settings.Save();
         }
 
         private void StyleImageRow(object sender, RowStyleEventArgs e)

@@ -6,23 +6,10 @@ namespace CalviRix.Forms
 {
     partial class frmAzureContent
     {
-        private DevExpress.XtraBars.BarButtonItem ImageButton1;
-        private DevExpress.XtraBars.BarButtonItem ImageButton6;
-        private DevExpress.XtraBars.BarButtonItem ImageButton2;
-        private DevExpress.XtraBars.BarButtonItem secondActionItem;
-        private DevExpress.XtraBars.BarButtonItem ImageButton7;
-        private DevExpress.XtraBars.BarButtonItem ImageButton4;
-        private DevExpress.XtraBars.BarButtonItem ImageButton8;
-        private DevExpress.XtraBars.BarButtonItem ImageButton5;
-        private DevExpress.XtraBars.BarButtonItem ImageButton9;
-        private DevExpress.XtraBars.BarButtonItem ImageButton10;
-        private DevExpress.XtraBars.BarButtonItem ImageButton11;
-        private DevExpress.XtraBars.BarButtonItem ImageButton12;
 
         /// <summary>
         ///  Required designer variable.
         /// </summary>
-        private System.ComponentModel.IContainer components = null;
 
         /// <summary>
         ///  Clean up any resources being used.

@@ -24,67 +24,41 @@ namespace CalviRix.Forms
     {
         #region Controls
 
-        private RibbonControl ribbonControl;
-        private RibbonPage ribbonPage;
         private RibbonPageGroup ribbonPageGroup;
-        private RibbonStatusBar ribbonStatusBar;
         private LayoutControl mainLayoutControl;
         private LayoutControlGroup mainLayoutGroup;
-        private XtraTabControl tabControl;
         private XtraTabPage contentTabPage;
         private LayoutControl contentPageLayout;
-        private GridControl imagesGrid;
-        private GridView imagesView;
         private LayoutControlGroup blobImageLayoutGroup;
         private LayoutControlItem blobImageLayoutItem;
         private LayoutControlItem blobImageGridItem;
-        private BarButtonItem ButtonOpen;
         private RibbonPageGroup fileOperationsPageGroup;
-        private BarButtonItem ButtonDownload;
         private BarButtonItem ImageButton1;
-        private BarStaticItem statusItem;
         private BarButtonItem ImageButton2;
-        private BarButtonItem ButtonUpload;
-        private BarButtonItem ButtonDelete;
-        private BarButtonItem ButtonRename;
-        private BarButtonItem secondActionItem;
         private BarButtonItem ImageButton4;
-        private BarButtonItem ButtonCopy;
-        private BarButtonItem ButtonSelectAll;
         private BarButtonItem ImageButton5;
         private RibbonPageGroup imagesPageGroup;
         private RibbonPageGroup installsPageGroup;
         private BarButtonItem ImageButton6;
-        private BarCheckItem showChangedItem;
-        private BarButtonItem ButtonClear;
         private BarButtonItem ImageButton7;
-        private BarButtonItem ButtonRefresh;
         private RepositoryItemLookUpEdit versionLookUpEdit;
-        private BarButtonItem ButtonSettings;
         private XtraTabPage installsTabPage;
         private LayoutControl installsLayoutControl;
-        private GridControl installersGrid;
-        private GridView filesGridView;
         private LayoutControlGroup installsLayoutGroup;
         private LayoutControlItem installsLayoutItem;
-        private BarButtonItem ButtonInstall;
         private RibbonPageGroup installsPageGroup2;
         private BarButtonItem ImageButton8;
         private RibbonPageGroup installsActionsPageGroup;
         private BarButtonItem ImageButton9;
-        private BarCheckItem useFileVersion;
         private BarButtonItem ImageButton10;
         private ToolTipController toolTipController;
         private XtraTabPage notesTabPage;
         private LayoutControl notesLayoutControl;
         private LayoutControlGroup notesLayoutGroup;
-        private MemoEdit jsonMemo;
         private LayoutControlItem notesMemoItem;
-        private CheckedComboBoxEdit containerCombo;
         private LayoutControlItem itemCheckedComboItem;
         private BarCheckItem ShowFirstLastCheck;
         private RibbonPageGroup filterPageGroup;
-        private BarButtonItem ButtonHelp;
         private BarButtonItem ImageButton11;
         private BarButtonItem ImageButton12;
         private RibbonPageGroup viewPageGroup;
@@ -136,7 +110,6 @@ namespace CalviRix.Forms
         private string imageContainer = "Images";
         private string installerContainer = "AxisInstallers";
         private List<CheckedListBoxItem> checkedFolderItems = new List<CheckedListBoxItem>();
-        private IContainer components = null;
 
         /// <summary>
         /// These are static, so every instance of this form shares the tokens, and constructing
@@ -356,7 +329,7 @@ namespace CalviRix.Forms
             // Settings must be loaded before UseTxtVersion is read.
             PelteDex.PluginSettings.Settings.Load();
 
-            useFileVersion.Checked = PelteDex.PluginSettings.Settings.UseTxtVersion;
+            useFileVersion.Checked = PelteDex.RenraBex.Settings.UseTxtVersion;
 
             foreach (string container_name in containerNames.Reverse())
             {

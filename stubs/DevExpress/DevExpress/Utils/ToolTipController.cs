@@ -19,6 +19,7 @@ namespace DevExpress.Utils
         public bool Active { get => toolTip.Active; set => toolTip.Active = value; }
         public bool AllowHtmlText { get; set; }
         public bool KeepWhileHovered { get; set; }
+        public DefaultBoolean CloseOnClick { get; set; }
         public ToolTipIconType IconType { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
 

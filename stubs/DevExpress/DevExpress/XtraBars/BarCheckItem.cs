@@ -11,6 +11,8 @@ namespace DevExpress.XtraBars
             set { if (isChecked == value) return; isChecked = value; Down = value; CheckedChanged?.Invoke(this, new ItemClickEventArgs(this, null)); OnItemChanged(); }
         }
 
+        public bool BindableChecked { get => Checked; set => Checked = value; }
+
         public event ItemClickEventHandler CheckedChanged;
 
         protected override void OnClick(BarItemLink link)

@@ -26,6 +26,9 @@ namespace DevExpress.XtraEditors
         public void CheckAll() { foreach (var i in Properties.Items) if (i.Enabled) i.CheckState = CheckState.Checked; RefreshCheckedValue(); }
         public void SetEditValue(object value) => EditValue = value;
 
+        /// <summary>Raised for each item whose check state the drop-down changed, when it closes.</summary>
+        public event DevExpress.XtraEditors.Controls.ItemCheckEventHandler ItemCheck;
+
         /// <summary>Sets EditValue from the items' current check states.</summary>
         public void RefreshCheckedValue() => base.EditValue = Properties.GetCheckedValuesText();
 
@@ -46,7 +49,13 @@ namespace DevExpress.XtraEditors
             ShowDropDown(list, mode =>
             {
                 if (cancelled) return;
-                for (int i = 0; i < items.Count && i < list.Items.Count; i++) items[i].CheckState = list.GetItemCheckState(i);
+                for (int i = 0; i < items.Count && i < list.Items.Count; i++)
+                {
+                    var state = list.GetItemCheckState(i);
+                    if (items[i].CheckState == state) continue;
+                    items[i].CheckState = state;
+                    ItemCheck?.Invoke(this, new DevExpress.XtraEditors.Controls.ItemCheckEventArgs(i, state));
+                }
                 RefreshCheckedValue();
             });
         }

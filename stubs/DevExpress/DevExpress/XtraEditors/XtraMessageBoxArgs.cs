@@ -39,9 +39,11 @@ namespace DevExpress.XtraEditors
         public event EventHandler<XtraMessageShowingArgs> Showing;
         public event XtraMessageBoxLoadEventHandler Load;
         public event XtraMessageBoxClosedEventHandler Closed;
+        public event HyperlinkClickEventHandler HyperlinkClick;
 
         internal void RaiseShowing(XtraMessageBoxForm form) => Showing?.Invoke(this, new XtraMessageShowingArgs(this, form));
         internal void RaiseLoad(XtraMessageBoxLoadArgs e) => Load?.Invoke(this, e);
         internal void RaiseClosed(XtraMessageBoxClosedArgs e) => Closed?.Invoke(this, e);
+        internal void RaiseHyperlinkClick(HyperlinkClickEventArgs e) => HyperlinkClick?.Invoke(this, e);
     }
 }

@@ -67,6 +67,7 @@ namespace DevExpress.XtraGrid
         public BaseView FocusedView { get => MainView; set => MainView = value; }
 
         public bool UseEmbeddedNavigator { get; set; }
+        public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
         public GridControlNavigator EmbeddedNavigator { get; }
         public DevExpress.XtraEditors.Repository.RepositoryItemCollection RepositoryItems { get; } = new DevExpress.XtraEditors.Repository.RepositoryItemCollection();
         public DevExpress.Utils.Menu.IDXMenuManager MenuManager { get; set; }

@@ -33,6 +33,7 @@ namespace DevExpress.XtraTab
                 selectedPage = value;
                 ArrangePages();
                 SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs(prev, value));
+                if (value != null) Selected?.Invoke(this, new TabPageEventArgs(value, TabPages.IndexOf(value)));
             }
         }
 
@@ -44,6 +45,7 @@ namespace DevExpress.XtraTab
 
         public event TabPageChangedEventHandler SelectedPageChanged;
         public event TabPageChangingEventHandler SelectedPageChanging;
+        public event TabPageEventHandler Selected;
 
         public void BeginInit() { }
         public void EndInit() => ArrangePages();

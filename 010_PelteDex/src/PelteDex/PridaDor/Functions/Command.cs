@@ -39,7 +39,7 @@ namespace PelteDex.PridaDor.Functions
             Document doc = commandData.Application.ActiveUIDocument.Document;
             log4net.ILog log3 = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
             log3.Info("Command Show Fields of View");
-            Logger.SendTelemetry("Command Show Fields of View", MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + " - " + MethodBase.GetCurrentMethod()?.Name);
+            Telemetry.TrackEvent("Command Show Fields of View", MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + " - " + MethodBase.GetCurrentMethod()?.Name, null, null);
 
 
             var viewstwoD = new List<View3D>();
@@ -188,7 +188,7 @@ namespace PelteDex.PridaDor.Functions
 
                     foreach (var view3D in viewstwoD)
                     {
-                        var FOVelementIds = HelperFunctions.CollectFOVids(_doc, view3D);
+                        var FOVelementIds = HelperFunctions.CollectFOVids(_doc, view3D, null);
                         var hideElementIds = HelperFunctions.GetCanHideElementIds(view3D, FOVelementIds);
                         if (hideElementIds.Count > 0)
                         {
@@ -255,9 +255,9 @@ namespace PelteDex.PridaDor.Functions
 
             var viewtypes = new FilteredElementCollector(doc)
             .OfClass(typeof(ViewFamilyType))
-            .Select((e) => new ElementTypePair<Element, ViewFamilyType>(e, e as ViewFamilyType))
-            .Where((e) => e.tq().ViewFamily == ViewFamily.ThreeDimensional)
-            .Select(q => q.tq());
+            .Select((e) => new { e, tq = e as ViewFamilyType })
+            .Where((e) => e.tq.ViewFamily == ViewFamily.ThreeDimensional)
+            .Select(q => q.tq);
 
             ElementCategoryFilter filter2 = new ElementCategoryFilter(BuiltInCategory.OST_Views);
             FilteredElementCollector collector = new FilteredElementCollector(doc);

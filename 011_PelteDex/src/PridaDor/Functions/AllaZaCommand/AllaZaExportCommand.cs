@@ -30,7 +30,7 @@ public class AllaZaExportCommand : IExternalCommand
     {
         var log4Net = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
         log4Net.Info("Command started.");
-        Global.CallTracker.GenerateData("Command started.", $"{MethodBase.GetCurrentMethod()?.DeclaringType?.FullName}.{MethodBase.GetCurrentMethod()?.Name}");
+        Telemetry.TrackEvent("Command started.", $"{MethodBase.GetCurrentMethod()?.DeclaringType?.FullName}.{MethodBase.GetCurrentMethod()?.Name}", null, null);
         HelperFunctions.SetDefaultAxisSkin();
 
         var disclaimerArgs = new XtraMessageBoxArgs();
@@ -93,7 +93,7 @@ public class AllaZaExportCommand : IExternalCommand
                     var sheetSetFilter = new FilteredElementCollector(_doc.Document);
                     var viewSheetSetCollection = sheetSetFilter.OfClass(typeof(ViewSheetSet)).Cast<ViewSheetSet>().ToList();
 
-                    SiteDesignerSettings siteDesignerSettings = SiteDesignerCommand.LoadSettings(_doc);
+                    SiteDesignerSettings siteDesignerSettings = SiteDesignerHelpers.LoadSettings(_doc);
                     siteDesignerSettings.ToJson(saveFileDialog1.FileName, JsonFormat.Pretty);
                 }
                 else

@@ -20,6 +20,7 @@ namespace DevExpress.XtraEditors.Repository
         public string DisplayMember { get; set; } = string.Empty;
         public string ValueMember { get; set; } = string.Empty;
         public bool SelectAllItemVisible { get; set; } = true;
+        public bool IncrementalSearch { get; set; }
         public int DropDownRows { get; set; } = 7;
 
         /// <summary>Setting a data source replaces Items with one unchecked item per row.</summary>

@@ -40,6 +40,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool ActiveFilterEnabled { get => activeFilterEnabled; set { activeFilterEnabled = value; ApplyFilter(); } }
 
         public event EventHandler ColumnFilterChanged;
+        public event RowFilterEventHandler CustomRowFilter;
 
         public void ClearColumnsFilter() { foreach (var c in Columns) c.SetFilterInfoCore(ColumnFilterInfo.Empty); ActiveFilterString = string.Empty; }
 
@@ -130,7 +131,14 @@ namespace DevExpress.XtraGrid.Views.Base
                     var col = Columns.ColumnByFieldName(field);
                     return col != null && col.FilterMode == ColumnFilterMode.DisplayText ? DisplayTextOf(index, col) : ListSourceHelper.GetValue(list[index], field);
                 }
-                if (filters.All(f => f.Fits(FieldValue)) && FitsFindFilter(index)) visibleRows.Add(i);
+                bool fits = filters.All(f => f.Fits(FieldValue)) && FitsFindFilter(index);
+                if (CustomRowFilter != null)
+                {
+                    var rowFilter = new RowFilterEventArgs(index, fits);
+                    CustomRowFilter(this, rowFilter);
+                    if (rowFilter.Handled) fits = rowFilter.Visible;
+                }
+                if (fits) visibleRows.Add(i);
             }
             SortVisibleRows();
         }

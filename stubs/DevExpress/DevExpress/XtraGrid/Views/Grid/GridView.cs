@@ -38,8 +38,13 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridOptionsEditForm OptionsEditForm { get; } = new GridOptionsEditForm();
         public int DetailHeight { get; set; } = 350;
 
+        /// <summary>True when this is the grid's focused view and the grid holds the keyboard focus.</summary>
+        public bool IsFocusedView => GridControl != null && GridControl.FocusedView == this && GridControl.ContainsFocus;
+
         public event RowClickEventHandler RowClick;
         public event RowCellStyleEventHandler RowCellStyle;
+        public event RowStyleEventHandler RowStyle;
+        public event PopupMenuShowingEventHandler PopupMenuShowing;
         public event RowCellCustomDrawEventHandler CustomDrawCell;
         public event CustomRowCellEditEventHandler CustomRowCellEdit;
         public event EventHandler Click;
@@ -114,11 +119,15 @@ namespace DevExpress.XtraGrid.Views.Grid
                 bool selected = IsRowSelected(h) || h == FocusedRowHandle;
                 if (selected) g.FillRectangle(SystemBrushes.Highlight, 0, y, bounds.Width, LineHeight);
                 x = 0;
+                var rowAppearance = new DevExpress.Utils.AppearanceObject();
+                RowStyle?.Invoke(this, new RowStyleEventArgs(h, rowAppearance));
                 foreach (var c in cols)
                 {
                     var r = new Rectangle(x, y, ColumnWidth(c, cols), LineHeight);
                     var appearance = new DevExpress.Utils.AppearanceObject();
                     appearance.Assign(c.AppearanceCell);
+                    if (rowAppearance.Options.UseBackColor && !appearance.Options.UseBackColor) appearance.BackColor = rowAppearance.BackColor;
+                    if (rowAppearance.Options.UseForeColor && !appearance.Options.UseForeColor) appearance.ForeColor = rowAppearance.ForeColor;
                     object value = GetRowCellValue(h, c);
                     RowCellStyle?.Invoke(this, new RowCellStyleEventArgs(h, c, value, appearance));
                     var draw = new RowCellCustomDrawEventArgs(g, r, appearance, h, c, value, GetRowCellDisplayText(h, c));
@@ -138,6 +147,14 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             var hi = CalcHitInfo(e.Location);
             if (!hi.InRow) return;
+            if (e.Button == MouseButtons.Right)
+            {
+                FocusedRowHandle = hi.RowHandle;
+                var menuArgs = new PopupMenuShowingEventArgs(GridMenuType.Row, new DevExpress.XtraGrid.Menu.GridViewMenu(this), hi, e.Location);
+                PopupMenuShowing?.Invoke(this, menuArgs);
+                if (menuArgs.Allow && menuArgs.Menu != null) menuArgs.Menu.ShowPopup(GridControl, e.Location);
+                return;
+            }
             if (OptionsSelection.MultiSelect && (Control.ModifierKeys & Keys.Control) != 0)
             {
                 if (IsRowSelected(hi.RowHandle)) UnselectRow(hi.RowHandle); else SelectRow(hi.RowHandle);

@@ -1,0 +1,19 @@
+// Stand-in for DevExpress.XtraGrid.Views.Grid.PopupMenuShowingEventArgs: the menu a GridView is about to show, where, and whether to show it.
+using System;
+using System.Drawing;
+using DevExpress.XtraGrid.Menu;
+using DevExpress.XtraGrid.Views.Grid.ViewInfo;
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public class PopupMenuShowingEventArgs : EventArgs
+    {
+        public PopupMenuShowingEventArgs(GridMenuType menuType, GridViewMenu menu, GridHitInfo hitInfo, Point point)
+        { MenuType = menuType; Menu = menu; HitInfo = hitInfo; Point = point; }
+        public GridMenuType MenuType { get; }
+        public GridViewMenu Menu { get; set; }
+        public GridHitInfo HitInfo { get; }
+        public Point Point { get; }
+        public bool Allow { get; set; } = true;
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for Autodesk.Revit.DB.ProjectPosition: the shared coordinates of a point (east/west, north/south, elevation, angle).
+namespace Autodesk.Revit.DB
+{
+    public class ProjectPosition
+    {
+        public ProjectPosition(double eastWest, double northSouth, double elevation, double angle)
+        {
+            EastWest = eastWest; NorthSouth = northSouth; Elevation = elevation; Angle = angle;
+        }
+
+        public double EastWest { get; set; }
+        public double NorthSouth { get; set; }
+        public double Elevation { get; set; }
+        public double Angle { get; set; }
+    }
+}

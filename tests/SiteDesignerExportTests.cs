@@ -1,0 +1,51 @@
+using System.IO;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Newtonsoft.Json.Linq;
+using PelteDex.PridaDor.Functions;
+using PelteDex.PridaDor.Functions.AllaZa.Classes;
+using Xunit;
+
+namespace PelteDex.Tests
+{
+    public class SiteDesignerExportTests
+    {
+        // The SD Export button: the host answers the disclaimer with OK and the save dialog with OK and
+        // an empty name, so the command takes the data branch, writes nothing and ends with its message.
+        [Fact]
+        public void TheSdExportButtonRunsOnAModelCopy()
+        {
+            string model = TestHost.CopyModel();
+            var output = new StringWriter();
+            TextWriter console = System.Console.Out;
+            System.Console.SetOut(output); // the host prints the dialogs it answers
+            try { Assert.Equal(Result.Succeeded, TestHost.Host.RunCommand("PelteDex.PridaDor.Functions.AllaZaCommand.AllaZaExportCommand", model, output)); }
+            finally { System.Console.SetOut(console); }
+
+            Assert.Contains("[dialog] Disclaimer", output.ToString());
+            Assert.Contains("[dialog] Save Site Designer Settings as...", output.ToString());
+            Assert.Contains("[dialog] Export completed!", output.ToString());
+        }
+
+        // What the dialog's OK calls for a name that is neither .asds nor .ausde: the model's
+        // top-level Axis devices become the children of one project, written as JSON.
+        [Fact]
+        public void TheDataBranchWritesOneChildPerPlacedDevice()
+        {
+            Document doc = new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(TestHost.CopyModel());
+            int devices = new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
+                .Count(f => AxisCamera.IsZenneRia(f) && f.SuperComponent == null
+                    && (f.Category?.BuiltInCategory == BuiltInCategory.OST_SecurityDevices || f.Category?.BuiltInCategory == BuiltInCategory.OST_ElectricalEquipment));
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".json");
+
+            Assert.True(new SiteDesignerDataCollector().GetData(new UIDocument(doc)).ToJson(path, JsonFormat.Pretty));
+
+            var json = JObject.Parse(File.ReadAllText(path));
+            Assert.True(devices >= 2);
+            Assert.Equal(devices, ((JArray)json["children"]).Count);
+            Assert.Equal(devices, ((JArray)json["project"]["children"]).Count);
+            Assert.Equal(doc.Title, (string)json["project"]["name"]);
+        }
+    }
+}
