@@ -96,13 +96,13 @@ internal static class ProductDownloader
     {
         // The container follows the UseAxisFileBlob setting; LoadLoadableProducts uses the same
         // rule.
-        var container = PelteDex.RenraBex.Settings.UseAxisFileBlob ? "axisfileblob" : "syncfiles";
+        var productFileName = PelteDex.RenraBex.Settings.UseAxisFileBlob ? "products_online_ribbon.json" : "products_online.json";
         var searchPath = GetStandardFolder();
 
         // Single call to GetProducts
         var dDBG = new Dictionary<string, string>();
         var lstProductsAll =
-        TelnoBex.PIAAPI.PIAAPI.GetProducts(ref dDBG, container, searchPath, onlyLoadable, isUsaJob).ToList();
+        TelnoBex.PIAAPI.PIAAPI.GetProducts(ref dDBG, productFileName, searchPath, onlyLoadable, isUsaJob).ToList();
         foreach (var kvp in dDBG)
         {
             // Later keys overwrite earlier ones in the caller's debug dictionary.
@@ -176,11 +176,11 @@ internal static class ProductDownloader
 
         try
         {
-            var container = PelteDex.RenraBex.Settings.UseAxisFileBlob ? "axisfileblob" : "syncfiles";
+            var productFileName = PelteDex.RenraBex.Settings.UseAxisFileBlob ? "products_online_ribbon.json" : "products_online.json";
             var searchPath = GetStandardFolder();
             // The loadable filter comes from the OnlyLoadableFamilies setting, not from a
             // parameter.
-            lstProductsAll = TelnoBex.PIAAPI.PIAAPI.GetProducts(ref dDict, container, searchPath, PelteDex.RenraBex.Settings.OnlyLoadableFamilies, isUsaJob).ToList();
+            lstProductsAll = TelnoBex.PIAAPI.PIAAPI.GetProducts(ref dDict, productFileName, searchPath, PelteDex.RenraBex.Settings.OnlyLoadableFamilies, isUsaJob).ToList();
             externalServerProducts = new BindingList<ProductNew>(lstProductsAll);
         }
         catch (Exception ex)
