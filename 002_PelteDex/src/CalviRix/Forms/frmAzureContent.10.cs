@@ -43,7 +43,7 @@ namespace CalviRix.Forms
          {
             var processedCount = 0;
 
-            var azureContainers = LoadContainers(true);
+            var azureContainers = GetItemCollections(true);
             // This is lazily evaluated; Count walks every container's files once.
             var allFiles = azureContainers.SelectMany(a => a.Files);
 
@@ -95,7 +95,7 @@ namespace CalviRix.Forms
 
 
 
-                        var installerFile = GetInstallFileForEquipment(azureItem, azureItemCollection);
+                        var installerFile = GetLocalFamilyFile(azureItem, azureItemCollection);
 
                         // Only items with an existing installer file get metadata written and are
                         // counted. Items without one are left untouched.

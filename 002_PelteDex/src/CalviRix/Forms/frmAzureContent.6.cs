@@ -84,7 +84,7 @@ namespace CalviRix.Forms
                                     {
                                         // Spaces become underscores so the family name can be used
                                         // directly as a file name.
-                                        f.FamilyName = TelnoBex.PIAAPI.Renverel.RevitAPI.Filename(itemCompact.Category, itemCompact.name).Replace(' ', '_');
+                                        f.FamilyName = TelnoBex.ZALTAVEX.Renverel.RevitAPI.Filename(itemCompact.Category, itemCompact.name).Replace(' ', '_');
                                         bool flag4 = string.IsNullOrEmpty(f.FamilyName);
                                         if (flag4)
                                         {

@@ -242,10 +242,10 @@ namespace CalviRix.Forms
             }
 
             LanvaBexFileItem azureBlobFile = azureBlob as LanvaBexFileItem;
-            if (azureBlobFile != null)
+            if (azureBlobFile?.FamilySample != null)
             {
                 bool missing = !PiaItems
-                                    .Where(x => x.id == azureBlobFile.FamilySample.Family.Category.Id.ToString())
+                                    .Where(x => x.id.ToString() == azureBlobFile.FamilySample.Family.Category.Id.ToString())
                                     .Any();
 
                 // This check comes last, so purple replaces any hash colour set above. A row
@@ -296,10 +296,10 @@ namespace CalviRix.Forms
             }
 
             LanvaBexFileItem azureBlobFile = azureBlob as LanvaBexFileItem;
-            if (azureBlobFile != null)
+            if (azureBlobFile?.FamilySample != null)
             {
                 bool missing = !PiaItems
-                                    .Where(x => x.id == azureBlobFile.FamilySample.Family.Category.Id.ToString())
+                                    .Where(x => x.id.ToString() == azureBlobFile.FamilySample.Family.Category.Id.ToString())
                                     .Any();
 
                 if (missing == true)

@@ -57,7 +57,7 @@ namespace CalviRix.Forms
         private LayoutControlGroup notesLayoutGroup;
         private LayoutControlItem notesMemoItem;
         private LayoutControlItem itemCheckedComboItem;
-        private BarCheckItem ShowFirstLastCheck;
+        private BarCheckItem ShowFirstLastCheck = new BarCheckItem();
         private RibbonPageGroup filterPageGroup;
         private BarButtonItem ImageButton11;
         private BarButtonItem ImageButton12;

@@ -42,6 +42,8 @@ namespace PelteDex.Properties
             }
         }
 
+        /// <summary>The separator of a class name and its method name in telemetry operation names.</summary>
+        public static string Dot => ".";
         public static string SD_Import_Process_Title => GetString(nameof(SD_Import_Process_Title));
         public static string SD_Import_R_Download_Families_Message => GetString(nameof(SD_Import_R_Download_Families_Message));
         public static string SD_Import_R_Store_Settings_Message => GetString(nameof(SD_Import_R_Store_Settings_Message));

@@ -23,7 +23,23 @@ namespace DevExpress.Utils
         public ToolTipIconType IconType { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
 
-        public void SetToolTip(Control control, string text) => toolTip.SetToolTip(control, text);
+        /// <summary>Asked on hover over a control given a tool tip; the Info a handler sets is shown.</summary>
+        public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;
+
+        public void SetToolTip(Control control, string text)
+        {
+            toolTip.SetToolTip(control, text);
+            control.MouseHover -= OnControlHover;
+            control.MouseHover += OnControlHover;
+        }
+
+        private void OnControlHover(object sender, System.EventArgs e)
+        {
+            Control control = (Control)sender;
+            var args = new ToolTipControllerGetActiveObjectInfoEventArgs(control, null, control.PointToClient(Control.MousePosition));
+            GetActiveObjectInfo?.Invoke(this, args);
+            if (args.Info != null) toolTip.SetToolTip(control, args.Info.Text);
+        }
         public string GetToolTip(Control control) => toolTip.GetToolTip(control);
         public void SetSuperTip(Control control, SuperToolTip superTip) => toolTip.SetToolTip(control, superTip?.ToString());
 

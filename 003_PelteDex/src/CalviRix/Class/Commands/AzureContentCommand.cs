@@ -1,6 +1,6 @@
 using PelteDex.CalviRix.Class;
 using CalviRix.Forms;
-using CalviRix.Properties;
+using PelteDex.Properties;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI;
 using log4net;
@@ -25,7 +25,7 @@ public class AzureContentCommand : ExternalCommand
 			var log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 			const string eventName = "<event name>";
 			log.Info(eventName);
-			Telemetry.Show2(eventName, MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + Strings.Dot + MethodBase.GetCurrentMethod()?.Name, null, null);
+			Telemetry.TrackEvent(eventName, MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + Strings.Dot + MethodBase.GetCurrentMethod()?.Name, null, null);
 
 			// The browser is opened with both arguments empty.
 			var form = new frmAzureContent(string.Empty, string.Empty);

@@ -34,6 +34,14 @@ namespace AzureBlobRestAPI.DataTypes.Classes
         [Display(Order = 9)]
         public string ImageId { get; set; }
 
+        /// <summary>The name of the image blob shown for this file (its Image metadata).</summary>
+        [Browsable(false)]
+        public string ImgBlobName => Image;
+
+        /// <summary>A type of the family once the file has been opened; null until then.</summary>
+        [Browsable(false)]
+        public Autodesk.Revit.DB.FamilySymbol FamilySample { get; set; }
+
         /// <summary>
         /// Set when the family name was taken from the source-of-truth container.
         /// </summary>

@@ -30,7 +30,7 @@ namespace AzureBlobRestAPI.DataTypes.Classes
         [Display(Order = 0)]
         public string BlobName
         {
-            get => _blobName ?? Blob?.Name;
+            get => _blobName ?? Blob?.Name ?? string.Empty;
             set => _blobName = value;
         }
 
@@ -38,6 +38,9 @@ namespace AzureBlobRestAPI.DataTypes.Classes
         public FileInfo LocalFile { get; set; }
 
         public virtual bool Selected { get; set; }
+
+        /// <summary>The field the content manager's grids bind their row check boxes to (CheckBoxSelectorField); its column is hidden.</summary>
+        public bool IsParentFolder { get; set; }
 
         [Display(Order = 20)]
         public string AxisVersion { get; set; }

@@ -28,6 +28,8 @@ namespace TelnoBex.PIAAPI.Classes.DataSource
             set => name_ = value;
         }
 
+        [JsonProperty("category")] public string Category { get; set; }
+
         public long parentId
         {
             get => parentId_;
@@ -76,6 +78,7 @@ namespace TelnoBex.PIAAPI.Classes.DataSource
                 id = item.Id,
                 name = item.Name,
                 parentId = item.ParentId,
+                Category = item.Category,
                 Relations = item.Relations,
                 properties = new Properties()
             };
