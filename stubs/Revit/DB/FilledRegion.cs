@@ -21,5 +21,8 @@ namespace Autodesk.Revit.DB
         }
 
         public IList<CurveLoop> GetBoundaries() { return boundaries.ToList(); }
+
+        internal ElementId LineStyleId { get; private set; } = ElementId.InvalidElementId;
+        public void SetLineStyleId(ElementId lineStyleId) { LineStyleId = lineStyleId; Touch(false); }
     }
 }

@@ -273,6 +273,7 @@ namespace Autodesk.Revit.DB
             { "Comments", BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS },
             { "Mark", BuiltInParameter.ALL_MODEL_MARK },
             { "Model", BuiltInParameter.ALL_MODEL_MODEL },
+            { "Building Story", BuiltInParameter.LEVEL_IS_BUILDING_STORY },
         };
 
         private static void ReadEntities(Element e, JObject entities)

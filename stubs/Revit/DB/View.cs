@@ -54,5 +54,15 @@ namespace Autodesk.Revit.DB
         }
 
         public bool IsHidden(ElementId id) { return hiddenIds.Contains(id); }
+
+        private readonly Dictionary<WorksetId, WorksetVisibility> worksetVisibility = new Dictionary<WorksetId, WorksetVisibility>();
+
+        public WorksetVisibility GetWorksetVisibility(WorksetId worksetId)
+        {
+            WorksetVisibility v;
+            return worksetVisibility.TryGetValue(worksetId, out v) ? v : WorksetVisibility.UseGlobalSetting;
+        }
+
+        public void SetWorksetVisibility(WorksetId worksetId, WorksetVisibility visible) { worksetVisibility[worksetId] = visible; Touch(false); }
     }
 }

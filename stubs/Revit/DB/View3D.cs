@@ -11,7 +11,6 @@ namespace Autodesk.Revit.DB
         public bool IsPerspective { get; internal set; }
 
         private ViewOrientation3D orientation = new ViewOrientation3D(new XYZ(-1, -1, 1), new XYZ(0, 0, 1), new XYZ(1, 1, -1).Normalize());
-        private readonly System.Collections.Generic.Dictionary<WorksetId, WorksetVisibility> worksetVisibility = new System.Collections.Generic.Dictionary<WorksetId, WorksetVisibility>();
 
         public bool IsLocked { get; private set; }
         public bool CanBeLocked() { return true; }
@@ -48,13 +47,7 @@ namespace Autodesk.Revit.DB
         public void SaveOrientation() { Touch(false); }
         public void Unlock() { IsLocked = false; Touch(false); }
 
-        public WorksetVisibility GetWorksetVisibility(WorksetId worksetId)
-        {
-            WorksetVisibility v;
-            return worksetVisibility.TryGetValue(worksetId, out v) ? v : WorksetVisibility.UseGlobalSetting;
-        }
-
-        public void SetWorksetVisibility(WorksetId worksetId, WorksetVisibility visible) { worksetVisibility[worksetId] = visible; Touch(false); }
+        public ViewDiscipline Discipline { get; set; } = ViewDiscipline.Coordination;
 
         public BoundingBoxXYZ GetSectionBox() { return sectionBox ?? new BoundingBoxXYZ(); }
         public void SetSectionBox(BoundingBoxXYZ box) { sectionBox = box; IsSectionBoxActive = box != null; Touch(false); }

@@ -59,6 +59,7 @@ namespace PelteDex.PridaDor.Functions
         Detect,
         BehindWindow,
         Max,
-        FOVDistanceToObject
+        FOVDistanceToObject,
+        R25PixelsPerFoot, HeadRing, Visualisation
     }
 }

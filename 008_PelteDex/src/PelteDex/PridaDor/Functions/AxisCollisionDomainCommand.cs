@@ -99,7 +99,7 @@ namespace PelteDex.PridaDor.Functions
                             {
                                 // Existing regions for this camera are removed first so redrawing
                                 // does not leave duplicates.
-                                _axisCamera.DeleteCollisionDetection();
+                                _axisCamera.DeleteCollisionDetection(false, acitveView);
                                 // One-based index for each field of view, used in the generated
                                 // view name.
                                 int index = 1;

@@ -1,0 +1,457 @@
+// Piece of 008 HelperFunctions.3.cs: its collision-domain drawing methods only (the rest repeats built 010 methods).
+using Autodesk.Revit.DB;
+using log4net;
+using Simplifynet;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using PelteDex.Classes.RevitExtensions;
+using Patterns = PelteDex.CommonFunctions.Patterns;
+using Settings = PelteDex.RenraBex.Settings;
+
+namespace PelteDex.PridaDor.Functions
+{
+    public static partial class HelperFunctions
+    {
+        public static FilledRegion CreateFilledRegion(Document doc, View planview, List<XYZ> points,
+            FilledRegionType regionType)
+        {
+            // FilledRegion.Create takes a list of loops. Only one outer loop is supplied, with no
+            // holes.
+            IList<CurveLoop> fiCurveloops = new List<CurveLoop>();
+
+            CurveLoop curveLoop = new CurveLoop();
+
+            //Create curves for the outer area
+            XYZ last = null;
+
+            foreach (XYZ point in points)
+            {
+                if (null == last)
+                {
+                    last = point;
+                }
+                else
+                {
+                    Line curve = Line.CreateBound(PushDown(last), PushDown(point));
+                    curveLoop.Append(curve);
+                    last = point;
+                }
+            }
+
+            // The loop is closed from the last point back to the first. An empty list throws at
+            // First(), and a single point has no segment to close.
+            Line curve2 = Line.CreateBound(PushDown(last), PushDown(points.First()));
+            curveLoop.Append(curve2);
+            fiCurveloops.Add(curveLoop);
+
+            return FilledRegion.Create(
+                doc,
+                regionType.Id,
+                planview.Id,
+                fiCurveloops);
+        }
+
+        public static void DrawTest(FieldOfView fov, AxisCamera cam, Document doc, View planview, View3D view3D,
+                                    XYZ eye, XYZ forward, double fovMaxAngle, double fovDistance,
+                                    double IntervalDegrees, double ClosenessToLineToBeRemoved)
+        {
+            try
+            {
+                if (planview == null) return;
+
+                double z = planview.GetCutHeight();
+                // The eye is moved to the plan's cut height and the forward direction is flattened
+                // to Z = 0, so all region points lie in the plan's cut plane.
+                var PlaneEye = new XYZ(eye.X, eye.Y, z);
+                var PlaneForward = new XYZ(forward.X, forward.Y, 0);
+
+                // The sweep runs symmetrically from minus half to plus half of the maximum angle
+                // around the forward direction.
+                var RotateAngleArc = -fovMaxAngle / 2;
+                var RotateAngleArcMax = fovMaxAngle / 2;
+                // Converts degrees to radians. For example, 1 degree becomes 2π/360, about
+                // 0.01745.
+                var RotateAngleArcIntervalRadians = GetNiceIntervalRadians(IntervalDegrees * 2 * Math.PI / 360, fovMaxAngle);
+                var ListGeneral = new List<XYZ>();
+                var ListDiscreteRegions = new List<List<XYZ>>();
+                var ListVisualisationRegions = new List<XYZ>();
+
+                Debugritning(fov, cam, doc, view3D, fovDistance, PlaneEye, PlaneForward, RotateAngleArc, RotateAngleArcMax, RotateAngleArcIntervalRadians, ListGeneral, ListDiscreteRegions, ListVisualisationRegions, ClosenessToLineToBeRemoved);
+
+                // Appending the eye closes the sampled arc into a wedge. Cleanup runs afterwards
+                // so the eye point takes part in it.
+                ListGeneral.Add(PlaneEye);
+                ListGeneral = ClenupPointsList(doc, ListGeneral, ClosenessToLineToBeRemoved);
+
+                ListVisualisationRegions.Add(PlaneEye);
+                // Cleanup runs only when there are more than two points. The boundary region is
+                // likewise skipped below three points.
+                if (ListVisualisationRegions.Count > 2) ListVisualisationRegions = ClenupPointsList(doc, ListVisualisationRegions, ClosenessToLineToBeRemoved);
+
+                DrawFovRegions(cam, doc, planview, ListGeneral, ListDiscreteRegions, ListVisualisationRegions);
+            }
+            catch (Exception ex)
+            {
+                System.Windows.Forms.MessageBox.Show(ex.Message);
+            }
+        }
+
+        private static void DrawFovRegions(AxisCamera cam, Document doc, View planview, List<XYZ> fovPoints, List<List<XYZ>> discreteRegions,
+                                List<XYZ> visualisationPoints)
+        {
+            List<FilledRegionType> regionTypes = doc.GetElements<FilledRegionType>();
+            List<Patterns> patterns = doc.GetFillPatterns();
+
+            var solidPattern = patterns
+                      .Where(e => e.Name == "Solid fill")
+                      .FirstOrDefault();
+
+            FilledRegionType magnifiedType = null;
+            FilledRegionType fovType = null;
+            FilledRegionType discreteType = null;
+
+            try
+            {
+                magnifiedType = adb(solidPattern, doc, regionTypes, "Magnified Field of view Type", new Color(196, 59, 59), true);
+                fovType  = adb(solidPattern, doc, regionTypes, "Axis Field of view Type", new Color(153, 235, 255), true);
+                // This uses the same type name and colour as the field-of-view type, but with no
+                // pattern.
+                discreteType  = adb(null, doc, regionTypes, "Axis Field of view Type", new Color(153, 235, 255), true);
+            }
+            catch (Exception ex)
+            {
+                // On failure the region types may stay null, and drawing still continues below.
+                LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType).Error(ex.Message ?? string.Empty);
+            }
+
+            GraphicsStyle graphicsStyle = doc.GetInvisibleLineStyle();
+            // Nothing is drawn when the document has no invisible line style.
+            if (graphicsStyle != null)
+            {
+                AddFovRegion(cam, doc, planview, fovPoints, fovType, graphicsStyle);
+                AddSubRegionRegions(cam, doc, planview, discreteRegions, discreteType, graphicsStyle);
+                AddBoundaryRegion(cam, doc, planview, visualisationPoints, magnifiedType, graphicsStyle);
+            }
+        }
+
+        private static void AddSubRegionRegions(AxisCamera cam, Document doc, View planview, List<List<XYZ>> regions, FilledRegionType regionType,
+                                GraphicsStyle lineStyle)
+        {
+            foreach ( var discreteRegion in regions )
+            {
+                List<XYZ> points = discreteRegion;
+                FilledRegion region = CreateFilledRegion(doc, planview, points, regionType);
+                if (region != null)
+                {
+                    // Regions are pinned so they are not moved by accident in the plan.
+                    region.Pinned = true;
+                    region.SetLineStyle(lineStyle);
+                    // The comment holds the camera instance's integer element id, which ties each
+                    // region to its camera.
+                    region.SetComment((cam.FamilyInstance.Id.IntegerValue).ToString());
+                }
+            }
+        }
+
+        private static void AddBoundaryRegion(AxisCamera cam, Document doc, View planview, List<XYZ> points, FilledRegionType regionType,
+                                GraphicsStyle lineStyle)
+        {
+            if (points.Count > 2)
+            {
+                FilledRegion  region = CreateFilledRegion(doc, planview, points, regionType);
+                if (region != null)
+                {
+                    region.Pinned = true;
+                    region.SetLineStyle(lineStyle);
+                    region.SetComment((cam.FamilyInstance.Id.IntegerValue).ToString());
+                }
+            }
+        }
+
+        private static void AddFovRegion(AxisCamera cam, Document doc, View planview, List<XYZ> points, FilledRegionType regionType,
+                                GraphicsStyle lineStyle)
+        {
+            FilledRegion region = CreateFilledRegion(doc, planview, points, regionType);
+            if ( region != null )
+            {
+                region.Pinned = true;
+                region.SetLineStyle(lineStyle);
+                region.SetComment((cam.FamilyInstance.Id.IntegerValue).ToString());
+            }
+        }
+
+        public static void CreateCameraRegionsFOVv2(FieldOfView fov, AxisCamera cam, Document doc, View planview,
+                                                    View3D view3D, out DirectShape ds)
+        {
+            ds = null;
+            try
+            {
+                if (planview == null) return;
+
+                var z = planview.GetCutHeight();
+                var PlaneForward = new XYZ(fov.Forward.X, fov.Forward.Y, 0);
+                var PlaneEye = new XYZ(fov.Eye.X, fov.Eye.Y, z);
+
+                // FOVHorisontalAngle is doubled, so it is treated as a half-angle. A value of 30
+                // gives a sweep from -30 to +30. A zero angle falls back to the owner's MaxAngle.
+                double fovAngle = fov.FOVHorisontalAngle != 0 ? fov.FOVHorisontalAngle * 2 : fov.Owner.MaxAngle;
+
+                var RotateAngleArc = -fovAngle / 2;
+                var RotateAngleArcMax = fovAngle / 2;
+
+                // This is a quarter degree in radians, about 0.004363. It is then adjusted against
+                // the full sweep angle.
+                var RotateAngleArcIntervalRadians = Math.PI / 180 * 0.25;
+                RotateAngleArcIntervalRadians = GetNiceIntervalRadians(RotateAngleArcIntervalRadians, fovAngle);
+
+                CollectRegions(fov, cam, doc, view3D, PlaneEye, PlaneForward, RotateAngleArc, RotateAngleArcMax, RotateAngleArcIntervalRadians);
+
+                List<FilledRegionType> listFilledRegionTypes = doc.GetElements<FilledRegionType>();
+                List<FillPatternElement> listFillPatterns = doc.GetElements<FillPatternElement>();
+
+                List<Patterns> patterns = doc.GetFillPatterns();
+
+                Patterns SolidRegionPattern = patterns.Where(e => e.Name == "Solid fill").FirstOrDefault();
+
+                Patterns ResolutionGuideRegionPattern = patterns.Where(e => e.Name == "Magnified Field of view Type").FirstOrDefault();
+
+                // The guide pattern is looked up through three names in turn and ends at solid
+                // fill. Solid fill can itself be null if the document has no pattern with that
+                // name.
+                if (ResolutionGuideRegionPattern == null)
+                {
+                    ResolutionGuideRegionPattern = patterns.Where(e => e.Name == "Magnified Field of view Type - 2").FirstOrDefault();
+                }
+
+                if (ResolutionGuideRegionPattern == null)
+                {
+                    ResolutionGuideRegionPattern = patterns.Where(e => e.Name == "Mag Field of view Type").FirstOrDefault();
+                }
+
+                if (ResolutionGuideRegionPattern == null)
+                {
+                    ResolutionGuideRegionPattern = SolidRegionPattern;
+                }
+
+                List<ResolutionGuide> resolutionGuides = fov.VisibleResolutionGuidesInDrawOrder;
+
+                // The drawing order is rebuilt here. The list is reversed, a missing behind-window
+                // guide is appended, then the 25 px/ft guide is moved to the end and the head ring
+                // to the front. The 25 px/ft move comes after the behind-window append, so it
+                // always ends up last.
+                resolutionGuides.Reverse();
+
+                //Take away and add in the back again
+                var rg25 = resolutionGuides.Where(x => x.ZoneType == ResolutionGuideZoneType.R25PixelsPerFoot).FirstOrDefault();
+                var rgHead = resolutionGuides.Where(x => x.ZoneType == ResolutionGuideZoneType.HeadRing).FirstOrDefault();
+                var rgBehind = resolutionGuides.Where(x => x.ZoneType == ResolutionGuideZoneType.BehindWindow).FirstOrDefault();
+
+                if (rgBehind== null)
+                {
+                    // The behind-window guide is taken from all guides, not just the visible ones,
+                    // so it is drawn even when it is not in the visible draw order.
+                    rgBehind = fov.ResolutionGuides.Where(a => a.ZoneType == ResolutionGuideZoneType.BehindWindow).FirstOrDefault();
+                    if (rgBehind != null)
+                    {
+                        resolutionGuides.Add(rgBehind);
+                    }
+                }
+
+                if (rg25 != null)
+                {
+                    resolutionGuides.Remove(rg25);
+                    resolutionGuides.Add(rg25);
+                }
+
+                if (rgHead != null)
+                {
+                    resolutionGuides.Remove(rgHead);
+                    resolutionGuides.Insert(0, rgHead);
+                }
+
+                RemovePanoramicGuide(fov, cam, resolutionGuides, rgHead);
+
+                //Update filled region types
+                AssignFilledRegionTypes(doc, listFilledRegionTypes, SolidRegionPattern, ResolutionGuideRegionPattern, resolutionGuides);
+
+                List<FilledRegion> ListRegions = new List<FilledRegion>();
+
+                CreateResolutionGuideRegions(cam, doc, planview, resolutionGuides, out ListRegions);
+            }
+            catch (Exception ex)
+            {
+                System.Windows.Forms.MessageBox.Show(ex.Message);
+            }
+        }
+
+        private static void CreateResolutionGuideRegions(AxisCamera cam, Document doc, View planview, List<ResolutionGuide> resolutionGuides,
+                                out List<FilledRegion> regions)
+        {
+            GraphicsStyle invisibleLineStyle = doc.GetInvisibleLineStyle();
+            GraphicsStyle lineStyle = doc.GetLineStyle();
+
+            regions = new List<FilledRegion>();
+
+            foreach (var pd in resolutionGuides)
+            {
+                if ( pd.SubRegions != null )
+                {
+                    foreach (var subregion in pd.SubRegions)
+                    {
+                        // Each subregion has its own try block, so one failed region is logged and
+                        // the rest are still created.
+                        try
+                        {
+                            var frgv2 = CreateFilledRegion(doc, planview, subregion, pd.FilledRegionType);
+                            frgv2.Pinned = true;
+                            // Only user-defined zones keep a visible outline. Every other zone
+                            // gets the invisible line style.
+                            if (pd.ZoneType == ResolutionGuideZoneType.UserDefined)
+                            {
+                                frgv2.SetLineStyle(lineStyle);
+                            }
+                            else
+                            {
+                                frgv2.SetLineStyle(invisibleLineStyle);
+                            }
+
+                            frgv2.SetComment((cam.FamilyInstance.Id.IntegerValue).ToString());
+                            regions.Add(frgv2);
+                        }
+                        catch (Exception ex)
+                        {
+                            LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType).Error("Failed to create FilledRegions for Axis cam. " + ex.Message);
+                        }
+                    }
+                }
+            }
+        }
+
+        private static void RemovePanoramicGuide(FieldOfView fov, AxisCamera cam, List<ResolutionGuide> resolutionGuides,
+                                ResolutionGuide firstGuide)
+        {
+            try
+            {
+                if (cam.Panoramic)
+                {
+                    ResolutionGuide c = (from pd in fov.ResolutionGuides
+                                         where pd.ZoneType == ResolutionGuideZoneType.Visualisation
+                                         select pd)
+                                         .FirstOrDefault();
+
+                    // In panoramic mode the visualisation guide is dropped only when a head ring
+                    // guide exists.
+                    if (c != null && firstGuide != null)
+                    {
+                        resolutionGuides.Remove(c);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType).Error("Failed to update FOV in panoramic mode" + ex.Message);
+            }
+        }
+
+        private static void AssignFilledRegionTypes(
+                                Document doc, List<FilledRegionType> regionTypes, Patterns solidPattern, Patterns guidePattern,
+                                List<ResolutionGuide> resolutionGuides
+                               )
+        {
+            try
+            {
+                foreach ( var guide in resolutionGuides)
+                {
+                    ResolutionGuide pd = guide;
+                    try
+                    {
+                        // User-defined and behind-window zones use the resolution-guide pattern.
+                        // All other zones use solid fill.
+                        if (pd.ZoneType == ResolutionGuideZoneType.UserDefined || pd.ZoneType == ResolutionGuideZoneType.BehindWindow)
+                            pd.FilledRegionType = adb(guidePattern, doc, regionTypes, pd.FilledRegionTypeNameDORI, pd.FilledRegionTypeColor, true);
+                        else
+                            pd.FilledRegionType = adb(solidPattern, doc, regionTypes, pd.FilledRegionTypeNameDORI, pd.FilledRegionTypeColor, true);
+                    }
+                    catch (Exception ex)
+                    {
+                        LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType).Error("Failed to set region type" + ex.Message);
+                    }
+
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType).Error("Failed to set region types" + ex.Message);
+            }
+        }
+        private static List<XYZDirection> CreateRotatedDirections(double startrad, double endrad, double angleinterval, XYZ eyeplx, XYZ forwardplx)
+        {
+            List<XYZDirection> xyzDirections = new List<XYZDirection>();
+
+            // The last step is snapped onto endrad, so the end direction is always included even
+            // when the span is not a whole number of steps. With start 0, end 1.0 and interval
+            // 0.3, the angles are 0, 0.3, 0.6, then 0.9 is replaced by 1.0 because only 0.1 is
+            // left, and the loop then ends. An interval of zero or less never advances the loop.
+            for (double i = startrad; i <= endrad; i += angleinterval)
+            {
+                if (endrad - i < angleinterval)
+                {
+                    i = endrad;
+                }
+                Line line2 = Line.CreateUnbound(eyeplx, forwardplx);
+                // The rotation is about the vertical axis through the eye point flattened to z =
+                // 0. Each stored angle is the offset in radians from the forward line, and it is
+                // paired with the direction it produced.
+                Transform t = Transform.CreateRotationAtPoint(new XYZ(0, 0, 1), i,
+                    new XYZ(eyeplx.X, eyeplx.Y, 0));
+                Line l2 = line2.CreateTransformed(t) as Line;
+                //MakeLine unbound causes normal vector issues
+                xyzDirections.Add(new XYZDirection(l2.Direction, i));
+            }
+
+            return xyzDirections;
+        }
+
+        private static List<XYZDirection> SimplifyDirections(List<XYZDirection> xyzDirections, double SmallestAngle)
+        {
+            List<XYZDirection> simplifiedxyzDirections = new List<XYZDirection>();
+            //Simplify the above using a package fetched from nuget
+            var points = xyzDirections.Select(it => new Simplifynet.Point(it.Direction.X, it.Direction.Y, it.Direction.Z)).ToArray();
+            
+            //Distance Tolerance should be smalled angle
+            var simplifiedPoints = new SimplifyUtility3D().Simplify(points, SmallestAngle, true);
+
+
+            //get the original xyzdirection back
+            foreach (var sp in simplifiedPoints)
+            {
+                var point = new XYZ(sp.X, sp.Y, sp.Z);
+                // The simplifier returns bare coordinates, so each one is matched back to its
+                // source direction by near-equality to recover the angle. A point with no match is
+                // dropped, and where two directions coincide the first one wins.
+                var spaaa = xyzDirections.Where(it => it.Direction.IsAlmostEqualTo(point)).FirstOrDefault();
+                if (spaaa != null)
+                    simplifiedxyzDirections.Add(spaaa);
+            }
+            return (simplifiedxyzDirections);
+        }
+
+        // adb: declared nowhere; written from its callers: the region type of that name, or a copy of the first one with that colour and fill pattern.
+        private static FilledRegionType adb(Patterns pattern, Document doc, List<FilledRegionType> regionTypes, string name, Color color, bool visible)
+        {
+            var type = regionTypes.FirstOrDefault(t => t.Name == name);
+            if (type == null && regionTypes.Count > 0)
+            {
+                type = regionTypes.First().Duplicate(name) as FilledRegionType;
+                type.ForegroundPatternColor = color;
+                type.IsMasking = !visible;
+                if (pattern != null)
+                    type.ForegroundPatternId = doc.GetElements<FillPatternElement>().First(fp => fp.Name == pattern.Name).Id;
+                regionTypes.Add(type);
+            }
+            return type;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for Autodesk.Revit.DB.RevitLinkInstance: an instance of a linked model (the in-memory model loads no link documents).
+namespace Autodesk.Revit.DB
+{
+    public class RevitLinkInstance : Element
+    {
+        internal Document LinkDocument { get; set; }
+
+        protected internal RevitLinkInstance() { }
+
+        public Document GetLinkDocument() { return LinkDocument; }
+    }
+}
