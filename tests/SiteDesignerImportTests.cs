@@ -1,13 +1,27 @@
+using System;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.ExtensibleStorage;
+using Autodesk.Revit.UI;
+using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
+using Newtonsoft.Json.Linq;
+using PelteDex.Classes.RevitExtensions;
+using PelteDex.PridaDor.Functions.AllaZa.Classes;
+using PelteDex.PridaDor.Functions.AllaZa.Forms;
 using PelteDex.RenraBex.Functions;
 using Xunit;
+using RevitApp = Autodesk.Revit.ApplicationServices.Application;
 
 namespace PelteDex.Tests
 {
-    public class SiteDesignerImportTests
+    public class SiteDesignerImportTests : IClassFixture<AzuriteStandIn>
     {
+        private const string Editor = "PelteDex.PridaDor.Functions.AllaZaCommand.AllaZaEditorCommand";
+
         /// <summary>The user gives the site designer zip file and clicks OK: the import is told to read the file.</summary>
         [Fact]
         public void AZipFileGivenIsImportedFromTheFile()
@@ -30,6 +44,129 @@ namespace PelteDex.Tests
                 Assert.Equal("AB12-CD34", form.AccessCode);
                 Assert.Null(form.FileFullName);
             }
+        }
+
+        /// <summary>The editor's Import button: the .site file the user types in the import dialog (the editor's Export of
+        /// this model's mappings, plus one camera planned in the site designer) becomes the model's stored settings.</summary>
+        [Fact]
+        public void TheEditorsImportButtonStoresTheSiteFileInTheModel()
+        {
+            string model = ModelWithTargetedDevices();
+            TestHost.Host.RunCommand(Editor, model, TextWriter.Null); // scans and stores the settings
+            UIDocument uidoc = TestHost.Host.UIApplication.ActiveUIDocument;
+            string site = Path.Combine(Path.GetDirectoryName(model), "plan.site");
+            uidoc.GetSiteDesignerSettings().ToJson(site, JsonFormat.Pretty); // what the editor's Export writes
+            JObject json = JObject.Parse(File.ReadAllText(site));
+            ((JArray)json["settings"]["items"]["cameras"]).Add(new JObject { ["id"] = "sd-cam-9", ["linkedId"] = "sd-cam-9", ["name"] = "Gate (planned)", ["piaId"] = 1201, ["quantity"] = 1 });
+            File.WriteAllText(site, json.ToString());
+
+            // The editor's window as its command makes it (under Mono it cannot take the host's window handle as owner).
+            using (var editor = new SiteDesignerSettingsForm(uidoc, uidoc.GetSiteDesignerSettings()) { commandData = new ExternalCommandData(TestHost.Host.UIApplication) })
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
+                    {
+                        if (box is frmSiteDesignerImport) // the user types the file's path and clicks OK
+                        {
+                            Field<TextEdit>(box, "uiGuid").Text = site;
+                            Field<SimpleButton>(box, "btnOK").PerformClick();
+                        }
+                        else { box.DialogResult = DialogResult.OK; box.Close(); } // messages (no catalogue list in the blob store here)
+                    }
+                };
+                timer.Start();
+                TestHost.Host.UIApplication.Idling += editor.Application_Idling;
+                editor.Show();
+                Field<BarButtonItem>(editor, "sdImportBtn").PerformClick();
+                TestHost.Host.UIApplication.RaiseIdling(); // the import runs when the host is idle
+                TestHost.Host.UIApplication.Idling -= editor.Application_Idling;
+            }
+            uidoc.Document.Save();
+
+            var stored = new UIDocument(new RevitApp().OpenDocumentFile(model)).GetSavedSiteDesignerSettings();
+            Assert.Contains(stored.Settings.items.All, i => i.linkedId == "sd-cam-9" && i.name == "Gate (planned)");
+        }
+
+        /// <summary>The Import Plan button on a plan the SD Export button wrote (.asds: the model's stored settings; the same
+        /// JSON the import reads, named .axisexplor as its dialog asks) with one camera planned in the site designer: the import
+        /// stops at the accessory family, which it always downloads from the blob store under names the program hides
+        /// (hidden strings); that blob is absent, so the import rolls back and stores nothing of the plan.</summary>
+        [Fact]
+        public void TheImportPlanButtonOnAnExportedPlanStopsAtTheAccessoryFamilyDownload()
+        {
+            string model = ModelWithTargetedDevices();
+            TestHost.Host.RunCommand(Editor, model, TextWriter.Null);
+            string asds = Path.Combine(Path.GetDirectoryName(model), "plan.asds"), plan = Path.ChangeExtension(asds, ".axisexplor");
+            using (new FileDialogUser(asds))
+                TestHost.Host.RunCommand("PelteDex.PridaDor.Functions.AllaZaCommand.AllaZaExportCommand", model, TextWriter.Null);
+            JObject json = JObject.Parse(File.ReadAllText(asds));
+            ((JArray)json["settings"]["items"]["cameras"]).Add(new JObject { ["id"] = "sd-cam-9", ["linkedId"] = "sd-cam-9", ["name"] = "Gate (planned)", ["piaId"] = 1201, ["quantity"] = 1 });
+            File.WriteAllText(plan, json.ToString());
+
+            Exception stop;
+            using (new FileDialogUser(plan))
+                stop = Record.Exception(() => TestHost.Host.RunCommand("PelteDex.PridaDor.Functions.AllaZaCommand.AllaZaImportCommand", model, TextWriter.Null));
+
+            Assert.Contains("404", stop?.Message);
+            Assert.Contains("CameraFamilyFactory.LoadAccessoryFamily", stop.StackTrace);
+            Assert.DoesNotContain(TestHost.Host.UIApplication.ActiveUIDocument.GetSavedSiteDesignerSettings().Settings.items.All, i => i.linkedId == "sd-cam-9");
+        }
+
+        /// <summary>Types the path in the file dialog shown meanwhile (Mono's) and clicks its Open/Save button.</summary>
+        private sealed class FileDialogUser : IDisposable
+        {
+            private readonly Timer timer = new Timer { Interval = 50 };
+
+            public FileDialogUser(string path)
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal && f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm").ToList())
+                    {
+                        var dialog = Field<FileDialog>(box, "owner");
+                        ((Control)DialogPart(dialog, "fileNameComboBox")).Text = path;
+                        ((Button)DialogPart(dialog, "openSaveButton")).PerformClick();
+                    }
+                };
+                timer.Start();
+            }
+
+            private static object DialogPart(FileDialog dialog, string name) =>
+                typeof(FileDialog).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+
+            public void Dispose() { timer.Stop(); timer.Dispose(); }
+        }
+
+        private static string ModelWithTargetedDevices()
+        {
+            string model = TestHost.CopyModel();
+            Document doc = new RevitApp().OpenDocumentFile(model);
+            var guid = new Guid("687b7823-6ce8-47fd-9781-f6616db91066"); // the project settings' storage
+            Schema schema = Schema.Lookup(guid);
+            if (schema == null)
+            {
+                var sb = new SchemaBuilder(guid);
+                sb.SetSchemaName("AxisProjectSettings");
+                foreach (var name in new[] { "JsonPayload", "LastUpdated", "LastUpdatedBy" }) sb.AddSimpleField(name, typeof(string));
+                sb.AddSimpleField("Version", typeof(int));
+                sb.AddSimpleField("CorrelationId", typeof(Guid));
+                schema = sb.Finish();
+            }
+            using (var t = new Transaction(doc, "project settings"))
+            {
+                t.Start();
+                var entity = new Entity(schema);
+                entity.Set("JsonPayload", "{\"designStandard\":\"Metric\"}");
+                DataStorage.Create(doc).SetEntity(entity);
+                // Devices the site designer knows: their types carry a numeric product id.
+                foreach (var symbol in new FilteredElementCollector(doc).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>().Where(f => f.Name == "P3265-LVE" || f.Name == "Q1656-LE"))
+                    symbol.LookupParameter("QUAVOTRA ID").Set(symbol.Name == "P3265-LVE" ? "1201" : "2501");
+                t.Commit();
+            }
+            doc.Save();
+            return model;
         }
 
         private static frmSiteDesignerImport Ask(string accessCode, string zip, bool ok, out DialogResult result)

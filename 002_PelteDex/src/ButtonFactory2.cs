@@ -16,7 +16,7 @@ internal sealed class ButtonFactory2
     {
         // The first argument is the button's internal name and must be unique on the ribbon; the
         // newline splits the label over two lines on a large button.
-        return new PushButtonData("JallaVan", $"Product{Environment.NewLine}Browser", className, "NmsMain.Main")
+        return new PushButtonData("JallaVan", $"Product{Environment.NewLine}Browser", className, "PelteDex.ZalbeNo.Functions.UpdateToolCommand")
         {
             ToolTip = "Product explorer for family browser",
             LargeImage = Images.Get(PelteDex.Properties.Resources.Product_update_tool_32x32_yellow.GetHbitmap()),

@@ -55,12 +55,12 @@ internal static class ProductLoader
 
         // The raw config JSON is saved locally only when a config was obtained.
         if (config is not null)
-            API.SaveJsonFile(json, string.Format(StringTable.bwk(-1962549433), PelteDex.PluginSettings.Settings.LocalFolder, PelteDex.Properties.Settings.iyq().ConfigOnlineFile));
+            API.SaveJsonFile(json, string.Format(StringTable.bwk(-1962549433), PelteDex.PluginSettings.Settings.LocalFolder, PelteDex.Properties.Settings.Default.ConfigOnlineFile));
 
         // Errors collected by the API call go to telemetry without throwing, and the config is
         // still returned.
         if (errors.Count > 0)
-            Telemetry.bly(StringTable.bwk(-1962595168), caller + StringTable.bwk(-1962646660) + MethodBase.GetCurrentMethod()?.Name, errors, null);
+            Telemetry.TrackEvent(StringTable.bwk(-1962595168), caller + StringTable.bwk(-1962646660) + MethodBase.GetCurrentMethod()?.Name, errors, null);
 
         return config;
     }
@@ -79,7 +79,7 @@ internal static class ProductLoader
 
         // The products JSON is saved whenever any text came back, even if config is null.
         if (!string.IsNullOrEmpty(json))
-            API.SaveJsonFile(json, string.Format(StringTable.bwk(-1962549433), PelteDex.PluginSettings.Settings.LocalFolder, PelteDex.Properties.Settings.iyq().ProductsOnlineFile));
+            API.SaveJsonFile(json, string.Format(StringTable.bwk(-1962549433), PelteDex.PluginSettings.Settings.LocalFolder, PelteDex.Properties.Settings.Default.ProductsOnlineFile));
 
         // Every product gets the same config reference, which may be null.
         foreach (ProductNew product in products)
@@ -88,10 +88,10 @@ internal static class ProductLoader
         // This saves the parsed config object to a separate file from the raw online copy saved in
         // LoadConfig.
         if (config is not null)
-            API.SaveConfigJson(config, string.Format(StringTable.bwk(-1962549433), PelteDex.PluginSettings.Settings.LocalFolder, PelteDex.Properties.Settings.iyq().ConfigFile));
+            API.SaveConfigJson(config, string.Format(StringTable.bwk(-1962549433), PelteDex.PluginSettings.Settings.LocalFolder, PelteDex.Properties.Settings.Default.ConfigFile));
 
         if (errors.Count > 0)
-            Telemetry.bly(StringTable.bwk(-1962549465), caller + StringTable.bwk(-1962646660) + MethodBase.GetCurrentMethod()?.Name, errors, null);
+            Telemetry.TrackEvent(StringTable.bwk(-1962549465), caller + StringTable.bwk(-1962646660) + MethodBase.GetCurrentMethod()?.Name, errors, null);
 
         return products;
     }

@@ -15,6 +15,7 @@ using PelteDex.RenraBex;
 using PelteDex.ZalbeNo;
 using PelteDex.PridaDor.Functions;
 using Resources = PelteDex.ZalbeNo.Resources;
+using Settings = PelteDex.RenraBex.Settings;
 using DevExpress.XtraSplashScreen;
 using Document = Autodesk.Revit.DB.Document;
 
@@ -31,10 +32,10 @@ internal static partial class FamilyUpdater
         foreach (var product in rowsIn)
         {
             productOld = product;
-            BindingList<FamilySymbolSelection> currentList = GetSymbolNames(productOld);
+            BindingList<FamilySymbolSelection> currentList = productOld.SymbolNames;
             foreach (FamilySymbolSelection symbol in currentList)
             {
-                int strCheck = StringDistance.Compute(productOld.RevitFamilySymbolName!, symbol.SymbolName);
+                int strCheck = StringDistance.Distance(productOld.RevitFamilySymbolName!, symbol.SymbolName);
                 symbol.LevDistance = strCheck;
             }
 
@@ -112,7 +113,7 @@ internal static partial class FamilyUpdater
                 // successful commit. After a cancel it stays empty.
                 activeDocument.Selection.SetElementIds(new List<ElementId>());
                 selElements = new List<Element>();
-                foreach (int intEl in selectedItems.Select(p => p.RevitElementId).ToList())
+                foreach (int intEl in selectedItems.Select(p => p.FamilyInstanceId).ToList())
                 {
                     // Rows with an invalid id are skipped, so selElements may hold fewer elements
                     // than selectedItems has rows.
@@ -191,7 +192,7 @@ internal static partial class FamilyUpdater
                         bool fileTxt = File.Exists(path);
                         bool fileRfa = File.Exists(filePath);
 
-                        var familyLoadOptions = new PelteDex.OverwriteAllFamiliesLoadOptions();
+                        var familyLoadOptions = new PelteDex.RenraBex.Functions.OverwriteAllFamiliesLoadOptions();
 
                         if (forWait.IsCanceled)
                         {

@@ -149,6 +149,17 @@ namespace Autodesk.Revit.DB
             return FamilyTransfer.Load(this, familyDoc, System.IO.Path.GetFileNameWithoutExtension(filename), familyLoadOptions, out family);
         }
 
+        /// <summary>Loads a family file (as LoadFamily) and gives its type named name; false when the family was not (re)loaded or has no such type.</summary>
+        public bool LoadFamilySymbol(string filename, string name, IFamilyLoadOptions familyLoadOptions, out FamilySymbol symbol)
+        {
+            symbol = null;
+            Family family;
+            bool loaded = LoadFamily(filename, familyLoadOptions, out family);
+            if (family == null) return false;
+            symbol = AllElements.OfType<FamilySymbol>().FirstOrDefault(s => s.FamilyId == family.Id && s.Name == name);
+            return loaded && symbol != null;
+        }
+
         /// <summary>Loads this family document into a project (or another family).</summary>
         public Family LoadFamily(Document targetDocument) { return LoadFamily(targetDocument, null); }
 

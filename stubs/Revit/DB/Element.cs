@@ -50,6 +50,26 @@ namespace Autodesk.Revit.DB
 
         public ElementId GetTypeId() { return TypeId; }
 
+        /// <summary>Gives the element another type of this document (a family instance another family symbol); needs an open transaction.</summary>
+        public ElementId ChangeTypeId(ElementId typeId)
+        {
+            if (Document == null || !Document.IsModifiable) throw new Autodesk.Revit.Exceptions.InvalidOperationException("ChangeTypeId needs an open transaction.");
+            var type = Document.GetElement(typeId) as ElementType;
+            if (type == null) throw new Autodesk.Revit.Exceptions.ArgumentException("typeId is not a type of this document.");
+            if (this is FamilyInstance instance)
+            {
+                var symbol = type as FamilySymbol;
+                if (symbol == null) throw new Autodesk.Revit.Exceptions.ArgumentException("A family instance takes a family symbol.");
+                instance.Symbol = symbol;
+            }
+            else
+            {
+                TypeId = typeId;
+                Touch(true);
+            }
+            return Id;
+        }
+
         public ParameterSet Parameters
         {
             get { var set = new ParameterSet(); foreach (var p in parameterList) set.Insert(p); return set; }
@@ -112,6 +132,16 @@ namespace Autodesk.Revit.DB
             var lp = Location as LocationPoint;
             if (lp == null) return null;
             return new BoundingBoxXYZ { Min = lp.Point, Max = lp.Point };
+        }
+
+        // The element's solids: none for a plain element (see FamilyInstance, DirectShape).
+        public virtual GeometryElement get_Geometry(Options options) { return null; }
+
+        public ICollection<ElementId> GetMaterialIds(bool returnPaintMaterials)
+        {
+            var geometry = get_Geometry(new Options());
+            if (geometry == null) return new List<ElementId>();
+            return geometry.OfType<Solid>().Select(s => s.materialId).Where(m => m != ElementId.InvalidElementId).Distinct().ToList();
         }
 
         public bool IsHidden(View view) { return view != null && view.IsHidden(Id); }

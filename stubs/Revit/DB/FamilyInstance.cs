@@ -45,6 +45,12 @@ namespace Autodesk.Revit.DB
             return Document.AllElements.OfType<FamilyInstance>().Where(f => f.SuperComponentId == Id).Select(f => f.Id).ToList();
         }
 
+        // The instance's solid, as the model file gives it ("solid", in model coordinates).
+        internal Solid solid;
+        public override GeometryElement get_Geometry(Options options) { return solid == null ? null : new GeometryElement(new GeometryObject[] { solid }); }
+        internal override void ReadExtra(Newtonsoft.Json.Linq.JObject item) { solid = Solid.FromJson(item["solid"] as Newtonsoft.Json.Linq.JObject); }
+        internal override void WriteExtra(Newtonsoft.Json.Linq.JObject item) { if (solid != null) item["solid"] = solid.ToJson(); }
+
         public Transform GetTotalTransform() { return GetTransform(); }
 
         public Transform GetTransform()
@@ -71,6 +77,8 @@ namespace Autodesk.Revit.DB
                     return new Parameter(this, new InternalDefinition("Family", StorageType.ElementId, parameterId)) { value = Symbol?.FamilyId ?? ElementId.InvalidElementId, IsReadOnly = true };
                 case BuiltInParameter.ELEM_TYPE_PARAM:
                     return new Parameter(this, new InternalDefinition("Type", StorageType.ElementId, parameterId)) { value = symbolId, IsReadOnly = true };
+                case BuiltInParameter.SYMBOL_FAMILY_AND_TYPE_NAMES_PARAM:
+                    return Symbol == null ? null : new Parameter(this, new InternalDefinition("Family and Type", StorageType.String, parameterId)) { value = Symbol.FamilyName + ": " + Symbol.Name, IsReadOnly = true };
                 case BuiltInParameter.INSTANCE_ELEVATION_PARAM:
                 case BuiltInParameter.INSTANCE_FREE_HOST_OFFSET_PARAM:
                     var lp = Location as LocationPoint;

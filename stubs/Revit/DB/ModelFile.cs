@@ -30,6 +30,7 @@
 // Some classes keep a few keys of their own: ViewFamilyType "viewFamily"/"planViewDirection",
 // ElectricalSystem "memberIds"/"baseEquipmentId"/"systemType", DirectShape "applicationId"/
 // "applicationDataId", FilledRegionType "foregroundColor"/"backgroundColor" ([r, g, b]), "isMasking".
+// ViewSchedule "scheduleCategory" (the category it lists, e.g. "OST_SecurityDevices"; left out: a multi-category schedule).
 // A family document ("isFamilyDocument": true, also read by Document.LoadFamily) adds
 //   "family": { "name": .., "category": .., "placementType": "OneLevelBased" },
 //   "familyParameters": [ { "name": .., "type": "Double", "instance": false, "guid": .., "formula": ..,

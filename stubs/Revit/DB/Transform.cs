@@ -42,6 +42,8 @@ namespace Autodesk.Revit.DB
         public XYZ BasisY { get; set; }
         public XYZ BasisZ { get; set; }
 
+        public bool IsConformal { get { double l = BasisX.GetLength(); return System.Math.Abs(BasisY.GetLength() - l) < 1e-9 && System.Math.Abs(BasisZ.GetLength() - l) < 1e-9 && System.Math.Abs(BasisX.DotProduct(BasisY)) < 1e-9 && System.Math.Abs(BasisY.DotProduct(BasisZ)) < 1e-9 && System.Math.Abs(BasisX.DotProduct(BasisZ)) < 1e-9; } }
+
         public XYZ OfPoint(XYZ p) { return Origin + OfVector(p); }
         public XYZ OfVector(XYZ v) { return BasisX * v.X + BasisY * v.Y + BasisZ * v.Z; }
 

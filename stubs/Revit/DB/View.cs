@@ -33,7 +33,7 @@ namespace Autodesk.Revit.DB
             Touch(false);
         }
 
-        public bool IsElementVisibleInView(ElementId elementId)
+        public virtual bool IsElementVisibleInView(ElementId elementId)
         {
             var e = Document?.GetElement(elementId);
             // A plan view shows the elements of its own level (and those on no level).
@@ -64,5 +64,11 @@ namespace Autodesk.Revit.DB
         }
 
         public void SetWorksetVisibility(WorksetId worksetId, WorksetVisibility visible) { worksetVisibility[worksetId] = visible; Touch(false); }
+
+        // Temporary view properties mode: the template applied for the time being (none when invalid).
+        internal ElementId temporaryViewPropertiesId = ElementId.InvalidElementId;
+        public bool CanEnableTemporaryViewPropertiesMode() { return !IsTemplate; }
+        public bool EnableTemporaryViewPropertiesMode(ElementId templateId) { if (!CanEnableTemporaryViewPropertiesMode()) return false; temporaryViewPropertiesId = templateId; return true; }
+        public TemporaryViewModes TemporaryViewModes { get { return IsTemplate ? null : new TemporaryViewModes(this); } }
     }
 }

@@ -209,7 +209,7 @@ namespace CalviRix.Forms
 
         public GridView GetCurrentGridView()
         {
-            GridView result = gridViews.Where(gv => gv.IsFocusedView).FirstOrDefault();
+            GridView result = gridViews.Where(gv => gv.IsFocusedView && gv.GridControl.Parent == tabControl.SelectedTabPage).FirstOrDefault();
 
             return result;
         }

@@ -258,6 +258,16 @@ namespace TelnoBex.Classes
         [JsonIgnore, XmlIgnore] public bool CorridorFormat { get; set; }
         [JsonIgnore, XmlIgnore] public int CorridorFormatValue { get; set; }
 
+        // Update tool (ZalbeNo) row data: the placed type, the catalogue's replacements and the symbol chosen for it.
+        [JsonIgnore, XmlIgnore] public string RevitFamilySymbolName { get; set; }
+        [JsonIgnore, XmlIgnore] public string RevitFullName => string.Format("{0}: {1}", FamilyName, RevitFamilySymbolName);
+        [JsonIgnore, XmlIgnore] public List<Replacement> Replacement { get; set; }
+        [JsonIgnore, XmlIgnore] public FamilySymbolSelection SelectedSymbol { get; set; }
+        [JsonIgnore, XmlIgnore] public UpdateType UpdateType { get; set; }
+        [JsonIgnore, XmlIgnore] public bool IsCategory { get; set; }
+        [JsonIgnore, XmlIgnore] public int NodeId { get; set; }
+        [JsonIgnore, XmlIgnore] public int ParentNodeId { get; set; }
+
         #endregion
 
         /// <summary>

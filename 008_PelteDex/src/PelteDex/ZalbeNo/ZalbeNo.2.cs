@@ -30,12 +30,11 @@ namespace PelteDex.ZalbeNo
             if (refresh)
             {
                 replacementCache.Clear();
-                ProductCatalog.ProductFilesCache.Clear();
             }
 
             // The splash form is shown before any scanning and closed only at the end of this
             // method. A throw in between leaves it open.
-            SplashScreenManager.ShowForm((System.Windows.Forms.Form)null, typeof(ScanningProjectProgressForm), true, true, false);
+            SplashScreenManager.ShowForm((System.Windows.Forms.Form)null, typeof(ZalbeNoWaitForm1), true, true, false);
 
             var stopwatch = new Stopwatch();
             var sw2 = new Stopwatch();
@@ -44,7 +43,7 @@ namespace PelteDex.ZalbeNo
             symbolList.Clear();
 
             Dictionary<string, string> productFilter = new Dictionary<string, string>();
-            if (AxisProductBrowser.Settings.UseClassicApi == false)
+            if (PelteDex.RenraBex.Settings.UseClassicApi == false)
             {
                 LoadProductsFromCache(ref productFilter);
                 if (productFilter.Count > 0)
@@ -247,10 +246,10 @@ namespace PelteDex.ZalbeNo
                 {
                     // The family name comparison here ignores case. EnsureSymbolSelection compares
                     // exactly, so the two paths can add differently cased duplicates.
-                    var symbol = row2.SymbolNames.Where(x => string.Equals(x.FamilyName, symb, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
+                    var symbol = row2.SymbolNames.Where(x => string.Equals(x.Name, symb, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
                     if (symbol == null)
                     {
-                        var asset = PrepareProductFileInfo(product, AxisProductBrowser.Settings.LocalFolder, ref names, false, true);
+                        var asset = PrepareProductFileInfo(product, PelteDex.RenraBex.Settings.LocalFolder, ref names, false, true);
                         symbol = new FamilySymbolSelection(symb, symb, asset.RFA, product);
                         row2.SymbolNames.Add(symbol);
                     }
@@ -265,8 +264,8 @@ namespace PelteDex.ZalbeNo
 
         private frmProductSelector ShowProductSelector(ProductNew product)
         {
-            frmProductSelector frm = new frmProductSelector(CommandData, product);
-            var revitWindow = new JtWindowHandle(Process.GetCurrentProcess().MainWindowHandle);
+            frmProductSelector frm = new frmProductSelector(commandData, product);
+            var revitWindow = new PelteDex.RenraBex.Functions.JtWindowHandle(Process.GetCurrentProcess().MainWindowHandle);
             // The tool is hidden while the selector runs modally over the Revit main window, then
             // shown again with its former owner.
             Hide();
@@ -368,10 +367,10 @@ namespace PelteDex.ZalbeNo
         {
             // Matching is by exact FamilyName. If nothing matches, a new selection is built from
             // the replacement's prepared file and appended, so repeated picks reuse it.
-            var item = prd?.SymbolNames?.Where(x => x.FamilyName == symb).FirstOrDefault();
+            var item = prd?.SymbolNames?.Where(x => x.Name == symb).FirstOrDefault();
             if (item == null)
             {
-                var asset = PrepareProductFileInfo(replacement, AxisProductBrowser.Settings.LocalFolder, ref names, false, true);
+                var asset = PrepareProductFileInfo(replacement, PelteDex.RenraBex.Settings.LocalFolder, ref names, false, true);
                 item = new FamilySymbolSelection(symb, symb, asset.RFA, replacement);
                 prd?.SymbolNames?.Add(item);
             }
@@ -480,8 +479,8 @@ namespace PelteDex.ZalbeNo
                         // the catalogue product already had.
                         prod.UpdateType = UpdateType.NoUpdate;
                         prod.RevitFamilySymbolName = product.FamilySymbol.Name;
-                        prod.RevitFamilyName = product.FamilySymbol.FamilyName;
-                        prod.RevitElementId = product.FamilyInstance.Id.IntegerValue;
+                        prod.FamilyName = product.FamilySymbol.FamilyName;
+                        prod.FamilyInstanceId = product.FamilyInstance.Id.IntegerValue;
                         LoadProductSymbols(prod, product, ref symbolNames);
                         if (prod.Replacement != null && prod.Replacement.Count() > 0)
                         {
@@ -521,8 +520,8 @@ namespace PelteDex.ZalbeNo
                     if (prod != null)
                     {
                         prod.RevitFamilySymbolName = product.FamilySymbol.Name;
-                        prod.RevitFamilyName = product.FamilySymbol.FamilyName;
-                        prod.RevitElementId = product.FamilyInstance.Id.IntegerValue;
+                        prod.FamilyName = product.FamilySymbol.FamilyName;
+                        prod.FamilyInstanceId = product.FamilyInstance.Id.IntegerValue;
                         testNames.Add(string.Format("Found {0}, PIA ID: {1}", product.FamilySymbol.Name, product.PIAID));
                         LoadProductSymbols(prod, product, ref symbolNames);
                         if (prod.Replacement != null && prod.Replacement.Count() > 0)

@@ -1,12 +1,9 @@
 using Autodesk.Revit.DB;
-using PelteDex.TelvonexCameras.Functions;
-using PelteDex.TelvonexProductBrowser;
-using PelteDex.ZalbeNo.BIsUpdater;
-using PelteDex.Classes.RevitExtensions.DocumentExtension;
-using PelteDex.ObjectsByFeatures.CapsuleClasses;
+using PelteDex.PridaDor.Functions;
+using Settings = PelteDex.RenraBex.Settings;
+using PelteDex.Classes.RevitExtensions;
 using TelnoBex;
 using TelnoBex.Classes;
-using TelnoBex.Models.Collective;
 using TelnoBex.PIAAPI;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
@@ -24,7 +21,6 @@ using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraGrid.Views.Layout.ViewInfo;
 using DevExpress.XtraGrid.Views.Tile;
 using DevExpress.XtraSplashScreen;
-using DuoVia.FuzzyStrings;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -44,7 +40,7 @@ namespace PelteDex.ZalbeNo
         /// Fills product.Replacement and product.SymbolNames, reusing a cached result keyed on Id
         /// followed directly by ProductSystem, and caches what it builds under that key.
         /// </summary>
-        private void LoadProductSymbols(ProductNew product, TelvonexCamera telvonexCamera, ref List<string> allLogs)
+        private void LoadProductSymbols(ProductNew product, AxisCamera telvonexCamera, ref List<string> allLogs)
         {
             // Skip caching if we've already processed this product
             if (replacementCache.TryGetValue(
@@ -59,13 +55,13 @@ namespace PelteDex.ZalbeNo
             }
 
             // Handle symbol list
-            var symbolResult = symbolList.Where(s => s.ProductSystem == product.ProductSystem && s.Id == product.Id)
+            var symbolResult = symbolList.Where(s => s.System == product.ProductSystem && s.Name == product.Id.ToString())
                 .FirstOrDefault();
 
             // Fallbacks widen step by step. First try the same Id in any product system.
             if (symbolResult == null)
             {
-                symbolResult = symbolList.Where(s => s.Id == product.Id).FirstOrDefault();
+                symbolResult = symbolList.Where(s => s.Name == product.Id.ToString()).FirstOrDefault();
             }
 
             if (symbolResult == null && symbolResult == null)
@@ -73,7 +69,7 @@ namespace PelteDex.ZalbeNo
                 // Next try FormatCodeLong as an Id, then Name, then FamilyName. The last step
                 // takes the first entry of the same product system, so a product can borrow
                 // another product's symbols.
-                symbolResult = symbolList.Where(s => s.Id == product.FormatCodeLong).FirstOrDefault();
+                symbolResult = symbolList.Where(s => s.Name == product.Name).FirstOrDefault();
 
                 if (symbolResult == null)
                 {
@@ -87,7 +83,7 @@ namespace PelteDex.ZalbeNo
 
                 if (symbolResult == null)
                 {
-                    symbolResult = symbolList.Where(s => s.ProductSystem == product.ProductSystem).FirstOrDefault();
+                    symbolResult = symbolList.Where(s => s.System == product.ProductSystem).FirstOrDefault();
                 }
             }
 
@@ -117,7 +113,7 @@ namespace PelteDex.ZalbeNo
 
                         // A replacement is kept only if it is in the loaded catalogue and its file
                         // blob exists.
-                        if (newProduct == null || !ProductCatalog.ProductBlobExists(newProduct))
+                        if (newProduct == null || !ProductDownloader.ProductBlobExists(newProduct))
                         {
                             product.Replacement.Remove(replacementItem);
                         }
@@ -140,7 +136,7 @@ namespace PelteDex.ZalbeNo
                     foreach (var datasourceItem in items)
                     {
                         var newProduct = _Products.Where(p => p.Id == datasourceItem.Id).FirstOrDefault();
-                        if (newProduct != null && ProductCatalog.ProductBlobExists(newProduct))
+                        if (newProduct != null && ProductDownloader.ProductBlobExists(newProduct))
                         {
                             var newReplacement = new Replacement
                             {
@@ -179,7 +175,7 @@ namespace PelteDex.ZalbeNo
 
                         // A replacement's Name is matched against catalogue FormatCodeLong values,
                         // not against Id.
-                        var matchingProducts = _Products.Where(p => p.FormatCodeLong == replacementItem.Name);
+                        var matchingProducts = _Products.Where(p => p.Name == replacementItem.Name);
 
                         foreach (var matchingProduct in matchingProducts)
                         {
@@ -217,7 +213,7 @@ namespace PelteDex.ZalbeNo
 
                     product.SymbolNames = symbolResult.Symbols;
 
-                    if (symbolList.Where(s => s.Name == product.FormatCodeLong).FirstOrDefault() == null)
+                    if (symbolList.Where(s => s.Name == product.Name).FirstOrDefault() == null)
                     {
                         symbolList.Add(symbolResult);
                     }
@@ -228,7 +224,7 @@ namespace PelteDex.ZalbeNo
                     // that shares this product's FormatCodeLong.
                     product.SymbolNames = new BindingList<FamilySymbolSelection>();
 
-                    var productMatches = _Products.Where(p => p.FormatCodeLong == product.FormatCodeLong);
+                    var productMatches = _Products.Where(p => p.Name == product.Name);
 
                     foreach (var matchedProduct in productMatches)
                     {
@@ -261,7 +257,7 @@ namespace PelteDex.ZalbeNo
 
                     // The entry is added to the shared list only when no entry is already named
                     // after this FormatCodeLong.
-                    if (symbolList.Where(s => s.Name == product.FormatCodeLong).FirstOrDefault() == null)
+                    if (symbolList.Where(s => s.Name == product.Name).FirstOrDefault() == null)
                     {
                         symbolList.Add(symbolResult);
                     }
@@ -273,7 +269,7 @@ namespace PelteDex.ZalbeNo
                 // object for every product that matched it.
                 product.SymbolNames = symbolResult.Symbols;
 
-                if (symbolList.Where(s => s.Name == product.FormatCodeLong).FirstOrDefault() == null)
+                if (symbolList.Where(s => s.Name == product.Name).FirstOrDefault() == null)
                 {
                     symbolList.Add(symbolResult);
                 }
@@ -308,9 +304,9 @@ namespace PelteDex.ZalbeNo
         /// Returns true when the placed instance has no parameter named "Product", and false
         /// otherwise. The productInfo argument does not affect the result.
         /// </summary>
-        private bool HasNoFamilyParameter(TelvonexCamera telvonexCamera, ProductNew productInfo)
+        private bool HasNoFamilyParameter(AxisCamera telvonexCamera, ProductNew productInfo)
         {
-            TelvonexCamera cam = telvonexCamera;
+            AxisCamera cam = telvonexCamera;
 
             if (cam.FamilyInstance.LookupParameter("Product") is Parameter product)
             {

@@ -23,13 +23,13 @@ namespace PelteDex.ZalbeNo
 
 		private void OnItemClick(object a, ItemClickEventArgs b)
 		{
-			axj();
+			ShowUpdateReport();
 		}
 
 		private void OnLookUpButtonPressed(object a, ButtonPressedEventArgs b)
 		{
 			// Only the glyph button applies the replacement. Other button kinds are ignored.
-			if (((BaseButtonEventArgs)b).Button.Kind == ButtonPredefines.Glyph)
+			if (b.Button.Kind == ButtonPredefines.Glyph)
 			{
 				LookUpEdit obj = a as LookUpEdit;
 				if (obj == null)
@@ -47,7 +47,7 @@ namespace PelteDex.ZalbeNo
 
 		private void OnCellValueChanged(object a, CellValueChangedEventArgs b)
 		{
-			axt();
+			OnBestFitTreeList(a, b);
 		}
 
 		private void OnCustomDrawNodeCell(object a, CustomDrawNodeCellEventArgs b)

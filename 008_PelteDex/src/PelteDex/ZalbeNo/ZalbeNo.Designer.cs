@@ -205,7 +205,7 @@ namespace PelteDex.ZalbeNo
             this.settingsButton.ImageOptions.LargeImage = global::PelteDex.Properties.Resources.Update_Product_Family_ribbon_btn1_32x32;
             this.settingsButton.Name = "downloadOrCancelButton";
             this.settingsButton.RibbonStyle = DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large;
-            this.settingsButton.ItemClick += this.downloadOrCancelButton_ItemClick;
+            this.settingsButton.ItemClick += this.HandleUpdateClick;
             // 
             // helpButton
             // 
@@ -215,7 +215,7 @@ namespace PelteDex.ZalbeNo
             this.helpButton.ImageOptions.LargeImage = global::PelteDex.Properties.Resources.Rescan_Project_Ribbon_btn1_32x32;
             this.helpButton.Name = "downloadOnlyButton";
             this.helpButton.RibbonStyle = DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large;
-            this.helpButton.ItemClick += this.downloadOnlyButton_ItemClick;
+            this.helpButton.ItemClick += this.OnReloadItemClick;
             // 
             // exportButton
             // 
@@ -225,7 +225,6 @@ namespace PelteDex.ZalbeNo
             this.exportButton.ImageOptions.LargeImage = global::PelteDex.Properties.Resources.Report_An_Issue_Ribbon_btn1_32x32;
             this.exportButton.Name = "downloadSinceLastUpdateButton";
             this.exportButton.RibbonStyle = DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large;
-            this.exportButton.ItemClick += this.downloadSinceLastUpdateButton_ItemClick;
             // 
             // selectAllButton
             // 
@@ -372,7 +371,7 @@ namespace PelteDex.ZalbeNo
 	            {
 		            return;
 	            }
-	            if (b.Column.FieldName == nameof(ProductNew.SelectedManufacturer))
+	            if (b.Column.FieldName == nameof(ProductNew.SelectedSymbol))
 	            {
 		            b.RepositoryItem = this.repositoryLookUpSecond;
 	            }
@@ -380,14 +379,14 @@ namespace PelteDex.ZalbeNo
 	            {
 		            if (b.Node.Nodes.FirstNode.HasChildren)
 		            {
-			            if (b.Column.FieldName == nameof(ProductNew.EditFamilyText))
+			            if (b.Column.FieldName == nameof(ProductNew.Replacement))
 			            {
 				            b.RepositoryItem = null; // nested families, leave colum blank
 			            }
 		            }
 		            else
 		            {
-			            if (b.Column.FieldName == nameof(ProductNew.EditFamilyText))
+			            if (b.Column.FieldName == nameof(ProductNew.Replacement))
 			            {
 				            b.RepositoryItem = this.repositoryButtonEdit;
 			            }
@@ -395,13 +394,13 @@ namespace PelteDex.ZalbeNo
 	            }
 	            else // has no children
 	            {
-		            if (b.Column.FieldName == nameof(ProductNew.EditFamilyText))
+		            if (b.Column.FieldName == nameof(ProductNew.Replacement))
 		            {
 			            b.RepositoryItem = this.repositoryButtonEdit;
 		            }
 	            }
 
-	            if (b.Column.FieldName == nameof(ProductNew.SelectedManufacturer))
+	            if (b.Column.FieldName == nameof(ProductNew.SelectedSymbol))
 	            {
 		            ProductNew product = (a as TreeList).GetRow(b.Node.Id) as ProductNew;
 		            var lookup = new RepositoryItemLookUpEdit();
@@ -409,8 +408,8 @@ namespace PelteDex.ZalbeNo
 		            lookup.Buttons[1].Image = (System.Drawing.Image)new System.ComponentModel.ComponentResourceManager(typeof(ZalbeNo)).GetObject(ResourceStrings.GetString(271231690));
 		            this.treeList.ShowButtonMode = ShowButtonModeEnum.ShowAlways;
 		            lookup.DataSource = product.SymbolNames;
-		            lookup.AsComboBox(nameof(FamilySymbolSelection.DisplayText), nameof(FamilySymbolSelection.DisplayText), false, false);
-		            lookup.DisplayMember = nameof(FamilySymbolSelection.DisplayText);
+		            lookup.AsComboBox(nameof(FamilySymbolSelection.SymbolName), nameof(FamilySymbolSelection.SymbolName), false, false);
+		            lookup.DisplayMember = nameof(FamilySymbolSelection.SymbolName);
 		            b.RepositoryItem = lookup;
 		            lookup.EditValueChanged += (i, p) =>
 		            {
@@ -423,7 +422,7 @@ namespace PelteDex.ZalbeNo
 					            // Update all child/children as well
 					            if (this.treeList.DataSource is BindingList<ProductNew> allProducts)
 					            {
-						            var groupedProducts = allProducts.Where(item => item.SelectedManufacturer == myProduct.SelectedManufacturer).ToList();
+						            var groupedProducts = allProducts.Where(item => item.SelectedSymbol == myProduct.SelectedSymbol).ToList();
 						            if (groupedProducts.Where(item => !item.IsCategory).Count() > 0)
 						            {
 							            foreach (var gProduct in groupedProducts)
@@ -601,11 +600,8 @@ namespace PelteDex.ZalbeNo
 			this.gridView.CustomDrawGroupRowCell += this.OnRowGroupCellFontDraw;
 			this.gridView.CustomDrawRowFooter += this.OnRowObjectFontDrawThird;
 			this.gridView.CustomDrawFooter += this.OnRowObjectFontDraw;
-			this.gridView.CustomRowCellEdit += this.OnCustomRowCellEdit;
-			this.gridView.CustomDrawViewCaption += this.CustomDrawRowFont;
-			this.gridView.InitNewRow += this.OnInitNewRow;
-			this.gridView.FocusedRowChanged += this.OnFocusedRowChanged;
-            this.gridView.CellValueChanged += this.OnGridCellValueChanged;
+			this.gridView.CustomDrawViewCaption += this.OnCustomFontDraw;
+            this.gridView.CellValueChanged += this.OnSelectCheckChanged;
 			this.gridView.CustomDrawFilterPanel += this.OnCustomObjectFontDraw;
             //
             // repositoryPatternLookUp
@@ -615,10 +611,9 @@ namespace PelteDex.ZalbeNo
             editorButtonImageOptions3.Image = ((System.Drawing.Image)(resources.GetObject(ResourceStrings.GetString(271234799))));
             this.repositoryPatternLookUp.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo),
-            new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Glyph, "", -1, true, true, false, editorButtonImageOptions3, new DevExpress.Utils.KeyShortcut(System.Windows.Forms.Keys.None), serializableAppearanceObject9, serializableAppearanceObject10, serializableAppearanceObject11, serializableAppearanceObject12, "", nameof(ProductNew.EditFamilyText), null, DevExpress.Utils.ToolTipAnchor.Default)});
+            new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Glyph, "", -1, true, true, false, editorButtonImageOptions3, new DevExpress.Utils.KeyShortcut(System.Windows.Forms.Keys.None), serializableAppearanceObject9, serializableAppearanceObject10, serializableAppearanceObject11, serializableAppearanceObject12, "", nameof(ProductNew.Replacement), null, DevExpress.Utils.ToolTipAnchor.Default)});
             this.repositoryPatternLookUp.Name = "lookUpEditRepository";
             this.repositoryPatternLookUp.NullText = "";
-            this.repositoryPatternLookUp.Popup += this.OnPatternLookUpPopup;
             this.repositoryPatternLookUp.ButtonClick += (a, b) =>
             {
 				if (b.Button.Kind == ButtonPredefines.Glyph) this.SelectReplacementSymbol(a, b);
@@ -639,13 +634,13 @@ namespace PelteDex.ZalbeNo
 			this.repositoryComboBox.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
 			new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
 			this.repositoryComboBox.Name = "repositoryItemComboBox1";
-			this.repositoryComboBox.EditValueChanged += this.OnComboBoxEditValueChanged;
+			this.repositoryComboBox.EditValueChanged += this.OnSelectCheckChanged;
 			// 
 			// repositoryCheckEdit
 			// 
 			this.repositoryCheckEdit.AutoHeight = false;
 			this.repositoryCheckEdit.Name = "repositoryItemCheckEdit1";
-			this.repositoryCheckEdit.EditValueChanged += this.OnCheckEditValueChanged;
+			this.repositoryCheckEdit.EditValueChanged += this.OnSelectCheckChanged;
 			// 
 			// flagCheckEditor
 			// 

@@ -125,7 +125,7 @@ namespace PelteDex.ZalbeNo
 
             Settings.Load();
 
-            CommandData = _CommandData;
+            commandData = _CommandData;
             revitDocument = _CommandData.Application.ActiveUIDocument.Document;
             activeUiDocument = _CommandData.Application.ActiveUIDocument;
 
@@ -190,7 +190,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
                 // downloaded or written here. The method returns right after the lookup.
                 if (PelteDex.RenraBex.Settings.UseClassicApi == false)
                 {
-                    var result = ProductCatalog.GetProductFiles(product);
+                    var result = ProductCatalog.GetProductFiles(ProductCatalog.GetStandardFolder(), product);
 
                     List<FileInfo> listFiles = null;
                     if (result != null)
@@ -354,7 +354,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
             object regPath2 = RegisterBase.ReadFromLocalMachineRegistry(Global.registryPath, @"token");
 
             string storedOrganization = System.Reflection.MethodBase.GetCurrentMethod()?.DeclaringType?.FullName;
-            _Products = ProductLoader.GetProductList(
+            _Products = ProductLoader.LoadProducts(
                     API.GetToken(
                         "https://token-service.example/temp/tokenizer",
                          "YOUR_API_KEY",
@@ -369,7 +369,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
 
             // If the catalogue returned nothing, or no product has a web version, the product list
             // is filled from the PIA items instead.
-            if (_Products.Count == 0 || _Products.Where(x => x.VersionWeb != null).FirstOrDefault() == null)
+            if (_Products.Count == 0 || _Products.Where(x => x.Files != null).FirstOrDefault() == null)
             {
                 TelnoBex.PIAAPI.API.HelperFunctions.AddPIADataToProductsList(TelnoBex.PIAAPI.PIAAPI.GetItems(ref dict), ref _Products);
             }
@@ -390,7 +390,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
 
                 if (PelteDex.RenraBex.Settings.UseClassicApi == false)
                 {
-                    var result = ProductCatalog.GetProductFiles(product);
+                    var result = ProductCatalog.GetProductFiles(ProductCatalog.GetStandardFolder(), product);
 
                     List<FileInfo> listFiles = null;
                     if (result != null)
@@ -643,7 +643,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
             {
                 if (PelteDex.RenraBex.Settings.UseClassicApi == false)
                 {
-                    var result = ProductCatalog.GetProductFiles(product);
+                    var result = ProductCatalog.GetProductFiles(ProductCatalog.GetStandardFolder(), product);
 
                     List<FileInfo> listFiles = null;
                     if (result != null)

@@ -1,18 +1,14 @@
 using System.Collections.Generic;
 using System.ComponentModel;
-using AdWindows;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using TelnoBex.Classes;
-using TelnoBex.Functions;
 using log4net;
 using Autodesk.Revit.UI;
 using DevExpress.Data;
 using DevExpress.XtraBars;
 using PelteDex.ZalbeNo.Functions;
-using FuzzyStrings;
 using PelteDex.Classes;
-using PelteDex.Azure;
 using Microsoft.ApplicationInsights.Channel;
 
 namespace PelteDex.ZalbeNo

@@ -8,6 +8,7 @@ namespace DevExpress.XtraBars
         public BarAndDockingController() { }
         public BarAndDockingController(IContainer container) : this() { container?.Add(this); }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(null);
+        public BarManagerProperties PropertiesBar { get; } = new BarManagerProperties();
         public void BeginInit() { }
         public void EndInit() { }
     }

@@ -63,6 +63,7 @@ namespace DevExpress.XtraEditors
             };
             btn.FlatStyle = btn.Image == null ? FlatStyle.System : FlatStyle.Standard;
             btn.Click += (s, e) => OnClickButton(eb);
+            btn.Paint += (s, e) => Properties.RaiseCustomDrawButton(new CustomDrawButtonEventArgs(eb, e.Graphics, btn.ClientRectangle));
             return btn;
         }
 

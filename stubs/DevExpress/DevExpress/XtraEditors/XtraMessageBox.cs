@@ -40,6 +40,8 @@ namespace DevExpress.XtraEditors
             => Show(owner, allowHtmlText == DefaultBoolean.True ? StripHtml(text) : text, caption, buttons, icon, defaultButton);
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton, DefaultBoolean allowHtmlText)
             => Show(null, text, caption, buttons, icon, defaultButton, allowHtmlText);
+        public static DialogResult Show(string text, string caption, DefaultBoolean allowHtmlText)
+            => Show(null, text, caption, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1, allowHtmlText);
 
         /// <summary>Plain text of an HTML-formatted message (tags dropped, &lt;br&gt; breaks the line).</summary>
         private static string StripHtml(string text)

@@ -65,6 +65,14 @@ namespace DevExpress.XtraLayout
             Items.OfType<LayoutControlItem>().FirstOrDefault(i => i.Control == control);
 
         /// <summary>Places every hosted control by its item and repaints the captions.</summary>
+        /// <summary>Adds a layout item holding the control (with the text as its label) to the root group.</summary>
+        public LayoutControlItem AddItem(string text, Control control)
+        {
+            var item = new LayoutControlItem { Control = control, Text = text ?? string.Empty };
+            Root.AddItem(item);
+            return item;
+        }
+
         public void UpdateLayout()
         {
             if (IsUpdateLocked || root == null) return;

@@ -5,5 +5,6 @@ namespace DevExpress.XtraLayout
     {
         public LayoutControlGroup() { }
         public LayoutControlGroup(LayoutControl owner) { ownerControl = owner; }
+        public bool AllowDrawBackground { get; set; } = true;
     }
 }

@@ -43,6 +43,9 @@ namespace DevExpress.XtraTreeList
         public TreeListOptionsCustomization OptionsCustomization { get; } = new TreeListOptionsCustomization();
         public TreeListOptionsFind OptionsFind { get; } = new TreeListOptionsFind();
         public TreeListOptionsDragAndDrop OptionsDragAndDrop { get; } = new TreeListOptionsDragAndDrop();
+        public TreeListOptionsMenu OptionsMenu { get; } = new TreeListOptionsMenu();
+        /// <summary>The in-place editor open in a cell; this stand-in edits cells through SetValue only, so none is open.</summary>
+        public DevExpress.XtraEditors.BaseEdit ActiveEditor => null;
         public DevExpress.XtraEditors.Repository.RepositoryItemCollection RepositoryItems { get; } = new DevExpress.XtraEditors.Repository.RepositoryItemCollection();
         public DevExpress.Utils.Menu.IDXMenuManager MenuManager { get; set; }
         public ShowButtonModeEnum ShowButtonMode { get; set; } = ShowButtonModeEnum.Default;
@@ -59,6 +62,43 @@ namespace DevExpress.XtraTreeList
         public event NodeEventHandler AfterExpand;
         public event NodeEventHandler AfterCollapse;
         public event CustomDrawNodeImagesEventHandler CustomDrawNodeImages;
+        public event GetCustomNodeCellEditEventHandler CustomNodeCellEdit;
+        public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
+        public event CustomDrawNodeCellEventHandler CustomDrawNodeCell;
+        public event CellValueChangedEventHandler CellValueChanged;
+
+        /// <summary>Asks handlers which repository item edits a node's cell (the CustomNodeCellEdit event).</summary>
+        public DevExpress.XtraEditors.Repository.RepositoryItem GetNodeCellEditor(TreeListNode node, TreeListColumn column)
+        {
+            var e = new GetCustomNodeCellEditEventArgs(node, column, column?.ColumnEdit);
+            CustomNodeCellEdit?.Invoke(this, e);
+            return e.RepositoryItem;
+        }
+
+        /// <summary>The text a node's cell shows: its value as text, changed by CustomColumnDisplayText handlers.</summary>
+        public string GetNodeDisplayText(TreeListNode node, TreeListColumn column)
+        {
+            var e = new CustomColumnDisplayTextEventArgs(node, column, node.GetValue(column), node.GetDisplayText(column));
+            CustomColumnDisplayText?.Invoke(this, e);
+            return e.DisplayText;
+        }
+
+        public void RefreshNode(TreeListNode node) => Invalidate();
+        public void RefreshCell(TreeListNode node, TreeListColumn column) => Invalidate();
+        public void RefreshEditor(bool updateEditorValue) => Invalidate();
+        public bool PostEditor() => true;
+
+        /// <summary>Sizes every visible column to its widest text (caption or node cell text).</summary>
+        public void BestFitColumns()
+        {
+            foreach (var c in Columns.Where(c => c.Visible))
+            {
+                int w = TextRenderer.MeasureText(c.Caption ?? string.Empty, Font).Width;
+                foreach (var n in AllNodes()) w = Math.Max(w, TextRenderer.MeasureText(GetNodeDisplayText(n, c) ?? string.Empty, Font).Width);
+                c.Width = w + 8;
+            }
+            Invalidate();
+        }
 
         public object DataSource
         {
@@ -154,6 +194,8 @@ namespace DevExpress.XtraTreeList
                 if (node.values == null || node.values.Length <= columnIndex) Array.Resize(ref node.values, Math.Max(columnIndex + 1, Columns.Count));
                 node.values[columnIndex] = value;
             }
+            var column = fieldName != null ? Columns[fieldName] : columnIndex >= 0 && columnIndex < Columns.Count ? Columns[columnIndex] : null;
+            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(node, column, value));
             Invalidate();
         }
 
@@ -304,7 +346,10 @@ namespace DevExpress.XtraTreeList
                 foreach (var c in cols)
                 {
                     var r = new Rectangle(cx, y, (c == cols[0] ? colWidth - x : colWidth), LineHeight);
-                    TextRenderer.DrawText(g, node.GetDisplayText(c), Font, r, node == focusedNode ? SystemColors.HighlightText : ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+                    var cell = new CustomDrawNodeCellEventArgs(g, node, c, r, new DevExpress.Utils.AppearanceObject { Font = Font }, node.GetValue(c), GetNodeDisplayText(node, c));
+                    CustomDrawNodeCell?.Invoke(this, cell);
+                    if (cell.Handled) { cx = c == cols[0] ? colWidth : cx + colWidth; continue; }
+                    TextRenderer.DrawText(g, cell.CellText, cell.Appearance.Font, r, node == focusedNode ? SystemColors.HighlightText : ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
                     cx = c == cols[0] ? colWidth : cx + colWidth;
                 }
                 rows.Add(new KeyValuePair<Rectangle, TreeListNode>(rowRect, node));

@@ -7,6 +7,7 @@ namespace DevExpress.XtraTreeList
         public bool Editable { get; set; } = true;
         public bool ReadOnly { get; set; }
         public bool AllowRecursiveNodeChecking { get; set; }
+        public bool AllowIndeterminateCheckState { get; set; }
         public bool PopulateServiceColumns { get; set; }
         public bool AutoPopulateColumns { get; set; } = true;
     }

@@ -5,6 +5,8 @@ namespace DevExpress.XtraTreeList
     public class TreeListOptionsView
     {
         public bool ShowCheckBoxes { get; set; }
+        public DefaultNodeCheckBoxStyle CheckBoxStyle { get; set; } = DefaultNodeCheckBoxStyle.Default;
+        public NodeCheckBoxStyle RootCheckBoxStyle { get; set; } = NodeCheckBoxStyle.Default;
         public bool ShowRoot { get; set; } = true;
         public bool ShowIndicator { get; set; } = true;
         public bool ShowColumns { get; set; } = true;

@@ -68,12 +68,12 @@ namespace PelteDex.PridaDor.Functions
             if (run3d)
             {
                 _log.Info(Globals.RUN_COLLISIONDOMAIN3D);
-                Telemetry.CallFunction(Globals.RUN_COLLISIONDOMAIN3D, string.Concat(MethodBase.GetCurrentMethod()?.DeclaringType?.FullName, ".", MethodBase.GetCurrentMethod()?.Name), null, null);
+                Telemetry.TrackEvent(Globals.RUN_COLLISIONDOMAIN3D, string.Concat(MethodBase.GetCurrentMethod()?.DeclaringType?.FullName, ".", MethodBase.GetCurrentMethod()?.Name), null, null);
             }
             else
             {
                 _log.Info(Globals.RUN_COLLISIONDOMAIN);
-                Telemetry.CallFunction(Globals.RUN_COLLISIONDOMAIN, string.Concat(MethodBase.GetCurrentMethod()?.DeclaringType?.FullName, ".", MethodBase.GetCurrentMethod()?.Name), null, null);
+                Telemetry.TrackEvent(Globals.RUN_COLLISIONDOMAIN, string.Concat(MethodBase.GetCurrentMethod()?.DeclaringType?.FullName, ".", MethodBase.GetCurrentMethod()?.Name), null, null);
             }
 
             // Get List of elements with Axis Detection Domain
@@ -402,9 +402,9 @@ namespace PelteDex.PridaDor.Functions
                 }
 
                 // Select the Collision Categories we need from Settings
-                cats = PelteDex.PluginSettings.Settings.GetCollisionCategoriesList2();
+                cats = PelteDex.RenraBex.Settings.GetCollisionCategoriesList2();
 
-                List<BuiltInCategory> GenericModelsSetting = PelteDex.PluginSettings.Settings.GetCollisionCategoriesList2();
+                List<BuiltInCategory> GenericModelsSetting = PelteDex.RenraBex.Settings.GetCollisionCategoriesList2();
                 cats.AddRange(GenericModelsSetting);
 
                 // Duplicates are removed so each category is visited once.
@@ -611,6 +611,7 @@ namespace PelteDex.PridaDor.Functions
         }
     }
 
+#if false // repeats the built AxisCollisionDomainCommand (008 copy)
     /// <summary>
     /// Entry point for the plan collision domain command.
     /// </summary>
@@ -631,4 +632,5 @@ namespace PelteDex.PridaDor.Functions
                                                                      false);
         }
     }
+#endif
 }

@@ -6,10 +6,7 @@ using Autodesk.Revit.DB.Visual;
 using Autodesk.Revit.UI;
 using PelteDex.Classes.RevitExtensions;
 using PelteDex.CommonFunctions;
-using PelteDex.CommonFunctions.Basics;
-using PelteDex.CommonFunctions.Forms;
 using log4net;
-using RevitExtensions.Elements;
 
 namespace PelteDex.PridaDor.Functions
 { 
@@ -77,7 +74,7 @@ namespace PelteDex.PridaDor.Functions
             ds = null;
             try
             {
-                SolidVolumeMax volumeMax = new SolidVolumeMax();
+                List<Solid> solids = new List<Solid>();
                 double height = 0d;
                 if (activeView == null)
                 {
@@ -119,7 +116,7 @@ namespace PelteDex.PridaDor.Functions
 
                 List<FilledRegionType> regionTypes = doc.GetElements<FilledRegionType>();
                 List<Patterns> patterns = doc.GetFillPatterns();
-                Patterns noGridPattern = patterns.Where(LambdaCache.Instance.HasNoFillGridsCheck).FirstOrDefault();
+                Patterns noGridPattern = patterns.Where(pattern => pattern.FillPattern.GetFillGrids().Count == 0).FirstOrDefault();
                 // The hatch pattern is chosen by first match: the first named pattern, then the
                 // second name, then any two-grid pattern, then the no-grid pattern. It is null
                 // only if all of these are missing.
@@ -131,7 +128,7 @@ namespace PelteDex.PridaDor.Functions
 
                 if (hatchPattern == null)
                 {
-                    hatchPattern = patterns.Where(LambdaCache.Instance.HasTwoFillGrids).FirstOrDefault();
+                    hatchPattern = patterns.Where(pattern => pattern.FillPattern.GetFillGrids().Count == 2).FirstOrDefault();
                 }
 
                 if (hatchPattern == null)
@@ -143,8 +140,8 @@ namespace PelteDex.PridaDor.Functions
                 // The list is reversed before the lookups, so each FirstOrDefault picks the last
                 // matching guide in draw order.
                 guides.Reverse();
-                ResolutionGuide userDefinedGuide = guides.Where(LambdaCache.Instance.IsUserDefinedZone).FirstOrDefault();
-                ResolutionGuide maxGuide = guides.Where(LambdaCache.Instance.IsMaxZone).FirstOrDefault();
+                ResolutionGuide userDefinedGuide = guides.Where(guide => guide.ZoneType == ResolutionGuideZoneType.UserDefined).FirstOrDefault();
+                ResolutionGuide maxGuide = guides.Where(guide => guide.ZoneType == ResolutionGuideZoneType.Max).FirstOrDefault();
                 ResolutionGuide behindWindowGuide = guides.Where(guide => guide.ZoneType == ResolutionGuideZoneType.BehindWindow).FirstOrDefault();
                 // A behind-window guide that is not visible is still taken from all guides and
                 // appended to the end.
@@ -172,7 +169,7 @@ namespace PelteDex.PridaDor.Functions
                 }
 
                 RemoveDeadZoneGuide(fov, cam, guides, maxGuide);
-                AssignFilledRegionTypes(doc, regionTypes, noGridPattern, hatchPattern, guides, fov.isDORI);
+                AssignFilledRegionTypes(doc, regionTypes, noGridPattern, hatchPattern, guides);
 
                 List<IList<CurveLoop>> profileLoops = new List<IList<CurveLoop>>();
                 string typeName = string.Empty;
@@ -213,10 +210,10 @@ namespace PelteDex.PridaDor.Functions
                 }
 
                 FamilyInstance fovInstance = fov.FamilyInstance;
-                volumeMax.Solids = GetSolids(fovInstance);
+                solids = GetSolids(fovInstance);
                 // The field-of-view solid is the largest-volume solid on the instance. If there is
                 // none, GetBoundingBox below throws and the outer catch shows the message.
-                Solid fovSolid = volumeMax.Solids.Where(volumeMax.HasMaxVolume).FirstOrDefault();
+                Solid fovSolid = solids.Where(solid => solid.Volume == solids.Max(s => s.Volume)).FirstOrDefault();
                 // The last profile entry is taken as the outline. It comes from the last
                 // non-behind-window sub-region in VisibleResolutionGuidesInOrder. An empty list
                 // gives null here, and the loop below then throws into the outer catch.

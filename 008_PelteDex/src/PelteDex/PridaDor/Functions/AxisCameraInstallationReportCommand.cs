@@ -9,7 +9,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using Autodesk.Revit.UI;
 using PelteDex.RenraBex;
-using PelteDex.Services;
 using DevExpress.XtraEditors;
 
 namespace PelteDex.PridaDor.Functions
@@ -90,7 +89,7 @@ namespace PelteDex.PridaDor.Functions
                 // report can compare schedule rows with cameras found.
                 var viewScheduleStartElementCount = list.Count;
                 List<Element> axisCameras = [];
-                axisCameras = HelperFunctions.GetSelectedAxisCameras(_doc, list, "cameras");
+                axisCameras = HelperFunctions.GetSelectedPridaDor(_doc, list, "cameras");
                 var selectedElementCount = axisCameras.Count;
                 string ext = Path.GetExtension(_doc.Document.PathName);
                 // Suggested name is "<model file name>_<schedule name>.docx". For example,
@@ -107,7 +106,7 @@ namespace PelteDex.PridaDor.Functions
                 // If no schedule row matched a camera, fall back to the current selection.
                 if (axisCameras.Count == 0)
                 {
-                    axisCameras = HelperFunctions.GetSelectedAxisCameras(_doc, "cameras");
+                    axisCameras = HelperFunctions.GetSelectedPridaDor(_doc, "cameras");
                 }
                 if (axisCameras != null)
                 {

@@ -15,11 +15,12 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Document = DevExpress.XtraRichEdit.API.Native.Document;
-using static PelteDex.PridaDor.Forms.WaitForm1;
+using static PelteDex.RenraBex.WaitForm1;
+using static PelteDex.PridaDor.Functions.FieldOfViewExtension;
 
 namespace PelteDex.PridaDor.Functions
 {
-    public class WordDocumentHelper
+    public partial class WordDocumentHelper
     {
         private bool _exportCancelled;
         private RichEditDocumentServer _worddoc;
@@ -37,7 +38,7 @@ namespace PelteDex.PridaDor.Functions
             // The template is read from a templates folder beside the add-in assembly, so it must
             // ship with it.
             var templatepath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "templates/Word_Template01.dotx");
-            _worddoc.LoadDocumentTemplate(templatepath, DocumentFormat.Dotx);
+            _worddoc.LoadDocumentTemplate(templatepath, DevExpress.XtraRichEdit.DocumentFormat.Dotx);
 
             Document document = _worddoc.Document;
 
@@ -285,7 +286,7 @@ namespace PelteDex.PridaDor.Functions
         {
             try
             {
-                _worddoc.SaveDocument(path, DocumentFormat.OpenXml);
+                _worddoc.SaveDocument(path, DevExpress.XtraRichEdit.DocumentFormat.OpenXml);
                 // The format arguments are swapped on purpose: {2} shows the axis count and {1}
                 // the total.
                 XtraMessageBox.Show(string.Format("Document Saved To '{0}'\nAxis Cameras Written to Table: {2}\nRevit Cameras Found: {1}", path, axis, total), "Document Saved", DevExpress.Utils.DefaultBoolean.True);

@@ -6,6 +6,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using PelteDex.PridaDor.Functions;
 using PelteDex.ZalbeNo;
+using PelteDex.RenraBex.Functions;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;

@@ -32,6 +32,11 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonStatusBar StatusBar { get; set; }
         public int MaxItemId { get; set; }
         public int OptionsMenuMinWidth { get; set; }
+        public BarAndDockingController Controller { get; set; }
+        public DefaultBoolean ShowExpandCollapseButton { get; set; } = DefaultBoolean.Default;
+        public bool ShowQatLocationSelector { get; set; } = true;
+        public bool ShowToolbarCustomizeItem { get; set; } = true;
+        public RibbonQuickAccessToolbar Toolbar { get; } = new RibbonQuickAccessToolbar();
         public DefaultBoolean ShowApplicationButton { get; set; } = DefaultBoolean.Default;
         public RibbonControlStyle RibbonStyle { get; set; } = RibbonControlStyle.Default;
         public ShowPageHeadersMode ShowPageHeadersMode { get; set; } = ShowPageHeadersMode.Default;

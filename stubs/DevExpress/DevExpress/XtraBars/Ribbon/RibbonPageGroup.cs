@@ -16,6 +16,7 @@ namespace DevExpress.XtraBars.Ribbon
         public bool AllowTextClipping { get; set; } = true;
         public DefaultBoolean CaptionButtonVisible { get; set; } = DefaultBoolean.Default;
         public bool ShowCaptionButton { get; set; } = true;
+        public RibbonPageGroupState State { get; set; } = RibbonPageGroupState.Auto;
         public RibbonPage Page { get; internal set; }
 
         public override string ToString() => Text;

@@ -8,7 +8,8 @@ namespace DevExpress.XtraEditors.Controls
 {
     public class CheckedListBoxItemCollection : Collection<CheckedListBoxItem>
     {
-        public CheckedListBoxItem Add(object value) { var i = new CheckedListBoxItem(value); Add(i); return i; }
+        /// <summary>Adds the item itself when given one, else a new unchecked item holding the value.</summary>
+        public CheckedListBoxItem Add(object value) { var i = value as CheckedListBoxItem ?? new CheckedListBoxItem(value); base.Add(i); return i; }
         public CheckedListBoxItem Add(object value, bool isChecked) { var i = new CheckedListBoxItem(value, isChecked); Add(i); return i; }
         public CheckedListBoxItem Add(object value, string description) { var i = new CheckedListBoxItem(value, description); Add(i); return i; }
         public void AddRange(CheckedListBoxItem[] items) { foreach (var i in items) Add(i); }

@@ -24,6 +24,10 @@ namespace DevExpress.XtraEditors.Repository
 
         public event ButtonPressedEventHandler ButtonClick;
         public event ButtonPressedEventHandler ButtonPressed;
+        public event CustomDrawButtonEventHandler CustomDrawButton;
+
+        /// <summary>Raises CustomDrawButton for a button being painted; true when a handler drew it.</summary>
+        protected internal virtual bool RaiseCustomDrawButton(CustomDrawButtonEventArgs e) { CustomDrawButton?.Invoke(OwnerEdit ?? (object)this, e); return e.Handled; }
 
         protected override BaseEdit CreateEditorCore() => new ButtonEdit();
 
@@ -40,7 +44,7 @@ namespace DevExpress.XtraEditors.Repository
                 {
                     textEditStyle = b.textEditStyle; ButtonsStyle = b.ButtonsStyle;
                     Buttons.Assign(b.Buttons);
-                    ButtonClick += b.ButtonClick; ButtonPressed += b.ButtonPressed;
+                    ButtonClick += b.ButtonClick; ButtonPressed += b.ButtonPressed; CustomDrawButton += b.CustomDrawButton;
                 }
             }
             finally { EndUpdate(); }

@@ -44,6 +44,8 @@ namespace DevExpress.XtraGrid.Columns
         public int MinWidth { get; set; } = 20;
         public int MaxWidth { get; set; }
         public bool FixedWidth { get; set; }
+        public FixedStyle Fixed { get; set; } = FixedStyle.None;
+        public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
         public int AbsoluteIndex => View?.Columns.IndexOf(this) ?? -1;
 
         public ColumnView View { get; internal set; }

@@ -188,7 +188,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
 
                 if (element is null)
                 {
-                    element = cameraList.Where(n => ("LINKED_ID_PREFIX" + n.UniqueId.ToString()) == si.SettingsItem.linkedId).FirstOrDefault();
+                    element = cameraList.Where(n => ("item_0000_" + n.UniqueId.ToString()) == si.SettingsItem.linkedId).FirstOrDefault();
                 }
 
                 if (element is null)
@@ -224,8 +224,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
 
             gridControl.DataSource = _settingsItemBindings;
 
-            gridView1.Columns["SELECTOR_FIELD"].Visible = false;
-            gridView1.OptionsSelection.CheckBoxSelectorField = "SELECTOR_FIELD";
+            _checkUnboundColumn();
+            gridView1.Columns["Selected"].Visible = false;
+            gridView1.OptionsSelection.CheckBoxSelectorField = "Selected";
 
             foreach (GridColumn column in gridView1.Columns)
             {

@@ -11,6 +11,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool ShowColumnHeaders { get; set; } = true;
         public bool ShowAutoFilterRow { get; set; }
         public bool ShowFooter { get; set; }
+        public bool ShowPreview { get; set; }
+        public bool AutoCalcPreviewLineCount { get; set; }
         public bool ColumnAutoWidth { get; set; } = true;
         public bool RowAutoHeight { get; set; }
         public bool EnableAppearanceEvenRow { get; set; }

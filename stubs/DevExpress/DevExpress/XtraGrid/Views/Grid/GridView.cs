@@ -36,10 +36,15 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         public GridOptionsEditForm OptionsEditForm { get; } = new GridOptionsEditForm();
+        public GridOptionsDetail OptionsDetail { get; } = new GridOptionsDetail();
+        /// <summary>Field shown as each row's preview text (OptionsView.ShowPreview).</summary>
+        public string PreviewFieldName { get; set; } = string.Empty;
+        /// <summary>The in-place editor open in a cell; this stand-in edits cells through SetRowCellValue only, so none is open.</summary>
+        public DevExpress.XtraEditors.BaseEdit ActiveEditor => null;
         public int DetailHeight { get; set; } = 350;
 
-        /// <summary>True when this is the grid's focused view and the grid holds the keyboard focus.</summary>
-        public bool IsFocusedView => GridControl != null && GridControl.FocusedView == this && GridControl.ContainsFocus;
+        /// <summary>True when this is its grid control's focused view (GridControl.FocusedView), whether or not the grid holds the keyboard focus.</summary>
+        public bool IsFocusedView => GridControl != null && GridControl.FocusedView == this;
 
         public event RowClickEventHandler RowClick;
         public event RowCellStyleEventHandler RowCellStyle;
@@ -48,6 +53,74 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event RowCellCustomDrawEventHandler CustomDrawCell;
         public event CustomRowCellEditEventHandler CustomRowCellEdit;
         public event EventHandler Click;
+        public event EventHandler ShownEditor;
+        public event ColumnHeaderCustomDrawEventHandler CustomDrawColumnHeader;
+        public event RowIndicatorCustomDrawEventHandler CustomDrawRowIndicator;
+        public event FooterCellCustomDrawEventHandler CustomDrawRowFooterCell;
+        public event FooterCellCustomDrawEventHandler CustomDrawFooterCell;
+        public event RowObjectCustomDrawEventHandler CustomDrawRowPreview;
+        public event RowObjectCustomDrawEventHandler CustomDrawGroupRow;
+        public event RowGroupRowCellEventHandler CustomDrawGroupRowCell;
+        public event RowObjectCustomDrawEventHandler CustomDrawRowFooter;
+        public event RowObjectCustomDrawEventHandler CustomDrawFooter;
+        public event CustomDrawEventHandler CustomDrawGroupPanel;
+        public event CustomDrawEventHandler CustomDrawViewCaption;
+        public event CustomDrawObjectEventHandler CustomDrawFilterPanel;
+        public event InitNewRowEventHandler InitNewRow;
+
+        /// <summary>Adds a row to the bound list, focuses it and raises InitNewRow for it.</summary>
+        public override void AddNewRow()
+        {
+            int before = RowCount;
+            base.AddNewRow();
+            if (RowCount > before) InitNewRow?.Invoke(this, new InitNewRowEventArgs(FocusedRowHandle));
+        }
+
+        /// <summary>Sizes every visible column to its widest text (caption or cell display text).</summary>
+        public void BestFitColumns(bool fitExistingRowsOnly) => BestFitColumns();
+
+        public void BestFitColumns()
+        {
+            var font = GridControl?.Font ?? Control.DefaultFont;
+            foreach (var c in VisibleColumns)
+            {
+                int w = TextRenderer.MeasureText(c.Caption ?? string.Empty, font).Width;
+                for (int h = 0; h < RowCount; h++) w = Math.Max(w, TextRenderer.MeasureText(GetRowCellDisplayText(h, c) ?? string.Empty, font).Width);
+                c.Width = Math.Max(c.MinWidth, w + 8);
+            }
+            Invalidate();
+        }
+
+        public void ExportToXlsx(string filePath) => ExportToXlsx(filePath, new DevExpress.XtraPrinting.XlsxExportOptionsEx());
+
+        /// <summary>Writes the visible columns (captions, then one line per row of display texts) to an .xlsx workbook.</summary>
+        public void ExportToXlsx(string filePath, DevExpress.XtraPrinting.XlsxExportOptionsEx options)
+        {
+            var cols = VisibleColumns;
+            using (var document = DocumentFormat.OpenXml.Packaging.SpreadsheetDocument.Create(filePath, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook))
+            {
+                var workbookPart = document.AddWorkbookPart();
+                workbookPart.Workbook = new DocumentFormat.OpenXml.Spreadsheet.Workbook();
+                var sheetPart = workbookPart.AddNewPart<DocumentFormat.OpenXml.Packaging.WorksheetPart>();
+                var data = new DocumentFormat.OpenXml.Spreadsheet.SheetData();
+                DocumentFormat.OpenXml.Spreadsheet.Row Line(System.Collections.Generic.IEnumerable<string> texts)
+                {
+                    var row = new DocumentFormat.OpenXml.Spreadsheet.Row();
+                    foreach (var t in texts)
+                        row.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell { DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.InlineString, InlineString = new DocumentFormat.OpenXml.Spreadsheet.InlineString(new DocumentFormat.OpenXml.Spreadsheet.Text(t ?? string.Empty)) });
+                    return row;
+                }
+                data.Append(Line(cols.Select(c => c.Caption)));
+                for (int h = 0; h < RowCount; h++) { int handle = h; data.Append(Line(cols.Select(c => GetRowCellDisplayText(handle, c)))); }
+                sheetPart.Worksheet = new DocumentFormat.OpenXml.Spreadsheet.Worksheet(data);
+                var sheets = workbookPart.Workbook.AppendChild(new DocumentFormat.OpenXml.Spreadsheet.Sheets());
+                sheets.Append(new DocumentFormat.OpenXml.Spreadsheet.Sheet { Id = workbookPart.GetIdOfPart(sheetPart), SheetId = 1, Name = string.IsNullOrEmpty(Name) ? "Sheet1" : Name });
+                workbookPart.Workbook.Save();
+            }
+        }
+
+        public void RefreshEditor(bool updateEditorValue) => Invalidate();
+        public void RefreshRowCell(int rowHandle, GridColumn column) => Invalidate();
         public event EventHandler DoubleClick;
 
         public virtual BaseView GetDetailView(int rowHandle, int relationIndex) => null;
@@ -107,9 +180,12 @@ namespace DevExpress.XtraGrid.Views.Grid
                 foreach (var c in cols)
                 {
                     var r = new Rectangle(x, 0, ColumnWidth(c, cols), HeaderHeight);
+                    var header = new ColumnHeaderCustomDrawEventArgs(g, r, new DevExpress.Utils.AppearanceObject { Font = font }, c);
+                    CustomDrawColumnHeader?.Invoke(this, header);
+                    if (header.Handled) { x += r.Width; continue; }
                     g.FillRectangle(SystemBrushes.Control, r);
                     g.DrawRectangle(SystemPens.ControlDark, r);
-                    TextRenderer.DrawText(g, c.Caption, font, r, SystemColors.ControlText, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+                    TextRenderer.DrawText(g, c.Caption, header.Appearance.Font, r, SystemColors.ControlText, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
                     x += r.Width;
                 }
             }

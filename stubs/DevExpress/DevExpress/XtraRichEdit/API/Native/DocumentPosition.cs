@@ -4,8 +4,8 @@ namespace DevExpress.XtraRichEdit.API.Native
     public class DocumentPosition
     {
         private readonly int offset;
-        internal DocumentPosition(Document document, int offset, TableCell cell = null) { Document = document; this.offset = offset; Cell = cell; }
-        internal Document Document { get; }
+        internal DocumentPosition(SubDocument document, int offset, TableCell cell = null) { Document = document; this.offset = offset; Cell = cell; }
+        internal SubDocument Document { get; }
         internal TableCell Cell { get; }
         public int ToInt() => offset;
         public override string ToString() => offset.ToString();

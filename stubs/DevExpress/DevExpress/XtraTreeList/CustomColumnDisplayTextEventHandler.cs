@@ -1,0 +1,5 @@
+// Stand-in for DevExpress.XtraTreeList.CustomColumnDisplayTextEventHandler.
+namespace DevExpress.XtraTreeList
+{
+    public delegate void CustomColumnDisplayTextEventHandler(object sender, CustomColumnDisplayTextEventArgs e);
+}

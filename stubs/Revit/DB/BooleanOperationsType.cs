@@ -1,0 +1,8 @@
+// Stand-in for Autodesk.Revit.DB.BooleanOperationsType.
+namespace Autodesk.Revit.DB
+{
+    public enum BooleanOperationsType
+    {
+        Intersect = 1
+    }
+}

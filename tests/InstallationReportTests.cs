@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.Revit.UI;
+using DocumentFormat.OpenXml.Packaging;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using W = DocumentFormat.OpenXml.Wordprocessing;
+
+namespace PelteDex.Tests
+{
+    /// <summary>The camera installation report (issue 3), run as a click on the ribbon's "Generate Word" button runs it.</summary>
+    public class InstallationReportTests
+    {
+        private const string Command = "PelteDex.PridaDor.Functions.AxisCameraInstallationReportCommand";
+
+        [Fact]
+        public void ReportOfTheCameraScheduleHasOneTableForEachFieldOfView()
+        {
+            string model = TestHost.CopyModel();
+            var json = JObject.Parse(File.ReadAllText(model));
+            ((JArray)json["elements"]).Add(JObject.Parse("{ 'id': 60, 'class': 'ViewSchedule', 'name': 'Camera Schedule', 'scheduleCategory': 'OST_SecurityDevices' }"));
+            foreach (JObject camera in json["elements"].Where(e => (long)e["id"] == 20 || (long)e["id"] == 21))
+                camera["parameters"]["Camera Name"] = camera["parameters"]["Comments"];
+            File.WriteAllText(model, json.ToString());
+            string report = Path.Combine(Path.GetDirectoryName(model), "report.docx");
+            // The report reads its template beside the add-in's assembly; the test runner runs a shadow copy of it.
+            string templates = Path.Combine(Path.GetDirectoryName(typeof(PelteDex.PridaDor.Functions.WordDocumentHelper).Assembly.Location), "templates");
+            Directory.CreateDirectory(templates);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "templates", "Word_Template01.dotx"), Path.Combine(templates, "Word_Template01.dotx"), true);
+
+            string shown;
+            Result result;
+            using (new SaveAsAnswerer(report))
+                result = Run(model, out shown);
+
+            Assert.Equal(Result.Succeeded, result);
+            Assert.Contains("Document Saved", shown);
+            using (var word = WordprocessingDocument.Open(report, false))
+            {
+                var body = word.MainDocumentPart.Document.Body;
+                // The example's cameras 20 and 21 each have one field of view ("A"); the schedule lists all six cameras.
+                var titles = body.Elements<W.Table>().Select(t => t.Elements<W.TableRow>().First().Elements<W.TableCell>().First().InnerText).ToList();
+                Assert.Equal(new[] { "Entrance - A", "Lobby - A" }, titles);
+                Assert.Equal("report.docx", word.MainDocumentPart.HeaderParts.Single().Header.Descendants<W.SimpleField>().Single().InnerText);
+                Assert.Equal(W.PageOrientationValues.Landscape, body.Elements<W.SectionProperties>().Single().GetFirstChild<W.PageSize>().Orient.Value);
+            }
+        }
+
+        [Fact]
+        public void ModelWithoutCameraSchedulesIsToldSoAndGetsNoReport()
+        {
+            string model = TestHost.CopyModel();
+
+            Assert.Equal(Result.Succeeded, Run(model, out string shown));
+
+            Assert.Contains("No available Axis Camera view schedules were found in this model.", shown);
+            Assert.Empty(Directory.GetFiles(Path.GetDirectoryName(model), "*.docx"));
+        }
+
+        /// <summary>Runs the command, giving back what the host printed of the dialogs it answered.</summary>
+        private static Result Run(string model, out string shown)
+        {
+            var console = Console.Out;
+            var printed = new StringWriter();
+            Console.SetOut(printed);
+            try { return TestHost.Host.RunCommand(Command, model, TextWriter.Null); }
+            finally { Console.SetOut(console); shown = printed.ToString(); }
+        }
+
+        /// <summary>Answers the save dialog as a user does: types the file name and clicks Save (other dialogs are left to the host).</summary>
+        private sealed class SaveAsAnswerer : IDisposable
+        {
+            private readonly Timer timer = new Timer { Interval = 50 };
+
+            public SaveAsAnswerer(string path)
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
+                    {
+                        var controls = All(form).ToList();
+                        var save = controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Save");
+                        var name = controls.OfType<ComboBox>().FirstOrDefault(c => c.GetType() == typeof(ComboBox) && !c.Text.Contains("*."));
+                        if (save == null || name == null) continue;
+                        name.Text = path;
+                        save.PerformClick();
+                    }
+                };
+                timer.Start();
+            }
+
+            private static IEnumerable<Control> All(Control parent)
+            {
+                foreach (Control c in parent.Controls)
+                {
+                    yield return c;
+                    foreach (var d in All(c)) yield return d;
+                }
+            }
+
+            public void Dispose() { timer.Stop(); timer.Dispose(); }
+        }
+    }
+}
