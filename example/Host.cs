@@ -69,8 +69,9 @@ namespace PelteDexHost
                     PrintItem(output, sub, indent + "  ");
         }
 
-        /// <summary>Opens the model, creates the command class and calls Execute as the host does on a click; saves the model after a success.</summary>
-        public Result RunCommand(string className, string modelPath, TextWriter output)
+        /// <summary>Opens the model, creates the command class and calls Execute as the host does on a click; saves the model after a success.
+        /// A file dialog the command shows gets <paramref name="fileName"/> typed in and Open/Save clicked (without one it is closed).</summary>
+        public Result RunCommand(string className, string modelPath, TextWriter output, string fileName = null)
         {
             UIDocument uiDocument = UIApplication.OpenAndActivateDocument(modelPath);
             Type type = AddInAssembly.GetType(className, true);
@@ -78,7 +79,7 @@ namespace PelteDexHost
             string message = string.Empty;
             var elements = new ElementSet();
             Result result;
-            using (DialogAnswerer.Watch())
+            using (DialogAnswerer.Watch(fileName))
                 result = command.Execute(new ExternalCommandData(UIApplication), ref message, elements);
             output.WriteLine(className + ": " + result + (string.IsNullOrEmpty(message) ? "" : " (" + message + ")"));
             if (result == Result.Succeeded && uiDocument.Document.IsValidObject)
@@ -97,13 +98,23 @@ namespace PelteDexHost
         private readonly Timer timer = new Timer { Interval = 300 };
         private readonly HashSet<Form> seen = new HashSet<Form>();
 
-        private DialogAnswerer()
+        private DialogAnswerer(string fileName)
         {
             timer.Tick += delegate
             {
                 foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList())
                 {
                     if (!form.Visible || !form.Modal || seen.Add(form)) continue;
+                    var fileDialog = fileName == null || form.GetType().FullName != "System.Windows.Forms.CommonDialog+DialogForm" ? null
+                        : form.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form) as FileDialog;
+                    if (fileDialog != null)
+                    {
+                        // Mono's own file dialog: type the name and click Open/Save, as a user does.
+                        Console.WriteLine("[dialog] " + form.Text + " -> " + fileName);
+                        DialogPart<Control>(fileDialog, "fileNameComboBox").Text = fileName;
+                        DialogPart<Button>(fileDialog, "openSaveButton").PerformClick();
+                        continue;
+                    }
                     string text = form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
                         .Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(form))
                         .FirstOrDefault(s => !string.IsNullOrEmpty(s) && s != form.Text);
@@ -115,7 +126,10 @@ namespace PelteDexHost
             timer.Start();
         }
 
-        public static IDisposable Watch() => new DialogAnswerer();
+        public static IDisposable Watch(string fileName = null) => new DialogAnswerer(fileName);
+
+        private static T DialogPart<T>(FileDialog dialog, string name) =>
+            (T)typeof(FileDialog).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
 
         public void Dispose()
         {

@@ -2,6 +2,7 @@
 // runs that command on the model as a click on its button would, and saves the model.
 //   mono PelteDexHost.exe                                   (the ribbon)
 //   mono PelteDexHost.exe <command class> <model.json>      (the ribbon, then the command)
+//   mono PelteDexHost.exe <command class> <model.json> <file>  (the same; its file dialogs get <file>)
 using System;
 using System.IO;
 
@@ -16,7 +17,7 @@ namespace PelteDexHost
             Host host = Host.Start(manifest);
             host.PrintRibbon(Console.Out);
             if (args.Length >= 2)
-                return host.RunCommand(args[0], args[1], Console.Out) == Autodesk.Revit.UI.Result.Failed ? 1 : 0;
+                return host.RunCommand(args[0], args[1], Console.Out, args.Length >= 3 ? args[2] : null) == Autodesk.Revit.UI.Result.Failed ? 1 : 0;
             return 0;
         }
     }

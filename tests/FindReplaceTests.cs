@@ -54,6 +54,8 @@ namespace PelteDex.Tests
                 tabs.SelectedTabPage = tabs.TabPages.Single(p => p.Text == Container);
                 Call(form, "ReloadContent", null, null);
                 BindingList<LanvaBexFileItem> rows = Field<BindingList<LanvaBexItemCollection>>(form, "containerItems").Single(c => c.Container == Container).Files;
+                // The tab must hold the rows before the click: on an empty grid the buttons scan from InvalidRowHandle (~2^31 rows).
+                Assert.Contains(rows, r => r.BlobName == prefix + "-2.json");
 
                 Call(form, "OnFindClick", null, null);
                 var window = Field<frmAzureFindReplace>(form, "FindReplaceForm");

@@ -32,9 +32,7 @@ namespace PelteDex.Tests
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "templates", "Word_Template01.dotx"), Path.Combine(templates, "Word_Template01.dotx"), true);
 
             string shown;
-            Result result;
-            using (new SaveAsAnswerer(report))
-                result = Run(model, out shown);
+            Result result = Run(model, report, out shown);
 
             Assert.Equal(Result.Succeeded, result);
             Assert.Contains("Document Saved", shown);
@@ -54,54 +52,20 @@ namespace PelteDex.Tests
         {
             string model = TestHost.CopyModel();
 
-            Assert.Equal(Result.Succeeded, Run(model, out string shown));
+            Assert.Equal(Result.Succeeded, Run(model, null, out string shown));
 
             Assert.Contains("No available Axis Camera view schedules were found in this model.", shown);
             Assert.Empty(Directory.GetFiles(Path.GetDirectoryName(model), "*.docx"));
         }
 
         /// <summary>Runs the command, giving back what the host printed of the dialogs it answered.</summary>
-        private static Result Run(string model, out string shown)
+        private static Result Run(string model, string fileName, out string shown)
         {
             var console = Console.Out;
             var printed = new StringWriter();
             Console.SetOut(printed);
-            try { return TestHost.Host.RunCommand(Command, model, TextWriter.Null); }
+            try { return TestHost.Host.RunCommand(Command, model, TextWriter.Null, fileName); }
             finally { Console.SetOut(console); shown = printed.ToString(); }
-        }
-
-        /// <summary>Answers the save dialog as a user does: types the file name and clicks Save (other dialogs are left to the host).</summary>
-        private sealed class SaveAsAnswerer : IDisposable
-        {
-            private readonly Timer timer = new Timer { Interval = 50 };
-
-            public SaveAsAnswerer(string path)
-            {
-                timer.Tick += delegate
-                {
-                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
-                    {
-                        var controls = All(form).ToList();
-                        var save = controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Save");
-                        var name = controls.OfType<ComboBox>().FirstOrDefault(c => c.GetType() == typeof(ComboBox) && !c.Text.Contains("*."));
-                        if (save == null || name == null) continue;
-                        name.Text = path;
-                        save.PerformClick();
-                    }
-                };
-                timer.Start();
-            }
-
-            private static IEnumerable<Control> All(Control parent)
-            {
-                foreach (Control c in parent.Controls)
-                {
-                    yield return c;
-                    foreach (var d in All(c)) yield return d;
-                }
-            }
-
-            public void Dispose() { timer.Stop(); timer.Dispose(); }
         }
     }
 }

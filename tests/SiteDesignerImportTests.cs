@@ -99,44 +99,17 @@ namespace PelteDex.Tests
             string model = ModelWithTargetedDevices();
             TestHost.Host.RunCommand(Editor, model, TextWriter.Null);
             string asds = Path.Combine(Path.GetDirectoryName(model), "plan.asds"), plan = Path.ChangeExtension(asds, ".axisexplor");
-            using (new FileDialogUser(asds))
-                TestHost.Host.RunCommand("PelteDex.PridaDor.Functions.AllaZaCommand.AllaZaExportCommand", model, TextWriter.Null);
+            TestHost.Host.RunCommand("PelteDex.PridaDor.Functions.AllaZaCommand.AllaZaExportCommand", model, TextWriter.Null, asds);
             JObject json = JObject.Parse(File.ReadAllText(asds));
             ((JArray)json["settings"]["items"]["cameras"]).Add(new JObject { ["id"] = "sd-cam-9", ["linkedId"] = "sd-cam-9", ["name"] = "Gate (planned)", ["piaId"] = 1201, ["quantity"] = 1 });
             File.WriteAllText(plan, json.ToString());
 
             Exception stop;
-            using (new FileDialogUser(plan))
-                stop = Record.Exception(() => TestHost.Host.RunCommand("PelteDex.PridaDor.Functions.AllaZaCommand.AllaZaImportCommand", model, TextWriter.Null));
+            stop = Record.Exception(() => TestHost.Host.RunCommand("PelteDex.PridaDor.Functions.AllaZaCommand.AllaZaImportCommand", model, TextWriter.Null, plan));
 
             Assert.Contains("404", stop?.Message);
             Assert.Contains("CameraFamilyFactory.LoadAccessoryFamily", stop.StackTrace);
             Assert.DoesNotContain(TestHost.Host.UIApplication.ActiveUIDocument.GetSavedSiteDesignerSettings().Settings.items.All, i => i.linkedId == "sd-cam-9");
-        }
-
-        /// <summary>Types the path in the file dialog shown meanwhile (Mono's) and clicks its Open/Save button.</summary>
-        private sealed class FileDialogUser : IDisposable
-        {
-            private readonly Timer timer = new Timer { Interval = 50 };
-
-            public FileDialogUser(string path)
-            {
-                timer.Tick += delegate
-                {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal && f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm").ToList())
-                    {
-                        var dialog = Field<FileDialog>(box, "owner");
-                        ((Control)DialogPart(dialog, "fileNameComboBox")).Text = path;
-                        ((Button)DialogPart(dialog, "openSaveButton")).PerformClick();
-                    }
-                };
-                timer.Start();
-            }
-
-            private static object DialogPart(FileDialog dialog, string name) =>
-                typeof(FileDialog).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
-
-            public void Dispose() { timer.Stop(); timer.Dispose(); }
         }
 
         private static string ModelWithTargetedDevices()
