@@ -70,7 +70,10 @@ namespace PelteDex.Tests
             File.WriteAllText(model, json.ToString());
 
             using (var form = Open(model, out _))
+            {
                 Assert.Empty(Rows(form));
+                form.Close();
+            }
         }
     }
 }
