@@ -213,7 +213,7 @@ namespace PelteDex
         }
 
         // Copied from 002 frmProductSelector.8.cs.
-        protected static bool IsFileLocked(FileInfo file)
+        internal static bool IsFileLocked(FileInfo file)
         {
             // A missing file is reported as not locked.
             if (!file.Exists)

@@ -77,30 +77,8 @@ namespace PelteDex.ZalbeNo
             gridView.RowCellStyle -= ColorRowCells;
         }
 
-        /// <summary>
-        /// A missing file counts as not locked. Opening with FileShare.None fails whenever any
-        /// other handle is open.
-        /// </summary>
-        private static bool IsFileLocked(FileInfo file)
-        {
-            if (!file.Exists)
-                return false;
-            FileStream stream = null;
-            try
-            {
-                stream = file.Open(FileMode.Open, FileAccess.Read, FileShare.None);
-            }
-            catch (IOException)
-            {
-                return true;
-            }
-            finally
-            {
-                if (stream != null)
-                    stream.Close();
-            }
-            return false;
-        }
+        // The product selector's check: a missing file counts as not locked.
+        private static bool IsFileLocked(FileInfo file) => frmProductSelector.IsFileLocked(file);
 
         private bool IsZenneRiaElement(Element element)
         {

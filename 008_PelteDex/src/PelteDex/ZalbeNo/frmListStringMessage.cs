@@ -10,12 +10,10 @@ namespace PelteDex.ZalbeNo
     /// </summary>
     public class frmListStringMessage : XtraForm
     {
-        private readonly string heading;
         private readonly ListBox listBox = new ListBox { Dock = DockStyle.Fill };
 
         public frmListStringMessage(string heading, List<string> lines)
         {
-            this.heading = heading;
             Text = heading;
             Width = 600;
             Height = 400;
