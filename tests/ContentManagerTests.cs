@@ -114,27 +114,6 @@ namespace PelteDex.Tests
             }
         }
 
-        /// <summary>Clicks OK on the modal dialogs (the upload form) shown meanwhile.</summary>
-        private sealed class ModalAnswerer : IDisposable
-        {
-            private readonly Timer timer = new Timer { Interval = 100 };
-
-            public ModalAnswerer()
-            {
-                timer.Tick += delegate
-                {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
-                    {
-                        box.DialogResult = DialogResult.OK;
-                        box.Close();
-                    }
-                };
-                timer.Start();
-            }
-
-            public void Dispose() { timer.Stop(); timer.Dispose(); }
-        }
-
         [Fact]
         public void TheCommandOpensTheContentManager()
         {

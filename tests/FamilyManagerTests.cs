@@ -52,7 +52,7 @@ namespace PelteDex.Tests
             job.Save(jobFile);
 
             using (var form = new FamilyManagerForm(new ExternalCommandData(TestHost.Host.UIApplication)))
-            using (var answerer = new MessageAnswerer())
+            using (var answerer = new ModalAnswerer())
             {
                 Field<DevExpress.XtraEditors.XtraOpenFileDialog>(form, "actions").FileName = jobFile;
                 form.GetType().GetMethod("actions_FileOk", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, new System.ComponentModel.CancelEventArgs() });
@@ -135,29 +135,5 @@ namespace PelteDex.Tests
 
         private static T Field<T>(object form, string name) =>
             (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form);
-
-        /// <summary>Clicks OK on the message boxes shown meanwhile, keeping their text.</summary>
-        private sealed class MessageAnswerer : IDisposable
-        {
-            private readonly Timer timer = new Timer { Interval = 200 };
-            public readonly System.Collections.Generic.List<string> Texts = new System.Collections.Generic.List<string>();
-
-            public MessageAnswerer()
-            {
-                timer.Tick += delegate
-                {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
-                    {
-                        Texts.AddRange(box.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(string))
-                            .Select(f => (string)f.GetValue(box)).Where(t => !string.IsNullOrEmpty(t)));
-                        box.DialogResult = DialogResult.OK;
-                        box.Close();
-                    }
-                };
-                timer.Start();
-            }
-
-            public void Dispose() { timer.Stop(); timer.Dispose(); }
-        }
     }
 }

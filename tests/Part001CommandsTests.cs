@@ -50,7 +50,7 @@ namespace PelteDex.Tests
             string accepted = ModelWithSiteDesignerJson("{\"scenarios\":[1]}");
 
             TestHost.Host.RunCommand("PelteDex.PridaDor.Functions.AllaZaCommand.AllaZaClearDataCommand", declined, TextWriter.Null); // the host clicks OK, not Yes
-            using (new YesAnswerer())
+            using (new ModalAnswerer(DialogResult.Yes))
                 Assert.Equal(Result.Succeeded, TestHost.Host.RunCommand("PelteDex.PridaDor.Functions.AllaZaCommand.AllaZaClearDataCommand", accepted, TextWriter.Null));
 
             Assert.Equal("{\"scenarios\":[1]}", SiteDesignerJson(declined));
@@ -89,9 +89,9 @@ namespace PelteDex.Tests
                 Assert.Equal(40, Field<DevExpress.XtraEditors.ProgressBarControl>(form, "progressBarControl1").Position);
 
                 var cancel = Field<DevExpress.XtraEditors.SimpleButton>(form, "simpleButton1");
-                using (new NoAnswerer()) cancel.PerformClick();
+                using (new ModalAnswerer(DialogResult.No)) cancel.PerformClick();
                 Assert.False(reporter.IsCancelled);
-                using (new YesAnswerer()) cancel.PerformClick();
+                using (new ModalAnswerer(DialogResult.Yes)) cancel.PerformClick();
                 Assert.True(reporter.IsCancelled);
                 Assert.False(cancel.Enabled);
             }
@@ -151,7 +151,7 @@ namespace PelteDex.Tests
                 e => e.GetEntity(StorageSchema()).IsValid());
         }
 
-        private static string ModelWithDesignStandard()
+        internal static string ModelWithDesignStandard()
         {
             string model = TestHost.CopyModel();
             Document doc = new RevitApp().OpenDocumentFile(model);
@@ -216,34 +216,6 @@ namespace PelteDex.Tests
             Schema schema = StorageSchema();
             return new FilteredElementCollector(new RevitApp().OpenDocumentFile(model)).OfClass(typeof(DataStorage))
                 .Select(e => e.GetEntity(schema)).Where(e => e.IsValid()).Select(e => e.Get<string>(schema.GetField("jsonString"))).Single();
-        }
-
-        /// <summary>Clicks Yes on the message boxes shown meanwhile, before the host's answerer clicks OK.</summary>
-        private class YesAnswerer : IDisposable
-        {
-            private readonly Timer timer = new Timer { Interval = 50 };
-
-            public YesAnswerer() : this(DialogResult.Yes) { }
-
-            protected YesAnswerer(DialogResult answer)
-            {
-                timer.Tick += delegate
-                {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
-                    {
-                        box.DialogResult = answer;
-                        box.Close();
-                    }
-                };
-                timer.Start();
-            }
-
-            public void Dispose() { timer.Stop(); timer.Dispose(); }
-        }
-
-        private sealed class NoAnswerer : YesAnswerer
-        {
-            public NoAnswerer() : base(DialogResult.No) { }
         }
     }
 }

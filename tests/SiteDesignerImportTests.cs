@@ -114,25 +114,11 @@ namespace PelteDex.Tests
 
         private static string ModelWithTargetedDevices()
         {
-            string model = TestHost.CopyModel();
+            string model = Part001CommandsTests.ModelWithDesignStandard();
             Document doc = new RevitApp().OpenDocumentFile(model);
-            var guid = new Guid("687b7823-6ce8-47fd-9781-f6616db91066"); // the project settings' storage
-            Schema schema = Schema.Lookup(guid);
-            if (schema == null)
-            {
-                var sb = new SchemaBuilder(guid);
-                sb.SetSchemaName("AxisProjectSettings");
-                foreach (var name in new[] { "JsonPayload", "LastUpdated", "LastUpdatedBy" }) sb.AddSimpleField(name, typeof(string));
-                sb.AddSimpleField("Version", typeof(int));
-                sb.AddSimpleField("CorrelationId", typeof(Guid));
-                schema = sb.Finish();
-            }
-            using (var t = new Transaction(doc, "project settings"))
+            using (var t = new Transaction(doc, "product ids"))
             {
                 t.Start();
-                var entity = new Entity(schema);
-                entity.Set("JsonPayload", "{\"designStandard\":\"Metric\"}");
-                DataStorage.Create(doc).SetEntity(entity);
                 // Devices the site designer knows: their types carry a numeric product id.
                 foreach (var symbol in new FilteredElementCollector(doc).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>().Where(f => f.Name == "P3265-LVE" || f.Name == "Q1656-LE"))
                     symbol.LookupParameter("QUAVOTRA ID").Set(symbol.Name == "P3265-LVE" ? "1201" : "2501");

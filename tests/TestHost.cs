@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using PelteDexHost;
 using Xunit;
 
@@ -23,5 +27,30 @@ namespace PelteDex.Tests
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "model.json"), path);
             return path;
         }
+    }
+    /// <summary>Answers the modal dialogs shown meanwhile, before the host's own answerer clicks OK, keeping their titles and texts.</summary>
+    internal sealed class ModalAnswerer : IDisposable
+    {
+        private readonly Timer timer = new Timer { Interval = 50 };
+        public readonly List<string> Titles = new List<string>();
+        public readonly List<string> Texts = new List<string>();
+
+        public ModalAnswerer(DialogResult answer = DialogResult.OK)
+        {
+            timer.Tick += delegate
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
+                {
+                    Titles.Add(box.Text);
+                    Texts.AddRange(box.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(string))
+                        .Select(f => (string)f.GetValue(box)).Where(t => !string.IsNullOrEmpty(t)));
+                    box.DialogResult = answer;
+                    box.Close();
+                }
+            };
+            timer.Start();
+        }
+
+        public void Dispose() { timer.Stop(); timer.Dispose(); }
     }
 }

@@ -30,7 +30,7 @@ namespace PelteDex.Tests
             UploadCatalogue();
             try
             {
-                using (var answerer = new Answerer(DialogResult.OK))
+                using (var answerer = new ModalAnswerer())
                 using (var form = OpenForm(ModelWithB12Cameras()))
                 {
                     Call(form, "RefreshProductGrid", true);
@@ -56,7 +56,7 @@ namespace PelteDex.Tests
         [Fact]
         public void CancelOnTheOpeningMessageOpensNothing()
         {
-            using (new Answerer(DialogResult.Cancel))
+            using (new ModalAnswerer(DialogResult.Cancel))
                 Assert.Equal(Result.Cancelled, TestHost.Host.RunCommand("PelteDex.ZalbeNo.Functions.UpdateToolCommand", TestHost.CopyModel(), TextWriter.Null));
             Assert.Empty(Application.OpenForms.OfType<ZalbeNo.ZalbeNo>());
         }
@@ -112,29 +112,6 @@ namespace PelteDex.Tests
         private static string CatalogueFile([System.Runtime.CompilerServices.CallerFilePath] string thisFile = "")
         {
             return Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(thisFile)), "stubs", "CatalogueServer", "catalogue.json");
-        }
-
-        /// <summary>Answers the modal dialogs shown meanwhile (before the host's answerer clicks OK) and keeps their titles.</summary>
-        private sealed class Answerer : IDisposable
-        {
-            private readonly Timer timer = new Timer { Interval = 50 };
-            public readonly List<string> Titles = new List<string>();
-
-            public Answerer(DialogResult answer)
-            {
-                timer.Tick += delegate
-                {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
-                    {
-                        Titles.Add(box.Text);
-                        box.DialogResult = answer;
-                        box.Close();
-                    }
-                };
-                timer.Start();
-            }
-
-            public void Dispose() { timer.Stop(); timer.Dispose(); }
         }
     }
 }
