@@ -12,6 +12,7 @@ namespace PelteDex.PridaDor.Functions
 {
     public static partial class HelperFunctions
     {
+#if false // never called; the host stand-in has no detail curves
         public static DetailCurveArray CreateDetailCurveArray(Document doc, View planview,
             List<XYZ> points)
         {
@@ -51,6 +52,7 @@ namespace PelteDex.PridaDor.Functions
 
             return doc.Create.NewDetailCurveArray(planview, curveArray);
         }
+#endif
 
         public static FilledRegion CreateFilledRegion(Document doc, View planview, List<XYZ> points,
             FilledRegionType regionType)
@@ -72,7 +74,7 @@ namespace PelteDex.PridaDor.Functions
                 }
                 else
                 {
-                    Line curve = Line.CreateBound(last.PushDown(), point.PushDown());
+                    Line curve = Line.CreateBound(PushDown(last), PushDown(point));
                     curveLoop.Append(curve);
                     last = point;
                 }
@@ -80,7 +82,7 @@ namespace PelteDex.PridaDor.Functions
 
             // The loop is closed from the last point back to the first. An empty list throws at
             // First(), and a single point has no segment to close.
-            Line curve2 = Line.CreateBound(last.PushDown(), points.First().PushDown());
+            Line curve2 = Line.CreateBound(PushDown(last), PushDown(points.First()));
             curveLoop.Append(curve2);
             fiCurveloops.Add(curveLoop);
 
@@ -324,6 +326,7 @@ namespace PelteDex.PridaDor.Functions
             }
         }
 
+#if false // repeats the built GetSolids (002 HelperFunctions.2.cs)
         public static List<Solid> GetSolids(Element element)
         {
             List<Solid> list = new List<Solid>();
@@ -366,6 +369,7 @@ namespace PelteDex.PridaDor.Functions
 
             return list;
         }
+#endif
 
         private static void CreateResolutionGuideRegions(AxisCamera cam, Document doc, View planview, List<ResolutionGuide> resolutionGuides,
                                 out List<FilledRegion> regions)
@@ -451,9 +455,9 @@ namespace PelteDex.PridaDor.Functions
                         // User-defined and behind-window zones use the resolution-guide pattern.
                         // All other zones use solid fill.
                         if (pd.ZoneType == ResolutionGuideZoneType.UserDefined || pd.ZoneType == ResolutionGuideZoneType.BehindWindow)
-                            pd.FilledRegionType = adb(guidePattern, doc, regionTypes, pd.FilledRegionTypeName, pd.FilledRegionTypeColor, true);
+                            pd.FilledRegionType = adb(guidePattern, doc, regionTypes, pd.FilledRegionTypeNameDORI, pd.FilledRegionTypeColor, true);
                         else
-                            pd.FilledRegionType = adb(solidPattern, doc, regionTypes, pd.FilledRegionTypeName, pd.FilledRegionTypeColor, true);
+                            pd.FilledRegionType = adb(solidPattern, doc, regionTypes, pd.FilledRegionTypeNameDORI, pd.FilledRegionTypeColor, true);
                     }
                     catch (Exception ex)
                     {
@@ -468,6 +472,7 @@ namespace PelteDex.PridaDor.Functions
             }
         }
 
+#if false // repeat the built 010 HelperFunctions.2.cs methods (SetFarClip, SetGraphicStyle, CreateCropBox, SetActiveView)
         public static void SetFarClip(View3D view3D, double distance)
         {
             try
@@ -537,5 +542,6 @@ namespace PelteDex.PridaDor.Functions
                 uiDocument.ActiveView = view3D;
             }
         }
+#endif
     }
 }
