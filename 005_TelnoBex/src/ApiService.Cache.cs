@@ -1,7 +1,7 @@
 // ApiService (cache and network piece): the members ApiService.cs and API.cs call but no copy of ApiService in the repo holds
 // (Get_RedisProducts, Get_RedisConfig, GetPIAItemsFromCache, HasNetworkConnection, IsInternetConnected).
-// The three cache readers are the bodies of their plain-string copies in TelnoBex/Classes/Internal.cs
-// (GetProductsFromCacheInternal, GetConfigFromCacheInternal, GetPIAItemsFromCacheInternal), read through ApiService's own LazyConnection.
+// The three cache readers do what their plain-string copies in TelnoBex/Classes/Internal.cs do
+// (GetProductsFromCacheInternal, GetConfigFromCacheInternal, GetPIAItemsFromCacheInternal), through one reader on ApiService's own LazyConnection.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,36 +18,7 @@ internal sealed partial class ApiService
     /// </summary>
     internal static List<ProductNew> Get_RedisProducts(string cacheVersion, ref Dictionary<string, string> log)
     {
-        log.Clear();
-        try
-        {
-            IDatabase cache = LazyConnection.Value.GetDatabase();
-
-            string cacheString = "R" + cacheVersion + "_Products";
-            RedisValue cachedCsv = cache.StringGet(cacheString);
-            log.Add("Products", LazyConnection.Value?.Configuration?.Split(',')?.FirstOrDefault());
-            log.Add("Cache Name", cacheString);
-            log.Add("Cache Idle Time", cache.KeyIdleTime(cacheString)?.ToString());
-            log.Add("Cache Has Value", cachedCsv.HasValue.ToString());
-            log.Add("Debug", "false");
-            if (cachedCsv.HasValue)
-            {
-                try
-                {
-                    return ProductNew.FromJson(cachedCsv.ToString());
-                }
-                catch
-                {
-                    return null;
-                }
-            }
-            return null;
-        }
-        catch (Exception ex)
-        {
-            log.Add(Guid.NewGuid().ToString(), ex.Message);
-            return null;
-        }
+        return ReadCache("R" + cacheVersion + "_Products", "Products", ProductNew.FromJson, ref log);
     }
 
     /// <summary>
@@ -56,37 +27,7 @@ internal sealed partial class ApiService
     /// </summary>
     internal static Config Get_RedisConfig(string cacheVersion, ref Dictionary<string, string> log)
     {
-        string name = string.Empty;
-        log.Clear();
-        try
-        {
-            IDatabase cache = LazyConnection.Value.GetDatabase();
-
-            name = "R" + cacheVersion + "_Config";
-            RedisValue cachedCsv = cache.StringGet(name);
-            log.Add("Config", LazyConnection.Value?.Configuration?.Split(',')?.FirstOrDefault());
-            log.Add("Cache Name", name);
-            log.Add("Cache Idle Time", cache.KeyIdleTime(name)?.ToString());
-            log.Add("Cache Has Value", cachedCsv.HasValue.ToString());
-            log.Add("Debug", "false");
-            if (cachedCsv.HasValue)
-            {
-                try
-                {
-                    return Config.FromJson(cachedCsv.ToString());
-                }
-                catch
-                {
-                    return null;
-                }
-            }
-            return null;
-        }
-        catch (Exception ex)
-        {
-            log.Add(Guid.NewGuid().ToString(), ex.Message);
-            return null;
-        }
+        return ReadCache("R" + cacheVersion + "_Config", "Config", Config.FromJson, ref log);
     }
 
     /// <summary>
@@ -94,14 +35,21 @@ internal sealed partial class ApiService
     /// </summary>
     internal static List<ItemCompact> GetPIAItemsFromCache(string cacheString, ref Dictionary<string, string> log)
     {
-        string name = string.Empty;
+        return ReadCache("R2023_" + cacheString, $"{Guid.NewGuid()} - {cacheString}", ItemCompact.ItemsFromJson, ref log);
+    }
+
+    /// <summary>
+    /// Reads one JSON value from the Redis cache, logging the server, key, idle time and hit; a missing key, a body that
+    /// does not parse or a failed connection gives null.
+    /// </summary>
+    private static T ReadCache<T>(string name, string serverLogKey, Func<string, T> parse, ref Dictionary<string, string> log) where T : class
+    {
         log.Clear();
         try
         {
             IDatabase cache = LazyConnection.Value.GetDatabase();
-            name = "R2023_" + cacheString;
             RedisValue cachedCsv = cache.StringGet(name);
-            log.Add($"{Guid.NewGuid()} - {cacheString}", LazyConnection.Value?.Configuration?.Split(',')?.FirstOrDefault());
+            log.Add(serverLogKey, LazyConnection.Value?.Configuration?.Split(',')?.FirstOrDefault());
             log.Add("Cache Name", name);
             log.Add("Cache Idle Time", cache.KeyIdleTime(name)?.ToString());
             log.Add("Cache Has Value", cachedCsv.HasValue.ToString());
@@ -110,7 +58,7 @@ internal sealed partial class ApiService
             {
                 try
                 {
-                    return ItemCompact.ItemsFromJson(cachedCsv.ToString());
+                    return parse(cachedCsv.ToString());
                 }
                 catch
                 {
