@@ -41,6 +41,7 @@ namespace PelteDex
         public bool Discontinued { get; set; }
     }
 
+#if false // repeats the built GenericItem (002 GenericItem.cs)
     public class GenericItem
     {
         public string value;
@@ -49,4 +50,5 @@ namespace PelteDex
             return value;
         }
     }
+#endif
 }

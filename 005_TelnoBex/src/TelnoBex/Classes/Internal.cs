@@ -18,7 +18,7 @@ using System.Threading.Tasks;
 using System.Diagnostics;
 using System.ComponentModel;
 using System.Threading;
-using AzureBlobRestAPI.Classes;
+using AzureBlobRestAPI.DataTypes.Classes;
 using System.Diagnostics.CodeAnalysis;
 using StackExchange.Redis;
 using System.Web;

@@ -17,7 +17,7 @@ public static class ExportDataPanel
     {
         var ribbonPanel = application.CreateRibbonPanel("AxisRibbonTabName", "Export Data");
 
-        RibbonItem ribbonItem1 = ribbonPanel.AddItem(RibbonButtons2.CreateExportToWordButton(STR_ASSEMBLY_PATH));
+        RibbonItem ribbonItem1 = ribbonPanel.AddItem(global::RibbonButtons.CreateExportWordButton(STR_ASSEMBLY_PATH));
 
         // Added second, so it appears to the right of the Word export button.
         RibbonItem ribbonItem = ribbonPanel.AddItem(ProductButtonFactory.CreateButton(STR_ASSEMBLY_PATH));
