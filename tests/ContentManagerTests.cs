@@ -8,6 +8,8 @@ using System.Windows.Forms;
 using AzureBlobRestAPI;
 using AzureBlobRestAPI.DataTypes.Classes;
 using CalviRix.Forms;
+using DevExpress.XtraBars;
+using PelteDex.CalviRix.Forms.AzureContent;
 using Xunit;
 
 namespace PelteDex.Tests
@@ -15,19 +17,33 @@ namespace PelteDex.Tests
     /// <summary>
     /// The content manager (frmAzureContent, opened by AzureContentCommand) against Azurite: its tabs list
     /// the blobs of each content container, its Download and Upload buttons move the rows' files between
-    /// the local content folder and the blob container.
+    /// the local content folder and the blob container; its other bar items are clicked as a user does.
     /// </summary>
     public class ContentManagerTests : IClassFixture<AzuriteStandIn>, IDisposable
     {
         private const string Container = "content-2023";
         private readonly string blobName = "t" + Guid.NewGuid().ToString("N") + ".json";
+        private string Stem => Path.GetFileNameWithoutExtension(blobName);
+        private List<string> localBefore;
 
-        /// <summary>Removes the test's blob and its local copy (the settings' content folder is the user's).</summary>
+        /// <summary>Removes the test's blobs and the local files it made (the settings' content folders are the user's).</summary>
         public void Dispose()
         {
             HelperFunctions.DeleteBlob(Container, blobName);
             File.Delete(LocalPath());
+            if (localBefore == null) return;
+            HelperFunctions.DeleteBlob(Container, Stem + ".rfa");
+            HelperFunctions.DeleteBlob(Container, "_AxisTypeNames/" + Stem + ".txt");
+            HelperFunctions.DeleteBlob("Images", Stem + ".png");
+            HelperFunctions.DeleteBlob("AxisInstallers", Stem + ".msi");
+            foreach (string file in LocalFiles().Except(localBefore))
+                File.Delete(file);
         }
+
+        /// <summary>The files in the tab's local folder, the images folder and the installers folder.</summary>
+        private static List<string> LocalFiles() =>
+            new[] { Path.Combine(PelteDex.PluginSettings.Settings.LocalAzureContentFolder, Container), PelteDex.PluginSettings.Settings.LocalAzureImagesFolder, PelteDex.PluginSettings.Settings.LocalAzureInstallsFolder }
+                .Where(Directory.Exists).SelectMany(d => Directory.GetFiles(d, "*", SearchOption.AllDirectories)).ToList();
 
         /// <summary>The form as AzureContentCommand makes it, loaded (its Load handler), on the tab of Container.</summary>
         private static frmAzureContent OpenOnContainerTab()
@@ -46,23 +62,27 @@ namespace PelteDex.Tests
             form.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
 
         private static T Field<T>(object form, string name) =>
-            (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).GetValue(form);
 
-        /// <summary>The container's rows after a click on Refresh (ReloadContent), each with its local path.</summary>
+        /// <summary>Clicks the bar item of that designer name.</summary>
+        private static void Click(frmAzureContent form, string name) =>
+            Field<DevExpress.XtraBars.Ribbon.RibbonControl>(form, "ribbonControl").Items.Cast<BarItem>().Single(i => i.Name == name).PerformClick();
+
+        /// <summary>The container's rows after a click on Reload, each with its local path.</summary>
         private static BindingList<LanvaBexFileItem> Refresh(frmAzureContent form)
         {
-            Call(form, "ReloadContent", null, null);
+            Click(form, "barReloadContent");
             return Rows(form);
         }
 
         private string LocalPath() => Path.Combine(PelteDex.PluginSettings.Settings.LocalAzureContentFolder, Container, blobName);
 
-        private void UploadAside(string text)
+        private void UploadAside(string text, string container = Container, string name = null)
         {
-            var file = new FileInfo(Path.Combine(Path.GetTempPath(), "PelteDexTests", blobName));
+            var file = new FileInfo(Path.Combine(Path.GetTempPath(), "PelteDexTests", Path.GetFileName(name ?? blobName)));
             file.Directory.Create();
             File.WriteAllText(file.FullName, text);
-            HelperFunctions.UploadBlob(Container, blobName, file, new Dictionary<string, string>(), new BlobItem());
+            HelperFunctions.UploadBlob(container, name ?? blobName, file, new Dictionary<string, string>(), new BlobItem());
         }
 
         [Fact]
@@ -111,6 +131,58 @@ namespace PelteDex.Tests
 
                 BlobItem listed = HelperFunctions.ListAllBlobs(Container).Blobs.Single(b => b.Name == blobName);
                 Assert.Equal(HelperFunctions.CalculateMD5(LocalPath()), listed.Properties.ContentMD5);
+            }
+        }
+
+        [Fact]
+        public void TheDownloadItemsFetchTheTabsTheImagesAndTheInstallersBlobsAndToolTipsReadsTheFamilyTypes()
+        {
+            localBefore = LocalFiles();
+            UploadAside("family", Container, Stem + ".rfa");
+            UploadAside("Type,AXIS Version##OTHER##\nT1,1.0\nT2,1.0\n", Container, "_AxisTypeNames/" + Stem + ".txt");
+            UploadAside("image", "Images", Stem + ".png");
+            UploadAside("installer", "AxisInstallers", Stem + ".msi");
+            string image = Path.Combine(PelteDex.PluginSettings.Settings.LocalAzureImagesFolder, Stem + ".png");
+            string installer = Path.Combine(PelteDex.PluginSettings.Settings.LocalAzureInstallsFolder, Stem + ".msi");
+            using (var form = OpenOnContainerTab())
+            {
+                Click(form, "btnAzureBlobNewFolder");
+                Assert.True(Rows(form).Single(r => r.BlobName == Stem + ".rfa").LocalFile.Exists);
+                Assert.False(File.Exists(image));
+                Click(form, "btnAzureBlobHardReset");
+                Assert.True(File.Exists(image));
+                Assert.False(File.Exists(installer));
+                Click(form, "barAddAxisInstallerItem");
+                Assert.True(File.Exists(installer));
+                Click(form, "barToolTips");
+                LanvaBexFileItem family = Rows(form).Single(r => r.BlobName == Stem + ".rfa");
+                Assert.Equal(new[] { "T1", "T2" }, family.FamilyTypeNames);
+                Assert.Equal("1.0", family.TypeFileVersion);
+                // "Check for missing files" recomputes the status caption that Tool Tips ended with ": COMPLETE".
+                Click(form, "barCheckMissingFile");
+                Assert.EndsWith("families", Field<BarStaticItem>(form, "statusItem").Caption);
+            }
+        }
+
+        [Fact]
+        public void RefreshOpensTheSettingsDialogCacheImageDataAsksToConfirmAndBuildFromLocalCacheOpensReplace()
+        {
+            using (var form = OpenOnContainerTab())
+            using (var answerer = new ModalAnswerer(DialogResult.Cancel))
+            {
+                UploadAside("listed");
+                int files = Refresh(form).Count;
+
+                Click(form, "btnAzureBlobRefresh");
+                Click(form, "btnAddAxisImageMetaValues");
+                Click(form, "creExtractAndBuild");
+
+                // The settings dialog's title and the confirmation's text are hidden strings: the stand-in gives their numbers.
+                Assert.Contains("-1962627530", answerer.Titles);
+                Assert.Contains("-1962493873" + files + "-1962651270", answerer.Texts);
+                var window = Field<frmAzureFindReplace>(form, "FindReplaceForm");
+                Assert.Equal(0, Field<DevExpress.XtraTab.XtraTabControl>(window, "xtraTabControl1").SelectedTabPageIndex);
+                window.Close();
             }
         }
 

@@ -13,7 +13,7 @@ using Xunit;
 namespace PelteDex.Tests
 {
     /// <summary>
-    /// The content manager's find window (frmAzureFindReplace, opened by frmAzureContent's OnFindClick) on the
+    /// The content manager's find window (frmAzureFindReplace, opened by frmAzureContent's "Re-Build from GitHub" item, OnFindClick) on the
     /// shown container tab: its "Trova" button rewrites the first cell after the focused row that holds the text.
     /// </summary>
     public class FindReplaceTests : IClassFixture<AzuriteStandIn>, IDisposable
@@ -34,6 +34,9 @@ namespace PelteDex.Tests
         private static T Field<T>(object target, string name) =>
             (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Static).GetValue(target);
 
+        private static void Click(frmAzureContent form, string name) =>
+            Field<DevExpress.XtraBars.Ribbon.RibbonControl>(form, "ribbonControl").Items.Cast<DevExpress.XtraBars.BarItem>().Single(i => i.Name == name).PerformClick();
+
         private void Upload(string name, string familyName)
         {
             var file = new FileInfo(Path.Combine(Path.GetTempPath(), "PelteDexTests", name));
@@ -52,12 +55,12 @@ namespace PelteDex.Tests
                 Call(form, "LoadAzureBlobTabs", form, EventArgs.Empty);
                 var tabs = Field<DevExpress.XtraTab.XtraTabControl>(form, "tabControl");
                 tabs.SelectedTabPage = tabs.TabPages.Single(p => p.Text == Container);
-                Call(form, "ReloadContent", null, null);
+                Click(form, "barReloadContent");
                 BindingList<LanvaBexFileItem> rows = Field<BindingList<LanvaBexItemCollection>>(form, "containerItems").Single(c => c.Container == Container).Files;
                 // The tab must hold the rows before the click: on an empty grid the buttons scan from InvalidRowHandle (~2^31 rows).
                 Assert.Contains(rows, r => r.BlobName == prefix + "-2.json");
 
-                Call(form, "OnFindClick", null, null);
+                Click(form, "creUpdateFromGitHub");
                 var window = Field<frmAzureFindReplace>(form, "FindReplaceForm");
                 Field<DevExpress.XtraEditors.TextEdit>(window, "TextToFind").Text = find;
                 Field<DevExpress.XtraEditors.TextEdit>(window, "TextToReplace").Text = replace;

@@ -193,7 +193,7 @@ namespace CalviRix.Forms
             this.ButtonOpen.Id = 1;
             this.ButtonOpen.Name = "btnAzureBlobRefresh";
             this.ButtonOpen.RibbonStyle = ((DevExpress.XtraBars.Ribbon.RibbonItemStyles)(DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large));
-            this.ButtonOpen.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.ReloadContent);
+            this.ButtonOpen.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OpenSettings);
             // 
             // ButtonDownload
             // 
@@ -201,7 +201,7 @@ namespace CalviRix.Forms
             this.ButtonDownload.Id = 2;
             this.ButtonDownload.Name = "btnAzureBlobNewFolder";
             this.ButtonDownload.RibbonStyle = ((DevExpress.XtraBars.Ribbon.RibbonItemStyles)(DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large));
-            this.ButtonDownload.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnBlankItemClick);
+            this.ButtonDownload.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.DownloadContentFiles);
             // 
             // btnAzureBlobHardReset
             // 
@@ -209,7 +209,7 @@ namespace CalviRix.Forms
             this.btnAzureBlobHardReset.Id = 3;
             this.btnAzureBlobHardReset.Name = "btnAzureBlobHardReset";
             this.btnAzureBlobHardReset.RibbonStyle = ((DevExpress.XtraBars.Ribbon.RibbonItemStyles)(DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large));
-            this.btnAzureBlobHardReset.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnBlankItemClick);
+            this.btnAzureBlobHardReset.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.DownloadImageFiles);
             // 
             // statusItem
             // 
@@ -326,7 +326,7 @@ namespace CalviRix.Forms
             this.barExtraItem.Caption = "More";
             this.barExtraItem.Id = 14;
             this.barExtraItem.Name = "barExtraItem";
-            this.barExtraItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnBlankItemClick);
+            this.barExtraItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.RefreshGrids);
             // 
             // showChangedItem
             // 
@@ -372,14 +372,14 @@ namespace CalviRix.Forms
             this.ButtonSettings.Id = 27;
             this.ButtonSettings.Name = "barAddAxisInstallerItem";
             this.ButtonSettings.RibbonStyle = ((DevExpress.XtraBars.Ribbon.RibbonItemStyles)(DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large));
-            this.ButtonSettings.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnBlankItemClick);
+            this.ButtonSettings.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.DownloadInstallerFiles);
             // 
             // ButtonInstall
             // 
             this.ButtonInstall.Caption = "File Existence Only";
             this.ButtonInstall.Id = 28;
             this.ButtonInstall.Name = "barCheckFileExistenceOnly";
-            this.ButtonInstall.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnBlankItemClick);
+            this.ButtonInstall.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnDownloadClick);
             // 
             // barIconUpdate
             // 
@@ -398,7 +398,7 @@ namespace CalviRix.Forms
             toolTipItem10.Text = "Show or hide tool tips.";
             superToolTip8.Items.Add(toolTipItem10);
             this.barToolTips.SuperTip = superToolTip8;
-            this.barToolTips.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnBlankItemClick);
+            this.barToolTips.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.RefreshFamilyTypes);
             // 
             // useFileVersion
             // 
@@ -469,7 +469,7 @@ namespace CalviRix.Forms
             superToolTip10.Items.Add(toolTipTitleItem9);
             superToolTip10.Items.Add(toolTipItem9);
             this.barCheckMissingFile.SuperTip = superToolTip10;
-            this.barCheckMissingFile.CheckedChanged += new DevExpress.XtraBars.ItemClickEventHandler(this.OnBlankItemClick);
+            this.barCheckMissingFile.CheckedChanged += new DevExpress.XtraBars.ItemClickEventHandler(this.OnRefreshClick);
             // 
             // ButtonHelp
             // 
@@ -477,7 +477,7 @@ namespace CalviRix.Forms
             this.ButtonHelp.Id = 35;
             this.ButtonHelp.Name = "creUpdateFromGitHub";
             this.ButtonHelp.RibbonStyle = ((DevExpress.XtraBars.Ribbon.RibbonItemStyles)(DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large));
-            this.ButtonHelp.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnBlankItemClick);
+            this.ButtonHelp.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnFindClick);
             // 
             // creExtractAndBuild
             // 
@@ -485,7 +485,7 @@ namespace CalviRix.Forms
             this.creExtractAndBuild.Id = 36;
             this.creExtractAndBuild.Name = "creExtractAndBuild";
             this.creExtractAndBuild.RibbonStyle = ((DevExpress.XtraBars.Ribbon.RibbonItemStyles)(DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large));
-            this.creExtractAndBuild.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnBlankItemClick);
+            this.creExtractAndBuild.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnReplaceClick);
             // 
             // ribbonPage
             // 
@@ -854,7 +854,7 @@ namespace CalviRix.Forms
             this.btnAddAxisImageMetaValues.Id = 37;
             this.btnAddAxisImageMetaValues.Name = "btnAddAxisImageMetaValues";
             this.btnAddAxisImageMetaValues.RibbonStyle = ((DevExpress.XtraBars.Ribbon.RibbonItemStyles)(DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large));
-            this.btnAddAxisImageMetaValues.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnBlankItemClick);
+            this.btnAddAxisImageMetaValues.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.btnDownalAll_ItemClick);
             // 
             // frmAzureContent
             // 
