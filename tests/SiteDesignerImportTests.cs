@@ -73,7 +73,7 @@ namespace PelteDex.Tests
                             Field<TextEdit>(box, "uiGuid").Text = site;
                             Field<SimpleButton>(box, "btnOK").PerformClick();
                         }
-                        else { box.DialogResult = DialogResult.OK; box.Close(); } // messages (no catalogue list in the blob store here)
+                        else { box.DialogResult = DialogResult.OK; box.Close(); } // messages
                     }
                 };
                 timer.Start();
@@ -91,10 +91,9 @@ namespace PelteDex.Tests
 
         /// <summary>The Import Plan button on a plan the SD Export button wrote (.asds: the model's stored settings; the same
         /// JSON the import reads, named .axisexplor as its dialog asks) with one camera planned in the site designer: the import
-        /// stops at the accessory family, which it always downloads from the blob store under names the program hides
-        /// (hidden strings); that blob is absent, so the import rolls back and stores nothing of the plan.</summary>
+        /// downloads the accessory family from the blob store and stores the plan in the model.</summary>
         [Fact]
-        public void TheImportPlanButtonOnAnExportedPlanStopsAtTheAccessoryFamilyDownload()
+        public void TheImportPlanButtonStoresAnExportedPlan()
         {
             string model = ModelWithTargetedDevices();
             TestHost.Host.RunCommand(Editor, model, TextWriter.Null);
@@ -104,12 +103,24 @@ namespace PelteDex.Tests
             ((JArray)json["settings"]["items"]["cameras"]).Add(new JObject { ["id"] = "sd-cam-9", ["linkedId"] = "sd-cam-9", ["name"] = "Gate (planned)", ["piaId"] = 1201, ["quantity"] = 1 });
             File.WriteAllText(plan, json.ToString());
 
-            Exception stop;
-            stop = Record.Exception(() => TestHost.Host.RunCommand("PelteDex.PridaDor.Functions.AllaZaCommand.AllaZaImportCommand", model, TextWriter.Null, plan));
+            Assert.Equal(Result.Succeeded, TestHost.Host.RunCommand("PelteDex.PridaDor.Functions.AllaZaCommand.AllaZaImportCommand", model, TextWriter.Null, plan));
+            Assert.Contains(TestHost.Host.UIApplication.ActiveUIDocument.GetSavedSiteDesignerSettings().Settings.items.All, i => i.linkedId == "sd-cam-9");
+        }
 
-            Assert.Contains("404", stop?.Message);
-            Assert.Contains("CameraFamilyFactory.LoadAccessoryFamily", stop.StackTrace);
-            Assert.DoesNotContain(TestHost.Host.UIApplication.ActiveUIDocument.GetSavedSiteDesignerSettings().Settings.items.All, i => i.linkedId == "sd-cam-9");
+        /// <summary>The editor's window, made as its command makes it, lists on opening the products of the blob store's
+        /// product list: those with a family file (_products) and all (_allProducts).</summary>
+        [Fact]
+        public void TheEditorsProductListsHoldTheProductsOfTheStore()
+        {
+            string model = ModelWithTargetedDevices();
+            TestHost.Host.RunCommand(Editor, model, TextWriter.Null);
+            UIDocument uidoc = TestHost.Host.UIApplication.ActiveUIDocument;
+            using (var editor = new SiteDesignerSettingsForm(uidoc, uidoc.GetSiteDesignerSettings()))
+            {
+                editor.Show(); // its Load reads the lists
+                Assert.Equal(new long[] { 1201, 1202, 2501 }, SiteDesignerSettingsForm._products.Select(p => p.Id).OrderBy(i => i));
+                Assert.Equal(new long[] { 1201, 1202, 2501 }, SiteDesignerSettingsForm._allProducts.Select(p => p.Id).OrderBy(i => i));
+            }
         }
 
         private static string ModelWithTargetedDevices()

@@ -4,8 +4,9 @@
 # account devstoreaccount1. Installs it first (npm ci) when node_modules is missing. Started only if
 # the port is free; data and log go to $RUN_DIR (default /tmp/azurite-stand-in), the pid to
 # $RUN_DIR/azurite.pid. Stop it with stop.sh. Then (also when it was already running) init.js creates the
-# container peltedex (empty). The add-in reaches it through its settings BlobContainerURL and
-# BlobSasToken (PelteDex.Properties.Settings; the token is sas.js's output).
+# container peltedex and puts in it the files of blobs/ (each under its path there). The add-in reaches
+# it through its settings BlobContainerURL and BlobSasToken (PelteDex.Properties.Settings; the token is
+# sas.js's output).
 set -euo pipefail
 here="$(cd "$(dirname "$0")" && pwd)"
 RUN_DIR="${RUN_DIR:-/tmp/azurite-stand-in}"
