@@ -325,9 +325,8 @@ namespace CalviRix.Forms
         }
         private void FilterHiddenRows(object a, RowFilterEventArgs b)
         {
-            // This relies on the grid having a "File" column that holds a FileInfo for each row.
             var i = a as ColumnView;
-            FileInfo e = i.GetListSourceRowCellValue(b.ListSourceRow, "File") as FileInfo;
+            FileInfo e = i.GetListSourceRowCellValue(b.ListSourceRow, "LocalFile") as FileInfo;
             // Rows are visible by default. Handled is set only when hiding, so in every other case
             // the grid's own filtering decides.
             b.Visible = true;
