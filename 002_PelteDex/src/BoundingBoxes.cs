@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using PelteDex.PridaDor.Functions;
-using PelteDex.PridaDor.Models;
 using System.Linq;
 
 /// <summary>

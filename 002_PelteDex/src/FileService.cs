@@ -256,6 +256,11 @@ internal sealed class FileService : IFileService
         return toReturn;
     }
 
+    public T LoadFromJson<T>(string filePath)
+    {
+        return ReadJsonFile<T>(filePath);
+    }
+
     /// <summary>
     /// Writes text to a file through a temporary file
     /// </summary>

@@ -23,7 +23,7 @@ internal sealed class OfflineModeService : IOfflineModeService
     /// Exceptions are caught here: the caller gets the given list, or an empty one, with an error
     /// message.
     /// </summary>
-    public (BindingList<ProductNew> Products, string Dbh) SwitchOfflineMode(bool isOfflineMode, BindingList<ProductNew>? products, BindingList<ProductNew> localProducts)
+    public (BindingList<ProductNew> products, string rootDir) SwitchOfflineMode(bool isOfflineMode, BindingList<ProductNew>? products, BindingList<ProductNew> localProducts)
     {
         try
         {

@@ -38,6 +38,7 @@ namespace Autodesk.Revit.DB
         public FilteredElementCollector OfCategoryId(ElementId categoryId) { return WherePasses(new ElementCategoryFilter(categoryId)); }
         public FilteredElementCollector WhereElementIsElementType() { return WherePasses(new ElementIsElementTypeFilter(false)); }
         public FilteredElementCollector WhereElementIsNotElementType() { return WherePasses(new ElementIsElementTypeFilter(true)); }
+        public FilteredElementCollector WhereElementIsViewIndependent() { return WherePasses(new PredicateFilter(e => e.OwnerViewId == ElementId.InvalidElementId)); }
 
         public FilteredElementCollector Excluding(ICollection<ElementId> idsToExclude)
         {
@@ -64,6 +65,7 @@ namespace Autodesk.Revit.DB
         public Element FirstElement() { return Matching().FirstOrDefault(); }
         public ElementId FirstElementId() { return Matching().FirstOrDefault()?.Id ?? ElementId.InvalidElementId; }
         public int GetElementCount() { return Matching().Count(); }
+        public FilteredElementIterator GetElementIterator() { return new FilteredElementIterator(Matching().ToList()); }
 
         public IEnumerator<Element> GetEnumerator() { return Matching().ToList().GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }

@@ -10,6 +10,9 @@ namespace Autodesk.Revit.DB
 
         public string TypeId { get; set; }
         public bool Empty() { return TypeId.Length == 0; }
+        /// <summary>Same identifier, whatever the version ("...-1.0.0").</summary>
+        public bool NameEquals(ForgeTypeId other) { return !ReferenceEquals(other, null) && Unversioned(TypeId) == Unversioned(other.TypeId); }
+        private static string Unversioned(string id) { int i = id.LastIndexOf('-'); return i > id.IndexOf(':') && i > 0 ? id.Substring(0, i) : id; }
 
         public bool Equals(ForgeTypeId other) { return !ReferenceEquals(other, null) && other.TypeId == TypeId; }
         public override bool Equals(object obj) { return Equals(obj as ForgeTypeId); }

@@ -89,6 +89,7 @@ namespace Autodesk.Revit.DB
                         if (Enum.TryParse((string)item["viewType"], out vt)) view.ViewType = vt;
                         view.IsTemplate = (bool?)item["isTemplate"] ?? false;
                         if (item["scale"] != null) view.Scale = (int)item["scale"];
+                        if (item["primaryViewId"] != null) view.primaryViewId = new ElementId((long)item["primaryViewId"]);
                         foreach (var id in (item["hidden"] as JArray ?? new JArray())) view.hiddenIds.Add(new ElementId((long)id));
                         if (view.Category == null) view.Category = new Category(BuiltInCategory.OST_Views);
                         break;
@@ -275,6 +276,7 @@ namespace Autodesk.Revit.DB
             { "Mark", BuiltInParameter.ALL_MODEL_MARK },
             { "Model", BuiltInParameter.ALL_MODEL_MODEL },
             { "Building Story", BuiltInParameter.LEVEL_IS_BUILDING_STORY },
+            { "Function", BuiltInParameter.FUNCTION_PARAM },
         };
 
         private static void ReadEntities(Element e, JObject entities)
@@ -327,6 +329,7 @@ namespace Autodesk.Revit.DB
                     item["viewType"] = view.ViewType.ToString();
                     if (view.IsTemplate) item["isTemplate"] = true;
                     item["scale"] = view.Scale;
+                    if (view.primaryViewId != ElementId.InvalidElementId) item["primaryViewId"] = view.primaryViewId.Value;
                     if (view.hiddenIds.Count > 0) item["hidden"] = new JArray(view.hiddenIds.Select(id => (object)id.Value).ToArray());
                 }
                 if (e.LevelId != ElementId.InvalidElementId) item["levelId"] = e.LevelId.Value;

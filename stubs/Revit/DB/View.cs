@@ -55,6 +55,16 @@ namespace Autodesk.Revit.DB
 
         public bool IsHidden(ElementId id) { return hiddenIds.Contains(id); }
 
+        // A dependent view names its primary view (model file "primaryViewId").
+        internal ElementId primaryViewId = ElementId.InvalidElementId;
+        public ElementId GetPrimaryViewId() { return primaryViewId; }
+        public ICollection<ElementId> GetDependentViewIds()
+        {
+            var ids = new List<ElementId>();
+            if (Document != null) foreach (var e in Document.AllElements) if (e is View v && v.primaryViewId == Id) ids.Add(v.Id);
+            return ids;
+        }
+
         private readonly Dictionary<WorksetId, WorksetVisibility> worksetVisibility = new Dictionary<WorksetId, WorksetVisibility>();
 
         public WorksetVisibility GetWorksetVisibility(WorksetId worksetId)

@@ -1,5 +1,5 @@
 // Stand-in for Autodesk.Revit.DB.Wall: a wall along a line, with a width and a height.
-// Model file: "class": "Wall", "start": [x,y,z], "end": [x,y,z], "width": w, "height": h, "curtain": true|false.
+// Model file: "class": "Wall", "start": [x,y,z], "end": [x,y,z], "width": w, "height": h, "curtain": true|false, "typeId": its WallType.
 using System;
 using Newtonsoft.Json.Linq;
 
@@ -12,6 +12,7 @@ namespace Autodesk.Revit.DB
         public double Width { get; internal set; }
         internal double Height { get; set; }
         public CurtainGrid CurtainGrid { get; internal set; }
+        public WallType WallType { get { return Document?.GetElement(TypeId) as WallType; } }
 
         public override BoundingBoxXYZ get_BoundingBox(View view)
         {
@@ -33,6 +34,7 @@ namespace Autodesk.Revit.DB
             Width = (double?)item["width"] ?? 0.5;
             Height = (double?)item["height"] ?? 10.0;
             if ((bool?)item["curtain"] ?? false) CurtainGrid = new CurtainGrid();
+            if (item["typeId"] != null) TypeId = new ElementId((long)item["typeId"]);
         }
 
         internal override void WriteExtra(JObject item)
@@ -47,6 +49,7 @@ namespace Autodesk.Revit.DB
             item["width"] = Width;
             item["height"] = Height;
             if (CurtainGrid != null) item["curtain"] = true;
+            if (TypeId != ElementId.InvalidElementId) item["typeId"] = TypeId.Value;
         }
     }
 }

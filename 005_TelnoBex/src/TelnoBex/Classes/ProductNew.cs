@@ -100,6 +100,12 @@ namespace TelnoBex.Classes
         [JsonIgnore, XmlIgnore]
         public Config Config { get; set; }
 
+        /// <summary>
+        /// Path of the picture the product browser shows, set by the loaders.
+        /// </summary>
+        [JsonIgnore, XmlIgnore]
+        public string ImageToShow { get; set; }
+
         private string _localFolderBase;
 
         /// <summary>

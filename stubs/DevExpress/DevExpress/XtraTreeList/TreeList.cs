@@ -66,6 +66,17 @@ namespace DevExpress.XtraTreeList
         public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
         public event CustomDrawNodeCellEventHandler CustomDrawNodeCell;
         public event CellValueChangedEventHandler CellValueChanged;
+        public event CustomColumnSortEventHandler CustomColumnSort;
+        public event CustomColumnDataEventHandler CustomUnboundColumnData;
+
+        public DevExpress.XtraTreeList.Nodes.Operations.TreeListNodesIterator NodesIterator => new DevExpress.XtraTreeList.Nodes.Operations.TreeListNodesIterator(this);
+        public void ClearNodes() { Nodes.Clear(); SetFocusedNode(null); Invalidate(); }
+        public void SetNodeCheckState(TreeListNode node, CheckState state, bool recursive)
+        {
+            if (node == null) return;
+            node.CheckState = state;
+            if (recursive && !OptionsBehavior.AllowRecursiveNodeChecking) foreach (var child in node.Nodes) SetNodeCheckState(child, state, true);
+        }
 
         /// <summary>Asks handlers which repository item edits a node's cell (the CustomNodeCellEdit event).</summary>
         public DevExpress.XtraEditors.Repository.RepositoryItem GetNodeCellEditor(TreeListNode node, TreeListColumn column)
@@ -178,6 +189,13 @@ namespace DevExpress.XtraTreeList
 
         internal object GetNodeValue(TreeListNode node, int columnIndex, string fieldName = null)
         {
+            var unbound = fieldName != null ? Columns[fieldName] : Columns[columnIndex];
+            if (unbound?.UnboundDataType != null)
+            {
+                var e = new TreeListCustomColumnDataEventArgs(unbound, node, node.DataRecord, null, true);
+                CustomUnboundColumnData?.Invoke(this, e);
+                return e.Value;
+            }
             if (node.DataRecord != null) return ListSourceHelper.GetValue(node.DataRecord, fieldName ?? Columns[columnIndex]?.FieldName);
             return node.values != null && columnIndex >= 0 && columnIndex < node.values.Length ? node.values[columnIndex] : null;
         }
@@ -274,7 +292,14 @@ namespace DevExpress.XtraTreeList
             {
                 foreach (var c in sortCols)
                 {
-                    int r = string.Compare(a.GetDisplayText(c), b.GetDisplayText(c), StringComparison.CurrentCulture);
+                    int r;
+                    if (c.SortMode == ColumnSortMode.Custom && CustomColumnSort != null)
+                    {
+                        var e = new CustomColumnSortEventArgs(a, b, a.GetValue(c), b.GetValue(c), c, c.SortOrder);
+                        CustomColumnSort(this, e);
+                        r = e.Result;
+                    }
+                    else r = string.Compare(a.GetDisplayText(c), b.GetDisplayText(c), StringComparison.CurrentCulture);
                     if (r != 0) return c.SortOrder == SortOrder.Descending ? -r : r;
                 }
                 return 0;

@@ -12,6 +12,7 @@ namespace DevExpress.XtraTreeList
         public bool ShowColumns { get; set; } = true;
         public bool ShowHorzLines { get; set; } = true;
         public bool ShowVertLines { get; set; } = true;
+        public bool AutoWidth { get; set; } = true;
         public bool ShowAutoFilterRow { get; set; }
         public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
         public TreeListNewItemRowPosition NewItemRowPosition { get; set; }

@@ -18,6 +18,10 @@ namespace DevExpress.XtraTreeList.Columns
         public int MinWidth { get; set; } = 20;
         public object Tag { get; set; }
         public SortOrder SortOrder { get; set; } = SortOrder.None;
+        public DevExpress.XtraGrid.ColumnSortMode SortMode { get; set; } = DevExpress.XtraGrid.ColumnSortMode.Default;
+        public FixedStyle Fixed { get; set; } = FixedStyle.None;
+        /// <summary>Set on an unbound column: its cells come from the tree's CustomUnboundColumnData handlers.</summary>
+        public System.Type UnboundDataType { get; set; }
         public DevExpress.XtraEditors.Repository.RepositoryItem ColumnEdit { get; set; }
         public TreeListOptionsColumn OptionsColumn { get; } = new TreeListOptionsColumn();
         public AppearanceObject AppearanceCell { get; } = new AppearanceObject();

@@ -35,7 +35,7 @@ namespace PelteDex.RenraBex.RenraBex.Services
             return ShowFolderBrowserDialogInternal(currentPath, txt_localFolder);
         }
 
-        public (bool success, List<long?> fileIds) HandleSiteDesignerFileSelection(bool isSiteDesigner)
+        public (bool success, List<long?> newList) HandleSiteDesignerFileSelection(bool isSiteDesigner)
         {
             return HandleSiteDesignerFileSelectionInternal(isSiteDesigner);
         }

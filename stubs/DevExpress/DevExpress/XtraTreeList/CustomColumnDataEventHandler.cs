@@ -1,0 +1,5 @@
+// Stand-in for DevExpress.XtraTreeList.CustomColumnDataEventHandler.
+namespace DevExpress.XtraTreeList
+{
+    public delegate void CustomColumnDataEventHandler(object sender, TreeListCustomColumnDataEventArgs e);
+}

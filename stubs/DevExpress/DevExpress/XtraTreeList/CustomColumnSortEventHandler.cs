@@ -1,0 +1,5 @@
+// Stand-in for DevExpress.XtraTreeList.CustomColumnSortEventHandler.
+namespace DevExpress.XtraTreeList
+{
+    public delegate void CustomColumnSortEventHandler(object sender, CustomColumnSortEventArgs e);
+}
