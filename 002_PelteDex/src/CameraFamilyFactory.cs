@@ -11,6 +11,7 @@ using PelteDex.RenraBex.RenraBex.Core.Utils;
 using PelteDex.RenraBex.Infrastructure.Logger;
 using PelteDex.Classes;
 using PelteDex.Classes.RevitExtensions;
+using DocumentExtension = PelteDex.Classes.RevitExtensions.DocumentExtension;
 using TelnoBex.Classes;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 
 using DevExpress.XtraGrid.Views.WinExplorer;

@@ -1,3 +1,4 @@
+using PluginSettings = PelteDex.PluginSettings;
 using Autodesk.Revit.DB;
 using PelteDex;
 using PelteDex.RenraBex.RenraBex.Core.Utils;

@@ -14,5 +14,9 @@ namespace Autodesk.Revit.DB
 
         public FailureSeverity GetSeverity() { return severity; }
         public string GetDescriptionText() { return description; }
+
+        // Whether the failure offers a resolution that ResolveFailure can apply.
+        internal bool Resolvable { get; set; }
+        public bool HasResolutions() { return Resolvable; }
     }
 }

@@ -31,5 +31,9 @@ namespace Autodesk.Revit.DB
         public void DeleteAllWarnings() { messages.RemoveAll(m => m.GetSeverity() == FailureSeverity.Warning); }
 
         public void ResolveFailure(FailureMessageAccessor failure) { messages.Remove(failure); }
+
+        private FailureHandlingOptions options = new FailureHandlingOptions();
+        public FailureHandlingOptions GetFailureHandlingOptions() { return options; }
+        public void SetFailureHandlingOptions(FailureHandlingOptions options) { this.options = options; }
     }
 }

@@ -55,6 +55,10 @@ namespace Autodesk.Revit.DB
 
         public bool IsHidden(ElementId id) { return hiddenIds.Contains(id); }
 
+        // A crop region shape set through the view's ViewCropRegionShapeManager (none: the rectangular crop box).
+        internal CurveLoop cropShape;
+        public ViewCropRegionShapeManager GetCropRegionShapeManager() { return new ViewCropRegionShapeManager(this); }
+
         // A dependent view names its primary view (model file "primaryViewId").
         internal ElementId primaryViewId = ElementId.InvalidElementId;
         public ElementId GetPrimaryViewId() { return primaryViewId; }

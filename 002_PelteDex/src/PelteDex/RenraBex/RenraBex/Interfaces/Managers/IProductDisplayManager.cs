@@ -5,9 +5,7 @@ using DevExpress.Utils;
 using DevExpress.XtraGrid.Menu;
 using DevExpress.XtraGrid.Views.WinExplorer;
 using TelnoBex.Classes;
-using PelteDex.RenraBex.RenraBex.Core.Models;
 using PelteDex.RenraBex.RenraBex.Interfaces.Services;
-using PelteDex.AxisWareHouse.Services;
 
 
 namespace PelteDex.RenraBex.RenraBex.Interfaces.Managers

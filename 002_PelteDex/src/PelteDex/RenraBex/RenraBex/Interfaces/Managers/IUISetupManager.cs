@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
-using DevExpress.XtraBars.Ribbon.Gallery;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
@@ -14,13 +13,9 @@ using DevExpress.XtraSplashScreen;
 using DevExpress.XtraWaitForm;
 using log4net;
 using Autodesk.Revit.UI;
-using PelteDex.ApplicationTelemetry;
 using PelteDex.PridaDor.Functions;
-using PelteDex.AxisWareHouse;
-using PelteDex.AxisWareHouse.Services;
 using PelteDex.RenraBex.RenraBex.Core;
 using TelnoBex.Classes;
-using PelteDex.RenraBex.Utils;
 
 
 namespace PelteDex.RenraBex.RenraBex.Interfaces.Managers

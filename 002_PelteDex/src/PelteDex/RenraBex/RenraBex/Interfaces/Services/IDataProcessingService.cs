@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Autodesk.Revit.DB;
 using TelnoBex.Classes;
-using PelteDex.RenraBex.RenraBex.Core.Models;
 
 namespace PelteDex.RenraBex.RenraBex.Interfaces.Services
 {
