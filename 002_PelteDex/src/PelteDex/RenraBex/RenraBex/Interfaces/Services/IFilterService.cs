@@ -8,9 +8,6 @@ using DevExpress.XtraGrid.Views.WinExplorer;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Menu;
 using TelnoBex.Classes;
-using PelteDex.AxisWareHouse;
-using PelteDex.AxisWareHouse.Services;
-using PelteDex.RenraBex.Utils;
 using PelteDex.RenraBex.RenraBex.Core.Models;
 
 
