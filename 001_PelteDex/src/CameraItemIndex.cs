@@ -138,7 +138,7 @@ internal static class CameraItemIndex
             // whose element is missing from the filtered list are dropped.
             var encodersForController = dict
                 .Where(kvp => kvp.Value.ParentLinkId == controller.linkedId && kvp.Value.ItemType == "F8FF5F06-B614-4FA7-A6A2-D41AAEC51035")
-                .Select(kvp => new ElementInfoPair<ElementId, CameraItemInfo, Element>(kvp.Key, kvp.Value, exist_elements.FirstOrDefault(el => el.Id == kvp.Key)))
+                .Select(kvp => Tuple.Create(kvp.Key, kvp.Value, exist_elements.FirstOrDefault(el => el.Id == kvp.Key)))
                 .Where(pair => pair.Item3 != null)
                 .ToList();
 

@@ -3,13 +3,15 @@ using System.IO;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
+using PelteDex.Classes.RevitExtensions;
+using Settings = PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.Settings;
 
 static class SettingsFactory {
     public static SiteDesignerSettings BuildSettings(UIDocument doc)
     {
         // Settings saved in the document are read first so that repeated exports keep the same
         // identifiers.
-        var setFromDoc = doc.ReadSiteDesignerSettings();
+        var setFromDoc = doc.GetSavedSiteDesignerSettings();
         SiteDesignerSettings siteDesignerSettings = new()
         {
             FileVersion = "1.0.0",

@@ -15,10 +15,13 @@ namespace Autodesk.Revit.DB
         public bool Contains(Definition key) { return items.Any(kv => kv.Key.Name == key.Name); }
         public Binding get_Item(Definition key) { return items.FirstOrDefault(kv => kv.Key.Name == key.Name).Value; }
 
-        public bool Insert(Definition key, Binding item)
+        public bool Insert(Definition key, Binding item) { return Insert(key, item, null); }
+
+        // The parameter is shown under the given group.
+        public bool Insert(Definition key, Binding item, ForgeTypeId groupTypeId)
         {
             if (Contains(key)) return false;
-            items.Add(new KeyValuePair<Definition, Binding>(new InternalDefinition(key.Name, key.StorageType) { DataType = key.GetDataType() }, item));
+            items.Add(new KeyValuePair<Definition, Binding>(new InternalDefinition(key.Name, key.StorageType) { DataType = key.GetDataType(), GroupTypeId = groupTypeId }, item));
             return true;
         }
 

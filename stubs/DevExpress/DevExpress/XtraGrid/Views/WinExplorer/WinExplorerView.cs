@@ -33,6 +33,7 @@ namespace DevExpress.XtraGrid.Views.WinExplorer
         public bool IsGroupExpanded(string groupText) => groupExpanded.TryGetValue(groupText ?? string.Empty, out var x) ? x : groupsExpanded;
         public void SetGroupExpanded(string groupText, bool expanded) { groupExpanded[groupText ?? string.Empty] = expanded; Invalidate(); }
         public void ClearAsyncImageLoadCache() => Invalidate();
+        public void ClearAsyncImageLoadCache(int rowHandle) => RefreshRow(rowHandle);
 
         public override void RefreshRow(int rowHandle) => Invalidate();
 
