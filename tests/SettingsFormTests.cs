@@ -71,5 +71,32 @@ namespace PelteDex.Tests
                 PelteDex.PluginSettings.Settings.Save();
             }
         }
+        [Fact]
+        public void SiteDesignerPageShowsBothStoredMapChoicesAndSavesThem()
+        {
+            bool export = PelteDex.PluginSettings.Settings.SDAsdsExportMaps, import = PelteDex.PluginSettings.Settings.SDAsdsImportMaps;
+            try
+            {
+                PelteDex.PluginSettings.Settings.SDAsdsExportMaps = true;
+                PelteDex.PluginSettings.Settings.SDAsdsImportMaps = true;
+                using (var view = new PelteDex.PluginSettings.Views.SiteDesignerSettingsView(null))
+                {
+                    view.LoadSettings();
+                    CheckEdit Box(string name) => (CheckEdit)view.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+                    Assert.True(Box("chkExportMaps").Checked);
+                    Assert.True(Box("chkImportMaps").Checked);
+                    Box("chkExportMaps").Checked = false;
+                    view.SaveSettings();
+                }
+                Assert.False(PelteDex.PluginSettings.Settings.SDAsdsExportMaps);
+                Assert.True(PelteDex.PluginSettings.Settings.SDAsdsImportMaps);
+            }
+            finally
+            {
+                PelteDex.PluginSettings.Settings.SDAsdsExportMaps = export;
+                PelteDex.PluginSettings.Settings.SDAsdsImportMaps = import;
+                PelteDex.PluginSettings.Settings.Save();
+            }
+        }
     }
 }

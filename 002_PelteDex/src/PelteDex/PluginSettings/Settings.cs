@@ -20,6 +20,15 @@ namespace PelteDex.PluginSettings
         private static bool _loadProductCacheOnStartup = true;
         private static bool _usePersistentCache = true;
         private static bool _offlineMode = false;
+        private static bool _sdAsdsExportMaps = false;
+        private static bool _sdAsdsImportMaps = false;
+
+        /// <summary>
+        /// Name and caption of the site designer settings page (SiteDesignerSettingsView); the other
+        /// copies of the page name it so.
+        /// </summary>
+        public const string SD_ADSS_SETTINGS_TITLE = "SiteDesignerSettingsView";
+        public const string SD_ADSS_SETTINGS_NAME = "Site Designer Settings";
 
         /// <summary>
         /// Raised when a global setting changes, and for project settings through
@@ -87,6 +96,22 @@ namespace PelteDex.PluginSettings
         {
             get => _sdAsdsExportImport;
             set => Set(ref _sdAsdsExportImport, value, nameof(SDAsdsExportImport));
+        }
+
+        /// <summary>
+        /// Whether the ASDS export and import take the site designer maps along (the site designer
+        /// settings page).
+        /// </summary>
+        public static bool SDAsdsExportMaps
+        {
+            get => _sdAsdsExportMaps;
+            set => Set(ref _sdAsdsExportMaps, value, nameof(SDAsdsExportMaps));
+        }
+
+        public static bool SDAsdsImportMaps
+        {
+            get => _sdAsdsImportMaps;
+            set => Set(ref _sdAsdsImportMaps, value, nameof(SDAsdsImportMaps));
         }
 
         /// <summary>

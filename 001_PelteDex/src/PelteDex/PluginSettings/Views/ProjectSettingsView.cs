@@ -1,5 +1,6 @@
 using PelteDex.PridaDor.Functions.AllaZa.Classes;
 using PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
+using SiteDesignerSettings = PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.SiteDesignerSettings;
 using PelteDex.RenraBex;
 using PelteDex.RenraBex.Functions;
 using PelteDex.CommonFunctions;

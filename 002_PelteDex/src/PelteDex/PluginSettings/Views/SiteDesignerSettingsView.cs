@@ -141,6 +141,24 @@ namespace PelteDex.PluginSettings.Views
         #endregion
 
         #region Model Updates
+        private void UpdateUIFromModel()
+        {
+            if (_model == null) return;
+
+            // The handlers copy nothing back while the boxes are filled; else the first box's
+            // handler would overwrite the model's value for the second with the box's old state.
+            _isLoading = true;
+            try
+            {
+                chkExportMaps.Checked = _model.SDAsdsExportMaps;
+                chkImportMaps.Checked = _model.SDAsdsImportMaps;
+            }
+            finally
+            {
+                _isLoading = false;
+            }
+        }
+
         private void UpdateModelFromUI()
         {
             // Guards against a check box event firing before the model exists or after it has been
@@ -445,8 +463,8 @@ namespace PelteDex.PluginSettings.Views
 
         private void OnExportMapsCheckedChanged(object sender, EventArgs e)
         {
-            // _isLoading is never set to true in this class, so this guard never blocks, and a
-            // checkbox toggle always writes through to the model and to Settings right away.
+            // Outside UpdateUIFromModel a checkbox toggle writes through to the model and to
+            // Settings right away.
             if (!_isLoading) UpdateModelFromUI();
         }
 
