@@ -11,6 +11,7 @@ using PelteDex.RenraBex.RenraBex.Core.Services;
 using PelteDex.RenraBex.RenraBex.Core.Utils;
 using PelteDex.RenraBex.RenraBex.Interfaces.Services;
 using PelteDex.PluginSettings;
+using Settings = PelteDex.PluginSettings.Settings;
 using TelnoBex;
 using TelnoBex.Classes;
 using DevExpress.XtraGrid.Views.WinExplorer;

@@ -5,14 +5,17 @@ namespace Autodesk.Revit.DB
     {
         private readonly FailureSeverity severity;
         private readonly string description;
+        private readonly bool hasResolutions;
 
-        internal FailureMessageAccessor(FailureSeverity severity, string description)
+        internal FailureMessageAccessor(FailureSeverity severity, string description, bool hasResolutions = false)
         {
             this.severity = severity;
             this.description = description;
+            this.hasResolutions = hasResolutions;
         }
 
         public FailureSeverity GetSeverity() { return severity; }
         public string GetDescriptionText() { return description; }
+        public bool HasResolutions() { return hasResolutions; }
     }
 }

@@ -7,11 +7,13 @@ namespace Autodesk.Revit.DB
     public class FailuresAccessor
     {
         private readonly List<FailureMessageAccessor> messages;
+        private FailureHandlingOptions options;
 
-        internal FailuresAccessor(Document document, IEnumerable<FailureMessageAccessor> messages)
+        internal FailuresAccessor(Document document, IEnumerable<FailureMessageAccessor> messages, FailureHandlingOptions options = null)
         {
             Document = document;
             this.messages = messages.ToList();
+            this.options = options ?? new FailureHandlingOptions();
         }
 
         public Document Document { get; }
@@ -31,5 +33,9 @@ namespace Autodesk.Revit.DB
         public void DeleteAllWarnings() { messages.RemoveAll(m => m.GetSeverity() == FailureSeverity.Warning); }
 
         public void ResolveFailure(FailureMessageAccessor failure) { messages.Remove(failure); }
+
+        // The options of the transaction being committed.
+        public FailureHandlingOptions GetFailureHandlingOptions() { return options; }
+        public void SetFailureHandlingOptions(FailureHandlingOptions options) { this.options = options ?? new FailureHandlingOptions(); }
     }
 }

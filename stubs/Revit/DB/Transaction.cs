@@ -66,7 +66,7 @@ namespace Autodesk.Revit.DB
         {
             if (status != TransactionStatus.Started) throw new InvalidOperationException("The transaction has not been started.");
             var preprocessor = (options ?? failureOptions).Preprocessor;
-            if (preprocessor != null && preprocessor.PreprocessFailures(new FailuresAccessor(document, new FailureMessageAccessor[0])) == FailureProcessingResult.ProceedWithRollBack)
+            if (preprocessor != null && preprocessor.PreprocessFailures(new FailuresAccessor(document, new FailureMessageAccessor[0], options ?? failureOptions)) == FailureProcessingResult.ProceedWithRollBack)
                 return RollBack(options);
             if (outermost)
             {
