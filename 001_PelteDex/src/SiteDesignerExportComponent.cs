@@ -6,13 +6,13 @@ using System.Collections.Generic;
 
 internal sealed class FileRegistry
 {
-    private Dictionary<string, CachedFile> files = new Dictionary<string, CachedFile>();
+    private Dictionary<string, FileMetadata> files = new Dictionary<string, FileMetadata>();
 
     public FileRegistry()
     {
     }
 
-    public Dictionary<string, CachedFile> Files
+    public Dictionary<string, FileMetadata> Files
     {
         get { return this.files; }
         // Replaces the whole dictionary; callers holding the old instance no longer see registry
@@ -23,7 +23,7 @@ internal sealed class FileRegistry
 
 internal sealed class ImportExportLogger
 {
-    public LogStatus Status;
+    public ImportStatus Status;
 
     public List<SDImportExportLogItem> LogItems = new List<SDImportExportLogItem>();
 
