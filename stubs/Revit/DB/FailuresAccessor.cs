@@ -7,11 +7,13 @@ namespace Autodesk.Revit.DB
     public class FailuresAccessor
     {
         private readonly List<FailureMessageAccessor> messages;
+        private FailureHandlingOptions options;
 
-        internal FailuresAccessor(Document document, IEnumerable<FailureMessageAccessor> messages)
+        internal FailuresAccessor(Document document, IEnumerable<FailureMessageAccessor> messages, FailureHandlingOptions options = null)
         {
             Document = document;
             this.messages = messages.ToList();
+            this.options = options ?? new FailureHandlingOptions();
         }
 
         public Document Document { get; }
@@ -32,8 +34,8 @@ namespace Autodesk.Revit.DB
 
         public void ResolveFailure(FailureMessageAccessor failure) { messages.Remove(failure); }
 
-        private FailureHandlingOptions options = new FailureHandlingOptions();
+        // The options of the transaction being committed.
         public FailureHandlingOptions GetFailureHandlingOptions() { return options; }
-        public void SetFailureHandlingOptions(FailureHandlingOptions options) { this.options = options; }
+        public void SetFailureHandlingOptions(FailureHandlingOptions options) { this.options = options ?? new FailureHandlingOptions(); }
     }
 }
