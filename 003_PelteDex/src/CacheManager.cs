@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using PelteDex.RenraBex.RenraBex.Core.Utils;
 using PelteDex.RenraBex.Infrastructure.Logger;
 using Autodesk.Revit.ApplicationServices;

@@ -103,7 +103,7 @@ internal static class ConnectorLinker
                 log.Debug($"No PhysicalAccessController elements found for MainUnit '{item.name}'");
                 return;
             }
-            Dictionary<ElementId, CameraItemInfo> pacCameraMap = CameraInfoReader.TryFindElementsInfo(uidoc, allPhysicalAccessControllers.Select(e => e.Id).ToList(), null);
+            Dictionary<ElementId, CameraItemInfo> pacCameraMap = CameraInfoLookup.ReadCameraInfos(uidoc, allPhysicalAccessControllers.Select(e => e.Id).ToList(), null);
             // Only controllers whose stored parent id equals this main unit's linkedId are wired;
             // a controller placed before its main unit is picked up here, so placement order does
             // not matter.
@@ -150,7 +150,7 @@ internal static class ConnectorLinker
             List<Element> cameraElements = allElements.Where(e => AxisCamera.IsZenneRia(e as FamilyInstance)).ToList();
             if (cameraElements.Count == 0)
                 return null;
-            Dictionary<ElementId, CameraItemInfo> cameraInfos = CameraInfoReader.TryFindElementsInfo(uidoc, cameraElements.Select(e => e.Id).ToList(), null);
+            Dictionary<ElementId, CameraItemInfo> cameraInfos = CameraInfoLookup.ReadCameraInfos(uidoc, cameraElements.Select(e => e.Id).ToList(), null);
             // The first element whose SiteDesignerLinkId matches wins; if several placed instances
             // share a link id, which one is chosen depends on dictionary order. A default pair has
             // a null Value, which is how "not found" is detected.
@@ -206,7 +206,7 @@ internal static class ConnectorLinker
                 log.Debug($"No PhysicalAccessController elements found for hardware MainUnit '{item.name}'");
                 return;
             }
-            Dictionary<ElementId, CameraItemInfo> pacCameraMap = CameraInfoReader.TryFindElementsInfo(uidoc, allPhysicalAccessControllers.Select(e => e.Id).ToList(), null);
+            Dictionary<ElementId, CameraItemInfo> pacCameraMap = CameraInfoLookup.ReadCameraInfos(uidoc, allPhysicalAccessControllers.Select(e => e.Id).ToList(), null);
             // Unlike the non-hardware path, this matches children of type Server, so the hardware
             // main unit collects servers whose parent id points at it.
             List<FamilyInstance> pacFamilyInstances = pacCameraMap.Where(kvp => 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
+using AccessoryEntry = PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache.FamilyTypeAccessoryInfo;
 
 /// <summary>
 ///     Holds a family type's name, the id of its source element and its accessories.

@@ -3,6 +3,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using System;
 using System.IO;
+using Settings = PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.Settings;
 
 /// <summary>
 /// Creates site designer settings for the active project
@@ -15,7 +16,7 @@ internal static class SiteDesignerSettingsFactory
     /// </summary>
     public static SiteDesignerSettings CreateSettings(UIDocument uiDocument)
     {
-        SiteDesignerSettings saved = CameraInfoReader.LoadSettings(uiDocument);
+        SiteDesignerSettings saved = CameraInfoLookup.LoadSettings(uiDocument);
 
         var settings = new SiteDesignerSettings
         {

@@ -1,3 +1,5 @@
+using System;
+
 /// <summary>
 /// Utility methods for string operations.
 /// </summary>

@@ -3,4 +3,5 @@
 internal static class StringLookup
 {
     internal static string cob(int id) => id.ToString();
+    internal static string Get(int id) => id.ToString();
 }

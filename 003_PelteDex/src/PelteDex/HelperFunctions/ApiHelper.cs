@@ -14,8 +14,12 @@ using DevExpress.XtraEditors;
 
 using log4net;
 
-namespace PelteDex.HelperFunctions
+namespace PelteDex.PridaDor.Functions
 {
+    // Declared as namespace PelteDex.HelperFunctions, which hid the built HelperFunctions class from every
+    // caller in PelteDex.*; nested in that class instead, so HelperFunctions.ApiHelper still names it.
+    public static partial class HelperFunctions
+    {
     internal static class ApiHelper
     {
         /// <summary>
@@ -159,4 +163,5 @@ namespace PelteDex.HelperFunctions
             return productsLn;
         }
     }
+}
 }

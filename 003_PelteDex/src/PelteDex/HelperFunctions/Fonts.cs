@@ -2,8 +2,12 @@ using System;
 
 using DevExpress.XtraLayout;
 
-namespace PelteDex.HelperFunctions
+namespace PelteDex.PridaDor.Functions
 {
+    // Declared as namespace PelteDex.HelperFunctions, which hid the built HelperFunctions class from every
+    // caller in PelteDex.*; nested in that class instead, so HelperFunctions.Fonts still names it.
+    public static partial class HelperFunctions
+    {
     /// <summary>
     /// Replaces the font family across a control tree and DevExpress appearances while keeping each
     /// font's size and style.
@@ -148,4 +152,5 @@ namespace PelteDex.HelperFunctions
         }
 
     }
+}
 }

@@ -5,7 +5,6 @@ using System.Linq;
 using Autodesk.Revit.UI;
 using PelteDex.Classes.RevitExtensions;
 using PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerData;
-using PelteDex.PridaDor.Constants;
 using PelteDex.Classes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
-using PelteDex.TelvonexCameras.Functions.AllaZa.Forms;
+using PelteDex.PridaDor.Functions.AllaZa.Forms;
+using PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
+using Image = System.Drawing.Image;
 using TelnoBex.Classes;
 using Newtonsoft.Json;
 
@@ -88,12 +90,12 @@ public class SiteDesignerSettingsItem : INotifyPropertyChanged
     /// <summary>
     /// Gets the camera name
     /// </summary>
-    public string Name => SiteDesignerSettings.GetCameraName(SettingsItem);
+    public string Name => PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.SiteDesignerSettings.GetCameraName(SettingsItem);
 
     /// <summary>
     /// Gets the camera number
     /// </summary>
-    public string Number => SiteDesignerSettings.GetCameraNumber(SettingsItem);
+    public string Number => PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.SiteDesignerSettings.GetCameraNumber(SettingsItem);
 
     /// <summary>
     /// Gets the description of this camera item
