@@ -1,5 +1,13 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
+using PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
+using Monday = PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.Day;
+using Tuesday = PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.Day;
+using Wednesday = PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.Day;
+using Thursday = PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.Day;
+using Friday = PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.Day;
+using Saturday = PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.Day;
+using Sunday = PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.Day;
 
 namespace PelteDex.TelvonexCameras.Functions.AllaZa.Classes.SiteDesignerSettings
 {
