@@ -4,7 +4,7 @@ using System.Linq;
 using PelteDex.PridaDor.Functions;
 using PelteDex.PridaDor.Functions.AllaZa.Classes;
 using Autodesk.Revit.DB;
-using static PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
+using PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
 using System.Threading.Tasks.Sources;
 
 

@@ -4,6 +4,7 @@ namespace PelteDex.CommonFunctions.SiteDesigner
   using Newtonsoft.Json;
   using System;
   using System.Collections.Generic;
+  using PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerData;
 
   /// <summary>
   /// One item in a site-design project, serialized with Newtonsoft.Json. Every property is nullable

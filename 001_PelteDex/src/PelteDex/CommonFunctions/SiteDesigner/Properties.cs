@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using System.Diagnostics.CodeAnalysis;
+using PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerData;
 
 namespace PelteDex.CommonFunctions.SiteDesigner
 {

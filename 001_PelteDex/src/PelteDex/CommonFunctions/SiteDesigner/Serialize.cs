@@ -5,8 +5,8 @@ namespace PelteDex.CommonFunctions.SiteDesigner
     public static class Serialize
     {
         /// <summary>
-        /// Uses the shared Converter.Settings, unlike the file writer.
+        /// Uses the shared JsonSettingsHolder.JsonSettings, unlike the file writer.
         /// </summary>
-        public static string ToJson(this SiteDesignerData self) => JsonConvert.SerializeObject(self, PelteDex.CommonFunctions.SiteDesigner.Converter.Settings);
+        public static string ToJson(this SiteDesignerData self) => JsonConvert.SerializeObject(self, JsonSettingsHolder.JsonSettings);
     }
 }

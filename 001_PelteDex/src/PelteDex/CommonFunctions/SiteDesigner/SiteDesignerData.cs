@@ -39,7 +39,7 @@ namespace PelteDex.CommonFunctions.SiteDesigner
             {
                 try { File.Delete(path); } catch { throw; }
             }            
-            // This serializer does not use Converter.Settings, so output can differ from the
+            // This serializer does not use JsonSettingsHolder.JsonSettings, so output can differ from the
             // string ToJson extension; dates are written as UTC without fractional seconds or
             // offset.
             JsonSerializer jsonSerializer = new JsonSerializer();
@@ -77,6 +77,6 @@ namespace PelteDex.CommonFunctions.SiteDesigner
             return true;
         }
 
-        public static SiteDesignerData FromJson(string json) => JsonConvert.DeserializeObject<SiteDesignerData>(json, PelteDex.CommonFunctions.SiteDesigner.Converter.Settings);
+        public static SiteDesignerData FromJson(string json) => JsonConvert.DeserializeObject<SiteDesignerData>(json, JsonSettingsHolder.JsonSettings);
     }
 }

@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
+using PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerData;
 
 namespace PelteDex.CommonFunctions.SiteDesigner
 {

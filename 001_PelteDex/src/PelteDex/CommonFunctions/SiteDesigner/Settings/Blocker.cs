@@ -1,5 +1,7 @@
 namespace PelteDex.CommonFunctions.SiteDesigner.Settings
 {
+    using PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
+
     /// <summary>
     /// The polyline list starts empty, so a new blocker serializes an empty array.
     /// </summary>

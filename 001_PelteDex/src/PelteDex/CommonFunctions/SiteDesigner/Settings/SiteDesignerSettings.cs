@@ -166,6 +166,7 @@ namespace PelteDex.CommonFunctions.SiteDesigner.Settings
         public Timedata timeData { get; set; } = new Timedata();
     }
 
+#if false // extends SiteDesignerSettings (part 010), which is not built: its UpdateParents stands in no part
     public static class Serialize
     {
         /// <summary>
@@ -176,6 +177,7 @@ namespace PelteDex.CommonFunctions.SiteDesigner.Settings
             return JsonConvert.SerializeObject(self, Converter.Settings);
         }
     }
+#endif
 
     public class Settings
     {

@@ -1,4 +1,12 @@
 using System.Diagnostics;
+// Each weekday entry has the Day shape (start, end), as the built PridaDor Timedata types it.
+using Monday = PelteDex.CommonFunctions.SiteDesigner.Settings.Day;
+using Tuesday = PelteDex.CommonFunctions.SiteDesigner.Settings.Day;
+using Wednesday = PelteDex.CommonFunctions.SiteDesigner.Settings.Day;
+using Thursday = PelteDex.CommonFunctions.SiteDesigner.Settings.Day;
+using Friday = PelteDex.CommonFunctions.SiteDesigner.Settings.Day;
+using Saturday = PelteDex.CommonFunctions.SiteDesigner.Settings.Day;
+using Sunday = PelteDex.CommonFunctions.SiteDesigner.Settings.Day;
 
 namespace PelteDex.CommonFunctions.SiteDesigner.Settings;
 

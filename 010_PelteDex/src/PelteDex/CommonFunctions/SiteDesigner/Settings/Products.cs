@@ -25,6 +25,7 @@ public class AlarmOutputDevice : SettingsItem
     }
 }
 
+#if false // repeats the built Radar (001 SiteDesignerSettings.cs)
 public class Radar : SettingsItem
 {
     /// <summary>
@@ -51,3 +52,4 @@ public class Radar : SettingsItem
 
 
 }
+#endif
