@@ -53,6 +53,9 @@ namespace PelteDex.Tests
         [Fact]
         public void ExportedParametersOfTheCamerasTickedInTheFormGoBackIntoTheModelOnImport()
         {
+            // The Backup and Restore buttons run these two commands.
+            Assert.Equal(AxisActions.CommandKeys.btnNameBackup, typeof(PelteDex.PridaDor.Functions.AxisExportParametersCommand).FullName);
+            Assert.Equal(AxisActions.CommandKeys.btnNameRevert, typeof(PelteDex.PridaDor.Functions.AxisImportParametersCommand).FullName);
             Document doc = new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(TestHost.CopyModel());
             Element gate = doc.GetElement(new ElementId(24L)), yard = doc.GetElement(new ElementId(25L));
             log4net.ILog log = log4net.LogManager.GetLogger(typeof(CameraCommandsTests));

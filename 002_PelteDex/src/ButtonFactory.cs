@@ -9,9 +9,8 @@ internal sealed class ButtonFactory
 	/// </summary>
 	public static PushButtonData CreateSettingsButton(string ribbonPanelName)
 	{
-		// The command class is given by its full name as a string, so renaming that class without
-		// changing this string stops the button from resolving it.
-		PushButtonData pushButtonData = new PushButtonData("Insights_Settings_Basic", "Insights_Settings_Basic", ribbonPanelName, "PelteDex.Insights.Settings.SettingsCommand");
+		// The command class is given by its full name as a string: the settings command of the build.
+		PushButtonData pushButtonData = new PushButtonData("Insights_Settings_Basic", "Insights_Settings_Basic", ribbonPanelName, "PelteDex.PridaDor.Functions.AxisSettingsCommand");
 		pushButtonData.ToolTip = "Setting for Insights Panel";
 		PushButtonData result = pushButtonData;
 		// Both icon sizes come from the same 32x32 resource.

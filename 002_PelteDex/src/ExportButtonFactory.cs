@@ -18,8 +18,8 @@ internal sealed class ExportButtonFactory
         buttonData.ToolTip = "Export the model to Site Designer";
         buttonData.LargeImage = PelteDex.CommonFunctions.Images.Get(PelteDex.Properties.Resources.Site_Designer_Export_32x32_yellow.GetHbitmap());
         buttonData.Image = PelteDex.CommonFunctions.Images.Get(PelteDex.Properties.Resources.Site_Designer_Export_32x32_yellow.GetHbitmap());
-        // The command decides itself when the button is enabled (online and not offline mode).
-        buttonData.AvailabilityClassName = "PelteDex.FenbeVos.Functions.AllaZaCommand.AllaZaExportCommand";
+        // The button is enabled by the import command's rule (online and not offline mode).
+        buttonData.AvailabilityClassName = "PelteDex.PridaDor.Functions.AllaZaCommand.AllaZaImportCommand";
         return buttonData;
     }
 }

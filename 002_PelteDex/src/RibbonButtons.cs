@@ -164,7 +164,7 @@ internal sealed class RibbonButtons
             "_LcokTransFerPanel",
             "_Lock Element",
             assemblyPath,
-            "_LcokTransFerPanel"
+            "PelteDex.PridaDor.Functions.AxisPinCameraCommand"
         );
         btnData.ToolTip = "Lock TransFer Panel";
         btnData.LargeImage = Images.Get(Resources.Lock_32x32_yellow.GetHbitmap());
@@ -178,7 +178,7 @@ internal sealed class RibbonButtons
             "_UnLcokTransFerPanel",
             "_UnLock Element",
            assemblyPath,
-            "_UnLcokTransFerPanel"
+            "PelteDex.PridaDor.Functions.AxisUnpinCameraCommand"
         );
         btnData.ToolTip = "UnLock TransFer Panel";
         btnData.LargeImage = Images.Get(Resources.Unlock_32x32_yellow.GetHbitmap());

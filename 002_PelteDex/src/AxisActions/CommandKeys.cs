@@ -4,17 +4,16 @@ namespace AxisActions
     /// Keys and tooltips of the Axis tab's settings, backup and field-of-view buttons
     /// (RibbonButtons), written from its callers; no copy was in the repo. A key is the button's
     /// internal name and the command class it runs: the full class name where the repo holds the
-    /// command; backup, restore and settings information have no command class in the repo, so
-    /// their keys are plain names.
+    /// command; settings information has no command class in the repo, so its key is a plain name.
     /// </summary>
     public static class CommandKeys
     {
         public const string VerifyVaultAddinSettingTableAction_btnName = "PelteDex.PridaDor.Functions.AxisSettingsCommand";
         public const string VerifyVaultAddinSettingAutodeskAction_btnName = "SettingsInformation";
 
-        public const string btnNameBackup = "Backup";
+        public const string btnNameBackup = "PelteDex.PridaDor.Functions.AxisExportParametersCommand";
         public const string btnNameBackupTooltip = "Back up the Axis data of the model.";
-        public const string btnNameRevert = "Restore";
+        public const string btnNameRevert = "PelteDex.PridaDor.Functions.AxisImportParametersCommand";
         public const string btnNameRevertTooltip = "Restore the Axis data of the model from a backup.";
 
         public const string btnShow = "PelteDex.PridaDor.Functions.AxisShowFieldOfViewCommand";
