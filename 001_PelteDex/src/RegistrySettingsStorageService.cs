@@ -36,7 +36,7 @@ internal sealed class RegistrySettingsStorageService : ISettingsStorageService
         {
             // A null result from the shared helper means the value is absent, and null is
             // returned. Any read error also returns null.
-            var value = RegisterBase.ReadFromLocalMachineRegistry(Global.registryPath, key);
+            var value = RegisterBase.ReadRegistryValue(Global.registryPath, key);
             return value?.ToString();
         }
         catch (Exception)
@@ -64,7 +64,7 @@ internal sealed class RegistrySettingsStorageService : ISettingsStorageService
         {
             // Both "True"/"False" text and integers are accepted. For example, "1" gives true, "0"
             // gives false, and "yes" falls back to defaultValue.
-            var value = RegisterBase.ReadFromLocalMachineRegistry(Global.registryPath, key);
+            var value = RegisterBase.ReadRegistryValue(Global.registryPath, key);
             
             // Handle different storage formats
             if (value != null)
@@ -104,7 +104,7 @@ internal sealed class RegistrySettingsStorageService : ISettingsStorageService
         try
         {
             // Basit yaklaşım: değerin varlığını kontrol et
-            var value = RegisterBase.ReadFromLocalMachineRegistry(Global.registryPath, key);
+            var value = RegisterBase.ReadRegistryValue(Global.registryPath, key);
             // Any non-null value counts as present, including the empty string saved for null.
             return value != null;
         }

@@ -79,7 +79,7 @@ namespace PelteDex.RenraBex.Functions
                         var settingsForm = new PluginSettingsForm(commandData);
                         
                         // Zur Design Standard View navigieren
-                        settingsForm.SelectView("Design Standard");
+                        settingsForm.SelectView("ProjectSettings");
                         
                         // Dialog modal anzeigen
                         settingsForm.ShowDialog();
@@ -313,7 +313,7 @@ namespace PelteDex.RenraBex.Functions
                         var settingsForm = new PluginSettingsForm(commandData);
                         
                         // Zur Design Standard View navigieren
-                        settingsForm.SelectView("Design Standard");
+                        settingsForm.SelectView("ProjectSettings");
                         
                         // Dialog modal anzeigen
                         settingsForm.ShowDialog();

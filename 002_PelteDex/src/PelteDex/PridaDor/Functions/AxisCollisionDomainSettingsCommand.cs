@@ -48,7 +48,7 @@ namespace PelteDex.PridaDor.Functions
                 PelteDex.PluginSettings.PluginSettingsForm settingsForm = new PelteDex.PluginSettings.PluginSettingsForm(commandData);
                 // The page key must match a view name known to PluginSettingsForm; this command
                 // depends on that string staying in step with the form.
-                settingsForm.SelectView("CollisionDomains");
+                settingsForm.SelectView("CollisionCategories");
                 // Parenting the modal dialog to the host's main window keeps it in front of Revit
                 // and blocks input to Revit until it closes.
                 var mainWindowHandle = Process.GetCurrentProcess().MainWindowHandle;

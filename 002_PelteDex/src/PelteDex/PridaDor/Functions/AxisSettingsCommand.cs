@@ -53,7 +53,7 @@ namespace PelteDex.PridaDor.Functions
 
                 var settingsForm = new PelteDex.PluginSettings.PluginSettingsForm(commandData);
                 // The page key must match a view name known to PluginSettingsForm.
-                settingsForm.SelectView("AxisCameraView");
+                settingsForm.SelectView("ThreeDViewSettings");
 
                 var mainWindowHandle = Process.GetCurrentProcess().MainWindowHandle;
                 var jtWindowHandle = new JtWindowHandle(mainWindowHandle);

@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Autodesk.Revit.UI;
+using DevExpress.XtraEditors;
+using PelteDex.PluginSettings;
+using PelteDex.PluginSettings.Views.Base;
+using Xunit;
+
+namespace PelteDex.Tests
+{
+    /// <summary>The plugin settings dialog (PluginSettingsForm) as its commands open it.</summary>
+    public class PluginSettingsTests
+    {
+        private static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+
+        /// <summary>Each command that opens the settings opens them on its own page; the design standard prompt, answered Yes, on the project page.</summary>
+        [Fact]
+        public void TheSettingsOpenOnThePageTheirCommandAsksFor()
+        {
+            using (var user = new ModalAnswerer(DialogResult.Yes))
+            {
+                foreach (string command in new[] { "PelteDex.PridaDor.Functions.AxisSettingsCommand", "PelteDex.PridaDor.Functions.AxisCollisionDomainSettingsCommand",
+                    "PelteDex.PridaDor.Functions.AllaZaCommand.AllaZaImportCommand" })
+                    Assert.Equal(Result.Succeeded, TestHost.Host.RunCommand(command, TestHost.CopyModel(), TextWriter.Null));
+
+                Assert.Equal(new[] { "3D View", "Collision Categories", "Design Standard erforderlich", "Project Settings" }, user.Titles);
+            }
+        }
+
+        /// <summary>"Temporarily disable updaters" ticked and kept with OK shows ticked when the settings are opened in the next session.</summary>
+        [Fact]
+        public void ASettingKeptWithOkShowsInTheNextSession()
+        {
+            bool before = Global.TemporarilyDisableUpdaters;
+            var shown = new List<bool>();
+            foreach (bool tick in new[] { true, before })
+            {
+                Global.TemporarilyDisableUpdaters = false;   // a new session starts from the default
+                using (FormUser.WhenShown<PluginSettingsForm>(form =>
+                {
+                    ISettingView view = form.ViewManager.AllViews.First(v => v.ViewName == "GeneralSettings");
+                    var box = Field<CheckEdit>(view, "chkTemporarilyDisableUpdaters");
+                    shown.Add(box.Checked);
+                    box.Checked = tick;
+                    Field<SimpleButton>(form, "btnOK").PerformClick();
+                }))
+                    TestHost.Host.RunCommand("PelteDex.PridaDor.Functions.AxisSettingsCommand", TestHost.CopyModel(), TextWriter.Null);
+            }
+            Global.TemporarilyDisableUpdaters = before;
+
+            Assert.True(shown[1]);
+        }
+    }
+}
