@@ -1,10 +1,14 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using CalviRix.Class;
+using CalviRix.Class.Enums;
 using CalviRix.Forms;
+using DevExpress.XtraBars;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -65,29 +69,45 @@ namespace PelteDex.Tests
             Assert.Equal(mount, File.ReadAllText(Path.Combine(folder, "Mount.rfa")));
         }
 
-        /// <summary>The add-parameters command opens its form over the active model and the host's shared parameter file.</summary>
+        /// <summary>The add-parameters command opens its form over the host's shared parameter file. The user adds a plain row,
+        /// a row marking a parameter for removal and a shared row, saves the list and opens it again (which links the shared row
+        /// to its definition), and clicks Add Parameters: every family of the folder gets both parameters and loses the marked one.</summary>
         [Fact]
-        public void AddParameterCommandOpensTheFormOverTheSharedParameterFile()
+        public void AddParametersAddsThePlainAndTheSharedRowToEveryFamilyOfTheFolder()
         {
             string model = TestHost.CopyModel();
-            string shared = Path.Combine(Path.GetDirectoryName(model), "shared.txt");
+            string shared = Path.Combine(Path.GetDirectoryName(model), "shared.txt"), list = Path.Combine(Path.GetDirectoryName(model), "rows.xml");
+            Guid lens = Guid.NewGuid();
             File.WriteAllLines(shared, new[] { "*GROUP\tID\tNAME", "GROUP\t1\tCamera", "*PARAM\tGUID\tNAME\tDATATYPE\tDATACATEGORY\tGROUP\tVISIBLE\tDESCRIPTION\tUSERMODIFIABLE",
-                "PARAM\t" + Guid.NewGuid() + "\tLens\tTEXT\t\t1\t1\t\t1" });
+                "PARAM\t" + lens + "\tLens\tTEXT\t\t1\t1\t\t1" });
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(model), "families")).FullName;
+            WriteFamily(Path.Combine(folder, "Dome.rfa"), "Old");
+            WriteFamily(Path.Combine(folder, "Bullet.rfa"), "Old");
             var app = TestHost.Host.Application;
             string before = app.SharedParametersFilename;
             DefinitionFile opened = null;
-            Document document = null;
             using (FormUser.WhenShown<frmAddParameters>(form =>
             {
-                opened = (DefinitionFile)typeof(frmAddParameters).GetField("sharedParameterFile", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
-                document = (Document)typeof(frmAddParameters).GetField("activeDocument", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
+                opened = Field<DefinitionFile>(form, "sharedParameterFile");
+                form.Path.EditValue = folder;
+                Field<BarButtonItem>(form, "CreateFamilyParameterCommand").PerformClick();
+                Field<BarButtonItem>(form, "CreateFamilyParameterCommand").PerformClick();
+                Field<BarButtonItem>(form, "CreateSharedParameterCommand").PerformClick();
+                var rows = Field<BindingList<ParameterDataBase>>(form, "ParameterList");
+                var height = (FamilyParameterData)rows[0];
+                (height.Parameter, height.Type, height.InstanceParameter) = ("Mount Height", SpecTypeEnum.Length, true);
+                (rows[1].Parameter, rows[1].RemoveParameter) = ("Old", true);
+                foreach (ParameterDataBase row in rows) row.Selected = true;
+                Field<BarButtonItem>(form, "SaveCommand").PerformClick();
+                Field<BarButtonItem>(form, "OpenCommand").PerformClick();
+                Field<BarButtonItem>(form, "AddDirectory").PerformClick();
                 form.Close();
             }))
             {
                 try
                 {
                     app.SharedParametersFilename = shared;
-                    Assert.Equal(Result.Succeeded, TestHost.Host.RunCommand("CalviRix.Class.Commands.AddParameterCommandNew", model, TextWriter.Null));
+                    Assert.Equal(Result.Succeeded, TestHost.Host.RunCommand("CalviRix.Class.Commands.AddParameterCommandNew", model, TextWriter.Null, list));
                 }
                 finally
                 {
@@ -96,9 +116,17 @@ namespace PelteDex.Tests
             }
 
             Assert.Equal(shared, opened.Filename);
-            Assert.Equal(new[] { "Lens" }, opened.Groups["Camera"].Definitions.Select(d => d.Name).ToArray());
-            Assert.Equal(model, document.PathName);
+            foreach (string name in new[] { "Dome.rfa", "Bullet.rfa" })
+            {
+                var parameters = ((JArray)JObject.Parse(File.ReadAllText(Path.Combine(folder, name)))["familyParameters"]).ToDictionary(p => (string)p["name"]);
+                Assert.Equal(new[] { "Mount Height", "Lens" }, parameters.Keys);
+                Assert.Equal((true, SpecTypeId.Length.TypeId), ((bool)parameters["Mount Height"]["instance"], (string)parameters["Mount Height"]["spec"]));
+                Assert.Equal(lens.ToString(), (string)parameters["Lens"]["guid"]);
+            }
         }
+
+        private static T Field<T>(object form, string name) =>
+            (T)form.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
 
         /// <summary>The family manager command opens the family manager over the host's command data.</summary>
         [Fact]

@@ -1,4 +1,5 @@
 using CalviRix.Class.Enums;
+using CalviRix.Class.Extensions;
 using CalviRix.Forms;
 using Autodesk.Revit.DB;
 using System;
@@ -42,9 +43,7 @@ namespace CalviRix.Class
         }
         public FamilyParameter AddParameter(Document document)
         {
-
-
-            return null;
+            return document.FamilyManager.AddParameter(Parameter, ParameterGroup, new ForgeTypeId().GetForgeTypeId(Type), InstanceParameter);
         }
 
         /// <summary>
