@@ -90,7 +90,7 @@ namespace PelteDex.Tests
         [Fact]
         public void CancelGivesBackTheParameterAsOpened()
         {
-            var data = new global::CalviRix.Class.SharedFamilyParameterData { Parameter = string.Empty, Value = string.Empty, Formula = string.Empty, DefinitionGroup = "Camera", DefinitionName = "Lens" };
+            var data = new global::CalviRix.Class.SharedFamilyParameterData { Parameter = string.Empty, Value = string.Empty, Formula = string.Empty, DefinitionGroup = "Camera", DefinitionName = "Mount" };
 
             DialogResult result = EditParameter(data, Guid.NewGuid(), form =>
             {
@@ -100,7 +100,7 @@ namespace PelteDex.Tests
 
             Assert.Equal(DialogResult.Cancel, result);
             Assert.Equal("Network", data.DefinitionGroup);
-            Assert.Equal(("Camera", "Lens"), (kept.DefinitionGroup, kept.DefinitionName));
+            Assert.Equal(("Camera", "Mount"), (kept.DefinitionGroup, kept.DefinitionName));
         }
 
         /// <summary>Opens the parameter form as the parameter list does, over a shared parameter file with the groups Camera

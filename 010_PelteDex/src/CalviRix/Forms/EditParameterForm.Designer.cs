@@ -130,7 +130,7 @@ namespace CalviRix.Forms
                                                                                                                                                                        var findedDefinition = group.Definitions.Where(item => item.Name == sharedFamilyParameterData.DefinitionName).FirstOrDefault();
                                                                                                                                                                        if (findedDefinition != null)
                                                                                                                                                                        {
-                                                                                                                                                                           var definitionMember = group.Definitions.FirstOrDefault();
+                                                                                                                                                                           var definitionMember = findedDefinition;
                                                                                                                                                                            if (definitionMember != null)
                                                                                                                                                                            {
                                                                                                                                                                                sharedFamilyParameterData.FamilyDefinition = definitionMember as ExternalDefinition;
