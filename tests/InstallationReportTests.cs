@@ -22,6 +22,9 @@ namespace PelteDex.Tests
             string model = TestHost.CopyModel();
             var json = JObject.Parse(File.ReadAllText(model));
             ((JArray)json["elements"]).Add(JObject.Parse("{ 'id': 60, 'class': 'ViewSchedule', 'name': 'Camera Schedule', 'scheduleCategory': 'OST_SecurityDevices' }"));
+            // A security device of the schedule that is no Axis camera (its type has no QUAVOTRA ID).
+            ((JArray)json["elements"]).Add(JObject.Parse("{ 'id': 54, 'class': 'FamilySymbol', 'name': 'Intercom', 'family': 'Door Station', 'category': 'OST_SecurityDevices' }"));
+            ((JArray)json["elements"]).Add(JObject.Parse("{ 'id': 26, 'class': 'FamilyInstance', 'category': 'OST_SecurityDevices', 'family': 'Door Station', 'symbol': 'Intercom', 'location': [0, 0, 0], 'levelId': 1 }"));
             foreach (JObject camera in json["elements"].Where(e => (long)e["id"] == 20 || (long)e["id"] == 21))
                 camera["parameters"]["Camera Name"] = camera["parameters"]["Comments"];
             File.WriteAllText(model, json.ToString());
@@ -35,11 +38,11 @@ namespace PelteDex.Tests
             Result result = Run(model, report, out shown);
 
             Assert.Equal(Result.Succeeded, result);
-            Assert.Contains("Document Saved", shown);
+            Assert.Contains("Axis Cameras Written to Table: 6\nRevit Cameras Found: 7", shown);
             using (var word = WordprocessingDocument.Open(report, false))
             {
                 var body = word.MainDocumentPart.Document.Body;
-                // The example's cameras 20 and 21 each have one field of view ("A"); the schedule lists all six cameras.
+                // The example's cameras 20 and 21 each have one field of view ("A"); the schedule lists the six cameras and the door station.
                 var titles = body.Elements<W.Table>().Select(t => t.Elements<W.TableRow>().First().Elements<W.TableCell>().First().InnerText).ToList();
                 Assert.Equal(new[] { "Entrance - A", "Lobby - A" }, titles);
                 Assert.Equal("report.docx", word.MainDocumentPart.HeaderParts.Single().Header.Descendants<W.SimpleField>().Single().InnerText);

@@ -287,9 +287,7 @@ namespace PelteDex.PridaDor.Functions
             try
             {
                 _worddoc.SaveDocument(path, DevExpress.XtraRichEdit.DocumentFormat.OpenXml);
-                // The format arguments are swapped on purpose: {2} shows the axis count and {1}
-                // the total.
-                XtraMessageBox.Show(string.Format("Document Saved To '{0}'\nAxis Cameras Written to Table: {2}\nRevit Cameras Found: {1}", path, axis, total), "Document Saved", DevExpress.Utils.DefaultBoolean.True);
+                XtraMessageBox.Show(string.Format("Document Saved To '{0}'\nAxis Cameras Written to Table: {2}\nRevit Cameras Found: {1}", path, total, axis), "Document Saved", DevExpress.Utils.DefaultBoolean.True);
             }
             catch
             {
