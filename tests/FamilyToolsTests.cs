@@ -90,5 +90,28 @@ namespace PelteDex.Tests
             Document a = new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(Path.Combine(dir, "A.rfa"));
             Assert.Equal(new[] { "Dis_WhiteRoom", "Axis Code", "Width" }, a.FamilyManager.GetParameters().Select(p => p.Definition.Name));
         }
+
+        /// <summary>The family update form: "Save Config" asks where to save the settings, "Load Config" which file to open.</summary>
+        [Fact]
+        public void FamilyUpdateSaveConfigAsksWhereToSaveAndLoadConfigWhichFileToOpen()
+        {
+            var console = Console.Out;
+            var printed = new StringWriter();
+            Console.SetOut(printed);   // the host prints the title of each dialog it closes
+            try
+            {
+                using (FormUser.WhenShown<frmFamilyUpdate>(form =>
+                {
+                    ((DevExpress.XtraEditors.SimpleButton)Field(form, "xtraTabPage2")).PerformClick();   // Save Config
+                    ((DevExpress.XtraEditors.SimpleButton)Field(form, "xtraTabPage3")).PerformClick();   // Load Config
+                    form.Close();
+                }))
+                    Assert.Equal(Result.Succeeded, TestHost.Host.RunCommand("CalviRix.Class.Commands.UpdateFamilyCommand", TestHost.CopyModel(), TextWriter.Null));
+            }
+            finally { Console.SetOut(console); }
+
+            Assert.Equal(new[] { "Save Configuration to File...", "Open Configuration File..." },
+                printed.ToString().Split('\n').Where(l => l.Contains("Configuration")).Select(l => l.Substring(9, l.IndexOf(" -> ") - 9)));
+        }
     }
 }

@@ -155,7 +155,7 @@ namespace CalviRix.Forms
             this.xtraTabPage3.StyleController = this.layoutControl1;
             this.xtraTabPage3.TabIndex = 16;
             this.xtraTabPage3.Text = "Load Config";
-            this.xtraTabPage3.Click += new System.EventHandler(this.btnSave_Click);
+            this.xtraTabPage3.Click += new System.EventHandler(this.btnLoad_Click);
             // 
             // xtraTabPage2
             // 
@@ -165,7 +165,7 @@ namespace CalviRix.Forms
             this.xtraTabPage2.StyleController = this.layoutControl1;
             this.xtraTabPage2.TabIndex = 15;
             this.xtraTabPage2.Text = "Save Config";
-            this.xtraTabPage2.Click += new System.EventHandler(this.btnLoad_Click);
+            this.xtraTabPage2.Click += new System.EventHandler(this.btnSave_Click);
             // 
             // gridControl1
             // 
