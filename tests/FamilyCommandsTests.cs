@@ -128,14 +128,27 @@ namespace PelteDex.Tests
         private static T Field<T>(object form, string name) =>
             (T)form.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
 
-        /// <summary>The family manager command opens the family manager over the host's command data.</summary>
+        /// <summary>The family manager command opens the family manager over the host's command data. Of its file items,
+        /// Open File asks which job to open, Save All where to save the job (both closed here) and New starts an empty job.</summary>
         [Fact]
         public void FamilyManagerCommandOpensTheFamilyManager()
         {
-            string shown = null;
+            string shown = null, folder = null;
+            var printed = new StringWriter();
             using (FormUser.WhenShown<FamilyManagerForm>(form =>
             {
                 shown = form.Text;
+                form.FamilyFolderPath.Text = Path.GetTempPath();
+                var console = Console.Out;
+                Console.SetOut(printed);   // the host prints the title of each dialog it closes
+                try
+                {
+                    Field<BarButtonItem>(form, "bbiOpenFile").PerformClick();
+                    Field<BarButtonItem>(form, "bbiSave").PerformClick();
+                }
+                finally { Console.SetOut(console); }
+                Field<BarButtonItem>(form, "bbiNewActions").PerformClick();
+                folder = form.FamilyFolderPath.Text;
                 form.Close();
             }))
             {
@@ -143,6 +156,8 @@ namespace PelteDex.Tests
             }
 
             Assert.Equal("Family Manager", shown);
+            Assert.Equal(new[] { "[dialog] Open -> OK", "[dialog] Save As -> OK" }, printed.ToString().Split('\n').Where(l => l.Contains(" -> ") && !l.Contains(shown)));
+            Assert.Equal(string.Empty, folder);
         }
     }
 }

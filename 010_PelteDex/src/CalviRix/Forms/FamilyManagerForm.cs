@@ -669,7 +669,7 @@ namespace CalviRix.Forms
             bbiOpenFile.Id = 1;
             bbiOpenFile.ImageOptions.SvgImage = (DevExpress.Utils.Svg.SvgImage)resources.GetObject("bbiOpenFile.ImageOptions.SvgImage");
             bbiOpenFile.Name = "bbiOpenFile";
-            bbiOpenFile.ItemClick += this.bbiOpenFile_ItemClick;
+            bbiOpenFile.ItemClick += this.bbiNewActions_ItemClick;
             
             // 
             // bbiNewActions
@@ -678,7 +678,7 @@ namespace CalviRix.Forms
             bbiNewActions.Id = 2;
             bbiNewActions.ImageOptions.SvgImage = (DevExpress.Utils.Svg.SvgImage)resources.GetObject("bbiNewActions.ImageOptions.SvgImage");
             bbiNewActions.Name = "bbiNewActions";
-            bbiNewActions.ItemClick += this.bbiNewActions_ItemClick;
+            bbiNewActions.ItemClick += this.bbiSave_ItemClick;
             
             // 
             // bbiAddActions
@@ -714,7 +714,7 @@ namespace CalviRix.Forms
             bbiSave.ImageOptions.SvgImage = (DevExpress.Utils.Svg.SvgImage)resources.GetObject("bbiSave.ImageOptions.SvgImage");
             bbiSave.Name = "bbiSave";
             bbiSave.RibbonStyle = RibbonItemStyles.Large;
-            bbiSave.ItemClick += this.bbiSave_ItemClick;
+            bbiSave.ItemClick += this.bbiOpenFile_ItemClick;
             
             // 
             // bbiAddAction
