@@ -106,11 +106,11 @@ namespace PelteDex.Tests
             _ = TestHost.Host;
             RollingFileAppender appender = LogAppender();
             string log = appender.File;
-            Assert.Equal(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "PelteDex", "Logs", "PelteDex.log"), log);
+            Assert.Equal(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "PelteDex", "Logs", "PelteDex.txt"), log);
             Assert.True(File.Exists(log));
 
             string folder = Path.GetDirectoryName(TestHost.CopyModel());
-            string viewer = Path.Combine(folder, "PelteDex.log"), opened = Path.Combine(folder, "opened.txt");
+            string viewer = Path.Combine(folder, "PelteDex.txt"), opened = Path.Combine(folder, "opened.txt");
             File.WriteAllText(viewer, "#!/bin/sh\necho \"$0\" >> '" + opened + "'\n");
             Chmod(viewer, "+x");
             try
@@ -149,11 +149,10 @@ namespace PelteDex.Tests
             Assert.Contains("Cannot Open log file.", memory.GetEvents().Select(e => e.RenderedMessage));
         }
 
-        /// <summary>Sends the support request as the user does: the form's fields filled, a screenshot attached, Send clicked.</summary>
+        /// <summary>Sends the support request as the user does: the form's fields filled, the copy of the log it proposes
+        /// attached, Send clicked.</summary>
         private static Result SendSupportRequest(string name, string email, string subject, StringWriter output)
         {
-            string screenshot = Path.Combine(Path.GetDirectoryName(TestHost.CopyModel()), "screenshot.txt");
-            File.WriteAllText(screenshot, "the empty list");
             using (FormUser.WhenShown<SupportForm>(form =>
             {
                 form.CustomerName.Text = name;
@@ -161,7 +160,6 @@ namespace PelteDex.Tests
                 form.Subject.Text = subject;
                 form.Description.Text = "The camera list is empty.";
                 form.AdditionalInformation.Text = "Since today.";
-                form.AttatchmentPath.Text = screenshot;
                 form.AcceptButton.PerformClick();
             }))
             {
@@ -186,7 +184,7 @@ namespace PelteDex.Tests
             JObject request = Assert.Single(StoredRequests(subject));
             Assert.Equal(("Ann", "ann@example.org"), ((string)request["name"], (string)request["email"]));
             Assert.Equal("The camera list is empty." + Environment.NewLine + Environment.NewLine + "Since today.", (string)request["message"]);
-            Assert.Equal(new[] { "screenshot.txt" }, request["attachments"].ToObject<string[]>());
+            Assert.Matches(@"^PelteDex\d\d-\d\d-\d\d-\d+-\d\d-\d\d\.txt$", Assert.Single(request["attachments"].ToObject<string[]>()));
         }
 
         /// <summary>The service refuses a request without an email address: nothing is stored.</summary>
