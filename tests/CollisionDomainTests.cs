@@ -15,17 +15,21 @@ namespace PelteDex.Tests
         private static FilledRegion[] Regions(Document doc) =>
             new FilteredElementCollector(doc).OfClass(typeof(FilledRegion)).Cast<FilledRegion>().ToArray();
 
+        /// <summary>A second run replaces the regions: each carries its camera's id, by which Hide Collision Detection finds them.</summary>
         [Fact]
         public void DrawsARegionPerSelectedCameraInThePlanView()
         {
             string model = TestHost.CopyModel(); // plan view 3 active, cameras 20 and 21 selected
 
             Assert.Equal(Result.Succeeded, TestHost.Host.RunCommand(Command, model, TextWriter.Null));
+            Assert.Equal(Result.Succeeded, TestHost.Host.RunCommand(Command, model, TextWriter.Null));
+            Assert.Equal(Result.Succeeded, TestHost.Host.RunCommand("PelteDex.Features.CollisionDetection.HideCollisionDetectionCommand", model, TextWriter.Null));
             Document doc = new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(model);
             FilledRegion[] regions = Regions(doc);
-            Assert.Equal(2, regions.Length);
+            Assert.Equal(new[] { "20", "21" }, regions.Select(r => r.get_Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS).AsString()).OrderBy(c => c));
             Assert.All(regions, r => Assert.Equal(3L, r.OwnerViewId.Value));
-            Assert.Contains(new FilteredElementCollector(doc).OfClass(typeof(FilledRegionType)).Cast<FilledRegionType>(), t => t.Name == "Axis Field of view Type");
+            Assert.All(regions, r => Assert.True(r.IsHidden((View)doc.GetElement(new ElementId(3L)))));
+            Assert.All(regions, r => Assert.Equal("Axis Field of view Type", doc.GetElement(r.GetTypeId()).Name));
         }
 
         [Fact]

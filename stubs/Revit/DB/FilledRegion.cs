@@ -1,6 +1,7 @@
 // Stand-in for Autodesk.Revit.DB.FilledRegion: a 2D filled area drawn in a view.
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 
 namespace Autodesk.Revit.DB
 {
@@ -24,5 +25,28 @@ namespace Autodesk.Revit.DB
 
         internal ElementId LineStyleId { get; private set; } = ElementId.InvalidElementId;
         public void SetLineStyleId(ElementId lineStyleId) { LineStyleId = lineStyleId; Touch(false); }
+
+        internal override Parameter BuiltInParameterValue(BuiltInParameter parameterId)
+        {
+            return parameterId == BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS ? AddParameter("Comments", StorageType.String, parameterId) : null;
+        }
+
+        internal override void WriteExtra(JObject item)
+        {
+            if (TypeId != ElementId.InvalidElementId) item["typeId"] = TypeId.Value;
+            item["boundaries"] = new JArray(boundaries.Select(loop => new JArray(loop.Select(c =>
+                new JArray(new[] { c.GetEndPoint(0), c.GetEndPoint(1) }.Concat(c is Arc ? new[] { c.Evaluate(0.5, true) } : new XYZ[0]).Select(p => new JArray(p.X, p.Y, p.Z)))))));
+        }
+
+        internal override void ReadExtra(JObject item)
+        {
+            if (item["typeId"] != null) TypeId = new ElementId((long)item["typeId"]);
+            foreach (var loop in (item["boundaries"] as JArray ?? new JArray()).OfType<JArray>())
+                boundaries.Add(CurveLoop.Create(loop.OfType<JArray>().Select(c =>
+                {
+                    var p = c.OfType<JArray>().Select(a => new XYZ((double)a[0], (double)a[1], (double)a[2])).ToList();
+                    return p.Count == 3 ? (Curve)Arc.Create(p[0], p[1], p[2]) : Line.CreateBound(p[0], p[1]);
+                }).ToList()));
+        }
     }
 }

@@ -29,7 +29,8 @@
 // Extensible-storage entities are kept under "entities": { "<schema guid>": { "<field>": value } }.
 // Some classes keep a few keys of their own: ViewFamilyType "viewFamily"/"planViewDirection",
 // ElectricalSystem "memberIds"/"baseEquipmentId"/"systemType", DirectShape "applicationId"/
-// "applicationDataId", FilledRegionType "foregroundColor"/"backgroundColor" ([r, g, b]), "isMasking".
+// "applicationDataId", FilledRegionType "foregroundColor"/"backgroundColor" ([r, g, b]), "isMasking",
+// FilledRegion "typeId"/"boundaries" (loops of curves: a line [[x, y, z], [x, y, z]], an arc its ends and mid point).
 // ViewSchedule "scheduleCategory" (the category it lists, e.g. "OST_SecurityDevices"; left out: a multi-category schedule).
 // A family document ("isFamilyDocument": true, also read by Document.LoadFamily) adds
 //   "family": { "name": .., "category": .., "placementType": "OneLevelBased" },
