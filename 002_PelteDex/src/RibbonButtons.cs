@@ -173,7 +173,7 @@ internal sealed class RibbonButtons
     }
     public static PushButtonData CreateUnlockButton(string assemblyPath)
     {
-        // Paired with the lock button; keep its name and class string matched in the same way.
+        // Paired with the lock button and built the same way.
         PushButtonData btnData = new PushButtonData(
             "_UnLcokTransFerPanel",
             "_UnLock Element",
