@@ -164,7 +164,7 @@ internal sealed class RibbonButtons
             "_LcokTransFerPanel",
             "_Lock Element",
             assemblyPath,
-            "_LcokTransFerPanel"
+            "PelteDex.PridaDor.Functions.AxisPinCameraCommand"
         );
         btnData.ToolTip = "Lock TransFer Panel";
         btnData.LargeImage = Images.Get(Resources.Lock_32x32_yellow.GetHbitmap());
@@ -173,12 +173,12 @@ internal sealed class RibbonButtons
     }
     public static PushButtonData CreateUnlockButton(string assemblyPath)
     {
-        // Paired with the lock button; keep its name and class string matched in the same way.
+        // Paired with the lock button and built the same way.
         PushButtonData btnData = new PushButtonData(
             "_UnLcokTransFerPanel",
             "_UnLock Element",
            assemblyPath,
-            "_UnLcokTransFerPanel"
+            "PelteDex.PridaDor.Functions.AxisUnpinCameraCommand"
         );
         btnData.ToolTip = "UnLock TransFer Panel";
         btnData.LargeImage = Images.Get(Resources.Unlock_32x32_yellow.GetHbitmap());
