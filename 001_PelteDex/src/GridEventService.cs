@@ -34,7 +34,7 @@ internal sealed class GridEventService : IGridEventService
     /// The first tuple element is false only when the handler threw; in that case the product is
     /// null and every path is empty.
     /// </summary>
-    public (bool success, ProductNew selectedProduct, string newPagePath, string oldPagePath, string remoteBackupUrlPath) HandleMouseUpEvent(MouseEventArgs e, PopupMenu _productImageContextMenu)
+    public (bool menuDisplayed, ProductNew product, string selectedPath, string imgPath, string optionsPath) HandleMouseUpEvent(MouseEventArgs e, PopupMenu _productImageContextMenu)
     {
         return HandleMouseUpEventInternal(e, _productImageContextMenu);
     }
@@ -54,7 +54,7 @@ internal sealed class GridEventService : IGridEventService
         HandleContextButtonCustomizeInternal(e);
     }
 
-    public (int selectionCount, string displayText) HandleSelectionChanged(DevExpress.Data.SelectionChangedEventArgs e, PelteDex.RenraBex.RenraBex.Interfaces.Managers.IGridManager gridManager)
+    public (int selectionCount, string selectionText) HandleSelectionChanged(DevExpress.Data.SelectionChangedEventArgs e, PelteDex.RenraBex.RenraBex.Interfaces.Managers.IGridManager gridManager)
     {
         return HandleSelectionChangedInternal(e, gridManager);
     }

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Linq;
 using PelteDex.RenraBex.RenraBex.Core.Utils;
 using PelteDex.RenraBex.RenraBex.Interfaces.Managers;
-using PelteDex.RenraBex.RenraBex.Models.Entities;
 using TelnoBex.Classes;
 
 /// <summary>
@@ -40,7 +39,7 @@ internal sealed class ProductDisplayManager : IProductDisplayManager, IDisposabl
     {
         // A logger is required, since every method logs, including from its catch blocks.
         _logger = logger ?? throw new ArgumentNullException(nameof(logger));
-        _productLabelFont = FontApplier.CreateFallbackFont("Tahoma", 8.25f, FontStyle.Regular);
+        _productLabelFont = FontHelper.CreateFont("Tahoma", 8.25f, FontStyle.Regular);
 
         // Runs after the logger is set so a resource load failure can be logged.
         LoadResources();
@@ -87,7 +86,7 @@ internal sealed class ProductDisplayManager : IProductDisplayManager, IDisposabl
             
             // Replaces the text font after drawing, keeping the current size and style but using
             // the Tahoma fallback; it takes effect on later draws, not on the text already drawn.
-            e.AppearanceText.Font = FontApplier.CreateFallbackFont("Tahoma", e.AppearanceText.Font.Size, e.AppearanceText.Font.Style);
+            e.AppearanceText.Font = FontHelper.CreateFont("Tahoma", e.AppearanceText.Font.Size, e.AppearanceText.Font.Style);
         }
         catch (Exception ex)
         {

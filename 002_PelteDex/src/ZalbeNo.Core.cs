@@ -11,6 +11,7 @@ using log4net;
 using DevExpress.XtraSplashScreen;
 using DevExpress.XtraEditors;
 using PelteDex;
+using PluginSettings = PelteDex.PluginSettings;
 using TelnoBex;
 using PelteDex.RenraBex;
 using PelteDex.ZalbeNo;
@@ -53,7 +54,7 @@ internal sealed class ProductFileService : IProductUpdateTool, IDisposable
         UpdateProductsWithProgress(zalbeNo, path, updateProducts, locker, splashManager, countItems, ref logfile, saveConfig);
     }
 
-    public string GetProductFilePath(Locker sender, ProductNew product, string path, ref List<string> logfile)
+    public string GetLocalProductFile(Locker sender, ProductNew product, string path, ref List<string> logfile)
     {
         string result = FindProductFile(sender, product, path, ref logfile);
         return result;
@@ -451,7 +452,7 @@ internal sealed class ProductFileService : IProductUpdateTool, IDisposable
     /// <summary>
     /// Populates symbol information for a product
     /// </summary>
-    public List<string> PopulateSymbol(List<string> logfile, ProductNew symbol, ProductNew product, string name)
+    public List<string> UpdateProductSymbol(List<string> logfile, ProductNew symbol, ProductNew product, string name)
     {
         // First check if symbolNames is not null before calling Where()
         if (symbol?.SymbolNames == null)

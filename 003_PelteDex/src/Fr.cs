@@ -22,6 +22,7 @@ internal static class SerializerConfig
 		} }
 	};
 }
+#if false // another version of ImportExportLog, built from part 001's ImportExportLog.cs (the owner's copy)
 internal sealed class ImportExportLog
 {
 	public ExportStatus status;
@@ -43,3 +44,4 @@ internal sealed class ImportExportLog
 		});
 	}
 }
+#endif

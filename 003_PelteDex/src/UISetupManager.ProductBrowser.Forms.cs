@@ -60,7 +60,7 @@ internal sealed class UiSetupManager : IUISetupManager
         SetGridControlStyleInternal();
     }
 
-    public void ApplyNormeLia()
+    public void ApplyAxisSkin()
     {
         
     }
@@ -131,7 +131,7 @@ internal sealed class UiSetupManager : IUISetupManager
         CustomizeImageComboBoxInternal(imageComboBoxControl);
     }
 
-    public void ApplyNormeLiaToForm(XtraForm form)
+    public void ApplyAxisSkinToForm(XtraForm form)
     {
         ApplyNormeLiaToFormInternal(form);
     }
@@ -281,7 +281,7 @@ internal sealed class UiSetupManager : IUISetupManager
             lookUpSystemMeasurement.Properties.ValueMember = StringLookup.cob(996099188);
             // The default system is assigned as EditValue, so it has to equal one of the value
             // strings above for a row to be selected.
-            lookUpSystemMeasurement.EditValue = PluginSettings.Settings.DefaultSystem;
+            lookUpSystemMeasurement.EditValue = PelteDex.RenraBex.Settings.DefaultSystem;
             lookUpSystemMeasurement.AsComboBox(StringLookup.cob(996099162), StringLookup.cob(996099162), true, false, false);
 
             var pressureOptions = new BindingList<string>();
@@ -391,7 +391,7 @@ internal sealed class UiSetupManager : IUISetupManager
             // methods.
             if (form != null)
             {
-                HelperFunctions.SetDefaultNormeLia(false, form);
+                HelperFunctions.SetDefaultAxisSkin(false, form);
             }
 
             _logger.Info(StringLookup.cob(996105191));
@@ -625,8 +625,8 @@ internal sealed class UiSetupManager : IUISetupManager
             try
             {
                 Version assemblyVersion = Assembly.GetExecutingAssembly().GetName().Version;
-                Version normalizedVersion = UpdateChecker.NormalizeVersion(assemblyVersion);
-                string displayVersion = UpdateChecker.FindInstalledProductCode() ?? normalizedVersion.ToString();
+                Version normalizedVersion = PelteDex.UpdateChecker.NormalizeVersion(assemblyVersion);
+                string displayVersion = PelteDex.UpdateChecker.FindInstalledProductCode() ?? normalizedVersion.ToString();
                 appVersionLabel.Text = StringLookup.cob(996105355) + displayVersion + StringLookup.cob(996105379) + assemblyVersion;
             }
             catch

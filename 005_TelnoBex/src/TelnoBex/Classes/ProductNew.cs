@@ -45,6 +45,12 @@ namespace TelnoBex.Classes
         [JsonProperty("refId")]
         public string RefId { get; set; }
 
+        /// <summary>
+        /// The id of the product's page, which the product page paths and addresses are named by.
+        /// </summary>
+        [JsonProperty("productPageId")]
+        public long ProductPageId { get; set; }
+
         [JsonProperty("name")]
         public string Name { get; set; }
 

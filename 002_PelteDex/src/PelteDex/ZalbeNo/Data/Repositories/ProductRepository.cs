@@ -62,8 +62,8 @@ namespace PelteDex.ZalbeNo.Data.Repositories
                     {
                         productNew.UpdateType = UpdateType.CurrentStatus;
                         productNew.RevitFamilySymbolName = camera.FamilySymbol.Name;
-                        productNew.RevitFamilyName = camera.FamilySymbol.FamilyName;
-                        productNew.RevitElementId = camera.FamilyInstance.Id.Value;
+                        productNew.FamilyName = camera.FamilySymbol.FamilyName;
+                        productNew.FamilyInstanceId = camera.FamilyInstance.Id.Value;
                         UpdateReplacementAndSymbols(productNew, camera, products, ref replacementNotFoundList);
 
                         // A non-empty replacement list decides the status. It is Replacible when
@@ -106,8 +106,8 @@ namespace PelteDex.ZalbeNo.Data.Repositories
                     if (productNew != null)
                     {
                         productNew.RevitFamilySymbolName = camera.FamilySymbol.Name;
-                        productNew.RevitFamilyName = camera.FamilySymbol.FamilyName;
-                        productNew.RevitElementId = camera.FamilyInstance.Id.Value;
+                        productNew.FamilyName = camera.FamilySymbol.FamilyName;
+                        productNew.FamilyInstanceId = camera.FamilyInstance.Id.Value;
                         reportList.Add($"The device was found on the list: {camera.FamilySymbol.Name} with PIA ID {camera.PIAID}");
                         UpdateReplacementAndSymbols(productNew, camera, products, ref replacementNotFoundList);
 

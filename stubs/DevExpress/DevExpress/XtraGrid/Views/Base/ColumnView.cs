@@ -90,7 +90,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 {
                     object v1 = CellValueOf(a, c, c.FieldName), v2 = CellValueOf(b, c, c.FieldName);
                     int r;
-                    var e = new CustomColumnSortEventArgs(c, v1, v2, a, b, c.SortOrder);
+                    var e = new CustomColumnSortEventArgs(c, v1, v2, a, b, c.SortOrder) { RowObject1 = list[a], RowObject2 = list[b] };
                     if (c.SortMode == ColumnSortMode.Custom && CustomColumnSort != null)
                     {
                         CustomColumnSort(this, e);

@@ -12,6 +12,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public object Value2 { get; }
         public int ListSourceRowIndex1 { get; }
         public int ListSourceRowIndex2 { get; }
+        public object RowObject1 { get; internal set; }
+        public object RowObject2 { get; internal set; }
         public DevExpress.Data.ColumnSortOrder SortOrder { get; }
         public int Result { get; set; }
         public bool Handled { get; set; }

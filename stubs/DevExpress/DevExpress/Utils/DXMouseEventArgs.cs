@@ -1,0 +1,14 @@
+// Stand-in for DevExpress.Utils.DXMouseEventArgs: mouse event arguments a handler can mark Handled; GetMouseArgs gives the one passed, or wraps plain MouseEventArgs.
+using System.Windows.Forms;
+
+namespace DevExpress.Utils
+{
+    public class DXMouseEventArgs : MouseEventArgs
+    {
+        public DXMouseEventArgs(MouseButtons buttons, int clicks, int x, int y, int delta) : base(buttons, clicks, x, y, delta) { }
+
+        public bool Handled { get; set; }
+
+        public static DXMouseEventArgs GetMouseArgs(MouseEventArgs e) => e as DXMouseEventArgs ?? new DXMouseEventArgs(e.Button, e.Clicks, e.X, e.Y, e.Delta);
+    }
+}
