@@ -60,19 +60,19 @@ namespace PelteDex.ZalbeNo.Data.Repositories
                     var productNew = camera.GetProductByName(products);
                     if (productNew != null)
                     {
-                        productNew.UpdateType = UpdateType.CurrentStatus;
+                        productNew.UpdateType = UpdateType.NoUpdate;
                         productNew.RevitFamilySymbolName = camera.FamilySymbol.Name;
                         productNew.FamilyName = camera.FamilySymbol.FamilyName;
                         productNew.FamilyInstanceId = camera.FamilyInstance.Id.Value;
                         UpdateReplacementAndSymbols(productNew, camera, products, ref replacementNotFoundList);
 
-                        // A non-empty replacement list decides the status. It is Replacible when
+                        // A non-empty replacement list decides the status. It is UpdateAndReplace when
                         // at least one replacement family file exists, and ReplacibleNoFamily
                         // otherwise.
                         if (productNew.Replacement != null && productNew.Replacement.Count() > 0)
                         {
                             if (productNew.Replacement.Any(a => a.FamilyExists))
-                                productNew.UpdateType = UpdateType.Replacible;
+                                productNew.UpdateType = UpdateType.UpdateAndReplace;
                             else
                                 productNew.UpdateType = UpdateType.ReplacibleNoFamily;
                         }
@@ -82,7 +82,7 @@ namespace PelteDex.ZalbeNo.Data.Repositories
                             bool replacementDoNotExist = GetReplacementStatus(camera, productNew);
                             if (replacementDoNotExist)
                             {
-                                productNew.UpdateType = UpdateType.NoReplacement;
+                                productNew.UpdateType = UpdateType.Update;
                             }
                         }
 
@@ -101,7 +101,7 @@ namespace PelteDex.ZalbeNo.Data.Repositories
                 {
                     notFoundCountPIA++;
                     // On this path UpdateType is left as it was unless a replacement check below
-                    // changes it, unlike the name path, which resets it to CurrentStatus first.
+                    // changes it, unlike the name path, which resets it to NoUpdate first.
                     var productNew = camera.GetProductByPIAID(products);
                     if (productNew != null)
                     {
@@ -114,7 +114,7 @@ namespace PelteDex.ZalbeNo.Data.Repositories
                         if (productNew.Replacement != null && productNew.Replacement.Count() > 0)
                         {
                             if (productNew.Replacement.Any(newReplacement => newReplacement.FamilyExists))
-                                productNew.UpdateType = UpdateType.Replacible;
+                                productNew.UpdateType = UpdateType.UpdateAndReplace;
                             else
                                 productNew.UpdateType = UpdateType.ReplacibleNoFamily;
                         }
@@ -123,7 +123,7 @@ namespace PelteDex.ZalbeNo.Data.Repositories
                             bool replacementDoNotExist = GetReplacementStatus(camera, productNew);
                             if (replacementDoNotExist)
                             {
-                                productNew.UpdateType = UpdateType.NoReplacement;
+                                productNew.UpdateType = UpdateType.Update;
                             }
                         }
 
