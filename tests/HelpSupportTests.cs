@@ -153,6 +153,8 @@ namespace PelteDex.Tests
         /// attached, Send clicked.</summary>
         private static Result SendSupportRequest(string name, string email, string subject, StringWriter output)
         {
+            // The log copy is named to the second: like a user, send no two requests within one second.
+            Thread.Sleep(1000 - DateTime.UtcNow.Millisecond);
             using (FormUser.WhenShown<SupportForm>(form =>
             {
                 form.CustomerName.Text = name;
