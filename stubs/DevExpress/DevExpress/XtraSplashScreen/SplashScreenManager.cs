@@ -1,5 +1,6 @@
-// Stand-in for DevExpress.XtraSplashScreen.SplashScreenManager: shows a splash/wait form on its own UI thread (so the caller
-// keeps running), forwards commands/caption/description to it, and closes it.
+// Stand-in for DevExpress.XtraSplashScreen.SplashScreenManager: shows a splash/wait form without blocking the caller,
+// forwards commands/caption/description to it, and closes it. The form lives on the caller's UI thread, not on a thread of
+// its own: under Mono, System.Drawing's text layout (libgdiplus/pango) corrupts the heap when two threads draw text at once.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -14,7 +15,6 @@ namespace DevExpress.XtraSplashScreen
         private readonly Form parentForm;
         private readonly Type splashFormType;
         private SplashFormBase form;
-        private Thread thread;
 
         public static SplashScreenManager Default { get; private set; }
         public static bool ActivateParentOnWaitFormClosing { get; set; } = true;
@@ -41,7 +41,7 @@ namespace DevExpress.XtraSplashScreen
 
         public void CloseWaitForm() => CloseFormCore(true);
 
-        /// <summary>Creates the form on a new STA thread running its own message loop and waits until it is up.</summary>
+        /// <summary>Creates the form and shows it modeless on the calling thread; it paints whenever that thread pumps messages.</summary>
         private void ShowFormCore(Type type)
         {
             if (IsSplashFormVisible)
@@ -52,30 +52,17 @@ namespace DevExpress.XtraSplashScreen
             Rectangle? owner = null;
             if (parentForm != null && !parentForm.IsDisposed)
                 owner = parentForm.InvokeRequired ? (Rectangle)parentForm.Invoke(new Func<Rectangle>(() => parentForm.Bounds)) : parentForm.Bounds;
-            var ready = new ManualResetEventSlim();
-            Exception error = null;
-            thread = new Thread(() =>
+            SplashFormBase f;
+            try
             {
-                SplashFormBase f = null;
-                try
-                {
-                    f = (SplashFormBase)Activator.CreateInstance(type);
-                    f.Properties.ParentForm = parentForm; f.Properties.UseFadeIn = UseFadeIn; f.Properties.UseFadeOut = UseFadeOut;
-                    var area = owner ?? Screen.PrimaryScreen.WorkingArea;
-                    f.Location = new Point(area.X + (area.Width - f.Width) / 2, area.Y + (area.Height - f.Height) / 2);
-                    f.HandleCreated += (s, e) => ready.Set();
-                    form = f;
-                }
-                catch (Exception ex) { error = ex; ready.Set(); return; }
-                try { Application.Run(f); }
-                catch (Exception ex) { if (!ready.IsSet) error = ex; }
-                finally { if (form == f) form = null; ready.Set(); }
-            });
-            thread.IsBackground = true;
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            ready.Wait();
-            if (error != null) { form = null; throw new System.Reflection.TargetInvocationException(error); }
+                f = (SplashFormBase)Activator.CreateInstance(type);
+                f.Properties.ParentForm = parentForm; f.Properties.UseFadeIn = UseFadeIn; f.Properties.UseFadeOut = UseFadeOut;
+                var area = owner ?? Screen.PrimaryScreen.WorkingArea;
+                f.Location = new Point(area.X + (area.Width - f.Width) / 2, area.Y + (area.Height - f.Height) / 2);
+                f.Show();
+            }
+            catch (Exception ex) { throw new System.Reflection.TargetInvocationException(ex); }
+            form = f;
             Default = this;
         }
 
@@ -85,9 +72,7 @@ namespace DevExpress.XtraSplashScreen
             if (f == null) return;
             form = null;
             if (ClosingDelay > 0) Thread.Sleep(ClosingDelay);
-            try { if (!f.IsDisposed) f.Invoke(new Action(f.Close)); } catch (InvalidOperationException) { }
-            thread?.Join(5000);
-            thread = null;
+            try { if (f.InvokeRequired) f.BeginInvoke(new Action(f.Close)); else if (!f.IsDisposed) f.Close(); } catch (InvalidOperationException) { }
             if (Default == this) Default = null;
             bool activate = waitForm ? ActivateParentOnWaitFormClosing : ActivateParentOnSplashFormClosing;
             if (activate && parentForm != null && !parentForm.IsDisposed)
@@ -100,7 +85,8 @@ namespace DevExpress.XtraSplashScreen
         {
             var f = form;
             if (f == null || f.IsDisposed) return;
-            try { f.Invoke(new Action(() => action(f))); } catch (InvalidOperationException) { }
+            // From another thread the command is queued to the form's thread, which may be the one waiting for the caller.
+            try { if (f.InvokeRequired) f.BeginInvoke(new Action(() => action(f))); else action(f); } catch (InvalidOperationException) { }
         }
 
         /// <summary>Runs the form's ProcessCommand with the command and argument on the form's thread.</summary>
