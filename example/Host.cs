@@ -112,6 +112,8 @@ namespace PelteDexHost
                         // Mono's own file dialog: type the name and click Open/Save, as a user does.
                         Console.WriteLine("[dialog] " + form.Text + " -> " + fileName);
                         DialogPart<Control>(fileDialog, "fileNameComboBox").Text = fileName;
+                        // A user who types an existing file's name confirms replacing it.
+                        if (fileDialog is SaveFileDialog saveDialog) saveDialog.OverwritePrompt = false;
                         DialogPart<Button>(fileDialog, "openSaveButton").PerformClick();
                         continue;
                     }
