@@ -40,6 +40,7 @@ namespace PelteDex
         public const string TAB_AXIS_SHOW_HELP_NAME = "Instructions";
         public const string TAB_AXIS_SHOW_WORKFLOW_HELP_NAME = "Website";
         public const string TAB_AXIS_COLLISION_DETECTION_NAME = "Collision Detection";
+        public const string TAB_AXIS_3D_COLLISION_DETECTION_NAME = "3D Collision Detection";
         public const string TAB_AXIS_CAMERAVIEWS3D_NAME = "Create 3D Camera Views";
         public const string TAB_AXIS_FIELD_OF_VIEW_NAME = "Field of View";
         public const string TAB_AXIS_BACKUP_NAME = "Backup Data";

@@ -40,7 +40,6 @@ namespace PelteDex.Features.CollisionDetection
             return pushbuttondataClear;
         }
 
-#if false // ClearCollisionDetection3dCommand is in no part of the repo; the only caller, ThreeDCollisionDetectionPanel, is not in the build
         public static PushButtonData ClearTreeD(string path)
         {
             // Has the same label as Clear but runs ClearCollisionDetection3dCommand.
@@ -50,6 +49,5 @@ namespace PelteDex.Features.CollisionDetection
             pushbuttondataClear.Image = Images.Get(Resources.Delete_32x32_yellow.GetHbitmap());
             return pushbuttondataClear;
         }
-#endif
     }
 }
