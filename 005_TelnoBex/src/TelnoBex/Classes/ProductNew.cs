@@ -286,6 +286,23 @@ namespace TelnoBex.Classes
         }
 
         /// <summary>
+        /// The product's family file (Files.Rfa) and its type catalogue (Files.Txt) that are on disk,
+        /// each under LocalFolderBase; empty when no local folder is set.
+        /// </summary>
+        public List<FileInfo> GetLocalFile()
+        {
+            var local = new List<FileInfo>();
+            if (string.IsNullOrEmpty(LocalFolderBase) || Files == null) return local;
+            foreach (string path in new[] { Files.Rfa, Files.Txt })
+            {
+                if (string.IsNullOrEmpty(path)) continue;
+                var file = new FileInfo(Path.Combine(LocalFolderBase, path.TrimStart('\\', '/')));
+                if (file.Exists) local.Add(file);
+            }
+            return local;
+        }
+
+        /// <summary>
         /// A copy that can take instance data or UI flags without touching the catalogue's
         /// element: Files and Properties are copied too, the event's subscribers are not.
         /// </summary>

@@ -10,6 +10,14 @@ namespace PelteDex.PridaDor.Functions
 {
     public static partial class HelperFunctions
     {
+        // The accessory relation types of the site designer settings (AccessoryRelationTypes), by the
+        // camera family parameter each one fills: AXIS Mounting, AXIS Housing Accessories, AXIS Mounting
+        // Accessories, AXIS Accessories (as AccessoryInfo pairs them).
+        public const string MountingType = AllaZa.Classes.SiteDesignerSettings.AccessoryRelationTypes.PrimaryMount;
+        public const string HousingAccessoryType = AllaZa.Classes.SiteDesignerSettings.AccessoryRelationTypes.EnvironmentEnclosure;
+        public const string MountingAccessoryType = AllaZa.Classes.SiteDesignerSettings.AccessoryRelationTypes.DeviceMount;
+        public const string AccessoryType = AllaZa.Classes.SiteDesignerSettings.AccessoryRelationTypes.Accessory;
+
         /// <summary>
         /// Keeps ids whose element's family name starts with the prefix. A null prefix matches
         /// every name. Each id must resolve in the view's document to a FamilyInstance, since the

@@ -4,6 +4,7 @@ using Autodesk.Revit.UI;
 using PelteDex.PridaDor.Functions.AllaZa.Classes;
 using PelteDex.PridaDor.Functions.AllaZa.Classes.CameraItemInfo;
 using PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
+using CalviRix.Class;
 using CalviRix.Class.Extensions;
 using TelnoBex.Classes;
 using System;
