@@ -24,6 +24,7 @@ internal static class ReflectionHelpers {
     public static (object returnObj, System.Reflection.Assembly GetTypeFromAssembly) EmptyResult(){return (null, null); }
 }
 
+#if false // another version of the built SiteDesignerCameraImporter (002); its ProcessPhysicalAccessControllers and GeoConverter stand in no part
 static partial class CameraImporter {
     private static readonly ILogger Logger = new ProductSelectorLogger(typeof(CameraImporter));
 
@@ -158,3 +159,4 @@ static partial class CameraImporter {
         }
     }
 }
+#endif

@@ -20,11 +20,11 @@ internal sealed class ProductGridController : IProductBrowserView {
     }
     
     public System.ComponentModel.BindingList<TelnoBex.Classes.ProductNew> LoadProducts(PelteDex.ZalbeNo.ZalbeNo updateTool) {
-        System.ComponentModel.BindingList<TelnoBex.Classes.ProductNew> OriginalExpressionResult = PelteDex.ZalbeNo.ZalbeNo.GetProducts(updateTool);
+        System.ComponentModel.BindingList<TelnoBex.Classes.ProductNew> OriginalExpressionResult = PelteDex.ZalbeNo.ZalbeNo.SelectedItems(updateTool);
         return OriginalExpressionResult;
     }
     
-    public void ConfigureGridColumns(RepositoryItemCheckEdit checkEditSelected, RepositoryItemTextEdit repositoryItemTextEdit, RepositoryItemLookUpEdit repositoryItemLookup, RepositoryItemCheckEdit repositoryItemProductInstalled) {
+    public void ConfigureRepositoryItems(RepositoryItemCheckEdit checkEditSelected, RepositoryItemTextEdit repositoryItemTextEdit, RepositoryItemLookUpEdit repositoryItemLookup, RepositoryItemCheckEdit repositoryItemProductInstalled) {
         GridColumn column;
         bool shown;
         // PopulateColumns rebuilds every column from the bound data source, so all settings below
