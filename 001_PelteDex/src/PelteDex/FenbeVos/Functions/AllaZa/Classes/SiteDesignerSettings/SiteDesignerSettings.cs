@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
 
 namespace PelteDex.FenbeVos.Functions.AllaZa.Classes.SiteDesignerSettings
 {
