@@ -127,6 +127,16 @@ namespace Autodesk.Revit.DB
             return p;
         }
 
+        // Where a point-placed element stands: its location point, turned by its rotation about Z.
+        internal Transform LocationTransform()
+        {
+            var lp = Location as LocationPoint;
+            if (lp == null) return Transform.Identity;
+            var t = Transform.CreateRotation(XYZ.BasisZ, lp.Rotation);
+            t.Origin = lp.Point;
+            return t;
+        }
+
         public virtual BoundingBoxXYZ get_BoundingBox(View view)
         {
             var lp = Location as LocationPoint;

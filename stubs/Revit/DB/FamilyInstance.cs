@@ -53,14 +53,7 @@ namespace Autodesk.Revit.DB
 
         public Transform GetTotalTransform() { return GetTransform(); }
 
-        public Transform GetTransform()
-        {
-            var lp = Location as LocationPoint;
-            if (lp == null) return Transform.Identity;
-            var t = Transform.CreateRotation(XYZ.BasisZ, lp.Rotation);
-            t.Origin = lp.Point;
-            return t;
-        }
+        public Transform GetTransform() { return LocationTransform(); }
 
         internal override Parameter BuiltInParameterValue(BuiltInParameter parameterId)
         {

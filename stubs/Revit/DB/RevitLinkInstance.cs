@@ -10,13 +10,6 @@ namespace Autodesk.Revit.DB
         public Document GetLinkDocument() { return LinkDocument; }
 
         /// <summary>Where the link is placed: its location point and rotation.</summary>
-        public Transform GetTotalTransform()
-        {
-            var lp = Location as LocationPoint;
-            if (lp == null) return Transform.Identity;
-            var t = Transform.CreateRotation(XYZ.BasisZ, lp.Rotation);
-            t.Origin = lp.Point;
-            return t;
-        }
+        public Transform GetTotalTransform() { return LocationTransform(); }
     }
 }
