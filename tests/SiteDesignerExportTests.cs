@@ -28,6 +28,17 @@ namespace PelteDex.Tests
             Assert.Contains("[dialog] Export completed!", output.ToString());
         }
 
+        // The SD Export button with a .asds name typed, on a model that never had the site designer open (no
+        // stored settings): the command writes the settings it builds for the model.
+        [Fact]
+        public void AFirstSdExportWritesTheAsds()
+        {
+            string model = TestHost.CopyModel(), asds = Path.Combine(Path.GetDirectoryName(model), "first.asds");
+            Assert.Equal(Result.Succeeded, TestHost.Host.RunCommand("PelteDex.PridaDor.Functions.AllaZaCommand.AllaZaExportCommand", model, TextWriter.Null, asds));
+
+            Assert.False(string.IsNullOrEmpty((string)JObject.Parse(File.ReadAllText(asds))["settings"]["id"]));
+        }
+
         // What the dialog's OK calls for a name that is neither .asds nor .ausde: the model's
         // top-level Axis devices become the children of one project, written as JSON.
         [Fact]

@@ -93,7 +93,7 @@ public class AllaZaExportCommand : IExternalCommand
                     var sheetSetFilter = new FilteredElementCollector(_doc.Document);
                     var viewSheetSetCollection = sheetSetFilter.OfClass(typeof(ViewSheetSet)).Cast<ViewSheetSet>().ToList();
 
-                    SiteDesignerSettings siteDesignerSettings = SiteDesignerHelpers.LoadSettings(_doc);
+                    SiteDesignerSettings siteDesignerSettings = SiteDesignerHelpers.LoadSettings(_doc) ?? SettingsBuilder.BuildSettings(_doc);
                     siteDesignerSettings.ToJson(saveFileDialog1.FileName, JsonFormat.Pretty);
                 }
                 else
