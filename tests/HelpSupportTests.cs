@@ -150,8 +150,8 @@ namespace PelteDex.Tests
         }
 
         /// <summary>Sends the support request as the user does: the form's fields filled, the copy of the log it proposes
-        /// attached, Send clicked.</summary>
-        private static Result SendSupportRequest(string name, string email, string subject, StringWriter output)
+        /// attached (or the attachment field cleared), Send clicked.</summary>
+        private static Result SendSupportRequest(string name, string email, string subject, StringWriter output, bool attach = true)
         {
             // The log copy is named to the second: like a user, send no two requests within one second.
             Thread.Sleep(1000 - DateTime.UtcNow.Millisecond);
@@ -162,6 +162,7 @@ namespace PelteDex.Tests
                 form.Subject.Text = subject;
                 form.Description.Text = "The camera list is empty.";
                 form.AdditionalInformation.Text = "Since today.";
+                if (!attach) form.AttatchmentPath.Text = "";
                 form.AcceptButton.PerformClick();
             }))
             {
@@ -187,6 +188,17 @@ namespace PelteDex.Tests
             Assert.Equal(("Ann", "ann@example.org"), ((string)request["name"], (string)request["email"]));
             Assert.Equal("The camera list is empty." + Environment.NewLine + Environment.NewLine + "Since today.", (string)request["message"]);
             Assert.Matches(@"^PelteDex\d\d-\d\d-\d\d-\d+-\d\d-\d\d\.txt$", Assert.Single(request["attachments"].ToObject<string[]>()));
+        }
+
+        /// <summary>With the attachment field cleared the request is sent as a form still, and stored.</summary>
+        [Fact]
+        public void ASupportRequestWithoutAttachmentReachesTheSupportService()
+        {
+            string subject = "Camera list " + Guid.NewGuid().ToString("N");
+
+            Assert.Equal(Result.Succeeded, SendSupportRequest("Ann", "ann@example.org", subject, new StringWriter(), attach: false));
+
+            Assert.Empty(Assert.Single(StoredRequests(subject))["attachments"]);
         }
 
         /// <summary>The service refuses a request without an email address: nothing is stored.</summary>

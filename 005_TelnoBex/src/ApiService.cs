@@ -783,7 +783,7 @@ internal sealed partial class ApiService
       _supportRequest.AddParameter("email", a.Email ?? string.Empty, true);
       _supportRequest.AddParameter("subject", a.Subject ?? string.Empty, true);
       _supportRequest.AddParameter("message", a.Description ?? string.Empty, true);
-      _supportRequest.AddHeader("Content-Type", "multipart/form-data");
+      _supportRequest.AlwaysMultipartFormData = true;
       // The attachment is added only for a non-empty path; a path to a missing file makes AddFile
       // or the send fail.
       if (!string.IsNullOrEmpty(a.Attatchment))
