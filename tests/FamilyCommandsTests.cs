@@ -125,6 +125,43 @@ namespace PelteDex.Tests
             }
         }
 
+        /// <summary>A shared row made with the toolbar takes the first definition of the shared parameter file, and
+        /// Add Parameters adds that definition to the family.</summary>
+        [Fact]
+        public void AddParametersAddsASharedRowMadeWithTheToolbar()
+        {
+            string model = TestHost.CopyModel(), shared = Path.Combine(Path.GetDirectoryName(model), "shared.txt");
+            Guid lens = Guid.NewGuid();
+            File.WriteAllLines(shared, new[] { "*GROUP\tID\tNAME", "GROUP\t1\tCamera", "*PARAM\tGUID\tNAME\tDATATYPE\tDATACATEGORY\tGROUP\tVISIBLE\tDESCRIPTION\tUSERMODIFIABLE",
+                "PARAM\t" + lens + "\tLens\tTEXT\t\t1\t1\t\t1" });
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(model), "families")).FullName;
+            WriteFamily(Path.Combine(folder, "Dome.rfa"), null);
+            var app = TestHost.Host.Application;
+            string before = app.SharedParametersFilename;
+            using (FormUser.WhenShown<frmAddParameters>(form =>
+            {
+                form.Path.EditValue = folder;
+                Field<BarButtonItem>(form, "CreateSharedParameterCommand").PerformClick();
+                Field<BindingList<ParameterDataBase>>(form, "ParameterList")[0].Selected = true;
+                Field<BarButtonItem>(form, "AddDirectory").PerformClick();
+                form.Close();
+            }))
+            {
+                try
+                {
+                    app.SharedParametersFilename = shared;
+                    Assert.Equal(Result.Succeeded, TestHost.Host.RunCommand("CalviRix.Class.Commands.AddParameterCommandNew", model, TextWriter.Null));
+                }
+                finally
+                {
+                    app.SharedParametersFilename = before;
+                }
+            }
+
+            var added = (JObject)Assert.Single((JArray)JObject.Parse(File.ReadAllText(Path.Combine(folder, "Dome.rfa")))["familyParameters"]);
+            Assert.Equal(("Lens", lens.ToString()), ((string)added["name"], (string)added["guid"]));
+        }
+
         private static T Field<T>(object form, string name) =>
             (T)form.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
 

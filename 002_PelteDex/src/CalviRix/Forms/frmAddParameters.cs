@@ -195,6 +195,7 @@ namespace CalviRix.Forms
                 if (exisitngDefinition != null)
                 {
                     parameter.DefinitionName = exisitngDefinition.Name;
+                    parameter.Guid = exisitngDefinition.GUID;
                 }
             }
             ParameterList.Add(parameter);
