@@ -36,6 +36,12 @@ namespace PelteDex.Tests
             }
         }
 
+        /// <summary>The catalogue server alone on <paramref name="port"/>, answering from the data file <paramref name="data"/>.</summary>
+        internal CatalogueStandIn(int port, string data)
+        {
+            Start("python3", $"\"{ServerScript()}\" --port {port} --data \"{data}\" --requests \"{RequestsFolder}\"", port);
+        }
+
         public static bool Listening(int port)
         {
             try

@@ -19,7 +19,7 @@ namespace PelteDex.Tests
     /// the blobs of each content container, its Download and Upload buttons move the rows' files between
     /// the local content folder and the blob container; its other bar items are clicked as a user does.
     /// </summary>
-    public class ContentManagerTests : IClassFixture<AzuriteStandIn>, IDisposable
+    public class ContentManagerTests : IClassFixture<AzuriteStandIn>, IClassFixture<CatalogueStandIn>, IDisposable
     {
         private const string Container = "content-2023";
         private readonly string blobName = "t" + Guid.NewGuid().ToString("N") + ".json";
@@ -161,6 +161,20 @@ namespace PelteDex.Tests
                 // "Check for missing files" recomputes the status caption that Tool Tips ended with ": COMPLETE".
                 Click(form, "barCheckMissingFile");
                 Assert.EndsWith("families", Field<BarStaticItem>(form, "statusItem").Caption);
+            }
+        }
+
+        [Fact]
+        public void FileExistenceOnlyDownloadsEachCatalogueItemsHashListIntoTheImagesFolder()
+        {
+            localBefore = LocalFiles();
+            DateTime start = DateTime.UtcNow.AddSeconds(-1);
+            string list = Path.Combine(PelteDex.PluginSettings.Settings.LocalAzureImagesFolder, "2501_hash.json");
+            using (var form = OpenOnContainerTab())
+            {
+                Click(form, "barCheckFileExistenceOnly");
+                Assert.Contains("catalogs/D25.pln", File.ReadAllText(list));
+                Assert.True(File.GetLastWriteTimeUtc(list) >= start);
             }
         }
 

@@ -1,11 +1,16 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using Autodesk.Revit.UI;
 using Autodesk.Windows;
 using Xunit;
+using AppSettings = PelteDex.Properties.Settings;
 
 namespace PelteDex.Tests
 {
-    public class StartupTests
+    public class StartupTests : IClassFixture<CatalogueStandIn>
     {
         [Fact]
         public void OnStartupAddsTheAxisTab()
@@ -24,6 +29,44 @@ namespace PelteDex.Tests
 
             Assert.Equal(Result.Succeeded, result);
             Assert.True(File.GetLastWriteTimeUtc(model).Year > 2000);
+        }
+
+        [Fact]
+        public void TheUpdateCheckOffersTheStandInsVersionOnlyWhenItIsNewerThanTheAddIns()
+        {
+            Assert.Contains("Axis Plugin Update Available!", UpdateCheckTitles());
+
+            // A catalogue stand-in of its own whose version is the add-in's.
+            string data = Path.Combine(Path.GetTempPath(), "PelteDexTests", Guid.NewGuid().ToString("N") + ".json");
+            Directory.CreateDirectory(Path.GetDirectoryName(data));
+            File.WriteAllText(data, "{\"versionUpdate\": {\"version\": \"" + typeof(Ribbon).Assembly.GetName().Version + "\"}}");
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            object configured = AppSettings.Default["VersionUpdateURL"];
+            using (new CatalogueStandIn(port, data))
+            {
+                AppSettings.Default["VersionUpdateURL"] = $"http://127.0.0.1:{port}/versionupdate/blob/peltedexupdate.json";
+                try
+                {
+                    Assert.Empty(UpdateCheckTitles());
+                }
+                finally
+                {
+                    AppSettings.Default["VersionUpdateURL"] = configured;
+                }
+            }
+        }
+
+        /// <summary>The titles of the message boxes the update check shows (each answered OK).</summary>
+        private static List<string> UpdateCheckTitles()
+        {
+            using (var answerer = new ModalAnswerer())
+            {
+                typeof(Ribbon).Assembly.GetType("PelteDex.UpdateChecker").GetMethod("CheckForUpdates").Invoke(null, null);
+                return answerer.Titles;
+            }
         }
     }
 }

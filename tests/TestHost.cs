@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using PelteDexHost;
 using Xunit;
+using AppSettings = PelteDex.Properties.Settings;
 
 // The add-in and the stand-in host keep static state (the ribbon, the updater registry), so tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -28,6 +30,21 @@ namespace PelteDex.Tests
             return path;
         }
     }
+    /// <summary>
+    /// The test run's settings, as the host example's config (PelteDexHost.exe.config) sets them: under Mono the add-in's
+    /// settings read the config of the entry program, which a test run lacks, so the settings whose defaults are outside
+    /// addresses are pointed at the catalogue stand-in before any test runs.
+    /// </summary>
+    internal static class TestSettings
+    {
+        [ModuleInitializer]
+        internal static void PointAtStandIns()
+        {
+            AppSettings.Default["VersionUpdateURL"] = $"http://127.0.0.1:{CatalogueStandIn.ServerPort}/versionupdate/blob/peltedexupdate.json";
+            AppSettings.Default["InstallerFilesURL"] = $"http://127.0.0.1:{CatalogueStandIn.ServerPort}/installerfiles/";
+        }
+    }
+
     /// <summary>Answers the modal dialogs shown meanwhile, before the host's own answerer clicks OK, keeping their titles and texts.</summary>
     internal sealed class ModalAnswerer : IDisposable
     {
@@ -53,4 +70,11 @@ namespace PelteDex.Tests
 
         public void Dispose() { timer.Stop(); timer.Dispose(); }
     }
+}
+
+namespace System.Runtime.CompilerServices
+{
+    /// <summary>The compiler's module-initializer attribute, which .NET Framework 4.8 lacks.</summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    internal sealed class ModuleInitializerAttribute : Attribute { }
 }

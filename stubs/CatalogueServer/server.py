@@ -2,7 +2,9 @@
 # Stand-in for the maker's product catalogue service (the TelnoBex client's web API), which cannot be had:
 # a small HTTP server on 127.0.0.1 answering the routes ApiClient and ApiService call from a data file
 # (catalogue.json: products, configuration, PIA items, categories), issuing bearer tokens for Basic
-# credentials, and storing the support requests it receives in a folder it prints at start.
+# credentials, and storing the support requests it receives in a folder it prints at start. It also serves,
+# from the same file, what the add-in reads from two other hosts of the maker: the newest add-in version
+# (versionupdate/blob/peltedexupdate.json) and the catalogue items' installer hash lists (installerfiles/<id>_hash.json).
 # With --redis HOST:PORT it also publishes the PIA items to that Redis as the service's cache
 # (key R2023_PIA_COMPACT_S), which the client reads when UseRedisCache is on.
 import argparse
@@ -210,6 +212,10 @@ class Handler(BaseHTTPRequestHandler):
             return self.send_json(200, {"families": cat.data.get("families", [])})
         if parts in (["systemdata", "content", "168.json"], ["downloads"]):
             return self.send_json(200, cat.data["products"])
+        if parts == ["versionupdate", "blob", "peltedexupdate.json"] and "versionUpdate" in cat.data:
+            return self.send_json(200, cat.data["versionUpdate"])
+        if len(parts) == 2 and parts[0] == "installerfiles" and parts[1] in cat.data.get("installerFiles", {}):
+            return self.send_json(200, cat.data["installerFiles"][parts[1]])
         return self.error(404, "no route " + url.path)
 
     def do_POST(self):

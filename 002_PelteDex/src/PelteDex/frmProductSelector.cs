@@ -96,7 +96,7 @@ namespace PelteDex
 
                 // The running assembly version is sent as a query value; the check below compares
                 // against the same version.
-                string url = $"https://axisfile.azure-api.net/versionupdate/blob/peltedexupdate.json?v={version}";
+                string url = $"{Properties.Settings.Default.VersionUpdateURL}?v={version}";
                 var client = new HttpClient();
 
                 // Make HTTP request asynchronously

@@ -46,7 +46,7 @@ namespace CalviRix.Forms
                     // blob name. For example, id "12" gives "12_hash.json".
                     string strUrl = item.id + strFilePrefix;
                     FileInfo flInfoDest = new FileInfo(Path.Combine(dirInfo.FullName, strUrl));
-                    Uri url = new Uri("https://blobstore.example/installerfiles/" + strUrl);
+                    Uri url = new Uri(PelteDex.Properties.Settings.Default.InstallerFilesURL + strUrl);
 
                     // GetTempFileName creates an empty file and returns its full path, so Combine
                     // returns that path unchanged.
@@ -83,12 +83,13 @@ namespace CalviRix.Forms
                 // caller's loop.
                 try
                 {
-                    client.DownloadFileCompleted += handler.OnCopyCompleted;
                     if (url != null)
                     {
-                        // The download is written to the temp path. The handler holds the
-                        // destination as targetPath.
+                        // The download is written to the temp path. The synchronous DownloadFile
+                        // raises no DownloadFileCompleted, so the handler is called here to copy it
+                        // to the destination, its targetPath.
                         client.DownloadFile(url, handler.sourcePath);
+                        handler.OnCopyCompleted(client, new AsyncCompletedEventArgs(null, false, null));
                     }
                 }
                 catch

@@ -134,6 +134,29 @@ namespace PelteDex.Properties
         }
 
         /// <summary>
+        /// Address of the newest-version file the start's update check reads (UpdateChecker.CheckForUpdates
+        /// adds ?v= and the add-in's version). The default is the maker's address, which these machines
+        /// cannot reach; the host example's config and the tests (TestSettings) point it at the catalogue stand-in.
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://axisfile.azure-api.net/versionupdate/blob/peltedexupdate.json")]
+        public string VersionUpdateURL
+        {
+            get { return ((string)(this["VersionUpdateURL"])); }
+        }
+
+        /// <summary>
+        /// Address of the folder the content manager's "File Existence Only" item downloads each catalogue
+        /// item's hash list from (it adds "&lt;id&gt;_hash.json"); default and config as VersionUpdateURL.
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://blobstore.example/installerfiles/")]
+        public string InstallerFilesURL
+        {
+            get { return ((string)(this["InstallerFilesURL"])); }
+        }
+
+        /// <summary>
         /// When the product selector last checked the catalogue for updates (it checks once a day).
         /// </summary>
         [global::System.Configuration.UserScopedSettingAttribute()]
