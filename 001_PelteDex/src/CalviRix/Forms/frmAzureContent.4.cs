@@ -35,7 +35,7 @@ namespace CalviRix.Forms
                 {
                     // Any result other than OK ends the run before any file is touched.
                     switch (XtraMessageBox.Show($@"You selected {containerIndex} file(s) to download.{Environment.NewLine}" +
-                                                $@"Are you sure you want to download all?"))
+                                                $@"Are you sure you want to download all?", string.Empty, MessageBoxButtons.OKCancel))
                     {
                         case DialogResult.OK:
                             break;
