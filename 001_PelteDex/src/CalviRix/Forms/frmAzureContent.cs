@@ -67,6 +67,9 @@ namespace CalviRix.Forms
                     // background colour.
                     ApplyFileRowStyle(rowArgs, _item);
 
+                    if (_item.LocalFile == null)
+                        return;
+
                     var _folderName = System.IO.Path.GetFileNameWithoutExtension(_item.LocalFile.FullName);
 
                     var clc = _gv.GridControl?.DataSource as BindingList<LanvaBexFileItem>;
@@ -190,7 +193,7 @@ namespace CalviRix.Forms
             {
                 // The entry at e.Index - 1 is added or removed. The offset assumes the list holds
                 // one leading entry before the real items.
-                _curr = itemComboBox.Properties.Items.Where(i => !i.Description.Equals("Select All")).ToList();
+                _curr = itemComboBox.Properties.Items.Where(i => i.CheckState == System.Windows.Forms.CheckState.Checked && !i.Description.Equals("Select All")).ToList();
                 if (e.State == System.Windows.Forms.CheckState.Checked)
                 {
                     _curr.Add(itemComboBox.Properties.Items[e.Index - 1]);
