@@ -78,7 +78,7 @@ internal static class CameraSettingsImporter
         int processedDevices = 0;
 
         // Use a stopwatch to monitor processing speed
-        foreach (Autodesk.Revit.DB.Element element in document)
+        foreach (Autodesk.Revit.DB.Element element in document.OrderBy(e => { var v = new FenbeVo(e); return v.PIAID != 0 && SiteDesignerDataBuilder.dcc(v.PIAID) == UnitType.SensorUnit; }))
         {
 
             System.Diagnostics.Stopwatch cameraStopwatch = new System.Diagnostics.Stopwatch();
@@ -250,7 +250,7 @@ internal static class CameraSettingsImporter
 
         // When both lookups match, the stored SiteDesigner link takes precedence over the UniqueId
         // match.
-        if (siteDesignerInfo != null)
+        if (siteDesignerInfo != null && !string.IsNullOrEmpty(siteDesignerInfo.SiteDesignerLinkId))
         {
             SettingsItem linkedItem = siteDesignerSettings?.Settings?.items?.All?.FirstOrDefault(x => x.linkedId == siteDesignerInfo.SiteDesignerLinkId);
             if (linkedItem != null)
@@ -338,13 +338,12 @@ internal static class CameraSettingsImporter
         Classes.SiteDesignerSettings.SiteDesignerSettings siteDesignerSettings)
     {
 
-        // Find the previous item, first by the Revit element link, then by the stored link
+        // Find the previous item by the Revit element link; a match by the stored link takes precedence
         SettingsItem previousItem = siteDesignerSettings?.Settings?.items?.All?
             .FirstOrDefault(x => x.linkedId == FenbeVos.Functions.SiteDesignerConst.REVIT_ELEMENT + _device.FamilyInstance.UniqueId);
 
-        if (previousItem == null)
         {
-            // This fallback applies the same ElementId check used when the item was built, so both
+            // This lookup applies the same ElementId check used when the item was built, so both
             // lookups agree on which item counts as previous.
             var storedInfo = CameraItemIndex.cvd(doc, _device.FamilyInstance.Id);
 
@@ -355,7 +354,11 @@ internal static class CameraSettingsImporter
 
             if (storedInfo != null && !string.IsNullOrEmpty(storedInfo.SiteDesignerLinkId))
             {
-                previousItem = siteDesignerSettings?.Settings?.items?.All?.FirstOrDefault(x => x.linkedId == storedInfo.SiteDesignerLinkId);
+                SettingsItem linkedItem = siteDesignerSettings?.Settings?.items?.All?.FirstOrDefault(x => x.linkedId == storedInfo.SiteDesignerLinkId);
+                if (linkedItem != null)
+                {
+                    previousItem = linkedItem;
+                }
             }
         }
 
