@@ -1134,11 +1134,10 @@ internal sealed class FilterUiManager : IFilterUIManager
             if (products.Count > 0)
             {
                 // The maximum and minimum are taken independently across all products, so the
-                // range spans the widest envelope, not any single product's rating. Both lambdas
-                // dereference Properties without a null check, so a product with null Properties
-                // throws here and the exception is rethrown after logging.
-                maxTemp = products.Max(fps => fps.Properties.DisplayTemperatureMax);
-                minTemp = products.Min(fps => fps.Properties.DisplayTemperatureMin);
+                // range spans the widest envelope, not any single product's rating. Products with
+                // null Properties are skipped, and 0 is used when none remain.
+                maxTemp = products.Where(fps => fps.Properties != null).Select(fps => fps.Properties.DisplayTemperatureMax).DefaultIfEmpty().Max();
+                minTemp = products.Where(fps => fps.Properties != null).Select(fps => fps.Properties.DisplayTemperatureMin).DefaultIfEmpty().Min();
             }
 
             // Convert temperature range to match display unit if metric is not used
@@ -1181,15 +1180,17 @@ internal sealed class FilterUiManager : IFilterUIManager
         {
             _logger.Info($"FilterUIManager: Clearing settings with products available: {products != null}");
 
-            // Reset filter state to defaults first
+            // Reset filter state to defaults first, keeping the current display unit
+            bool useMetric = _currentCriteria.Temperature.IsMetricDisplay;
             _currentCriteria.Reset();
+            _currentCriteria.Temperature.IsMetricDisplay = useMetric;
 
             // Reset temperature range to actual data bounds
             if (products != null)
             {
-                // The reset criteria decide the unit that ResetTemperatureToActualData passes on,
-                // so the range is rebuilt in the default unit rather than the one previously
-                // shown.
+                // The display unit kept across the reset decides the unit that
+                // ResetTemperatureToActualData passes on, so the range is rebuilt in the unit
+                // previously shown.
                 ResetTemperatureToActualData(products);
             }
 
@@ -1267,10 +1268,17 @@ internal sealed class FilterUiManager : IFilterUIManager
             // Apply temperature filter through filter service
             if (_currentCriteria.Temperature.IsMinEnabled || _currentCriteria.Temperature.IsMaxEnabled)
             {
+                // A bound whose checkbox is cleared is widened to the full range of the track bar.
+                int minTemp = _currentCriteria.Temperature.IsMinEnabled
+                    ? _currentCriteria.Temperature.MinTemperature
+                    : _temperatureRangeTrackBar?.Properties.Minimum ?? _currentCriteria.Temperature.MinTemperature;
+                int maxTemp = _currentCriteria.Temperature.IsMaxEnabled
+                    ? _currentCriteria.Temperature.MaxTemperature
+                    : _temperatureRangeTrackBar?.Properties.Maximum ?? _currentCriteria.Temperature.MaxTemperature;
                 _filterService.ApplyTemperatureFilter(
                     gridView,
-                    _currentCriteria.Temperature.MinTemperature,
-                    _currentCriteria.Temperature.MaxTemperature,
+                    minTemp,
+                    maxTemp,
                     _currentCriteria.Temperature.IsMetricDisplay);
             }
 
