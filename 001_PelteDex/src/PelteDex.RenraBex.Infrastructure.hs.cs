@@ -673,7 +673,7 @@ internal sealed class SettingsService : ISettingsService
                 var entry = entries[i];
                 // Every item but the last gets a comma, so the object has no trailing comma.
                 var separator = i < entries.Count - 1 ? "," : string.Empty;
-                builder.AppendLine(string.Format("    \"{0}\": \"{1}\"{2}", entry.Key, entry.Value, separator));
+                builder.AppendLine(string.Format("    \"{0}\": \"{1}\"{2}", EscapeJson(entry.Key), EscapeJson(entry.Value?.ToString()), separator));
             }
 
             builder.AppendLine("  },");
@@ -684,7 +684,7 @@ internal sealed class SettingsService : ISettingsService
                 var separator = j < favorites.Count - 1 ? "," : string.Empty;
                 // Each favourite is written as a string inside the "Favorites" array, using the
                 // same comma rule as the settings.
-                builder.AppendLine("    \"" + favorites[j] + "\"" + separator);
+                builder.AppendLine("    \"" + EscapeJson(favorites[j]) + "\"" + separator);
             }
 
             builder.AppendLine("  ]");
@@ -709,6 +709,31 @@ internal sealed class SettingsService : ISettingsService
             _logger.Error($"导出所有设置失败: {filePath}", ex);
             return false;
         }
+    }
+
+    /// <summary>
+    /// 转义 JSON 字符串内容
+    /// </summary>
+    private static string EscapeJson(string value)
+    {
+        if (value == null) return string.Empty;
+        var sb = new StringBuilder(value.Length);
+        foreach (var c in value)
+        {
+            switch (c)
+            {
+                case '"': sb.Append("\\\""); break;
+                case '\\': sb.Append("\\\\"); break;
+                case '\n': sb.Append("\\n"); break;
+                case '\r': sb.Append("\\r"); break;
+                case '\t': sb.Append("\\t"); break;
+                default:
+                    if (c < ' ') sb.Append(string.Format("\\u{0:x4}", (int)c));
+                    else sb.Append(c);
+                    break;
+            }
+        }
+        return sb.ToString();
     }
 
     /// <summary>
