@@ -149,18 +149,22 @@ namespace PelteDex.FenbeVos.Functions
             get
             {
                 // The tilt sign is reversed on mirrored instances before Up and Forward read it.
+                double storedTilt = Tilt;
                 if (FamilyInstance.Mirrored)
                 {
-                    Tilt = -Tilt;
+                    Tilt = -storedTilt;
                 }
+                XYZ up = Up;
+                XYZ forward = Forward;
+                Tilt = storedTilt;
                 // Negating Up keeps the view upright and still leaves it perpendicular to Forward,
                 // which ViewOrientation3D requires.
-                if (Up.Z < 0.0)
+                if (up.Z < 0.0)
                 {
                     return new
-                      ViewOrientation3D(Eye, -Up, Forward);
+                      ViewOrientation3D(Eye, -up, forward);
                 }
-                return new ViewOrientation3D(Eye, Up, Forward);
+                return new ViewOrientation3D(Eye, up, forward);
             }
         }
 
