@@ -474,7 +474,7 @@ namespace PelteDex.PluginSettings
                 {
                     // Validate all views before closing
                     var isValid = viewManager.ValidateAllViews(out var invalidViews);
-                    // Saving happens only when every view is valid.
+                    // Every changed view is saved when all are valid; otherwise only the valid changed views are saved.
                     if (isValid)
                     {
                         // Auto-save valid changes
@@ -482,13 +482,19 @@ namespace PelteDex.PluginSettings
                     }
                     else
                     {
+                        foreach (var view in viewManager.AllViews.Where(v => v.HasUnsavedChanges && v.ValidateSettings()).ToList())
+                            view.SaveSettings();
+
                         var result = XtraMessageBox.Show(this, $"The following settings are invalid: {invalidViews}\n\nValid settings have been saved.\n\nSwitch to invalid view?", @"Validation Error", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
 
-                        // Answering No keeps the dialog open. Answering Yes lets the close
-                        // proceed.
-                        if (result == DialogResult.No)
+                        // Answering Yes keeps the dialog open on the first invalid view. Answering
+                        // No lets the close proceed.
+                        if (result == DialogResult.Yes)
                         {
                             e.Cancel = true;
+                            var firstInvalid = viewManager.AllViews.FirstOrDefault(v => !v.ValidateSettings());
+                            if (firstInvalid != null)
+                                SelectView(firstInvalid.ViewName);
                             return;
                         }
                     }
