@@ -781,6 +781,11 @@ namespace PelteDex.PluginSettings.Views
                     }
                     catch (Exception ex)
                     {
+                        XtraMessageBox.Show(
+                            "The design standard could not be saved: " + ex.Message,
+                            "Error",
+                            MessageBoxButtons.OK,
+                            MessageBoxIcon.Warning);
                     }
                 }
                 else
