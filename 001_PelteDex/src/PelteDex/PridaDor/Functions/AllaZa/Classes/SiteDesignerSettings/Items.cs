@@ -68,11 +68,11 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                 all.AddRange(systemControllers);
                 all.AddRange(cameraExtensions);
 
-                // Door readers come from sideA only; this list is null-safe only for a null doors
-                // list or a null sideA, and a null readers list on a non-null sideA would make
-                // SelectMany throw.
+                // Door readers come from sideA only; a null doors list, a null sideA or a null
+                // readers list is skipped.
                 var readers = physicalAccessControllers
-                    .SelectMany(p => p?.doors?.Where(d => d.sideA != null).SelectMany(d => d?.sideA?.readers))
+                    .Where(p => p?.doors != null)
+                    .SelectMany(p => p.doors.Where(d => d.sideA?.readers != null).SelectMany(d => d.sideA.readers))
                     .ToList();
 
                 int regeneratedReaders = 0;
@@ -147,7 +147,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                 // Side B readers are treated as consoles but get the same "Reader" ItemType and
                 // the same parent linking as side A readers.
                 var consoles = physicalAccessControllers
-                    .SelectMany(p => p?.doors?.Where(d => d.sideB != null).SelectMany(d => d?.sideB?.readers))
+                    .Where(p => p?.doors != null)
+                    .SelectMany(p => p.doors.Where(d => d.sideB?.readers != null).SelectMany(d => d.sideB.readers))
                     .ToList();
 
                 int regeneratedConsoles = 0;
@@ -199,9 +200,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                     }
                 }
 
-                // Unlike the controller loop, this does not skip a main unit whose sensorUnits
-                // list is null; SelectMany throws on a null inner list.
+                // Like the loop above, this skips a main unit whose sensorUnits list is null.
                 var sensorUnits = mainUnits
+                    .Where(m => m?.sensorUnits != null)
                     .SelectMany(m => m.sensorUnits)
                     .ToList();
 
