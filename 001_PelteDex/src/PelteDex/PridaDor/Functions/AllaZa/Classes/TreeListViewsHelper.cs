@@ -230,12 +230,12 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
 
                 //fit columns
                 TreeList.BestFitColumns();
-                // EndUpdate is reached only on success. If an exception is thrown after
-                // BeginUpdate, the method returns false with the update lock still held.
-                TreeList.EndUpdate();
+                // EndUpdate runs in the finally block, so the update lock is released on
+                // success and on failure alike.
                 return true;
             }
             catch { return false; }
+            finally { TreeList.EndUpdate(); }
         }
 
         void TreeList_CustomUnboundColumnData(object sender, TreeListCustomColumnDataEventArgs e)
@@ -799,10 +799,10 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
         /// <returns>CheckState Value indicating Unchecked, Indeterminate or Checked </returns>
         public CheckState GetCheckState()
         {
-            // Checked nodes are counted across the whole tree but compared with the visible count
-            // only, so a collapsed or filtered tree can report Indeterminate or Checked
-            // differently than expected. An empty tree reports Checked, since 0 equals 0.
-            if (TreeList.GetAllCheckedNodes().Count == TreeList.VisibleNodesCount)
+            // Checked nodes are counted across the whole tree and compared with the total node
+            // count, so collapsed folders do not change the result. An empty tree reports Checked,
+            // since 0 equals 0.
+            if (TreeList.GetAllCheckedNodes().Count == TreeList.AllNodesCount)
             {
                 return CheckState.Checked;
             }
