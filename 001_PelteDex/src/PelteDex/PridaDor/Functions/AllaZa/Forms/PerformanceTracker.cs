@@ -164,9 +164,28 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             if ( !shortNamePattern.IsMatch( path ) )
                 return path;
 
-            // Drop the path segments that look like short names
+            // Expand the path segments that look like short names; keep a segment as is if it cannot be resolved
             var segments = path.Split( new[] { Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar } );
-            var keptSegments = segments.Where( segment => !shortNamePattern.IsMatch( segment ) ).ToList();
+            var keptSegments = new List<string>();
+            foreach ( var segment in segments )
+            {
+                var name = segment;
+                var parent = string.Join( Path.DirectorySeparatorChar.ToString(), keptSegments ) + Path.DirectorySeparatorChar;
+                if ( keptSegments.Count > 0 && shortNamePattern.IsMatch( segment ) )
+                {
+                    try
+                    {
+                        var match = new DirectoryInfo( parent ).GetDirectories( segment ).FirstOrDefault();
+                        if ( match != null )
+                            name = match.Name;
+                    }
+                    catch
+                    {
+                        // Keep the short segment; it still names the same folder
+                    }
+                }
+                keptSegments.Add( name );
+            }
             return string.Join( Path.DirectorySeparatorChar.ToString(), keptSegments );
         }
     }
