@@ -314,6 +314,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                     // selection returns without changing the settings.
                     if (openFileDialog.FileName.ToLower().EndsWith(".xml"))
                     {
+                        var previousSettings = designerSettings;
+
                         try
                         {
                             // The field is replaced before the wait-form opens. An exception from
@@ -367,12 +369,14 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                                 SplashScreenManager.CloseForm(false);
                             }
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
-                            // Any exception from loading, importing, saving or reloading ends here
-                            // and stores null settings in the document. The designerSettings field
-                            // keeps whichever value was assigned last before the failure.
-                            SiteDesignerStore.SaveSettings(uiDocument, null);
+                            // Any exception from loading, importing, saving or reloading ends here.
+                            // The designerSettings field is set back to its value before the import,
+                            // and the error is logged and shown to the user.
+                            designerSettings = previousSettings;
+                            LogManager.GetLogger(typeof(SiteDesignerSettingsForm)).Error("Importing Site Designer settings failed.", ex);
+                            MessageBox.Show(this, $"Importing settings failed: {ex.Message}", "Import Site Designer settings", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
                 }
