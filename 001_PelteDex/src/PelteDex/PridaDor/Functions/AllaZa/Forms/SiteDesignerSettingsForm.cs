@@ -275,6 +275,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
 
                 _products = Functions.SDSettings.SDCache.SDCache.FetchLocalProducts(revitDocument);
                 _allProducts = Functions.SDSettings.SDCache.SDCache.FetchAllProducts(revitDocument);
+                _products.All(a => { a.LocalFolderBase = PluginSettings.Settings.CommonLocalFolderBase; return true; });
+                _allProducts.All(a => { a.LocalFolderBase = PluginSettings.Settings.CommonLocalFolderBase; return true; });
 
                 UpdateDataSource(uiDocument, designerSettings);
 
