@@ -18,7 +18,7 @@ public static class SDHelperFunctions
         // If any of the four limits is missing, this falls back to the aspect-ratio estimate
         // instead of mapping between ranges.
         if (maxHorizontalFov == null || minHorizontalFov == null || maxVerticalFov == null || minVerticalFov == null)
-            return GaugeVerticalFov(horizontalFov);
+            return GaugeDegreesFromRadians(GaugeVerticalFov(GaugeRadiansFromDegrees(horizontalFov)));
 
         return CalculateGarbagyTOngSimp(horizontalFov, maxHorizontalFov.Value,
             minHorizontalFov.Value, maxVerticalFov.Value,
