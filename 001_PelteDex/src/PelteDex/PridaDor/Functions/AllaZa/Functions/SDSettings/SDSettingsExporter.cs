@@ -39,9 +39,6 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
                 tempFolder = Environment.GetEnvironmentVariable("TMP") ?? Path.GetTempPath();
             }
                 
-            // Remover segmentos sensíveis do caminho
-            tempFolder = RemoveSensitivePathInformation(tempFolder);
-            
             // Criar um subdiretório para as configurações
             string settingsDir = Path.Combine(tempFolder, "AXIS", "Settings");
             // CreateDirectory does nothing if the folder already exists, so repeated exports share
@@ -105,9 +102,6 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
                 tempFolder = Environment.GetEnvironmentVariable("TMP") ?? Path.GetTempPath();
             }
                 
-            // Remover segmentos sensíveis do caminho
-            tempFolder = RemoveSensitivePathInformation(tempFolder);
-            
             // Criar um subdiretório para as configurações
             string settingsDir = Path.Combine(tempFolder, "AXIS", "Settings");
             Directory.CreateDirectory(settingsDir);
