@@ -33,10 +33,10 @@ namespace PelteDex.PridaDor.Functions
                                                                                         string symbolUniqueName,
                                                                                         ElementId symbolTypeId)
         {
-            // The second test compares the element id itself to symbolTypeId by integer value, not
-            // the instance's type id; symbolTypeId must be non-null.
+            // The second test compares the instance's type id to symbolTypeId by integer value;
+            // symbolTypeId must be non-null.
             return elementIds.Where(a => (view.Document.GetElement(a) as FamilyInstance).Symbol.Family.Name.StartsWith(symbolUniqueName ?? string.Empty))
-                             .Where(a => a.IntegerValue == symbolTypeId.IntegerValue);
+                             .Where(a => view.Document.GetElement(a).GetTypeId().IntegerValue == symbolTypeId.IntegerValue);
         }
     }
 }
