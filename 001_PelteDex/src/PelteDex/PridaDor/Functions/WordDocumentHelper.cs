@@ -179,6 +179,11 @@ namespace PelteDex.PridaDor.Functions
                 jtBoundingBoxXyz.ExpandToContain(filledRegion.get_BoundingBox(null));
             }
 
+            if (viewPlan == null)
+            {
+                return bitmap;
+            }
+
             var boundingBoxXYZ = jtBoundingBoxXyz.BoundingBoxXYZ(footInInternalUnits);
 
             int pixelSize = Convert.ToInt32(1024);
@@ -258,9 +263,9 @@ namespace PelteDex.PridaDor.Functions
                 directoryInfo.Create();
             }
 
-            // The export renders this view, so it is made active first. Nothing below checks
-            // whether view is null: if no filled region had a plan view as its owner, this line
-            // and view.Id in the collector are reached with null.
+            // The export renders this view, so it is made active first. The caller passes a plan
+            // view only, and skips the export when no filled region had a plan view as its
+            // owner.
             uIDocument.ActiveView = view;
             // Every change to the view (hidden regions, hidden categories, crop box, crop shape)
             // exists only for the image export and is rolled back after it, so the model is left
