@@ -110,7 +110,7 @@ namespace PelteDex.RenraBex.RenraBex.Core.Services
                         // listed designer matches. The group goes into the list as a single entry,
                         // so SetCombinedFilter treats it as one term.
                         var groupedCriteria = CriteriaOperator.Or(designerCriteria.Select(c => c));
-                        filters.Add(new ColumnFilterInfo(groupedCriteria));
+                        filters.Add(new ColumnFilterInfo("(" + groupedCriteria.ToString() + ")"));
                     }
                 }
 
