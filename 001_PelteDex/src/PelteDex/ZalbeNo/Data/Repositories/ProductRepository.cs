@@ -220,19 +220,19 @@ namespace PelteDex.ZalbeNo.Data.Repositories
                 }
                 if (selection is null)
                 {
-                    selection = symbolList.Where(selectionItem => item.FamilyName == $"Family_{camera.GetFamilyName()}{camera.GetSuffix()}{PelteDex.Objects.Constants.TemplateFilesExtension}").FirstOrDefault();
+                    selection = symbolList.Where(selectionItem => selectionItem.Name == $"Family_{camera.GetFamilyName()}{camera.GetSuffix()}{PelteDex.Objects.Constants.TemplateFilesExtension}").FirstOrDefault();
                 }
                 if (selection is null)
                 {
-                    selection = symbolList.Where(selectionItem => item.FamilyName == $"Family_{camera.GetFamilyName()}{camera.GetSuffix()}T0").FirstOrDefault();
+                    selection = symbolList.Where(selectionItem => selectionItem.Name == $"Family_{camera.GetFamilyName()}{camera.GetSuffix()}T0").FirstOrDefault();
                 }
                 if (selection is null)
                 {
-                    selection = symbolList.Where(selectionItem => item.FamilyName == $"Family_{camera.GetFamilyName()}T0").FirstOrDefault();
+                    selection = symbolList.Where(selectionItem => selectionItem.Name == $"Family_{camera.GetFamilyName()}T0").FirstOrDefault();
                 }
                 if (selection is null)
                 {
-                    selection = symbolList.Where(selectionItem => item.FamilyName == $"Family_{camera.GetFamilyName()}{PelteDex.Objects.Constants.TemplateFilesExtension}").FirstOrDefault();
+                    selection = symbolList.Where(selectionItem => selectionItem.Name == $"Family_{camera.GetFamilyName()}{PelteDex.Objects.Constants.TemplateFilesExtension}").FirstOrDefault();
                 }
 
                 Dictionary<string, string> replacedIds = new Dictionary<string, string>();
