@@ -248,10 +248,9 @@ namespace PelteDex
                                 // all items
                                 siteDesignerIds = siteDesignerSettings?.Settings?.items?.All.Select(m => m.piaId).ToList();
                                 // Access points can carry additional readers, and their part
-                                // numbers are added to the list as well. If an access point has no
-                                // additional_readers, the inner Select yields null and SelectMany
-                                // then throws.
-                                siteDesignerIds.AddRange(siteDesignerSettings?.Settings?.items?.All.Where(m => m.type == "accessPoint").SelectMany(n => (n.device_settings?.additional_readers?.items)?.Select(o => o.piaId)));
+                                // numbers are added to the list as well. An access point with no
+                                // additional_readers adds nothing.
+                                siteDesignerIds.AddRange(siteDesignerSettings?.Settings?.items?.All.Where(m => m.type == "accessPoint").SelectMany(n => (n.device_settings?.additional_readers?.items)?.Select(o => o.piaId) ?? Enumerable.Empty<long?>()));
 
                                 // door controllerrs and the doors which is nested on the controller
                                 var items = new List<PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.SettingsItem>();
