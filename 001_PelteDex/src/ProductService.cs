@@ -426,9 +426,11 @@ internal sealed class ProductService : IProductService
             }
             else
             {
-                // In the offline branch this list has never been filled, so offline mode returns
-                // an empty collection.
-                result = new BindingList<ProductNew>(products);
+                // Offline mode reads the locally cached product file.
+                var localFolder = PluginSettings.Settings.LocalFolder;
+                if (!localFolder.EndsWith(@"\"))
+                    localFolder += @"\";
+                result = API.LoadJson(localFolder + PelteDex.Properties.Settings.GetInstance().ProductsOnlineFile);
             }
 
             return result;
