@@ -119,7 +119,7 @@ internal sealed class ProductUpdateHandler : IProductUpdateHandler
 
                 foreach (var product in selectedItems)
                 {
-                    if (locker.IsCanceled)
+                    if (locker.IsCanceled || cancellationToken.IsCancellationRequested)
                         break;
 
                     progress.Current = progressBar;
@@ -344,7 +344,7 @@ internal sealed class ProductUpdateHandler : IProductUpdateHandler
 
                 worker.CloseWaitForm();
 
-                if (locker.IsCanceled)
+                if (locker.IsCanceled || cancellationToken.IsCancellationRequested)
                 {
                     // A cancel discards all changes, shows no error list and leaves the tool's
                     // products selected.
