@@ -116,8 +116,8 @@ internal static class ProjectSettingsStorage
     /// </summary>
     public static DataStorage GetOrCreateDataStorage(Document document, Schema schema)
     {
-        // Creating the element needs a transaction of its own. Because of that, this must not be
-        // called while another transaction is already open on the document.
+        // Creating the element uses a transaction of its own, unless one is already open on the
+        // document, in which case the element is created within that one.
         var existingStorage = FindDataStorage(document, schema);
 
         if (existingStorage != null)
@@ -126,9 +126,9 @@ internal static class ProjectSettingsStorage
         }
 
         // Create new data storage element
-        using (var trans = new Transaction(document, "Create Project Settings Storage"))
+        using (var trans = document.IsModifiable ? null : new Transaction(document, "Create Project Settings Storage"))
         {
-            trans.Start();
+            trans?.Start();
             
             var dataStorage = DataStorage.Create(document);
             var entity = new Entity(schema);
@@ -144,7 +144,7 @@ internal static class ProjectSettingsStorage
 
             dataStorage.SetEntity(entity);
             
-            trans.Commit();
+            trans?.Commit();
             
             return dataStorage;
         }
@@ -181,8 +181,8 @@ internal static class ProjectSettingsStorage
     {
         // Get schema without transaction
         var schema = GetOrCreateSchema();
-        // If the storage element does not exist yet, it is created and committed in its own
-        // transaction before the settings are written.
+        // If the storage element does not exist yet, it is created before the settings are
+        // written, in its own transaction unless an outer one is already open.
         var dataStorage = GetOrCreateDataStorage(document, schema);
 
         try
