@@ -696,6 +696,7 @@ public class UpgraderForm : Form
                             }
 
                             uiDoc = _commandData.Application.OpenAndActivateDocument(sourceFilePath.FullName);
+                            _workingDoc.SaveAndClose();
                             doc = uiDoc.Document;
                             ProcessImperialToMetric(uiDoc, doc, saveAsOptions, str2, UnitSystem.Metric, false,
                                 string.Empty, string.Empty);
@@ -722,6 +723,7 @@ public class UpgraderForm : Form
                             }
 
                             uiDoc = _commandData.Application.OpenAndActivateDocument(sourceFilePath.FullName);
+                            _workingDoc.SaveAndClose();
                             doc = uiDoc.Document;
                             ProcessImperialToMetric(uiDoc, doc, saveAsOptions, str3, UnitSystem.Imperial, false,
                                 string.Empty, string.Empty);
