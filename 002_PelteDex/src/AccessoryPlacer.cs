@@ -54,7 +54,7 @@ internal static class AccessoryPlacer {
             // and it is different from existing version
             // change the setting
 
-            var mountTypeParameterOfHousing = mostLog!.FamilySymbol!.LookupParameter(builtInParameterName);
+            var mountTypeParameterOfHousing = mostLog?.FamilySymbol!.LookupParameter(builtInParameterName);
             // If the symbol lacks this parameter, the selection is ignored without error.
             if (mountTypeParameterOfHousing != null) {
                 var tempFamilySymbol = GetTargetSpecificType(uIDocument, family, currentSettingsOfMount.piaId.ToString());
