@@ -704,7 +704,7 @@ internal sealed class AdoptionCache : IDesignStandardAdoption
             bool isPcvsFamily = false;
 
             // Check the value for the standard marker (case insensitive)
-            if (familyDesignStandardValue.IndexOf("DORI", StringComparison.OrdinalIgnoreCase) >= 0)
+            if (familyDesignStandardValue.IndexOf("PCVS", StringComparison.OrdinalIgnoreCase) >= 0)
             {
                 isPcvsFamily = true;
             }
