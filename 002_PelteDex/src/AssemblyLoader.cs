@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using System.IO;
 using System.Reflection;
 using System.Runtime.Loader;
 
@@ -32,10 +33,10 @@ internal static class AssemblyLoader
         string path = type.Assembly.Location;
 
         // Location is empty for an assembly loaded without a file, so the simple name plus ".dll"
-        // serves as both the path and the cache key.
+        // in the application base directory serves as both the path and the cache key.
         if (string.IsNullOrEmpty(path))
         {
-            path = type.Assembly.GetName().Name + ".dll";
+            path = Path.Combine(AppContext.BaseDirectory, type.Assembly.GetName().Name + ".dll");
         }
 
         // The path compares case-insensitively, so the same file reuses the cached context and
