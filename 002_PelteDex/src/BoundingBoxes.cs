@@ -81,8 +81,8 @@ internal static class BoundingBoxes
 
     /// <summary>
     /// Tries exterior walls first, then any wall, then every element; returns null only when all
-    /// three come back empty. Linked elements here are expanded without the link transform, so they
-    /// count in their own link coordinates.
+    /// three come back empty. Linked elements are moved into host coordinates through the transform
+    /// of every loaded instance of their link.
     /// </summary>
     public static BoundingBoxXYZ GetWallBoundingBox(Document doc,double offset)
     {
@@ -107,6 +107,10 @@ internal static class BoundingBoxes
 
 
         JtBoundingBoxXyz bbObj = new JtBoundingBoxXyz();
+        List<RevitLinkInstance> links = new FilteredElementCollector(doc)
+            .OfClass(typeof(RevitLinkInstance))
+            .Cast<RevitLinkInstance>()
+            .ToList();
         foreach(Element ele in sortedElements)
         {
             BoundingBoxXYZ eleBb = ele.get_BoundingBox(null);
@@ -116,11 +120,44 @@ internal static class BoundingBoxes
             {
                 continue;
             }
-            bbObj.ExpandToContain(eleBb);
+            if (ele.Document.Equals(doc))
+            {
+                bbObj.ExpandToContain(eleBb);
+                continue;
+            }
+            foreach (RevitLinkInstance link in links)
+            {
+                Document linkedDoc = link.GetLinkDocument();
+                if (linkedDoc != null && linkedDoc.Equals(ele.Document))
+                {
+                    bbObj.ExpandToContain(TransformBox(eleBb, link.GetTotalTransform()));
+                }
+            }
         }
 
         var boundingBoxOfRevitView = bbObj.BoundingBoxXYZ(uomSize);
         return boundingBoxOfRevitView;
+    }
+
+    private static BoundingBoxXYZ TransformBox(BoundingBoxXYZ bb, Transform tf)
+    {
+        double[] xs = { bb.Min.X, bb.Max.X };
+        double[] ys = { bb.Min.Y, bb.Max.Y };
+        double[] zs = { bb.Min.Z, bb.Max.Z };
+        XYZ min = null;
+        XYZ max = null;
+        foreach (double x in xs)
+            foreach (double y in ys)
+                foreach (double z in zs)
+                {
+                    XYZ p = tf.OfPoint(new XYZ(x, y, z));
+                    min = min == null ? p : new XYZ(System.Math.Min(min.X, p.X), System.Math.Min(min.Y, p.Y), System.Math.Min(min.Z, p.Z));
+                    max = max == null ? p : new XYZ(System.Math.Max(max.X, p.X), System.Math.Max(max.Y, p.Y), System.Math.Max(max.Z, p.Z));
+                }
+        BoundingBoxXYZ result = new BoundingBoxXYZ();
+        result.Min = min;
+        result.Max = max;
+        return result;
     }
 
     //Wall ที่เป็น Exterior Function = Exterior
