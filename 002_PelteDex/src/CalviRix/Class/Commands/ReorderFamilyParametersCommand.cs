@@ -115,8 +115,9 @@ namespace CalviRix.Class.Commands
                             }
                         }
                     }
-                    // ReorderParameters receives only the matched parameters; with none matched
-                    // the list is empty.
+                    // ReorderParameters receives the matched parameters first, then every
+                    // remaining family parameter in its current order.
+                    parameters.AddRange(famParameters.Where(x => !parameters.Contains(x)).ToList());
                     doc.FamilyManager.ReorderParameters(parameters);
                     ts.Commit();
                     // Saving after the commit writes the reordered parameters back to the same
