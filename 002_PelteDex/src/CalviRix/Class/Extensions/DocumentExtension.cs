@@ -82,7 +82,7 @@ namespace CalviRix.Class.Extensions
         }
 
         /// <summary>
-        /// Each category bound to the enum value gets one list entry in attribute order, and
+        /// Each category bound to the enum value that the document contains gets one list entry in attribute order, and
         /// duplicates are kept.
         /// </summary>
         public static List<Category> GetCategories(this Document doc, SharedParameters sharedParameter)
@@ -92,10 +92,11 @@ namespace CalviRix.Class.Extensions
             var boundCategory = sharedParameter.GetCategories();
             foreach (var bc in boundCategory)
             {
-                // get_Item returns null for a category the document lacks, and that null is still
-                // added.
+                // get_Item returns null for a category the document lacks, and that null is
+                // skipped.
                 var cat = doc.Settings.Categories.get_Item(bc);
-                categories.Add(cat);
+                if (cat != null)
+                    categories.Add(cat);
             }
             return categories;
         }
