@@ -78,7 +78,7 @@ public class SetHostParameterSymbolAction : FamilyManagerActionBase
             document.Save();
         }
 
-        return true;
+        return retVal;
     }
 
     public override bool Configure()
