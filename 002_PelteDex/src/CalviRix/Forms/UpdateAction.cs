@@ -102,6 +102,7 @@ public class UpdateAction : FamilyManagerActionBase
         }
         catch (Exception)
         {
+            return false;
         }
 
         return true;
@@ -183,7 +184,7 @@ public class UpdateAction : FamilyManagerActionBase
                 if (settings.IsViewIdValidForPreview(document.ActiveView.Id))
                 {
                     // Default to current view
-                    _ = document.ActiveView.Id;
+                    settings.PreviewViewId = document.ActiveView.Id;
                 }
                 else
                 {
@@ -195,7 +196,7 @@ public class UpdateAction : FamilyManagerActionBase
 
                     if (firstPlan != null && settings.IsViewIdValidForPreview(firstPlan.Id))
                     {
-                        _ = firstPlan.Id;
+                        settings.PreviewViewId = firstPlan.Id;
                     }
                     else
                     {
@@ -207,7 +208,7 @@ public class UpdateAction : FamilyManagerActionBase
 
                         if (firstPlan != null && settings.IsViewIdValidForPreview(firstPlan.Id))
                         {
-                            _ = firstPlan.Id;
+                            settings.PreviewViewId = firstPlan.Id;
                         }
                     }
                 }
