@@ -609,10 +609,10 @@ namespace CalviRix.Forms
                 if (parameter != null)
                 {
                     var sharedParameterData = row as SharedFamilyParameterData;
-                    if (sharedParameterData != null)
+                    if (sharedParameterData != null && sharedParameterData.FamilyDefinition != null)
                     {
-                        // A shared row whose definition was not resolved at load throws here. The
-                        // whole file is then rolled back, and FixDescriptions shows the message.
+                        // A shared row whose definition was not resolved at load is left alone,
+                        // so the other rows in the same file still apply.
                         var description = sharedParameterData.FamilyDefinition.Description;
 
                         doc.FamilyManager.SetDescription(parameter, description);
