@@ -53,7 +53,7 @@ namespace CalviRix.Forms
             // With no containers, no confirmation is shown and the summary reports zero.
             if (azureContainers.Count > 0)
             {
-               if (XtraMessageBox.Show(validateMessage) != DialogResult.OK)
+               if (XtraMessageBox.Show(validateMessage, Text, MessageBoxButtons.OKCancel) != DialogResult.OK)
                {
                   return;
                }
