@@ -424,7 +424,7 @@ namespace CalviRix.Forms
             this.barTestBtn.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler((a, b) => {
                 bool HasChanged(LanvaBexItemBase item)
                 {
-                    if (!item.LocalFile.Exists || item.Blob.Properties == null)
+                    if (!item.LocalFile.Exists || item.Blob.Properties == null || item.Blob.Properties.ContentMD5 == null)
                         return false;
                     string remoteHash = BitConverter.ToString(Convert.FromBase64String(item.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
                     string localHash = AzureBlobRestAPI.HelperFunctions.CalculateMD5(item.LocalFile.FullName);
@@ -606,7 +606,7 @@ namespace CalviRix.Forms
             this.xtraTabPageInstaller,
             this.xtraTabPage3});
             this.tabControl.Selected += new DevExpress.XtraTab.TabPageEventHandler(this.OnTabPageSelected);
-            this.tabControl.TabIndexChanged += new System.EventHandler(this.OnSelectedTabChanged);
+            this.tabControl.SelectedPageChanged += new DevExpress.XtraTab.TabPageChangedEventHandler(this.OnSelectedTabChanged);
             // 
             // xtraTabPageFile
             // 
