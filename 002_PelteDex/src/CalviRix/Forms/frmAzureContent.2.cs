@@ -120,7 +120,7 @@ namespace CalviRix.Forms
                 }
                 // Matching is a case-insensitive substring test on the full path, so every file
                 // whose path contains the partner name copies this row's Selected state.
-                foreach (LanvaBexFileItem lanvaBexFileItem2 in lanvaBexFileItems.Where((LanvaBexFileItem az) => az.LocalFile.FullName.ToLower().Contains(fullName)).ToList<LanvaBexFileItem>())
+                foreach (LanvaBexFileItem lanvaBexFileItem2 in lanvaBexFileItems.Where((LanvaBexFileItem az) => az.LocalFile != null && az.LocalFile.FullName.ToLower().Contains(fullName)).ToList<LanvaBexFileItem>())
                 {
                     lanvaBexFileItem2.Selected = lanvaBexFileItem.Selected;
                     // A data-source index is turned into a row handle, because under sorting or
