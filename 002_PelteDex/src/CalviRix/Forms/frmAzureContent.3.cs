@@ -288,17 +288,21 @@ namespace CalviRix.Forms
                     return;
                 }
 
-                // This branch only reports the error and does not stop. When imageResponse is
-                // null, reading Exception here, or Blobs below, throws outside the try block.
+                // This branch only reports the error and does not stop. The image list starts
+                // empty when no usable listing was returned.
                 if (imageResponse == null || imageResponse.Exception != null)
                 {
+                    this.imageItems = new BindingList<LanvaBexImageItem>();
                     // Get exception message
-                    if (imageResponse.Exception != null)
+                    if (imageResponse?.Exception != null)
                     {
                         this.statusItem.Caption = imageResponse.Exception.Message;
                     }
                 }
-                this.imageItems = HelperFunctions.LanvaBexImageItemsfromBlobItems(imageResponse.Blobs);
+                else
+                {
+                    this.imageItems = HelperFunctions.LanvaBexImageItemsfromBlobItems(imageResponse.Blobs);
+                }
 
                 // Get Local Item for each Blob Item
                 DirectoryInfo imageFolder = new DirectoryInfo(PelteDex.PluginSettings.Settings.LocalAzureImagesFolder);
@@ -363,16 +367,18 @@ namespace CalviRix.Forms
 
                 if (installerResponse == null || installerResponse.Exception != null)
                 {
-                    // This empty list is replaced on the next line whenever installerResponse is
-                    // not null.
+                    // This empty list is used when no usable listing was returned.
                     this.installerItems = new BindingList<LanvaBexInstallerItem>();
                     // Get exception message
-                    if (installerResponse.Exception != null)
+                    if (installerResponse?.Exception != null)
                     {
                         this.statusItem.Caption = installerResponse.Exception.Message;
                     }
                 }
-                this.installerItems = HelperFunctions.LanvaBexInstallerItemsfromBlobItems(installerResponse.Blobs);
+                else
+                {
+                    this.installerItems = HelperFunctions.LanvaBexInstallerItemsfromBlobItems(installerResponse.Blobs);
+                }
 
                 // Get Local Item for each Blob Item
                 DirectoryInfo installerFolder = new DirectoryInfo(PelteDex.PluginSettings.Settings.LocalAzureInstallsFolder);
