@@ -169,9 +169,9 @@ namespace CalviRix.Forms
 
                             // Converts the base64 ContentMD5 into lowercase hex without dashes,
                             // e.g. bytes 0A-1B become "0a1b". A 16-byte MD5 gives 32 characters. A
-                            // null or malformed value throws into the catch below, which stops the
-                            // rest of the loop.
-                            var contentMd5 = BitConverter.ToString(Convert.FromBase64String(lanvaBexFileItem.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
+                            // missing value gives an empty string; a malformed value throws into the
+                            // catch below, which stops the rest of the loop.
+                            var contentMd5 = string.IsNullOrEmpty(lanvaBexFileItem.Blob.Properties.ContentMD5) ? string.Empty : BitConverter.ToString(Convert.FromBase64String(lanvaBexFileItem.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
 
                             var NoRedis = false;
                             lanvaBexFileItem.Metadata = HelperFunctions.DownloadBlob(imageContainer, lanvaBexFileItem, out NoRedis, null);
@@ -212,7 +212,7 @@ namespace CalviRix.Forms
                         {
                             var fileInfo = new FileInfo(Path.Combine(directoryInfo.FullName, lanvaBexFileItem.BlobName));
 
-                            var contentMd5 = BitConverter.ToString(Convert.FromBase64String(lanvaBexFileItem.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
+                            var contentMd5 = string.IsNullOrEmpty(lanvaBexFileItem.Blob.Properties.ContentMD5) ? string.Empty : BitConverter.ToString(Convert.FromBase64String(lanvaBexFileItem.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
 
                             var NoRedis = false;
                             lanvaBexFileItem.Metadata = HelperFunctions.DownloadBlob(installerContainer, lanvaBexFileItem, out NoRedis, null);
