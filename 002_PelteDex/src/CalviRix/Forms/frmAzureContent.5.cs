@@ -59,7 +59,7 @@ public partial class frmAzureContent : RibbonForm
 						// so this runs while LocalFile is still unchecked.
 						if (string.IsNullOrEmpty(((LanvaBexItemBase)file).BlobName))
 						{
-							((LanvaBexItemBase)file).BlobName = ((LanvaBexItemBase)file).LocalFile.Name;
+							((LanvaBexItemBase)file).BlobName = ((LanvaBexItemBase)file).LocalFile?.Name;
 						}
 						// The count shown is per collection, so the index restarts at 1 for each
 						// container.
@@ -115,7 +115,7 @@ public partial class frmAzureContent : RibbonForm
 						((LanvaBexItemBase)image).VersionComment = uploadForm.VersionComment;
 						if (string.IsNullOrEmpty(((LanvaBexItemBase)image).BlobName))
 						{
-							((LanvaBexItemBase)image).BlobName = ((LanvaBexItemBase)image).LocalFile.Name;
+							((LanvaBexItemBase)image).BlobName = ((LanvaBexItemBase)image).LocalFile?.Name;
 						}
 						// The total here is every image item, not only the selected ones, so the
 						// count can end below its total.
@@ -143,7 +143,7 @@ public partial class frmAzureContent : RibbonForm
 						index++;
 						if (string.IsNullOrEmpty(((LanvaBexItemBase)installer).BlobName))
 						{
-							((LanvaBexItemBase)installer).BlobName = ((LanvaBexItemBase)installer).LocalFile.Name;
+							((LanvaBexItemBase)installer).BlobName = ((LanvaBexItemBase)installer).LocalFile?.Name;
 						}
 						// As with images, the total counts every installer item rather than the
 						// selected ones.
