@@ -295,9 +295,9 @@ namespace CalviRix.Forms
 
                         {
 
-                            if (i == 0) { headers = new List<string>(Regex.Split(line, @",\s(?=(?:[^\x22]*\x22[^\x22]*\x22)*[^\x22]*$)")); }
+                            if (i == 0) { headers = new List<string>(Regex.Split(line, @",\s*(?=(?:[^\x22]*\x22[^\x22]*\x22)*[^\x22]*$)")); }
 
-                            else { parsedData.Add(new List<string>(Regex.Split(line, @",\s(?=(?:[^\x22]*\x22[^\x22]*\x22)*[^\x22]*$)"))); }
+                            else { parsedData.Add(new List<string>(Regex.Split(line, @",\s*(?=(?:[^\x22]*\x22[^\x22]*\x22)*[^\x22]*$)"))); }
 
                             Console.WriteLine(line);
 
