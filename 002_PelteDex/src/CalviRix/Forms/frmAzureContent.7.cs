@@ -187,9 +187,8 @@ namespace CalviRix.Forms
                 {
                     foreach (LanvaBexFileItem vb in i.Files)
                     {
-                        // Selection here is decided by whether the blob name is empty, not by the
-                        // item's current Selected value.
-                        if (string.IsNullOrEmpty(vb.Blob.Name))
+                        // Selection here is decided by the item's current Selected value.
+                        if (!vb.Selected)
                         {
                             vb.Selected = true;
                         }
@@ -205,7 +204,7 @@ namespace CalviRix.Forms
             {
                 foreach (LanvaBexImageItem vb in imageItems)
                 {
-                    if (string.IsNullOrEmpty(vb.Blob.Name))
+                    if (!vb.Selected)
                     {
                         vb.Selected = true;
                     }
@@ -220,7 +219,7 @@ namespace CalviRix.Forms
             {
                 foreach (LanvaBexInstallerItem vb in installerItems)
                 {
-                    if (string.IsNullOrEmpty(vb.Blob.Name))
+                    if (!vb.Selected)
                     {
                         vb.Selected = true;
                     }
