@@ -213,7 +213,7 @@ namespace CalviRix.Forms
         private static void ApplyFileStatusColor(RowStyleEventArgs e, LanvaBexItemBase azureBlob)
         {
 
-            if (azureBlob.LocalFile.Exists && azureBlob.Blob.Properties != null)
+            if (azureBlob.LocalFile.Exists && azureBlob.Blob?.Properties != null)
             {
                 // The blob's ContentMD5 is Base64, so it is turned into lowercase hex with the
                 // dashes removed before being compared with CalculateMD5's string. For example,
@@ -367,8 +367,8 @@ namespace CalviRix.Forms
                     //required prefixes:
                     var prefix = Path.GetFileNameWithoutExtension(azureBlob.LocalFile.FullName);
                     // Lowercasing makes the test case-insensitive. The background is red unless
-                    // the file name ends with "fam_" or "bnd_".
-                    bool start = prefix.ToLower().EndsWith("fam_") || prefix.ToLower().EndsWith("bnd_");
+                    // the file name begins with "fam_" or "bnd_".
+                    bool start = prefix.ToLower().StartsWith("fam_") || prefix.ToLower().StartsWith("bnd_");
                     if (start == false)
                     {
                         e.Appearance.BackColor = Color.Red;
@@ -376,7 +376,7 @@ namespace CalviRix.Forms
                 }
                 if (e.Column.FieldName == "FamilyName")
                 {
-                    // Here the rule is the reverse of the file-name rule: a FamilyName ending in
+                    // Here a FamilyName ending in
                     // "fam_" or "bnd_" is red. The overridden blue applies only when the name is
                     // not red.
                     bool match = azureBlob.FamilyName.ToLower().EndsWith("fam_") || azureBlob.FamilyName.ToLower().EndsWith("bnd_");
@@ -437,7 +437,7 @@ namespace CalviRix.Forms
                 }
                 //required prefixes:
                 var prefix = Path.GetFileNameWithoutExtension(azureBlob.LocalFile.FullName);
-                bool start = prefix.ToLower().EndsWith("fam_") || prefix.ToLower().EndsWith("bnd_");
+                bool start = prefix.ToLower().StartsWith("fam_") || prefix.ToLower().StartsWith("bnd_");
                 if (start == false)
                 {
                     tooltip += "<br><color=255,0,0> Filenames must begin with 'Fam_' or 'Bnd_'.";
