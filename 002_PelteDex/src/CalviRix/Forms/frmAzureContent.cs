@@ -159,7 +159,7 @@ namespace CalviRix.Forms
             }
 
             imagesWatcher = WatchLocalAzureImagesFolder();
-            imagesWatcher = WatchLocalAzureInstallsFolder();
+            installsWatcher = WatchLocalAzureInstallsFolder();
 
             // Image handlers are attached only when contentWatcher is set, and installer handlers
             // only when imagesWatcher is set as well.
@@ -170,17 +170,17 @@ namespace CalviRix.Forms
 
                 if (imagesWatcher != null)
                 {
-                    imagesWatcher.Changed += OnFileDeleted;
-                    imagesWatcher.Created += OnFileChanged;
-                    imagesWatcher.Deleted += OnFileCreated;
+                    imagesWatcher.Changed += OnFileChanged;
+                    imagesWatcher.Created += OnFileCreated;
+                    imagesWatcher.Deleted += OnFileDeleted;
                     imagesWatcher.Renamed += OnFileRenamed;
                     imagesWatcher.Error += OnWatcherError;
 
                     if (installsWatcher != null)
                     {
-                        installsWatcher.Changed += OnFileDeleted;
-                        installsWatcher.Created += OnFileChanged;
-                        installsWatcher.Deleted += OnFileCreated;
+                        installsWatcher.Changed += OnFileChanged;
+                        installsWatcher.Created += OnFileCreated;
+                        installsWatcher.Deleted += OnFileDeleted;
                         installsWatcher.Renamed += OnFileRenamed;
                         installsWatcher.Error += OnWatcherError;
                     }
@@ -192,10 +192,11 @@ namespace CalviRix.Forms
 
         private GridView FindGridViewByName(string strFindMe)
         {
-            // This matches by suffix, so a name that is the tail of another, such as "content"
-            // within "axiscontent", returns whichever view was added first. Views are added in
-            // reversed containerNames order.
-            GridView result = gridViews.Where(gv => gv.Name.EndsWith(strFindMe)).FirstOrDefault();
+            // An exact container name is matched first. Otherwise this matches by suffix, so a
+            // name that is the tail of another returns whichever view was added first. Views are
+            // added in reversed containerNames order.
+            GridView result = gridViews.Where(gv => gv.Name == "GridView" + strFindMe).FirstOrDefault()
+                ?? gridViews.Where(gv => gv.Name.EndsWith(strFindMe)).FirstOrDefault();
 
             return result;
         }
