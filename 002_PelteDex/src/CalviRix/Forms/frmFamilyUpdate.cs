@@ -517,7 +517,7 @@ namespace CalviRix.Forms
                 var identityParam = inst.LookupParameter(param.IdentityParameter);
                 if (identityParam is not null)
                 {
-                    var n = identityParam.AsString().Trim();
+                    var n = identityParam.AsString()?.Trim();
                     var nc = param.IdentityParameterValue.Trim();
                     // Two blank values match after trimming, e.g. "  " and "".
                     if (string.IsNullOrEmpty(n) && string.IsNullOrEmpty(nc))
@@ -650,6 +650,12 @@ namespace CalviRix.Forms
                                 }
                             }
                         }
+                    }
+
+                    if (!hasDeleted)
+                    {
+                        transaction.RollBack();
+                        return false;
                     }
 
                     // delete ansonsten
