@@ -105,7 +105,7 @@ namespace CalviRix
 
         public static List<FileInfo> GetTemplateFiles(DirectoryInfo di, SearchOption searchOption)
         {
-            var fileList = di.GetFiles("*.ru*", searchOption).Where(a => System.Text.RegularExpressions.Regex.Match(a.Name, Utils.STR_RVT_BACKUP_PATTERN, System.Text.RegularExpressions.RegexOptions.IgnoreCase).Success == false).ToList();
+            var fileList = di.GetFiles("*.rte", searchOption).Where(a => System.Text.RegularExpressions.Regex.Match(a.Name, Utils.STR_RTE_BACKUP_PATTERN, System.Text.RegularExpressions.RegexOptions.IgnoreCase).Success == false).ToList();
             var excludedFiles = di.GetFiles("*.ru*", searchOption).Where(a => System.Text.RegularExpressions.Regex.Match(a.Name, Utils.STR_RVT_BACKUP_PATTERN, System.Text.RegularExpressions.RegexOptions.IgnoreCase).Success).ToList();
             di.GetFiles("*.ru*", searchOption).ToList();
             return fileList;
@@ -220,8 +220,13 @@ namespace CalviRix
                 {
                     uIView = activeUIView;
                     uIView.ZoomToFit();
-                    document.Regenerate();
-                    UpdatePreviewView(document);
+                    using (Transaction previewTransaction = new(document, "Update Preview"))
+                    {
+                        _ = previewTransaction.Start();
+                        document.Regenerate();
+                        UpdatePreviewView(document);
+                        _ = previewTransaction.Commit();
+                    }
                     document.Save();
                     break;
                 }
