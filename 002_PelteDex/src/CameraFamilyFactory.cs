@@ -498,7 +498,7 @@ internal static class CameraFamilyFactory
                         Parameter housingParameter = instance.Symbol.LookupParameter(StringTable.Get(-1962645883));
                         if (housingParameter != null && housingParameter.AsInteger() != accessoryInfo.Housing)
                         {
-                            housingParameter.Set(accessoryInfo.Housing.ToString());
+                            housingParameter.Set((int)accessoryInfo.Housing);
                         }
                     }
                     transaction.Commit();
@@ -730,6 +730,7 @@ internal static class CameraFamilyFactory
             catch (Exception)
             {
                 transaction.RollBack();
+                newSymbol = null;
             }
         }
 
