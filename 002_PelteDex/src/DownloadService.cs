@@ -89,7 +89,9 @@ internal sealed class DownloadService : IDownloadService
             }
             try
             {
+                int errorCountBefore = errors.Count;
                 DownloadProduct(product, null, Settings.LocalFolder, ref errors);
+                bool downloaded = errors.Count == errorCountBefore;
                 BindingList<ProductNew> onlineProducts = _productService.Products;
                 ProductNew onlineProduct = onlineProducts?.Where(productNew => productNew.Name == product.Name && productNew.ProductSystem == product.ProductSystem).FirstOrDefault();
                 BindingList<ProductNew> localProducts = _localProducts;
@@ -97,11 +99,11 @@ internal sealed class DownloadService : IDownloadService
                 // Products are matched on Name plus ProductSystem, not Id. The local entry is
                 // removed first, and it is replaced only when the catalogue has a match. With no
                 // catalogue match, the product leaves the local list.
-                if (localProduct != null && _localProducts != null)
+                if (downloaded && localProduct != null && _localProducts != null)
                 {
                     _localProducts.Remove(localProduct);
                 }
-                if (onlineProduct != null && _localProducts != null)
+                if (downloaded && onlineProduct != null && _localProducts != null)
                 {
                     // The flag is cleared on the catalogue entry itself, which is why the
                     // catalogue list is saved again after the loop. The local list receives the
@@ -845,8 +847,8 @@ internal sealed class DownloadService : IDownloadService
     }
 
     /// <summary>
-    /// There is no await inside, so this runs synchronously on the caller's thread and the token is
-    /// never consulted.
+    /// The download stays on the caller's thread, as it reads the open document's design standard;
+    /// the token is consulted only before it starts.
     /// </summary>
     private async Task<DownloadResult> DownloadProductToStandardFolderAsync(ProductNew product, CancellationToken cancellationToken)
     {
@@ -854,6 +856,7 @@ internal sealed class DownloadService : IDownloadService
         {
             _logger.Info(StringTable.bwk(-1962582379) + product.Name);
             string folder = ProductDownloader.GetStandardFolder();
+            cancellationToken.ThrowIfCancellationRequested();
             ProductDownloader.DownloadProductFiles(folder, product);
             DownloadResult result = new DownloadResult();
             result.Product = product;
