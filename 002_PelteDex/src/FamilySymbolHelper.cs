@@ -122,6 +122,11 @@ internal static class FamilySymbolHelper
             // The reload options let a family already in the project be loaded again from the
             // downloaded file instead of being skipped.
             IFamilyLoadOptions val = new AlwaysReloadFamilyOptions();
+            if (fileInfo == null)
+            {
+                tracker.LogWarning("GetFamilySymbols: Couldn't find the family file");
+                return list;
+            }
             string fileName = FamilyResolver.ResolveFamilyPath("Cameras", doc, productNew?.Id ?? 0, productNew?.Name, fileInfo.FullName, tracker);
             if (!revitAppUiDocument.Document.LoadFamily(fileName, val, out family) || family == null)
             {
