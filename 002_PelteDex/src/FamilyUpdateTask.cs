@@ -134,6 +134,7 @@ internal sealed class FamilyUpdateTask : UpdateHandler
                         // Cancellation is checked before each item, after the download, after the
                         // load and at the end of an item. A break at any of these points leaves
                         // the transaction to be rolled back below.
+                        if (cancellationToken.IsCancellationRequested) locker.IsCanceled = true;
                         if (((ILocked)locker).IsCanceled) break;
                         #endregion
 
@@ -346,6 +347,7 @@ internal sealed class FamilyUpdateTask : UpdateHandler
 
                     // The cancel flag is reset on both paths so the shared locker can be reused
                     // for the next run.
+                    if (cancellationToken.IsCancellationRequested) locker.IsCanceled = true;
                     if (((ILocked)locker).IsCanceled)
                     {
                         trans.RollBack();
