@@ -774,7 +774,12 @@ internal sealed class FileService : IFileService
             {
                 // The buffer is sized from the file length at the moment of opening.
                 byte[] buffer = new byte[sourceStream.Length];
-                await sourceStream.ReadAsync(buffer, 0, buffer.Length, cancellationToken);
+                int totalRead = 0;
+                int bytesRead;
+                while (totalRead < buffer.Length && (bytesRead = await sourceStream.ReadAsync(buffer, totalRead, buffer.Length - totalRead, cancellationToken)) > 0)
+                    totalRead += bytesRead;
+                if (totalRead < buffer.Length)
+                    Array.Resize(ref buffer, totalRead);
 
                 _logger.Debug($"Successfully read {buffer.Length} bytes from file: {filePath}");
                 return buffer;
