@@ -317,7 +317,7 @@ internal static class FloorPlanExporter
             // installation point whose item id already appears in a newly built map, so a device
             // is not listed twice. These maps are appended after the new ones, so this must run
             // after the per-level loop.
-            var mapsNotInNew = dXmlSitePlan.Settings.maps.Where(x => x.linkedId.StartsWith("axis-")).ToList();
+            var mapsNotInNew = dXmlSitePlan.Settings.maps.Where(x => x.linkedId.StartsWith("axis-") && !dXmlSettings.Settings.maps.Any(n => n.id == x.id)).ToList();
             foreach (var map in mapsNotInNew)
             {
                 // The installation points come from all maps added so far, including carried-over
