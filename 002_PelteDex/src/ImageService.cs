@@ -271,7 +271,7 @@ internal sealed partial class ImageService : PelteDex.CommonFunctions.IImageServ
             var hasNoCreBlockImageApi = !cacheFolder.EndsWith("CreBlockImage/");
             if (hasNoCreBlockImageApi)
             {
-                cacheFolder = cacheFolder + "CreBlockImage/";
+                cacheFolder = Path.Combine(cacheFolder, "CreBlockImage/");
             }
             var imageUrl = new System.Uri("https://blocks.axisplatform.io/api/BlockImage/" + productKey);
             // The local copy is named by the product key alone, under a "loadedImages" subfolder.
@@ -790,7 +790,15 @@ internal sealed partial class ImageService : PelteDex.CommonFunctions.IImageServ
                 {
                     return;
                 }
-                await semaphore.WaitAsync(cancellationToken).ConfigureAwait(false);
+                try
+                {
+                    await semaphore.WaitAsync(cancellationToken).ConfigureAwait(false);
+                }
+                catch
+                {
+                    _currentDownloads.TryRemove(g.Key, out _);
+                    throw;
+                }
                 try
                 {
                     var destinationPath = Path.Combine(PelteDex.PluginSettings.Settings.SharedImagesFolder, g.Key);
