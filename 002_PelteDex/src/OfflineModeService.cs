@@ -84,8 +84,7 @@ internal sealed class OfflineModeService : IOfflineModeService
     /// <returns>Offline product collection</returns>
     public BindingList<ProductNew> LoadOfflineContent(string offlinePath, BindingList<ProductNew>? tenantProducts, bool isUsingRecentFallback)
     {
-        // Any failure, including a product with no Files in the offline pass, logs only the
-        // message and returns an empty list.
+        // Any failure logs only the message and returns an empty list.
         try
         {
             var result = LoadOfflineProducts(offlinePath, tenantProducts, isUsingRecentFallback);
@@ -152,7 +151,7 @@ internal sealed class OfflineModeService : IOfflineModeService
         foreach (var product in offlineProducts)
         {
             product.Config = config;
-            var productFile = $"{offlineExtractPath}Products\\{product.ProductSystem}\\{product.Files.Filename}.zip";
+            var productFile = $"{offlineExtractPath}Products\\{product.ProductSystem}\\{product.Files?.Filename}.zip";
             // Forward slashes are normalised, so "icons/a.png" becomes
             // "<extract>\\Images\\icons\\a.png".
             var imageToShow = (offlineExtractPath + "Images\\" + product.Image).Replace("/", "\\");
