@@ -100,7 +100,7 @@ namespace PelteDex.CalviRix.Forms.AzureContent
 
 
         /// <summary>
-        /// Runs from the button labelled "Sostituisci Tutto" (sbtnFind). It only moves focus to the
+        /// Runs from the button labelled "Trova Successivo" (sbtnFind). It only moves focus to the
         /// next matching row and writes no cell.
         /// </summary>
         private void sbtnFind_Click(object sender, EventArgs e)
@@ -150,8 +150,8 @@ namespace PelteDex.CalviRix.Forms.AzureContent
         }
         private void tabguibeha()
         {
-            // On tab 0 this hides the "Trova" and "Trova Successivo" buttons, leaving "Sostituisci
-            // Tutto" and "Chiudi".
+            // On tab 0 this hides the "Sostituisci" and "Sostituisci Tutto" buttons, leaving "Trova
+            // Successivo" and "Chiudi".
             if (xtraTabControl1.SelectedTabPageIndex == 0)
             {
                 sbtnFind_Control.Visibility = LayoutVisibility.Never;
@@ -171,7 +171,7 @@ namespace PelteDex.CalviRix.Forms.AzureContent
 
 
         /// <summary>
-        /// Runs from the button labelled "Trova" (sbtnClose). It changes only the first matching
+        /// Runs from the button labelled "Sostituisci" (sbtnClose). It changes only the first matching
         /// cell after the focused row, focuses that row and stops, so each click advances one
         /// match.
         /// </summary>
@@ -218,7 +218,7 @@ namespace PelteDex.CalviRix.Forms.AzureContent
         }
 
         /// <summary>
-        /// Runs from "Trova Successivo". It scans from row 0 and rewrites every matching cell in
+        /// Runs from "Sostituisci Tutto". It scans from row 0 and rewrites every matching cell in
         /// the grid, leaving focus on the last row it changed.
         /// </summary>
         private void sbtnNext_Click(object sender, EventArgs e)
@@ -357,7 +357,7 @@ namespace PelteDex.CalviRix.Forms.AzureContent
             sbtnNext.Size = new System.Drawing.Size(149, 27);
             sbtnNext.StyleController = layoutControl1;
             sbtnNext.TabIndex = 8;
-            sbtnNext.Text = "Trova Successivo";
+            sbtnNext.Text = "Sostituisci Tutto";
             sbtnNext.Click += sbtnNext_Click;
             // 
             // sbtnReplaceAll
@@ -379,7 +379,7 @@ namespace PelteDex.CalviRix.Forms.AzureContent
             sbtnFind.Size = new System.Drawing.Size(148, 27);
             sbtnFind.StyleController = layoutControl1;
             sbtnFind.TabIndex = 6;
-            sbtnFind.Text = "Sostituisci Tutto";
+            sbtnFind.Text = "Trova Successivo";
             sbtnFind.Click += sbtnFind_Click;
             // 
             // sbtnClose
@@ -390,7 +390,7 @@ namespace PelteDex.CalviRix.Forms.AzureContent
             sbtnClose.Size = new System.Drawing.Size(150, 27);
             sbtnClose.StyleController = layoutControl1;
             sbtnClose.TabIndex = 5;
-            sbtnClose.Text = "Trova";
+            sbtnClose.Text = "Sostituisci";
             sbtnClose.Click += sbtnReplaceAll_Click;
             // 
             // ccbColumns
