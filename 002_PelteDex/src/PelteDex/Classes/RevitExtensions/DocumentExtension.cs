@@ -388,11 +388,11 @@ namespace PelteDex.Classes.RevitExtensions
             // Only the first project base point is read; the loop returns on its first pass.
             foreach (Element pbp in projectBasePoints)
             {
-                // North/south is stored as X and east/west as Y, in Revit internal units.
-                Parameter bpX = pbp.get_Parameter(BuiltInParameter.BASEPOINT_NORTHSOUTH_PARAM);
+                // East/west is stored as X and north/south as Y, in Revit internal units.
+                Parameter bpX = pbp.get_Parameter(BuiltInParameter.BASEPOINT_EASTWEST_PARAM);
                 double nX = bpX.AsDouble();
 
-                Parameter bpY = pbp.get_Parameter(BuiltInParameter.BASEPOINT_EASTWEST_PARAM);
+                Parameter bpY = pbp.get_Parameter(BuiltInParameter.BASEPOINT_NORTHSOUTH_PARAM);
                 double nY = bpY.AsDouble();
 
                 Parameter bpZ = pbp.get_Parameter(BuiltInParameter.BASEPOINT_ELEVATION_PARAM);
