@@ -41,12 +41,12 @@ namespace PelteDex.Classes.RevitExtensions
                 ForgeTypeId forgeTypeId = par.GetUnitTypeId();
                 UnitUtils.ConvertFromInternalUnits( par.AsDouble(), forgeTypeId );
 
-                FormatOptions formatOptions = units.GetFormatOptions( par.GetUnitTypeId() );
+                FormatOptions formatOptions = units.GetFormatOptions( par.Definition.GetDataType() );
 
                 // Only double is converted; any other T goes through Convert.ChangeType with null,
                 // which gives default for reference types and throws for value types.
                 if ( typeof( T ) == typeof( double ) )
-                    return ( T ) Convert.ChangeType( UnitUtils.Convert( par.AsDouble(), par.GetTypeId(), formatOptions.GetUnitTypeId() ), typeof( T ) );
+                    return ( T ) Convert.ChangeType( UnitUtils.ConvertFromInternalUnits( par.AsDouble(), formatOptions.GetUnitTypeId() ), typeof( T ) );
                 else
                     return ( T ) Convert.ChangeType( null, typeof( T ) );
             }
