@@ -277,6 +277,7 @@ namespace Autodesk.Revit.DB
             { "Mark", BuiltInParameter.ALL_MODEL_MARK },
             { "Model", BuiltInParameter.ALL_MODEL_MODEL },
             { "Building Story", BuiltInParameter.LEVEL_IS_BUILDING_STORY },
+            { "Elevation Base", BuiltInParameter.LEVEL_RELATIVE_BASE_TYPE },
             { "Function", BuiltInParameter.FUNCTION_PARAM },
         };
 

@@ -55,9 +55,9 @@ namespace PelteDex.Classes.RevitExtensions
 
                 LevelType levelType = v.Document.GetElement( level.GetTypeId() ) as LevelType;
 
-                var para = levelType.get_Parameter( BuiltInParameter.LEVEL_IS_BUILDING_STORY );
+                var para = levelType.get_Parameter( BuiltInParameter.LEVEL_RELATIVE_BASE_TYPE );
 
-                // For building-story levels the base point Z is not added; otherwise it is, e.g.
+                // For levels measured from the survey point the base point Z is not added; otherwise it is, e.g.
                 // 3.0 + 1.2 − 0.5 + 0.3 = 4.0.
                 if ( para.AsInteger() == 1 )
                     cutHeight = baseLevelElevation + offset - elevation;
@@ -82,9 +82,8 @@ namespace PelteDex.Classes.RevitExtensions
 
             Autodesk.Revit.DB.Document doc = el.Document;
             ElementId id = el.Id;
-            // This rule compares the category parameter against the element's own id, not a
-            // category id.
-            FilterRule filter = ParameterFilterRuleFactory.CreateEqualsRule( new ElementId( BuiltInParameter.ELEM_CATEGORY_PARAM ), id );
+            // This rule compares the element id parameter against the element's own id.
+            FilterRule filter = ParameterFilterRuleFactory.CreateEqualsRule( new ElementId( BuiltInParameter.ID_PARAM ), id );
             ElementParameterFilter test = new ElementParameterFilter( filter );
             Category cat = el.Category;
             // el.Category must be non-null here; elements without a category would throw at this
