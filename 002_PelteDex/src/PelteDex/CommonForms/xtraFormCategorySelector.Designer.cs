@@ -268,7 +268,7 @@ namespace PelteDex.CommonForms
             // 
             // btnOk
             // 
-            ((DevExpress.XtraEditors.BaseButton)btnOk).DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            ((DevExpress.XtraEditors.BaseButton)btnOk).DialogResult = System.Windows.Forms.DialogResult.OK;
             ((System.Windows.Forms.Control)btnOk).Location = new System.Drawing.Point(420, 333);
             ((System.Windows.Forms.Control)btnOk).Name = "btnOk";
             ((System.Windows.Forms.Control)btnOk).Size = new System.Drawing.Size(66, 23);
