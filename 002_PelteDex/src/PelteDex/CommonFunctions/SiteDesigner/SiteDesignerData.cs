@@ -39,7 +39,7 @@ namespace PelteDex.CommonFunctions.SiteDesigner
                         {
                             // The lowercase 't' is a literal separator. AdjustToUniversal converts
                             // times to UTC, so K writes "Z".
-                            DateTimeFormat = "yyyy'-'MM'-'dd't'HH':'mm':'ss.FFFffffK",
+                            DateTimeFormat = "yyyy'-'MM'-'dd't'HH':'mm':'ss.FFFFFFFK",
                             DateTimeStyles = DateTimeStyles.AdjustToUniversal
                         }
                 },
