@@ -261,6 +261,11 @@ public class FieldOfView : IDisposable
                 voR3D = new ViewOrientation3D(Eye, Up, Forward);
             }
 
+            if (FamilyInstance.Mirrored)
+            {
+                Tilt = -Tilt;
+            }
+
             return voR3D;
         }
     }
