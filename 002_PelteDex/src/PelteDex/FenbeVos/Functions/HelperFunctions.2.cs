@@ -352,7 +352,7 @@ public static partial class HelperFunctions
 
         if (profileloop.Size > 2)
         {
-            var curLine = Line.CreateBound(first, start);
+            var curLine = Line.CreateBound(PushDown(first), PushDown(start));
             profileloop.Append(curLine);
         }
 
@@ -422,8 +422,18 @@ public static partial class HelperFunctions
         }
 
         // Closes the loop back to the first point; an empty list fails here.
-        var line = Line.CreateBound(PushDown(start), PushDown(points.First()));
-        profileloop.Append(line);
+        if (tempPoints.Count >= 3)
+        {
+            var midPointIndex = tempPoints.Count / 2;
+            var arc = Arc.Create(PushDown(tempPoints.FirstOrDefault()), PushDown(tempPoints.LastOrDefault()),
+                PushDown(tempPoints[midPointIndex]));
+            profileloop.Append(arc);
+        }
+        else
+        {
+            var line = Line.CreateBound(PushDown(start), PushDown(points.First()));
+            profileloop.Append(line);
+        }
 
         profileloops.Add(profileloop);
 
@@ -508,8 +518,18 @@ public static partial class HelperFunctions
             }
         }
 
-        var line = Line.CreateBound(PushDown(start), PushDown(points.First()));
-        profileloop.Append(line);
+        if (tempPoints.Count >= 3)
+        {
+            var midPointIndex = tempPoints.Count / 2;
+            var arc = Arc.Create(PushDown(tempPoints.FirstOrDefault()), PushDown(tempPoints.LastOrDefault()),
+                PushDown(tempPoints[midPointIndex]));
+            profileloop.Append(arc);
+        }
+        else
+        {
+            var line = Line.CreateBound(PushDown(start), PushDown(points.First()));
+            profileloop.Append(line);
+        }
 
         profileloops.Add(profileloop);
 
