@@ -128,8 +128,8 @@ namespace PelteDex.FenbeVos.Functions
             {
                 // In corridor format the width and height swap axes, so the width lies along Y for
                 // a rotated view.
-                new_min = new XYZ(crop_center.Y - new_height / 2, crop_center.X - new_width / 2, 1);
-                new_max = new XYZ(crop_center.Y + new_height / 2, crop_center.X + new_width / 2, fovResolutionGuideDistance);
+                new_min = new XYZ(crop_center.X - new_height / 2, crop_center.Y - new_width / 2, 1);
+                new_max = new XYZ(crop_center.X + new_height / 2, crop_center.Y + new_width / 2, fovResolutionGuideDistance);
             }
 
             BoundingBoxXYZ returnBoundingBoxXYZ = new BoundingBoxXYZ
