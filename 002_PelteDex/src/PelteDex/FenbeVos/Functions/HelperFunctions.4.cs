@@ -358,6 +358,8 @@ namespace PelteDex.FenbeVos.Functions
                 if (!processView || GetIfAutoUpdateViewName(cam))
                 {
                     long Key = 0;
+                    if (!IsValidViewName(viewName))
+                        viewName = SanitizeViewName(viewName);
                     string sKey = viewName;
 
                     // A name already used by another view first gets the camera id appended, and
