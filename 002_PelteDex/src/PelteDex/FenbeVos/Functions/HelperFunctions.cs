@@ -718,7 +718,7 @@ namespace PelteDex.FenbeVos.Functions
                 return false;
             // Compare returning 0 means the same element id. The camera's own field-of-view
             // instance and its owner's instance are never obstacles to themselves.
-            if (fov.FamilyInstance.Id.Compare(el.Id) == 0 || fov.Owner.FamilyInstance.Id.Compare(el.Id) == 0 || (el.Category.BuiltInCategory == BuiltInCategory.OST_SecurityDevices && FenbeVo.IsZenneRia(el as FamilyInstance)))//if self, or FOA ignore
+            if (fov.FamilyInstance.Id.Compare(el.Id) == 0 || fov.Owner.FamilyInstance.Id.Compare(el.Id) == 0 || (el.Category?.BuiltInCategory == BuiltInCategory.OST_SecurityDevices && FenbeVo.IsZenneRia(el as FamilyInstance)))//if self, or FOA ignore
                 return false;
 
             if (IsCollisionDirectShape(el, myref))
