@@ -72,10 +72,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
                 string str2 = new string(space2);
 
                 // When both chunks are digits they are compared as numbers, so "file9" sorts
-                // before "file10". int.Parse throws OverflowException on a digit run too large for
-                // an int.
+                // before "file10". Digit runs of any length are compared without parsing.
                 int result = char.IsDigit(space1[0]) && char.IsDigit(space2[0])
-                    ? int.Parse(str1).CompareTo(int.Parse(str2))
+                    ? CompareNumbers(space1, loc1, space2, loc2)
                     : str1.CompareTo(str2);
 
                 if (result != 0) return result;
@@ -84,6 +83,18 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
             // When one string is a prefix of the other in chunk terms, the shorter one sorts
             // first. For "a1" against "a1b" this gives 2 - 3 = -1.
             return len1 - len2;
+        }
+
+        private static int CompareNumbers(char[] a, int lenA, char[] b, int lenB)
+        {
+            int i = 0;
+            int j = 0;
+            while (i < lenA - 1 && a[i] == '0') i++;
+            while (j < lenB - 1 && b[j] == '0') j++;
+            if (lenA - i != lenB - j) return (lenA - i).CompareTo(lenB - j);
+            for (; i < lenA; i++, j++)
+                if (a[i] != b[j]) return a[i].CompareTo(b[j]);
+            return 0;
         }
     }
 }
