@@ -19,8 +19,8 @@ public class Door : SettingsItem
         this.modelShortName = baseItem.modelShortName;
         this.productVariantName = baseItem.productVariantName;
         this.piaId = baseItem.piaId;
-        // Unlike the other device types, accessories and ElementId are not copied, so a door keeps
-        // the base empty list and a null ElementId.
+        this.accessories = baseItem.accessories;
+        this.ElementId = baseItem.ElementId;
         this.environment = baseItem.environment;
         this.recordingScenarioName = baseItem.recordingScenarioName;
     }
