@@ -99,9 +99,10 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 
                 // Collect door readers + build reader→parent lookup
                 var allReaders = this.physicalAccessControllers
-                    .SelectMany(a => a?.doors?
-                        .Where(d => d.sideA != null)
-                        .SelectMany(d => d.sideA?.readers))
+                    .Where(a => a?.doors != null)
+                    .SelectMany(a => a.doors
+                        .Where(d => d.sideA?.readers != null)
+                        .SelectMany(d => d.sideA.readers))
                     .ToList();
 
                 // This flag depends on side A alone. If a design has only side B readers, the
@@ -165,7 +166,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                 // readers, then sensors.
                 list.AddRange(allReaders);
 
-                var sideBReaders = this.physicalAccessControllers.SelectMany(static pac => pac?.doors?.Where(static door => door.sideB != null).SelectMany(static door => door.sideB?.readers)).ToList();
+                var sideBReaders = this.physicalAccessControllers.Where(static pac => pac?.doors != null).SelectMany(static pac => pac.doors.Where(static door => door.sideB?.readers != null).SelectMany(static door => door.sideB.readers)).ToList();
                 if (hasReaders && sideBReaders.Count > 0) log.Debug($"{$"Reader 2",-15}: [{sideBReaders.Count,3}] {"Readers found",-20}");
 
                 int reader2Count = 0;
@@ -205,7 +206,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                 }
 
                 // Collect sensors, set ParentLinkId + ItemType using lookup
-                var allSensors = this.mainUnits.SelectMany(a => a.sensorUnits).ToList();
+                var allSensors = this.mainUnits.Where(a => a?.sensorUnits != null).SelectMany(a => a.sensorUnits).ToList();
 
                 bool hasSensors = allSensors.Count > 0;
                 if (hasSensors)
