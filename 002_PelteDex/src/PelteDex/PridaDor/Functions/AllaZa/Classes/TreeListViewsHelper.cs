@@ -136,13 +136,13 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
                 this.CreateProperties();
                 this.RemoveChildlessFolders(refreshSource);
                 this.TreeList.BestFitColumns();
-                // Any exception before this point returns false and leaves BeginUpdate without a
-                // matching EndUpdate.
+                // Any exception before this point returns false after the catch ends the update.
                 this.TreeList.EndUpdate();
                 return true;
             }
             catch
             {
+                this.TreeList.EndUpdate();
                 return false;
             }
         }
