@@ -21,9 +21,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
         private static int operationCounter = 0;
 
         /// <summary>
-        /// Runs once on first use. An IO failure here (unwritable folder) throws
-        /// TypeInitializationException, and every later use of the class fails too, because
-        /// WriteToLog's try/catch only covers appends.
+        /// Runs once on first use. An IO failure here (unwritable folder) is caught, and later
+        /// writes then fail silently inside WriteToLog's try/catch.
         /// </summary>
         static SDStateTracker()
         {
@@ -35,26 +34,33 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             // Маскируем путь для релизной версии
             logBasePath = MaskPath(logBasePath);
             
-            // Создаем папку для логов
-            string logDir = Path.Combine(logBasePath, "AllaZa_Logs");
-            // CreateDirectory does nothing if the folder already exists, so repeated sessions
-            // share AllaZa_Logs.
-            Directory.CreateDirectory(logDir);
-            
-            // Файл лога с timestamp
-            string timestamp = DateTime.Now.ToString("yyyyMMdd_HHmmss");
-            // Second-resolution timestamp: two processes starting in the same second get the same
-            // name, and WriteAllText below makes the later one overwrite the earlier header.
-            logFilePath = Path.Combine(logDir, $"SD_State_{timestamp}.log");
-            
-            // Записываем заголовок
-            File.WriteAllText(logFilePath, $"=== SD State Tracker Log ===\nStarted at: {DateTime.Now:yyyy-MM-dd HH:mm:ss}\n");
-            
-            // Логируем что логгер стартовал
-            File.AppendAllText(logFilePath, $">>> SDStateTracker INITIALIZED and READY to log into: {logFilePath}\n");
-            
-            // Записываем разделитель
-            File.AppendAllText(logFilePath, $"{new string('=', 80),-120}\n\n");
+            try
+            {
+                // Создаем папку для логов
+                string logDir = Path.Combine(logBasePath, "AllaZa_Logs");
+                // CreateDirectory does nothing if the folder already exists, so repeated sessions
+                // share AllaZa_Logs.
+                Directory.CreateDirectory(logDir);
+                
+                // Файл лога с timestamp
+                string timestamp = DateTime.Now.ToString("yyyyMMdd_HHmmss");
+                // Second-resolution timestamp: two processes starting in the same second get the same
+                // name, and WriteAllText below makes the later one overwrite the earlier header.
+                logFilePath = Path.Combine(logDir, $"SD_State_{timestamp}.log");
+                
+                // Записываем заголовок
+                File.WriteAllText(logFilePath, $"=== SD State Tracker Log ===\nStarted at: {DateTime.Now:yyyy-MM-dd HH:mm:ss}\n");
+                
+                // Логируем что логгер стартовал
+                File.AppendAllText(logFilePath, $">>> SDStateTracker INITIALIZED and READY to log into: {logFilePath}\n");
+                
+                // Записываем разделитель
+                File.AppendAllText(logFilePath, $"{new string('=', 80),-120}\n\n");
+            }
+            catch (Exception)
+            {
+                // Silently fail to avoid breaking application
+            }
         }
 
         /// <summary>
