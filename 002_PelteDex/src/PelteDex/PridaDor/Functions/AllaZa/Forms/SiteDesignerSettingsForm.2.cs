@@ -183,14 +183,15 @@ public partial class SiteDesignerSettingsForm : RibbonForm
 			.Where(p => File.Exists(p)),
 			StringComparer.OrdinalIgnoreCase);
 
-		// Only the devices collected above are handed to the image service; the "existing" and
-		// "unique" sets are not passed on.
-		var missing = cameras.ToList();
-
 		var unique = _allProducts!
 			.Where(d => d.NoImage == false)
 			.GroupBy(d => d.ThumbnailLocalFullPath, StringComparer.OrdinalIgnoreCase)
 			.Select(g => g.First())
+			.ToList();
+
+		// Library products whose thumbnail is not yet on disk are handed to the image service.
+		var missing = unique
+			.Where(d => !existing.Contains(d.ThumbnailLocalFullPath) && !File.Exists(d.ThumbnailLocalFullPath))
 			.ToList();
 
 		_imageService.EnsureMissingImagesAsync(missing, null, cancellationSource.Token, (product) =>
