@@ -291,10 +291,10 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                     // The file is read fully into memory first, so the image is decoded from a
                     // MemoryStream rather than from a stream open on the shared folder.
                     var imageBytes = File.ReadAllBytes(imagePath);
-                    using (var ms = new MemoryStream(imageBytes))
-                    {
-                        image = System.Drawing.Image.FromStream(ms);
-                    }
+                    // The stream stays open for the image's lifetime, because GDI+ may read from
+                    // it again when the image is drawn.
+                    var ms = new MemoryStream(imageBytes);
+                    image = System.Drawing.Image.FromStream(ms);
                 }
                 catch (Exception e)
                 {
