@@ -118,8 +118,10 @@ public partial class SiteDesignerSettingsForm : RibbonForm
                     settingsItems, _existingCameras,
                     _existingCamerasAsElements, afterState, _selectedItem);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                logger.Error("Operation failed: " + ex.Message, ex);
+                XtraMessageBox.Show(ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
         finally
