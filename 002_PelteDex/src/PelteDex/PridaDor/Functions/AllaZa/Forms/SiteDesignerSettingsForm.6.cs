@@ -75,9 +75,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                 // or faces go to the general search.
                 if (lev != null)
                 {
-                    // GenLevel can be null for some views; this lookup dereferences it without a
-                    // check, so a floor plan with no level would throw here.
-                    View fiLevel = validViews.FirstOrDefault(v => v.GenLevel.Id == lev.Id);
+                    // GenLevel can be null for some views; such floor plans are skipped by this
+                    // lookup.
+                    View fiLevel = validViews.FirstOrDefault(v => v.GenLevel != null && v.GenLevel.Id == lev.Id);
 
                     if (fiLevel != null)
                     {
@@ -145,6 +145,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                     ofd.FileName.ToLower().EndsWith(".axis-json"))
                 {
                     //Load the file
+                    var storedSettings = SiteDesignerHelpers.LoadSettings(this.uiDocument);
                     try
                     {
                         // settings is replaced before anything is applied, so if a later step
@@ -206,12 +207,12 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                             SplashScreenManager.CloseForm(false);
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
-                        // Any failure while loading or applying clears the stored settings in the
-                        // document instead of leaving a partial state. The exception itself is
-                        // discarded.
-                        SiteDesignerHelpers.StoreSettings(this.uiDocument, null);
+                        // Any failure while loading or applying restores the settings that were
+                        // stored in the document before the load, and the error is shown.
+                        SiteDesignerHelpers.StoreSettings(this.uiDocument, storedSettings);
+                        MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
             }
