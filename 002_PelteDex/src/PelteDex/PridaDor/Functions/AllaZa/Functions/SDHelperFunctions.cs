@@ -8,7 +8,7 @@ public static class SDHelperFunctions
     {
         // The aspect-ratio fallback is used if any one of the four limits is missing.
         return maxHorizontalFov is null || minHorizontalFov is null || maxVerticalFov is null || minVerticalFov is null
-            ? CalculateAspectFov(horizontalFov)
+            ? ConvertRadiansToDegrees(CalculateAspectFov(ConvertDegreesToRadians(horizontalFov)))
             : CalculateFov(horizontalFov, maxHorizontalFov.Value, minHorizontalFov.Value, maxVerticalFov.Value, minVerticalFov.Value);
     }
 
