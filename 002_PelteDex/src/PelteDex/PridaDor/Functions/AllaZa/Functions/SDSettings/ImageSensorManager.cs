@@ -201,7 +201,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
             double distance = UnitUtils.ConvertFromInternalUnits(fov.DistanceToObject * Math.Cos(fov.Tilt), UnitTypeId.Meters);
             // Stays in internal units until after cam.Offset is added, so that both terms share
             // the same unit before conversion.
-            double height = fov.DistanceToObject * Math.Tan(angleTiltRad);
+            double height = fov.DistanceToObject * Math.Cos(fov.Tilt) * Math.Tan(angleTiltRad);
             double tempHeight = cam.Offset + height;
             ims.targetHeight = UnitUtils.ConvertFromInternalUnits(tempHeight, UnitTypeId.Meters);
         }
@@ -405,7 +405,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
                 }
                 else if (fovAxis.IDFOV.Contains("lens-Lens-1 [V]") && cam.LensOption2 != null && cam.LensOption2 > 0 && !string.IsNullOrEmpty(cam.LensID2) && cam.LensID2.Contains("Lens"))
                 {
-                    if (cam.LensOption1 == -1)
+                    if (cam.LensOption2 == -1)
                     {
                         if (storedsettingscamera != null && storedsettingscamera.lenses != null)
                         {
@@ -417,7 +417,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
                             }
                         }
                     }
-                    else if (cam.LensOption1 > 0)
+                    else if (cam.LensOption2 > 0)
                     {
                         tempLensId = GetLensId(cam, 2, out tempLensName);
                         sitedesignersettingscamera.lenses.Add(new Lens(tempLensId, tempLensName, fovindex - 1));
@@ -425,7 +425,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
                 }
                 else if (fovAxis.IDFOV.Contains("lens-Lens-3 [V]") && cam.LensOption3 != null && cam.LensOption3 > 0 && !string.IsNullOrEmpty(cam.LensID3) && cam.LensID3.Contains("Lens"))
                 {
-                    if (cam.LensOption1 == -1)
+                    if (cam.LensOption3 == -1)
                     {
                         if (storedsettingscamera != null && storedsettingscamera.lenses != null)
                         {
@@ -437,7 +437,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
                             }
                         }
                     }
-                    else if (cam.LensOption1 > 0)
+                    else if (cam.LensOption3 > 0)
                     {
                         tempLensId = GetLensId(cam, 3, out tempLensName);
                         sitedesignersettingscamera.lenses.Add(new Lens(tempLensId, tempLensName, fovindex - 1));
@@ -445,7 +445,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
                 }
                 else if (fovAxis.IDFOV.Contains("lens-Lens-7 [V]") && cam.LensOption4 != null && cam.LensOption4 > 0 && !string.IsNullOrEmpty(cam.LensID4) && cam.LensID4.Contains("Lens"))
                 {
-                    if (cam.LensOption1 == -1)
+                    if (cam.LensOption4 == -1)
                     {
                         if (storedsettingscamera != null && storedsettingscamera.lenses != null)
                         {
@@ -457,7 +457,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
                             }
                         }
                     }
-                    else if (cam.LensOption1 > 0)
+                    else if (cam.LensOption4 > 0)
                     {
                         tempLensId = GetLensId(cam, 4, out tempLensName);
                         sitedesignersettingscamera.lenses.Add(new Lens(tempLensId, tempLensName, fovindex - 1));
@@ -479,7 +479,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
 
         private static double CalculateVerticalFovFromHorizontal(double fovHorizontalAngle, double aspectRatio)
         {
-            double fov = (Math.Atan(Math.Atan(fovHorizontalAngle * Math.PI / 360) / aspectRatio) * 360 / Math.PI);
+            double fov = Math.Atan(Math.Tan(fovHorizontalAngle) / aspectRatio);
             return fov;
         }
 
