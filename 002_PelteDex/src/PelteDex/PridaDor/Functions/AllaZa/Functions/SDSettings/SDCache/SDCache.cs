@@ -52,9 +52,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
             // 1. Создаем и настраиваем основную семью
             var familyToStore = new FamilyInfo();
             familyToStore.SetFamilyId(inferiorFamilyTypeId);
-            // The family name is taken from the first type's Name, which is a type name, not a
-            // family name.
-            familyToStore.SetFamilyName(types.First().Name);
+            // The family name is taken from the first type's FamilyName.
+            familyToStore.SetFamilyName(types.First().FamilyName);
             familyToStore.SetFamilySymbols(types);
 
             // 2. Обрабатываем каждый тип семьи
