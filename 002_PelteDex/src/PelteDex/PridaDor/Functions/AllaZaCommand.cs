@@ -577,7 +577,8 @@ namespace PelteDex.PridaDor.Functions
         /// component-of:spec relations, and its pac-bag readers, each reader followed by its
         /// locates relations. An item belongs to a controller when the controller's Id appears in
         /// its Path; locate relations are matched by ChildId to a reader instead. All five groups
-        /// are removed first, and only items matched to some controller are appended again.
+        /// are removed first; items matched to a controller are appended with it, and the rest are
+        /// appended after all controllers.
         /// </summary>
         private void OrderDoorControllerChildren(SiteDesignerData siteDesignerData)
         {
@@ -650,6 +651,15 @@ namespace PelteDex.PridaDor.Functions
                     {
                         siteDesignerData.Children.Add(item);
                     }
+                }
+            }
+
+            // Items not matched to any controller are kept, after the grouped ones.
+            foreach (var item in doors.Concat(specRelations).Concat(pacBags).Concat(locateRelations))
+            {
+                if (!siteDesignerData.Children.Contains(item))
+                {
+                    siteDesignerData.Children.Add(item);
                 }
             }
         }
