@@ -33,7 +33,7 @@ namespace PelteDex.PridaDor.Functions
     /// The command starts and commits its own Transaction below for the schema step, so the
     /// Transaction attribute and that block have to be kept consistent when either one changes.
     /// </summary>
-    [Transaction(TransactionMode.ReadOnly)]
+    [Transaction(TransactionMode.Manual)]
     [Regeneration(RegenerationOption.Manual)]
     public class AxisCameraInstallationReportCommand : ExternalCommand
     {
@@ -128,7 +128,7 @@ namespace PelteDex.PridaDor.Functions
                 // with schedule "Cams: L1" gives "Tower_Cams_ L1.rvt" before the extension is
                 // changed.
                 string documentNameWithSuffix = $"{Path.GetFileNameWithoutExtension(_doc.Document.PathName)}_{ReplaceInvalidChars(selectedViewSchedule.Name)}{extension}";
-                string docfilepath = Path.ChangeExtension(documentNameWithSuffix, Constants.Extension.RVT);
+                string docfilepath = Path.ChangeExtension(documentNameWithSuffix, ".docx");
                 docfilepath = ReplaceInvalidChars(docfilepath);
 
                 Document doc = ExternalCommandData.Application.ActiveUIDocument.Document;
