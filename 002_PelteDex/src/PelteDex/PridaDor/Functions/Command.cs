@@ -561,7 +561,7 @@ namespace PelteDex.PridaDor.Functions
             if (string.IsNullOrEmpty(name))
                 return false;
 
-            return !Regex.IsMatch(name, @"[{}\[\]:;<>?,/\|~`]");
+            return !Regex.IsMatch(name, @"[{}\[\]:;<>?,/\\|~`]");
         }
 
         /// <summary>
@@ -570,7 +570,7 @@ namespace PelteDex.PridaDor.Functions
         /// </summary>
         public string SanitizeViewName(string name)
         {
-            string sanitized = Regex.Replace(name, @"[{}\[\]:;<>?,/\|~`]", string.Empty);
+            string sanitized = Regex.Replace(name, @"[{}\[\]:;<>?,/\\|~`]", string.Empty);
 
             return sanitized;
         }
