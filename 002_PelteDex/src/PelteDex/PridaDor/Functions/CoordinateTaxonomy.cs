@@ -150,9 +150,9 @@ namespace PelteDex.PridaDor.Functions
                     // Generic products are reported as "camera"; others use their category name.
                     outputData.Category = axisCamera.GenericProductCategory == true ? "camera" : axisCamera.CategoryName;
                     outputData.StepCode = axisCamera.PIAID.ToString();
-                    outputData.EasX = zenneRia.LookupParameter("_AX_DeviceGUID").ToString();
-                    outputData.EasY = zenneRia.LookupParameter("_Shaircooler_ICON").ToString();
-                    outputData.EasY = zenneRia.LookupParameter("_AX_DeviceGUID").ToString();
+                    outputData.EasX = ParameterText(zenneRia.LookupParameter("_AX_DeviceGUID"));
+                    outputData.EasY = ParameterText(zenneRia.LookupParameter("_Shaircooler_ICON"));
+                    outputData.EasZ = ParameterText(zenneRia.LookupParameter("_AX_DeviceGUID"));
                     outputData.Phase = axisCamera.Phase;
 
                     zenneRiaData.zenneRias.Add(outputData);
@@ -164,6 +164,11 @@ namespace PelteDex.PridaDor.Functions
                 return zenneRiaData;
 
             }
+
+        private static string ParameterText(Parameter parameter)
+        {
+            return parameter.StorageType == StorageType.String ? parameter.AsString() : parameter.AsValueString();
+        }
 
         #region Families Parameter filter that matches our pattern name
 
