@@ -24,7 +24,7 @@ namespace PelteDex.PridaDor.Functions
         /// <param name="table">Таблица Xtra в которую нужно добавить строку Html</param>
         /// <param name="row">Номер строки таблицы после которой надо вставить строку Html</param>
         /// <param name="text">Вставляемый текст Html</param>
-        public static void AddRowHtmlText(this Document document, Table table, int row, string text)
+        public static void AddRowHtmlText(this DevExpress.XtraRichEdit.API.Native.Document document, Table table, int row, string text)
         {
             // The cell at index row - 1 is split into two rows in one update, so index row exists
             // before the HTML is inserted there. row must be at least 1. The text goes into the
