@@ -220,7 +220,7 @@ namespace PelteDex.PridaDor.Functions
 
                 // The label paragraph gets a 5px top and bottom margin. Only the value paragraph
                 // carries the background colour derived from paramValue.
-                document.InsertHtmlText(table[row, col].Range.Start, "<p style=\"margin: 5px 0;\">" + cellContent + "</p>" + "<p style=\"background-color:" + paramValue);
+                document.InsertHtmlText(table[row, col].Range.Start, "<p style=\"margin: 5px 0;\">" + cellContent + "</p>" + "<p style=\"background-color:" + paramValue + ";\">" + paramValue + "</p>");
 
             }
             catch (System.Exception)
