@@ -14,7 +14,8 @@ namespace PelteDex.RenraBex
 
         /// <summary>
         /// Every value is written as its ToString text. A property whose type is outside the exact
-        /// System namespace and is not an enum, System.Drawing types included, becomes a subkey
+        /// System namespace and is neither an enum nor the declaring type itself, System.Drawing
+        /// types included, becomes a subkey
         /// named after it that holds that type's own static properties. Null values are skipped,
         /// and a property that fails to read or write is skipped silently.
         /// </summary>
@@ -29,7 +30,7 @@ namespace PelteDex.RenraBex
             foreach (PropertyInfo info_ in propertys)
             {
 
-                if (info_.PropertyType.Namespace != "System" && !info_.PropertyType.IsEnum)
+                if (info_.PropertyType.Namespace != "System" && !info_.PropertyType.IsEnum && info_.PropertyType != type)
                 {
                     Type saveType = info_.PropertyType;
                     SaveSettingsToRegistry(saveType, string.Format("{0}\\{1}", path, info_.Name));
