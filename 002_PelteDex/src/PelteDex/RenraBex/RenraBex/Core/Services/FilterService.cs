@@ -95,8 +95,8 @@ namespace PelteDex.RenraBex.RenraBex.Core.Services
 
                 // IncludeDiscontinued filter
                 bool includeDiscontinued = GetControlCheckedState(parentForm, "IncludeDiscontinued");
-                // When this box is ticked, only rows with Discontinued = 0 are kept.
-                if (includeDiscontinued)
+                // When this box is not ticked, only rows with Discontinued = 0 are kept.
+                if (!includeDiscontinued)
                 {
                     filters.Add(new ColumnFilterInfo("[Discontinued] = 0"));
                 }
@@ -286,11 +286,10 @@ namespace PelteDex.RenraBex.RenraBex.Core.Services
                 else
                 {
                     // For multiple filters, combine with the proper syntax
-                    var filterStrings = filters.Select(f => f.FilterString).ToList();
-                    // Each filter's text is joined with AND, and no parentheses are added around
-                    // the pieces. A piece containing a top-level OR, such as the Audio_Support
-                    // filter, therefore groups by the criteria language's precedence, not as one
-                    // unit.
+                    var filterStrings = filters.Select(f => "(" + f.FilterString + ")").ToList();
+                    // Each filter's text is wrapped in parentheses and joined with AND. A piece
+                    // containing a top-level OR, such as the Audio_Support filter, therefore
+                    // stays grouped as one unit.
                     string combinedFilterString = string.Join(" AND ", filterStrings.ToArray());
                     view.Columns["JSONModel"].FilterInfo = new ColumnFilterInfo(combinedFilterString);
                     filterString = combinedFilterString;
