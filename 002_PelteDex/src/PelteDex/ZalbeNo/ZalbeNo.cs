@@ -306,6 +306,9 @@ public class ZalbeNo : DevExpress.XtraBars.Ribbon.RibbonForm
         // Set event to running
         IdleEventRunning = true;
 
+        try
+        {
+
         // Update_Families
         if (_localProducts.Count > 0)
         {
@@ -319,9 +322,13 @@ public class ZalbeNo : DevExpress.XtraBars.Ribbon.RibbonForm
             CheckChanges(false);
         }
 
+        }
+        finally
+        {
         // The flag is cleared before the button states are recomputed, because UpdateButtonStates
         // keeps both buttons disabled while it is set and the queue is non-empty.
         IdleEventRunning = false;
+        }
 
         UpdateButtonStates();
     }
