@@ -390,8 +390,8 @@ public partial class frmProductSelector : RibbonForm
                         // Readers come from both sides of each controller's doors. Side A takes
                         // controllers with any doors, and side B takes doors whose side B has
                         // readers.
-                        readers.AddRange(settings?.Settings?.items?.physicalAccessControllers?.Where(ControllerHasAnyDoors).SelectMany(SelectDoorSideAReaders).ToList());
-                        readers.AddRange(settings?.Settings?.items?.physicalAccessControllers?.Where(ControllerDoorsPresent).SelectMany(controller => controller.doors.Where(DoorSideBHasReaders).SelectMany(GetDoorSideBReaders)).ToList());
+                        readers.AddRange(settings?.Settings?.items?.physicalAccessControllers?.Where(ControllerHasAnyDoors).SelectMany(SelectDoorSideAReaders).ToList() ?? new List<SettingsItem>());
+                        readers.AddRange(settings?.Settings?.items?.physicalAccessControllers?.Where(ControllerDoorsPresent).SelectMany(controller => controller.doors.Where(DoorSideBHasReaders).SelectMany(GetDoorSideBReaders)).ToList() ?? new List<SettingsItem>());
                         // Each reader's id is added to the same list.
                         siteDesignerIds.AddRange(readers.Select(ReadItemPiaId));
                     }
