@@ -407,7 +407,7 @@ namespace PelteDex
                     ProductNew existingLocalProduct =
                         localProducts.Where(prod => prod.UniqueID == productItem.UniqueID).FirstOrDefault();
 
-                    if (existingLocalProduct != null)
+                    if (existingLocalProduct != null && existingRemoteProduct != null)
                     {
                         localProducts.Remove(existingLocalProduct);
                     }
