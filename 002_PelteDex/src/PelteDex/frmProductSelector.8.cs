@@ -49,9 +49,9 @@ namespace PelteDex
             // Decoding runs before any file is touched, so malformed Base64 throws FormatException
             // and leaves the target unchanged.
             byte[] bytes = Convert.FromBase64String(base64Content);
+            string tempPath = filePath + StringTable.bwk(-1962569522);
             try
             {
-                string tempPath = filePath + StringTable.bwk(-1962569522);
                 // The full content lands beside the target first. Copy with overwrite then
                 // replaces the existing file.
                 File.WriteAllBytes(tempPath, bytes);
@@ -60,6 +60,17 @@ namespace PelteDex
             }
             catch (Exception)
             {
+                try
+                {
+                    if (File.Exists(tempPath))
+                    {
+                        File.Delete(tempPath);
+                    }
+                }
+                catch (Exception)
+                {
+                }
+                throw;
             }
         }
 
