@@ -303,12 +303,13 @@ namespace PelteDex
 
                                 }
 
-                                // DownloadOnly commits the loaded family and then hands the type
+                                // DownloadOnly commits the loaded family, starts the transaction
+                                // again for the remaining products, and then hands the type
                                 // to Revit's interactive placement. If LoadFamilyResult is false,
                                 // the transaction stays open until the commit after the loop.
                                 if (method == Method.DownloadOnly && PlaceFamily != null)
                                 {
-                                    if (LoadFamilyResult == true) transaction_placement.Commit();
+                                    if (LoadFamilyResult == true) { transaction_placement.Commit(); transaction_placement.Start("Transaction 1: Load Families"); }
                                     AppDomain currentDomain = AppDomain.CurrentDomain;
                                     currentDomain.UnhandledException += new UnhandledExceptionEventHandler(OnUnhandledException);
 
@@ -422,7 +423,7 @@ namespace PelteDex
                                         if (HasPlacementError == true)
                                         {
                                             XtraMessageBox.Show("This Revit version is not compatible with this product!", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                                            return;
+                                            continue;
                                         }
 
                                         FamilySymbol SelectedSymbol = PlaceFamily;
@@ -435,7 +436,7 @@ namespace PelteDex
                                         // that can be placed; later products are offset from it.
                                         // The form is hidden during the pick. A cancelled pick is
                                         // swallowed, which leaves XPoint null so the next line
-                                        // returns.
+                                        // ends the loop.
                                         if (XPoint == null)
                                         {
                                             Hide();
@@ -449,7 +450,7 @@ namespace PelteDex
                                             }
                                             Show();
                                         }
-                                        if (XPoint == null) return;
+                                        if (XPoint == null) break;
 
                                         SelectedSymbol.Activate();
                                         CommandData.Application.ActiveUIDocument.Document.Create.NewFamilyInstance(placePoint, SelectedSymbol, StructuralType.NonStructural);
@@ -484,7 +485,7 @@ namespace PelteDex
                                         if (HasPlacementError == true)
                                         {
                                             XtraMessageBox.Show("This Revit version is not compatible with this product!", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                                            return;
+                                            continue;
                                         }
 
                                         FamilySymbol SelectedSymbol = PlaceFamily;
@@ -504,7 +505,7 @@ namespace PelteDex
                                             }
                                             Show();
                                         }
-                                        if (XPoint == null) return;
+                                        if (XPoint == null) break;
 
                                         var num = 0;
                                         foreach (var famid in PlaceFamily.Family.GetFamilySymbolIds())
