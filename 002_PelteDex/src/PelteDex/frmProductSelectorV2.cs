@@ -578,7 +578,7 @@ namespace PelteDex
         /// <param name="e">The event data.</param>
         private void OnThumbnailImageRequested(object sender, ThumbnailImageEventArgs e)
         {
-            var result = productView.GetRow(e.DataSourceIndex) as TelnoBex.Classes.ProductNew;
+            var result = productView.GetRow(productView.GetRowHandle(e.DataSourceIndex)) as TelnoBex.Classes.ProductNew;
 
             if (result is not null)
             {
