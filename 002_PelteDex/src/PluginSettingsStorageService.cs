@@ -36,7 +36,7 @@ internal sealed class PluginSettingsStorageService : ISettingsStorageService
     {
         try
         {
-            var value = PelteDex.RenraBex.RegisterBase.ReadFromLocalMachineRegistry(PelteDex.Global.registryPath, sName);
+            var value = PelteDex.RenraBex.RegisterBase.ReadRegistryValue(PelteDex.Global.registryPath, sName);
             return value?.ToString();
         }
         catch (Exception)
@@ -62,7 +62,7 @@ internal sealed class PluginSettingsStorageService : ISettingsStorageService
     {
         try
         {
-            var value = PelteDex.RenraBex.RegisterBase.ReadFromLocalMachineRegistry(PelteDex.Global.registryPath, sName);
+            var value = PelteDex.RenraBex.RegisterBase.ReadRegistryValue(PelteDex.Global.registryPath, sName);
             if (value != null)
             {
                 // Handle both boolean and integer stored values
@@ -100,7 +100,7 @@ internal sealed class PluginSettingsStorageService : ISettingsStorageService
     {
         try
         {
-            var value = PelteDex.RenraBex.RegisterBase.ReadFromLocalMachineRegistry(PelteDex.Global.registryPath, sName);
+            var value = PelteDex.RenraBex.RegisterBase.ReadRegistryValue(PelteDex.Global.registryPath, sName);
             return value != null;
         }
         catch (Exception)
