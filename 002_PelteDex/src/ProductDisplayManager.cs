@@ -10,6 +10,7 @@ internal sealed class ProductDisplayManager : PelteDex.RenraBex.RenraBex.Interfa
     private string[] _searchTerms;
     private DevExpress.XtraBars.PopupMenu _contextMenu;
     private System.Drawing.Image _statusIcon;
+    private readonly System.Collections.Generic.Dictionary<System.Tuple<float, System.Drawing.FontStyle>, System.Drawing.Font> _itemTextFonts = new System.Collections.Generic.Dictionary<System.Tuple<float, System.Drawing.FontStyle>, System.Drawing.Font>();
     /// <summary>
     /// The logger is required because every method logs. The default font is created here and
     /// disposed in Dispose or when it is replaced.
@@ -53,7 +54,7 @@ internal sealed class ProductDisplayManager : PelteDex.RenraBex.RenraBex.Interfa
                 e.DrawItemText();
             }
             // Keeps the text's current size and style but forces the Segoe UI family.
-            e.AppearanceText.Font = FontHelper.CreateFont("Segoe UI", e.AppearanceText.Font.Size, e.AppearanceText.Font.Style);
+            e.AppearanceText.Font = GetItemTextFont(e.AppearanceText.Font.Size, e.AppearanceText.Font.Style);
         } catch (System.Exception ex) {
             _logger.Error("Error rendering product item: " + product?.Name, ex);
         }
@@ -224,6 +225,15 @@ internal sealed class ProductDisplayManager : PelteDex.RenraBex.RenraBex.Interfa
             _logger.Error("Error clearing search highlights", ex);
         }
     }
+    private System.Drawing.Font GetItemTextFont(float size, System.Drawing.FontStyle style) {
+        System.Tuple<float, System.Drawing.FontStyle> key = System.Tuple.Create(size, style);
+        System.Drawing.Font font;
+        if (!_itemTextFonts.TryGetValue(key, out font)) {
+            font = FontHelper.CreateFont("Segoe UI", size, style);
+            _itemTextFonts[key] = font;
+        }
+        return font;
+    }
     /// <summary>
     /// If the resource can't be loaded, the icon stays null. Rendering and GetProductStatusIcon
     /// then show no status icon.
@@ -267,13 +277,17 @@ internal sealed class ProductDisplayManager : PelteDex.RenraBex.RenraBex.Interfa
         _logger.Debug($"SetHighlightColor: {color}");
     }
     /// <summary>
-    /// Only the font is disposed here. Buttons, menu and icon references are just dropped, because
+    /// Only the fonts are disposed here. Buttons, menu and icon references are just dropped, because
     /// they are not created by this class.
     /// </summary>
     public void Dispose() {
         try {
             _displayFont?.Dispose();
             _displayFont = null;
+            foreach (System.Drawing.Font itemFont in _itemTextFonts.Values) {
+                itemFont.Dispose();
+            }
+            _itemTextFonts.Clear();
             _favoritesButton = null;
             _detailsButton = null;
             _sampleButton = null;
