@@ -570,6 +570,12 @@ internal static class ProductDownloader
                 }
 
 
+                try
+                {
+                    System.IO.File.Delete(tempFilePath);
+                }
+                catch { }
+
                 return targetFileInfo;
             }
 
