@@ -399,9 +399,9 @@ internal sealed class ProductService2 : IProductService
                 return queryFromPia;
             }
 
-            // When offline, this returns the empty list created above; the local backup file is
-            // read only in the catch block.
-            return new BindingList<ProductNew>(products);
+            // When offline, the locally saved products file is read; if that fails, the catch
+            // block tries it once more and then returns an empty list.
+            return TelnoBex.API.LoadJson(PluginSettings.Settings.LocalFolder + "\\" + Settings.Default.ProductsOnlineFile);
         }
         catch (Exception ex)
         {
@@ -510,7 +510,7 @@ internal sealed class ProductService2 : IProductService
             }
             else
             {
-                // Any system other than "imperial" yields "NOT_VALID" here, so the comparison
+                // Any system other than "imperial" yields its own name here, so the comparison
                 // below matches only products whose ProductSystem text equals that string.
                 var currentSystemText = DetermineCurrentSystemText(system);
             
@@ -761,14 +761,14 @@ internal sealed class ProductService2 : IProductService
         else
         {
             // This branch is reached only when system is not "imperial", so it always sets
-            // "NOT_VALID".
+            // the system name itself.
             if (system == "imperial")
             {
                 currentSystemText = "imperial";
             }
             else
             {
-                currentSystemText = "NOT_VALID";
+                currentSystemText = system;
             }
         }
 
