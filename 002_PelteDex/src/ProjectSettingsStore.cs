@@ -71,8 +71,8 @@ internal static class ProjectSettingsStore
         if (existing != null) return existing;
 
         // Opening a Transaction fails while another one is already open on the document.
-        using var t = new Transaction(doc, "AxisProjectSettings - OlusturmaIslemi");
-        t.Start();
+        using var t = doc.IsModifiable ? null : new Transaction(doc, "AxisProjectSettings - OlusturmaIslemi");
+        t?.Start();
         var ds = DataStorage.Create(doc);
         var entity = new Entity(schema);
         entity.Set("Version", 1);
@@ -81,7 +81,7 @@ internal static class ProjectSettingsStore
         entity.Set("LastUpdatedBy", doc.Application.Username);
         entity.Set("CorrelationId", Guid.NewGuid());
         ds.SetEntity(entity);
-        t.Commit();
+        t?.Commit();
         return ds;
     }
     public static string ReadProjectSettingsJson(Document doc)
