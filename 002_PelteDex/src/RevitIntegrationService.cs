@@ -389,6 +389,7 @@ internal sealed class RevitIntegrationService : IRevitIntegrationService
 								// returns. The loaded family therefore has to be committed before
 								// the request is posted, or the posted type would not exist yet.
 								val.Commit();
+								val.Start("Place Family");
 							}
 							AppDomain currentDomain = AppDomain.CurrentDomain;
 							currentDomain.UnhandledException += OnUnhandledException;
@@ -460,6 +461,7 @@ internal sealed class RevitIntegrationService : IRevitIntegrationService
 										XtraMessageBox.Show("This product family is hidden in the current view and cannot be placed.", "Value warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
 										// Returning here also skips every later product in the
 										// selection.
+										val.Commit();
 										return;
 									}
 									if (commandData.Application.ActiveUIDocument.CanPlaceElementType(fs))
