@@ -790,7 +790,7 @@ internal sealed class SiteDesignerBuilder
                 PACProperty(currentDefinition, camera, currentFamily);
                 currentFamily.Properties.Camera = null;
                 currentFamily.Properties.RadarDetector = null;
-                currentFamily.Properties.PAC = null;
+                currentFamily.Properties.Speaker = null;
                 currentFamily.Properties.PeopleCounter = null;
                 currentFamily.Properties.Encoder = null;
                 currentFamily.Properties.Decoder = null;
