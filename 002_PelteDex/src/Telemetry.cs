@@ -116,13 +116,14 @@ static class Telemetry
         var pageView = new PageViewTelemetry();
         pageView.Name = name;
         pageView.Context.Operation.Name = operationName;
-        client.TrackPageView(pageView);
+        if (client != null)
+            client.TrackPageView(pageView);
     }
 
     /// <summary>
     /// Overrides the id set in the constructor for every later item.
     /// </summary>
-    public static void SetAuthenticatedUser(string userId) { client.Context.User.AuthenticatedUserId = userId; }
+    public static void SetAuthenticatedUser(string userId) { if (client != null) client.Context.User.AuthenticatedUserId = userId; }
 
     public static void TrackEvent(string name, string operationName, IDictionary<string, string> properties, IDictionary<string, double> metrics)
     {
@@ -182,7 +183,8 @@ static class Telemetry
         request.Duration = duration;
         request.ResponseCode = responseCode;
         request.Success = success;
-        client.TrackRequest(request);
+        if (client != null)
+            client.TrackRequest(request);
     }
 
     public static void TrackException(string operationName, Exception exception)
@@ -190,7 +192,8 @@ static class Telemetry
         if (exception == null || IsEnabled() == false) return;
         var exceptionTelemetry = new ExceptionTelemetry(exception);
         exceptionTelemetry.Context.Operation.Name = operationName;
-        client.TrackException(exceptionTelemetry);
+        if (client != null)
+            client.TrackException(exceptionTelemetry);
         // Exceptions are flushed at once, so they are sent even if the host stops soon after.
         FlushTelemetry();
     }
