@@ -38,8 +38,8 @@ internal sealed class ProductGridController : IProductBrowserView {
         GridColumn colSymbolName = null;
         GridColumn colInstalled = null;
         GridColumn colCategory = null;
-        // The branches run in order, so any field starting with "Select" takes the first branch,
-        // stays visible and gets the text editor.
+        // The branches run in order, so any other field starting with "Select" takes the first
+        // branch, stays visible and gets the text editor.
         foreach (GridColumn col in this._grid.Columns) {
             column = col;
             // The caption is set before the branch chain because the chain also matches this field
@@ -49,7 +49,7 @@ internal sealed class ProductGridController : IProductBrowserView {
                 column.Caption = "Is Installed";
                 column.CustomizationCaption = "Is Installed";
             }
-            if ((column.FieldName.StartsWith("Select"))) {
+            if ((column.FieldName.StartsWith("Select") && column.FieldName != "Selected" && column.FieldName != "SelectedSymbol.Name")) {
                 column.Visible = true;
                 column.ColumnEdit = repositoryItemTextEdit;
             }
