@@ -25,6 +25,8 @@ internal sealed class CacheManager
 
 	private string _documentPath;
 
+	private Autodesk.Revit.DB.Document _document;
+
 	private Autodesk.Revit.ApplicationServices.Application _application;
 
 	public CacheManager()
@@ -40,6 +42,7 @@ internal sealed class CacheManager
 		// With a null document, the title and path stay null, and the filter then compares
 		// incoming documents against a null title.
 		_documentTitle = document?.Title;
+		_document = document;
 		_documentPath = ((document != null) ? document.PathName : null);
 		_application = uiApplication.Application;
 		// DocumentChanged fires for every open document in the application, so OnDocumentChanged
@@ -66,6 +69,7 @@ internal sealed class CacheManager
 		_logger.Debug(StringLookup.Get(996042362) + (_documentTitle ?? StringLookup.Get(996079409)));
 		_documentTitle = null;
 		_documentPath = null;
+		_document = null;
 		// Changes that were never drained are discarded, so a later Attach starts with empty
 		// queues.
 		while (_addedIds.TryDequeue(out _))
@@ -91,10 +95,11 @@ internal sealed class CacheManager
 			_logger.Debug(StringLookup.Get(996042290));
 			return;
 		}
-		// The path identifies the document when one is known. An unsaved document has an empty
+		// The attached document instance identifies the document, so a later save or rename still
+		// matches. Without one, the path is compared when known; an unsaved document has an empty
 		// PathName, so the title is compared instead.
 		bool flag = !string.IsNullOrEmpty(_documentPath);
-		if (flag ? (document.PathName != _documentPath) : (document.Title != _documentTitle))
+		if ((_document != null) ? !document.Equals(_document) : (flag ? (document.PathName != _documentPath) : (document.Title != _documentTitle)))
 		{
 			string keyName = flag ? StringLookup.Get(996041874) : StringLookup.Get(996041870);
 			_logger.Debug(StringLookup.Get(996042582) + StringLookup.Get(996041983) + keyName
