@@ -103,8 +103,11 @@ public class ReorderFamilyParametersCommand : ExternalCommand
 							parameterOrdered.Add(parameter2);
 					}
 
-				// Only parameters found above are passed, in the order the groups and their
-				// parameters were listed.
+				// Parameters found above come first, in the order the groups and their
+				// parameters were listed; the rest follow in their current order.
+				foreach (var remaining in parameter)
+					if (!parameterOrdered.Contains(remaining))
+						parameterOrdered.Add(remaining);
 				doc.FamilyManager.ReorderParameters(parameterOrdered);
 				transaction.Commit();
 				// Saving comes after the commit because Revit does not allow saving while a
