@@ -27,7 +27,7 @@ namespace CalviRix.Forms
 				select f).Count<LanvaBexFileItem>();
 				// The prompt appears only when something is selected. With an empty selection the
 				// loop does nothing and the result message reports 0 items.
-				if (list.Count > 0 && XtraMessageBox.Show($"Are you sure you want to check for updates and install {count} item(s)?") != DialogResult.OK)
+				if (list.Count > 0 && XtraMessageBox.Show($"Are you sure you want to check for updates and install {count} item(s)?", "Confirm", MessageBoxButtons.OKCancel) != DialogResult.OK)
 				{
 					return;
 				}
