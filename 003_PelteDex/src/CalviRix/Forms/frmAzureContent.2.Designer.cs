@@ -391,7 +391,7 @@ namespace CalviRix.Forms
 						foreach (AzureBlobRestAPI.DataTypes.Classes.LanvaBexFileItem blobItemTemp in dlgBlobContainer.Files)
 						{
 							blobItem = blobItemTemp;
-							bool bValid = blobItem.LocalFile.Exists && blobItem.Blob.Properties != null;
+							bool bValid = blobItem.LocalFile.Exists && blobItem.Blob.Properties != null && blobItem.Blob.Properties.ContentMD5 != null;
 							string sHashCloud = string.Empty;
 							string sHashLocal = string.Empty;
 							if (bValid)
@@ -417,7 +417,7 @@ namespace CalviRix.Forms
 				{
 					foreach (var blobItem1 in this.imageItems)
 					{
-						bool bValid = blobItem1.LocalFile.Exists && blobItem1.Blob.Properties != null;
+						bool bValid = blobItem1.LocalFile.Exists && blobItem1.Blob.Properties != null && blobItem1.Blob.Properties.ContentMD5 != null;
 						string sHashCloud = string.Empty;
 						string sHashLocal = string.Empty;
 						if (bValid)
@@ -441,7 +441,7 @@ namespace CalviRix.Forms
 				{
 					foreach (var blobItem1 in this.installerItems)
 					{
-						bool bValid = blobItem1.LocalFile.Exists && blobItem1.Blob.Properties != null;
+						bool bValid = blobItem1.LocalFile.Exists && blobItem1.Blob.Properties != null && blobItem1.Blob.Properties.ContentMD5 != null;
 						string sHashCloud = string.Empty;
 						string sHashLocal = string.Empty;
 						if (bValid)
