@@ -222,7 +222,7 @@ namespace CalviRix.Forms
 
             foreach(DevExpress.XtraEditors.Controls.CheckedListBoxItem check in f)
             { 
-                ItemCompact fmly = compactItems.Where(x => x.objectName == check.Value.ToString()).FirstOrDefault();
+                ItemCompact fmly = compactItems.Where(x => Convert.ToString(x.fileKey) == check.Value.ToString()).FirstOrDefault();
                 g.Add(fmly);
             }
 
