@@ -267,13 +267,13 @@ namespace CalviRix.Forms
                 { DevExpress.XtraEditors.XtraMessageBox.Show(ex.Message); return; }
                 if (response == null || response.Exception != null)
                 {
-                    if (response.Exception != null)
+                    if (response?.Exception != null)
                     {
                         statusItem.Caption = response.Exception.Message;
                     }
                 }
 
-                imageItems = HelperFunctions.LanvaBexImageItemsfromBlobItems(response.Blobs);
+                imageItems = response == null ? new BindingList<LanvaBexImageItem>() : HelperFunctions.LanvaBexImageItemsfromBlobItems(response.Blobs);
 
                 DirectoryInfo downloadDirectory = new DirectoryInfo(PelteDex.PluginSettings.Settings.LocalAzureImagesFolder);
                 downloadDirectory.Create();
@@ -326,15 +326,15 @@ namespace CalviRix.Forms
                 if (response == null || response.Exception != null)
                 {
                     installerItems = new BindingList<LanvaBexInstallerItem>();
-                    if (response.Exception != null)
+                    if (response?.Exception != null)
                     {
                         statusItem.Caption = response.Exception.Message;
                     }
                 }
 
-                // The installer list is rebuilt from the listing's blobs, replacing what was
-                // assigned above.
-                installerItems = HelperFunctions.LanvaBexInstallerItemsfromBlobItems(response.Blobs);
+                // When a listing was returned, the installer list is rebuilt from its blobs,
+                // replacing what was assigned above.
+                installerItems = response == null ? installerItems : HelperFunctions.LanvaBexInstallerItemsfromBlobItems(response.Blobs);
 
                 DirectoryInfo downloadDirectory = new DirectoryInfo(PelteDex.PluginSettings.Settings.LocalAzureInstallsFolder);
                 downloadDirectory.Create();
