@@ -212,9 +212,11 @@ namespace CalviRix.Forms
                         FileInfo fileInfo = new FileInfo(Path.Combine(DirInfo.FullName, item.BlobName));
 
                         // ContentMD5 is base64 of a 16-byte hash, which becomes 32 lowercase hex
-                        // characters without dashes. A null or malformed value throws here and
-                        // ends the whole loop through the catch.
-                        string md5blob = BitConverter.ToString(Convert.FromBase64String(item.Blob.Properties.ContentMD5))
+                        // characters without dashes. A missing value gives null, and a malformed
+                        // value throws here and ends the whole loop through the catch.
+                        string md5blob = item.Blob.Properties.ContentMD5 == null
+                            ? null
+                            : BitConverter.ToString(Convert.FromBase64String(item.Blob.Properties.ContentMD5))
                             .Replace("-", string.Empty)
                             .ToLowerInvariant();
 
