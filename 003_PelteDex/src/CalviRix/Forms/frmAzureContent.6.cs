@@ -69,10 +69,10 @@ namespace CalviRix.Forms {
                                                 // e.g. "Wall Panel" becomes "Wall_Panel".
                                                 file.FamilyName = p?.name?.Replace(' ', '_');
                                             }
-                                            if (file?.LocalFile?.Name?.ToLower().Contains(".rvt") == true || file?.LocalFile?.Name?.ToLower().Contains(".rfa") == true) {
-                                                file.FamilyFileName = file.FamilyName + ".rvt";
-                                            } else if (file?.LocalFile?.Name?.ToLower().Contains(".rvtback") == true || file?.LocalFile?.Name?.ToLower().Contains(".rfaback") == true) {
+                                            if (file?.LocalFile?.Name?.ToLower().Contains(".rvtback") == true || file?.LocalFile?.Name?.ToLower().Contains(".rfaback") == true) {
                                                 file.FamilyFileName = file.FamilyName + ".rvtback";
+                                            } else if (file?.LocalFile?.Name?.ToLower().Contains(".rvt") == true || file?.LocalFile?.Name?.ToLower().Contains(".rfa") == true) {
+                                                file.FamilyFileName = file.FamilyName + ".rvt";
                                             }
 
 
