@@ -195,7 +195,7 @@ namespace CalviRix.Forms
                 {
                     foreach ( var item in collection.Files )
                     {
-                        if ( string.IsNullOrEmpty( item.Blob.Name ) )
+                        if ( item.Selected != true )
                         {
                             item.Selected = true;
                         }
@@ -213,7 +213,7 @@ namespace CalviRix.Forms
             {
                 foreach ( var item in imageItems )
                 {
-                    if ( string.IsNullOrEmpty( item.Blob.Name ) )
+                    if ( item.Selected != true )
                     {
                         item.Selected = true;
                     }
@@ -230,7 +230,7 @@ namespace CalviRix.Forms
             {
                 foreach ( var item in installerItems )
                 {
-                    if ( string.IsNullOrEmpty( item.Blob.Name ) )
+                    if ( item.Selected != true )
                     {
                         item.Selected = true;
                     }
@@ -266,6 +266,7 @@ namespace CalviRix.Forms
                         // with the local hash, e.g. bytes 0A FF give "0A-FF", then "0aff".
                         if ( item.LocalFile.Exists
                              && item.Blob.Properties is not null
+                             && item.Blob.Properties.ContentMD5 is not null
                              && System.Convert.FromBase64String( item.Blob.Properties.ContentMD5 )
                                  is
                                  var hashBytes
@@ -297,6 +298,7 @@ namespace CalviRix.Forms
                     // lowercase hex before being compared with the local hash.
                     if ( item.LocalFile.Exists
                          && item.Blob.Properties is not null
+                         && item.Blob.Properties.ContentMD5 is not null
                          && System.Convert.FromBase64String( item.Blob.Properties.ContentMD5 )
                              is
                              var hashBytes
@@ -327,6 +329,7 @@ namespace CalviRix.Forms
                     // lowercase hex before being compared with the local hash.
                     if ( item.LocalFile.Exists
                          && item.Blob.Properties is not null
+                         && item.Blob.Properties.ContentMD5 is not null
                          && System.Convert.FromBase64String( item.Blob.Properties.ContentMD5 )
                              is
                              var hashBytes
