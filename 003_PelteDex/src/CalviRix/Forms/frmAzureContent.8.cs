@@ -69,7 +69,7 @@ namespace CalviRix.Forms
             {
                 try
                 {
-                    client.DownloadFileCompleted += (completedSender, args) =>
+                    AsyncCompletedEventHandler onCompleted = (completedSender, args) =>
                     {
                         try
                         {
@@ -98,6 +98,7 @@ namespace CalviRix.Forms
                         // Exceptions from the download are swallowed, so a failed item shows no
                         // error and the loop moves on.
                         client.DownloadFile(uri, temp);
+                        onCompleted(client, null);
                     }
                 }
                 catch
