@@ -677,10 +677,10 @@ internal sealed class FileService : IFileService
             string tempPath = filePath + ".tmp";
             File.WriteAllText(tempPath, content, Encoding.UTF8);
 
-            // File.Move without an overwrite flag throws if the target exists, so any existing
-            // target has to be deleted before the rename.
-            if (File.Exists(filePath)) File.Delete(filePath);
-            File.Move(tempPath, filePath);
+            // An existing target is swapped in place by File.Replace, so it stays intact if that
+            // step fails. A missing target is created by renaming the temp file.
+            if (File.Exists(filePath)) File.Replace(tempPath, filePath, null);
+            else File.Move(tempPath, filePath);
 
             _logger.Debug($"Atomic JSON write done: {filePath}");
             return true;
@@ -716,8 +716,8 @@ internal sealed class FileService : IFileService
             string tempPath = filePath + ".tmp";
             File.WriteAllBytes(tempPath, data);
 
-            if (File.Exists(filePath)) File.Delete(filePath);
-            File.Move(tempPath, filePath);
+            if (File.Exists(filePath)) File.Replace(tempPath, filePath, null);
+            else File.Move(tempPath, filePath);
 
             _logger.Debug($"Atomic bytes write done: {filePath}");
             return true;
