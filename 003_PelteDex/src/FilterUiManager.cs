@@ -1052,11 +1052,12 @@ internal sealed class FilterUiManager : IFilterUIManager
 
             int maxTemp = 0;
             int minTemp = 0;
-            if (products.Count > 0)
+            var productsWithProperties = products.Where(p => p.Properties != null).ToList();
+            if (productsWithProperties.Count > 0)
             {
                 // ✅ NO CONVERSION NECESSARY : Datos ya vienen en el formato correcto
-                maxTemp = products.Max(p => p.Properties.DisplayTemperatureMax);
-                minTemp = products.Min(p => p.Properties.DisplayTemperatureMin);
+                maxTemp = productsWithProperties.Max(p => p.Properties.DisplayTemperatureMax);
+                minTemp = productsWithProperties.Min(p => p.Properties.DisplayTemperatureMin);
             }
 
             if (!useMetric) // Convert to Fahrenheit solo si es Imperial
