@@ -18,7 +18,7 @@ internal static class SerializerConfig
 			// Strings without an offset are read as UTC rather than local time;
 			// DateParseHandling.None stops the reader turning dates into DateTime first, so this
 			// converter sees the raw text.
-			DateTimeStyles = System.Globalization.DateTimeStyles.AssumeUniversal
+			DateTimeStyles = System.Globalization.DateTimeStyles.AssumeUniversal | System.Globalization.DateTimeStyles.AdjustToUniversal
 		} }
 	};
 }
