@@ -378,8 +378,7 @@ namespace PelteDex.FenbeVos.Functions.AllaZa.Classes.SiteDesignerSettings
                         var mDoor = accessController.doors.FirstOrDefault();
                         DoorSide? side = null;
                         // Readers always go on the first door. The first call fills sideA. Every
-                        // later call puts a new, empty sideB in place of the old one, holding only
-                        // this camera.
+                        // later call adds this camera to sideB, creating sideB when it is missing.
                         if (mDoor.sideA == null)
                         {
                             side = new DoorSide
@@ -390,10 +389,11 @@ namespace PelteDex.FenbeVos.Functions.AllaZa.Classes.SiteDesignerSettings
                         }
                         else
                         {
-                            side = new DoorSide
+                            side = mDoor.sideB ?? new DoorSide
                             {
                                 readers = new List<SettingsItem>()
                             };
+                            side.readers ??= new List<SettingsItem>();
                             mDoor.sideB = side;
                         }
 
@@ -408,7 +408,12 @@ namespace PelteDex.FenbeVos.Functions.AllaZa.Classes.SiteDesignerSettings
                             quantity = 1,
                             ElementId = camera.FamilyInstance.Id.GetValue()
                         };
-                        side.readers.Add(settingsItem);
+                        // Doors carried over from the previous settings already hold the readers
+                        // of the last import; a reader is not added to the door twice.
+                        if (!(mDoor.sideA?.readers?.Any(x => x.id == settingsItem.id) ?? false) && !(mDoor.sideB?.readers?.Any(x => x.id == settingsItem.id) ?? false))
+                        {
+                            side.readers.Add(settingsItem);
+                        }
                     }
 
                     panel = p;
@@ -705,6 +710,11 @@ namespace PelteDex.FenbeVos.Functions.AllaZa.Classes.SiteDesignerSettings
         public static bool IsAccessoryIncluded(long cameraPiaId, long accessoryPiaId)
         {
             var dataAll = Functions.SDSettings.SDCache.SDCache.GetDataByPiaId(cameraPiaId);
+            if (dataAll == null)
+            {
+                return false;
+            }
+
             var carItems = dataAll.Relations;
 
             var car = carItems
