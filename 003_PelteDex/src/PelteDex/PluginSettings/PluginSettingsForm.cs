@@ -209,7 +209,7 @@ namespace PelteDex.PluginSettings
 					};
 
 					// Distribute views into appropriate groups
-					if (view.ViewName == "AboutSettingsView")
+					if (view.ViewName == "DeveloperSettingsView")
 					{
 						groupTroubleshoot.Elements.Add(element);
 					}
