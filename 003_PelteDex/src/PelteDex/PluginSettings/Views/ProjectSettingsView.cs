@@ -1048,7 +1048,7 @@ namespace PelteDex.PluginSettings.Views
                 // previousStandard is captured first so the second event reported below carries
                 // the true old value.
                 UpdateSettingsFromForm();
-                bool tryParseOldValue = !string.IsNullOrEmpty(selectedDisplayUnit) && Enum.TryParse(selectedDisplayUnit, out DesignStandard oldValue);
+                bool tryParseOldValue = Enum.TryParse(selectedDisplayUnit, out DesignStandard oldValue) && !string.IsNullOrEmpty(selectedDisplayUnit);
 
                 if (tryParseOldValue)
                 {
