@@ -201,7 +201,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 
                 // ✅ Extract Readers inside Doors of Physical Access Controllers
                 var readers = physicalAccessControllers
-                    ?.SelectMany(a => a?.doors?.Where(x => x.sideA != null).SelectMany(d => d.sideA.readers))
+                    ?.SelectMany(a => a?.doors?.Where(x => x.sideA != null).SelectMany(d => d.sideA.readers ?? Enumerable.Empty<SettingsItem>()) ?? Enumerable.Empty<SettingsItem>())
                     ?? Enumerable.Empty<SettingsItem>();
 
                 var readersList = readers.ToList();
@@ -285,7 +285,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 
                 // Extract the readers on side B of the doors of Physical Access Controllers
                 var sensorUnits = physicalAccessControllers?
-                    .SelectMany(a => a?.doors?.Where(x => x.sideB != null).SelectMany(d => d.sideB.readers))
+                    .SelectMany(a => a?.doors?.Where(x => x.sideB != null).SelectMany(d => d.sideB.readers ?? Enumerable.Empty<SettingsItem>()) ?? Enumerable.Empty<SettingsItem>())
                     ?? Enumerable.Empty<SettingsItem>();
 
                 var sensorList = sensorUnits.ToList();
@@ -350,7 +350,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                 // This is every sensor unit of every main unit, in main unit order. It is the list
                 // that gets tagged and appended below.
                 var itemList = mainUnits
-                    .SelectMany(a => a?.sensorUnits)
+                    .SelectMany(a => a?.sensorUnits ?? Enumerable.Empty<SettingsItem>())
                     .ToList();
 
                 bool hasItems= itemList.Count > 0;
@@ -505,7 +505,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         private static void RemoveDoorReaders(Physicalaccesscontroller a)
         {
             // do not loop collections changed
-            for (int i = 0; i < a.doors.Count; i++)
+            for (int i = 0; i < (a.doors?.Count ?? 0); i++)
             {
                 var door = a.doors[i];
                 // The loop runs backwards, so each removal only shifts entries that have already
@@ -528,7 +528,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         private static bool RemoveReaderFromDoors(Physicalaccesscontroller a, SettingsItem b)
         {
             // ✅ Iterate through doors and filter out the readers equal to `b`
-            for (int i = 0; i < a.doors.Count; ++i)
+            for (int i = 0; i < (a.doors?.Count ?? 0); ++i)
             {
                 var door = a.doors[i];
 
@@ -564,13 +564,13 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         {
             // Check all parent types
             SettingsItem parent =
-                physicalAccessControllers.Where(a => a.doors.Where(x => x.sideA != null)
+                physicalAccessControllers.Where(a => a.doors != null && a.doors.Where(x => x.sideA != null)
                 .Any(d => d.sideA.readers.Any(r => r.id == child.id))).FirstOrDefault()
                 ??
-                physicalAccessControllers.Where(a => a.doors.Where(x => x.sideB != null)
+                physicalAccessControllers.Where(a => a.doors != null && a.doors.Where(x => x.sideB != null)
                 .Any(d => d.sideB.readers.Any(r => r.id == child.id))).FirstOrDefault()
                 ??
-                mainUnits.Where(a => a.sensorUnits.Any(s => s.id == child.id)).FirstOrDefault();
+                mainUnits.Where(a => a.sensorUnits != null && a.sensorUnits.Any(s => s.id == child.id)).FirstOrDefault();
 
             return parent!=null ? parent : null;
         }
