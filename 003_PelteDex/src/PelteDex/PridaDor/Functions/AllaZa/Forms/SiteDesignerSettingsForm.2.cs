@@ -437,14 +437,14 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                             
                             var userElement = uiDocument.Document.GetElement(pickedReference.ElementId);
                             
-                            // The picked element is matched to an existing device by name, not by
-                            // id, so any device with the same name is taken as the match.
+                            // The picked element is matched to an existing device by id, so only
+                            // the picked device itself is taken as the match.
                             var matchedElement = _existingCameras.FirstOrDefault(pp => 
-                                pp.Name == userElement?.Name);
+                                pp.Id == userElement?.Id);
 
                             if (matchedElement != null)
                             {
-                                // Found a match - use the element that has the name
+                                // Found a match - use the element that was picked
                                 selectedElement = matchedElement;
                             }
                             else if (userElement != null && matchedElement == null)
