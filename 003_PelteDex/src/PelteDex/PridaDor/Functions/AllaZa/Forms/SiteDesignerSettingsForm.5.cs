@@ -320,8 +320,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             base.Dispose(disposing);
         }
         /// <summary>
-        /// Imports a .adsx file and reruns the site designer on it. On any failure, the stored AEC
-        /// settings are cleared with a null save.
+        /// Imports a .adsx file and reruns the site designer on it. On any failure, the previous
+        /// settings and stored AEC settings are put back and the error is shown.
         /// </summary>
         private void LoadSettingsFromFile()
         {
@@ -335,6 +335,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                 // file name.
                 if (dialog.FileName.ToLower().EndsWith(".adsx").Equals(true))
                 {
+                    SiteDesignerSettings previousSettings = settings;
+                    SiteDesignerSettings storedAecSettings = null;
+                    bool aecSettingsOverwritten = false;
                     try
                     {
                         // Assigned before the splash screen opens, so a load failure skips the
@@ -362,9 +365,11 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                             // back before the designer runs with them.
                             SettingsLoader.LoadRevitFamilies(uiDocument, settings, ref importLog, progressReporter);
                             SiteDesignerSettings aecSettings = SettingsLoader.LoadAECSettings(uiDocument);
+                            storedAecSettings = aecSettings;
                             // If the document has no stored AEC settings this sets AecSettings to
                             // null, and that null is then saved.
                             settings.AecSettings = aecSettings?.AecSettings;
+                            aecSettingsOverwritten = true;
                             SettingsLoader.SaveAECSettings(uiDocument, settings);
                             // The designer's result replaces the imported settings, so the data
                             // sources reload from its output.
@@ -379,11 +384,14 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                             SplashScreenManager.CloseForm(false);
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
-                        // The exception itself is dropped; the only reaction is to clear the saved
-                        // AEC settings.
-                        SettingsLoader.SaveAECSettings(uiDocument, null);
+                        // The previous settings are restored, the stored AEC settings are put back
+                        // if they were overwritten, and the error is shown.
+                        settings = previousSettings;
+                        if (aecSettingsOverwritten)
+                            SettingsLoader.SaveAECSettings(uiDocument, storedAecSettings);
+                        MessageBox.Show(this, "Settings import failed: " + ex.Message, "Import Settings", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
                     }
                 }
