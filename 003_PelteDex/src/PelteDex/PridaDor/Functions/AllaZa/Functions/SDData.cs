@@ -194,6 +194,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
                     if (cam.FamilySymbol.Name.ToLower().Contains("2n"))
                     {
                         SetDoorControllerProperties(profileGuidCamera, cam, cameraChild);
+                        cameraChild.Properties.DoorController = new PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerData.DoorController();
                         cameraChild.Properties.Camera = null;
                         cameraChild.Properties.Speaker = null;
                         cameraChild.Properties.RadarDetector = null;
@@ -426,8 +427,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
             {
                 data.Children.Remove(item);
             }
-            // Entries removed above are added back only when their path contains a door
-            // controller's Id, so the grouping depends on the panel id inserted into reader paths.
+            // Entries removed above are grouped under a door controller when their path contains
+            // its Id, so the grouping depends on the panel id inserted into reader paths. Entries
+            // under no controller are added back at the end.
             foreach (Child doorcontroller in doorControllers)
             {
                 data.Children.Add(doorcontroller);
@@ -451,6 +453,13 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
                     {
                         data.Children.Add(item);
                     }
+                }
+            }
+            foreach (Child item in doors.Concat(childDoorBelong).Concat(dcReaders).Concat(doorSides))
+            {
+                if (!data.Children.Contains(item))
+                {
+                    data.Children.Add(item);
                 }
             }
         }
