@@ -370,7 +370,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
                     else
                     {
                         // We have the elements on a non valid level, we just use the active level
-                        if (viewPlanCurrentView != null && viewPlanCurrentView.GenLevel != null)
+                        if (viewPlanCurrentView != null && viewPlanCurrentView.GenLevel != null
+                            && !groupedElements.Any(g => g.Key == viewPlanCurrentView.GenLevel.Id))
                         {
                             ViewPlan viewPlan = ViewPlan.Create(uIDocument.Document, axisFloorPlanViewType.Id, viewPlanCurrentView.GenLevel.Id);
                             if (viewTemplateView != null) viewPlan.ViewTemplateId = viewTemplateView.Id;
@@ -460,7 +461,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
                     Dictionary<string, AxisCamera> axisCamDict = new Dictionary<string, AxisCamera>();
                     List<Physicalaccesscontroller> accessControllers = new List<Physicalaccesscontroller>();
 
-                    List<Element> elementList = groupedElements.Where(u => u.Key == vp.GenLevel.Id).SelectMany(y => y).ToList();
+                    List<Element> elementList = groupedElements.Where(u => u.Key == vp.GenLevel.Id
+                        || (u.Key == ElementId.InvalidElementId && orgActiveView is ViewPlan activePlan
+                            && activePlan.GenLevel != null && activePlan.GenLevel.Id == vp.GenLevel.Id)).SelectMany(y => y).ToList();
                     foreach (Element element in elementList)
                     {
                         // Ids are compared as strings. This only works while the element ids'
@@ -1253,14 +1256,14 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
                                             }
                                             else
                                             {
-                                                tilt = (imageSensor.tiltAngle - 180) / 180 * Math.PI;
+                                                tilt = (imageSensor.tiltAngle + 180) / 180 * Math.PI;
                                             }
                                         }
                                         else
                                         {
                                             if (fov1.Up.Z < 0)
                                             {
-                                                tilt = (imageSensor.tiltAngle - 180) / 180 * Math.PI;
+                                                tilt = (imageSensor.tiltAngle + 180) / 180 * Math.PI;
                                             }
                                             else
                                             {
@@ -1330,8 +1333,6 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
                                                 }
                                             }
 
-                                            imageSensor.corridorFormat = fov1.CorridorFormat;
-
                                             Parameter corridorParaemter = null;
                                             if (HelperFunctions.CheckForParameter(corridor, fov1.FamilyInstance.ParametersMap))
                                             {
@@ -1353,8 +1354,6 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
                                                     }
                                                 }
                                             }
-
-                                            imageSensor.targetDistance = UnitUtils.ConvertFromInternalUnits(fov1.DistanceToObject, UnitTypeId.Meters);
 
                                             Parameter distParameter = null;
                                             if (HelperFunctions.CheckForParameter(dist, fov1.FamilyInstance.ParametersMap)) {
@@ -1438,6 +1437,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
                 catch (Exception e)
                 {
                     trans.RollBack();
+                    throw;
                 }
             }
         }
@@ -1550,7 +1550,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
 
             // When there is no environment name, the first symbol is used. The name match is a
             // case-insensitive substring test.
-            if (settingsCamera?.environment?.name == null) return familySymbols.First();
+            if (settingsCamera?.environment?.name == null) return familySymbols.FirstOrDefault();
 
             FamilySymbol compareResult = familySymbols.Where(x => x.Name.ToLower().Contains(settingsCamera?.environment?.name?.ToLower())).FirstOrDefault();
 
@@ -1558,7 +1558,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
             {
                 result = compareResult;
             }
-            else result = familySymbols.First();
+            else result = familySymbols.FirstOrDefault();
 
             return result;
         }
