@@ -143,7 +143,7 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
                 Stopwatch stopwatch = new Stopwatch();
                 stopwatch.Start();
                 OpenFileDialog openFileDialog = new OpenFileDialog();
-                openFileDialog.Filter = "Site Designer File (*.axdf)|*.axdf";
+                openFileDialog.Filter = "Site Designer File (*.axdo)|*.axdo";
                 openFileDialog.Title = "AllaZa";
                 DialogResult result = openFileDialog.ShowDialog();
                 if (result == DialogResult.OK)
