@@ -1123,13 +1123,13 @@ namespace PelteDex.PridaDor.Functions
                     if(isThereMoreThanOneLens)
                     {
                         // in this case contains camera id and contains fov id
-                        return a.GetComment().ToLower().Contains(cameraId.ToLower()) &&
-                            a.GetComment().ToLower().Contains(fovId.ToLower());
+                        return a.GetComment()?.ToLower().Contains(cameraId.ToLower()) == true &&
+                            a.GetComment()?.ToLower().Contains(fovId.ToLower()) == true;
                     }
 
                     // in this case contains camera id or fov id
-                    return a.GetComment().ToLower().Contains(cameraId.ToLower()) ||
-                        a.GetComment().ToLower().Contains(fovId.ToLower());
+                    return a.GetComment()?.ToLower().Contains(cameraId.ToLower()) == true ||
+                        a.GetComment()?.ToLower().Contains(fovId.ToLower()) == true;
                 })
                 .ToList();
         }
@@ -2335,19 +2335,19 @@ namespace PelteDex.PridaDor.Functions
         }
 
         /// <summary>
-        /// The same id substring rule as DeleteDetection, but without the null guard on the
+        /// The same id substring rule as DeleteDetection, including the null guard on the
         /// comment.
         /// </summary>
         private bool FilterFilledRegions(FilledRegion arg)
         {
             long id = FamilyInstance.Id.Value;
-            return arg.GetComment().ToLower().Contains(id.ToString().ToLower());
+            return arg.GetComment()?.ToLower().Contains(id.ToString().ToLower()) == true;
         }
 
         private bool FilterDirectShape(DirectShape arg)
         {
             long id = FamilyInstance.Id.Value;
-            return arg.GetComment().ToLower().Contains(id.ToString().ToLower());
+            return arg.GetComment()?.ToLower().Contains(id.ToString().ToLower()) == true;
         }
         #endregion Methods
     }
