@@ -20,6 +20,10 @@ namespace PelteDex.PridaDor.Functions
             // A collector scoped to a schedule's id returns the elements the schedule lists,
             // including ones hidden by its filters being excluded. Element types are left out, so
             // only instances are returned.
+            if (viewSchedule.IsTemplate)
+            {
+                return new List<ElementId>();
+            }
             Document doc = viewSchedule.Document;
             FilteredElementCollector collector = new FilteredElementCollector(doc, viewSchedule.Id);
             // The result is a materialized collection, so later model changes are not reflected.
