@@ -212,9 +212,9 @@ namespace PelteDex.RenraBex.RenraBex.Core.Services
                 // The Fahrenheit checkbox adds only the lower bound and the Celsius checkbox adds
                 // only the upper bound. Both bounds are applied only when both boxes are checked.
                 if (cbTemperatureFahrenheit?.Checked == true)
-                    columnCriteria.Add(new ColumnFilterInfo($"([OPERATING_TEMP_F_MIN] >= {tempMinFahrenheit}"));
+                    columnCriteria.Add(new ColumnFilterInfo($"[OPERATING_TEMP_F_MIN] >= {tempMinFahrenheit}"));
                 if (cbTemperatureCelsius?.Checked == true)
-                    columnCriteria.Add(new ColumnFilterInfo($"([OPERATING_TEMP_F_MAX] <={tempMaxFahrenheit}"));
+                    columnCriteria.Add(new ColumnFilterInfo($"[OPERATING_TEMP_F_MAX] <={tempMaxFahrenheit}"));
             }
             catch (Exception ex)
             {
@@ -265,11 +265,11 @@ namespace PelteDex.RenraBex.RenraBex.Core.Services
                 else
                 {
                     // Multiple criteria - combine them with AND
-                    var filterStrings = columnCriteria.Select(c => c.FilterString).ToList();
-                    // Criteria are joined as plain strings. Each piece is not wrapped in
+                    var filterStrings = columnCriteria.Select(c => "(" + c.FilterString + ")").ToList();
+                    // Criteria are joined as plain strings. Each piece is wrapped in
                     // parentheses, so a piece containing OR (such as the Revit product criterion)
-                    // binds by operator precedence with its neighbours rather than as a unit.
-                    // Example: "A AND X OR Y AND B" groups as "(A AND X) OR (Y AND B)".
+                    // stays a unit rather than binding with its neighbours.
+                    // Example: "(A) AND (X OR Y) AND (B)".
                     string combinedCriteria = string.Join(" AND ", filterStrings.ToArray());
 
                     view.Columns["PARTNER_ID"].FilterInfo = new ColumnFilterInfo(combinedCriteria);
@@ -441,9 +441,8 @@ namespace PelteDex.RenraBex.RenraBex.Core.Services
                     {
                         // Show only products with updates available
                         updateColumn.FilterMode = DevExpress.XtraGrid.ColumnFilterMode.DisplayText;
-                        // The update filter is built from the literal string "True" and compared
-                        // on display text.
-                        updateColumn.FilterInfo = new ColumnFilterInfo("True");
+                        // The update filter compares the column's display text with "True".
+                        updateColumn.FilterInfo = new ColumnFilterInfo("[UPDATED_AVAILABLE] = 'True'");
                         _logger?.Debug("Update available filter: Show only products with updates available");
                     }
                     else
