@@ -430,7 +430,7 @@ namespace PelteDex.RenraBex.RenraBex.Core.Utils
                 {
                     // This is an ordinal, case-sensitive string comparison. A null actualHash
                     // never matches.
-                    var matched = actualHash == expectedHash;
+                    var matched = actualHash == expectedHash || Base64ToHex(actualHash) == expectedHash;
                     LogToFileDirect($"[KNOWN HASH VALIDATION]");
                     LogToFileDirect($"  File: {fileName}");
                     LogToFileDirect($"  Design Standard: {designStandard}");
@@ -443,6 +443,20 @@ namespace PelteDex.RenraBex.RenraBex.Core.Utils
             }
 
             return false;
+        }
+
+        private static string? Base64ToHex(string? value)
+        {
+            if (value == null)
+                return null;
+            try
+            {
+                return BitConverter.ToString(Convert.FromBase64String(value)).Replace("-", "").ToLowerInvariant();
+            }
+            catch (FormatException)
+            {
+                return null;
+            }
         }
 
         public static string? GetLogFilePath()
