@@ -124,7 +124,7 @@ namespace PelteDex.RenraBex
                             return new System.Collections.Generic.List<long>();
 
                      // The setters write a trailing ';', so "1;2;" splits into "1", "2" and "",
-                     // and the last piece fails to parse.
+                     // and the last piece is skipped.
                      var strList = _collisionCategories.Split(';');
                      var parsedStrList = new System.Collections.Generic.List<long>();
 
@@ -135,12 +135,11 @@ namespace PelteDex.RenraBex
                             {
                                    parsedStrList.Add(longValue);
                             }
-                            else
+                            else if (str.Length != 0 && str != "empty")
                             {
-                                   // A failed parse adds -1 rather than skipping, so positions are
-                                   // kept. "1;2;" reads back as [1, 2, -1], and the marker "empty"
-                                   // reads back as [-1]. Only an empty or null string gives an
-                                   // empty list.
+                                   // Any other failed parse adds -1 rather than skipping, so positions
+                                   // are kept. Empty pieces and the marker "empty" are skipped, so
+                                   // "1;2;" reads back as [1, 2] and "empty" as an empty list.
                                    parsedStrList.Add(-1);
                             }
                      }
@@ -164,7 +163,7 @@ namespace PelteDex.RenraBex
                             {
                                    parsedStrList.Add(longValue);
                             }
-                            else
+                            else if (str.Length != 0 && str != "empty")
                             {
                                    parsedStrList.Add(-1);
                             }
