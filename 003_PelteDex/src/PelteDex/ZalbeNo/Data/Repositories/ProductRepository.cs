@@ -373,7 +373,7 @@ namespace PelteDex.ZalbeNo.Data.Repositories
             }
             bool FoundHiddenParameter(FenbeVo element, ProductNew product)
             {
-                return (element.FamilyInstance.LookupParameter("AW_Update") is null) ? true : false;
+                return (element.FamilyInstance.LookupParameter("AW_Update") is null) ? false : true;
             }
         }
 
