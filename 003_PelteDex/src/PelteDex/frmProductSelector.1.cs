@@ -538,11 +538,11 @@ namespace PelteDex
 									.SelectMany(v => v.readers)).ToList() ?? new List<SettingsItem>());
 
 
-							// This adds the same side-A readers as the step above. The Distinct
-							// call at the end removes the repeated ids.
+							// This adds the side-B readers. The Distinct
+							// call at the end removes any repeated ids.
 							i.AddRange(d?.Settings?.items?.physicalAccessControllers?
 								.Where(p => p.doors != null)
-								.SelectMany(p => p.doors.Where(v => v.sideA != null).Select(v => v.sideA)
+								.SelectMany(p => p.doors.Where(v => v.sideB?.readers != null).Select(v => v.sideB)
 									.SelectMany(v => v.readers)).ToList() ?? new List<SettingsItem>());
 
 							siteDesignerIds.AddRange(i.Select(p => (long?)p.id));
