@@ -316,6 +316,7 @@ namespace PelteDex
                                     if (loadSuccess)
                                     {
                                         t.Commit();
+                                        t.Start("AXIS Family Load");
                                     }
 
                                     AppDomain currentDomain = default(AppDomain);
@@ -434,7 +435,7 @@ namespace PelteDex
 
                                                 if (pnt is null)
                                                 {
-                                                    return;
+                                                    break;
                                                 }
                                                 // A type must be activated before an instance of it
                                                 // can be created.
@@ -499,7 +500,7 @@ namespace PelteDex
 
                                                 if (pnt is null)
                                                 {
-                                                    return;
+                                                    break;
                                                 }
                                                 var y = 0;
                                                 // Every type in the family is placed, stacked along
