@@ -39,7 +39,7 @@ namespace PelteDex
                 ExplorerView.Columns["Standalone"].FilterMode = DevExpress.XtraGrid.ColumnFilterMode.DisplayText;
                 // Standalone is matched by its display text, so the column must display "true" for
                 // standalone products.
-                ExplorerView.Columns["Standalone"].FilterInfo = new ColumnFilterInfo("true");
+                ExplorerView.Columns["Standalone"].FilterInfo = new ColumnFilterInfo("[Standalone] = 'true'");
             }
             else
             {
