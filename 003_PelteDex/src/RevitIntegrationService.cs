@@ -223,7 +223,7 @@ internal sealed class RevitIntegrationService : IRevitIntegrationService
 
 
                     // PlaceAll places only one type per product, through Revit's own placement
-                    // tool. Later products in the loop still run with the committed transaction.
+                    // tool. Later products in the loop run in a restarted transaction.
                     if (method == Method.PlaceAll && firstFamilySymbol != null)
                     {
                         if (isLoaded)
@@ -281,6 +281,9 @@ internal sealed class RevitIntegrationService : IRevitIntegrationService
                                 commandData.Application.Application.DocumentClosing -= documentClosingEvent;
                             throw ex;
                         }
+
+                        if (transaction.GetStatus() != TransactionStatus.Started)
+                            transaction.Start(STR._004);
                     }
                     else if (method == Method.PlaceSelected && firstFamilySymbol != null)
                     {
@@ -292,6 +295,8 @@ internal sealed class RevitIntegrationService : IRevitIntegrationService
                             {
                                 XtraMessageBox.Show(STR._014, STR._015, MessageBoxButtons.OK, MessageBoxIcon.Information);
                                 // Leaves the whole method, and every remaining product is skipped.
+                                if (transaction.GetStatus() == TransactionStatus.Started)
+                                    transaction.Commit();
                                 return;
                             }
 
