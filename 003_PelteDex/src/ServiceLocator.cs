@@ -854,7 +854,15 @@ internal sealed partial class ServiceLocator : IImageService
             // The wait sits outside the try so that the Release in finally only ever follows a
             // wait that succeeded; releasing without a wait would let more than 12 groups run at
             // once.
-            await gate.WaitAsync(batchState.token).ConfigureAwait(continueOnCapturedContext: false);
+            try
+            {
+                await gate.WaitAsync(batchState.token).ConfigureAwait(continueOnCapturedContext: false);
+            }
+            catch
+            {
+                owner.activeDownloads.TryRemove(group.Key, out _);
+                throw;
+            }
             try
             {
                 string localPath = Path.Combine(Settings.SharedImagesFolder, group.Key);
