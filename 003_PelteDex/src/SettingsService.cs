@@ -624,17 +624,16 @@ internal sealed class SettingsService : ISettingsService
                 // and 1 get "," and index 2 gets none. With zero settings the object is written
                 // empty.
                 string separator = i < settingList.Count - 1 ? "," : string.Empty;
-                // Keys and values are inserted as raw text between quotes. A value containing a
-                // quote or backslash, such as a Windows folder path, appears in the file character
-                // for character.
-                builder.AppendLine($"    \"{setting.Key}\": \"{setting.Value}\"{separator}");
+                // Keys and values are JSON-escaped before being written between quotes, so quotes
+                // and backslashes, such as those in a Windows folder path, stay valid JSON.
+                builder.AppendLine($"    \"{EscapeJson(setting.Key)}\": \"{EscapeJson(setting.Value?.ToString())}\"{separator}");
             }
             builder.AppendLine("  },");
             builder.AppendLine("  \"favorites\": [");
             for (int i = 0; i < favorites.Count; i++)
             {
                 string separator = i < favorites.Count - 1 ? "," : string.Empty;
-                builder.AppendLine($"    \"{favorites[i]}\"{separator}");
+                builder.AppendLine($"    \"{EscapeJson(favorites[i])}\"{separator}");
             }
             builder.AppendLine("  ]");
             builder.AppendLine("}");
@@ -835,5 +834,34 @@ internal sealed class SettingsService : ISettingsService
         // The dictionary holds whatever was read before a failure, and is empty if nothing was
         // read. Callers cannot tell a partial read from a complete one.
         return settings;
+    }
+
+    /// <summary>
+    /// Escapes text for use inside a JSON string literal.
+    /// </summary>
+    private static string EscapeJson(string text)
+    {
+        if (text == null)
+            return string.Empty;
+
+        var sb = new StringBuilder(text.Length);
+        foreach (char c in text)
+        {
+            switch (c)
+            {
+                case '\\': sb.Append("\\\\"); break;
+                case '"': sb.Append("\\\""); break;
+                case '\n': sb.Append("\\n"); break;
+                case '\r': sb.Append("\\r"); break;
+                case '\t': sb.Append("\\t"); break;
+                default:
+                    if (c < 0x20)
+                        sb.Append("\\u").Append(((int)c).ToString("x4"));
+                    else
+                        sb.Append(c);
+                    break;
+            }
+        }
+        return sb.ToString();
     }
 }
