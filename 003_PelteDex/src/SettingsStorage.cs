@@ -127,10 +127,10 @@ internal static class SettingsStorage
         if (existing != null)
             return existing;
 
-        // Starting a Transaction fails when one is already open, so this creation step cannot run
-        // inside a caller's open transaction the way the write path below can.
-        using var trans = new Transaction(doc, "Create AXIS Project Settings Storage");
-        trans.Start();
+        // Starting a Transaction fails when one is already open, so when the caller already has one
+        // open the storage is created inside it instead.
+        using var trans = doc.IsModifiable ? null : new Transaction(doc, "Create AXIS Project Settings Storage");
+        trans?.Start();
 
         var storage = DataStorage.Create(doc);
         
@@ -146,7 +146,7 @@ internal static class SettingsStorage
         entity.Set<Guid>(schema.GetField("StorageId"), Guid.NewGuid());
 
         storage.SetEntity(entity);
-        trans.Commit();
+        trans?.Commit();
 
         return storage;
     }
@@ -193,8 +193,8 @@ internal static class SettingsStorage
         try
         {
             var schema = GetOrCreateSettingsSchema();
-            // When no storage exists yet, this opens its own Transaction before the IsModifiable
-            // check, so a first save from inside an open transaction throws here.
+            // When no storage exists yet, this creates it, using the caller's open transaction if
+            // there is one.
             var storage = GetOrCreateSettingsStorage(doc, schema);
 
             // If a transaction is already open, use a SubTransaction inside it
