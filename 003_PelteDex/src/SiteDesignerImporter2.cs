@@ -243,7 +243,7 @@ internal static class SiteDesignerImporter2
 
         // Find the matched settings item using extended info
         var matchedItem = siteDesignerSettings?.Settings?.items?.All?
-            .Where(i => itemInfo != null && i.linkedId == itemInfo.SiteDesignerLinkId)
+            .Where(i => itemInfo != null && !string.IsNullOrEmpty(itemInfo.SiteDesignerLinkId) && i.linkedId == itemInfo.SiteDesignerLinkId)
             .FirstOrDefault();
 
         // A match through the stored Site Designer link replaces the UniqueId match. When the link
