@@ -344,14 +344,14 @@ namespace CalviRix.Forms
                     return false;
                 }
 
-                // Saves only when an instance was created; true is still returned when the type
-                // was not found, so callers cannot tell a skip from a placement.
+                // Saves only when an instance was created; false is returned when the type
+                // was not found, so callers can tell a skip from a placement.
                 if (check)
                 {
                     document.Save();
                 }
 
-                return true;
+                return check;
             }
 
             return false;
