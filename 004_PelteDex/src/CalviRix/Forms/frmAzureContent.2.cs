@@ -101,7 +101,7 @@ namespace CalviRix.Forms
                 // updates.
                 if (_collection.Count > 0)
                 {
-                    if (XtraMessageBox.Show(jp.cow(-1140999464) + casAsInt + jp.cow(-1140894746)) != DialogResult.OK)
+                    if (XtraMessageBox.Show(jp.cow(-1140999464) + casAsInt + jp.cow(-1140894746), this.Text, MessageBoxButtons.OKCancel) != DialogResult.OK)
                     {
                         return;
                     }
