@@ -114,10 +114,17 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerData
                 return null;
             }
 
-            var jsonString = File.ReadAllText(path);
-            // If reading or parsing throws, the culture set above is not put back.
-            var data = JsonConvert.DeserializeObject<SiteDesignerData>(jsonString, dh.bar);
-            CultureInfo.CurrentCulture = localizedCulture;
+            SiteDesignerData data;
+            try
+            {
+                var jsonString = File.ReadAllText(path);
+                // If reading or parsing throws, the culture set above is still put back.
+                data = JsonConvert.DeserializeObject<SiteDesignerData>(jsonString, dh.bar);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = localizedCulture;
+            }
 
             return data;
 
