@@ -244,13 +244,12 @@ namespace CalviRix.Forms
 
                             {
 
-                                // Splits on a comma followed by whitespace only where the rest of
-                                // the line holds an even number of double quotes, so commas inside
-                                // quoted fields are kept; a comma with no following space does not
-                                // split.
-                                if (i == 0) { headers = new List<string>(Regex.Split(line, @",\s(?=(?:[^\x22]*\x22[^\x22]*\x22)*[^\x22]*$)")); }
+                                // Splits on a comma and any whitespace after it only where the rest
+                                // of the line holds an even number of double quotes, so commas
+                                // inside quoted fields are kept.
+                                if (i == 0) { headers = new List<string>(Regex.Split(line, @",\s*(?=(?:[^\x22]*\x22[^\x22]*\x22)*[^\x22]*$)")); }
 
-                                else { parsedData.Add(new List<string>(Regex.Split(line, @",\s(?=(?:[^\x22]*\x22[^\x22]*\x22)*[^\x22]*$)"))); }
+                                else { parsedData.Add(new List<string>(Regex.Split(line, @",\s*(?=(?:[^\x22]*\x22[^\x22]*\x22)*[^\x22]*$)"))); }
 
                                 Console.WriteLine(line);
 
