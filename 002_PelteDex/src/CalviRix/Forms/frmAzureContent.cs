@@ -203,7 +203,8 @@ namespace CalviRix.Forms
 
         private GridControl FindGridControlByName(string strFindMe)
         {
-            GridControl result = gridControls.Where(gc => gc.Name.EndsWith(strFindMe)).FirstOrDefault();
+            GridControl result = gridControls.Where(gc => gc.Name == "gridControl" + strFindMe).FirstOrDefault()
+                ?? gridControls.Where(gc => gc.Name.EndsWith(strFindMe)).FirstOrDefault();
 
             return result;
         }
