@@ -201,6 +201,33 @@ namespace PelteDex.Tests
         }
 
         [Fact]
+        public void ReloadShowsTheContentContainersRowsInItsOwnTabNotInTheAxiscontentTab()
+        {
+            // "content" is the tail of "axiscontent", whose grid is made first.
+            UploadAside("listed", "content");
+            try
+            {
+                using (var form = new frmAzureContent(string.Empty, string.Empty))
+                {
+                    Call(form, "LoadAzureBlobTabs", form, EventArgs.Empty);
+                    var tabs = Field<DevExpress.XtraTab.XtraTabControl>(form, "tabControl");
+                    tabs.SelectedTabPage = tabs.TabPages.Single(p => p.Text == "content");
+                    Click(form, "barReloadContent");
+
+                    IEnumerable<LanvaBexFileItem> TabRows(string tab) =>
+                        (tabs.TabPages.Single(p => p.Text == tab).Controls.OfType<DevExpress.XtraGrid.GridControl>().Single().DataSource as IEnumerable<LanvaBexFileItem>)
+                        ?? Enumerable.Empty<LanvaBexFileItem>();
+                    Assert.Contains(TabRows("content"), r => r.BlobName == blobName);
+                    Assert.DoesNotContain(TabRows("axiscontent"), r => r.BlobName == blobName);
+                }
+            }
+            finally
+            {
+                HelperFunctions.DeleteBlob("content", blobName);
+            }
+        }
+
+        [Fact]
         public void TheCommandOpensTheContentManager()
         {
             var output = new StringWriter();
