@@ -76,7 +76,7 @@ namespace CalviRix.Forms
                 {
                     FamilySymbol symbol = null;
                     // Types are matched by exact, case-sensitive name; with no match nothing is
-                    // placed, but the transaction still commits and the step reports success.
+                    // placed, the transaction still commits and the step reports failure.
                     foreach (var symbolId in loadedFamily.GetFamilySymbolIds())
                     {
                         if (document.GetElement(symbolId) is FamilySymbol s && s.Name == SymbolName)
@@ -145,9 +145,8 @@ namespace CalviRix.Forms
             if (result)
                 document.Save();
 
-            // Returns true even when no instance was placed; only a missing file or an exception
-            // yields false.
-            return true;
+            // Returns false when no instance was placed, as for a missing file or an exception.
+            return result;
         }
 
         public override bool Configure()
