@@ -173,7 +173,7 @@ namespace CalviRix.Forms
                 {
                     document.Save();
                 }
-                return true;
+                return success;
             }
             else
             {
