@@ -221,9 +221,8 @@ namespace CalviRix.Forms
                     document.Save();
                 }
 
-                // Returns true whenever the file exists and no exception was thrown, even if no
-                // instance was placed.
-                return true;
+                // Returns false when no instance was placed.
+                return isTransactionCompleted;
             }
             return false;
         }
