@@ -267,8 +267,10 @@ namespace CalviRix.Forms
                         FileInfo fileInfo = new FileInfo(Path.Combine(DirInfo.FullName, item.BlobName));
 
                         // Same base64-to-hex conversion as for images, for example 16 bytes giving
-                        // 32 hex characters. It throws on a missing hash.
-                        string md5blob = BitConverter.ToString(Convert.FromBase64String(item.Blob.Properties.ContentMD5))
+                        // 32 hex characters. A missing hash gives null.
+                        string md5blob = item.Blob.Properties.ContentMD5 == null
+                            ? null
+                            : BitConverter.ToString(Convert.FromBase64String(item.Blob.Properties.ContentMD5))
                             .Replace("-", string.Empty)
                             .ToLowerInvariant();
 
