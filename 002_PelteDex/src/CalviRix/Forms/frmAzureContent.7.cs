@@ -245,7 +245,7 @@ namespace CalviRix.Forms
                         // Items with no local file or no blob properties are deselected, not left
                         // alone. This command therefore always replaces the previous selection
                         // rather than adding to it.
-                        if (vb.LocalFile.Exists && vb.Blob.Properties != null)
+                        if (vb.LocalFile.Exists && vb.Blob.Properties != null && vb.Blob.Properties.ContentMD5 != null)
                         {
                             // The stored hash arrives as base64 of the raw digest bytes. It is
                             // turned into lowercase hex with no dashes so it can be compared as a
@@ -275,7 +275,7 @@ namespace CalviRix.Forms
             {
                 foreach (LanvaBexImageItem vb in imageItems)
                 {
-                    if (vb.LocalFile.Exists && vb.Blob.Properties != null)
+                    if (vb.LocalFile.Exists && vb.Blob.Properties != null && vb.Blob.Properties.ContentMD5 != null)
                     {
                         var vt = BitConverter.ToString(Convert.FromBase64String(vb.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
                         var vu = HelperFunctions.CalculateMD5(vb.LocalFile.FullName);
@@ -299,7 +299,7 @@ namespace CalviRix.Forms
             {
                 foreach (LanvaBexInstallerItem vb in installerItems)
                 {
-                    if (vb.LocalFile.Exists && vb.Blob.Properties != null)
+                    if (vb.LocalFile.Exists && vb.Blob.Properties != null && vb.Blob.Properties.ContentMD5 != null)
                     {
                         var vt = BitConverter.ToString(Convert.FromBase64String(vb.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
                         var vu = HelperFunctions.CalculateMD5(vb.LocalFile.FullName);
