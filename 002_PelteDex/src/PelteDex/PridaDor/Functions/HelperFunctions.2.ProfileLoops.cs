@@ -67,8 +67,18 @@ public static partial class HelperFunctions
             }
         }
 
-        var line = Line.CreateBound(PushDown(start), PushDown(points.First()));
-        profileloop.Append(line);
+        if (tempPoints.Count >= 3)
+        {
+            var midPointIndex = tempPoints.Count / 2;
+            var arc = Arc.Create(PushDown(tempPoints.FirstOrDefault()), PushDown(tempPoints.LastOrDefault()),
+                PushDown(tempPoints[midPointIndex]));
+            profileloop.Append(arc);
+        }
+        else
+        {
+            var line = Line.CreateBound(PushDown(start), PushDown(points.First()));
+            profileloop.Append(line);
+        }
 
         profileloops.Add(profileloop);
 
