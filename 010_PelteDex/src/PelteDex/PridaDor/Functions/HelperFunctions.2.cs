@@ -221,8 +221,8 @@ namespace PelteDex.PridaDor.Functions
 			{
 				// In corridor format the horizontal and vertical extents swap axes, so the box is
 				// taller than it is wide.
-				min = new XYZ(origin.Y - v_angle / 2, origin.X - h_angle / 2, 1);
-				max = new XYZ(origin.Y + v_angle / 2, origin.X + h_angle / 2, fovResolutionGuideDistance);
+				min = new XYZ(origin.X - v_angle / 2, origin.Y - h_angle / 2, 1);
+				max = new XYZ(origin.X + v_angle / 2, origin.Y + h_angle / 2, fovResolutionGuideDistance);
 			}
 
 			BoundingBoxXYZ cropBoxXYZ = new BoundingBoxXYZ()
