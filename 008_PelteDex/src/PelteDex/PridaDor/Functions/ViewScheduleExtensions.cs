@@ -9,6 +9,8 @@ namespace PelteDex.PridaDor.Functions
     {
         public static IEnumerable<ElementId> GetElementIdsInSchedule(this ViewSchedule viewSchedule)
         {
+            if (viewSchedule.IsTemplate)
+                return new List<ElementId>();
             // Collecting with the schedule's id as the view id limits results to elements visible
             // in that schedule; element types are excluded.
             return new FilteredElementCollector(viewSchedule.Document, viewSchedule.Id).WhereElementIsNotElementType().ToElementIds();
@@ -16,6 +18,8 @@ namespace PelteDex.PridaDor.Functions
 
         public static IEnumerable<ElementId> GetElementIdsInSchedule(this ViewSchedule viewSchedule, List<BuiltInCategory> bics)
         {           
+            if (viewSchedule.IsTemplate)
+                return new List<ElementId>();
             // Category ids are built once so each element is matched by its category id; elements
             // without a category are skipped.
             var sbics = bics.Select(x => new ElementId(x)).ToList();
