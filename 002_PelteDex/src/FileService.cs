@@ -875,12 +875,12 @@ internal sealed class FileService : IFileService
             File.WriteAllText(tempPath, content, System.Text.Encoding.UTF8);
 
             // The content is fully on disk before the old file is touched, so a failure while
-            // writing the temporary file leaves the target unchanged. The Delete is needed because
-            // the two-argument File.Move throws when the destination exists.
+            // writing the temporary file leaves the target unchanged. An existing target is swapped
+            // in place by File.Replace, so it stays intact if that step fails.
             if (File.Exists(filePath))
-                File.Delete(filePath);
-
-            File.Move(tempPath, filePath);
+                File.Replace(tempPath, filePath, null);
+            else
+                File.Move(tempPath, filePath);
 
             _logger.Debug($"Successfully wrote text atomically to {filePath}");
             return true;
@@ -929,9 +929,9 @@ internal sealed class FileService : IFileService
             File.WriteAllBytes(tempPath, content);
 
             if (File.Exists(filePath))
-                File.Delete(filePath);
-
-            File.Move(tempPath, filePath);
+                File.Replace(tempPath, filePath, null);
+            else
+                File.Move(tempPath, filePath);
 
             _logger.Debug($"Successfully wrote bytes atomically to {filePath}");
             return true;
