@@ -801,14 +801,17 @@ internal sealed class DownloadService : IDownloadService
                                 await contentStream.CopyToAsync(fileStream, 81920, cancellationToken);
                             }
                         }
-                        // File.Move without the overwrite flag throws if the target exists, so the
-                        // old file is deleted first. Between the delete and the move, neither file
-                        // is present.
+                        // File.Move without the overwrite flag throws if the target exists, so an
+                        // existing file is swapped in place by File.Replace, which keeps it intact
+                        // if that step fails.
                         if (File.Exists(destinationPath))
                         {
-                            File.Delete(destinationPath);
+                            File.Replace(tempPath, destinationPath, null);
                         }
-                        File.Move(tempPath, destinationPath);
+                        else
+                        {
+                            File.Move(tempPath, destinationPath);
+                        }
                     }
                 }
                 _logger.Debug(StringTable.bwk(-1962582837) + sourceUrl + StringTable.bwk(-1962654044) + destinationPath);
