@@ -103,7 +103,9 @@ internal sealed class ProductDownloadService : IDownloadService
             try
             {
                 // Uses the configured local folder. The Locallocation argument is not passed on.
+                int errorCountBefore = Errors.Count;
                 DownloadSingleProduct(selectedProduct, null, PelteDex.PluginSettings.Settings.LocalFolder, ref Errors);
+                bool downloaded = Errors.Count == errorCountBefore;
 
                 // Update local products
                 var product = _productService.Products
@@ -118,7 +120,7 @@ internal sealed class ProductDownloadService : IDownloadService
                     .FirstOrDefault();
 
                 // Remove old product
-                if (localProduct != null && _localProducts != null)
+                if (downloaded && localProduct != null && _localProducts != null)
                 {
                     // Only the first matching entry is removed, so any duplicates already in the
                     // list stay.
@@ -126,7 +128,7 @@ internal sealed class ProductDownloadService : IDownloadService
                 }
 
                 // Add updated product if it exists
-                if (product != null && _localProducts != null)
+                if (downloaded && product != null && _localProducts != null)
                 {
                     product.UpdateAvailable = false;
                     // The local list receives a Clone of the online product, and Selected is
@@ -980,15 +982,17 @@ internal sealed class ProductDownloadService : IDownloadService
                             }
                         }
 
-                        // File.Move throws if the target exists, so the old file is deleted first.
-                        // Between the two calls localPath is briefly absent. If the delete fails
-                        // because the file is in use, the attempt counts as failed and is retried.
+                        // File.Move throws if the target exists, so an existing file is swapped in
+                        // place by File.Replace, which keeps it intact if that step fails. If the
+                        // file is in use, the attempt counts as failed and is retried.
                         if (File.Exists(localPath))
                         {
-                            File.Delete(localPath);
+                            File.Replace(tempPath, localPath, null);
                         }
-
-                        File.Move(tempPath, localPath);
+                        else
+                        {
+                            File.Move(tempPath, localPath);
+                        }
                     }
                 }
 
