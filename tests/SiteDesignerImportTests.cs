@@ -123,6 +123,21 @@ namespace PelteDex.Tests
             }
         }
 
+        /// <summary>The editor opened a second time on the same model: its scan stores one floor plan map per level, as the
+        /// first scan did, not the new maps plus the stored ones of the same levels again.</summary>
+        [Fact]
+        public void ASecondEditorScanKeepsOneMapPerLevel()
+        {
+            string model = ModelWithTargetedDevices();
+            TestHost.Host.RunCommand(Editor, model, TextWriter.Null);
+            var first = TestHost.Host.UIApplication.ActiveUIDocument.GetSavedSiteDesignerSettings().Settings.maps.Select(m => m.id).ToList();
+            TestHost.Host.RunCommand(Editor, model, TextWriter.Null);
+            var second = TestHost.Host.UIApplication.ActiveUIDocument.GetSavedSiteDesignerSettings().Settings.maps.Select(m => m.id).ToList();
+
+            Assert.NotEmpty(first);
+            Assert.Equal(first.OrderBy(i => i), second.OrderBy(i => i));
+        }
+
         private static string ModelWithTargetedDevices()
         {
             string model = Part001CommandsTests.ModelWithDesignStandard();
