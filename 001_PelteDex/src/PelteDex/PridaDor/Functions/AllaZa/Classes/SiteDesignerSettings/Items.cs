@@ -333,7 +333,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 
         private static void RemoveReadersFromPac(Physicalaccesscontroller pac)
         {
-            // Assumes doors is never null; a controller without a doors list throws here.
+            // A controller without a doors list has no readers to clear.
+            if (pac.doors == null) return;
+
             for (int i = 0; i < pac.doors.Count; i++)
             {
                 var door = pac.doors[i];
@@ -344,6 +346,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 
         private static bool RemoveReaderFromPac(Physicalaccesscontroller pac, SettingsItem reader)
         {
+            if (pac.doors == null) return false;
+
             for (int i = 0; i < pac.doors.Count; i++)
             {
                 var door = pac.doors[i];
@@ -381,7 +385,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             // search for the controller that contains the item's id
 
             var parentController = this.physicalAccessControllers
-                .Where(q => q.doors.Where(a => a.sideA?.readers.Where(r => r.id == child.id).Any() == true)
+                .Where(q => q.doors != null && q.doors.Where(a => a.sideA?.readers.Where(r => r.id == child.id).Any() == true)
                 .Any()).FirstOrDefault();
 
             SettingsItem parent;
@@ -394,7 +398,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             else
             {
                 parentController = this.physicalAccessControllers
-                .Where(q => q.doors.Where(a => a.sideB?.readers.Where(r => r.id == child.id).Any() == true)
+                .Where(q => q.doors != null && q.doors.Where(a => a.sideB?.readers.Where(r => r.id == child.id).Any() == true)
                 .Any()).FirstOrDefault();
 
                 if (parentController != null)
@@ -403,9 +407,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                 }
                 else
                 {
-                    // Assumes every main unit has a non-null sensorUnits list.
+                    // A main unit without a sensorUnits list is skipped.
                     var parentMainUnit = this.mainUnits
-                    .Where(q => q.sensorUnits.Where(r => r.id == child.id).Any() == true).FirstOrDefault();
+                    .Where(q => q.sensorUnits != null && q.sensorUnits.Where(r => r.id == child.id).Any() == true).FirstOrDefault();
 
                     if (parentMainUnit != null)
                     {
