@@ -19,8 +19,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         public int nbrOfLocks { get; set; } = 1;
 
         /// <summary>
-        /// Copies the base item's details, but not accessories or ElementId. Those keep their
-        /// defaults: an empty list and null. A null baseItem leaves every property at its default.
+        /// Copies the base item's details, accessories and ElementId included. A null baseItem
+        /// leaves every property at its default.
         /// </summary>
         public Door(SettingsItem baseItem)
         {
@@ -38,6 +38,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             modelShortName = baseItem.modelShortName;
             productVariantName = baseItem.productVariantName;
             piaId = baseItem.piaId;
+            accessories = baseItem.accessories;
+            ElementId = baseItem.ElementId;
             environment = baseItem.environment;
             recordingScenarioName = baseItem.recordingScenarioName;
         }
