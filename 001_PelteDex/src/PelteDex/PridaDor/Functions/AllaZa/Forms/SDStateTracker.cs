@@ -31,19 +31,27 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             // Ensure logDirectory is not a OneDrive path
             logDirectory = EnsureNotOneDrivePath(logDirectory);
             string trackingDirectory = Path.Combine(logDirectory, "SiteDesignerTracking");
-            // CreateDirectory does nothing if the folder already exists, so it is safe to call on
-            // every start.
-            Directory.CreateDirectory(trackingDirectory);
+            try
+            {
+                // CreateDirectory does nothing if the folder already exists, so it is safe to call on
+                // every start.
+                Directory.CreateDirectory(trackingDirectory);
             
-            // The second-resolution timestamp in the file name gives each session its own log. Two
-            // sessions started within the same second would share a name.
-            string timestamp = DateTime.Now.ToString("yyyyMMdd_HHmmss");
-            logFilePath = Path.Combine(trackingDirectory, $"sd_state_tracking_{timestamp}.log");
-            // WriteAllText creates the file, or truncates a file that already has this name. The
-            // later appends then add to that header.
-            File.WriteAllText(logFilePath, $"=== SiteDesigner State Tracking Log ===\nStarted: {DateTime.Now}\n");
-            File.AppendAllText(logFilePath, $"Log file location: {logFilePath}\n");
-            File.AppendAllText(logFilePath, $"Note: OneDrive-synced folders are automatically avoided for tracking logs\n");
+                // The second-resolution timestamp in the file name gives each session its own log. Two
+                // sessions started within the same second would share a name.
+                string timestamp = DateTime.Now.ToString("yyyyMMdd_HHmmss");
+                logFilePath = Path.Combine(trackingDirectory, $"sd_state_tracking_{timestamp}.log");
+                // WriteAllText creates the file, or truncates a file that already has this name. The
+                // later appends then add to that header.
+                File.WriteAllText(logFilePath, $"=== SiteDesigner State Tracking Log ===\nStarted: {DateTime.Now}\n");
+                File.AppendAllText(logFilePath, $"Log file location: {logFilePath}\n");
+                File.AppendAllText(logFilePath, $"Note: OneDrive-synced folders are automatically avoided for tracking logs\n");
+            }
+            catch (Exception)
+            {
+                // A folder that cannot be written leaves the tracker without a log; WriteToLog
+                // then fails silently instead of every use of the class throwing.
+            }
         }
         
         /// <summary>
