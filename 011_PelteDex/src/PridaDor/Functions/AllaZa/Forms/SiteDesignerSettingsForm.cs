@@ -1004,6 +1004,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                 {
                     if (siteDesignerImport.FileFullName.ToLower().EndsWith(".site"))
                     {
+                        var previousSettings = _settings;
                         try
                         {
                             _settings = SiteDesignerSettings.Load(siteDesignerImport.FileFullName);
@@ -1017,10 +1018,13 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
 
                             Setup();
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
-                            // A .site file that fails to load or apply clears the stored settings.
-                            _uidoc.SetSiteDesignerSettings(null);
+                            // A .site file that fails to load or apply does not clear the stored
+                            // settings; the form keeps its settings from before the import, and
+                            // the error is shown.
+                            _settings = previousSettings;
+                            XtraMessageBox.Show(ex.Message, "Import", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
                 }
