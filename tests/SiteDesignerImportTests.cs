@@ -89,6 +89,42 @@ namespace PelteDex.Tests
             Assert.Contains(stored.Settings.items.All, i => i.linkedId == "sd-cam-9" && i.name == "Gate (planned)");
         }
 
+        /// <summary>The editor's Import button given a .site file that cannot be read: the settings the model holds stay.</summary>
+        [Fact]
+        public void TheEditorsImportOfAnUnreadableSiteFileKeepsTheStoredSettings()
+        {
+            string model = ModelWithTargetedDevices();
+            TestHost.Host.RunCommand(Editor, model, TextWriter.Null); // scans and stores the settings
+            UIDocument uidoc = TestHost.Host.UIApplication.ActiveUIDocument;
+            Assert.NotNull(uidoc.GetSavedSiteDesignerSettings());
+            string site = Path.Combine(Path.GetDirectoryName(model), "broken.site");
+            File.WriteAllText(site, "this is not a site designer file");
+
+            using (var editor = new SiteDesignerSettingsForm(uidoc, uidoc.GetSiteDesignerSettings()) { commandData = new ExternalCommandData(TestHost.Host.UIApplication) })
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
+                    {
+                        if (box is frmSiteDesignerImport)
+                        {
+                            Field<TextEdit>(box, "uiGuid").Text = site;
+                            Field<SimpleButton>(box, "btnOK").PerformClick();
+                        }
+                        else { box.DialogResult = DialogResult.OK; box.Close(); } // messages
+                    }
+                };
+                timer.Start();
+                TestHost.Host.UIApplication.Idling += editor.Application_Idling;
+                editor.Show();
+                Field<BarButtonItem>(editor, "sdImportBtn").PerformClick();
+                TestHost.Host.UIApplication.RaiseIdling(); // the import runs when the host is idle
+                TestHost.Host.UIApplication.Idling -= editor.Application_Idling;
+                Assert.NotNull(uidoc.GetSavedSiteDesignerSettings());
+            }
+        }
+
         /// <summary>The Import Plan button on a plan the SD Export button wrote (.asds: the model's stored settings; the same
         /// JSON the import reads, named .axisexplor as its dialog asks) with one camera planned in the site designer: the import
         /// downloads the accessory family from the blob store and stores the plan in the model.</summary>
