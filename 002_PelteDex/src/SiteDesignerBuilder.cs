@@ -399,7 +399,7 @@ internal sealed class SiteDesignerBuilder
     /// Regroups the door controller trees. Controllers, doors, detector relationships, accessories
     /// of the accessory category and matching accessory relationships are first taken out. Each
     /// controller is then appended again, followed by the items whose Path contains its id. An item
-    /// of these kinds whose path holds no controller id is not re-added and leaves the output.
+    /// of these kinds whose path holds no controller id is appended after all controllers.
     /// </summary>
     private void DataScenario(SiteDesignerData siteDesignerData)
     {
@@ -451,6 +451,12 @@ internal sealed class SiteDesignerBuilder
                 foreach (var relationship in accessoryRelationships.Where(e => e.ChildId == accessory.Id).ToList())
                     siteDesignerData.Children.Add(relationship);
             }
+        }
+
+        foreach (var item in doors.Concat(detectorRelationships).Concat(accessories).Concat(accessoryRelationships))
+        {
+            if (!siteDesignerData.Children.Contains(item))
+                siteDesignerData.Children.Add(item);
         }
     }
 
