@@ -70,7 +70,8 @@ internal static class SiteDesignerImporter
         var cardReaders = new List<AxisCamera>();
         int index = 0;
 
-        foreach (var element in elements)
+        // Sensor units come last, so that the main unit they are attached to is already in newSettings.
+        foreach (var element in elements.OrderBy(e => { var c = new AxisCamera(e); return c.PIAID != 0 && SiteDesignerBuilder.GetUnitType(c.PIAID) == UnitType.SensorUnit; }))
         {
             index++;
 
@@ -215,7 +216,7 @@ internal static class SiteDesignerImporter
         }
 
         // A saved item found through the stored Site Designer link wins over the UniqueId match.
-        if (cameraItemInfo != null)
+        if (cameraItemInfo != null && !string.IsNullOrEmpty(cameraItemInfo.SiteDesignerLinkId))
         {
             var siteDesignerItem = savedImportSettings?.Settings?.items?.All?.Where(i => i.linkedId == cameraItemInfo.SiteDesignerLinkId).FirstOrDefault();
             if (siteDesignerItem != null)
@@ -298,13 +299,12 @@ internal static class SiteDesignerImporter
         // Part 1: Use stored settings if available {
         var cameraInstance = camera.FamilyInstance;
 
-        // Lookup order here is the reverse of GetCameraItemSetting: the UniqueId match is used
-        // first and the stored link is tried only when it finds nothing. storedItem is used only
-        // for lens options and door lists.
+        // Lookup order here is the same as in GetCameraItemSetting: a match by the stored link
+        // takes precedence over the UniqueId match. storedItem is used only for lens options and
+        // door lists.
         var storedItem = savedImportSettings?.Settings?.items?.All?.Where(i => i.linkedId == $"item_0000_{((Autodesk.Revit.DB.Element)cameraInstance).UniqueId}")
                 .FirstOrDefault();
 
-        if (storedItem == null)
         {
             var cameraItemInfo = CameraInfoLookup.ReadCameraInfo(uiDoc, ((Autodesk.Revit.DB.Element)cameraInstance).Id);
 
@@ -418,8 +418,9 @@ internal static class SiteDesignerImporter
                     var hasValidParentLink = sensorCameraItemInfo != null && !string.IsNullOrEmpty(sensorCameraItemInfo.ParentLinkId);
                     if (!hasValidParentLink) break;
 
-                    // Only main units already added in this pass can be found. A sensor whose main
-                    // unit comes later in the element list, or was skipped, is not added.
+                    // Only main units already added in this pass can be found. Sensor units are
+                    // handled after all other elements, so a sensor whose main unit was skipped is
+                    // not added.
                     var mainUnit = importedSettingsData.items.mainUnits.FirstOrDefault(m => m.linkedId == sensorCameraItemInfo.ParentLinkId);
                         
                     if (mainUnit != null)
