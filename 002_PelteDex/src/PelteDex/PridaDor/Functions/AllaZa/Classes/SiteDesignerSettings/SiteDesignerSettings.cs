@@ -412,8 +412,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 
                             DoorSide ds = null;
                             // The reader fills side A first. Once side A exists, every further
-                            // call creates a new side B and replaces any earlier side B together
-                            // with its readers.
+                            // call adds the reader to side B, creating side B when it is missing.
                             if (r.sideA == null)
                             {
                                 ds = new DoorSide();
@@ -422,8 +421,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                             }
                             else
                             {
-                                ds = new DoorSide();
-                                ds.readers = new List<SettingsItem>();
+                                ds = r.sideB ?? new DoorSide();
+                                if (ds.readers == null) ds.readers = new List<SettingsItem>();
                                 r.sideB = ds;
                             }
 
@@ -436,7 +435,12 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                                 quantity = 1,
                                 ElementId = cam.FamilyInstance.Id.GetValue()
                             };
-                            ds.readers.Add(si);
+                            // Doors carried over from stored settings already hold the readers
+                            // of the last import; a reader is not added to the door twice.
+                            if (!(r.sideA?.readers?.Any(x => x.id == si.id) ?? false) && !(r.sideB?.readers?.Any(x => x.id == si.id) ?? false))
+                            {
+                                ds.readers.Add(si);
+                            }
 
                         }
                         
@@ -740,8 +744,12 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         public static bool IsAccessoryIncluded(long cameraPiaId, long accessoryPiaId)
         {
             Item item = SDCache.GetItemById(cameraPiaId);
-            // Relation types are compared ignoring case. The item returned by the cache is used
-            // without a null check.
+            if (item == null)
+            {
+                return false;
+            }
+
+            // Relation types are compared ignoring case.
             var maps = item.Relations.Where(a => a.Type.ToLower() == "element-accessories").ToList();
             List<long> includedPiaIds = new List<long>();
             foreach (var map in maps)
