@@ -101,22 +101,27 @@ public class SiteDesignerData
     /// <returns>The deserialized SiteDesignerData object, or null if the file does not exist.</returns>
     public static SiteDesignerData Load(string path)
     {
-        // The current culture is switched to en-US while loading and restored on both return
-        // paths. If ReadAllText or deserialization throws, the culture is not restored.
+        // The current culture is switched to en-US while loading and restored on every path,
+        // also when ReadAllText or deserialization throws.
         var Culture = System.Globalization.CultureInfo.CurrentCulture;
         System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US");
-        FileInfo fileInfo = new FileInfo(path);
-        if (!fileInfo.Exists)
+        try
+        {
+            FileInfo fileInfo = new FileInfo(path);
+            if (!fileInfo.Exists)
+            {
+                return null;
+            }
+            string json = System.IO.File.ReadAllText(path);
+            // Deserializes with JsonConfig.SerializerSettings, not with the serializer settings used
+            // by ToJson.
+            var siteDesignerData = Newtonsoft.Json.JsonConvert.DeserializeObject<SiteDesignerData>(json, JsonConfig.SerializerSettings);
+            return siteDesignerData;
+        }
+        finally
         {
             System.Globalization.CultureInfo.CurrentCulture = Culture;
-            return null;
         }
-        string json = System.IO.File.ReadAllText(path);
-        // Deserializes with JsonConfig.SerializerSettings, not with the serializer settings used
-        // by ToJson.
-        var siteDesignerData = Newtonsoft.Json.JsonConvert.DeserializeObject<SiteDesignerData>(json, JsonConfig.SerializerSettings);
-        System.Globalization.CultureInfo.CurrentCulture = Culture;
-        return siteDesignerData;
     }
 
     /// <summary>
