@@ -101,7 +101,7 @@ internal static class CameraSiteAligner
     /// <summary>
     /// Returns the target tilt in radians. The sign convention depends on whether the family
     /// instance is mirrored and whether the view's Up vector points down. For a sensor tilt of 30,
-    /// the result is either -30° or -150° in radians.
+    /// the result is either -30° or 210° in radians, the inverse of the export.
     /// </summary>
     private static double GetTargetTilt(FieldOfView fov, Imagesensor imageSensor)
     {
@@ -114,14 +114,14 @@ internal static class CameraSiteAligner
             }
             else
             {
-                targetTilt = ((imageSensor.tiltAngle - 180) / 180) * Math.PI;
+                targetTilt = ((imageSensor.tiltAngle + 180) / 180) * Math.PI;
             }
         }
         else
         {
             if (fov.Up.Z < 0)
             {
-                targetTilt = (imageSensor.tiltAngle - 180) / 180 * Math.PI;
+                targetTilt = (imageSensor.tiltAngle + 180) / 180 * Math.PI;
             }
             else
             {
