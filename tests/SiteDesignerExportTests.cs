@@ -5,6 +5,8 @@ using Autodesk.Revit.UI;
 using Newtonsoft.Json.Linq;
 using PelteDex.PridaDor.Functions;
 using PelteDex.PridaDor.Functions.AllaZa.Classes;
+using PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
+using PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings;
 using Xunit;
 
 namespace PelteDex.Tests
@@ -57,6 +59,28 @@ namespace PelteDex.Tests
             Assert.Equal(devices, ((JArray)json["children"]).Count);
             Assert.Equal(devices, ((JArray)json["project"]["children"]).Count);
             Assert.Equal(doc.Title, (string)json["project"]["name"]);
+        }
+
+        // The SD export of a placed camera: its image sensor's vertical field of view is the one the
+        // horizontal field of view and the image's aspect ratio give.
+        [Fact]
+        public void AnExportedImageSensorsVerticalFovFollowsItsHorizontalFovAndAspectRatio()
+        {
+            // The entrance camera's view (element 43): 60 degrees wide (half-angle 0.5236 rad), on a 1920 x 1080 image.
+            string model = TestHost.CopyModel();
+            JObject json = JObject.Parse(File.ReadAllText(model));
+            var view = (JObject)json["elements"].First(e => (int)e["id"] == 43)["parameters"];
+            view["Horizontal Resolution"] = 1920;
+            view["Axis Vertical Resolution"] = 1080;
+            File.WriteAllText(model, json.ToString());
+            Document doc = new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(model);
+            var cam = new AxisCamera(doc.GetElement(new ElementId(20)));
+            var point = new Installationpoint();
+
+            ImageSensorManager.AddImageSensors(cam, point, new SiteDesignerSettings { Settings = new PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.Settings { items = new Items() } }, null);
+
+            // tan(30°) / (16 / 9) = 0.3248, and 2 * atan(0.3248) = 35.98 degrees.
+            Assert.Equal(35.98, point.imageSensors.Single().verticalFov, 2);
         }
     }
 }
