@@ -458,7 +458,7 @@ namespace PelteDex
                     ProductNew newLocalProduct = localProducts.Where(p => p.Key == prod.Key).FirstOrDefault();
 
                     //remove product with old key
-                    if (newLocalProduct != null)
+                    if (newLocalProduct != null && tmpProduct != null)
                         localProducts.Remove(newLocalProduct);
 
                     //add product with new key from Online
