@@ -24,6 +24,7 @@ internal sealed class ProductDisplayManager : IProductDisplayManager, IDisposabl
 
     // Display properties
     private Font _productLabelFont;
+    private readonly ConcurrentDictionary<Tuple<float, FontStyle>, Font> _itemTextFonts = new ConcurrentDictionary<Tuple<float, FontStyle>, Font>();
     private Color _updateIndicatorColor = Color.Yellow;
 
     // Search highlighting
@@ -86,12 +87,20 @@ internal sealed class ProductDisplayManager : IProductDisplayManager, IDisposabl
             
             // Replaces the text font after drawing, keeping the current size and style but using
             // the Tahoma fallback; it takes effect on later draws, not on the text already drawn.
-            e.AppearanceText.Font = FontHelper.CreateFont("Tahoma", e.AppearanceText.Font.Size, e.AppearanceText.Font.Style);
+            e.AppearanceText.Font = GetItemTextFont(e.AppearanceText.Font.Size, e.AppearanceText.Font.Style);
         }
         catch (Exception ex)
         {
             _logger.Error("Error rendering product item: " + product?.Name, ex);
         }
+    }
+
+    /// <summary>
+    /// One Tahoma font per size and style, created on first use and disposed with the manager.
+    /// </summary>
+    private Font GetItemTextFont(float size, FontStyle style)
+    {
+        return _itemTextFonts.GetOrAdd(Tuple.Create(size, style), key => FontHelper.CreateFont("Tahoma", key.Item1, key.Item2));
     }
 
     /// <summary>
@@ -441,10 +450,15 @@ internal sealed class ProductDisplayManager : IProductDisplayManager, IDisposabl
     {
         try
         {
-            // Only the font is owned and disposed; buttons, menu and badge image are released by
+            // Only the fonts are owned and disposed; buttons, menu and badge image are released by
             // reference without being disposed, since they belong to the caller or the resources.
             _productLabelFont?.Dispose();
             _productLabelFont = null;
+            foreach (Font itemFont in _itemTextFonts.Values)
+            {
+                itemFont.Dispose();
+            }
+            _itemTextFonts.Clear();
             _btnLoad = null;
             _btnReload = null;
             _btnUnload = null;
