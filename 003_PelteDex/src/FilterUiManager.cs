@@ -1095,13 +1095,15 @@ internal sealed class FilterUiManager : IFilterUIManager
         {
             _logger.Info("🎯 FilterUIManager.ResetFilterCriteria");
 
-            // ✅ Reset criteria to defaults
+            // ✅ Reset criteria to defaults, keeping the current display unit
+            bool useMetric = _currentCriteria.Temperature.IsMetricDisplay;
             _currentCriteria.Reset();
+            _currentCriteria.Temperature.IsMetricDisplay = useMetric;
 
             if (products != null)
             {
-                // Uses the unit flag as it stands after Reset, so the new range is in whatever
-                // unit Reset leaves.
+                // Uses the unit flag kept across Reset, so the new range is in the unit shown
+                // before.
                 UpdateTemperatureRangeForProducts(products);
             }
 
@@ -1175,9 +1177,10 @@ internal sealed class FilterUiManager : IFilterUIManager
             // ✅ APPLY TEMPERATURE FILTER
             if (_currentCriteria.Temperature.IsMinEnabled || _currentCriteria.Temperature.IsMaxEnabled)
             {
+                // A bound whose checkbox is cleared is widened to the full range of the track bar.
                 _filterService.ApplyTemperatureFilter(winExplorerView, 
-                    _currentCriteria.Temperature.MinTemperature,
-                    _currentCriteria.Temperature.MaxTemperature,
+                    _currentCriteria.Temperature.IsMinEnabled ? _currentCriteria.Temperature.MinTemperature : _temperatureRange?.Properties.Minimum ?? _currentCriteria.Temperature.MinTemperature,
+                    _currentCriteria.Temperature.IsMaxEnabled ? _currentCriteria.Temperature.MaxTemperature : _temperatureRange?.Properties.Maximum ?? _currentCriteria.Temperature.MaxTemperature,
                     _currentCriteria.Temperature.IsMetricDisplay);
             }
 
