@@ -328,7 +328,7 @@ namespace PelteDex
                     matchProduct = Products.Where(x => x.Series == item.Series).FirstOrDefault();
                     localProduct = localProducts.Where(x => x.Series == item.Series).FirstOrDefault();
 
-                    bool modified = localProduct != null;
+                    bool modified = localProduct != null && matchProduct != null;
                     if (modified)
                     {
                         localProducts.Remove(localProduct);
