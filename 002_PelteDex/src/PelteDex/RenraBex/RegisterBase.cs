@@ -98,7 +98,7 @@ namespace PelteDex.RenraBex
                     continue;
                 }
 
-                if (info_.PropertyType.Namespace != "System" && !info_.PropertyType.IsEnum)
+                if (info_.PropertyType.Namespace != "System" && !info_.PropertyType.IsEnum && info_.PropertyType != type)
                 {
                     Type saveType = info_.PropertyType;
                     LoadSettingsFromRegistry(saveType, string.Format("{0}\\{1}", path, info_.Name));
