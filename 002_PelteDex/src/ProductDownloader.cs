@@ -666,7 +666,15 @@ internal static class ProductDownloader
             bool isDownload = await AzureBlobRestAPI.HelperFunctions.DownloadBlobAsync(blobUrl, targetFileInfo.Name, temporaryFileInfo, targetFileInfo);
 
             // Just in curse the resource file is the same version as the new file. no problem
-            if (!isDownload) return false;
+            if (!isDownload)
+            {
+                try
+                {
+                    File.Delete(tempPath);
+                }
+                catch { }
+                return false;
+            }
         }
         catch (Exception e)
         {
