@@ -414,6 +414,7 @@ internal static partial class ProductCatalog
                     string containerType = GetLogicalVehicleFolder(Folder);
                     IntegrityTracker.ValidateAgainstAzureHash(Path.GetFileName(AzureFileName), hashPrev, containerType, out string error);
                 }
+                try { File.Delete(tempFile); } catch { } // cleanup temp
                 return fileInfo_prev;
             }
             else
