@@ -247,11 +247,11 @@ internal static partial class ProductCatalog
 
             //Fallback if no productcategory is set
             if (product.Category == null || (product?.Properties?.OfficialCategories?.Count ?? 0) > (product?.Properties?.ProductCategories?.Count ?? 0))
-                product.Category = product?.Properties?.OfficialCategories.FirstOrDefault(); ;
+                product.Category = product?.Properties?.OfficialCategories?.FirstOrDefault(); ;
 
             //OfficialCategories contains "Track_A" when ProductCategories contains "Rail Tracks" -> in that case ProductCategory should be "Rail Tracks" since this defines the filter (categories.xml), while OfficialCategories defines the 3D-object.
             if ((product?.Properties?.ProductCategories?.Count ?? 0) > (product?.Properties?.OfficialCategories?.Count ?? 0) || product.Category != product?.Properties?.OfficialCategories?.FirstOrDefault())
-                product.Category = product?.Properties?.ProductCategories.FirstOrDefault();
+                product.Category = product?.Properties?.ProductCategories?.FirstOrDefault();
 
             if (product?.Properties?.OfficialCategories?.Count == 1 && product?.Properties?.OfficialCategories?.FirstOrDefault() != product.Category)
                 product.Category = product?.Properties?.OfficialCategories?.FirstOrDefault(); ;
