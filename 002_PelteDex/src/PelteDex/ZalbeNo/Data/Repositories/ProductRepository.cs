@@ -196,11 +196,8 @@ namespace PelteDex.ZalbeNo.Data.Repositories
 
             if (symbolsSelectionItem == null)
             {
-                // These four fallbacks compare the product's FamilyName, not the item, against the
-                // formatted name. The predicate therefore matches either every item or none, and a
-                // match returns the first entry in _symbolList.
                 symbolsSelectionItem = _symbolList
-                        .Where(item => product.FamilyName ==
+                        .Where(item => item.Name ==
                                        string.Format("{0}-{1}-{2}.rfa", camera.GetFamilyName(), camera.GetSuffix(), "TypeA"))
                         .FirstOrDefault();
             }
@@ -208,7 +205,7 @@ namespace PelteDex.ZalbeNo.Data.Repositories
             if (symbolsSelectionItem == null)
             {
                 symbolsSelectionItem = _symbolList
-                        .Where(item => product.FamilyName ==
+                        .Where(item => item.Name ==
                                        string.Format("{0}-{1}-{2}.rfa", camera.GetFamilyName(), camera.GetSuffix(), "TypeB"))
                         .FirstOrDefault();
             }
@@ -216,7 +213,7 @@ namespace PelteDex.ZalbeNo.Data.Repositories
             if (symbolsSelectionItem == null)
             {
                 symbolsSelectionItem = _symbolList
-                        .Where(item => product.FamilyName ==
+                        .Where(item => item.Name ==
                                        string.Format("{0}-{1}-{2}.rfa", camera.GetFamilyName(), string.Empty, "TypeB"))
                         .FirstOrDefault();
             }
@@ -224,7 +221,7 @@ namespace PelteDex.ZalbeNo.Data.Repositories
             if (symbolsSelectionItem == null)
             {
                 symbolsSelectionItem = _symbolList
-                        .Where(item => product.FamilyName ==
+                        .Where(item => item.Name ==
                                        string.Format("{0}-{1}-{2}.rfa", camera.GetFamilyName(), string.Empty, "TypeA"))
                         .FirstOrDefault();
             }
