@@ -60,8 +60,33 @@ namespace PelteDex.Tests
                     Handle(form, "Button3_Click");
 
                     long id = ((PelteDex.Classes.RCategory)tree.Nodes[1].GetValue(0)).Id;
-                    // The stored list ends in ';', which the reader turns into a -1 entry.
                     Assert.Equal(new[] { id }, PelteDex.PluginSettings.Settings.GetCollisionCategoriesList().Where(i => i != -1));
+                }
+            }
+            finally
+            {
+                PelteDex.PluginSettings.Settings.CollisionCategories = categories;
+                PelteDex.PluginSettings.Settings.CollisionCategoriesSubZones = subZones;
+                PelteDex.PluginSettings.Settings.Save();
+            }
+        }
+        [Fact]
+        public void CategorySelectorSaveWithNoObstacleCategoryCheckedReadsBackNoCategory()
+        {
+            string categories = PelteDex.PluginSettings.Settings.CollisionCategories, subZones = PelteDex.PluginSettings.Settings.CollisionCategoriesSubZones;
+            try
+            {
+                Autodesk.Revit.DB.Document doc = new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(TestHost.CopyModel());
+                using (var form = new xtraFormCategorySelector(doc))
+                {
+                    Handle(form, "XtraFormCategorySelector_Load");
+                    var tree = (DevExpress.XtraTreeList.TreeList)typeof(xtraFormCategorySelector).GetField("tlModelObstacles", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                    tree.UncheckAll();
+                    Handle(form, "Button3_Click");
+
+                    // The field-of-view drawing takes its default obstacle categories when the list is empty.
+                    Assert.Empty(PelteDex.PluginSettings.Settings.GetCollisionCategoriesList());
+                    Assert.Empty(PelteDex.RenraBex.Settings.GetCollisionCategoriesList2());
                 }
             }
             finally
