@@ -414,9 +414,8 @@ namespace CalviRix.Forms
                                 uiView.ZoomToFit();
                                 transaction.Start();
                                 doc.Regenerate();
-                                transaction.Commit();
-
                                 Utils.UpdatePreviewView(doc);
+                                transaction.Commit();
 
                                 doc.SaveAs(uiDoc.Document.PathName, soa);
                                 break;
@@ -983,9 +982,8 @@ namespace CalviRix.Forms
                                 uiView.ZoomToFit();
                                 transaction.Start();
                                 doc.Regenerate();
-                                transaction.Commit();
-
                                 Utils.UpdatePreviewView(doc);
+                                transaction.Commit();
 
                                 doc.SaveAs(uiDoc.Document.PathName, soa);
                                 break;
