@@ -1074,9 +1074,13 @@ namespace PelteDex.PluginSettings.Views
                         UpdateAdoptionStatus(); // Refresh adoption status bar when design standard changes
                         UpdateDesignStandardValidation();
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
-                        // Silently fail - don't break UI if save fails
+                        XtraMessageBox.Show(
+                            "The design standard could not be saved: " + ex.Message,
+                            Language.Tr(Reg.S.ErrText),
+                            MessageBoxButtons.OK,
+                            MessageBoxIcon.Warning);
                     }
                 }
                 else
