@@ -113,5 +113,27 @@ namespace PelteDex.Tests
             Assert.Equal(new[] { "Save Configuration to File...", "Open Configuration File..." },
                 printed.ToString().Split('\n').Where(l => l.Contains("Configuration")).Select(l => l.Substring(9, l.IndexOf(" -> ") - 9)));
         }
+
+        /// <summary>The family update links a nested instance's parameter to the family parameter when the identity parameter
+        /// the row names is blank on the instance and the row's identity value is blank as well.</summary>
+        [Fact]
+        public void FamilyUpdateLinksANestedInstanceWhoseIdentityParameterIsBlank()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "PelteDexTests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string path = Path.Combine(dir, "Dome.rfa");
+            File.WriteAllText(path, @"{ 'isFamilyDocument': true, 'family': { 'name': 'Dome', 'category': 'OST_SecurityDevices' },
+  'familyParameters': [ { 'name': 'Camera FOV', 'type': 'Double' } ], 'familyTypes': [ { 'name': 'Default' } ],
+  'elements': [ { 'id': 10, 'class': 'FamilyInstance', 'category': 'OST_GenericModel', 'family': '3D - Viewing Cone', 'symbol': 'Cone',
+    'location': [ 0.0, 0.0, 0.0 ], 'parameters': { 'FOV': 1.5, 'Mark': null } } ] }".Replace('\'', '"'));
+            Document doc = new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(path);
+            var row = new AssociateParameter { NestedFamily = "3D - Viewing Cone", NestedFamilyParameter = "FOV", Parameter = "Camera FOV", IdentityParameter = "Mark", IdentityParameterValue = "" };
+
+            using (var form = new frmFamilyUpdate(new ExternalCommandData(TestHost.Host.UIApplication)))
+                form.GetType().GetMethod("ProcessAssociateParameter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { doc, row });
+
+            FamilyInstance cone = new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().Single();
+            Assert.Equal("Camera FOV", doc.FamilyManager.GetAssociatedFamilyParameter(cone.LookupParameter("FOV"))?.Definition.Name);
+        }
     }
 }
