@@ -201,9 +201,8 @@ internal sealed class ProductFileService : IProductUpdateTool, IDisposable
                     .FirstOrDefault();
 
                 // The old local entry is removed first so localProducts keeps one entry per Name
-                // and ProductSystem. If countItems has no match, the entry is removed and not
-                // replaced.
-                if (existingLocalProduct != null)
+                // and ProductSystem. If countItems has no match, the entry is kept.
+                if (existingLocalProduct != null && refreshedProduct != null)
                 {
                     ZalbeNo.localProducts.Remove(existingLocalProduct);
                 }
