@@ -569,13 +569,12 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
                     var newProduct = existingProducts.Where(p => product.Files.Filename == p.Files.Filename).FirstOrDefault();
                     var toRemove = localProducts.Where(p => p.Files.Filename == product.Files.Filename).FirstOrDefault();
 
-                    if (toRemove != null)
+                    // If no existing product has this Filename, the old local entry is kept.
+                    if (toRemove != null && newProduct != null)
                     {
                         localProducts.Remove(toRemove);
                     }
 
-                    // If no existing product has this Filename, the old local entry is removed and
-                    // nothing replaces it.
                     if (newProduct != null)
                     {
                         // UpdateAvailable is cleared on the shared existing product before
