@@ -332,7 +332,7 @@ namespace PelteDex.ZalbeNo
                         // early because of cancellation.
                         ProductNew productToUpdate = localProducts1.FirstOrDefault(p => p.DocID == revitAPIProduct.DocID && p.ProductSystem == revitAPIProduct.ProductSystem);
                         ProductNew task = localProducts.FirstOrDefault(p => p.DocID == revitAPIProduct.DocID && p.ProductSystem == revitAPIProduct.ProductSystem);
-                        if (null != task)
+                        if (null != task && null != productToUpdate)
                         {
                             localProducts.Remove(task);
                         }
