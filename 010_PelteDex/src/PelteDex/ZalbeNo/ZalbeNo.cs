@@ -317,7 +317,7 @@ namespace PelteDex.ZalbeNo
                     ProductNew serverProduct = onlineProductsList.Where(s => s.Files.Filename == info.p.Files.Filename).FirstOrDefault();
                     ProductNew existingProduct = ZalbeNo.localProducts.Where(s => s.Files.Filename == info.p.Files.Filename).FirstOrDefault();
 
-                    if (existingProduct != null)
+                    if (existingProduct != null && serverProduct != null)
                     {
                         ZalbeNo.localProducts.Remove(existingProduct);
                     }
