@@ -359,11 +359,11 @@ namespace PelteDex.ZalbeNo
                     // After each attempt the cached local record is replaced by a clone of the
                     // matching entry from localProdsToUpdate, with UpdateAvailable cleared. This
                     // happens even when the download added errors. If no matching entry exists,
-                    // the old record is removed and nothing replaces it.
+                    // the old record is kept.
                     var localProdToUpdate = localProdsToUpdate.Where(si => si.Id == product.Id).FirstOrDefault();
                     var localProd = localProducts.Where(si => si.Id == product.Id).FirstOrDefault();
 
-                    if (localProd != null)
+                    if (localProd != null && localProdToUpdate != null)
                     {
                         localProducts.Remove(localProd);
                     }
