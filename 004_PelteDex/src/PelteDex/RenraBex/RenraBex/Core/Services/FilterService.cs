@@ -82,10 +82,10 @@ namespace PelteDex.RenraBex.RenraBex.Core.Services
 
                 // 4. Add discontinued filter
                 var showDiscontinued = GetCheckEditValue(form, "ckbShowDiscontinued");
-                if (showDiscontinued)
+                if (!showDiscontinued)
                 {
                     // This criterion goes on the State column and is added only when the box is
-                    // checked.
+                    // not checked.
                     filterCriteria.Add(new ColumnFilterInfo($"State = True"));
                 }
 
