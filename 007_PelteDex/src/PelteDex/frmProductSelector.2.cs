@@ -527,7 +527,7 @@ public partial class frmProductSelector : RibbonForm
 				ProductNew productNew2 = ((IEnumerable<ProductNew>)localProducts).Where((ProductNew p) => p.File == customProduct.File && p.FileType == customProduct.FileType).FirstOrDefault();
 				// The local entry is replaced, not merged. It becomes a clone of the online entry
 				// with Selected cleared, and the online entry's UpdateAvailable is reset.
-				if (productNew2 != null)
+				if (productNew2 != null && productNew != null)
 				{
 					localProducts.Remove(productNew2);
 				}
