@@ -407,7 +407,7 @@ namespace PelteDex
 
                     var local_res = localProducts.Where(y => y.Guid == product.Guid && y.Version == product.Version).FirstOrDefault();
 
-                    if (local_res != null)
+                    if (local_res != null && res != null)
                     {
                         localProducts.Remove(local_res);
                     }
