@@ -77,13 +77,12 @@ public partial class frmProductSelector : RibbonForm
                     var localProduct = localMatches.FirstOrDefault();
                     // The old local entry is removed before the new one is added, so the local
                     // list never holds the same ID twice from this loop.
-                    if (localProduct != null)
+                    if (localProduct != null && onlineProduct != null)
                     {
                         localProducts.Remove(localProduct);
                     }
 
-                    // If the product is not in the online list, its local entry stays removed and
-                    // nothing takes its place.
+                    // If the product is not in the online list, its local entry stays as it is.
                     if (onlineProduct != null)
                     {
                         onlineProduct.UpdateAvailable = false;
