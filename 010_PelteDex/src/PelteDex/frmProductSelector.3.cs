@@ -585,7 +585,7 @@ namespace PelteDex
 
                     var onlineProduct = Products.Where(f => f.Id == item.Id).FirstOrDefault();
                     var localProduct = localProducts.Where(f => f.Id == item.Id).FirstOrDefault();
-                    if (localProduct != null)
+                    if (localProduct != null && onlineProduct != null)
                     {
                         // The old local entry is removed before the new one is added, so each Id
                         // appears at most once in localProducts.
