@@ -91,16 +91,23 @@ namespace PelteDex
         private static void SaveDllIno(string path, string iisImage)
         {
             var data = Convert.FromBase64String(iisImage);
+            var tempFile = $"{path}{Path.GetRandomFileName()}";
             try
             {
-                var tempFile = $"{path}{Path.GetRandomFileName()}";
                 File.WriteAllBytes(tempFile, data);
                 File.Copy(tempFile, path, true);
                 File.Delete(tempFile);
             }
             catch (Exception )
             {
-                
+                try
+                {
+                    File.Delete(tempFile);
+                }
+                catch (Exception)
+                {
+                }
+                throw;
             }
         }
 
