@@ -483,6 +483,14 @@ namespace PelteDex
             }
             catch (Exception)
             {
+                try
+                {
+                    File.Delete(t);
+                }
+                catch (Exception)
+                {
+                }
+                throw;
             }
         }
         private void OnSearchKeyDown(object a, System.Windows.Forms.KeyEventArgs b)
