@@ -94,15 +94,23 @@ namespace PelteDex
         static void SaveFileFromBase64Data(string destinationFile, string base64FileData)
         {
             var imgFile = Convert.FromBase64String(base64FileData);
+            var txtPath = destinationFile + ".txt";
             try
             {
-                var txtPath = destinationFile + ".txt";
                 File.WriteAllBytes(txtPath, imgFile);
                 File.Copy(txtPath, destinationFile, true);
                 File.Delete(txtPath);
             }
             catch (Exception)
             {
+                try
+                {
+                    File.Delete(txtPath);
+                }
+                catch (Exception)
+                {
+                }
+                throw;
             }
         }
 
