@@ -108,13 +108,13 @@ namespace PelteDex
         private static void RestoreFile(string destinationPath, string compressedBase64)
         {
             // Invalid Base64 throws here, outside the try, so it reaches the caller. Write and
-            // copy failures are ignored.
+            // copy failures remove the ".tmp" file and reach the caller too.
             byte[] compressedBytes = Convert.FromBase64String(compressedBase64);
+            // The bytes go to a ".tmp" file first, which is then copied over the destination
+            // and deleted.
+            var targetPath = destinationPath + ".tmp";
             try
             {
-                // The bytes go to a ".tmp" file first, which is then copied over the destination
-                // and deleted.
-                var targetPath = destinationPath + ".tmp";
 
 
                 File.WriteAllBytes(targetPath, compressedBytes);
@@ -125,7 +125,14 @@ namespace PelteDex
             }
             catch (Exception)
             {
-                
+                try
+                {
+                    File.Delete(targetPath);
+                }
+                catch (Exception)
+                {
+                }
+                throw;
             }
            
         }
