@@ -127,7 +127,7 @@ public class TreeListViewsHelper
         try
         {
             // BeginUpdate and EndUpdate bracket the rebuild so the tree repaints once; on an
-            // exception the method returns false before EndUpdate runs.
+            // exception the catch ends the update and the method returns false.
             TreeList.BeginUpdate();
             // Columns are cleared every time, so parameter columns are always recreated by
             // CreateParameterColumns below.
@@ -182,6 +182,7 @@ public class TreeListViewsHelper
         }
         catch
         {
+            TreeList.EndUpdate();
             return false;
         }
 
@@ -254,8 +255,8 @@ public class TreeListViewsHelper
     public System.Windows.Forms.CheckState GetCheckState()
     {
         // All checked means the number of checked nodes, grouping rows included, equals the
-        // visible node count; an empty tree has 0 equal to 0 and reports Checked.
-        if (TreeList.GetAllCheckedNodes().Count == TreeList.VisibleNodesCount)
+        // total node count; an empty tree has 0 equal to 0 and reports Checked.
+        if (TreeList.GetAllCheckedNodes().Count == TreeList.AllNodesCount)
         {
             return System.Windows.Forms.CheckState.Checked;
         }
