@@ -137,8 +137,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
 
         /// <summary>
         /// Rebuilds the columns and, when refreshSource is true, also the nodes and the data
-        /// source. Returns false on any exception. In that case EndUpdate is skipped, so a
-        /// BeginUpdate stays open.
+        /// source. Returns false on any exception, after the catch ends the update.
         /// </summary>
         public bool RefershView(bool refreshSource = true)
         {
@@ -192,6 +191,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
             }
             catch
             {
+                TreeList.EndUpdate();
                 return false;
             }
             return true;
@@ -623,13 +623,12 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
             this.TreeList.NodesIterator.DoLocalOperation(o, this.TreeList.Nodes);
         }
         /// <summary>
-        /// Compares the count of all checked nodes with the count of visible nodes. Checked nodes
-        /// inside collapsed branches are counted but are not visible, so the result can come out
-        /// Indeterminate or miss Checked when branches are collapsed.
+        /// Compares the count of all checked nodes with the count of all nodes, so collapsed
+        /// branches do not change the result.
         /// </summary>
         public System.Windows.Forms.CheckState GetCheckState()
         {
-            if (TreeList.GetAllCheckedNodes().Count == TreeList.VisibleNodesCount)
+            if (TreeList.GetAllCheckedNodes().Count == TreeList.AllNodesCount)
             {
                 return System.Windows.Forms.CheckState.Checked;
             }
