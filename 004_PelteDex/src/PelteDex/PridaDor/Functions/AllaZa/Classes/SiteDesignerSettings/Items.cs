@@ -182,9 +182,10 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 
                 // Look for Readers
                 var readers = this.physicalAccessControllers
-                    .SelectMany(a => a?.doors?
-                        .Where(d => d.sideA != null)
-                        .SelectMany(d => d?.sideA?.readers))
+                    .Where(a => a?.doors != null)
+                    .SelectMany(a => a.doors
+                        .Where(d => d.sideA?.readers != null)
+                        .SelectMany(d => d.sideA.readers))
                     .ToList();
 
                 // Counts only the linkedIds generated in this call. Items that already had one are
@@ -252,9 +253,10 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 
                     // Look for inputs
                     var inputs = this.physicalAccessControllers
-                        .SelectMany(a => a?.doors?
-                        .Where(d => d.sideB != null)
-                        .SelectMany(d => d?.sideB?.readers))
+                        .Where(a => a?.doors != null)
+                        .SelectMany(a => a.doors
+                        .Where(d => d.sideB?.readers != null)
+                        .SelectMany(d => d.sideB.readers))
                         .ToList();
 
                     {
@@ -311,8 +313,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                         }
                     }
 
-                    // Unlike the map above, this skips no null sensorUnits collection.
+                    // Like the map above, this skips a null sensorUnits collection.
                     var sensorUnits = this.mainUnits
+                        .Where(a => a?.sensorUnits != null)
                         .SelectMany(a => a.sensorUnits)
                         .ToList();
 
@@ -434,12 +437,12 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         }
 
         /// <summary>
-        /// Clears the reader lists on both sides of every door of one controller. A side that is
-        /// null is skipped by the null-conditional count, which yields no iterations.
+        /// Clears the reader lists on both sides of every door of one controller. A null doors
+        /// list or side is skipped by the null-conditional count, which yields no iterations.
         /// </summary>
         private static void UpdateReaders(Physicalaccesscontroller a)
         {
-            for (int d = 0; d < a.doors.Count; d++)
+            for (int d = 0; d < a.doors?.Count; d++)
             {
                 Door door = a.doors[d];
                 for (int i = 0; i < door.sideA?.readers.Count; i++)
@@ -456,7 +459,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         /// </summary>
         private static bool UpdateReadersForObj(Physicalaccesscontroller a, SettingsItem b)
         {
-            for (int d = 0; d < a.doors.Count; d++)
+            for (int d = 0; d < a.doors?.Count; d++)
             {
                 Door door = a.doors[d];
                 for (int i = 0; i < door.sideA?.readers.Count; i++)
@@ -484,15 +487,15 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         public SettingsItem GetParent(SettingsItem child)
         {
             var parent = this.physicalAccessControllers
-                .Where(a => a.doors.Where(a => a.sideA != null).Any(a => a.sideA.readers.Any(a => a.id == child.id)))
+                .Where(a => a.doors != null && a.doors.Where(a => a.sideA != null).Any(a => a.sideA.readers.Any(a => a.id == child.id)))
                 .FirstOrDefault() as SettingsItem;
 
             if (parent != null) return parent;
             
-            parent = this.physicalAccessControllers.Where(a => a.doors.Where(a => a.sideB != null).Any(a => a.sideB.readers.Any(a => a.id == child.id))).FirstOrDefault();
+            parent = this.physicalAccessControllers.Where(a => a.doors != null && a.doors.Where(a => a.sideB != null).Any(a => a.sideB.readers.Any(a => a.id == child.id))).FirstOrDefault();
             if (parent != null) return parent;
 
-            parent = this.mainUnits.Where(a => a.sensorUnits.Any(a => a.id == child.id)).FirstOrDefault();
+            parent = this.mainUnits.Where(a => a.sensorUnits != null && a.sensorUnits.Any(a => a.id == child.id)).FirstOrDefault();
             if (parent != null) return parent;
 
             return null;
