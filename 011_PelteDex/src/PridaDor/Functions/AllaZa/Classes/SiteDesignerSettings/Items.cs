@@ -135,10 +135,10 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                 _allItems.AddRange(systemControllers);
                 _allItems.AddRange(cameraExtensions);
                 //readers are saved under doors
-                _allItems.AddRange(physicalAccessControllers.SelectMany(a => a?.doors?.Where(d => d.sideA != null)?.SelectMany(d => d?.sideA?.readers)));
-                _allItems.AddRange(physicalAccessControllers.SelectMany(a => a?.doors?.Where(d => d.sideB != null)?.SelectMany(d => d?.sideB?.readers)));
+                _allItems.AddRange(physicalAccessControllers.Where(a => a?.doors != null).SelectMany(a => a.doors.Where(d => d.sideA?.readers != null).SelectMany(d => d.sideA.readers)));
+                _allItems.AddRange(physicalAccessControllers.Where(a => a?.doors != null).SelectMany(a => a.doors.Where(d => d.sideB?.readers != null).SelectMany(d => d.sideB.readers)));
                 // Sensor units are listed but never handled by Add or Remove.
-                _allItems.AddRange(mainUnits.SelectMany(a => a.sensorUnits));
+                _allItems.AddRange(mainUnits.Where(a => a?.sensorUnits != null).SelectMany(a => a.sensorUnits));
                 return _allItems;
             }
         }
@@ -201,7 +201,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         /// <param name="a"></param>
         private static void RemoveReaders(Physicalaccesscontroller a)
         {
-            for (int i = 0; i < a.doors.Count; i++)
+            for (int i = 0; i < a.doors?.Count; i++)
             {
                 var door = a.doors[i];
 
@@ -219,7 +219,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         /// <returns></returns>
         private static bool RemoveReader(Physicalaccesscontroller a, SettingsItem b)
         {
-            for (int i = 0; i < a.doors.Count; i++)
+            for (int i = 0; i < a.doors?.Count; i++)
             {
                 var door = a.doors[i];
 
@@ -254,21 +254,21 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         /// <returns></returns>
         public SettingsItem GetParent(SettingsItem child)
         {
-            SettingsItem parent = physicalAccessControllers.Where(a => a.doors.Where(d => d.sideA != null).SelectMany(d => d.sideA.readers).Any(r => r.id == child.id))?.FirstOrDefault();
+            SettingsItem parent = physicalAccessControllers.Where(a => a.doors != null && a.doors.Where(d => d.sideA != null).SelectMany(d => d.sideA.readers).Any(r => r.id == child.id))?.FirstOrDefault();
 
             if (parent != null)
             {
                 return parent;
             }
 
-            parent = physicalAccessControllers.Where(a => a.doors.Where(d => d.sideB != null).SelectMany(d => d.sideB.readers).Any(r => r.id == child.id))?.FirstOrDefault();
+            parent = physicalAccessControllers.Where(a => a.doors != null && a.doors.Where(d => d.sideB != null).SelectMany(d => d.sideB.readers).Any(r => r.id == child.id))?.FirstOrDefault();
 
             if (parent != null)
             {
                 return parent;
             }
 
-            parent = mainUnits.Where(a => a.sensorUnits.Any(s => s.id == child.id))?.FirstOrDefault();
+            parent = mainUnits.Where(a => a.sensorUnits != null && a.sensorUnits.Any(s => s.id == child.id))?.FirstOrDefault();
 
             if (parent != null)
             {
