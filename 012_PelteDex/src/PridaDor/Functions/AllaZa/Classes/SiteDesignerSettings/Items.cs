@@ -173,12 +173,12 @@ public class Items
 
 			// Readers come after all top-level devices. Doors with a null side are skipped, and
 			// side A readers of every controller come before any side B readers.
-			allItems.AddRange(physicalAccessControllers.SelectMany(a => a?.doors?.Where(a => a.sideA != null)?.SelectMany(a => a.sideA?.readers)));
-			allItems.AddRange(physicalAccessControllers.SelectMany(a => a?.doors?.Where(a => a.sideB != null)?.SelectMany(a => a.sideB?.readers)));
+			allItems.AddRange(physicalAccessControllers.Where(a => a?.doors != null).SelectMany(a => a.doors.Where(a => a.sideA?.readers != null).SelectMany(a => a.sideA.readers)));
+			allItems.AddRange(physicalAccessControllers.Where(a => a?.doors != null).SelectMany(a => a.doors.Where(a => a.sideB?.readers != null).SelectMany(a => a.sideB.readers)));
 
 			// Sensor units are listed only through their main unit; no list of their own exists
 			// here.
-			allItems.AddRange(mainUnits.SelectMany(a => a.sensorUnits));
+			allItems.AddRange(mainUnits.Where(a => a?.sensorUnits != null).SelectMany(a => a.sensorUnits));
 
 			return allItems;
 		}
@@ -232,7 +232,7 @@ public class Items
 	/// </summary>
 	private static void CleanupControllerReferences(Physicalaccesscontroller a)
 	{
-		for (int i = 0; i < a.doors.Count; i++)
+		for (int i = 0; i < a.doors?.Count; i++)
 		{
 			Door door = a.doors[i];
 			// Runs from the last index down, so each removal shifts only entries already visited.
@@ -255,7 +255,7 @@ public class Items
 	/// </summary>
 	private static bool recursiveRemove(Physicalaccesscontroller a, SettingsItem b)
 	{
-		for (int i = 0; i < a.doors.Count; i++)
+		for (int i = 0; i < a.doors?.Count; i++)
 		{
 			Door door = a.doors[i];
 			// With a null side, the comparison against a null count is false, so the loop does not
@@ -292,7 +292,7 @@ public class Items
 
 		// Side A readers of all controllers are checked before any side B reader. A reader id
 		// found on two controllers resolves to the first one in list order.
-		var firstPAC = physicalAccessControllers.Where(a => a.doors.Where(a => a.sideA != null).Any(a => a.sideA.readers.Any(a => a.id == child.id))).FirstOrDefault();
+		var firstPAC = physicalAccessControllers.Where(a => a.doors != null && a.doors.Where(a => a.sideA != null).Any(a => a.sideA.readers.Any(a => a.id == child.id))).FirstOrDefault();
 
 		if (firstPAC != null)
 		{
@@ -300,7 +300,7 @@ public class Items
 		}
 		else
 		{
-			var secondPAC = physicalAccessControllers.Where(a => a.doors.Where(a => a.sideB != null).Any(a => a.sideB.readers.Any(a => a.id == child.id))).FirstOrDefault();
+			var secondPAC = physicalAccessControllers.Where(a => a.doors != null && a.doors.Where(a => a.sideB != null).Any(a => a.sideB.readers.Any(a => a.id == child.id))).FirstOrDefault();
 
 			if (secondPAC != null)
 			{
@@ -310,7 +310,7 @@ public class Items
 			{
 				// Main units are checked only when no controller holds a reader with that id. The
 				// result is null when nothing matches.
-				var mbu = mainUnits.Where(a => a.sensorUnits.Any(a => a.id == child.id)).FirstOrDefault();
+				var mbu = mainUnits.Where(a => a.sensorUnits != null && a.sensorUnits.Any(a => a.id == child.id)).FirstOrDefault();
 
 				if (mbu != null)
 				{
