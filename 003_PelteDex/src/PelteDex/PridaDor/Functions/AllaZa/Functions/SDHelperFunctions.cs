@@ -5,8 +5,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions;
 public static class SDHelperFunctions
 {
     /// <summary>
-    /// Without all four limits, falls back to a 16:9 aspect ratio, treating the input as radians
-    /// and returning radians; with limits, maps linearly between the horizontal and vertical
+    /// Without all four limits, falls back to a 16:9 aspect ratio, converting the degree input to
+    /// radians and back; with limits, maps linearly between the horizontal and vertical
     /// ranges.
     /// </summary>
     public static double CalculateVerticalFov(double horizontalFov,
@@ -15,7 +15,7 @@ public static class SDHelperFunctions
     {
         if (maxHorizontalFov == null || minHorizontalFov == null ||
             maxVerticalFov == null || minVerticalFov == null)
-            return CalculateVerticalFovFromAspectRatio(horizontalFov, null);
+            return RadianToDegree(CalculateVerticalFovFromAspectRatio(DegreeToRadian(horizontalFov), null));
 
         return Interpolate(horizontalFov, maxHorizontalFov.Value, minHorizontalFov.Value,
             maxVerticalFov.Value, minVerticalFov.Value);
@@ -56,7 +56,7 @@ public static class SDHelperFunctions
             }
             else
             {
-                // Only this path converts degrees to radians around the aspect ratio formula.
+                // Converts degrees to radians around the aspect ratio formula.
                 double horizontalFovInRadian = DegreeToRadian(horizontalFov);
                 double val = CalculateVerticalFovFromAspectRatio(horizontalFovInRadian, aspectRatio);
                 return RadianToDegree(val);
