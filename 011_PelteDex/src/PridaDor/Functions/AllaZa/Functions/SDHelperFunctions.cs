@@ -17,12 +17,12 @@ public static class SDHelperFunctions
         double? maxVerticalFov = null, double? minVerticalFov = null)
     {
         // The interpolation path needs all four limits; if any one is null the result comes from
-        // the 16:9 aspect ratio formula instead, which expects radians rather than degrees.
+        // the 16:9 aspect ratio formula instead, with the degrees converted to radians and back.
         return maxHorizontalFov == null
                || minHorizontalFov == null
                || maxVerticalFov == null
                || minVerticalFov == null
-            ? CalculateHorizontalVerticalFov(horizontalFov)
+            ? RadiansToDegrees(CalculateHorizontalVerticalFov(DegreesToRadians(horizontalFov)))
             : InterpolateFov(horizontalFov, maxHorizontalFov.Value, minHorizontalFov.Value, maxVerticalFov.Value, minVerticalFov.Value);
     }
 
