@@ -521,9 +521,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
 
         public CheckState GetCheckState()
         {
-            // All checked nodes are compared with the visible count, so checked nodes inside
-            // collapsed folders can make the totals differ from what is seen.
-            if (TreeList.GetAllCheckedNodes().Count == TreeList.VisibleNodesCount)
+            // All checked nodes are compared with the total node count, so collapsed folders do
+            // not change the result.
+            if (TreeList.GetAllCheckedNodes().Count == TreeList.AllNodesCount)
             {
                 return CheckState.Checked;
             }
