@@ -324,7 +324,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         /// </summary>
         private static void RemoveDoorReader(Physicalaccesscontroller pac)
         {
-            for (int x = 0; x < pac.doors.Count; x++)
+            for (int x = 0; x < (pac.doors?.Count ?? 0); x++)
             {
                 Door door = pac.doors[x];
 
@@ -344,7 +344,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         /// </summary>
         private static bool RemoveDoorReader(Physicalaccesscontroller pac, SettingsItem item)
         {
-            for (int x = 0; x < pac.doors.Count; x++)
+            for (int x = 0; x < (pac.doors?.Count ?? 0); x++)
             {
                 Door door = pac.doors[x];
 
@@ -374,15 +374,15 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         {
             SettingsItem parent;
 
-            // Every controller here is expected to have a doors list, and every non-null side a
-            // readers list.
-            if (physicalAccessControllers.Where(a => a.doors.Where(b => b.sideA != null).Any(b => b.sideA.readers.Any(v => v.id == child.id))).FirstOrDefault() is SettingsItem reader1)
+            // A controller without a doors list and a main unit without a sensorUnits list are
+            // skipped; every non-null side is expected to have a readers list.
+            if (physicalAccessControllers.Where(a => a.doors != null && a.doors.Where(b => b.sideA != null).Any(b => b.sideA.readers.Any(v => v.id == child.id))).FirstOrDefault() is SettingsItem reader1)
                 parent = reader1;
 
-            else if (physicalAccessControllers.Where(a => a.doors.Where(b => b.sideB != null).Any(b => b.sideB.readers.Any(v => v.id == child.id))).FirstOrDefault() is SettingsItem reader2)
+            else if (physicalAccessControllers.Where(a => a.doors != null && a.doors.Where(b => b.sideB != null).Any(b => b.sideB.readers.Any(v => v.id == child.id))).FirstOrDefault() is SettingsItem reader2)
                 parent = reader2;
 
-            else if (mainUnits.Where(a => a.sensorUnits.Any(v => v.id == child.id)).FirstOrDefault() is SettingsItem mainUnit)
+            else if (mainUnits.Where(a => a.sensorUnits != null && a.sensorUnits.Any(v => v.id == child.id)).FirstOrDefault() is SettingsItem mainUnit)
                 parent = mainUnit;
 
             else
