@@ -324,17 +324,19 @@ namespace PelteDex.PridaDor.Functions
                 if (!reusingView || GetIfAutoUpdateViewName(cam))
                 {
                     int num = 0;
+                    if (!IsValidViewName(viewName))
+                        viewName = SanitizeViewName(viewName);
                     string uniqueName = viewName;
                     // Names are checked against the view list taken before this view was named.
                     // For example, if "Cam1" is taken, it first becomes "Cam1_4711" with the
                     // camera id. If that is also taken, the loop tries "Cam1_1", "Cam1_2" and so
                     // on, built from the bare name, not the id-suffixed one.
-                    if (Enumerable.FirstOrDefault(Enumerable.Where(views, (Element x) => x.Name == uniqueName)) != null)
+                    if (Enumerable.FirstOrDefault(Enumerable.Where(views, (Element x) => x.Name == uniqueName && x.Id != viewPerspective.Id)) != null)
                     {
                         uniqueName = viewName + "_" + cam.FamilyInstance.Id.IntegerValue.ToString();
                     }
                     string sanitized;
-                    while (Enumerable.FirstOrDefault(views, (Element x) => x.Name == uniqueName) != null)
+                    while (Enumerable.FirstOrDefault(views, (Element x) => x.Name == uniqueName && x.Id != viewPerspective.Id) != null)
                     {
                         num++;
                         uniqueName = string.Format("{0}_{1}", viewName, num);
