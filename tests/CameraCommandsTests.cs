@@ -130,5 +130,20 @@ namespace PelteDex.Tests
             Document none = new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(level);
             Assert.Single(new FilteredElementCollector(none).OfClass(typeof(View3D)));
         }
+
+        [Fact]
+        public void CameraReportGivesTwoSameNamedCamerasDistinctViewNames()
+        {
+            string model = TestHost.CopyModel(); // cameras 20 and 21 selected
+            JObject json = JObject.Parse(File.ReadAllText(model));
+            json["elements"].First(e => (long)e["id"] == 21)["parameters"]["Camera _ Name"] = "Entrance";
+            File.WriteAllText(model, json.ToString());
+
+            Assert.Equal(Result.Succeeded, TestHost.Host.RunCommand("PelteDex.PridaDor.Functions.AxisCameraReportCommand", model, TextWriter.Null));
+
+            Document doc = new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(model);
+            var names = new FilteredElementCollector(doc).OfClass(typeof(View3D)).Where(v => v.Id.Value != 2).Select(v => v.Name).ToList();
+            Assert.Equal(2, names.Distinct().Count());
+        }
     }
 }
