@@ -588,7 +588,12 @@ internal sealed class FileService : IFileService
             using (var fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read, 4096, true))
             {
                 var buffer = new byte[fileStream.Length];
-                await fileStream.ReadAsync(buffer, 0, buffer.Length, ct);
+                int totalRead = 0;
+                int bytesRead;
+                while (totalRead < buffer.Length && (bytesRead = await fileStream.ReadAsync(buffer, totalRead, buffer.Length - totalRead, ct)) > 0)
+                    totalRead += bytesRead;
+                if (totalRead < buffer.Length)
+                    Array.Resize(ref buffer, totalRead);
                 
                 _logger.Debug($"Đã đọc xong {buffer.Length} bytes từ file: {filePath}");
                 return buffer;
