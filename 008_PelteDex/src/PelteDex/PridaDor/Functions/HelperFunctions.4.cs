@@ -95,6 +95,8 @@ namespace PelteDex.PridaDor.Functions
 				// view is always named.
 				if (!isExistingView || GetIfAutoUpdateViewName(cam) == true)
 				{
+					if (!IsValidViewName(viewName))
+						viewName = SanitizeViewName(viewName);
 					string newViewName = viewName;
 					// The view's own id is excluded so renaming a view to its current name does
 					// not count as a clash.
