@@ -400,8 +400,8 @@ namespace PelteDex.FenbeVos.Functions
             // Corridor format swaps the axes: height runs along X and width along Y.
             if (corridorFormat)
                 {
-                min = new XYZ(centerOfOld.Y - (height / 2.0), centerOfOld.X - (width / 2.0), 1);
-                max = new XYZ(centerOfOld.Y + (height / 2.0), centerOfOld.X + (width / 2.0), fovResolutionGuideDistance);
+                min = new XYZ(centerOfOld.X - (height / 2.0), centerOfOld.Y - (width / 2.0), 1);
+                max = new XYZ(centerOfOld.X + (height / 2.0), centerOfOld.Y + (width / 2.0), fovResolutionGuideDistance);
                 }
             BoundingBoxXYZ bbox = new BoundingBoxXYZ()
                 {
