@@ -249,7 +249,7 @@ namespace PelteDex.FenbeVos.Functions
 			bool flag3 = curveArray.Size > 2;
 			if (flag3)
 			{
-				Line line2 = Line.CreateBound(xyz, xyz2);
+				Line line2 = Line.CreateBound(PushDown(xyz), PushDown(xyz2));
 				curveArray.Append(line2);
 			}
 			return doc.Create.NewDetailCurveArray(planview, curveArray);
