@@ -152,7 +152,7 @@ namespace PelteDex.FenbeVos.Functions
             // has at least three edges, which means four or more points.
             if (curveArray.Size > 2)
             {
-                Line Edge = Line.CreateBound(pointFirst, pointpre);
+                Line Edge = Line.CreateBound(PushDown(pointFirst), PushDown(pointpre));
                 curveArray.Append(Edge);
             }
 
