@@ -46,7 +46,7 @@ namespace PelteDex.PridaDor.Functions
             // just retrace the path back to the start.
             if (curveArray.Size > 2)
             {
-                Line curve = Line.CreateBound(first, last);
+                Line curve = Line.CreateBound(first.PushDown(), last.PushDown());
                 curveArray.Append(curve);
             }
 
@@ -525,8 +525,8 @@ namespace PelteDex.PridaDor.Functions
             // Corridor format swaps the X and Y extents for a portrait frame.
             if (corridorFormat)
             {
-                cropBoxMin = new XYZ(originPoint.Y - (heightOffset / 2), originPoint.X - (widthOffset / 2), 1);
-                cropBoxMax = new XYZ(originPoint.Y + (heightOffset / 2), originPoint.X + (widthOffset / 2), fovResolutionGuideDistance);
+                cropBoxMin = new XYZ(originPoint.X - (heightOffset / 2), originPoint.Y - (widthOffset / 2), 1);
+                cropBoxMax = new XYZ(originPoint.X + (heightOffset / 2), originPoint.Y + (widthOffset / 2), fovResolutionGuideDistance);
             }
 
             // The existing crop box transform is reused, so Min and Max are in that box's local
