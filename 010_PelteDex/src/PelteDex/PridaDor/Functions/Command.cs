@@ -309,7 +309,7 @@ namespace PelteDex.PridaDor.Functions
                 // edited by hand are otherwise kept.
                 if (!hasBeenCreatedYet || AutoUpdateOn)
                 {
-                    var name = CreateName(cam, viewName, view3D, cameras);
+                    var name = CreateName(cam, IsValidViewName(viewName) ? viewName : SanitizeViewName(viewName), view3D, cameras);
 
                     if (!IsValidViewName(name))
                     {
