@@ -382,11 +382,11 @@ namespace PelteDex.PridaDor.Functions
             }
             // These are the characters rejected for view names; null or empty also counts as
             // invalid.
-            return !Regex.IsMatch(name, @"[:{}\[\]|;<>?`~]");
+            return !Regex.IsMatch(name, @"[\\:{}\[\]|;<>?`~]");
         }
         public string SanitizeViewName(string name)
         {
-            return Regex.Replace(name, @"[:{}\[\]|;<>?`~]", string.Empty);
+            return Regex.Replace(name, @"[\\:{}\[\]|;<>?`~]", string.Empty);
         }
     }
 }
