@@ -61,6 +61,25 @@ namespace PelteDex.Tests
             Assert.Empty(Directory.GetFiles(Path.GetDirectoryName(model), "*.docx"));
         }
 
+        /// <summary>A schedule view template (a multi-category one, as templates commonly are) beside the camera schedule: the
+        /// template is passed over when the schedules are listed, and the report of the camera schedule is written.</summary>
+        [Fact]
+        public void AScheduleTemplateInTheModelDoesNotStopTheReport()
+        {
+            string model = TestHost.CopyModel();
+            var json = JObject.Parse(File.ReadAllText(model));
+            ((JArray)json["elements"]).Add(JObject.Parse("{ 'id': 60, 'class': 'ViewSchedule', 'name': 'Camera Schedule', 'scheduleCategory': 'OST_SecurityDevices' }"));
+            ((JArray)json["elements"]).Add(JObject.Parse("{ 'id': 61, 'class': 'ViewSchedule', 'name': 'Schedule Template', 'isTemplate': true }"));
+            File.WriteAllText(model, json.ToString());
+            string report = Path.Combine(Path.GetDirectoryName(model), "report.docx");
+            string templates = Path.Combine(Path.GetDirectoryName(typeof(PelteDex.PridaDor.Functions.WordDocumentHelper).Assembly.Location), "templates");
+            Directory.CreateDirectory(templates);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "templates", "Word_Template01.dotx"), Path.Combine(templates, "Word_Template01.dotx"), true);
+
+            Assert.Equal(Result.Succeeded, Run(model, report, out string shown));
+            Assert.True(File.Exists(report), shown);
+        }
+
         /// <summary>Runs the command, giving back what the host printed of the dialogs it answered.</summary>
         private static Result Run(string model, string fileName, out string shown)
         {

@@ -21,7 +21,8 @@ namespace Autodesk.Revit.DB
 
         public FilteredElementCollector(Document document, ElementId viewId) : this(document)
         {
-            if (!(document.GetElement(viewId) is View)) throw new Autodesk.Revit.Exceptions.ArgumentException("viewId is not a view.");
+            if (!(document.GetElement(viewId) is View view)) throw new Autodesk.Revit.Exceptions.ArgumentException("viewId is not a view.");
+            if (view.IsTemplate) throw new Autodesk.Revit.Exceptions.ArgumentException("viewId is a view template.");
             this.viewId = viewId;
         }
 
