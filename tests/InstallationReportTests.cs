@@ -29,11 +29,6 @@ namespace PelteDex.Tests
                 camera["parameters"]["Camera Name"] = camera["parameters"]["Comments"];
             File.WriteAllText(model, json.ToString());
             string report = Path.Combine(Path.GetDirectoryName(model), "report.docx");
-            // The report reads its template beside the add-in's assembly; the test runner runs a shadow copy of it.
-            string templates = Path.Combine(Path.GetDirectoryName(typeof(PelteDex.PridaDor.Functions.WordDocumentHelper).Assembly.Location), "templates");
-            Directory.CreateDirectory(templates);
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "templates", "Word_Template01.dotx"), Path.Combine(templates, "Word_Template01.dotx"), true);
-
             string shown;
             Result result = Run(model, report, out shown);
 
@@ -72,9 +67,6 @@ namespace PelteDex.Tests
             ((JArray)json["elements"]).Add(JObject.Parse("{ 'id': 61, 'class': 'ViewSchedule', 'name': 'Schedule Template', 'isTemplate': true }"));
             File.WriteAllText(model, json.ToString());
             string report = Path.Combine(Path.GetDirectoryName(model), "report.docx");
-            string templates = Path.Combine(Path.GetDirectoryName(typeof(PelteDex.PridaDor.Functions.WordDocumentHelper).Assembly.Location), "templates");
-            Directory.CreateDirectory(templates);
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "templates", "Word_Template01.dotx"), Path.Combine(templates, "Word_Template01.dotx"), true);
 
             Assert.Equal(Result.Succeeded, Run(model, report, out string shown));
             Assert.True(File.Exists(report), shown);
@@ -83,6 +75,10 @@ namespace PelteDex.Tests
         /// <summary>Runs the command, giving back what the host printed of the dialogs it answered.</summary>
         private static Result Run(string model, string fileName, out string shown)
         {
+            // The report reads its template beside the add-in's assembly; the test runner runs a shadow copy of it.
+            string templates = Path.Combine(Path.GetDirectoryName(typeof(PelteDex.PridaDor.Functions.WordDocumentHelper).Assembly.Location), "templates");
+            Directory.CreateDirectory(templates);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "templates", "Word_Template01.dotx"), Path.Combine(templates, "Word_Template01.dotx"), true);
             var console = Console.Out;
             var printed = new StringWriter();
             Console.SetOut(printed);
