@@ -328,6 +328,11 @@ internal sealed partial class ApiService
 
        var apiResponse = DownloadClient.ExecuteAsync(blobbbb).GetAwaiter().GetResult();
 
+       if (!apiResponse.IsSuccessful)
+       {
+          return false;
+       }
+
        string p = Path.GetDirectoryName(p_Path);
 
        if (!Directory.Exists(p))
@@ -361,7 +366,7 @@ internal sealed partial class ApiService
        {
           try
           {
-             // Writes the response body as text even for a failed or empty response; a null
+             // Writes the response body as text even for an empty response; a null
              // Content produces an empty file.
              File.WriteAllText(p_Path, apiResponse.Content);
              return true;
