@@ -421,6 +421,10 @@ namespace TelnoBex.Classes
 
                 }
             }
+            if (response.Result.ResponseStatus != ResponseStatus.Completed || !response.Result.IsSuccessful)
+            {
+                return false;
+            }
             if (File.Exists(path))
             {
                 try
