@@ -89,7 +89,7 @@ namespace TelnoBex.PIAAPI.Classes.DataSource
             for (var i = 0; i < allProps.Length; i++)
             {
                 var propinfo = allProps[i];
-                     var prop = item.Properties.FirstOrDefault(p => p.PropertyKey == propinfo.Name);
+                     var prop = item.Properties?.FirstOrDefault(p => p.PropertyKey == propinfo.Name);
                     if (prop == null) 
                         continue;
                // The value is assigned without conversion, so its runtime type must fit the
