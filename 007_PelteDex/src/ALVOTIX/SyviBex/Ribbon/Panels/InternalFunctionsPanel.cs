@@ -28,7 +28,7 @@ namespace ALVOTIX.SyviBex.Ribbon.Panels
                     "cmdRibbonAddParameter",
                     "cmdRibbonAddParameter",
                     Path.GetDirectoryName(_PathRibbon) + @"\" + moduleName + ".dll",
-                    "Command_UserListParameter")
+                    "PelteDex.Command_UserListParameter")
                 {
                     ToolTip = "cmdRibbonAddParameter",
                     LongDescription = "cmdRibbonAddParameter",
@@ -41,7 +41,7 @@ namespace ALVOTIX.SyviBex.Ribbon.Panels
                     "cmdRibbonRenameWorksets",
                     "cmdRibbonRenameWorksets",
                     Path.GetDirectoryName(_PathRibbon) + @"\" + moduleName + ".dll",
-                    "Command_RenameWorksets")
+                    "PelteDex.Command_RenameWorksets")
                 {
                     ToolTip = "cmdRibbonRenameWorksets",
                     LongDescription = "cmdRibbonRenameWorksets",
@@ -55,7 +55,7 @@ namespace ALVOTIX.SyviBex.Ribbon.Panels
                     "cmdRibbonExportPlanillaSync",
                     "cmdRibbonExportPlanillaSync",
                     Path.GetDirectoryName(_PathRibbon) + @"\" + moduleName + ".dll",
-                    "Command_ExportExcelUserList")
+                    "PelteDex.Command_ExportExcelUserList")
                 {
                     ToolTip = "cmdRibbonExportPlanillaSync",
                     LongDescription = "cmdRibbonExportPlanillaSync",
@@ -68,7 +68,7 @@ namespace ALVOTIX.SyviBex.Ribbon.Panels
                     "cmdRibbonImportPlanillaSync",
                     "cmdRibbonImportPlanillaSync",
                     Path.GetDirectoryName(_PathRibbon) + @"\" + moduleName + ".dll",
-                    "Command_ImportExcelUserList")
+                    "PelteDex.Command_ImportExcelUserList")
                 {
                     ToolTip = "cmdRibbonImportPlanillaSync",
                     LongDescription = "cmdRibbonImportPlanillaSync",
@@ -83,7 +83,7 @@ namespace ALVOTIX.SyviBex.Ribbon.Panels
                     "cmdRibbonExportUserList",
                     "cmdRibbonExportUserList",
                     Path.GetDirectoryName(_PathRibbon) + @"\" + moduleName + ".dll",
-                    "Command_ExportExcelGridsLevels")
+                    "PelteDex.Command_ExportExcelGridsLevels")
                 {
                     ToolTip = "cmdRibbonExportUserList",
                     LongDescription = "cmdRibbonExportUserList",
@@ -96,7 +96,7 @@ namespace ALVOTIX.SyviBex.Ribbon.Panels
                     "cmdRibbonImportUserList",
                     "cmdRibbonImportUserList",
                     Path.GetDirectoryName(_PathRibbon) + @"\" + moduleName + ".dll",
-                    "Command_ImportExcelGridsLevels")
+                    "PelteDex.Command_ImportExcelGridsLevels")
                 {
                     ToolTip = "cmdRibbonImportUserList",
                     LongDescription = "cmdRibbonImportUserList",
@@ -109,7 +109,7 @@ namespace ALVOTIX.SyviBex.Ribbon.Panels
                     "cmdRibbonAzstoragetxt",
                     "cmdRibbonAzstoragetxt",
                     Path.GetDirectoryName(_PathRibbon) + @"\" + moduleName + ".dll",
-                    "Command_AzStorageTxTvK")
+                    "PelteDex.Command_AzStorageTxTvK")
                 {
                     ToolTip = "cmdRibbonAzstoragetxt",
                     LongDescription = "cmdRibbonAzstoragetxt",
