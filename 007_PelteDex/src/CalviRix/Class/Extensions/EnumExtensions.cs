@@ -19,9 +19,9 @@ namespace CalviRix.Class.Extensions
         /// <returns></returns>
         public static T GetAttribute<T>(this Enum value) where T : Attribute
         {
-            // GetCustomAttributes returns an empty array when the attribute is absent, so indexing
-            // the first element throws instead of returning null.
-            return (T)value.GetType().GetMember(value.ToString())[0].GetCustomAttributes(typeof(T), false)[0];
+            // GetCustomAttributes returns an empty array when the attribute is absent, so null is
+            // returned in that case.
+            return (T)value.GetType().GetMember(value.ToString())[0].GetCustomAttributes(typeof(T), false).FirstOrDefault();
         }
 
         /// <summary>
