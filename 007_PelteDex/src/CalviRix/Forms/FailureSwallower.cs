@@ -11,9 +11,9 @@ public class FailureSwallower : IFailuresPreprocessor
     {
         foreach (FailureMessageAccessor failureMessage in failuresAccessor.GetFailureMessages())
         {
-            // Severity is read from the whole failure set, not from each message, so a single
-            // non-warning makes every message take the resolve path.
-            if (failuresAccessor.GetSeverity() == FailureSeverity.Warning)
+            // Severity is read from each message, so warnings are deleted and only
+            // non-warnings take the resolve path.
+            if (failureMessage.GetSeverity() == FailureSeverity.Warning)
             {
                 failuresAccessor.DeleteWarning(failureMessage);
                 continue;
