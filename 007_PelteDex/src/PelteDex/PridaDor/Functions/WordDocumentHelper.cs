@@ -264,9 +264,9 @@ namespace PelteDex.PridaDor.Functions
                             doc.ExportImage(options);
 
                             var generateFileName = ImageExportOptions.GetFileName(doc, view3d.Id);
-                            // The export is asked for PNG but the file is read back as .jpg; if no
+                            // The export is asked for PNG and the file is read back as .png; if no
                             // file has that name, ReadImage returns null.
-                            var imgName = System.IO.Path.Combine(outputFolder, generateFileName + @".jpg");
+                            var imgName = System.IO.Path.Combine(outputFolder, generateFileName + @".png");
                             diskImage = ReadImage(imgName);
                         }
                     }
