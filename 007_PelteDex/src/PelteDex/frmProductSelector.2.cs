@@ -50,7 +50,9 @@ public partial class frmProductSelector : RibbonForm
 			}
 			else
 			{
-				((ColumnView)winExplorerView1).Columns[ColumnName.Name].FilterInfo = new ColumnFilterInfo(((object)((BaseEdit)cbxFileTypes).EditValue)?.ToString() ?? string.Empty);
+				Series series = ((BaseEdit)cbxFileTypes).EditValue as Series;
+				((ColumnView)winExplorerView1).Columns[ColumnName.Name].FilterMode = ColumnFilterMode.DisplayText;
+				((ColumnView)winExplorerView1).Columns[ColumnName.Name].FilterInfo = (series == null || string.IsNullOrEmpty(series.value) || series.value == "Any") ? new ColumnFilterInfo() : new ColumnFilterInfo("[Name]  Like '%[" + series.value + "]%'");
 			}
 		}
 	}
@@ -125,7 +127,7 @@ public partial class frmProductSelector : RibbonForm
 
 	private void cbxFileTypes_EditValueChanging(object sender, EventArgs e)
 	{
-		Series value = ((BaseEdit)cbxFileTypes).EditValue as Series;
+		Series value = (e is ChangingEventArgs changing ? changing.NewValue : ((BaseEdit)cbxFileTypes).EditValue) as Series;
 		// Null, empty or "Any" shows every series. Any other value filters Name by display text.
 		if (value == null || string.IsNullOrEmpty(value.value) || value.value == "Any")
 		{
@@ -256,7 +258,7 @@ public partial class frmProductSelector : RibbonForm
 											// and add, and ResetBindings then refreshes the grid
 											// once instead of once per item.
 											source.RaiseListChangedEvents = false;
-											IEnumerable<ProductNew> enumerable2 = enumerable;
+											IEnumerable<ProductNew> enumerable2 = enumerable.ToList();
 											foreach (ProductNew item in enumerable2)
 											{
 												// Existing entries for the group's files are kept
