@@ -121,6 +121,7 @@ namespace PelteDex
             else
             {
                 this.cbe.Enabled = true;
+                this.caz.Enabled = false;
                 this.dlr.Enabled = true;
                 if (bxp)
                 {
