@@ -477,6 +477,10 @@ public partial class xtraExporerView : RibbonForm
 			Series series = seriesList.Where((Series f) => f.value == PreselectedProduct.Series).FirstOrDefault();
 			cbeSeries.EditValue = ((series == null) ? seriesList.First() : series);
 		}
+		else
+		{
+			cbeSeries.EditValue = seriesList.First();
+		}
 		if (PreselectedProduct != null)
 		{
 			Types types = officialTypeList.Where((Types f) => f.value == PreselectedProduct.OfficialType).FirstOrDefault();
