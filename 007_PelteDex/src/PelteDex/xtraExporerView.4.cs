@@ -76,13 +76,11 @@ namespace PelteDex
             {
                 webClient.DownloadFileCompleted += (sender, e) =>
                 {
+                    webClient.Dispose();
                 };
-                webClient.DownloadFileAsync(uri, url);
+                webClient.DownloadFileAsync(uri, destinationpath);
             }
             catch
-            {
-            }
-            finally
             {
                 webClient.Dispose();
             }
@@ -237,7 +235,10 @@ namespace PelteDex
                 {
                     fileStream = Path.GetFileName(downloader.ResponseHeaders["Content-Disposition"].Substring(downloader.ResponseHeaders["Content-Disposition"].IndexOf("filename=") + 9).Replace("\"", string.Empty));
                 }
-                File.WriteAllBytes(fileStream, fileContent);
+                if (!string.IsNullOrEmpty(fileStream))
+                {
+                    File.WriteAllBytes(fileStream, fileContent);
+                }
                 string fileName = System.IO.Path.GetFileName(path);
                 string folderName = System.IO.Path.GetDirectoryName(path);
                 if (!Directory.Exists(folderName))
@@ -313,7 +314,10 @@ namespace PelteDex
                 {
                     fileStream = Path.GetFileName(downloader.ResponseHeaders["Content-Disposition"].Substring(downloader.ResponseHeaders["Content-Disposition"].IndexOf("filename=") + 9).Replace("\"", string.Empty));
                 }
-                File.WriteAllBytes(fileStream, fileContent);
+                if (!string.IsNullOrEmpty(fileStream))
+                {
+                    File.WriteAllBytes(fileStream, fileContent);
+                }
                 string fileName = System.IO.Path.GetFileName(path);
                 string folderName = System.IO.Path.GetDirectoryName(path);
                 if (!Directory.Exists(folderName))
@@ -454,7 +458,10 @@ namespace PelteDex
 
         private void OnProductUrlDoubleClicked(object sender, EventArgs e)
         {
-            var productUrl = Process.Start(bln);
+            if (Uri.TryCreate(bln, UriKind.Absolute, out Uri productUri) && (productUri.Scheme == Uri.UriSchemeHttp || productUri.Scheme == Uri.UriSchemeHttps))
+            {
+                var productUrl = Process.Start(bln);
+            }
         }
 
         private bool CheckUrlValid(string source)
