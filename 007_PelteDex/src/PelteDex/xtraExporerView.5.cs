@@ -388,16 +388,6 @@ namespace PelteDex
 
                 try
                 {
-                    var tempTask = Task.Factory.StartNew(() =>
-                        Api
-                            .DownloadSelectedProduct
-                                (product,
-                                 localFolder,
-                                 blz,
-                                 bky
-                                )
-                    );
-
                     downloadProduct(product, blz, localFolder, ref wrong);
 
                     // After a download the online entry for the same Guid and Version is marked up
@@ -682,9 +672,9 @@ namespace PelteDex
 
             Dictionary<string, string> errors = new Dictionary<string, string>();
 
-            // The base id is read from the local machine registry; ToString throws if that value
-            // is absent.
-            OnlineConfig = API.GetConfig(API.GetToken("Basic", "YOUR_API_SECRET", PelteDex.Properties.Settings.Default.apiTokenURL), ref error, Global.apiConfigURL, bkw, "SqlDatabaseID", ref errors, baseId.ToString());
+            // The base id is read from the local machine registry; it is passed as null if that
+            // value is absent.
+            OnlineConfig = API.GetConfig(API.GetToken("Basic", "YOUR_API_SECRET", PelteDex.Properties.Settings.Default.apiTokenURL), ref error, Global.apiConfigURL, bkw, "SqlDatabaseID", ref errors, baseId?.ToString());
 
             if (errors.Count > 0)
             {
