@@ -290,7 +290,7 @@ namespace CalviRix.Class.Extensions
                 {
                     // The whole category set is built on each pass, so Insert may be called for
                     // the same definition more than once. When an earlier pass has already bound
-                    // the name, Insert returns false and nothing changes.
+                    // the name, Insert returns false and the binding is replaced with ReInsert.
                     CategorySet categorySet = doc.Application.CreateCategorySet(doc, sharedParameter);
                     Definition definition = group.Definitions[sharedParameter.GetName()];
                     if (definition == null)
@@ -311,11 +311,13 @@ namespace CalviRix.Class.Extensions
                             {
                                 case BindingType.Instance:
                                     InstanceBinding instanceBinding = doc.Application.Create.NewInstanceBinding(categorySet);
-                                    binding.Insert(definition, instanceBinding, sharedParameter.GetBuiltInParameterGroup());
+                                    if (!binding.Insert(definition, instanceBinding, sharedParameter.GetBuiltInParameterGroup()))
+                                        binding.ReInsert(definition, instanceBinding, sharedParameter.GetBuiltInParameterGroup());
                                     break;
                                 case BindingType.Type:
                                     TypeBinding typeBinding = doc.Application.Create.NewTypeBinding(categorySet);
-                                    binding.Insert(definition, typeBinding, sharedParameter.GetBuiltInParameterGroup());
+                                    if (!binding.Insert(definition, typeBinding, sharedParameter.GetBuiltInParameterGroup()))
+                                        binding.ReInsert(definition, typeBinding, sharedParameter.GetBuiltInParameterGroup());
                                     break;
                                 // Element binding inserts nothing and commits an empty
                                 // subtransaction.
