@@ -238,18 +238,17 @@ namespace CalviRix.Class
             var list = new List<string>();
             string Curr = null;
 
-            // Each match covers just a separator comma, so the result is built from the separators
-            // rather than from the text between them.
+            // Each match covers just a separator comma, so the result is built from the text
+            // between the separators.
+            var start = 0;
             foreach (Match match in regex.Matches(input))
             {
-                Curr = match.Value;
-                if (0 == Curr.Length)
-                {
-                    list.Add(string.Empty);
-                }
-
-                list.Add(Curr.TrimStart(','));
+                Curr = input.Substring(start, match.Index - start);
+                list.Add(Curr);
+                start = match.Index + match.Length;
             }
+
+            list.Add(input.Substring(start));
 
             return list.ToArray();
         }
