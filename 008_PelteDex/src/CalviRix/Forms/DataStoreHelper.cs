@@ -32,6 +32,7 @@ namespace CalviRix.Forms
             }
             catch
             {
+                storedObject = null;
                 return;
             }
         }
