@@ -93,7 +93,7 @@ namespace CalviRix.Forms
                         view.GetRow(e.RowHandle) as SharedFamilyParameterData;
 
                     if (sharedRowObj != null)
-                        switch (sharedRowObj.FamilyDefinition.ParameterType)
+                        switch (sharedRowObj.FamilyDefinition?.ParameterType)
                         {
                             case ParameterType.Integer:
                                 e.RepositoryItem = repositoryItemSpinEdit1;
@@ -1022,6 +1022,8 @@ namespace CalviRix.Forms
         }
         private void AddParameterValues(Document famDoc, GridView view) {
 
+            var skippedRows = new HashSet<int>();
+
             for (int i = 0; i < view.DataRowCount; i++)
             {
                 int rowHandle = view.GetRowHandle(i);
@@ -1036,6 +1038,7 @@ namespace CalviRix.Forms
                 // then added again unless the row is marked for removal.
                 if ((famDoc.FamilyManager.get_Parameter(rowItem.Parameter) != null) && (CheckEdit1.Checked == true) && rowItem.RemoveParameter == false)
                 {
+                    skippedRows.Add(i);
                 }
                 else
                 {
@@ -1086,9 +1089,9 @@ namespace CalviRix.Forms
                 {
                     // skip parameters that exist when skipping is requested
                     {
-                        // This is the same skip test as the first pass. It keeps a formula from
-                        // being written onto a parameter that was left as it was.
-                        if ((famDoc.FamilyManager.get_Parameter(rowItem.Parameter) != null) && (CheckEdit1.Checked == true) && rowItem.RemoveParameter == false) continue;
+                        // Rows the first pass left alone are passed over here too. It keeps a
+                        // formula from being written onto a parameter that was left as it was.
+                        if (skippedRows.Contains(i)) continue;
                     }
 
                     // The parameter is looked up again by name, because the first pass may have
