@@ -89,9 +89,8 @@ namespace CalviRix.Forms
                         {
                             var local = new FileInfo(Path.Combine(dir.FullName, file.BlobName));
                             // ContentMD5 is Base64 of the raw digest; this turns it into lowercase
-                            // hex with no dashes. It throws if the blob has no MD5 property, and
-                            // the exception ends the loop and shows a message.
-                            var remoteHash = BitConverter.ToString(Convert.FromBase64String(file.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
+                            // hex with no dashes. A blob with no MD5 property gives an empty string.
+                            var remoteHash = string.IsNullOrEmpty(file.Blob.Properties.ContentMD5) ? string.Empty : BitConverter.ToString(Convert.FromBase64String(file.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
                             var isChanged = false;
                             file.Metadata = HelperFunctions.DownloadBlob(ImageVersion, file, out isChanged);
                             Application.DoEvents();
@@ -125,7 +124,7 @@ namespace CalviRix.Forms
                         if (!string.IsNullOrEmpty(file.BlobName))
                         {
                             var local = new FileInfo(Path.Combine(dir.FullName, file.BlobName));
-                            var remoteHash = BitConverter.ToString(Convert.FromBase64String(file.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
+                            var remoteHash = string.IsNullOrEmpty(file.Blob.Properties.ContentMD5) ? string.Empty : BitConverter.ToString(Convert.FromBase64String(file.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
                             var isChanged = false;
                             file.Metadata = HelperFunctions.DownloadBlob(InstallerVersion, file, out isChanged);
                             Application.DoEvents();
@@ -192,9 +191,9 @@ namespace CalviRix.Forms
             }
             var fw = new FileSystemWatcher(Settings.LocalAzureImagesFolder);
             fw.NotifyFilter = NotifyFilters.FileName | NotifyFilters.DirectoryName | NotifyFilters.Attributes | NotifyFilters.Size | NotifyFilters.LastWrite | NotifyFilters.LastAccess | NotifyFilters.CreationTime | NotifyFilters.Security;
-            // The images and installs watchers use the same .rfa filter as the content watcher, so
-            // they raise events only for .rfa files in those folders.
-            fw.Filter = "*.rfa";
+            // The images and installs watchers, unlike the content watcher's .rfa filter, raise
+            // events for all files in those folders.
+            fw.Filter = "*.*";
             fw.IncludeSubdirectories = true;
             fw.EnableRaisingEvents = true;
             return fw;
@@ -210,7 +209,7 @@ namespace CalviRix.Forms
             }
             var fw = new FileSystemWatcher(Settings.LocalAzureInstallsFolder);
             fw.NotifyFilter = NotifyFilters.FileName | NotifyFilters.DirectoryName | NotifyFilters.Attributes | NotifyFilters.Size | NotifyFilters.LastWrite | NotifyFilters.LastAccess | NotifyFilters.CreationTime | NotifyFilters.Security;
-            fw.Filter = "*.rfa";
+            fw.Filter = "*.*";
             fw.IncludeSubdirectories = true;
             fw.EnableRaisingEvents = true;
             return fw;
