@@ -275,8 +275,8 @@ namespace CalviRix.Forms
             foreach (LanvaBexImageItem image in imageItems)
             {
                 LanvaBexImageItem matchImage = image;
-                // The match is digits followed by an image extension, and the key is the whole
-                // match including the extension, e.g. "photo_1234.png" gives "1234.png".
+                // The match is digits followed by an image extension, and the key is the digits
+                // only, e.g. "photo_1234.png" gives "1234".
                 System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(matchImage.LocalFile.Name, @"(\d{1,})\.(png|jpg|jpeg|bmp|gif)");
                 if (!m.Success)
                 {
@@ -285,9 +285,9 @@ namespace CalviRix.Forms
                 else
                 {
                     // When two images give the same key, the first one listed wins.
-                    if (!matchedlist.ContainsKey(m.Value))
+                    if (!matchedlist.ContainsKey(m.Groups[1].Value))
                     {
-                        matchedlist.Add(m.Value, matchImage.BlobName);
+                        matchedlist.Add(m.Groups[1].Value, matchImage.BlobName);
                     }
                 }
             }
@@ -353,9 +353,9 @@ namespace CalviRix.Forms
                     continue;
                 }
 
-                if (!matchedlist.ContainsKey(m.Value))
+                if (!matchedlist.ContainsKey(m.Groups[1].Value))
                 {
-                    matchedlist.Add(m.Value, image.BlobName);
+                    matchedlist.Add(m.Groups[1].Value, image.BlobName);
                 }
             }
 
