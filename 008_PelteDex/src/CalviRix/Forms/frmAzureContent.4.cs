@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -355,6 +356,7 @@ public partial class frmAzureContent : RibbonForm
             if (address != null)
             {
                 webClient.DownloadFile(address, state.SourcePath);
+                state.OnCopyCompleted(webClient, new AsyncCompletedEventArgs(null, false, null));
             }
         }
         catch
