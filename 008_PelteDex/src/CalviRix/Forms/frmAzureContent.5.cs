@@ -93,9 +93,9 @@ namespace CalviRix.Forms
 
 		private void InstallerCellStyle(object sender, RowCellStyleEventArgs e)
 		{
-			// Reads its row from imagesGridView and yields nothing when that row is not an
-			// installer item.
-			AzureBlobRestAPI.DataTypes.Classes.LanvaBexInstallerItem lanvaBexInstallerItem = this.imagesGridView.GetRow(e.RowHandle) as AzureBlobRestAPI.DataTypes.Classes.LanvaBexInstallerItem;
+			// Reads its row from the grid view that raised the event and yields nothing when that
+			// row is not an installer item.
+			AzureBlobRestAPI.DataTypes.Classes.LanvaBexInstallerItem lanvaBexInstallerItem = ((GridView)sender).GetRow(e.RowHandle) as AzureBlobRestAPI.DataTypes.Classes.LanvaBexInstallerItem;
 			if (lanvaBexInstallerItem == null)
 			{
 				return;
