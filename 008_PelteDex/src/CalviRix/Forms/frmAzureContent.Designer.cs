@@ -413,14 +413,14 @@ namespace CalviRix.Forms
                 try
                 {
                     var d = "https://content.example/installers/";
-                    DirectoryInfo directoryInfo = new System.IO.DirectoryInfo(PelteDex.RenraBex.Settings.LocalAzureImagesFolder);
+                    DirectoryInfo directoryInfo = new System.IO.DirectoryInfo(PelteDex.RenraBex.Settings.LocalAzureInstallsFolder);
                     if (!directoryInfo.Exists) directoryInfo.Create();
                     var count = 0;
                     foreach (var fileRecord in CompactItems)
                     {
                         count++;
                         statusItem.Caption = $"{count} of {CompactItems.Count} - {fileRecord.name}";
-                        var fileUrl = $"{fileRecord.id}-{d}";
+                        var fileUrl = $"{fileRecord.id}-{fileRecord.name}";
                         FileInfo downloadFile = new FileInfo(System.IO.Path.Combine(directoryInfo.FullName, fileUrl));
 
                         Uri fileUri = new Uri("https://content.example/installers/" + fileUrl);
@@ -599,7 +599,7 @@ namespace CalviRix.Forms
             this.blobTabPage,
             this.imagesTabPage,
             this.installsTabPage});
-            this.contentTabs.TabIndexChanged += new System.EventHandler(this.OnTabChanged);
+            this.contentTabs.SelectedPageChanged += new DevExpress.XtraTab.TabPageChangedEventHandler((sender, e) => this.OnTabChanged(sender, e));
             // 
             // blobTabPage
             // 
