@@ -134,9 +134,9 @@ namespace CalviRix.Forms
             {
                 return;
             }
-            imagesWatcher.Changed += OnFileDeleted;
+            imagesWatcher.Changed += OnFileChanged;
             imagesWatcher.Created += OnFileCreated;
-            imagesWatcher.Deleted += OnFileChanged;
+            imagesWatcher.Deleted += OnFileDeleted;
             imagesWatcher.Renamed += OnFileRenamed;
             imagesWatcher.Error += OnWatcherError;
 
@@ -144,9 +144,9 @@ namespace CalviRix.Forms
             {
                 return;
             }
-            installsWatcher.Changed += OnFileDeleted;
+            installsWatcher.Changed += OnFileChanged;
             installsWatcher.Created += OnFileCreated;
-            installsWatcher.Deleted += OnFileChanged;
+            installsWatcher.Deleted += OnFileDeleted;
             installsWatcher.Renamed += OnFileRenamed;
             installsWatcher.Error += OnWatcherError;
         }
@@ -209,11 +209,11 @@ namespace CalviRix.Forms
                 {
                     // The comparison is done on lowercased full paths, for example
                     // "c:\content\a.pdf" pairs with "c:\content\a.txt".
-                    pair = selected.LocalFile.FullName.ToLower().Replace("pdf", "txt");
+                    pair = Path.ChangeExtension(selected.LocalFile.FullName, ".txt").ToLower();
                 }
                 else if (selected.LocalFile.Extension.ToLower().Contains("txt"))
                 {
-                    pair = selected.LocalFile.FullName.ToLower().Replace("txt", "pdf");
+                    pair = Path.ChangeExtension(selected.LocalFile.FullName, ".pdf").ToLower();
                 }
                 else
                 {
@@ -301,7 +301,7 @@ namespace CalviRix.Forms
                 {
                     blobItems = new BindingList<LanvaBexItem>();
 
-                    if(blobListItems.Exception != null)
+                    if(blobListItems != null && blobListItems.Exception != null)
                     { this.statusItem.Caption = blobListItems.Exception.Message; }
                 }
                 else
@@ -399,11 +399,14 @@ namespace CalviRix.Forms
                 var blobimageListItems = HelperFunctions.ListAllBlobs(ImageVersion);
                 if (blobimageListItems == null || blobimageListItems.Exception != null)
                 {
-                    if (blobimageListItems.Exception != null)
+                    imageItems = new BindingList<LanvaBexImageItem>();
+                    if (blobimageListItems != null && blobimageListItems.Exception != null)
                     { this.statusItem.Caption = blobimageListItems.Exception.Message; }
                 }
-
-                imageItems = HelperFunctions.LanvaBexImageItemsfromBlobItems(blobimageListItems.Blobs);
+                else
+                {
+                    imageItems = HelperFunctions.LanvaBexImageItemsfromBlobItems(blobimageListItems.Blobs);
+                }
 
                 var azureLocalFolder = new DirectoryInfo(Path.Combine(Settings.LocalAzureImagesFolder));
                 azureLocalFolder.Create();
@@ -459,10 +462,13 @@ namespace CalviRix.Forms
                 if (blobimageListItems == null || blobimageListItems.Exception != null)
                 {
                     installerItems = new BindingList<LanvaBexInstallerItem>();
-                    if (blobimageListItems.Exception != null)
+                    if (blobimageListItems != null && blobimageListItems.Exception != null)
                     { this.statusItem.Caption = blobimageListItems.Exception.Message; }
                 }
-                installerItems = HelperFunctions.LanvaBexInstallerItemsfromBlobItems(blobimageListItems.Blobs);
+                else
+                {
+                    installerItems = HelperFunctions.LanvaBexInstallerItemsfromBlobItems(blobimageListItems.Blobs);
+                }
 
                 //Build Azure Local List Items.
                 var azureLocalFolder = new DirectoryInfo(Path.Combine(Settings.LocalAzureInstallsFolder));
