@@ -122,7 +122,7 @@ namespace CalviRix.Forms
                 }
                 finally
                 {
-                    document.Close();
+                    document.Close(false);
                 }
             }
         }
