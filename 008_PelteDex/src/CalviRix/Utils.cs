@@ -204,8 +204,12 @@ namespace CalviRix {
             foreach(UIView uiView in uiViews) {
                 if (uiView.ViewId.Equals (activeView.Id)) {
                     uiView.ZoomToFit();
-                    dc.Regenerate();
-                    UpdatePreviewView(dc);
+                    using (Transaction t = new Transaction(dc, "Update preview")) {
+                        t.Start();
+                        dc.Regenerate();
+                        UpdatePreviewView(dc);
+                        t.Commit();
+                    }
 
                     dc.Save();
 
