@@ -51,10 +51,9 @@ internal static class FontApplier {
                         ApplyFont(backstageChild, fontName);
                     }
                 }
-                // Recursion happens only into enabled containers that have children. A disabled
-                // panel's descendants keep their old font, although the panel itself was changed
-                // above.
-                if (child.Controls.Count > 0 && child.Enabled) {
+                // Recursion happens into every container that has children, enabled or not, so
+                // descendants get the same family as the container changed above.
+                if (child.Controls.Count > 0) {
                     ApplyFont(child, fontName);
                 }
             }
