@@ -290,7 +290,8 @@ namespace PelteDex.Classes
                         binding = new TypeBinding(categorySet);
                     }
 
-                    bindingMap.Insert(definition, binding, Group);
+                    if (!bindingMap.Insert(definition, binding, Group))
+                        bindingMap.ReInsert(definition, binding, Group);
 
                     // The definition is found again by name among the model's bindings, because
                     // vary between groups is set on the internal definition, not the file one.
