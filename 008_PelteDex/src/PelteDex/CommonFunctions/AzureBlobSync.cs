@@ -200,10 +200,10 @@ namespace PelteDex.CommonFunctions
                                 }
                             }
 
-                            // The blob address is rebuilt from the service URI, container and blob
+                            // The blob address is taken from the container client for the blob
                             // name so that the download is signed with the shared key credential.
                             var blobClient = new BlobClient(
-                                new Uri(string.Format("{0}/{1}/{2}", blobServiceClient.Uri, containerName, blobItem.Name))
+                                containerClient.GetBlobClient(blobItem.Name).Uri
                                 , credential);
 
                             try
