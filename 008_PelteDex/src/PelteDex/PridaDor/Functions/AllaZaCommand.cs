@@ -99,7 +99,7 @@ namespace PelteDex.PridaDor.Functions
             stopwatch.Start();
             System.Windows.Forms.SaveFileDialog sv = new System.Windows.Forms.SaveFileDialog()
             {
-                Filter = "JSON Files | *.sitedesigner -SiteDesigner Profiles",
+                Filter = "SiteDesigner Profiles|*.sitedesigner",
                 Title = "Choose a file location to save your JSON configuration file for Site Designer.",
             };
             // If the save dialog is dismissed, nothing is built or written, and the command still
@@ -374,10 +374,11 @@ namespace PelteDex.PridaDor.Functions
 
             // Reorders the door-entry part of the tree. Door controllers, doors,
             // "UsedDoorController" relations, "Door entry" accessories and every relation whose
-            // type contains "UsedAccessory" are all pulled out of sd.Children. Then each
-            // controller is appended again, followed by the entries whose Path holds its Id. An
-            // entry that sits under no door controller is not put back. This includes the
-            // "UsedAccessory" relations made for a product's AccessoriesTypePIA.
+            // type contains "UsedAccessory" and that targets one of those accessories are all
+            // pulled out of sd.Children. Then each controller is appended again, followed by the
+            // entries whose Path holds its Id. An entry that sits under no door controller is not
+            // put back. Other "UsedAccessory" relations, such as those made for a product's
+            // AccessoriesTypePIA, stay where they are.
             this.ExcludeScenePlans(sd);
 
             this.CreateOtherEntities(datetimenow, profileId, eventId, sd, "Sample Vendor Co");
@@ -507,7 +508,7 @@ namespace PelteDex.PridaDor.Functions
 
             // Contains rather than equality, so any relation type holding "UsedAccessory" as a
             // substring is caught too.
-            var doorAccessoryRelation = sd.Children.Where(a => a.RelationType != null && a.RelationType.Contains("UsedAccessory")).ToList();
+            var doorAccessoryRelation = sd.Children.Where(a => a.RelationType != null && a.RelationType.Contains("UsedAccessory") && doorAccessoryItem.Any(d => d.Id == a.ChildId)).ToList();
 
             foreach (var _child in parentChild)
             {
