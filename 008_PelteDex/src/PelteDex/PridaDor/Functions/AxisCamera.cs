@@ -25,7 +25,7 @@ namespace PelteDex.PridaDor.Functions
             FamilyInstance      = AXISCameraElement as FamilyInstance;
             #region Get Camera Family Instance and Family Symbol
 
-            FamilySymbol = FamilyInstance.Symbol;
+            FamilySymbol = FamilyInstance?.Symbol;
 
             #endregion
 
