@@ -279,10 +279,10 @@ namespace PelteDex.PridaDor.Functions
 				{
 					if (model.ToLower().StartsWith(item.ToLower()))
 					{
-						// AsString can return null for an empty Mark, which would throw here.
+						// AsString can return null for an empty Mark, which is treated as empty text.
 						if(symbol.LookupParameter("Mark") is Parameter mark)
 						{
-							if(mark.AsString().ToLower().Contains("main"))
+							if((mark.AsString() ?? string.Empty).ToLower().Contains("main"))
 							{
 								return true;
 							}
@@ -308,7 +308,7 @@ namespace PelteDex.PridaDor.Functions
 					if (model.ToLower().StartsWith(item.ToLower()))
 					{
 						Parameter mark = symbol.LookupParameter("Mark");
-						if (mark != null && mark.AsString().ToLower().Contains("sensor"))
+						if (mark != null && (mark.AsString() ?? string.Empty).ToLower().Contains("sensor"))
 						{
 							return true;
 						}
