@@ -64,7 +64,7 @@ namespace PelteDex.PridaDor.Functions
                             ICollection<ElementId> subComponentIds = selectedFamilyInstance.GetSubComponentIds();
 
                             var fovIdsInSelectedAXIS =
-                                subComponentIds.Where(a => fovidentifier.Contains(a.IntegerValue.ToString()));
+                                subComponentIds.Where(a => (view.Document.GetElement(a) as FamilyInstance)?.Symbol.Name == fovidentifier);
 
                             foreach (var item in fovIdsInSelectedAXIS)
                             {
@@ -106,7 +106,7 @@ namespace PelteDex.PridaDor.Functions
                             ICollection<ElementId> subComponentIds = selectedFamilyInstance.GetSubComponentIds();
 
                             var fovIdsInSelectedAXIS =
-                                subComponentIds.Where(a => fovidentifier.Contains(a.IntegerValue.ToString()));
+                                subComponentIds.Where(a => (view.Document.GetElement(a) as FamilyInstance)?.Symbol.Name == fovidentifier);
 
                             foreach (var item in fovIdsInSelectedAXIS)
                             {
