@@ -146,7 +146,7 @@ namespace PelteDex.ZalbeNo
 
                             // Dedupe by Id so repeated runs and overlapping chains don't add the
                             // same replacement twice.
-                            if (!replacementBase.Replacement.Any(r => r.Id == datasourceItem.Id))
+                            if (replacementBase != null && !replacementBase.Replacement.Any(r => r.Id == datasourceItem.Id))
                             {
                                 replacementBase.Replacement.Add(newReplacement);
                             }
@@ -191,7 +191,7 @@ namespace PelteDex.ZalbeNo
                                 // its first character is used. Each later line's first field is a
                                 // type name. For example, with first line ";" the line "TypeA;1;2"
                                 // yields "TypeA".
-                                var sr = new StreamReader(file.TXT, Encoding.GetEncoding(95001), true);
+                                var sr = new StreamReader(file.TXT, Encoding.GetEncoding("iso-8859-1"), true);
                                 var delimit = sr.ReadLine();
 
                                 while (!sr.EndOfStream)
@@ -236,7 +236,7 @@ namespace PelteDex.ZalbeNo
                                                 true);
                         if (File.Exists(file.TXT))
                         {
-                            var sr = new StreamReader(file.TXT, Encoding.GetEncoding(95001), true);
+                            var sr = new StreamReader(file.TXT, Encoding.GetEncoding("iso-8859-1"), true);
                             var delimit = sr.ReadLine();
 
                             while (!sr.EndOfStream)
