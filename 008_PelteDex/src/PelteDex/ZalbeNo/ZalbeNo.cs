@@ -147,6 +147,12 @@ namespace PelteDex.ZalbeNo
 
         private void HandleUpdateClick(object sender, ItemClickEventArgs e)
         {
+            // Pending grid edits, such as checkbox ticks, are committed before the background
+            // download reads the selection.
+            gridView.PostEditor();
+            gridView.CloseEditor();
+            gridView.UpdateCurrentRow();
+
             var items = SelectedItems(this);
 
             // Selections of more than five products need explicit confirmation before the batch
@@ -162,12 +168,6 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
             }
 
             DownloadAndUpdateProcess(items);
-
-            // Pending grid edits, such as checkbox ticks, are committed before the background
-            // download reads the selection.
-            gridView.PostEditor();
-            gridView.CloseEditor();
-            gridView.UpdateCurrentRow();
 
             method = Method.Load;
 
@@ -701,7 +701,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
                 // is returned as it is, even if a newer version is available.
                 if (!System.IO.File.Exists(rfaFilePath))
                 {
-                    DownloadProductFiles(Locker, product, PelteDex.RenraBex.Settings.LocalFolder, ref downloadErrors);
+                    DownloadProductFiles(Locker, product, addinLocalFolder, ref downloadErrors);
                 }
 
                 return rfaFilePath;
