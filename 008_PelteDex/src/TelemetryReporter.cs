@@ -99,7 +99,9 @@ internal static class TelemetryReporter {
         }
     }
     public static void SetAuthenticatedUser(string userId) {
-        client.Context.User.AuthenticatedUserId = userId;
+        if (client != null) {
+            client.Context.User.AuthenticatedUserId = userId;
+        }
     }
     /// <summary>
     /// Duplicate keys in properties make Add throw. The catch then logs the error, and the event is
@@ -128,7 +130,7 @@ internal static class TelemetryReporter {
         }
     }
     public static void TrackRequest(string name, string operationName, System.DateTime timestamp, System.TimeSpan duration, string responseCode, bool success) {
-        if (IsEnabled()) {
+        if (IsEnabled() && client != null) {
             Microsoft.ApplicationInsights.DataContracts.RequestTelemetry request = new Microsoft.ApplicationInsights.DataContracts.RequestTelemetry();
             request.Name = name;
             request.Context.Operation.Name = operationName;
@@ -140,7 +142,7 @@ internal static class TelemetryReporter {
         }
     }
     public static void TrackException(string operationName, System.Exception exception) {
-        if (exception != null && IsEnabled()) {
+        if (exception != null && IsEnabled() && client != null) {
             Microsoft.ApplicationInsights.DataContracts.ExceptionTelemetry telemetry = new Microsoft.ApplicationInsights.DataContracts.ExceptionTelemetry(exception);
             telemetry.Context.Operation.Name = operationName;
             client.TrackException(telemetry);
