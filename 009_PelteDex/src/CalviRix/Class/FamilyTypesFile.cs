@@ -97,13 +97,12 @@ namespace CalviRix.Class
             StreamWriter streamWriter = new StreamWriter(new FileStream(GetFile().FullName, FileMode.OpenOrCreate, FileAccess.ReadWrite), encoding);
             try
             {
-                // Cells are joined with "\n", not ",", so each header and cell lands on its own
-                // line and the comma layout Read expects is not reproduced.
-                string value = string.Join("\n", GetHeaders().ToArray()) ?? "";
+                // Cells are joined with "," so each row keeps the comma layout Read expects.
+                string value = string.Join(",", GetHeaders().ToArray()) ?? "";
                 streamWriter.WriteLine(value);
                 foreach (FamilyTypeLine value2 in GetValues())
                 {
-                    string value3 = string.Join("\n", value2.Values.ToArray()) ?? "";
+                    string value3 = string.Join(",", value2.Values.ToArray()) ?? "";
                     streamWriter.WriteLine(value3);
                 }
             }
@@ -219,7 +218,7 @@ namespace CalviRix.Class
 
         /// <summary>
         /// Picks an encoding from the byte-order mark in the first four bytes; files without a
-        /// known mark are read as ASCII.
+        /// known mark are read as UTF-8 without a mark.
         /// </summary>
         public static Encoding GetEncoding(string filename)
         {
@@ -274,7 +273,7 @@ namespace CalviRix.Class
                             }
                             else
                             {
-                                result = Encoding.ASCII;
+                                result = new UTF8Encoding(false);
                             }
                         }
                     }
