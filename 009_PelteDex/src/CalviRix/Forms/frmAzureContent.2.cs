@@ -232,17 +232,19 @@ namespace CalviRix.Forms
                     XtraMessageBox.Show(_x.Message);
                     return;
                 }
-                // Unlike the symbols branch, the list is not reset here, so the Blobs of a failed
-                // response are still passed on below.
+                // As in the symbols branch, a failed response leaves an empty list.
                 if (blobListResponse_Images == null || blobListResponse_Images.Exception != null)
                 {
-                    if (blobListResponse_Images.Exception != null)
+                    _lanvaBexItemImages = new BindingList<LanvaBexImageItem>();
+                    if (blobListResponse_Images != null && blobListResponse_Images.Exception != null)
                     {
                         barLoadingStatus.Caption = blobListResponse_Images.Exception.Message;
                     }
                 }
-
-                _lanvaBexItemImages = HelperFunctions.LanvaBexImageItemsfromBlobItems(blobListResponse_Images.Blobs);
+                else
+                {
+                    _lanvaBexItemImages = HelperFunctions.LanvaBexImageItemsfromBlobItems(blobListResponse_Images.Blobs);
+                }
 
                 DirectoryInfo di_Images = new DirectoryInfo(PelteDex.RenraBex.Settings.LocalAzureImagesFolder);
                 di_Images.Create();
@@ -307,15 +309,16 @@ namespace CalviRix.Forms
                 if (blobListResponse_Installers == null || blobListResponse_Installers.Exception != null)
                 {
                     _lanvaBexItemInstallers = new BindingList<LanvaBexInstallerItem>();
-                    if (blobListResponse_Installers.Exception != null)
+                    if (blobListResponse_Installers != null && blobListResponse_Installers.Exception != null)
                     {
                         barLoadingStatus.Caption = blobListResponse_Installers.Exception.Message;
                     }
                 }
-
-                // This replaces the empty list set in the failure branch above, so it still reads
-                // Blobs of the failed response.
-                _lanvaBexItemInstallers = HelperFunctions.LanvaBexInstallerItemsfromBlobItems(blobListResponse_Installers.Blobs);
+                else
+                {
+                    // Only a successful response is read for Blobs.
+                    _lanvaBexItemInstallers = HelperFunctions.LanvaBexInstallerItemsfromBlobItems(blobListResponse_Installers.Blobs);
+                }
 
                 DirectoryInfo di_Installers = new DirectoryInfo(PelteDex.RenraBex.Settings.LocalAzureInstallsFolder);
                 di_Installers.Create();
@@ -443,7 +446,7 @@ namespace CalviRix.Forms
                         FileInfo fi = new FileInfo(Path.Combine(di.FullName, a.BlobName));
                         // Throws if ContentMD5 is not valid base64. The catch then ends the
                         // remaining downloads.
-                        string localFileHex = BitConverter.ToString(Convert.FromBase64String(a.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
+                        string localFileHex = string.IsNullOrEmpty(a.Blob.Properties.ContentMD5) ? string.Empty : BitConverter.ToString(Convert.FromBase64String(a.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
                         bool Updated = false;
                         a.Metadata = HelperFunctions.DownloadBlob(_Container_Images, a, out Updated);
                         System.Windows.Forms.Application.DoEvents();
@@ -477,7 +480,7 @@ namespace CalviRix.Forms
                             continue;
                         }
                         FileInfo fi = new FileInfo(Path.Combine(di.FullName, a.BlobName));
-                        string localFileHex = BitConverter.ToString(Convert.FromBase64String(a.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
+                        string localFileHex = string.IsNullOrEmpty(a.Blob.Properties.ContentMD5) ? string.Empty : BitConverter.ToString(Convert.FromBase64String(a.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
                         bool Updated = false;
                         a.Metadata = HelperFunctions.DownloadBlob(_Container_Installers, a, out Updated);
                         System.Windows.Forms.Application.DoEvents();
