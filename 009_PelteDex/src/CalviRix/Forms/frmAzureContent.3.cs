@@ -119,10 +119,9 @@ namespace CalviRix.Forms
                     // images dialog below is shown without an owner.
                     if (dlgForm.ShowDialog(this) != DialogResult.OK) return;
 
-                    // Every row in the families grid is taken, not only the selected ones: the
-                    // predicate always returns true. The images and installers tabs filter on
-                    // Selected instead.
-                    List<LanvaBexFileItem> allList = AxisAzureContentUploadsBinding.Where(x => { return true; }).ToList();
+                    // Only the selected rows in the families grid are taken, as on the images and
+                    // installers tabs.
+                    List<LanvaBexFileItem> allList = AxisAzureContentUploadsBinding.Where(x => { return x.Selected; }).ToList();
                     DirectoryInfo azureContent = new DirectoryInfo(Path.Combine(PelteDex.RenraBex.Settings.LocalAzureContentFolder, AzureBlobContainerName));
                     azureContent.Create();
 
