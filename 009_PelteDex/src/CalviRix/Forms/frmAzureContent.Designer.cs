@@ -318,7 +318,7 @@ namespace CalviRix.Forms
             this.barButtonOpenImagesFolder.Id = 28;
             this.barButtonOpenImagesFolder.ImageOptions.SvgImage = ((DevExpress.Utils.Svg.SvgImage)(resources.GetObject("barButtonOpenImagesFolder.ImageOptions.SvgImage")));
             this.barButtonOpenImagesFolder.Name = "barButtonOpenImagesFolder";
-            this.barButtonOpenImagesFolder.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barButtonOpenImagesFolder_ItemClick);
+            this.barButtonOpenImagesFolder.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barButtonItem10_ItemClick);
             // barButtonItem13
             this.barButtonItem13.Caption = "Download";
             this.barButtonItem13.Id = 29;
