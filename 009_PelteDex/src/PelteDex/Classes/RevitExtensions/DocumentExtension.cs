@@ -413,12 +413,12 @@ namespace PelteDex.Classes.RevitExtensions
         }
         
         /// <summary>
-        /// Builds a list of distinct labels taken from every BuiltInParameter value, in enum order.
+        /// Builds a list of distinct labels taken from every BuiltInParameterGroup value, in enum order.
         /// </summary>
         private static List<string> getAllParameterGroups(Document doc)
         {
             var list = new List<string>();
-            foreach (BuiltInParameter bip in Enum.GetValues(typeof(BuiltInParameter)))
+            foreach (BuiltInParameterGroup bip in Enum.GetValues(typeof(BuiltInParameterGroup)))
             {
                 // Some enum values have no label and make GetLabelFor throw; those are skipped.
                 try
