@@ -121,7 +121,7 @@ namespace PelteDex.FenbeVos.Functions
 
                 // Find resolution and detection BACKGROUND resolution guides
                 ResolutionGuide detRes = regions.Where(a => (a.ZoneType == ResolutionGuideZoneType.Background)).FirstOrDefault();
-                ResolutionGuide recRes = regions.Where(a => (a.ZoneType == ResolutionGuideZoneType.Background)).FirstOrDefault();
+                ResolutionGuide recRes = regions.Where(a => (a.ZoneType == ResolutionGuideZoneType.Recognition)).FirstOrDefault();
                 ResolutionGuide behindWindow = regions.Where(a => (a.ZoneType == ResolutionGuideZoneType.BehindWindow)).FirstOrDefault();
 
                 // Check for a behind Window
