@@ -126,7 +126,7 @@ namespace PelteDex.PridaDor.Functions
 				param = FamilyInstance.LookupParameter("Number");
 				// An empty Number falls back to the element id as text, so PartName is never empty
 				// when the parameter exists.
-				if (param.AsString() == string.Empty)
+				if (string.IsNullOrEmpty(param.AsString()))
 				{
 					PartName = FamilyInstance.Id.ToString();
 				}
