@@ -21,8 +21,8 @@ namespace PelteDex.PridaDor.Functions
         /// <summary>
         /// Thins a fan of ray directions with Simplifynet's 3D simplifier, treating each direction
         /// vector as a point. Surviving points are mapped back to the original XYZDirection by
-        /// matching Z only, so two input directions with the same Z always resolve to the first one
-        /// in the list; order follows the simplifier's output.
+        /// matching X, Y and Z, so two identical input directions resolve to the first one in the
+        /// list; order follows the simplifier's output.
         /// </summary>
         private static List<XYZDirection> simlifyVectors(List<XYZDirection> points, double tolerance)
         {
@@ -33,10 +33,10 @@ namespace PelteDex.PridaDor.Functions
             foreach (var p in smoothedShape1535Pts1D)
             {
                 var revitPoint = new XYZ(p.X, p.Y, p.Z);
-                // Exact floating-point equality on Z works only because the simplifier returns
+                // Exact floating-point equality on the coordinates works only because the simplifier returns
                 // coordinates taken from the input. Points it produced any other way would be
                 // silently dropped.
-                var dir = points.Where(a => a.Direction.Z == revitPoint.Z).FirstOrDefault();
+                var dir = points.Where(a => a.Direction.X == revitPoint.X && a.Direction.Y == revitPoint.Y && a.Direction.Z == revitPoint.Z).FirstOrDefault();
 
                 if (dir != null)
                 {
@@ -129,10 +129,10 @@ namespace PelteDex.PridaDor.Functions
                     }
                     else
                     {
-                        // When a resolution guide exists, the hit is used only if it lies beyond
-                        // that guide distance; otherwise closestPoint stays null and the ray ends
+                        // When a resolution guide exists, the hit is used only if it lies nearer
+                        // than that guide distance; otherwise closestPoint stays null and the ray ends
                         // at the guide or view limit below.
-                        if (intersectectionDistance > intersectionResolutionGuide)
+                        if (intersectectionDistance < intersectionResolutionGuide)
                         {
                             lineFov.MakeBound(0, intersectectionDistance);
                             closestPoint = lineFov.GetEndPoint(1);
@@ -337,8 +337,7 @@ namespace PelteDex.PridaDor.Functions
                 if (!double.IsNaN(hitDistance) && hitDistance < fovDistance && Math.Abs(hitDistance) > doc.Application.ShortCurveTolerance)
                 {
                     // A hit counts when no guide was found or the guide lies beyond the hit. This
-                    // is the reverse of the guide test in Debugritning, so the two methods can
-                    // give different end points for the same ray.
+                    // matches the guide test in Debugritning.
                     if (double.IsNaN(resolutionGuideDistance) || resolutionGuideDistance > hitDistance)
                     {
                         lineFov.MakeBound(0, hitDistance);
