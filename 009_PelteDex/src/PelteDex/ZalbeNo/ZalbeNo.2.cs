@@ -58,7 +58,7 @@ namespace PelteDex.ZalbeNo
                     var localcache = $@"{path}{product.Files.Filename}.{product.ProductSystem}";
                     // Downloads only when no cached copy exists. The cache path is returned
                     // whether or not the download succeeded.
-                    if (!File.Exists(localcache)) DownloadBlob(lockobject, product, Settings.LocalFolder, ref log);
+                    if (!File.Exists(localcache)) DownloadBlob(lockobject, product, path, ref log);
                     returnPath = localcache;
                 }
                 return returnPath;
@@ -270,11 +270,17 @@ namespace PelteDex.ZalbeNo
                 return;
             IdleEventRunning = true;
 
-            if (this.GetPendingProducts().Count > 0)
+            try
             {
-                RevitIdleHandler.ProcessPendingProducts(this, revitDocument, uiDocument, this.GetPendingProducts(), this._Products, this.Log, this.splashScreenManager, this.locker, this.CommandData, method);
+                if (this.GetPendingProducts().Count > 0)
+                {
+                    RevitIdleHandler.ProcessPendingProducts(this, revitDocument, uiDocument, this.GetPendingProducts(), this._Products, this.Log, this.splashScreenManager, this.locker, this.CommandData, method);
+                }
             }
-            IdleEventRunning = false;
+            finally
+            {
+                IdleEventRunning = false;
+            }
 
             UpdateButtons();
         }
