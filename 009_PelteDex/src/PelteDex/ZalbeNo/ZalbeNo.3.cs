@@ -346,7 +346,7 @@ namespace PelteDex.ZalbeNo
           column.CustomizationCaption = "Suggested replacement";
         }
 
-        if (column.FieldName.StartsWith("Visible") == true)
+        if (column.FieldName.StartsWith("Visible") == true && column.FieldName != "VisibleIsObsolete")
         {
           column.Visible = true;
           column.ColumnEdit = bai;
@@ -453,14 +453,14 @@ namespace PelteDex.ZalbeNo
     }
 
     /// <summary>
-    /// Despite its name, this handler reads the focused node from a TreeList sender but takes the
-    /// product from the grid's focused row. With no TreeList sender it does nothing.
+    /// Despite its name, this handler looks up the tree node of the grid's focused row and takes the
+    /// product from that row. With no matching tree node it does nothing.
     /// </summary>
     private void OnGridReplacementButtonClick(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
     {
-      DevExpress.XtraTreeList.TreeList treeList = sender as DevExpress.XtraTreeList.TreeList;
+      DevExpress.XtraTreeList.TreeList treeList = bbi;
       if (treeList == null) return;
-      var focusedNode = treeList.FocusedNode;
+      var focusedNode = treeList.FindNodeByKeyID((baa.GetRow(baa.FocusedRowHandle) as TelnoBex.Classes.ProductNew)?.NodeId);
       if (focusedNode == null) return;
 
       List<string> messages = new List<string>();
@@ -523,7 +523,7 @@ namespace PelteDex.ZalbeNo
       {
         children.Add(child);
 
-        DevExpress.XtraTreeList.Nodes.TreeListNode childNode = bbi.FindNodeByID(child.NodeId);
+        DevExpress.XtraTreeList.Nodes.TreeListNode childNode = bbi.FindNodeByKeyID(child.NodeId);
         if (childNode != null && childNode.HasChildren == true)
         {
           CollectChildProducts(childNode, products, children);
@@ -570,7 +570,7 @@ namespace PelteDex.ZalbeNo
               foreach (TelnoBex.Classes.ProductNew child in children)
               {
                 messages = bcy(messages, child, replacementProduct, replacementSymbol);
-                DevExpress.XtraTreeList.Nodes.TreeListNode childNode = bbi.FindNodeByID(child.NodeId);
+                DevExpress.XtraTreeList.Nodes.TreeListNode childNode = bbi.FindNodeByKeyID(child.NodeId);
                 if (childNode != null)
                 {
                   childNodes.Add(childNode);
