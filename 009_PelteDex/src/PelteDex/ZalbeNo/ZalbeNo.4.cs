@@ -189,7 +189,7 @@ namespace PelteDex.ZalbeNo
 
                 // Symbol lookup order: PIA number equal to ProductSystem, then name equal to
                 // FamilyInstanceName, then the catalogue product's name, then an entry whose name
-                // equals its own PIA number, then PIA number equal to prod.Name. The first match
+                // equals ProductSystem, then PIA number equal to prod.Name. The first match
                 // wins.
                 MySelectionItem symbol = symbolList.Where(s => s.PIANumber == prod.ProductSystem).FirstOrDefault();
                 if (symbol == null)
@@ -203,7 +203,7 @@ namespace PelteDex.ZalbeNo
                         symbol = symbolList.Where(s => selectedProduct?.Name != null && s.Name == selectedProduct?.Name).FirstOrDefault();
                         if (symbol == null)
                         {
-                            symbol = symbolList.Where(s => s.Name == s.PIANumber).FirstOrDefault();
+                            symbol = symbolList.Where(s => s.Name == prod.ProductSystem).FirstOrDefault();
                         }
                     }
                     if (symbol == null)
@@ -267,6 +267,8 @@ namespace PelteDex.ZalbeNo
                         }
                     }
                 }
+                if (prod.Replacement == null)
+                    prod.Replacement = new List<TelnoBex.Classes.Replacement>();
                 // With no existing selection item, variants are built from downloaded product
                 // files. When there are replacements, the replacement products' files are used;
                 // otherwise the product's own files are used.
