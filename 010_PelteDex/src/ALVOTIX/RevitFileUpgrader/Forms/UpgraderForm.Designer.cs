@@ -560,7 +560,7 @@ namespace ALVOTIX.RevitFileUpgrader.Forms
 
         doc.SetUnits(revitUnits);
 
-        FamilyParameter parameter = doc.FamilyManager.get_Parameter(PluginStringResources.DescriptionMetricImperial);
+        FamilyParameter parameter = doc.IsFamilyDocument ? doc.FamilyManager.get_Parameter(PluginStringResources.DescriptionMetricImperial) : null;
         
         if (parameter != null)
         {
