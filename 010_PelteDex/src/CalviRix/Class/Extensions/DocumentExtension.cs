@@ -55,7 +55,7 @@ namespace CalviRix.Class.Extensions
 					break;
 			}
 
-			string value = valueStr ?? string.Empty;
+			string value = valueStr == null ? string.Empty : valueStr.ToString();
 			return true;
 		}
 
