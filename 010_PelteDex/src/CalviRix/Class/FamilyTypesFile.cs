@@ -238,14 +238,10 @@ namespace CalviRix.Class
             System.Text.RegularExpressions.Regex CSVParser = new System.Text.RegularExpressions.Regex(",(?=(?:[^\"]*\"[^\"]*\")*(?![^\"]*\"))",
                 System.Text.RegularExpressions.RegexOptions.Compiled);
 
-            foreach (System.Text.RegularExpressions.Match match in CSVParser.Matches(input))
+            foreach (string field in CSVParser.Split(input))
             {
-                str = match.Value;
-                if (str.Length == 0)
-                {
-                    list.Add(string.Empty);
-                }
-                list.Add(str.TrimStart(','));
+                str = field;
+                list.Add(str);
             }
             return list.ToArray();
         }
