@@ -92,7 +92,7 @@ namespace CalviRix.Forms
 
         private void bbiOpenFile_ItemClick(object sender, ItemClickEventArgs e)
         {
-            saveActions.Filter = "Revit Documents|*.rfa;*.rvt|All Files (*.*)|*.*";
+            saveActions.Filter = "Family Manager|*.ffm|All Files (*.*)|*.*";
             saveActions.ShowDialog();
         }
 
@@ -154,6 +154,7 @@ namespace CalviRix.Forms
             long executedCount = 0;
             List<FileInfo> files;
             bool success = true;
+            Exception error = null;
             var locker = new Locker();
             // Disabled for the run so a second click cannot start a nested run. Every exit path
             // below re-enables it.
@@ -239,13 +240,17 @@ namespace CalviRix.Forms
                     if (postAction.Execute(null, null, externalCommandData, null))
                         executedCount += 1;
                 }
-            } catch (Exception)
+            } catch (Exception ex)
             {
                 success = false;
+                error = ex;
             }
 
             if (splashScreenManager1.IsSplashFormVisible)
                 splashScreenManager1.CloseWaitForm();
+
+            if (error != null)
+                XtraMessageBox.Show(error.Message, "Error");
 
             bbiExecuteAction.Enabled = true;
             return success;
@@ -290,11 +295,14 @@ namespace CalviRix.Forms
             // Result order is family files, then project files, then templates, searched through
             // all subfolders.
             var searchOption = SearchOption.AllDirectories;
-            var familyFileList = Utils.GetFamilyFiles(folder, searchOption);
+            // GetFamilyFiles lists every file that is no backup, so only its .rfa files are taken.
+            var familyFileList = UseRFA.Checked ? Utils.GetFamilyFiles(folder, searchOption).Where(f => Regex.IsMatch(f.Name, Utils.STR_RFA_PATTERN)).ToList() : new List<FileInfo>();
             var revitFiles = Utils.GetRevitFiles(folder, searchOption);
             var templateFiles = Utils.GetTemplateFiles(folder, searchOption);
-            familyFileList.AddRange(revitFiles);
-            familyFileList.AddRange(templateFiles);
+            if (UseRVT.Checked)
+                familyFileList.AddRange(revitFiles);
+            if (chkRTE.Checked)
+                familyFileList.AddRange(templateFiles);
             return familyFileList;
         }
 
@@ -495,7 +503,7 @@ namespace CalviRix.Forms
 
         private void ActionsTreelist_NodeChanged(object sender, NodeChangedEventArgs e)
         {
-            UpdateMoveButtons(e.Node, bbiActionMoveUp, bbiActionMoveDown);
+            UpdateMoveButtons(ActionsTreelist.FocusedNode, bbiActionMoveUp, bbiActionMoveDown);
         }
 
         /// <summary>
