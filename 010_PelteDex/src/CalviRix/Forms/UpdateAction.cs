@@ -27,7 +27,7 @@ public class UpdateAction : FamilyManagerActionBase
 
     public override bool Execute(UIDocument uiDoc, Document document, ExternalCommandData commandData, FileInfo file)
     {
-        // The only false result; failures after this point are caught and still return true.
+        // A missing file returns false; failures after this point are caught and also return false.
         if (!file.Exists)
             return false;
 
@@ -98,6 +98,7 @@ public class UpdateAction : FamilyManagerActionBase
         }
         catch (Exception ex)
         {
+            return false;
         }
 
         return true;
