@@ -367,7 +367,7 @@ namespace CalviRix.Forms
         /// <summary>
         /// Chooses the Value cell editor from each row's parameter type. Yes/No rows get a check
         /// box and integer rows get a spin editor. Length gets a spin editor only on normal rows.
-        /// Shared rows use their definition's type, so they need FamilyDefinition to be set.
+        /// Shared rows use their definition's type when FamilyDefinition is set.
         /// </summary>
         private void GridView1OnCustomRowCellEdit(object sender, CustomRowCellEditEventArgs e)
         {
@@ -396,7 +396,7 @@ namespace CalviRix.Forms
             }
 
             var sharedFamilyParameterData = view.GetRow(e.RowHandle) as SharedFamilyParameterData;
-            if (sharedFamilyParameterData != null)
+            if (sharedFamilyParameterData != null && sharedFamilyParameterData.FamilyDefinition != null)
             {
                 switch (sharedFamilyParameterData.FamilyDefinition.ParameterType)
                 {
@@ -966,9 +966,9 @@ namespace CalviRix.Forms
                 if (famParam != null)
                 {
                     var sharedFamilyParameterData = parameterDataBase as SharedFamilyParameterData;
-                    if (sharedFamilyParameterData != null)
+                    if (sharedFamilyParameterData != null && sharedFamilyParameterData.FamilyDefinition != null)
                     {
-                        // This needs FamilyDefinition to be set, which happens when the row is
+                        // Rows are skipped unless FamilyDefinition is set, which happens when the row is
                         // created or when a template is loaded and its definition is found in the
                         // shared parameter file.
                         var description = sharedFamilyParameterData.FamilyDefinition.Description;
