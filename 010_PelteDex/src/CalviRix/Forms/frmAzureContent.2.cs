@@ -241,13 +241,16 @@ namespace CalviRix.Forms
 			}
 			else
 			{
-				// Starts from every item except "Select All", not only the checked ones, then adds
-				// or removes the toggled item.
-				checkedItems = this.ContainerSelector.Properties.Items.Where((item) => !item.ToString().Contains("Select All")).ToList();
+				// Starts from the checked items except "Select All", then adds or removes the
+				// toggled item.
+				checkedItems = this.ContainerSelector.Properties.Items.Where((item) => item.CheckState == CheckState.Checked && !item.ToString().Contains("Select All")).ToList();
 				bool isChecked = e.State == (CheckState.Checked);
 				if (isChecked)
 				{
-					checkedItems.Add(this.ContainerSelector.Properties.Items[e.Index - 1]);
+					if (!checkedItems.Contains(this.ContainerSelector.Properties.Items[e.Index - 1]))
+					{
+						checkedItems.Add(this.ContainerSelector.Properties.Items[e.Index - 1]);
+					}
 				}
 				else
 				{
@@ -256,10 +259,10 @@ namespace CalviRix.Forms
 			}
 			foreach (var checkedItem in checkedItems)
 			{
-				// Items are matched by name against the checkbox value, while ValueMember is "id".
+				// Items are matched by id against the checkbox value, as ValueMember is "id".
 				// When nothing matches, FirstOrDefault adds null, which serialises as a null
 				// entry.
-				var match = frmAzureContent.PiaItems.Where((item) => item.name == Convert.ToString(checkedItem.Value)).FirstOrDefault();
+				var match = frmAzureContent.PiaItems.Where((item) => Convert.ToString(item.id) == Convert.ToString(checkedItem.Value)).FirstOrDefault();
 				selectedItems.Add(match);
 			}
 			this.selectionJsonMemo.Text = JsonConvert.SerializeObject(selectedItems, Formatting.Indented);
