@@ -204,7 +204,7 @@ namespace CalviRix.Forms
                                 current3.LocalFile = localFile;
                             }
                         }
-                        string[] searchPatterns = new string[] { "*.jpg", "*.png" };
+                        string[] searchPatterns = new string[] { ".jpg", ".png" };
                         List<FileInfo> list = (from a in directoryInfo.GetFiles("*.*", SearchOption.AllDirectories)
                                                where searchPatterns.Contains(a.Extension)
                                                select a).ToList<FileInfo>();
@@ -300,13 +300,17 @@ namespace CalviRix.Forms
                 bool flag21 = blobListResponse is null || blobListResponse.Exception is object;
                 if (flag21)
                 {
-                    bool flag22 = blobListResponse.Exception is object;
+                    this.imageItems = new BindingList<LanvaBexImageItem>();
+                    bool flag22 = blobListResponse?.Exception is object;
                     if (flag22)
                     {
                         this.statusItem.Caption = blobListResponse.Exception.Message;
                     }
                 }
-                this.imageItems = HelperFunctions.LanvaBexImageItemsfromBlobItems(blobListResponse.Blobs);
+                else
+                {
+                    this.imageItems = HelperFunctions.LanvaBexImageItemsfromBlobItems(blobListResponse.Blobs);
+                }
                 DirectoryInfo directoryInfo = new DirectoryInfo(Settings.LocalAzureImagesFolder);
                 directoryInfo.Create();
                 int num = 0;
@@ -369,13 +373,16 @@ namespace CalviRix.Forms
                 if (flag25)
                 {
                     this.installerItems = new BindingList<LanvaBexInstallerItem>();
-                    bool flag26 = blobListResponse2.Exception is object;
+                    bool flag26 = blobListResponse2?.Exception is object;
                     if (flag26)
                     {
                         this.statusItem.Caption = blobListResponse2.Exception.Message;
                     }
                 }
-                this.installerItems = HelperFunctions.LanvaBexInstallerItemsfromBlobItems(blobListResponse2.Blobs);
+                else
+                {
+                    this.installerItems = HelperFunctions.LanvaBexInstallerItemsfromBlobItems(blobListResponse2.Blobs);
+                }
                 DirectoryInfo directoryInfo2 = new DirectoryInfo(Settings.LocalAzureInstallsFolder);
                 directoryInfo2.Create();
                 int num2 = 0;
