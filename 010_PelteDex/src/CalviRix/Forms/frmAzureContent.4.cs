@@ -153,9 +153,9 @@ namespace CalviRix.Forms
                         if (string.IsNullOrEmpty(item.BlobName)) continue;
                         FileInfo localFile = new FileInfo(Path.Combine(dirCopyToFolder.FullName, item.BlobName));
                         // Converts the base64 ContentMD5 to lowercase hex with no dashes. For
-                        // example, bytes 0A FF give "0A-FF" and then "0aff". A null or malformed
-                        // value throws, which ends the whole loop through the catch.
-                        var azureMd5 = BitConverter.ToString(Convert.FromBase64String(item.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
+                        // example, bytes 0A FF give "0A-FF" and then "0aff". A null value gives
+                        // null. A malformed value throws, which ends the whole loop through the catch.
+                        var azureMd5 = item.Blob.Properties.ContentMD5 == null ? null : BitConverter.ToString(Convert.FromBase64String(item.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
 
                         bool errOccurred = false;
                         item.Metadata = HelperFunctions.DownloadBlob(_imageContainer, item, out errOccurred, null);
@@ -191,7 +191,7 @@ namespace CalviRix.Forms
                         if (string.IsNullOrEmpty(item.BlobName)) continue;
                     FileInfo localFile = new FileInfo(Path.Combine(dirCopyToFolder.FullName, item.BlobName));
                         //need to get metaData for version info.
-                        var azureMd5 = BitConverter.ToString(Convert.FromBase64String(item.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
+                        var azureMd5 = item.Blob.Properties.ContentMD5 == null ? null : BitConverter.ToString(Convert.FromBase64String(item.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
                            
                         bool errOccurred = false;
                             item.Metadata = HelperFunctions.DownloadBlob(_installContainer, item, out errOccurred, null);
