@@ -212,7 +212,7 @@ namespace CalviRix.Forms
             {
                 // Paths are quoted so explorer receives a single argument when they contain
                 // spaces.
-                Process.Start("explorer.exe", $"\"{file}\"");
+                Process.Start("explorer.exe", $"/select,\"{file}\"");
             }
             else
             {
