@@ -181,7 +181,7 @@ namespace CalviRix.Forms
                                 // but the summary still shows 0 processed.
                                 if (Containers.Count > 0)
                                 {
-                                    if (XtraMessageBox.Show(string.Format(StringTable.qq(1896856313), TotalCount)) == DialogResult.OK)
+                                    if (XtraMessageBox.Show(string.Format(StringTable.qq(1896856313), TotalCount), string.Empty, MessageBoxButtons.OKCancel) == DialogResult.OK)
                                     {
                                         ContainerEnumerator = Containers.GetEnumerator();
                                         runLoop = true;
