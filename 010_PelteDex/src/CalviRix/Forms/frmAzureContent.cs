@@ -157,7 +157,7 @@ namespace CalviRix.Forms
                 WatchLocalAzureContentFolder(str);
             }
             fswimage = WatchLocalAzureImagesFolder();
-            fswimage = WatchLocalAzureInstallsFolder();
+            fswinstaller = WatchLocalAzureInstallsFolder();
             // The image and installer handlers sit inside this check, so they are attached only
             // when fsw is also non-null.
             if (!(fsw is null))
