@@ -120,11 +120,17 @@ public class AXISSupportRequest : IExternalCommand
                 // The body is the customer name, the description and the additional information,
                 // each separated by a blank line.
                 var reportData = MailerHelperClasses.ReportIssue(f.Subject.Text, f.CustomerName.Text + Environment.NewLine + Environment.NewLine + f.Description.Text + Environment.NewLine + Environment.NewLine + f.AdditionalInformation.Text, attachments, info, f.Email.Text);
-                // Only a success status shows a message. A failed send shows nothing, and the
-                // command still returns Succeeded.
+                // A success status shows a confirmation. A failed send shows an error, and the
+                // command returns Failed.
                 if (reportData.IsSuccessStatusCode)
                 {
                     XtraMessageBox.Show("Your request has been sent successfully. Our Support team will review your request and will contact you soon.");
+                }
+                else
+                {
+                    log.Error("Support request could not be sent.");
+                    XtraMessageBox.Show("Your request could not be sent. Please try again later.");
+                    return Result.Failed;
                 }
             }
 
