@@ -282,22 +282,22 @@ namespace PelteDex.CommonFunctions.SiteDesigner.Settings
 
             if (a.MountingTypePIA != 0)
             {
-                CreateAccessory(a, element, "_mounting", "custom");
+                accessories.Add(CreateAccessory(a, element, "_mounting", "custom"));
             }
 
             if (a.HousingAccessoriesTypePIA != 0)
             {
-                CreateAccessory(a, element, "_housing", "custom");
+                accessories.Add(CreateAccessory(a, element, "_housing", "custom"));
             }
 
             if (a.MountingAccessoriesTypePIA != 0)
             {
-                CreateAccessory(a, element, "_mounting", "custom");
+                accessories.Add(CreateAccessory(a, element, "_mounting", "custom"));
             }
 
             if (a.AccessoriesTypePIA != 0)
             {
-                CreateAccessory(a, element, "_mounting", "custom");
+                accessories.Add(CreateAccessory(a, element, "_mounting", "custom"));
             }
 
 
