@@ -156,7 +156,7 @@ namespace PelteDex
 
         private void OnOnlyLoadableFamiliesChanged(object sender, EventArgs e)
         {
-            Settings.OnlyLoadableFamilies = (bool)sbtnToggleWebLogin.EditValue;
+            Settings.OnlyLoadableFamilies = (bool)((sender as BarEditItem)?.EditValue ?? (sender as BaseEdit)?.EditValue);
         }
 
         private void OnUseRedisCacheChanged(object sender, EventArgs e)
