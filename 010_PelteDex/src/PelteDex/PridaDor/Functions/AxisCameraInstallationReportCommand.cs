@@ -49,22 +49,22 @@ namespace PelteDex.PridaDor.Functions
                 foreach ( var schedule in collector.OfClass ( typeof ( ViewSchedule ) ).Cast<ViewSchedule> ().ToList () )
                 {
                     // A schedule with no single category (InvalidElementId) is kept only if it
-                    // actually lists circuit or fixture elements.
+                    // actually lists security device or electrical equipment elements.
                     if ( schedule.Definition.CategoryId != Autodesk.Revit.DB.ElementId.InvalidElementId )
                     {
                         var bic = (Autodesk.Revit.DB.BuiltInCategory)schedule.Definition.CategoryId.IntegerValue;
-                        if ( bic == Autodesk.Revit.DB.BuiltInCategory.OST_ElectricalCircuitTags )
+                        if ( bic == Autodesk.Revit.DB.BuiltInCategory.OST_SecurityDevices )
                         {
                             viewSchedules.Add(schedule);
                         }
-                        if ( bic == Autodesk.Revit.DB.BuiltInCategory.OST_ElectricalFixtureTags )
+                        if ( bic == Autodesk.Revit.DB.BuiltInCategory.OST_ElectricalEquipment )
                         {
                             viewSchedules.Add(schedule);
                         }
                     }
                     else
                     {
-                        if ( IsElementCategoriesInScheduleWithLambda ( schedule , new List<Autodesk.Revit.DB.BuiltInCategory> () { Autodesk.Revit.DB.BuiltInCategory.OST_ElectricalCircuitTags , Autodesk.Revit.DB.BuiltInCategory.OST_ElectricalFixtureTags } ) )
+                        if ( IsElementCategoriesInScheduleWithLambda ( schedule , new List<Autodesk.Revit.DB.BuiltInCategory> () { Autodesk.Revit.DB.BuiltInCategory.OST_SecurityDevices , Autodesk.Revit.DB.BuiltInCategory.OST_ElectricalEquipment } ) )
                         {
                             viewSchedules.Add(schedule);
                         }
