@@ -141,6 +141,7 @@ namespace PelteDex.PridaDor.Functions
                             // view made earlier in this run is discarded.
                             if (r == Autodesk.Revit.UI.Result.Failed)
                             {
+                                SplashScreenManager.CloseForm(false);
                                 return Autodesk.Revit.UI.Result.Failed;
                             }
 
