@@ -285,22 +285,25 @@ namespace PelteDex.PridaDor.Functions
         {
             get
             {
-                // This negates the stored Tilt, not a copy. Forward and Up below use the negated
-                // value, and the change stays on the object after this read.
+                // A mirrored instance uses the negated Tilt for this orientation only. The stored
+                // Tilt is not changed by this read.
+                double tilt = Tilt;
                 if (FamilyInstance.Mirrored)
                 {
-                    Tilt = -Tilt;
+                    tilt = -tilt;
                 }
+                XYZ forward = Transform.OfVector(new XYZ(0.0, Math.Sin(-tilt), Math.Cos(-tilt)));
+                XYZ up = Transform.OfVector(new XYZ(0.0, Math.Cos(-tilt), -Math.Sin(-tilt)));
 
                 // Keeps the view's up direction pointing upward in the model. Negating Up keeps it
                 // perpendicular to Forward, so the orientation stays valid.
-                if (Up.Z < 0)
+                if (up.Z < 0)
                 {
-                    return new ViewOrientation3D(Eye, -Up, Forward);
+                    return new ViewOrientation3D(Eye, -up, forward);
                 }
                 else
                 {
-                    ViewOrientation3D vo = new ViewOrientation3D(Eye, Up, Forward);
+                    ViewOrientation3D vo = new ViewOrientation3D(Eye, up, forward);
                     return vo;
                 }
             }
