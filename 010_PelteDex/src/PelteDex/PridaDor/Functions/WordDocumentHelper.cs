@@ -100,10 +100,10 @@ public partial class WordDocumentHelper
 				section2.EndUpdateHeader(subDocument);
 			}
 
-			if (section.HasFooter(HeaderFooterType.Primary))
+			if (section2.HasFooter(HeaderFooterType.Primary))
 			{
 				SubDocument footer = section2.BeginUpdateFooter();
-				section.EndUpdateFooter(footer);
+				section2.EndUpdateFooter(footer);
 			}
 		}
 
@@ -326,7 +326,7 @@ public partial class WordDocumentHelper
 
 			// Path built from the name Revit gives the exported view in the temp folder.
 			var credentials = ImageExportOptions.GetFileName(doc, view3d.Id);
-			bm = GetTransparentImage(Path.Combine(path, $"{credentials}.png"));
+			bm = GetTransparentImage(Path.Combine(path, $"{credentials}.jpg"));
 		}
 
 		return bm;
@@ -495,7 +495,7 @@ public partial class WordDocumentHelper
 			uidoc.Document.ExportImage(options);
 
 			var credentials = ImageExportOptions.GetFileName(uidoc.Document, view.Id);
-			var file        = new FileInfo(Path.Combine(temppath, $"{credentials}.png"));
+			var file        = new FileInfo(Path.Combine(temppath, $"{credentials}.bmp"));
 			// Rolling back undoes every view change made here (hidden regions and categories, crop
 			// box, crop shape), so the model is left unchanged. The exported image file is not
 			// part of the transaction and stays on disk.
