@@ -22,10 +22,10 @@ namespace PelteDex.RenraBex {
             // members and inherited members are ignored.
             System.Reflection.PropertyInfo[] propertyInfos = type.GetProperties((System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly));
             foreach (System.Reflection.PropertyInfo p in propertyInfos) {
-                // A property whose type lies outside the System namespace itself is treated as a
+                // A class-typed property whose type lies outside the System namespace itself is treated as a
                 // nested settings class and saved under a subkey named after the property. For
                 // example, Settings.SubSection goes to "<path>\SubSection".
-                if ((p.PropertyType.Namespace != "System")) {
+                if ((p.PropertyType.IsClass && (p.PropertyType.Namespace != "System"))) {
                     System.Type recType = p.PropertyType;
                     SaveToRegistry(recType, string.Format("{0}\\{1}", pathRegistry, p.Name));
                     continue;
@@ -33,7 +33,8 @@ namespace PelteDex.RenraBex {
                 // Every value is stored as its ToString text. A failing property, such as one
                 // returning null, is skipped and the rest are still saved.
                 try {
-                    rKey.SetValue(p.Name, p.GetValue(type, null).ToString());
+                    object v = p.GetValue(type, null);
+                    rKey.SetValue(p.Name, (p.PropertyType.Namespace == "System") ? v.ToString() : TypeDescriptor.GetConverter(p.PropertyType).ConvertToInvariantString(v));
                 }
                 catch {
                 }
@@ -44,7 +45,7 @@ namespace PelteDex.RenraBex {
         internal static void LoadFromRegistry(System.Type type, string pathRegistry) {
             System.Reflection.PropertyInfo[] propertyInfos = type.GetProperties((System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly));
             foreach (System.Reflection.PropertyInfo propertyInfo in propertyInfos) {
-                if ((propertyInfo.PropertyType.Namespace != "System")) {
+                if ((propertyInfo.PropertyType.IsClass && (propertyInfo.PropertyType.Namespace != "System"))) {
                     System.Type recType = propertyInfo.PropertyType;
                     LoadFromRegistry(recType, string.Format("{0}\\{1}", pathRegistry, propertyInfo.Name));
                     continue;
@@ -53,12 +54,25 @@ namespace PelteDex.RenraBex {
                 // usually the field initializer.
                 var value = ReadRegistryValue(pathRegistry, propertyInfo);
                 if ((value != null)) {
-                    // ChangeType is outside any try. A stored text that cannot convert to the
-                    // property type throws out of the load, and the properties after it stay
-                    // unloaded.
-                    propertyInfo.SetValue(null, System.Convert.ChangeType(value, propertyInfo.PropertyType), null);
+                    // A stored text that cannot convert to the property type, or a property
+                    // that cannot be set, is skipped and the properties after it still load.
+                    try {
+                        propertyInfo.SetValue(null, ConvertStoredValue(value, propertyInfo.PropertyType), null);
+                    }
+                    catch {
+                    }
                 }
             }
+        }
+        
+        private static object ConvertStoredValue(object value, System.Type targetType) {
+            if ((targetType.Namespace != "System")) {
+                return TypeDescriptor.GetConverter(targetType).ConvertFromInvariantString(value.ToString());
+            }
+            if ((!targetType.IsEnum && typeof(System.IConvertible).IsAssignableFrom(targetType))) {
+                return System.Convert.ChangeType(value, targetType);
+            }
+            return TypeDescriptor.GetConverter(targetType).ConvertFromString(value.ToString());
         }
         
         internal static object ReadRegistryValue(string pathRegistry, string propertyName) {
