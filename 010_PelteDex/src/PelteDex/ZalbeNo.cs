@@ -47,14 +47,14 @@ namespace PelteDex
                     if(useLocal)
                     {
                         List<FileInfo> fileColl = ProductCatalog.GetProductFiles(product);
-                        // A null list compares as false here, so a missing list and a single file
-                        // both give a null result. Only with two or more files is the first name
-                        // containing "Master" picked, and that can still be null.
+                        // A null list compares as false here, so a missing list gives a null result
+                        // and a single file is returned as it is. Only with two or more files is the
+                        // first name containing "Master" picked, and that can still be null.
                         bool fileColl_Has_More_Than_One_Result = fileColl?.Count > 1;
                         string recentFile = 
                             fileColl_Has_More_Than_One_Result ? 
                             fileColl.Where(x => x.Name.Contains("Master")).FirstOrDefault()?.FullName : 
-                            null;
+                            fileColl?.FirstOrDefault()?.FullName;
                         result = recentFile;
                     }
                     else
