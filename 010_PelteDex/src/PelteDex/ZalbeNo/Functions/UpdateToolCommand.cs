@@ -82,9 +82,10 @@ namespace PelteDex.ZalbeNo.Functions
 
             args.Closed += (a, b) =>
             {
-                // Saves the do-not-show-again choice; paired with RestoreFromRegistry on load, a
-                // stored choice skips the dialog on later runs.
-                b.SaveToRegistry();
+                // Saves the do-not-show-again choice when OK is pressed; paired with
+                // RestoreFromRegistry on load, a stored choice skips the dialog on later runs.
+                if (b.DialogResult == DialogResult.OK)
+                    b.SaveToRegistry();
             };
             args.Showing += Args_Showing;
 
