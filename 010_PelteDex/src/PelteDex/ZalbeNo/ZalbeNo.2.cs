@@ -356,7 +356,7 @@ namespace PelteDex.ZalbeNo {
 		}
 
 		List<string> message = new List<string>();
-		var product = ProductGridView.GetRow(ProductGridView.FocusedRowHandle) as ProductNew;
+		var product = tree.GetRow(treeNode.Id) as ProductNew;
 		if (product == null) {
 			return;
 		}
@@ -400,11 +400,11 @@ namespace PelteDex.ZalbeNo {
 	}
 
 	/// <summary>
-	/// Adds to res, depth first, every product whose NodeId matches the node, then repeats for any
-	/// of those that have child nodes of their own.
+	/// Adds to res, depth first, every product whose NodeId matches a child node of the node, then
+	/// repeats for any of those that have child nodes of their own.
 	/// </summary>
 	void CollectDescendantProducts(TreeListNode node, BindingList<ProductNew> children, List<ProductNew> res) {
-		List<ProductNew> newChildren = children.Where(e => e.NodeId == node.Id).ToList();
+		List<ProductNew> newChildren = children.Where(e => node.Nodes.Cast<TreeListNode>().Any(n => n.Id == e.NodeId)).ToList();
 		foreach (var pChild in newChildren) {
 			res.Add(pChild);
 			var tNode = treeList.FindNodeByID(pChild.NodeId);
