@@ -258,6 +258,11 @@ namespace PelteDex.ZalbeNo
                 }
             }
 
+            if (product.Replacement == null)
+            {
+                product.Replacement = new List<TelnoBex.Classes.Replacement>();
+            }
+
             // No existing family entry matched, so a new entry is built from the family type files
             // of the replacements, or of the product itself when there are none.
             if (selectionItem == null)
