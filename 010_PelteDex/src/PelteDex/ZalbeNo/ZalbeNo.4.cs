@@ -22,51 +22,51 @@ namespace PelteDex.ZalbeNo
     {
         private void ApplyColumnHeaderFont(object sender, ColumnHeaderCustomDrawEventArgs e)
         {
-            e.Appearance.Font = new Font(FONT_NAME, e.Appearance.Font.Size, e.Appearance.Font.Style);
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
         }
         private void ApplyCustomDrawObjectFont(object sender, CustomDrawObjectEventArgs e)
         {
-            e.Appearance.Font = new Font(FONT_NAME, e.Appearance.Font.Size, e.Appearance.Font.Style);
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
         }
         private void ApplyRowObjectFont(object sender, RowObjectCustomDrawEventArgs e)
         {
-            e.Appearance.Font = new Font(FONT_NAME, e.Appearance.Font.Size, e.Appearance.Font.Style);
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
         }
         private void ApplyFooterCellFont(object sender, FooterCellCustomDrawEventArgs e)
         {
-            e.Appearance.Font = new Font(FONT_NAME, e.Appearance.Font.Size, e.Appearance.Font.Style);
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
         }
         private void ApplyCustomDrawFont(object sender, CustomDrawEventArgs e)
         {
-            e.Appearance.Font = new Font(FONT_NAME, e.Appearance.Font.Size, e.Appearance.Font.Style);
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
         }
         private void ApplyRowObjectBodyFont(object sender, RowObjectCustomDrawEventArgs e)
         {
-            e.Appearance.Font = new Font(FONT_NAME, e.Appearance.Font.Size, e.Appearance.Font.Style);
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
         }
         private void ApplyRowGroupCellFont(object sender, RowGroupRowCellEventArgs e)
         {
-            e.Appearance.Font = new Font(FONT_NAME, e.Appearance.Font.Size, e.Appearance.Font.Style);
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
         }
         private void ApplyRowObjectTextFont(object sender, RowObjectCustomDrawEventArgs e)
         {
-            e.Appearance.Font = new Font(FONT_NAME, e.Appearance.Font.Size, e.Appearance.Font.Style);
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
         }
         private void ApplyFooterCellTextFont(object sender, FooterCellCustomDrawEventArgs e)
         {
-            e.Appearance.Font = new Font(FONT_NAME, e.Appearance.Font.Size, e.Appearance.Font.Style);
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
         }
         private void ApplyRowIndicatorFont(object sender, RowIndicatorCustomDrawEventArgs e)
         {
-            e.Appearance.Font = new Font(FONT_NAME, e.Appearance.Font.Size, e.Appearance.Font.Style);
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
         }
         private void ApplyRowObjectValueFont(object sender, RowObjectCustomDrawEventArgs e)
         {
-            e.Appearance.Font = new Font(FONT_NAME, e.Appearance.Font.Size, e.Appearance.Font.Style);
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
         }
         private void ApplyRowObjectLabelFont(object sender, RowObjectCustomDrawEventArgs e)
         {
-            e.Appearance.Font = new Font(FONT_NAME, e.Appearance.Font.Size, e.Appearance.Font.Style);
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
         }
         private void OnFirstItemClick(object sender, ItemClickEventArgs e)
         {
@@ -273,8 +273,25 @@ namespace PelteDex.ZalbeNo
         private void OnCustomColumnDisplayText(object sender, CustomColumnDisplayTextEventArgs e)
         {
         }
+        private readonly Dictionary<Tuple<float, System.Drawing.FontStyle>, Font> _fontCache = new Dictionary<Tuple<float, System.Drawing.FontStyle>, Font>();
+        private Font GetCachedFont(Font source)
+        {
+            var key = Tuple.Create(source.Size, source.Style);
+            if (!_fontCache.TryGetValue(key, out Font font))
+            {
+                font = new Font(FONT_NAME, source.Size, source.Style);
+                _fontCache[key] = font;
+            }
+            return font;
+        }
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                foreach (var cachedFont in _fontCache.Values)
+                    cachedFont.Dispose();
+                _fontCache.Clear();
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
