@@ -313,16 +313,18 @@ namespace PelteDex.ZalbeNo
                 SplashScreenManager1.SendCommand(WaitForm1.WaitFormCommand.SetProgressText, string.Format("{0}/{1}", ProgressPosition, localProducts.Count));
                 try
                 {
+                    var errorCountBefore = Errors?.Count ?? 0;
                     DownloadProductFiles(worker , product, pathToFiles, ref Errors);
+                    var downloadFailed = (Errors?.Count ?? 0) > errorCountBefore;
                     ProductNew serverProduct = onlineProductsList.Where(s => s.Files.Filename == info.p.Files.Filename).FirstOrDefault();
                     ProductNew existingProduct = ZalbeNo.localProducts.Where(s => s.Files.Filename == info.p.Files.Filename).FirstOrDefault();
 
-                    if (existingProduct != null && serverProduct != null)
+                    if (existingProduct != null && serverProduct != null && !downloadFailed)
                     {
                         ZalbeNo.localProducts.Remove(existingProduct);
                     }
 
-                    if (serverProduct != null)
+                    if (serverProduct != null && !downloadFailed)
                     {
                         serverProduct.UpdateAvailable = false;
                         existingProduct = serverProduct.Clone();
