@@ -114,9 +114,9 @@ namespace PelteDex
                             }
                         }
                     };
-                    // The file is written to fileName. destinationPath only appears in the log
+                    // The file is written to destinationPath. fileName only appears in the log
                     // text.
-                    client.DownloadFileAsync(url, fileName);
+                    client.DownloadFileAsync(url, destinationPath);
                 }
                 catch
                 {
