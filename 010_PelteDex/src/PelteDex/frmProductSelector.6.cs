@@ -81,7 +81,7 @@ namespace PelteDex
                 }
                 else
                 {
-                    var f = a.Where(g => !g.IsInDevelopment && g.CURNodes.Count > 0).Count();
+                    a = a.Where(g => !g.IsInDevelopment && g.CURNodes.Count > 0).ToList();
                 };
             }
             else
