@@ -279,9 +279,9 @@ namespace CalviRix.Forms
                 string pattern = @"(?<=resource_)[a-zA-Z0-9]*(?=_)";
 
                 string input = row?.LocalFile?.Name;
-                // Regex.Match throws on a null input, so an image row without a local file ends
-                // the whole search with an error.
-                Match match = Regex.Match(input, pattern);
+                // An image row without a local file is matched against an empty name and gives
+                // no key.
+                Match match = Regex.Match(input ?? string.Empty, pattern);
 
                 if (match.Success)
                 {
@@ -355,9 +355,9 @@ namespace CalviRix.Forms
             {
                 string pattern = @"(?<=resource_)[a-zA-Z0-9]*(?=_)";
 
-                // Unlike GetImageMatch, this dereferences LocalFile directly, so an image row
-                // without a local file throws here.
-                Match match = Regex.Match(row.LocalFile.Name, pattern);
+                // As in GetImageMatch, an image row without a local file is matched against an
+                // empty name and skipped.
+                Match match = Regex.Match(row?.LocalFile?.Name ?? string.Empty, pattern);
 
                 if (!match.Success)
                 {
