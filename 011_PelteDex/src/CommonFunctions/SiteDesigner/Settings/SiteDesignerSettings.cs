@@ -299,22 +299,22 @@ namespace PelteDex.CommonFunctions.SiteDesigner.Settings
             // Each nonzero accessory PIA value triggers one accessory.
             if (camera.MountingTypePIA != 0)
             {
-                CreateAccessory(camera, element, "_mt", "Mounting");
+                accessories.Add(CreateAccessory(camera, element, "_mt", "Mounting"));
             }
 
             if (camera.HousingAccessoriesTypePIA != 0)
             {
-                CreateAccessory(camera, element, "_ha", "Mounting");
+                accessories.Add(CreateAccessory(camera, element, "_ha", "Mounting"));
             }
 
             if (camera.MountingAccessoriesTypePIA != 0)
             {
-                CreateAccessory(camera, element, "_ma", "Mounting");
+                accessories.Add(CreateAccessory(camera, element, "_ma", "Mounting"));
             }
 
             if (camera.AccessoriesTypePIA != 0)
             {
-                CreateAccessory(camera, element, "_ma", "Accessory");
+                accessories.Add(CreateAccessory(camera, element, "_ma", "Accessory"));
             }
 
             List<Accessory> accessories1 = accessories;
@@ -416,19 +416,24 @@ namespace PelteDex.CommonFunctions.SiteDesigner.Settings
             SiteDesignerSettings siteDesignerSetting;
             CultureInfo currentCulture = CultureInfo.CurrentCulture;
             CultureInfo.CurrentCulture = new CultureInfo("en-US");
-            FileInfo fileInfo = new FileInfo(path);
-            if (!fileInfo.Exists)
+            try
             {
-                siteDesignerSetting = null;
+                FileInfo fileInfo = new FileInfo(path);
+                if (!fileInfo.Exists)
+                {
+                    siteDesignerSetting = null;
+                }
+                else
+                {
+                    string str = File.ReadAllText(path);
+                    SiteDesignerSettings siteDesignerSetting1 = JsonConvert.DeserializeObject<SiteDesignerSettings>(str, Converter.Settings);
+                    siteDesignerSetting = siteDesignerSetting1;
+                }
             }
-            else
+            finally
             {
-                string str = File.ReadAllText(path);
-                SiteDesignerSettings siteDesignerSetting1 = JsonConvert.DeserializeObject<SiteDesignerSettings>(str, Converter.Settings);
-                // Restored only when parsing succeeds; a missing file or a parse exception leaves
-                // en-US as the current culture.
+                // Restored in every case, including a missing file or a parse exception.
                 CultureInfo.CurrentCulture = currentCulture;
-                siteDesignerSetting = siteDesignerSetting1;
             }
             return siteDesignerSetting;
         }
