@@ -92,13 +92,17 @@ namespace PelteDex.FenbeVos.Functions
         {
             get
             {
+                var tilt = Tilt;
                 if (FamilyInstance.Mirrored)
                     Tilt = -Tilt;
+                var up = Up;
+                var forward = Forward;
+                Tilt = tilt;
                 // When the rotated up vector points downward in the model, it is negated so the 3D
                 // view is not upside down. Forward is kept as it is.
-                if (Up.Z < 0)
-                    return new Autodesk.Revit.DB.ViewOrientation3D(Eye, -Up, Forward);
-                return new Autodesk.Revit.DB.ViewOrientation3D(Eye, Up, Forward);
+                if (up.Z < 0)
+                    return new Autodesk.Revit.DB.ViewOrientation3D(Eye, -up, forward);
+                return new Autodesk.Revit.DB.ViewOrientation3D(Eye, up, forward);
             }
         }
 
