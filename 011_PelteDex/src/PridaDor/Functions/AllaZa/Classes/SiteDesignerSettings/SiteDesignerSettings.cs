@@ -230,9 +230,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             }
             if (cam.AccessoriesTypePIA != 0)
             {
-                // This reuses the "MountingAccessories" name from the entry above, so when both
-                // PIA values are set the two accessories share the same id.
-                accessoriesList.Add(GetNewAccessory(element, "MountingAccessories", Resources.NetworkCategory, Resources.NetworkCategory, cam.AccessoriesTypePIA));
+                // Uses its own "Accessories" name, so its id differs from the entries above.
+                accessoriesList.Add(GetNewAccessory(element, "Accessories", Resources.NetworkCategory, Resources.NetworkCategory, cam.AccessoriesTypePIA));
             }
             return accessoriesList;
 
