@@ -41,7 +41,20 @@ namespace PelteDex.Tests
             Assert.False(string.IsNullOrEmpty((string)JObject.Parse(File.ReadAllText(asds))["settings"]["id"]));
         }
 
-        // What the dialog's OK calls for a name that is neither .asds nor .ausde: the model's
+        // The SD Export button with a .ausde name typed (the dialog's Universal Site Designer Export files):
+        // the command writes the site data, not the settings.
+        [Fact]
+        public void AnSdExportToAusdeWritesTheSiteData()
+        {
+            string model = TestHost.CopyModel(), ausde = Path.Combine(Path.GetDirectoryName(model), "site.ausde");
+            Assert.Equal(Result.Succeeded, TestHost.Host.RunCommand("PelteDex.PridaDor.Functions.AllaZaCommand.AllaZaExportCommand", model, TextWriter.Null, ausde));
+
+            var json = JObject.Parse(File.ReadAllText(ausde));
+            Assert.NotNull(json["project"]);
+            Assert.Null(json["settings"]);
+        }
+
+        // What the dialog's OK calls for a name that is not .asds (a .ausde one among them): the model's
         // top-level Axis devices become the children of one project, written as JSON.
         [Fact]
         public void TheDataBranchWritesOneChildPerPlacedDevice()

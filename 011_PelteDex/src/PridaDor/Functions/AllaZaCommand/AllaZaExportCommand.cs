@@ -84,9 +84,9 @@ public class AllaZaExportCommand : IExternalCommand
 
             if (result == DialogResult.OK)
             {
-                // The dialog filter lists two extensions, but only a name that ends in neither
-                // goes to the data export branch. Both listed extensions save the settings.
-                if (saveFileDialog1.FileName.ToLower().EndsWith(".asds") || saveFileDialog1.FileName.ToLower().EndsWith(".ausde"))
+                // The dialog filter lists two extensions. A name that ends in .asds saves the
+                // settings; any other name goes to the data export branch.
+                if (saveFileDialog1.FileName.ToLower().EndsWith(".asds"))
                 {
                     BindingList<ViewSheetSet> viewSheetSets = new BindingList<ViewSheetSet>();
 
