@@ -187,7 +187,7 @@ namespace PelteDex.ZalbeNo.Functions
             }
             else
             {
-                Document doc = commandData.Application.ActiveUIDocument.Document;
+                Document doc = commandData.Application.ActiveUIDocument?.Document;
 
                 try
                 {
