@@ -373,7 +373,7 @@ namespace PelteDex.ZalbeNo
                     // A product reaches this point with Replacement set only when the classic API
                     // is off or an earlier pass filled it. Replacements whose local family is
                     // missing are skipped.
-                    if (product.Replacement.Count > 0)
+                    if (product.Replacement != null && product.Replacement.Count > 0)
                     {
                         foreach (var r in product.Replacement)
                         {
@@ -506,7 +506,7 @@ namespace PelteDex.ZalbeNo
                 // this point do not reach later cache hits.
                 var newCachedResult = new ReplacementsAndSymbolNamesResult()
                 {
-                    Replacements = new List<Replacement>(product.Replacement),
+                    Replacements = product.Replacement == null ? null : new List<Replacement>(product.Replacement),
                     SymbolList = new BindingList<FamilySymbolSelection>(product.SymbolNames)
                 };
 
