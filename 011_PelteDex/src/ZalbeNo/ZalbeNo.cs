@@ -379,11 +379,11 @@ namespace PelteDex.ZalbeNo
                 {
                     var log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
                     log.Error(e2.Message ?? String.Empty);
-                    // Only a WaitForm1 that does not require Invoke is chosen, so the
-                    // InvokeRequired branch below is not taken for a form found here.
-                    var msgForm = Application.OpenForms.OfType<WaitForm1>().Where(frm => frm.InvokeRequired == false).FirstOrDefault();
+                    // The WaitForm1 may run on its own thread, in which case the message is shown
+                    // through BeginInvoke on that form.
+                    var msgForm = Application.OpenForms.OfType<WaitForm1>().FirstOrDefault();
 
-                    if (msgForm.InvokeRequired)
+                    if (msgForm != null && msgForm.InvokeRequired)
                     {
                         msgForm.BeginInvoke(new Action(() =>
                         {
