@@ -132,10 +132,10 @@ public partial class frmProductSelector
     {
         if (ejk.Checked)
         {
-            dno.Columns["HasQuote"].FilterMode = ColumnFilterMode.DisplayText;
-            // The filter compares the display text, so "False" keeps only products without a
-            // quote.
-            dno.Columns["HasQuote"].FilterInfo = new ColumnFilterInfo("False");
+            dno.Columns["HasQuote"].FilterMode = ColumnFilterMode.Value;
+            // The filter compares the column value, so HasQuote = False keeps only products
+            // without a quote.
+            dno.Columns["HasQuote"].FilterInfo = new ColumnFilterInfo("[HasQuote] = False");
         }
         else { dno.Columns["HasQuote"].FilterInfo = new ColumnFilterInfo(); }
     }
