@@ -51,7 +51,7 @@ namespace PelteDex
                             // items that have at least one camera.
                             siteDesignerIds = settingsData.Settings?.items?.All.Select((item) => item.piaId).ToList();
                             siteDesignerIds.AddRange(settingsData?.Settings?.items?.All
-                                .Where((item) => item.cameras != null && item.cameras.Count > 0)
+                                .Where((item) => item.cameras != null && item.cameras.Count > 0 && item.accessories != null)
                                 .SelectMany((item) => item.accessories.Select((accessory) => accessory.piaId))
                                 .ToList());
 
@@ -59,14 +59,14 @@ namespace PelteDex
                             // door with readers on both sides gives ids from both, and duplicates
                             // are removed at the end.
                             var doorItems = settingsData?.Settings?.items?.physicalAccessControllers
-                        .Where((x) => x.doors != null)
+                        ?.Where((x) => x.doors != null)
                         .SelectMany((pa) => pa.doors.Where((v) => v.sideA?.readers?.Count > 0)
                         .SelectMany((vv) => vv.sideA?.readers))
                         .ToList();
 
 
 
-                            doorItems.AddRange(
+                            doorItems?.AddRange(
      settingsData?.Settings?.items?.physicalAccessControllers
         .Where((x) => x.doors != null)
         .SelectMany(
@@ -80,7 +80,7 @@ namespace PelteDex
 
 
 
-                            siteDesignerIds.AddRange(doorItems.Select((x) => x.piaId));
+                            siteDesignerIds.AddRange(doorItems?.Select((x) => x.piaId) ?? Enumerable.Empty<long?>());
                         }
                     }
                     else
@@ -98,18 +98,18 @@ namespace PelteDex
                                 {
                                     siteDesignerIds = settingsData.Settings?.items?.All.Select((item) => item.piaId).ToList();
                                     siteDesignerIds.AddRange(settingsData?.Settings?.items?.All
-                                        .Where((item) => item.cameras != null && item.cameras.Count > 0)
+                                        .Where((item) => item.cameras != null && item.cameras.Count > 0 && item.accessories != null)
                                         .SelectMany((item) => item.accessories.Select((accessory) => accessory.piaId))
                                         .ToList());
 
                                     var doorItems = settingsData?.Settings?.items?.physicalAccessControllers
-                                .Where((x) => x.doors != null)
+                                ?.Where((x) => x.doors != null)
                                 .SelectMany((pa) => pa.doors.Where((v) => v.sideA?.readers?.Count > 0)
                                 .SelectMany((vv) => vv.sideA?.readers))
                                 .ToList();
 
 
-                                    doorItems.AddRange(
+                                    doorItems?.AddRange(
              settingsData?.Settings?.items?.physicalAccessControllers
                 .Where((x) => x.doors != null)
                 .SelectMany(
@@ -124,7 +124,7 @@ namespace PelteDex
 
 
 
-                                    siteDesignerIds.AddRange(doorItems.Select((x) => x.piaId));
+                                    siteDesignerIds.AddRange(doorItems?.Select((x) => x.piaId) ?? Enumerable.Empty<long?>());
                                 }
                             }
                             else
