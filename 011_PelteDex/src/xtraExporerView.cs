@@ -96,15 +96,15 @@ namespace PelteDex
       object sender,
       ItemClickEventArgs e)
     {
-      // Both registry reads may return null. valueObject.ToString() then throws, and registryValue
-      // is passed to czi unchecked.
+      // Both registry reads may return null. A missing valueObject is passed on as null, so the
+      // config comes from its default address, and registryValue is passed to czi unchecked.
       object registryValue = RegisterBase.ReadFromLocalMachineRegistry(Global.registryPath, "Token");
       object valueObject = RegisterBase.ReadFromLocalMachineRegistry(Global.registryPath, "RegistryValue");
       string response = string.Empty;
       Dictionary<string, string> keyValuePairs = new Dictionary<string, string>();
       // Fetches a client_credentials token scoped to catalog.read, then the config. The response
       // and keyValuePairs are filled by ref, and any entries are logged through bl.ok.
-      xtraExporerView.OnlineConfig = API.GetConfig(API.GetToken("client_credentials", "catalog.read", PelteDex.Properties.Settings.Default.apiTokenURL), ref response, Global.apiConfigURL, xtraExporerView.bkx, "AXISDevKey", ref keyValuePairs, valueObject.ToString());
+      xtraExporerView.OnlineConfig = API.GetConfig(API.GetToken("client_credentials", "catalog.read", PelteDex.Properties.Settings.Default.apiTokenURL), ref response, Global.apiConfigURL, xtraExporerView.bkx, "AXISDevKey", ref keyValuePairs, valueObject?.ToString());
       if (keyValuePairs.Count > 0)
         bl.ok("WebAPI Config->Core API Call", MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + " : " + MethodBase.GetCurrentMethod()?.Name, keyValuePairs, null);
       this.czi(xtraExporerView.OnlineConfig, registryValue);
