@@ -6,7 +6,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
     {
         /// <summary>
         /// Copies the shared fields from a plain item, so a null base yields a door with only
-        /// defaults. Accessories are not copied here, unlike door stations and encoders.
+        /// defaults. Accessories are copied here, as for door stations and encoders.
         /// </summary>
         public Door(SettingsItem baseItem)
         {
@@ -25,7 +25,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             modelShortName = baseItem.modelShortName;
             productVariantName = baseItem.productVariantName;
             piaId = baseItem.piaId;
-
+            accessories = baseItem.accessories;
             environment = baseItem.environment;
         }
 
