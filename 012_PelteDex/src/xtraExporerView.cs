@@ -79,7 +79,7 @@ namespace PelteDex
                     }
                 };
 
-                client.DownloadFileAsync(thumbnailUrl, fileFolder);
+                client.DownloadFileAsync(thumbnailUrl, destinationFile);
             }
             catch
             {
@@ -279,8 +279,8 @@ namespace PelteDex
                 string localEstimatedFileName = remoteUri.LocalPath;
                 localEstimatedFileName = localEstimatedFileName.Replace('/', '\\');
                 localEstimatedFileName = string.Format(@"{0}{1}", fileFolder, localEstimatedFileName);
-                if (!localEstimatedFileName.ToLower().EndsWith(@"/Products/"))
-                    localEstimatedFileName += @"/Products/";
+                if (!localEstimatedFileName.ToLower().EndsWith(@".txt"))
+                    localEstimatedFileName += @".txt";
 
                 Byte[] fileBytes = client.DownloadData(remoteEstimatedFileName);
 
@@ -453,7 +453,7 @@ namespace PelteDex
         private string GetEstimationLink(ProductNew product)
         {
             string link = string.Empty;
-            string estimationFile = PelteDex.RenraBex.Settings.LocalFolder + @"\setting\" + product.ProductSystem + @"\" + product.Files.Filename + @"/Products/";
+            string estimationFile = PelteDex.RenraBex.Settings.LocalFolder + @"\setting\" + product.ProductSystem + @"\" + product.Files.Filename + @".txt";
 
             FileInfo estimationFileInfo = new FileInfo(estimationFile);
             if (!estimationFileInfo.Exists)
