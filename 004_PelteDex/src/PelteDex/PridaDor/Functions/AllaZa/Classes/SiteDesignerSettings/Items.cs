@@ -445,9 +445,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             for (int d = 0; d < a.doors?.Count; d++)
             {
                 Door door = a.doors[d];
-                for (int i = 0; i < door.sideA?.readers.Count; i++)
+                for (int i = 0; i < door.sideA?.readers.Count; )
                     door.sideA?.readers.Remove(door.sideA?.readers[i]);
-                for (int i = 0; i < door.sideB?.readers.Count; i++)
+                for (int i = 0; i < door.sideB?.readers.Count; )
                     door.sideB?.readers.Remove(door.sideB?.readers[i]);
             }
         }
