@@ -244,11 +244,11 @@ namespace PelteDex.RenraBex.RenraBex.Core.Services
                 else
                 {
                     // Combine multiple filters with AND
-                    var filterStrings = filterCriteria.Select(f => f.FilterString).ToList();
-                    // The criteria are joined as plain strings. A criterion that is itself an OR,
-                    // such as the project filter, has to serialize with its own grouping, or AND
-                    // would bind tighter than its OR. For example, "A AND B" with "X OR Y" gives
-                    // "A AND B AND (X OR Y)" only if the parentheses survive serialization.
+                    var filterStrings = filterCriteria.Select(f => $"({f.FilterString})").ToList();
+                    // The criteria are joined as plain strings. Each criterion is wrapped in
+                    // parentheses, so one that is itself an OR, such as the project filter, keeps
+                    // its own grouping and AND cannot bind tighter than its OR. For example,
+                    // "A AND B" with "X OR Y" gives "(A) AND (B) AND (X OR Y)".
                     var combinedFilterString = string.Join(" AND ", filterStrings.ToArray());
                     productFilterColumn.FilterInfo = new ColumnFilterInfo(combinedFilterString);
                     combinedFilter = combinedFilterString;
