@@ -237,12 +237,12 @@ public class Items
 			Door door = a.doors[i];
 			// Runs from the last index down, so each removal shifts only entries already visited.
 			// A side with three readers removes indexes 2, 1, then 0.
-			for (int j = (door.sideA?.readers.Count() ?? 0) - 1; j >= 0; j--)
+			for (int j = (door.sideA?.readers?.Count() ?? 0) - 1; j >= 0; j--)
 			{
 				door.sideA.readers.Remove(door.sideA.readers[j]);
 			}
 
-			for (int j = (door.sideB?.readers.Count() ?? 0) - 1; j >= 0; j--)
+			for (int j = (door.sideB?.readers?.Count() ?? 0) - 1; j >= 0; j--)
 			{
 				door.sideB.readers.Remove(door.sideB.readers[j]);
 			}
@@ -260,7 +260,7 @@ public class Items
 			Door door = a.doors[i];
 			// With a null side, the comparison against a null count is false, so the loop does not
 			// run.
-			for (int j = 0; j < door.sideA?.readers.Count(); j++)
+			for (int j = 0; j < door.sideA?.readers?.Count(); j++)
 			{
 				if (door.sideA?.readers[j] == b)
 				{
@@ -269,7 +269,7 @@ public class Items
 				}
 			}
 
-			for (int j = 0; j < door.sideB?.readers.Count(); j++)
+			for (int j = 0; j < door.sideB?.readers?.Count(); j++)
 			{
 				if (door.sideB?.readers[j] == b)
 				{
@@ -292,7 +292,7 @@ public class Items
 
 		// Side A readers of all controllers are checked before any side B reader. A reader id
 		// found on two controllers resolves to the first one in list order.
-		var firstPAC = physicalAccessControllers.Where(a => a.doors != null && a.doors.Where(a => a.sideA != null).Any(a => a.sideA.readers.Any(a => a.id == child.id))).FirstOrDefault();
+		var firstPAC = physicalAccessControllers.Where(a => a.doors != null && a.doors.Where(a => a.sideA?.readers != null).Any(a => a.sideA.readers.Any(a => a.id == child.id))).FirstOrDefault();
 
 		if (firstPAC != null)
 		{
@@ -300,7 +300,7 @@ public class Items
 		}
 		else
 		{
-			var secondPAC = physicalAccessControllers.Where(a => a.doors != null && a.doors.Where(a => a.sideB != null).Any(a => a.sideB.readers.Any(a => a.id == child.id))).FirstOrDefault();
+			var secondPAC = physicalAccessControllers.Where(a => a.doors != null && a.doors.Where(a => a.sideB?.readers != null).Any(a => a.sideB.readers.Any(a => a.id == child.id))).FirstOrDefault();
 
 			if (secondPAC != null)
 			{
