@@ -13,7 +13,7 @@ namespace CalviRix.Forms
 			var failureMessages = failuresAccessor.GetFailureMessages();
 			foreach (var item in failureMessages)
 			{
-				var f = failuresAccessor.GetSeverity();
+				var f = item.GetSeverity();
 				if (f == FailureSeverity.Warning)
 				{
 					failuresAccessor.DeleteWarning(item);
