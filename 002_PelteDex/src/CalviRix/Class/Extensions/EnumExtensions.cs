@@ -24,13 +24,12 @@ namespace CalviRix.Class.Extensions
             var memberInfo = type.GetMember(value.ToString());
             var attributes = memberInfo[0]
                 .GetCustomAttributes(typeof(T), false);
-            // Throws if the field has no attribute of type T; it never returns null.
-            return (T)attributes[0];
+            // Returns null when the field has no attribute of type T.
+            return attributes.Length > 0 ? (T)attributes[0] : null;
         }
 
         /// <summary>
-        /// The fallback to ToString is never reached, because GetAttribute throws instead of
-        /// returning null.
+        /// Falls back to ToString when the value has no EnumGuid attribute.
         /// </summary>
         public static string GetName(this Enum value)
         {
