@@ -6,18 +6,17 @@ namespace CalviRix.Class.Extensions
     public static class EnumExtensions
     {
         /// <summary>
-        /// Reads the first attribute of type T on the enum member. It throws, rather than returning
-        /// null, when the member has no such attribute.
+        /// Reads the first attribute of type T on the enum member, or null when the member has no
+        /// such attribute.
         /// </summary>
         public static T GetAttribute<T>(this Enum value) where T : Attribute
         {
-            return (T)value.GetType().GetMember(value.ToString())[0].GetCustomAttributes(typeof(T), false)[0];
+            var a = value.GetType().GetMember(value.ToString())[0].GetCustomAttributes(typeof(T), false);
+            return a.Length > 0 ? (T)a[0] : null;
         }
         public static string GetName(this Enum value)
         {
             Enums.EnumGuid attr = value.GetAttribute<Enums.EnumGuid>();
-            // The null fallback cannot trigger, because GetAttribute throws first when the
-            // attribute is missing.
             return attr != null ? attr.Name : value.ToString();
         }
         /// <summary>
