@@ -174,7 +174,7 @@ namespace CalviRix.Forms
                             // When the listing failed, the container starts empty, so only local
                             // files found below will fill it.
                             files = new BindingList<LanvaBexFileItem>();
-                            bool flag10 = value3.Exception is object;
+                            bool flag10 = value3?.Exception is object;
                             if (flag10)
                             {
                                 this.statusItem.Caption = value3.Exception.Message;
