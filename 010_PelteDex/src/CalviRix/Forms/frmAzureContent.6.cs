@@ -47,9 +47,9 @@ namespace CalviRix.Forms
                 {
                     foreach (var i in ci.Files)
                     {
-                        // Rows with no local copy or no blob properties cannot be compared, so
+                        // Rows with no local copy, blob properties or hash cannot be compared, so
                         // they are unchecked rather than left in their previous state.
-                        if (!i.LocalFile.Exists || i.Blob.Properties == null)
+                        if (!i.LocalFile.Exists || i.Blob.Properties == null || i.Blob.Properties.ContentMD5 == null)
                         {
                             i.Selected = false;
                             continue;
@@ -79,7 +79,7 @@ namespace CalviRix.Forms
                 {
                     foreach (var i in imageItems)
                     {
-                        if (i.LocalFile.Exists && i.Blob.Properties != null)
+                        if (i.LocalFile.Exists && i.Blob.Properties != null && i.Blob.Properties.ContentMD5 != null)
                         {
                             var md5 = BitConverter
                                 .ToString(Convert.FromBase64String(i.Blob.Properties.ContentMD5))
@@ -106,7 +106,7 @@ namespace CalviRix.Forms
                 {
                     foreach (var i in installerItems)
                     {
-                        if (i.LocalFile.Exists && i.Blob.Properties != null)
+                        if (i.LocalFile.Exists && i.Blob.Properties != null && i.Blob.Properties.ContentMD5 != null)
                         {
                             var md5 = BitConverter
                                 .ToString(Convert.FromBase64String(i.Blob.Properties.ContentMD5))
