@@ -55,9 +55,9 @@ namespace CalviRix.Forms
 
             foreach (CheckedListBoxItem obj in objs)
             {
-                // FirstOrDefault yields null when no name matches, and that null is serialised as
+                // FirstOrDefault yields null when no id matches, and that null is serialised as
                 // a null element.
-                ItemCompact itemCompact = PiaItems.Where<ItemCompact>((ItemCompact bb) => bb.name.Equals(obj.Description)).FirstOrDefault<ItemCompact>();
+                ItemCompact itemCompact = PiaItems.Where<ItemCompact>((ItemCompact bb) => Convert.ToString(bb.id) == Convert.ToString(obj.Value)).FirstOrDefault<ItemCompact>();
                 itemCompacts.Add(itemCompact);
             }
 
