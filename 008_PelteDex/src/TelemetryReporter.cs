@@ -87,11 +87,10 @@ internal static class TelemetryReporter {
         return System.Convert.ToBase64String(new System.Security.Cryptography.Rfc2898DeriveBytes(value, saltBytes, 1000).GetBytes(20));
     }
     /// <summary>
-    /// No catch here: if the client was never built, this call throws to the caller, unlike
-    /// TrackEvent.
+    /// No catch here; if the client was never built, nothing is sent.
     /// </summary>
     public static void TrackPageView(string name, string operationName) {
-        if (IsEnabled()) {
+        if (IsEnabled() && client != null) {
             Microsoft.ApplicationInsights.DataContracts.PageViewTelemetry pageView = new Microsoft.ApplicationInsights.DataContracts.PageViewTelemetry();
             pageView.Name = name;
             pageView.Context.Operation.Name = operationName;
