@@ -31,6 +31,12 @@ namespace Autodesk.Revit.DB
             return Insert(key, item);
         }
 
+        public bool ReInsert(Definition key, Binding item, ForgeTypeId groupTypeId)
+        {
+            Remove(key);
+            return Insert(key, item, groupTypeId);
+        }
+
         public bool Remove(Definition key) { return items.RemoveAll(kv => kv.Key.Name == key.Name) > 0; }
 
         public DefinitionBindingMapIterator ForwardIterator() { return new DefinitionBindingMapIterator(items); }

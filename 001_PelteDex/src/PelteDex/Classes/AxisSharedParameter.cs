@@ -361,7 +361,8 @@ namespace PelteDex.Classes
                     sharedParameterBinding = new TypeBinding(catSet);
                 }
 
-                bindingMap.Insert(def, sharedParameterBinding, Group);
+                if (!bindingMap.Insert(def, sharedParameterBinding, Group))
+                    bindingMap.ReInsert(def, sharedParameterBinding, Group);
                 BindingMap bindMap = doc.ParameterBindings;
                 var iterator = bindMap.ForwardIterator();
                 iterator.Reset();
