@@ -242,7 +242,7 @@ public static class AzureBlobSync
                             }
                         }
 
-                        var blobUri = new Uri($"{containerClient.Uri}/{"<help-container-name>"}/{item.Name}");
+                        var blobUri = blobClient.GetBlobClient(item.Name).Uri;
 
                         var bl = new BlobClient(blobUri, credential);
                         try
