@@ -306,8 +306,10 @@ namespace PelteDex.Classes {
                     binding = new TypeBinding(categorySet);
                 }
 
-                // Insert is called only after Exists returned false.
-                bm.Insert(definition, binding, Group);
+                // Exists is false also when the name is bound to only some of the categories;
+                // Insert then fails and ReInsert binds the full set.
+                if (!bm.Insert(definition, binding, Group))
+                    bm.ReInsert(definition, binding, Group);
 
                 // The binding map is read again after Insert so that the new entry can be reached
                 // as an InternalDefinition, which is what SetAllowVaryBetweenGroups needs.
