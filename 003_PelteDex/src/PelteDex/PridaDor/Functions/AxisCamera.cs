@@ -479,7 +479,7 @@ namespace PelteDex.PridaDor.Functions
         {
             _AxisElement = AXISCameraElement;
             FamilyInstance = AXISCameraElement as FamilyInstance;
-            FamilySymbol = FamilyInstance.Symbol;
+            FamilySymbol = FamilyInstance?.Symbol;
 
             if (IsZenneRia(FamilyInstance))
             {
