@@ -256,7 +256,7 @@ namespace PelteDex.PridaDor.Functions
             {
                 // An empty Part Name falls back to the element id text, so PartName is never empty
                 // when the parameter exists.
-                if (FamilyInstance.LookupParameter("Part Name").AsString() == string.Empty)
+                if (string.IsNullOrEmpty(FamilyInstance.LookupParameter("Part Name").AsString()))
                 {
                     PartName = FamilyInstance.Id.ToString();
                 }
