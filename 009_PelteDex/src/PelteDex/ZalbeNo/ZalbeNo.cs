@@ -177,7 +177,7 @@ namespace PelteDex.ZalbeNo
                     var pathRfa = string.Format("{0}{1}",
                         _result.Config.Urls.File,
                         _result.Files.File);
-                    pathRfa = pathRfa.Replace(".txt", ".rfa");
+                    pathRfa = pathRfa.Replace(".rfa", ".txt");
                     // The layout is base, Filename, ProductSystem, then Filename plus extension.
                     // For example, "C:\Lib\", "Door", "Wood" gives "C:\Lib\Door\Wood\Door.rfa".
                     var downloadLocation = string.Format("{0}{1}\\{2}\\{1}.rfa",
@@ -294,9 +294,9 @@ namespace PelteDex.ZalbeNo
         }
 
         /// <summary>
-        /// Downloads each product in turn, refreshes the static localProducts record for each, and
-        /// reports progress through the wait form. Processing stops after the first product that
-        /// throws or once the locker is cancelled.
+        /// Downloads each product in turn, refreshes the static localProducts record for each one
+        /// fetched without error, and reports progress through the wait form. Processing stops
+        /// after the first product that throws or once the locker is cancelled.
         /// </summary>
         internal static void RunProductUpdates(ZalbeNo tool, string saveToPathBase, BindingList<ProductNew> productsTable, Locker locker, SplashScreenManager defaultSplashScreen, BindingList<ProductNew> localProducts1, ref List<string> exceptions, bool refreshCache)
         {
@@ -326,18 +326,19 @@ namespace PelteDex.ZalbeNo
                     defaultSplashScreen.SendCommand(WaitForm1.WaitFormCommand.SetProgressText, $"{progress}/{productsTable.Count}");
                     try
                     {
+                        int exceptionCount = exceptions.Count;
                         DownloadProductFiles(locker, revitAPIProduct, saveToPathBase, ref exceptions);
-                        // The record is replaced whenever DownloadProductFiles returns normally.
-                        // That includes runs where it only added entries to exceptions or returned
-                        // early because of cancellation.
+                        // The record is replaced only when DownloadProductFiles added no entries to
+                        // exceptions and the run was not cancelled.
+                        bool downloaded = !locker.IsCanceled && exceptions.Count == exceptionCount;
                         ProductNew productToUpdate = localProducts1.FirstOrDefault(p => p.DocID == revitAPIProduct.DocID && p.ProductSystem == revitAPIProduct.ProductSystem);
                         ProductNew task = localProducts.FirstOrDefault(p => p.DocID == revitAPIProduct.DocID && p.ProductSystem == revitAPIProduct.ProductSystem);
-                        if (null != task && null != productToUpdate)
+                        if (downloaded && null != task && null != productToUpdate)
                         {
                             localProducts.Remove(task);
                         }
 
-                        if (null != productToUpdate)
+                        if (downloaded && null != productToUpdate)
                         {
                             productToUpdate.UpdateAvailable = false;
 
@@ -434,7 +435,7 @@ namespace PelteDex.ZalbeNo
                         var pathRfa = string.Format("{0}{1}",
                             OnlineConfig.Urls.File,
                             _result.Files.File);
-                        pathRfa = pathRfa.Replace(".txt", ".rfa");
+                        pathRfa = pathRfa.Replace(".rfa", ".txt");
                         var downloadLocation = string.Format("{0}{1}\\{2}\\{1}.rfa",
                             _savePath,
                             _result.Files.Filename,
