@@ -196,10 +196,12 @@ namespace CalviRix.Class.Extensions
                             {
                                 case BindingType.Element: break;
                                 case BindingType.Instance:
-                                    map.Insert(definition, doc.Application.Create.NewInstanceBinding(categories));
+                                    if (!map.Insert(definition, doc.Application.Create.NewInstanceBinding(categories)))
+                                        map.ReInsert(definition, doc.Application.Create.NewInstanceBinding(categories));
                                     break;
                                 case BindingType.Type:
-                                    map.Insert(definition, doc.Application.Create.NewTypeBinding(categories));
+                                    if (!map.Insert(definition, doc.Application.Create.NewTypeBinding(categories)))
+                                        map.ReInsert(definition, doc.Application.Create.NewTypeBinding(categories));
                                     break;
                             }
                             sub.Commit();
