@@ -9,7 +9,7 @@ namespace CalviRix.Forms
 
 		/// <summary>
 		/// An XML round trip stores a separate copy, so later edits to the caller's object do not
-		/// affect it. If it fails, the earlier stored copy is kept.
+		/// affect it. If it fails, nothing is stored.
 		/// </summary>
 		public static void Save<T>(T storeobject)
 		{
@@ -24,6 +24,7 @@ namespace CalviRix.Forms
 			}
 			catch
 			{
+				storedObject = null;
 			}
 		}
 
