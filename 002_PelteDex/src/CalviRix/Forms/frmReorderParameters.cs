@@ -147,7 +147,7 @@ namespace CalviRix.Forms
             {
                // Each document is closed even when reading it throws, but the exception still ends
                // the loop for the remaining files.
-               doc.Close();
+               doc.Close(false);
             }
 
          }
