@@ -501,7 +501,7 @@ namespace PelteDex.PridaDor.Functions
                 Parameter parameter1 = symbol.LookupParameter("PartType");
                 // A symbol without PartType is never a main unit, even when its model prefix
                 // matches.
-                if ((parameter1 == null) || !parameter1.AsString().ToLower().Contains("elementcontainer"))
+                if ((parameter1 == null) || !(parameter1.AsString() ?? string.Empty).ToLower().Contains("elementcontainer"))
                 {
                     continue;
                 }
@@ -525,7 +525,7 @@ namespace PelteDex.PridaDor.Functions
                     continue;
                 }
                 Parameter parameter1 = symbol.LookupParameter("PartType");
-                if ((parameter1 == null) || !parameter1.AsString().ToLower().Contains("elementsensorunit"))
+                if ((parameter1 == null) || !(parameter1.AsString() ?? string.Empty).ToLower().Contains("elementsensorunit"))
                 {
                     continue;
                 }
