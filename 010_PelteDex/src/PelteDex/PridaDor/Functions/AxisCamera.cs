@@ -153,7 +153,7 @@ namespace PelteDex.PridaDor.Functions
 
             FamilyInstance = (AXISCameraElement as FamilyInstance)!;
 
-            FamilySymbol = (FamilyInstance.Symbol);
+            FamilySymbol = (FamilyInstance?.Symbol);
 
             if (IsZenneRia(FamilyInstance))
             {
@@ -290,7 +290,7 @@ namespace PelteDex.PridaDor.Functions
             {
                 // An empty part name falls back to the element id as text, so PartName is never
                 // empty when the parameter exists.
-                if (FamilyInstance.LookupParameter(AxisLocalizationHelper.PartName.GetLocalizedValue()).AsString() == string.Empty)
+                if (string.IsNullOrEmpty(FamilyInstance.LookupParameter(AxisLocalizationHelper.PartName.GetLocalizedValue()).AsString()))
                     PartName = FamilyInstance.Id.ToString();
                 else
                     PartName = FamilyInstance.LookupParameter(AxisLocalizationHelper.PartName.GetLocalizedValue()).AsString();
