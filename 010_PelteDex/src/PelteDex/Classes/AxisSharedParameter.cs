@@ -239,7 +239,8 @@ namespace PelteDex.Classes
 				{
 					binding = new TypeBinding(catarray);
 				}
-				a.Insert(def, binding, Group);
+				if (!a.Insert(def, binding, Group))
+					a.ReInsert(def, binding, Group);
 				var b = doc.ParameterBindings;
 				var iter = b.ForwardIterator();
 				while (iter.MoveNext())
