@@ -223,9 +223,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             {
                 var door = a.doors[i];
 
-                // When sideA is null the bound is null and the comparison is false, so a missing
-                // side skips its loop.
-                for (int i1 = 0; i1 < door.sideA?.readers.Count; i1++)
+                // When sideA or its readers list is null the bound is null and the comparison is
+                // false, so a missing side skips its loop.
+                for (int i1 = 0; i1 < door.sideA?.readers?.Count; i1++)
                 {
                     if (door.sideA?.readers?[i1] == b)
                     {
@@ -234,7 +234,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                     }
                 }
 
-                for (int i1 = 0; i1 < door.sideB?.readers.Count; i1++)
+                for (int i1 = 0; i1 < door.sideB?.readers?.Count; i1++)
                 {
                     if (door.sideB?.readers?[i1] == b)
                     {
@@ -254,14 +254,14 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         /// <returns></returns>
         public SettingsItem GetParent(SettingsItem child)
         {
-            SettingsItem parent = physicalAccessControllers.Where(a => a.doors != null && a.doors.Where(d => d.sideA != null).SelectMany(d => d.sideA.readers).Any(r => r.id == child.id))?.FirstOrDefault();
+            SettingsItem parent = physicalAccessControllers.Where(a => a.doors != null && a.doors.Where(d => d.sideA?.readers != null).SelectMany(d => d.sideA.readers).Any(r => r.id == child.id))?.FirstOrDefault();
 
             if (parent != null)
             {
                 return parent;
             }
 
-            parent = physicalAccessControllers.Where(a => a.doors != null && a.doors.Where(d => d.sideB != null).SelectMany(d => d.sideB.readers).Any(r => r.id == child.id))?.FirstOrDefault();
+            parent = physicalAccessControllers.Where(a => a.doors != null && a.doors.Where(d => d.sideB?.readers != null).SelectMany(d => d.sideB.readers).Any(r => r.id == child.id))?.FirstOrDefault();
 
             if (parent != null)
             {
