@@ -69,6 +69,11 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             _uidoc = uidoc;
             _settings = settings;
 
+            if (_uidoc.Document.DisplayUnitSystem == DisplayUnit.METRIC)
+            {
+                _appId = "product_system_metric";
+            }
+
             Setup();
 
             viewTemplateLookup.EditValueChanged += (a, b) =>
@@ -839,11 +844,10 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                                                     _uidoc.Document.SetSiteDesignerLinkedId(_schema, fi.Id, _cameraItemToAdd.LinkedId);
 
                                                     var notes = fi.get_Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS);
-                                                    // Notes are overwritten only when the instance
-                                                    // already has a non-empty comment that differs from
-                                                    // the mapping's notes; an empty comment is left
-                                                    // empty.
-                                                    if (notes is not null && !string.IsNullOrEmpty(notes.AsString()))
+                                                    // Notes are written only when the mapping has
+                                                    // non-empty notes that differ from the instance's
+                                                    // comment.
+                                                    if (notes is not null && !string.IsNullOrEmpty(_cameraItemToAdd.SettingsItem.notes))
                                                     {
                                                         var noteText = notes.AsString();
                                                         if (_cameraItemToAdd.SettingsItem.notes != noteText)
