@@ -314,7 +314,7 @@ namespace PelteDex.CommonFunctions.SiteDesigner.Settings
 
             if (camera.AccessoriesTypePIA != 0)
             {
-                accessories.Add(CreateAccessory(camera, element, "_ma", "Accessory"));
+                accessories.Add(CreateAccessory(camera, element, "_ac", "Accessory"));
             }
 
             List<Accessory> accessories1 = accessories;
