@@ -475,15 +475,20 @@ namespace PelteDex.CommonFunctions.SiteDesigner.Settings
         }
 
         /// <summary>
-        /// Same en-US parsing as Load; if parsing throws, the culture is not restored.
+        /// Same en-US parsing as Load; the culture is restored even if parsing throws.
         /// </summary>
         public static SiteDesignerSettings FromJson(string json)
         {
             CultureInfo currentCulture = CultureInfo.CurrentCulture;
             CultureInfo.CurrentCulture = new CultureInfo("en-US");
-            SiteDesignerSettings siteDesignerSetting = JsonConvert.DeserializeObject<SiteDesignerSettings>(json, Converter.Settings);
-            CultureInfo.CurrentCulture = currentCulture;
-            return siteDesignerSetting;
+            try
+            {
+                return JsonConvert.DeserializeObject<SiteDesignerSettings>(json, Converter.Settings);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = currentCulture;
+            }
         }
 
         /// <summary>
