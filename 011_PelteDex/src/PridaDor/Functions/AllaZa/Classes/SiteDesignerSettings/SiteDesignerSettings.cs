@@ -315,8 +315,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         }
 
         /// <summary>
-        /// Returns null when the file does not exist. A read or parse error propagates and leaves
-        /// the culture set to en-US.
+        /// Returns null when the file does not exist. A read or parse error propagates; the
+        /// culture is restored in every case.
         /// </summary>
         public static SiteDesignerSettings Load(string path)
         {
@@ -330,12 +330,19 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                 CultureInfo.CurrentCulture = defaultCulture;
                 return null;
             }
-            // Read json as string
-            String json = File.ReadAllText(path);
-            // deserialize json to datas
-            SiteDesignerSettings siteDesignerSettings = JsonConvert.DeserializeObject<SiteDesignerSettings>(json, Converter.Settings);
-            // Set current culture back
-            CultureInfo.CurrentCulture = defaultCulture;
+            SiteDesignerSettings siteDesignerSettings;
+            try
+            {
+                // Read json as string
+                String json = File.ReadAllText(path);
+                // deserialize json to datas
+                siteDesignerSettings = JsonConvert.DeserializeObject<SiteDesignerSettings>(json, Converter.Settings);
+            }
+            finally
+            {
+                // Set current culture back
+                CultureInfo.CurrentCulture = defaultCulture;
+            }
 
             // Return deserialized json
             return siteDesignerSettings;
@@ -378,7 +385,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             return siteDesignerSettings;
         }
         /// <summary>
-        /// A parse error propagates and leaves the culture set to en-US.
+        /// A parse error propagates; the culture is restored in every case.
         /// </summary>
         public static SiteDesignerSettings FromJson(string json)
         {
@@ -387,11 +394,17 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             var defaultCulture = CultureInfo.CurrentCulture;
             CultureInfo.CurrentCulture = new CultureInfo("en-US");
 
-            // deserialize json to datas
-            SiteDesignerSettings siteDesignerSettings = JsonConvert.DeserializeObject<SiteDesignerSettings>(json, Converter.Settings);
-
-            // Set current culture back
-            CultureInfo.CurrentCulture = defaultCulture;
+            SiteDesignerSettings siteDesignerSettings;
+            try
+            {
+                // deserialize json to datas
+                siteDesignerSettings = JsonConvert.DeserializeObject<SiteDesignerSettings>(json, Converter.Settings);
+            }
+            finally
+            {
+                // Set current culture back
+                CultureInfo.CurrentCulture = defaultCulture;
+            }
 
             // Return deserialized json
             return siteDesignerSettings;
