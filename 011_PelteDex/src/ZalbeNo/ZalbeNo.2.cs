@@ -260,9 +260,9 @@ namespace PelteDex.ZalbeNo
                 if (!updateProducts.Contains(product))
                 {
                     // Products that still list replacements keep their existing symbol choices.
-                    // Only products with an empty Replacement list get their symbol list reset to
-                    // the single placeholder.
-                    if (product.Replacement.Count == 0)
+                    // Only products with a missing or empty Replacement list get their symbol list
+                    // reset to the single placeholder.
+                    if (product.Replacement == null || product.Replacement.Count == 0)
                     {
                         product.SymbolNames.Clear();
                         product.SymbolNames.Add(noReplacementSelection);
