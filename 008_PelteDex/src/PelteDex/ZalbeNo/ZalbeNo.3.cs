@@ -90,16 +90,16 @@ namespace PelteDex.ZalbeNo
             // Store original values
             Dictionary<string, string> replacementToOriginalFormatCodeLongMappings = new Dictionary<string, string>();
 
+            // Replacement must be non-null from here on, because Count and the cache copy below
+            // read it.
+            if (product.Replacement == null)
+            {
+                product.Replacement = new List<Replacement>();
+            }
+
             // Process replacements
             if (!Settings.UseClassicApi)
             {
-                // Replacement must be non-null from here on, because Count and the cache copy
-                // below read it.
-                if (product.Replacement == null)
-                {
-                    product.Replacement = new List<Replacement>();
-                }
-
                 if (Settings.UseRedisCache)
                 {
                     // Loop over a snapshot, because removing from the list while enumerating it
