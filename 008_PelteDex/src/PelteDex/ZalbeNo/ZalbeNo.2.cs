@@ -92,7 +92,7 @@ namespace PelteDex.ZalbeNo
                     // An end-of-life product with no replacement gets a single "(Select Symbol)"
                     // placeholder as its only choice, so the lookup editor has a value to show
                     // instead of symbols that cannot be used.
-                    if (selectedProduct.Replacement.Count == 0)
+                    if (selectedProduct.Replacement == null || selectedProduct.Replacement.Count == 0)
                     {
                         selectedProduct.SymbolNames.Clear();
                         selectedProduct.SymbolNames.Add(emptySelection);
