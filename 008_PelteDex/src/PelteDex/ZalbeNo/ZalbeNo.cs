@@ -561,7 +561,11 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
                 waitForm1.SendCommand(WaitForm1.WaitFormCommand.SetProgressText, string.Format(@"{0} of {1} products loaded", step, updatableProducts.Count));
                 try
                 {
+                    int errorCount = downloadErrors.Count;
                     DownloadProductFiles(Locker, product, addinLocalFolder, ref downloadErrors);
+                    // The local entry is replaced only after a download that was not cancelled and
+                    // added no error.
+                    bool downloaded = !((ILocked)Locker).IsCanceled && downloadErrors.Count == errorCount;
 
                     // The local list entry is keyed by Filename, not Id. The entry for this file
                     // is replaced with a clone of the matching existing product, marked as up to
@@ -570,12 +574,12 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
                     var toRemove = localProducts.Where(p => p.Files.Filename == product.Files.Filename).FirstOrDefault();
 
                     // If no existing product has this Filename, the old local entry is kept.
-                    if (toRemove != null && newProduct != null)
+                    if (downloaded && toRemove != null && newProduct != null)
                     {
                         localProducts.Remove(toRemove);
                     }
 
-                    if (newProduct != null)
+                    if (downloaded && newProduct != null)
                     {
                         // UpdateAvailable is cleared on the shared existing product before
                         // cloning, so the grid row and the local copy both show it as current.
@@ -592,7 +596,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
                     // hidden behind it. BeginInvoke is used when the form belongs to another
                     // thread.
                     var parentSplash = Application.OpenForms.OfType<WaitForm1>().Where(p => p.Owner == axisProductBrowser2).FirstOrDefault();
-                    if (parentSplash.InvokeRequired)
+                    if (parentSplash != null && parentSplash.InvokeRequired)
                     {
                         parentSplash.BeginInvoke(new Action(() => XtraMessageBox.Show(parentSplash, ex.Message)));
                     }
