@@ -65,8 +65,7 @@ internal static class FontApplier
                     }
                 }
 
-                // The backstage view is recursed into here, and again below if it is enabled and
-                // has controls.
+                // The backstage view is recursed into here, and again below if it has controls.
                 if (child is BackstageViewControl backstage)
                 {
                     backstage.Appearance.Font = new Font(fontName, backstage.Appearance.Font.Size, backstage.Appearance.Font.Style);
@@ -76,9 +75,7 @@ internal static class FontApplier
                     }
                 }
 
-                // Disabled children are not descended into, so controls nested under a disabled
-                // container keep their old family.
-                if (child.Controls.Count > 0 && child.Enabled)
+                if (child.Controls.Count > 0)
                 {
                     ApplyFontToControls(child, fontName);
                 }
