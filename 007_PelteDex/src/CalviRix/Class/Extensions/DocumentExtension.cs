@@ -314,12 +314,14 @@ namespace CalviRix.Class.Extensions
                             if (sharedParameter.GetBidningType() == BindingType.Instance)
                             {
                                 InstanceBinding instBinding = doc.Application.Create.NewInstanceBinding(catSet);
-                                bindingMap.Insert(findDef, instBinding, sharedParameter.GetBuiltInParameterGroup());
+                                if (!bindingMap.Insert(findDef, instBinding, sharedParameter.GetBuiltInParameterGroup()))
+                                    bindingMap.ReInsert(findDef, instBinding, sharedParameter.GetBuiltInParameterGroup());
                             }
                             else if (sharedParameter.GetBidningType() == BindingType.Type)
                             {
                                 TypeBinding typeBinding = doc.Application.Create.NewTypeBinding(catSet);
-                                bindingMap.Insert(findDef, typeBinding, sharedParameter.GetBuiltInParameterGroup());
+                                if (!bindingMap.Insert(findDef, typeBinding, sharedParameter.GetBuiltInParameterGroup()))
+                                    bindingMap.ReInsert(findDef, typeBinding, sharedParameter.GetBuiltInParameterGroup());
                             }
                             sub.Commit();
 
