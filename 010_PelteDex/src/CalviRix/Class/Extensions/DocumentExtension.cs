@@ -149,11 +149,13 @@ namespace CalviRix.Class.Extensions
 
 								case BindingType.Instance:
 									var newIb = doc.Application.Create.NewInstanceBinding(categories);
-									map.Insert(definition, newIb, sharedParameter.GetBuiltInParameterGroup());
+									if (!map.Insert(definition, newIb, sharedParameter.GetBuiltInParameterGroup()))
+										map.ReInsert(definition, newIb, sharedParameter.GetBuiltInParameterGroup());
 									break;
 								case BindingType.Type:
 									var newTb = doc.Application.Create.NewTypeBinding(categories);
-									map.Insert(definition, newTb, sharedParameter.GetBuiltInParameterGroup());
+									if (!map.Insert(definition, newTb, sharedParameter.GetBuiltInParameterGroup()))
+										map.ReInsert(definition, newTb, sharedParameter.GetBuiltInParameterGroup());
 									break;
 							}
 
