@@ -24,7 +24,7 @@ namespace CalviRix.Forms
                     object result = (T)serializer.Deserialize(memoryStream);
                     storedObject = result;
                 }
-                catch { }
+                catch { storedObject = null; }
             }
         }
 
