@@ -244,16 +244,15 @@ namespace CalviRix.Forms
             }
 
             string _word = String.Empty;
-            // A model file is paired with its text file by swapping the extension inside the
-            // lower-cased full path. For example, "c:\a\door.rvt" becomes "c:\a\door.txt". Every
-            // occurrence of the text in the path is replaced, not only the extension.
+            // A model file is paired with its text file by changing the extension of the full
+            // path, lower-cased. For example, "c:\a\door.rvt" becomes "c:\a\door.txt".
             if (_row.LocalFile.Extension.ToLower().Contains("rvt"))
             {
-                _word = _row.LocalFile.FullName.ToLower().Replace("rvt", "txt");
+                _word = System.IO.Path.ChangeExtension(_row.LocalFile.FullName, ".txt").ToLower();
             }
             else if (_row.LocalFile.Extension.ToLower().Contains("txt"))
             {
-                _word = _row.LocalFile.FullName.ToLower().Replace("txt", "rvt");
+                _word = System.IO.Path.ChangeExtension(_row.LocalFile.FullName, ".rvt").ToLower();
             }
             else
             {
