@@ -302,14 +302,13 @@ namespace CalviRix.Forms
       }
       var similarpath = string.Empty;
 
-      // The partner file is found by replacing the extension text anywhere in the lowercased full
-      // path, so "a.rfa" pairs with "a.dwg"; a folder name containing "rfa" or "dwg" is replaced
-      // too.
+      // The partner file is found by changing the extension of the lowercased full path, so
+      // "a.rfa" pairs with "a.dwg".
       if (file.LocalFile.Extension.ToLower().Contains("rfa"))
-        similarpath = file.LocalFile.FullName.ToLower().Replace("rfa", "dwg");
+        similarpath = Path.ChangeExtension(file.LocalFile.FullName, ".dwg").ToLower();
 
       else if (file.LocalFile.Extension.ToLower().Contains("dwg"))
-        similarpath = file.LocalFile.FullName.ToLower().Replace("dwg", "rfa");
+        similarpath = Path.ChangeExtension(file.LocalFile.FullName, ".rfa").ToLower();
 
       else
       {
