@@ -125,19 +125,17 @@ namespace CalviRix.Forms
 						{
 							string pairedPath = String.Empty;
 							// Paths are lower-cased on both sides, so pairing ignores case.
-							// Replace acts on every ".txt" in the full path, so a folder name
-							// containing it changes too.
 							bool isText = fileItem.LocalFile.Extension.ToLower().Contains(".txt");
 							if (isText)
 							{
-								pairedPath = fileItem.LocalFile.FullName.ToLower().Replace(".txt", ".jpg");
+								pairedPath = System.IO.Path.ChangeExtension(fileItem.LocalFile.FullName, ".jpg").ToLower();
 							}
 							else
 							{
 								bool isImage = fileItem.LocalFile.Extension.ToLower().Contains(".jpg");
 								if (isImage)
 								{
-									pairedPath = fileItem.LocalFile.FullName.ToLower().Replace(".jpg", ".txt");
+									pairedPath = System.IO.Path.ChangeExtension(fileItem.LocalFile.FullName, ".txt").ToLower();
 								}
 								else
 								{
