@@ -109,7 +109,7 @@ namespace CalviRix.Forms
                 if (blobListResponse == null || blobListResponse.Exception != null)
                 {
                     _lanvaBexItems = new BindingList<LanvaBexFileItem>();
-                    if (blobListResponse.Exception != null)
+                    if (blobListResponse != null && blobListResponse.Exception != null)
                     {
                         barLoadingStatus.Caption = blobListResponse.Exception.Message;
                     }
