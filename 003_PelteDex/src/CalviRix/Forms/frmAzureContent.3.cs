@@ -273,7 +273,7 @@ namespace CalviRix.Forms
                     }
                 }
 
-                imageItems = response == null ? new BindingList<LanvaBexImageItem>() : HelperFunctions.LanvaBexImageItemsfromBlobItems(response.Blobs);
+                imageItems = response == null || response.Exception != null ? new BindingList<LanvaBexImageItem>() : HelperFunctions.LanvaBexImageItemsfromBlobItems(response.Blobs);
 
                 DirectoryInfo downloadDirectory = new DirectoryInfo(PelteDex.PluginSettings.Settings.LocalAzureImagesFolder);
                 downloadDirectory.Create();
@@ -332,9 +332,9 @@ namespace CalviRix.Forms
                     }
                 }
 
-                // When a listing was returned, the installer list is rebuilt from its blobs,
+                // When the listing succeeded, the installer list is rebuilt from its blobs,
                 // replacing what was assigned above.
-                installerItems = response == null ? installerItems : HelperFunctions.LanvaBexInstallerItemsfromBlobItems(response.Blobs);
+                installerItems = response == null || response.Exception != null ? installerItems : HelperFunctions.LanvaBexInstallerItemsfromBlobItems(response.Blobs);
 
                 DirectoryInfo downloadDirectory = new DirectoryInfo(PelteDex.PluginSettings.Settings.LocalAzureInstallsFolder);
                 downloadDirectory.Create();
