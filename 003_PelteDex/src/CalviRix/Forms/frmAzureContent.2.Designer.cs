@@ -613,7 +613,7 @@ namespace CalviRix.Forms
 				this.imagesTabPage,
 				this.installerTabPage});
 			this.ContentTabControl.Selected += (_, __) => { this.RefreshStatus(); };
-			this.ContentTabControl.TabIndexChanged += this.OnTabSelectedChanged2;
+			this.ContentTabControl.SelectedPageChanged += this.OnTabSelectedChanged2;
 			// 
 			// azureContentTabPage
 			// 
