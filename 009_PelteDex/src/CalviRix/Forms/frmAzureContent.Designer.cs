@@ -439,7 +439,7 @@ namespace CalviRix.Forms
             this.tabPageInstallers,
             this.tabPageImages,
             this.tabPageConsole});
-            this.tabControlMain.TabIndexChanged += new System.EventHandler(this.tabControlMain_TabIndexChanged);
+            this.tabControlMain.SelectedPageChanged += new DevExpress.XtraTab.TabPageChangedEventHandler(this.tabControlMain_TabIndexChanged);
             // tabPageContent
             this.tabPageContent.Controls.Add(this.layoutControlContent);
             this.tabPageContent.Margin = new System.Windows.Forms.Padding(4, 3, 4, 3);
