@@ -739,7 +739,7 @@ namespace CalviRix.Forms
             ContentTabs.TabIndex = 4;
             ContentTabs.TabPages.AddRange(new XtraTabPage[] { imagesTabPage, installersTabPage, selectionTabPage });
             ContentTabs.Selected += HandleTabPageSelected;
-            ContentTabs.TabIndexChanged += OnTabChanged;
+            ContentTabs.SelectedPageChanged += OnTabChanged;
             // 
             // imagesTabPage
             // 
