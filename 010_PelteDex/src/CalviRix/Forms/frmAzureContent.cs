@@ -162,24 +162,24 @@ namespace CalviRix.Forms
             // when fsw is also non-null.
             if (!(fsw is null))
             {
-                fsw.Changed += OnSecondaryWatcherDeleted;
-                fsw.Created += OnSecondaryWatcherChanged;
-                fsw.Deleted += OnSecondaryWatcherCreated;
+                fsw.Changed += OnSecondaryWatcherChanged;
+                fsw.Created += OnSecondaryWatcherCreated;
+                fsw.Deleted += OnSecondaryWatcherDeleted;
                 fsw.Renamed += OnSecondaryWatcherRenamed;
                 fsw.Error += OnSecondaryWatcherError;
                 if (!(fswimage is null))
                 {
-                    fswimage.Changed += OnWatcherDeleted;
-                    fswimage.Created += OnWatcherChanged;
-                    fswimage.Deleted += OnWatcherCreated;
+                    fswimage.Changed += OnWatcherChanged;
+                    fswimage.Created += OnWatcherCreated;
+                    fswimage.Deleted += OnWatcherDeleted;
                     fswimage.Renamed += OnWatcherRenamed;
                     fswimage.Error += OnWatcherError;
 
                     if (!(fswinstaller is null))
                     {
-                        fswinstaller.Changed += OnWatcherDeleted;
-                        fswinstaller.Created += OnWatcherChanged;
-                        fswinstaller.Deleted += OnWatcherCreated; 
+                        fswinstaller.Changed += OnWatcherChanged;
+                        fswinstaller.Created += OnWatcherCreated;
+                        fswinstaller.Deleted += OnWatcherDeleted; 
                         fswinstaller.Renamed += OnWatcherRenamed;
                         fswinstaller.Error += OnWatcherError;
                     }
