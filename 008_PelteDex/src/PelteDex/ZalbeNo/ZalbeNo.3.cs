@@ -377,59 +377,72 @@ namespace PelteDex.ZalbeNo
         private void OnRowCellFontDraw(object sender, RowCellCustomDrawEventArgs e)
         {
             // Swaps only the font family to Segoe UI and keeps the size and style set by the view.
-            // A new Font is created on every draw event. The handlers below do the same for other
-            // grid parts.
-            e.Appearance.Font = new System.Drawing.Font("Segoe UI", e.Appearance.Font.Size, e.Appearance.Font.Style);
+            // One Font is kept per size and style. The handlers below do the same for other grid
+            // parts.
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
         }
 
         private void OnCustomObjectFontDraw(object sender, CustomDrawObjectEventArgs e)
         {
-            e.Appearance.Font = new System.Drawing.Font("Segoe UI", e.Appearance.Font.Size, e.Appearance.Font.Style);
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
         }
 
         private void OnRowObjectFontDraw(object sender, RowObjectCustomDrawEventArgs e)
         {
-            e.Appearance.Font = new System.Drawing.Font("Segoe UI", e.Appearance.Font.Size, e.Appearance.Font.Style);
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
         }
 
         private void OnFooterCellFontDraw(object sender, FooterCellCustomDrawEventArgs e)
         {
-            e.Appearance.Font = new System.Drawing.Font("Segoe UI", e.Appearance.Font.Size, e.Appearance.Font.Style);
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
         }
 
         private void OnCustomFontDraw(object sender, DevExpress.XtraGrid.Views.Base.CustomDrawEventArgs e)
         {
-            e.Appearance.Font = new System.Drawing.Font("Segoe UI", e.Appearance.Font.Size, e.Appearance.Font.Style);
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
         }
 
         private void OnRowObjectFontDrawSecond(object sender, RowObjectCustomDrawEventArgs e)
         {
-            e.Appearance.Font = new System.Drawing.Font("Segoe UI", e.Appearance.Font.Size, e.Appearance.Font.Style);
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
         }
 
         private void OnRowGroupCellFontDraw(object sender, RowGroupRowCellEventArgs e)
         {
-            e.Appearance.Font = new System.Drawing.Font("Segoe UI", e.Appearance.Font.Size, e.Appearance.Font.Style);
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
         }
 
         private void OnRowObjectFontDrawThird(object sender, RowObjectCustomDrawEventArgs e)
         {
-            e.Appearance.Font = new System.Drawing.Font("Segoe UI", e.Appearance.Font.Size, e.Appearance.Font.Style);
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
         }
 
         private void OnFooterCellFontDrawSecond(object sender, FooterCellCustomDrawEventArgs e)
         {
-            e.Appearance.Font = new System.Drawing.Font("Segoe UI", e.Appearance.Font.Size, e.Appearance.Font.Style);
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
         }
 
         private void OnRowIndicatorFontDraw(object sender, RowIndicatorCustomDrawEventArgs e)
         {
-            e.Appearance.Font = new System.Drawing.Font("Segoe UI", e.Appearance.Font.Size, e.Appearance.Font.Style);
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
         }
 
         private void OnRowObjectFontDrawFourth(object sender, RowObjectCustomDrawEventArgs e)
         {
-            e.Appearance.Font = new System.Drawing.Font("Segoe UI", e.Appearance.Font.Size, e.Appearance.Font.Style);
+            e.Appearance.Font = GetCachedFont(e.Appearance.Font);
+        }
+
+        private readonly Dictionary<Tuple<float, FontStyle>, Font> _fontCache = new Dictionary<Tuple<float, FontStyle>, Font>();
+
+        private Font GetCachedFont(Font source)
+        {
+            var key = Tuple.Create(source.Size, source.Style);
+            if (!_fontCache.TryGetValue(key, out Font font))
+            {
+                font = new Font("Segoe UI", source.Size, source.Style);
+                _fontCache[key] = font;
+            }
+            return font;
         }
     }
 }

@@ -206,6 +206,12 @@ namespace PelteDex.ZalbeNo
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+			{
+				foreach (var cachedFont in _fontCache.Values)
+					cachedFont.Dispose();
+				_fontCache.Clear();
+			}
 			if (disposing && components != null)
 			{
 				components.Dispose();

@@ -589,7 +589,7 @@ namespace PelteDex.ZalbeNo
             this.gridView.CustomDrawColumnHeader += (a, b) =>
 			{
 				// set font label size for column headers
-				b.Appearance.Font = new Font("Segoe UI", b.Appearance.Font.Size, b.Appearance.Font.Style);
+				b.Appearance.Font = GetCachedFont(b.Appearance.Font);
 			};
 			this.gridView.CustomDrawRowIndicator += this.OnRowIndicatorFontDraw;
 			this.gridView.CustomDrawCell += this.OnRowCellFontDraw;
