@@ -103,7 +103,8 @@ namespace PelteDex.ZalbeNo.Functions
             // closes to keep other message boxes unchanged.
             XtraMessageBox.SmartTextWrap = true;
 
-            // Load restores the saved "do not show again" state, and Closed writes it back.
+            // Load restores the saved "do not show again" state, and Closed writes it back when
+            // OK is pressed, so a stored Cancel never locks the tool.
             args.Load += (sender, e) =>
             {
                 e.RestoreFromRegistry();
@@ -111,7 +112,8 @@ namespace PelteDex.ZalbeNo.Functions
 
             args.Closed += (sender, e) =>
             {
-                e.SaveToRegistry();
+                if (e.DialogResult == DialogResult.OK)
+                    e.SaveToRegistry();
             };
             args.Appearance.Font = new System.Drawing.Font("Tahoma", args.Appearance.Font.Size, args.Appearance.Font.Style);
             DialogResult result = XtraMessageBox.Show(args);
@@ -123,7 +125,7 @@ namespace PelteDex.ZalbeNo.Functions
                 return Result.Cancelled;
             }
 
-            Autodesk.Revit.DB.Document doc = commandData.Application.ActiveUIDocument.Document;
+            Autodesk.Revit.DB.Document doc = commandData.Application.ActiveUIDocument?.Document;
             try
             {
                 // Reuses an updater window that is already open, so repeated runs never stack more
