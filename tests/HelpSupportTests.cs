@@ -201,13 +201,13 @@ namespace PelteDex.Tests
             Assert.Empty(Assert.Single(StoredRequests(subject))["attachments"]);
         }
 
-        /// <summary>The service refuses a request without an email address: nothing is stored.</summary>
+        /// <summary>The service refuses a request without an email address: nothing is stored and the command fails.</summary>
         [Fact]
         public void ASupportRequestWithoutEmailIsRefused()
         {
             string subject = "Camera list " + Guid.NewGuid().ToString("N");
 
-            Assert.Equal(Result.Succeeded, SendSupportRequest("Ann", "", subject, new StringWriter()));
+            Assert.Equal(Result.Failed, SendSupportRequest("Ann", "", subject, new StringWriter()));
 
             Assert.Empty(StoredRequests(subject));
         }

@@ -71,7 +71,8 @@ public class AXISSupportRequest : IExternalCommand
             SupportForm form = new SupportForm(commandData, logPath);
             if (form.ShowDialog() == DialogResult.OK)
             {
-                // Only an Accepted status shows the confirmation. Any other status shows nothing.
+                // Only an Accepted status shows the confirmation. Any other status shows an error,
+                // and the command returns Failed.
                 if (API.PostSupportRequest(new SupportRequest()
                     {
                         Email = form.Email.Text,
@@ -83,6 +84,12 @@ public class AXISSupportRequest : IExternalCommand
                     }) == HttpStatusCode.Accepted)
                 {
                     DevExpress.XtraEditors.XtraMessageBox.Show("Support request was submitted successfully.");
+                }
+                else
+                {
+                    LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType).Error("Support request could not be sent.");
+                    DevExpress.XtraEditors.XtraMessageBox.Show("Your request could not be sent. Please try again later.");
+                    return Result.Failed;
                 }
             }
 
