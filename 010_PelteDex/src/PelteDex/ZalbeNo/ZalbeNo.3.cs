@@ -245,7 +245,7 @@ namespace PelteDex.ZalbeNo
                         }
 
                         TelnoBex.Classes.Replacement item = new TelnoBex.Classes.Replacement() { Id = replacement.Id, Name = replacement.Name };
-                        if (!map.Replacement.Any(t => t.Id == replacement.Id))
+                        if (map != null && !map.Replacement.Any(t => t.Id == replacement.Id))
                         {
                             map.Replacement.Add(item);
                         }
