@@ -259,7 +259,7 @@ namespace PelteDex.ZalbeNo
                                 continue;
                             }
                             var myrep = new Replacement() { Id = rep.Id, Name = rep.Name };
-                            if (!selectedProduct2.Replacement.Any(x => x.Id == myrep.Id))
+                            if (selectedProduct2 != null && !selectedProduct2.Replacement.Any(x => x.Id == myrep.Id))
                                 selectedProduct2.Replacement.Add(myrep);
 
                             if (!prod.Replacement.Any(x => x.Id == myrep.Id))
