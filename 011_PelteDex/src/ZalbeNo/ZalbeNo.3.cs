@@ -334,11 +334,11 @@ namespace PelteDex.ZalbeNo
                         // Both lists hold the same Replacement instance when it is added. On a
                         // repeat Id only FamilyExists is refreshed, which keeps each list free of
                         // duplicate Ids.
-                        if (!replacementProduct.Replacement.Any(m => m.Id == replacement.Id))
+                        if (replacementProduct != null && !replacementProduct.Replacement.Any(m => m.Id == replacement.Id))
                         {
                             replacementProduct.Replacement.Add(replacement);
                         }
-                        else
+                        else if (replacementProduct != null)
                         {
                             var tgtRepl = replacementProduct.Replacement.Where(m => m.Id == replacement.Id).FirstOrDefault();
                             if (tgtRepl != null)
