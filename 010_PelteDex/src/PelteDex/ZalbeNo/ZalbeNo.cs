@@ -336,7 +336,7 @@ namespace PelteDex.ZalbeNo
                     var Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
                     Log.Error(ex.Message ?? string.Empty);
                     var waitForm = System.Windows.Forms.Application.OpenForms.OfType<WaitForm1>().Where(x => x is WaitForm1).FirstOrDefault();
-                    if (waitForm.InvokeRequired)
+                    if (waitForm != null && waitForm.InvokeRequired)
                     {
                         waitForm.BeginInvoke(new Action(() => DevExpress.XtraEditors.XtraMessageBox.Show(waitForm, ex.Message)));
                     }
