@@ -351,7 +351,7 @@ namespace PelteDex.ZalbeNo
                         ILog Log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
                         Log.Error($"{ex.Message ?? string.Empty}");
                         WaitForm1 myForm = Application.OpenForms.OfType<WaitForm1>().Where(s => s.IsHandleCreated == true).FirstOrDefault();
-                        if (myForm.InvokeRequired)
+                        if (myForm != null && myForm.InvokeRequired)
                         {
                             myForm.BeginInvoke((Action)(() =>
                             {
