@@ -257,7 +257,7 @@ namespace PelteDex
                     // catalogue fetches the files itself.
                     if (AxisProductBrowser.Settings.UseClassicApi)
                     {
-                        DownloadProductFiles(product, view, AxisProductBrowser.Settings.LocalFolder, ref errors);
+                        DownloadProductFiles(product, view, saveFolder, ref errors);
                     }
                     else
                     {
