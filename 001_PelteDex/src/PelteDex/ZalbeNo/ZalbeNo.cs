@@ -245,17 +245,22 @@ public class ZalbeNo : RibbonForm
         }
 
         IdleEventRunning = true;
-        // Does nothing until a selection has been queued. After the update, the tree is rebuilt
-        // from cached data rather than the API.
-        if (GetRefProducts().Count > 0)
+        try
         {
-            var doc = GetCurrentDocument();
-            var uidoc = GetCurrentUIDocument();
-            _updateService.ExecuteUpdate(this, doc, uidoc, GetRefProducts(), _Products, Log, waitform, _locker, CommandData, method);
-            LoadItems(false);
+            // Does nothing until a selection has been queued. After the update, the tree is rebuilt
+            // from cached data rather than the API.
+            if (GetRefProducts().Count > 0)
+            {
+                var doc = GetCurrentDocument();
+                var uidoc = GetCurrentUIDocument();
+                _updateService.ExecuteUpdate(this, doc, uidoc, GetRefProducts(), _Products, Log, waitform, _locker, CommandData, method);
+                LoadItems(false);
+            }
         }
-
-        IdleEventRunning = false;
+        finally
+        {
+            IdleEventRunning = false;
+        }
         UpdateButtonStates();
     }
 
