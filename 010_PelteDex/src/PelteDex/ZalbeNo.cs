@@ -71,7 +71,7 @@ namespace PelteDex
                         bool destFile_NotExists = !File.Exists(dest);
                         if(destFile_NotExists)
                         {
-                            DownloadProductFiles(myLock, product, AxisProductBrowser.Settings.LocalFolder, ref missingFiles);
+                            DownloadProductFiles(myLock, product, localFolder, ref missingFiles);
                         }
                     }
                 }
@@ -256,11 +256,17 @@ namespace PelteDex
                 IdleEventRunning = true;
 
                 // The update runs on each idle call for as long as the selected list is non-empty.
-                if(GetSelectedProductList().Count > 0)
+                try
                 {
-                    FamilyUpdateHelper.UpdateFamilies(this, RevitDocument, ActiveUiDocument, GetSelectedProductList(), _Products, Log, SplashManager, ProgressLocker, CommandData, method);
+                    if(GetSelectedProductList().Count > 0)
+                    {
+                        FamilyUpdateHelper.UpdateFamilies(this, RevitDocument, ActiveUiDocument, GetSelectedProductList(), _Products, Log, SplashManager, ProgressLocker, CommandData, method);
+                    }
                 }
-                IdleEventRunning = false;
+                finally
+                {
+                    IdleEventRunning = false;
+                }
                 UpdateButtonStates();
             }
 
