@@ -292,12 +292,12 @@ namespace PelteDex.CommonFunctions.SiteDesigner.Settings
 
             if (a.MountingAccessoriesTypePIA != 0)
             {
-                accessories.Add(CreateAccessory(a, element, "_mounting", "custom"));
+                accessories.Add(CreateAccessory(a, element, "_mountingaccessory", "custom"));
             }
 
             if (a.AccessoriesTypePIA != 0)
             {
-                accessories.Add(CreateAccessory(a, element, "_mounting", "custom"));
+                accessories.Add(CreateAccessory(a, element, "_accessory", "custom"));
             }
 
 
@@ -307,25 +307,28 @@ namespace PelteDex.CommonFunctions.SiteDesigner.Settings
 
         /// <summary>
         /// Returns null when the file is missing. Parsing runs under en-US culture and restores the
-        /// caller's culture, but a read or parse exception skips the restore.
+        /// caller's culture, also when reading or parsing throws.
         /// </summary>
         public static SiteDesignerSettings Load(string path)
         {
             CultureInfo originalCulture = CultureInfo.CurrentCulture;
             CultureInfo.CurrentCulture = new CultureInfo("en-US");
 
-            FileInfo fileInfo = new FileInfo(path);
-            if (!fileInfo.Exists)
+            try
+            {
+                FileInfo fileInfo = new FileInfo(path);
+                if (!fileInfo.Exists)
+                {
+                    return null;
+                }
+
+                string json = File.ReadAllText(path);
+                return JsonConvert.DeserializeObject<SiteDesignerSettings>(json, JsonSettingsHolder.JsonSettings);
+            }
+            finally
             {
                 CultureInfo.CurrentCulture = originalCulture;
-                return null;
             }
-
-            string json = File.ReadAllText(path);
-            var finalItem = JsonConvert.DeserializeObject<SiteDesignerSettings>(json, JsonSettingsHolder.JsonSettings);
-
-            CultureInfo.CurrentCulture = originalCulture;
-            return finalItem;
         }
 
         /// <summary>
@@ -364,18 +367,22 @@ namespace PelteDex.CommonFunctions.SiteDesigner.Settings
         }
 
         /// <summary>
-        /// Same culture handling as Load, without the file check; a parse exception leaves en-US in
-        /// place.
+        /// Same culture handling as Load, without the file check; the culture is restored even if
+        /// parsing throws.
         /// </summary>
         public static SiteDesignerSettings FromJson(string json)
         {
             CultureInfo originalCulture = CultureInfo.CurrentCulture;
             CultureInfo.CurrentCulture = new CultureInfo("en-US");
 
-            var finalItem = JsonConvert.DeserializeObject<SiteDesignerSettings>(json, JsonSettingsHolder.JsonSettings);
-
-            CultureInfo.CurrentCulture = originalCulture;
-            return finalItem;
+            try
+            {
+                return JsonConvert.DeserializeObject<SiteDesignerSettings>(json, JsonSettingsHolder.JsonSettings);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = originalCulture;
+            }
         }
 
         /// <summary>
