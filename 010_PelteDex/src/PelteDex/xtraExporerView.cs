@@ -291,7 +291,7 @@ namespace PelteDex
                 Global.apiConfigURL,
                 bkw, "Tools",
                 ref traceProperties,
-                visionCode.ToString());
+                visionCode?.ToString());
 
             // Trace data is sent to Application Insights only when GetConfig added at least one
             // property.
