@@ -70,18 +70,21 @@ namespace PelteDex.FenbeVos.Functions
         {
             get
             {
-                // The tilt sign is flipped on the stored field each time this getter runs on a
-                // mirrored instance, so reading the property twice returns to the original sign;
-                // Forward and Up below use the flipped value.
+                // On a mirrored instance Forward and Up are read with the tilt sign flipped; the
+                // stored tilt is restored afterwards.
+                var tilt = Tilt;
                 if (FamilyInstance.Mirrored)
                     Tilt = -Tilt;
+                var up = Up;
+                var forward = Forward;
+                Tilt = tilt;
 
                 // The up vector is negated when it points downward so the view is not upside down;
                 // the forward direction is kept either way.
-                if (Up.Z < 0)
-                    return new ViewOrientation3D(Eye, -Up, Forward);
+                if (up.Z < 0)
+                    return new ViewOrientation3D(Eye, -up, forward);
                 else
-                    return new ViewOrientation3D(Eye, Up, Forward);
+                    return new ViewOrientation3D(Eye, up, forward);
             }
         }
 
