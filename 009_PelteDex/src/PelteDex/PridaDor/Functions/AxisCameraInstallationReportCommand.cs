@@ -51,17 +51,17 @@ namespace PelteDex.PridaDor.Functions
                 foreach (ViewSchedule schedule in viewSchedulesCol)
                 {
                     // Schedules with a category are matched by category id; multi-category
-                    // schedules have none, so their contents are checked for cameras or camera
-                    // tags instead.
+                    // schedules have none, so their contents are checked for security devices or
+                    // electrical equipment instead.
                     if (schedule.Definition.CategoryId != ElementId.InvalidElementId)
                     {
                         BuiltInCategory builtInCategory = (BuiltInCategory)schedule.Definition.CategoryId.IntegerValue;
 
-                        if (builtInCategory == BuiltInCategory.OST_CameraTags)
+                        if (builtInCategory == BuiltInCategory.OST_SecurityDevices)
                         {
                             viewSchedules.Add(schedule);
                         }
-                        if (builtInCategory == BuiltInCategory.OST_Cameras)
+                        if (builtInCategory == BuiltInCategory.OST_ElectricalEquipment)
                         {
                             viewSchedules.Add(schedule);
                         }
@@ -70,7 +70,7 @@ namespace PelteDex.PridaDor.Functions
                     {
                         var hasCameras = CheckViewSchedule(schedule, new List<BuiltInCategory>()
                         {
-                            BuiltInCategory.OST_CameraTags, BuiltInCategory.OST_Cameras
+                            BuiltInCategory.OST_SecurityDevices, BuiltInCategory.OST_ElectricalEquipment
                         });
 
                         if (hasCameras)
