@@ -305,9 +305,6 @@ namespace PelteDex.Classes.RevitExtensions
             }
             return paramGroup;
         }
-        /// <summary>
-        /// Despite the name, this returns built-in parameter labels, not group names.
-        /// </summary>
         public static List<string> GetAllParameterGroups(this Document doc) 
         {
             List<string> Nodes = GetAllParameterLabels(doc);
@@ -320,7 +317,7 @@ namespace PelteDex.Classes.RevitExtensions
 
             // Some enum values have no label and make GetLabelFor throw, so each one is tried on
             // its own. Duplicate labels are kept only once.
-            foreach(BuiltInParameter bip in Enum.GetValues(typeof(BuiltInParameter))) 
+            foreach(BuiltInParameterGroup bip in Enum.GetValues(typeof(BuiltInParameterGroup))) 
             {
                 
                 try
