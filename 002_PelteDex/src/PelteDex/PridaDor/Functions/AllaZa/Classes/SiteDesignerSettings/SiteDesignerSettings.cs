@@ -553,12 +553,19 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                 return null;
             }
 
-            string result = File.ReadAllText(path);
-            var sds = JsonConvert.DeserializeObject<SiteDesignerSettings>(result, JsonConfig.SerializerSettings);
+            // The culture is restored in finally, so a file that fails to read or parse does not
+            // leave it en-US.
+            try
+            {
+                string result = File.ReadAllText(path);
+                var sds = JsonConvert.DeserializeObject<SiteDesignerSettings>(result, JsonConfig.SerializerSettings);
 
-            CultureInfo.CurrentCulture = originalCulture;
-
-            return sds;
+                return sds;
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = originalCulture;
+            }
         }
 
         /// <summary>
@@ -609,9 +616,14 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             // Used to define a culturally correct datetime formatter
             CultureInfo originalCulture = CultureInfo.CurrentCulture;
             CultureInfo.CurrentCulture = new CultureInfo("en-US");
-            SiteDesignerSettings result = JsonConvert.DeserializeObject<SiteDesignerSettings>(json, JsonConfig.SerializerSettings);
-            CultureInfo.CurrentCulture = originalCulture;
-            return result;
+            try
+            {
+                return JsonConvert.DeserializeObject<SiteDesignerSettings>(json, JsonConfig.SerializerSettings);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = originalCulture;
+            }
         }
 
         /// <summary>
