@@ -179,7 +179,7 @@ namespace CalviRix.Class
 
 		/// <summary>
 		/// Only the first four bytes are checked; a file with no recognised marker is read and
-		/// written as ASCII.
+		/// written as UTF-8 without a mark.
 		/// </summary>
 		public static Encoding GetEncoding(string filename)
 		{
@@ -208,7 +208,7 @@ namespace CalviRix.Class
 			{
 				return Encoding.UTF32;
 			}
-			return Encoding.ASCII;
+			return new UTF8Encoding(false);
 		}
 
 		/// <summary>
