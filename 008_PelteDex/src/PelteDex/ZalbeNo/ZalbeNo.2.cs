@@ -221,14 +221,8 @@ namespace PelteDex.ZalbeNo
 
         private void SelectReplacementSymbol(object sender, ButtonPressedEventArgs e)
         {
-            // The sender must be a TreeList with a focused node. The row that actually gets edited
-            // is the grid's focused row, not that node.
-            var row = sender as TreeList;
-            if (row == null) return;
-
-            var node = row.FocusedNode;
-            if (node == null) return;
-
+            // The sender is the grid's lookup editor, so the row that gets edited is the grid's
+            // focused row.
             var names = new List<string>();
             var row2 =
                 gridView.GetRow(
@@ -240,21 +234,16 @@ namespace PelteDex.ZalbeNo
             var symb = frm.ReplacementSymbol;
             if (symb != null)
             {
-                // The pick is applied only when the focused node is a leaf. For a parent node just
-                // the editor refresh below runs.
-                if (!node.HasChildren)
+                // The family name comparison here ignores case. EnsureSymbolSelection compares
+                // exactly, so the two paths can add differently cased duplicates.
+                var symbol = row2.SymbolNames.Where(x => string.Equals(x.Name, symb, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
+                if (symbol == null)
                 {
-                    // The family name comparison here ignores case. EnsureSymbolSelection compares
-                    // exactly, so the two paths can add differently cased duplicates.
-                    var symbol = row2.SymbolNames.Where(x => string.Equals(x.Name, symb, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
-                    if (symbol == null)
-                    {
-                        var asset = PrepareProductFileInfo(product, PelteDex.RenraBex.Settings.LocalFolder, ref names, false, true);
-                        symbol = new FamilySymbolSelection(symb, symb, asset.RFA, product);
-                        row2.SymbolNames.Add(symbol);
-                    }
-                    row2.SelectedSymbol = symbol;
+                    var asset = PrepareProductFileInfo(product, PelteDex.RenraBex.Settings.LocalFolder, ref names, false, true);
+                    symbol = new FamilySymbolSelection(symb, symb, asset.RFA, product);
+                    row2.SymbolNames.Add(symbol);
                 }
+                row2.SelectedSymbol = symbol;
                 gridView.RefreshEditor(true);
                 var columnFunction = gridView.Columns.Where(IsNamedColumn).FirstOrDefault();
                 gridView.RefreshRowCell(gridView.FocusedRowHandle, columnFunction);
