@@ -85,6 +85,22 @@ namespace PelteDex.Tests
             HelperFunctions.UploadBlob(container, name ?? blobName, file, new Dictionary<string, string>(), new BlobItem());
         }
 
+        /// <summary>Stamping the version (the upload's "use file version" off) keeps the accented type names of a
+        /// catalogue saved as UTF-8 without a byte order mark.</summary>
+        [Fact]
+        public void StampingTheVersionKeepsTheAccentedTypeNamesOfAUtf8Catalogue()
+        {
+            var file = new FileInfo(Path.Combine(Path.GetTempPath(), "PelteDexTests", Stem + ".txt"));
+            file.Directory.Create();
+            File.WriteAllText(file.FullName, "Type,AXIS Version##OTHER##\r\nCaméra Nord,1\r\n", new System.Text.UTF8Encoding(false));
+            var catalogue = global::CalviRix.Class.FamilyTypesFile.Read(file);
+            Assert.True(catalogue.UpdateVersion("2"));
+            catalogue.Save();
+
+            Assert.Equal("Caméra Nord,2", File.ReadAllLines(file.FullName)[1]);
+            file.Delete();
+        }
+
         [Fact]
         public void RefreshListsTheContainersBlobsAsRowsLinkedToTheLocalContentFolder()
         {
