@@ -17,13 +17,29 @@ namespace PelteDex.Tests
         [Fact]
         public void RunningASavedJobUpdatesEveryFamilyOfTheFolder()
         {
+            string[] saved = RunUpdateJob(true, out string source, "Camera.rfa", "Mount.rfa", "Camera~rvt 2024-01-31 1.rfa");
+
+            Assert.False(File.Exists(Path.Combine(source, "Camera~rvt 2024-01-31 1.rfa")));
+            Assert.Equal(new[] { "Camera.rfa", "Mount.rfa" }, saved);
+        }
+
+        /// <summary>A job whose project files are not ticked leaves the folder's project files alone: only its families run.</summary>
+        [Fact]
+        public void AJobWithoutProjectFilesTickedRunsOnlyTheFamilies()
+        {
+            Assert.Equal(new[] { "Camera.rfa" }, RunUpdateJob(false, out _, "Camera.rfa", "Site.rvt"));
+        }
+
+        /// <summary>Saves a job over a folder of the given files (copies of the model) whose update action saves them under
+        /// "updated", opens it as the user does (Open File) and runs it; gives the folder and the names saved.</summary>
+        private static string[] RunUpdateJob(bool findRvtFiles, out string source, params string[] files)
+        {
             string root = Path.GetDirectoryName(TestHost.CopyModel());
-            string source = Directory.CreateDirectory(Path.Combine(root, "families")).FullName;
+            source = Directory.CreateDirectory(Path.Combine(root, "families")).FullName;
             string target = Path.Combine(root, "updated");
-            File.Copy(Path.Combine(root, "model.json"), Path.Combine(source, "Camera.rfa"));
-            File.Copy(Path.Combine(root, "model.json"), Path.Combine(source, "Mount.rfa"));
-            File.Copy(Path.Combine(root, "model.json"), Path.Combine(source, "Camera~rvt 2024-01-31 1.rfa"));
-            var job = new FamilyManagerDocument { Path = source };
+            foreach (string file in files)
+                File.Copy(Path.Combine(root, "model.json"), Path.Combine(source, file));
+            var job = new FamilyManagerDocument { Path = source, FindRvtFiles = findRvtFiles };
             job.Actions.Add(new UpdateAction(1) { SourcePath = source, TargetPath = target });
             string jobFile = Path.Combine(root, "update.ffm");
             Assert.True(job.Save(jobFile));
@@ -35,9 +51,7 @@ namespace PelteDex.Tests
                 Assert.Equal(source, form.FamilyFolderPath.Text);
                 Field<BarButtonItem>(form, "bbiExecuteAction").PerformClick();
             }
-
-            Assert.False(File.Exists(Path.Combine(source, "Camera~rvt 2024-01-31 1.rfa")));
-            Assert.Equal(new[] { "Camera.rfa", "Mount.rfa" }, Directory.GetFiles(target).Select(Path.GetFileName).OrderBy(n => n).ToArray());
+            return Directory.GetFiles(target).Select(Path.GetFileName).OrderBy(n => n).ToArray();
         }
 
         /// <summary>A folder that does not exist is told to the user and nothing runs; the run button is enabled again.</summary>
