@@ -196,12 +196,14 @@ namespace CalviRix.Class.Extensions
                             {
                                 case BindingType.Element: break;
                                 case BindingType.Instance:
-                                    if (!map.Insert(definition, doc.Application.Create.NewInstanceBinding(categories)))
-                                        map.ReInsert(definition, doc.Application.Create.NewInstanceBinding(categories));
+                                    var instanceBinding = doc.Application.Create.NewInstanceBinding(categories);
+                                    if (!map.Insert(definition, instanceBinding))
+                                        map.ReInsert(definition, instanceBinding);
                                     break;
                                 case BindingType.Type:
-                                    if (!map.Insert(definition, doc.Application.Create.NewTypeBinding(categories)))
-                                        map.ReInsert(definition, doc.Application.Create.NewTypeBinding(categories));
+                                    var typeBinding = doc.Application.Create.NewTypeBinding(categories);
+                                    if (!map.Insert(definition, typeBinding))
+                                        map.ReInsert(definition, typeBinding);
                                     break;
                             }
                             sub.Commit();
