@@ -25,11 +25,7 @@ namespace Autodesk.Revit.DB
             return true;
         }
 
-        public bool ReInsert(Definition key, Binding item)
-        {
-            Remove(key);
-            return Insert(key, item);
-        }
+        public bool ReInsert(Definition key, Binding item) { return ReInsert(key, item, null); }
 
         public bool ReInsert(Definition key, Binding item, ForgeTypeId groupTypeId)
         {
