@@ -56,8 +56,9 @@ namespace PelteDex.Tests
         [Fact]
         public void CancelOnTheOpeningMessageOpensNothing()
         {
+            var host = TestHost.Host; // started first: its start-up update message is not this test's to cancel
             using (new ModalAnswerer(DialogResult.Cancel))
-                Assert.Equal(Result.Cancelled, TestHost.Host.RunCommand("PelteDex.ZalbeNo.Functions.UpdateToolCommand", TestHost.CopyModel(), TextWriter.Null));
+                Assert.Equal(Result.Cancelled, host.RunCommand("PelteDex.ZalbeNo.Functions.UpdateToolCommand", TestHost.CopyModel(), TextWriter.Null));
             Assert.Empty(Application.OpenForms.OfType<ZalbeNo.ZalbeNo>());
         }
 
