@@ -11,7 +11,7 @@ using W = DocumentFormat.OpenXml.Wordprocessing;
 
 namespace PelteDex.Tests
 {
-    /// <summary>The camera installation report (issue 3), run as a click on the ribbon's "Generate Word" button runs it.</summary>
+    /// <summary>The camera installation report, run as a click on the ribbon's "Generate Word" button runs it.</summary>
     public class InstallationReportTests
     {
         private const string Command = "PelteDex.PridaDor.Functions.AxisCameraInstallationReportCommand";

@@ -10,7 +10,7 @@ using RevitApp = Autodesk.Revit.ApplicationServices.Application;
 
 namespace PelteDex.Tests
 {
-    /// <summary>Commands of part 001 (issue 3), run as a click on their buttons runs them.</summary>
+    /// <summary>Commands of part 001, run as a click on their buttons runs them.</summary>
     public class Part001CommandsTests
     {
         private static readonly Guid SiteDesignerStorage = new Guid("B72C9F27-140D-4AC1-9EBD-7932FA55B388");

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace PelteDex.Tests
 {
-    /// <summary>Part 001's update tool (issue 3): UpdateToolCommand and the ZalbeNo form it opens (part 008's copy).</summary>
+    /// <summary>Part 001's update tool: UpdateToolCommand and the ZalbeNo form it opens (part 008's copy).</summary>
     public class UpdateToolTests : IClassFixture<CatalogueStandIn>, IClassFixture<AzuriteStandIn>
     {
         private const string Folder = "Products/";
