@@ -89,8 +89,7 @@ internal static class LogFileWriter
     {
         try
         {
-            var ver = uiControlledApplication.ControlledApplication.VersionNumber;
-            return ver;
+            return uiControlledApplication.ControlledApplication.VersionNumber;
         }
         catch 
         {
@@ -102,8 +101,7 @@ internal static class LogFileWriter
     {
         try
         {
-            var ver = uiApplication.Application.VersionNumber;
-            return ver;
+            return uiApplication.Application.VersionNumber;
         }
         catch
         {
