@@ -18,8 +18,7 @@ internal static class ReflectionHelpers {
         if (methodInfo == null)
             throw new System.MissingMethodException(typeName, methodName);
         object classInstance = methodInfo.IsStatic ? null : System.Activator.CreateInstance(type);
-        object returnObject = methodInfo.Invoke(classInstance, paramsObjects);
-        return returnObject;
+        return methodInfo.Invoke(classInstance, paramsObjects);
     }
     public static (object returnObj, System.Reflection.Assembly GetTypeFromAssembly) EmptyResult(){return (null, null); }
 }
