@@ -55,8 +55,7 @@ namespace PelteDex.RenraBex.RenraBex.Core.Models
         {
             // F1 rounds the share to one decimal using the current culture, so the decimal
             // separator can differ, e.g. "37/120 products (30.8%) with 2 filters applied".
-            var summary = $"{this.FilteredProducts}/{this.TotalProducts} products ({this.FilterEfficiency:F1}%) with {this.FiltersApplied} filters applied";
-            return summary;
+            return $"{this.FilteredProducts}/{this.TotalProducts} products ({this.FilterEfficiency:F1}%) with {this.FiltersApplied} filters applied";
         }
     }
 }
