@@ -165,8 +165,7 @@ internal static class ProjectSettingsStorage
             if (dataStorage != null)
             {
                 var entity = dataStorage.GetEntity(schema);
-                var settingsJson = entity.Get<string>("SettingsJson");
-                return settingsJson;
+                return entity.Get<string>("SettingsJson");
             }
             
             return string.Empty;
@@ -252,8 +251,7 @@ internal static class ProjectSettingsStorage
         try
         {
             var jsonSettings = ReadProjectSettingsJson(document);
-            var settings = ProjectSettingsData.FromJson(jsonSettings);
-            return settings;
+            return ProjectSettingsData.FromJson(jsonSettings);
         }
         catch (Exception ex)
         {
