@@ -487,8 +487,7 @@ internal static class CameraItemIndex
     public static Schema GetOrCreateSchema(Document doc)
     {
         bool dummy = false;
-        Schema schema = GetOrCreateSchema(doc, out dummy);
-        return schema;
+        return GetOrCreateSchema(doc, out dummy);
     }
 
     /// <summary>
@@ -637,8 +636,7 @@ internal static class CameraItemIndex
         Schema monolithSchema = GetSettingsSchema();
         DataStorage monolithDataStorage = GetOrCreateSettingsStorage(doc, monolithSchema);
         Entity monolithEntity = monolithDataStorage.GetEntity(monolithSchema);
-        string monolithJson = monolithEntity.Get<string>(monolithSchema.GetField("json"));
-        return monolithJson;
+        return monolithEntity.Get<string>(monolithSchema.GetField("json"));
     }
 
     /// <summary>
