@@ -125,9 +125,9 @@ internal static class CameraItemIndex
         var exist_elements = elements.Where(el => AxisCamera.IsZenneRia(el as FamilyInstance)).ToList();
         _logger.Debug($"Found {exist_elements.Count} filtered elements");
 
-        // One batch read for all Axis elements; elements with no link record are absent from dict.
-        var dict = ReadCameraItems(uidoc, exist_elements.Select(el => el.Id).ToList(), null);
-        _logger.Debug($"Retrieved info for {dict.Count} items");
+        // One batch read for all Axis elements; elements with no link record are absent from cameraItems.
+        var cameraItems = ReadCameraItems(uidoc, exist_elements.Select(el => el.Id).ToList(), null);
+        _logger.Debug($"Retrieved info for {cameraItems.Count} items");
         
         // Process each physical access controller
         foreach (var controller in physicalAccessControllers)
@@ -136,7 +136,7 @@ internal static class CameraItemIndex
             controller.doors = controller.doors ?? new List<Door>();
             // Only encoders whose stored ParentLinkId equals this controller's linkedId. Pairs
             // whose element is missing from the filtered list are dropped.
-            var encodersForController = dict
+            var encodersForController = cameraItems
                 .Where(kvp => kvp.Value.ParentLinkId == controller.linkedId && kvp.Value.ItemType == "F8FF5F06-B614-4FA7-A6A2-D41AAEC51035")
                 .Select(kvp => Tuple.Create(kvp.Key, kvp.Value, exist_elements.FirstOrDefault(el => el.Id == kvp.Key)))
                 .Where(pair => pair.Item3 != null)
