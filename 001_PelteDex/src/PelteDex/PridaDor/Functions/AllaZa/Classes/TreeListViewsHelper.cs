@@ -188,15 +188,15 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
                 PopulateDynamicUnboundColumns(refreshSource);
 
                 //remove unwanted columns
-                TreeListColumn rvtid = TreeList.Columns.ColumnByName("RevitID");
-                if (rvtid != null)
+                TreeListColumn revitIdColumn = TreeList.Columns.ColumnByName("RevitID");
+                if (revitIdColumn != null)
                 {
-                    rvtid.Visible = false;
+                    revitIdColumn.Visible = false;
                 }
-                TreeListColumn folderiod = TreeList.Columns.ColumnByName("FolderId");
-                if (folderiod != null)
+                TreeListColumn folderIdColumn = TreeList.Columns.ColumnByName("FolderId");
+                if (folderIdColumn != null)
                 {
-                    folderiod.Visible = false;
+                    folderIdColumn.Visible = false;
                 }
 
                 //Get the name column for additional customizations
@@ -366,14 +366,14 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
         private void RemoveAddedParentItemsWithNoChildren(bool refreshDataSource)
         {
             //get underline data source
-            BindingList<ViewListItem> bl = TreeList.DataSource as BindingList<ViewListItem>;
+            BindingList<ViewListItem> boundItems = TreeList.DataSource as BindingList<ViewListItem>;
 
             //create collection to store items to delete
             List<ViewListItem> deleteItems = new List<ViewListItem>();
 
             // Items with ParentID 0 are the virtual roots and are never removed, even when empty.
             // Only intermediate folders (null ViewObject) without child nodes are collected.
-            foreach (ViewListItem item in bl.Where(it => it.ParentID != 0)) //this condition avoids deleting Root items
+            foreach (ViewListItem item in boundItems.Where(it => it.ParentID != 0)) //this condition avoids deleting Root items
             {
                 //get tree list node related to this item
                 TreeListNode node = TreeList.FindNodeByKeyID(item.ID);
@@ -390,7 +390,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
             //loop thur to-be-deleted items and remove them from source
             foreach (ViewListItem item in deleteItems)
             {
-                bl.Remove(item);
+                boundItems.Remove(item);
             }
 
             if (refreshDataSource)
@@ -497,8 +497,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
         private IEnumerable<View> ExtractAllViews(Document document)
         {
             //prepare
-            FilteredElementCollector fec = new FilteredElementCollector(document);
-            FilteredElementIterator iterator = fec.OfClass(typeof(View)).GetElementIterator();
+            FilteredElementCollector collector = new FilteredElementCollector(document);
+            FilteredElementIterator iterator = collector.OfClass(typeof(View)).GetElementIterator();
             iterator.Reset();
             while (iterator.MoveNext())
             {
@@ -646,10 +646,10 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
             foreach (var folder in folders)
             {
                 //find folder
-                ViewListItem potFolder = items.Where(it => it.ParentID == parentId && it.Name == folder.Name).FirstOrDefault();
-                if (potFolder != null)
+                ViewListItem existingFolder = items.Where(it => it.ParentID == parentId && it.Name == folder.Name).FirstOrDefault();
+                if (existingFolder != null)
                 {
-                    item = potFolder;
+                    item = existingFolder;
                 }
                 else
                 {
@@ -677,29 +677,29 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
         /// This method first makes checks wheter the requested tree column exists. If so, it returns. Otherwise it creates, populates and returns it.
         /// </summary>
         /// <param name="treelist">The target treelist</param>
-        /// <param name="pa">The target parameter</param>
+        /// <param name="parameter">The target parameter</param>
         /// <returns></returns>
-        public TreeListColumn CreateUnboundColumn(TreeList treelist, Parameter pa, bool visibility)
+        public TreeListColumn CreateUnboundColumn(TreeList treelist, Parameter parameter, bool visibility)
         {
             //prepare
-            string unboundFieldName = string.Format("BoundColumn:{0}-{1}", pa.Definition.Name, pa.Id.IntegerValue.ToString());
+            string unboundFieldName = string.Format("BoundColumn:{0}-{1}", parameter.Definition.Name, parameter.Id.IntegerValue.ToString());
 
             //first try to find column (we cant create two columns with same FieldName)
-            TreeListColumn column = treelist.Columns.Where(tl => tl.FieldName == unboundFieldName && tl.Tag.ToString() == pa.Id.IntegerValue.ToString()).FirstOrDefault();
+            TreeListColumn column = treelist.Columns.Where(tl => tl.FieldName == unboundFieldName && tl.Tag.ToString() == parameter.Id.IntegerValue.ToString()).FirstOrDefault();
             if (column == null)
             {
                 //create rules column
                 column = treelist.Columns.AddField(unboundFieldName);
-                column.Caption = pa.Definition.Name;
+                column.Caption = parameter.Definition.Name;
 
                 //Let Sort be applied to this unbound colum
                 column.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
-                column.Tag = pa.Id.IntegerValue.ToString();
+                column.Tag = parameter.Id.IntegerValue.ToString();
 
                 //set column value type
-                if (pa != null)
+                if (parameter != null)
                 {
-                    switch (pa.StorageType)
+                    switch (parameter.StorageType)
                     {
                         case StorageType.Integer:
                             column.UnboundDataType = typeof(int);
@@ -720,7 +720,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
                             break;
                     }
                     //check if parameter is a boolean and manage it accordingly
-                    if (pa.Definition.GetDataType().NameEquals(SpecTypeId.Boolean.YesNo))
+                    if (parameter.Definition.GetDataType().NameEquals(SpecTypeId.Boolean.YesNo))
                     {
                         column.UnboundDataType = typeof(bool);
                     }
