@@ -299,8 +299,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
                             // Doubles are converted from Revit internal units to the parameter's
                             // display unit, so the grid shows the same number the user sees in the
                             // model.
-                            double GetNumValue = UnitUtils.ConvertFromInternalUnits(parameter.AsDouble(), categoryID);
-                            parameterValue = GetNumValue;
+                            parameterValue = UnitUtils.ConvertFromInternalUnits(parameter.AsDouble(), categoryID);
                             break;
                         case StorageType.ElementId:
                             try
@@ -439,7 +438,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
                                 }
                             }
 
-                            TreeListColumn unboundColumn = CreateUnboundColumn(TreeList, param, showparam);
+                            CreateUnboundColumn(TreeList, param, showparam);
                         }
                     }
                 }
