@@ -171,8 +171,8 @@ namespace PelteDex.Classes
                             // A match needs every required category in the binding; extra bound
                             // categories do not matter, and an empty Categories array matches any
                             // binding with that name.
-                            var binds = iterator.Current as ElementBinding;
-                            var catSet = binds.Categories;
+                            var elementBinding = iterator.Current as ElementBinding;
+                            var catSet = elementBinding.Categories;
                             var result = true;
                             foreach (var cat in Categories)
                             {
@@ -212,7 +212,7 @@ namespace PelteDex.Classes
         /// Reuses a definition of the same name from the group in the definition file before
         /// creating one, so a name never gets a second definition within that group.
         /// </summary>
-        public static Definition AddSharedParameter(Document doc, DefinitionFile defFile, DefinitionGroup defGroup, InstanceBinding instanceBidning, AxisSharedParameter sharedParameter)
+        public static Definition AddSharedParameter(Document doc, DefinitionFile defFile, DefinitionGroup defGroup, InstanceBinding instanceBinding, AxisSharedParameter sharedParameter)
         {
             var group = defFile.Groups.Where(x => x.Name == defGroup.Name).FirstOrDefault();
             var def = group?.Definitions.Where(x => x.Name == sharedParameter.Name).FirstOrDefault();
@@ -229,7 +229,7 @@ namespace PelteDex.Classes
 
             BindingMap bindingMap = doc.ParameterBindings;
             // Insert changes the document, so the caller must already have an open transaction.
-            bindingMap.Insert(def, instanceBidning, sharedParameter.Group);
+            bindingMap.Insert(def, instanceBinding, sharedParameter.Group);
 
             BindingMap bindMap = doc.ParameterBindings;
             var iterator = bindMap.ForwardIterator();
@@ -275,11 +275,11 @@ namespace PelteDex.Classes
             // it.
             if (!transactionGroup.HasStarted() || transactionGroup.HasEnded()) { throw new Exception("Transaction group has not started or has ended"); }
             Definition returnValue = null;
-            using (Transaction T = new Transaction(doc, $"Add and edit param {Name}"))
+            using (Transaction transaction = new Transaction(doc, $"Add and edit param {Name}"))
             {
-                T.Start();
+                transaction.Start();
                 returnValue = TryAdd(doc, file, group);
-                T.Commit();
+                transaction.Commit();
             }
             return returnValue;
         }
@@ -292,11 +292,11 @@ namespace PelteDex.Classes
         {
             if (!transaction.HasStarted() || transaction.HasEnded()) { throw new Exception("Transaction group has not started or has ended"); }
             Definition returnValue = null;
-            using (SubTransaction T = new SubTransaction(doc))
+            using (SubTransaction subTransaction = new SubTransaction(doc))
             {
-                T.Start();
+                subTransaction.Start();
                 returnValue = TryAdd(doc, file, group);
-                T.Commit();
+                subTransaction.Commit();
             }
             return returnValue;
         }
@@ -374,10 +374,10 @@ namespace PelteDex.Classes
                     // binding is kept.
                     if (key.Name == Name)
                     {
-                        InternalDefinition cea = iterator.Key as InternalDefinition;
+                        InternalDefinition internalDef = iterator.Key as InternalDefinition;
                         try
                         {
-                            cea.SetAllowVaryBetweenGroups(doc, true);
+                            internalDef.SetAllowVaryBetweenGroups(doc, true);
                         }
                         catch
                         {
