@@ -260,58 +260,56 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 		    switch (settingsItem)
             {
 			    case Camera camera:
-				    cameras.Remove((Camera)settingsItem);
+				    cameras.Remove(camera);
 				    break;
 			    case Encoder encoder:
-				    encoders.Remove((Encoder)settingsItem);
+				    encoders.Remove(encoder);
 				    break;
 			    case MainUnit mainUnit:
-				    mainUnits.Remove((MainUnit)settingsItem);
+				    mainUnits.Remove(mainUnit);
 				    break;
 			    case Speaker speaker:
-				    speakers.Remove((Speaker)settingsItem);
+				    speakers.Remove(speaker);
 				    break;
 			    case DoorStation doorStation:
-				    doorStations.Remove((DoorStation)settingsItem);
+				    doorStations.Remove(doorStation);
 				    break;
 			    case Radar radar:
-				    radars.Remove((Radar)settingsItem);
+				    radars.Remove(radar);
 				    break;
 			    case Peoplecounter peopleCounter:
-				    peopleCounters.Remove((Peoplecounter)settingsItem);
+				    peopleCounters.Remove(peopleCounter);
 				    break;
 			    case Alerter alerter:
-				    alerters.Remove((Alerter)settingsItem);
+				    alerters.Remove(alerter);
 				    break;
 			    case ConnectivityDevice connectivityDevice:
-				    connectivityDevices.Remove((ConnectivityDevice)settingsItem);
+				    connectivityDevices.Remove(connectivityDevice);
 				    break;
 			    case PagingConsole pagingConsole:
-				    pagingConsoles.Remove((PagingConsole)settingsItem);
+				    pagingConsoles.Remove(pagingConsole);
 				    break;
 			    case BodyWornCamera bodyWornCamera:
-				    bodyWornCameras.Remove((BodyWornCamera)settingsItem);
+				    bodyWornCameras.Remove(bodyWornCamera);
 				    break;
 			    case DockingStation dockingStation:
-				    dockingStations.Remove((DockingStation)settingsItem);
+				    dockingStations.Remove(dockingStation);
 				    break;
 			    case SystemController systemController:
-				    systemControllers.Remove((SystemController)settingsItem);
+				    systemControllers.Remove(systemController);
 				    break;
 			    case CameraExtension cameraExtension:
-				    cameraExtensions.Remove((CameraExtension)settingsItem);
+				    cameraExtensions.Remove(cameraExtension);
 				    break;
-			    case Physicalaccesscontroller physicalaccesscontroller:
-				    var pac = (Physicalaccesscontroller)settingsItem;
-
+			    case Physicalaccesscontroller pac:
 					// The controller's nested readers are cleared before the controller leaves its
 					// list, so they no longer appear in All.
 					RemoveReadersFromPac(pac); // and children readers
 
-                    physicalAccessControllers.Remove((Physicalaccesscontroller)settingsItem);
+                    physicalAccessControllers.Remove(pac);
 				    break;
 			    case Decoder decoder:
-				    decoders.Remove((Decoder)settingsItem);
+				    decoders.Remove(decoder);
 				    break;
 			    // Any type not listed above is treated as a door reader and searched for on both
 			    // sides of every door; the search stops at the first controller that held it.
@@ -432,52 +430,52 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 			switch (item)
 			{
 				case Camera camera:
-					cameras.Add((Camera)item);
+					cameras.Add(camera);
 					break;
 				case Encoder encoder:
-					encoders.Add((Encoder)item);
+					encoders.Add(encoder);
 					break;
 				case MainUnit mainUnit:
-					mainUnits.Add((MainUnit)item);
+					mainUnits.Add(mainUnit);
 					break;
 				case Speaker speaker:
-					speakers.Add((Speaker)item);
+					speakers.Add(speaker);
 					break;
 				case DoorStation doorStation:
-					doorStations.Add((DoorStation)item);
+					doorStations.Add(doorStation);
 					break;
 				case Radar radar:
-					radars.Add((Radar)item);
+					radars.Add(radar);
 					break;
 				case Peoplecounter peopleCounter:
-					peopleCounters.Add((Peoplecounter)item);
+					peopleCounters.Add(peopleCounter);
 					break;
 				case Alerter alerter:
-					alerters.Add((Alerter)item);
+					alerters.Add(alerter);
 					break;
 				case ConnectivityDevice connectivityDevice:
-					connectivityDevices.Add((ConnectivityDevice)item);
+					connectivityDevices.Add(connectivityDevice);
 					break;
 				case PagingConsole pagingConsole:
-					pagingConsoles.Add((PagingConsole)item);
+					pagingConsoles.Add(pagingConsole);
 					break;
 				case BodyWornCamera bodyWornCamera:
-					bodyWornCameras.Add((BodyWornCamera)item);
+					bodyWornCameras.Add(bodyWornCamera);
 					break;
 				case DockingStation dockingStation:
-					dockingStations.Add((DockingStation)item);
+					dockingStations.Add(dockingStation);
 					break;
 				case SystemController systemController:
-					systemControllers.Add((SystemController)item);
+					systemControllers.Add(systemController);
 					break;
 				case CameraExtension cameraExtension:
-					cameraExtensions.Add((CameraExtension)item);
+					cameraExtensions.Add(cameraExtension);
 					break;
-				case Physicalaccesscontroller physicalaccesscontroller:
-					physicalAccessControllers.Add((Physicalaccesscontroller)item);
+				case Physicalaccesscontroller physicalAccessController:
+					physicalAccessControllers.Add(physicalAccessController);
 					break;
 				case Decoder decoder:
-					decoders.Add((Decoder)item);
+					decoders.Add(decoder);
 					break;
 			}
 		}
