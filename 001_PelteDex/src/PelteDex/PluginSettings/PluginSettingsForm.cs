@@ -231,7 +231,7 @@ namespace PelteDex.PluginSettings
                 // This must run after the groups are added, because GetDeveloperSettingsElement
                 // looks them up in accNavigation.Elements. Despite its name, the method sets the
                 // developer group's visibility.
-                SetProjectGroupVisibility();
+                SetDeveloperGroupVisibility();
 
             }
             catch (Exception)
@@ -267,8 +267,8 @@ namespace PelteDex.PluginSettings
             }
         }
 
-        // SetProjectGroupVisibility: show the Developer Settings group only when enabled for this session
-        private void SetProjectGroupVisibility()
+        // SetDeveloperGroupVisibility: show the Developer Settings group only when enabled for this session
+        private void SetDeveloperGroupVisibility()
         {
             try
             {
@@ -276,10 +276,10 @@ namespace PelteDex.PluginSettings
                 user.ToLower();
                 // The developer group follows only the session-wide flag. The user's domain name
                 // read above does not affect the result.
-                var hideDevelopment = Global.DeveloperSettingsVisibleThisRevitSession;
+                var showDeveloperGroup = Global.DeveloperSettingsVisibleThisRevitSession;
                 var devElement = GetDeveloperSettingsElement();
                 if (devElement != null)
-                    devElement.Visible = hideDevelopment;
+                    devElement.Visible = showDeveloperGroup;
             }
             catch (Exception)
             {
@@ -581,7 +581,7 @@ namespace PelteDex.PluginSettings
         /// </summary>
         public void RefreshDeveloperGroupVisibility()
         {
-            SetProjectGroupVisibility();
+            SetDeveloperGroupVisibility();
         }
 
         public void SetDeveloperGroupVisible(bool visible)
@@ -589,7 +589,7 @@ namespace PelteDex.PluginSettings
             // The flag is stored in Global, so later instances of this dialog in the same session
             // show the developer group too.
             Global.DeveloperSettingsVisibleThisRevitSession = visible;
-            SetProjectGroupVisibility();
+            SetDeveloperGroupVisibility();
         }
 
         public bool IsDeveloperGroupVisible()
