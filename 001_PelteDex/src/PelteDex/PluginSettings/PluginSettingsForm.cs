@@ -372,8 +372,7 @@ namespace PelteDex.PluginSettings
 
             var element = e.Element;
             // Group headers have no Tag, so clicking a header does nothing.
-            var tag = element.Tag as string;
-            var viewName = tag ;
+            var viewName = element.Tag as string;
 
             if (!string.IsNullOrEmpty(viewName))
             {
@@ -594,9 +593,7 @@ namespace PelteDex.PluginSettings
 
         public bool IsDeveloperGroupVisible()
         {
-            var project = Global.DeveloperSettingsVisibleThisRevitSession;
-
-            return project;
+            return Global.DeveloperSettingsVisibleThisRevitSession;
         }
 
 
