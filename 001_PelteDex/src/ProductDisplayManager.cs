@@ -69,9 +69,7 @@ internal sealed class ProductDisplayManager : IProductDisplayManager, IDisposabl
 
             if (updateAvailable)
             {
-                var image = this._updateIndicatorImage;
-
-                this.DrawProduct(product, e, image);
+                this.DrawProduct(product, e, this._updateIndicatorImage);
             }
             
             // State is true for an active product; a product that is both updatable and
