@@ -98,8 +98,8 @@ internal sealed class GridEventService : IGridEventService
                     // returned new-page path becomes the backup URL from the product service.
                     if (isComponent)
                     {                                               
-                        var fileExists = !string.IsNullOrEmpty(productPagePath);
-                        if (fileExists)
+                        var hasPagePath = !string.IsNullOrEmpty(productPagePath);
+                        if (hasPagePath)
                         {
                             productPagePath = _productService.GetProductUrlFromBackup(product);
                         }  
