@@ -51,10 +51,10 @@ namespace PelteDex.RenraBex.Functions
                 }
 
                 // DisplayUnitSystem ist immer ausschlaggebend für Design Standard Bestimmung
-                DesignStandard getSettings = DetermineDesignStandardFromDisplayUnits(doc);
+                DesignStandard unitsDesignStandard = DetermineDesignStandardFromDisplayUnits(doc);
                 // Both values are computed from the display unit system but neither is used below;
                 // the prompt does not depend on them.
-                string getDesignStandardName = DetermineDesignStandardNameFromDisplayUnits(doc);
+                string unitsDesignStandardName = DetermineDesignStandardNameFromDisplayUnits(doc);
             
 
 
