@@ -170,8 +170,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                 logEntry.AppendLine($"IsPlaced: {(targetItem.ElementId.HasValue && targetItem.ElementId != -1 ? "YES" : "NO")}");
             }
             
-            string logMessage = logEntry.ToString();
-            WriteToLog(logMessage);
+            WriteToLog(logEntry.ToString());
             return operationId;
         }
         
@@ -258,8 +257,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             logEntry.AppendLine($"Placed + Not Placed vs Total: {(afterState.PlacedItemsCount + afterState.NotPlacedItemsCount == (settings?.Count ?? 0) ? "MATCH" : "MISMATCH")}");
             logEntry.AppendLine("========================================");
             
-            string logMessage = logEntry.ToString();
-            WriteToLog(logMessage);
+            WriteToLog(logEntry.ToString());
         }
         
         /// <summary>
@@ -335,8 +333,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
         {
             // DateTime.Now is formatted using the current culture, so the timestamp layout depends
             // on the machine's regional settings.
-            string logEntry = $"[{DateTime.Now}] {message}\n";
-            WriteToLog(logEntry);
+            WriteToLog($"[{DateTime.Now}] {message}\n");
         }
         
         /// <summary>
