@@ -7,40 +7,40 @@ namespace PelteDex.PridaDor.Functions
 {
 	public class ResolutionGuide
 	{
-		private ResolutionGuideZoneType gid;
+		private ResolutionGuideZoneType _zoneType;
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private double gie;
+		private double _farDistance;
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private bool gif = true;
+		private bool _visible = true;
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private List<XYZ> gig = new List<XYZ>();
+		private List<XYZ> _currentRegionNear = new List<XYZ>();
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private List<XYZ> gih = new List<XYZ>();
+		private List<XYZ> _currentRegionFar = new List<XYZ>();
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private string gii;
+		private string _filledRegionTypeNameDori;
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private string gij;
+		private string _filledRegionTypeNamePcvs;
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private Autodesk.Revit.DB.Color gik;
+		private Autodesk.Revit.DB.Color _filledRegionTypeColor;
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private FilledRegionType gil;
+		private FilledRegionType _filledRegionType;
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private List<List<XYZ>> gim;
+		private List<List<XYZ>> _subRegions;
 
 		public ResolutionGuideZoneType ZoneType
 		{
 			get
 			{
-				return gid;
+				return _zoneType;
 			}
 			// Setting the zone type also sets both fill style names and the color, so assign
 			// ZoneType before overriding any of them. UserDefined keeps whatever color was set
@@ -98,7 +98,7 @@ namespace PelteDex.PridaDor.Functions
 					FilledRegionTypeColor = new Autodesk.Revit.DB.Color(byte.MaxValue, byte.MaxValue, byte.MaxValue);
 					break;
 				}
-				gid = value;
+				_zoneType = value;
 			}
 		}
 
@@ -106,11 +106,11 @@ namespace PelteDex.PridaDor.Functions
 		{
 			get
 			{
-				return gie;
+				return _farDistance;
 			}
 			set
 			{
-				gie = value;
+				_farDistance = value;
 			}
 		}
 
@@ -118,11 +118,11 @@ namespace PelteDex.PridaDor.Functions
 		{
 			get
 			{
-				return gif;
+				return _visible;
 			}
 			set
 			{
-				gif = value;
+				_visible = value;
 			}
 		}
 
@@ -130,11 +130,11 @@ namespace PelteDex.PridaDor.Functions
 		{
 			get
 			{
-				return gig;
+				return _currentRegionNear;
 			}
 			set
 			{
-				gig = value;
+				_currentRegionNear = value;
 			}
 		}
 
@@ -142,11 +142,11 @@ namespace PelteDex.PridaDor.Functions
 		{
 			get
 			{
-				return gih;
+				return _currentRegionFar;
 			}
 			set
 			{
-				gih = value;
+				_currentRegionFar = value;
 			}
 		}
 
@@ -154,11 +154,11 @@ namespace PelteDex.PridaDor.Functions
 		{
 			get
 			{
-				return gii;
+				return _filledRegionTypeNameDori;
 			}
 			set
 			{
-				gii = value;
+				_filledRegionTypeNameDori = value;
 			}
 		}
 
@@ -166,11 +166,11 @@ namespace PelteDex.PridaDor.Functions
 		{
 			get
 			{
-				return gij;
+				return _filledRegionTypeNamePcvs;
 			}
 			set
 			{
-				gij = value;
+				_filledRegionTypeNamePcvs = value;
 			}
 		}
 
@@ -178,11 +178,11 @@ namespace PelteDex.PridaDor.Functions
 		{
 			get
 			{
-				return gik;
+				return _filledRegionTypeColor;
 			}
 			set
 			{
-				gik = value;
+				_filledRegionTypeColor = value;
 			}
 		}
 
@@ -190,11 +190,11 @@ namespace PelteDex.PridaDor.Functions
 		{
 			get
 			{
-				return gil;
+				return _filledRegionType;
 			}
 			set
 			{
-				gil = value;
+				_filledRegionType = value;
 			}
 		}
 
@@ -251,11 +251,11 @@ namespace PelteDex.PridaDor.Functions
 		{
 			get
 			{
-				return gim;
+				return _subRegions;
 			}
 			set
 			{
-				gim = value;
+				_subRegions = value;
 			}
 		}
 	}
