@@ -222,24 +222,24 @@ namespace PelteDex.PridaDor.Functions
 				// edges are dropped without adding a region.
 				if (CurrentRegionNear.Count >= 1 && CurrentRegionFar != null && CurrentRegionFar.Count >= 2)
 				{
-					List<XYZ> list = new List<XYZ>();
+					List<XYZ> outline = new List<XYZ>();
 					// The near edge is reversed in place so that after it the far edge continues
 					// the outline, giving a single loop: near points back toward the start, then
 					// far points outward. The caller's list instance is mutated before being
 					// replaced.
 					CurrentRegionNear.Reverse();
-					list.AddRange(CurrentRegionNear);
-					list.AddRange(CurrentRegionFar);
+					outline.AddRange(CurrentRegionNear);
+					outline.AddRange(CurrentRegionFar);
 					// Points are cleaned with a tolerance of 0.0001; a null result means no region
 					// is added, but the edges are still reset.
-					list = HelperFunctions.ClenupPointsList(doc, list, 0.0001);
-					if (list != null)
+					outline = HelperFunctions.ClenupPointsList(doc, outline, 0.0001);
+					if (outline != null)
 					{
 						if (SubRegions == null)
 						{
 							SubRegions = new List<List<XYZ>>();
 						}
-						SubRegions.Add(list);
+						SubRegions.Add(outline);
 					}
 				}
 				CurrentRegionNear = new List<XYZ>();
