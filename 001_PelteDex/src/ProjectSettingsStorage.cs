@@ -105,10 +105,8 @@ internal static class ProjectSettingsStorage
 
         // Returns the first DataStorage that holds an entity of this schema. If several exist, the
         // others are ignored.
-        var existingStorage = collector.Cast<DataStorage>()
+        return collector.Cast<DataStorage>()
             .FirstOrDefault(ds => ds.GetEntity(schema).IsValid());
-
-        return existingStorage;
     }
 
     /// <summary>
@@ -268,10 +266,9 @@ internal static class ProjectSettingsStorage
     {
         try
         {
-            // Set an empty configuration to clear all settings
-            var emptyConfig = string.Empty;
-            // The storage element is kept and only the settings field is emptied.
-            WriteProjectSettingsJson(document, emptyConfig);
+            // Set an empty configuration to clear all settings. The storage element is kept and
+            // only the settings field is emptied.
+            WriteProjectSettingsJson(document, string.Empty);
         }
         catch (Exception ex)
         {
