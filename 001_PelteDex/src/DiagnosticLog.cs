@@ -37,8 +37,7 @@ internal static class DiagnosticLog
             
             // Create log file for debugging
             string dateStr = DateTime.Now.ToString("yyyy-MM-dd");
-            var logPath = Path.Combine(basePath, $"AlvaVex_API_{dateStr}.log");
-            LogFile = logPath;
+            LogFile = Path.Combine(basePath, $"AlvaVex_API_{dateStr}.log");
             
             LogToFile(string.Format(StringTable.zs(-510989940), '='));
             LogToFile($"GxAPI initialized at {DateTime.Now}");
@@ -106,8 +105,7 @@ internal static class DiagnosticLog
     {
         bool isRecent = IsRecentMarker(operation);
         string suffix = isRecent ? StringTable.zs(-510990573) : string.Empty;
-        string message = string.Format(StringTable.zs(-510990414), operation, value, count, number, suffix);
-        WriteEntry(message);
+        WriteEntry(string.Format(StringTable.zs(-510990414), operation, value, count, number, suffix));
         UpdateMarker(operation);
     }
 
@@ -187,8 +185,7 @@ internal static class DiagnosticLog
     {
         // Entries carry local time, while the timers and recent markers use UtcNow so that clock
         // changes do not distort durations.
-        string line = string.Format(StringTable.zs(-510991002), DateTime.Now, message);
-        LogToFile(line);
+        LogToFile(string.Format(StringTable.zs(-510991002), DateTime.Now, message));
     }
 
     /// <summary>
