@@ -18,16 +18,16 @@ public static class SDHelperFunctions
         // If any of the four limits is missing, this falls back to the aspect-ratio estimate
         // instead of mapping between ranges.
         if (maxHorizontalFov == null || minHorizontalFov == null || maxVerticalFov == null || minVerticalFov == null)
-            return GaugeDegreesFromRadians(GaugeVerticalFov(GaugeRadiansFromDegrees(horizontalFov)));
+            return RadiansToDegrees(CalculateVerticalFovFromAspectRatio(DegreesToRadians(horizontalFov)));
 
-        return CalculateGarbagyTOngSimp(horizontalFov, maxHorizontalFov.Value,
+        return InterpolateFov(horizontalFov, maxHorizontalFov.Value,
             minHorizontalFov.Value, maxVerticalFov.Value,
             minVerticalFov.Value, false);
     }
 
     public static double CalculateHorizontalFov(double verticalFov, double maxHorizontalFov, double minHorizontalFov, double maxVerticalFov, double minVerticalFov)
     {
-        return CalculateGarbagyTOngSimp(verticalFov, maxHorizontalFov, minHorizontalFov, maxVerticalFov, minVerticalFov, true);
+        return InterpolateFov(verticalFov, maxHorizontalFov, minHorizontalFov, maxVerticalFov, minVerticalFov, true);
     }
 
     public static double GetVerticalFovOfCamera(double horizontalFov, IPiaCameraProperties cameraProperties = null,
@@ -49,14 +49,15 @@ public static class SDHelperFunctions
         }
         else
         {
-            // Degrees are converted to radians and back because GaugeVerticalFov works in radians.
-            verticalFov = SDHelperFunctions.GaugeDegreesFromRadians(SDHelperFunctions.GaugeVerticalFov(SDHelperFunctions.GaugeRadiansFromDegrees(horizontalFov), aspectRatio));
+            // Degrees are converted to radians and back because CalculateVerticalFovFromAspectRatio
+            // works in radians.
+            verticalFov = SDHelperFunctions.RadiansToDegrees(SDHelperFunctions.CalculateVerticalFovFromAspectRatio(SDHelperFunctions.DegreesToRadians(horizontalFov), aspectRatio));
         }
 
         return verticalFov;
     }
 
-    private static double GaugeVerticalFov(double horizontalFov, double? aspectRatio = null)
+    private static double CalculateVerticalFovFromAspectRatio(double horizontalFov, double? aspectRatio = null)
     {
         // Keeps the ratio of half-angle tangents. For example, a 90° horizontal field (π/2) gives
         // tan 45° = 1, then 1 / 1.778 = 0.5625, and 2·atan(0.5625) ≈ 1.025 rad ≈ 58.7°.
@@ -67,14 +68,14 @@ public static class SDHelperFunctions
     /// <summary>
     /// Linearly maps a field of view from one range onto the other.
     /// </summary>
-    private static double CalculateGarbagyTOngSimp(double verticalFov, double maxHorizontalFov, double minHorizontalFov, double maxVerticalFov, double minVerticalFov, bool isFullyInvertedInOverallEffect)
+    private static double InterpolateFov(double fov, double maxHorizontalFov, double minHorizontalFov, double maxVerticalFov, double minVerticalFov, bool calcHorizontal)
     {
         // When the flag is set, the mapping runs from the vertical range to the horizontal range.
         // Otherwise it runs from horizontal to vertical.
-        var (inputMin, inputMax) = isFullyInvertedInOverallEffect
+        var (inputMin, inputMax) = calcHorizontal
             ? (minVerticalFov, maxVerticalFov)
             : (minHorizontalFov, maxHorizontalFov);
-        var (outputMin, outputMax) = isFullyInvertedInOverallEffect
+        var (outputMin, outputMax) = calcHorizontal
             ? (minHorizontalFov, maxHorizontalFov)
             : (minVerticalFov, maxVerticalFov);
 
@@ -83,9 +84,9 @@ public static class SDHelperFunctions
         // Inputs outside the range are extrapolated, not clamped.
         return inputMax == inputMin
             ? outputMin
-            : outputMin + (outputMax - outputMin) * (verticalFov - inputMin) / (inputMax - inputMin);
+            : outputMin + (outputMax - outputMin) * (fov - inputMin) / (inputMax - inputMin);
     }
 
-    private static double GaugeDegreesFromRadians(double radians) => radians * ToDegrees;
-    private static double GaugeRadiansFromDegrees(double degrees) => degrees * ToRadians;
+    private static double RadiansToDegrees(double radians) => radians * ToDegrees;
+    private static double DegreesToRadians(double degrees) => degrees * ToRadians;
 }
