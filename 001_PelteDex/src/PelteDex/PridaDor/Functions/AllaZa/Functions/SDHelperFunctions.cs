@@ -61,8 +61,7 @@ public static class SDHelperFunctions
     {
         // Keeps the ratio of half-angle tangents. For example, a 90° horizontal field (π/2) gives
         // tan 45° = 1, then 1 / 1.778 = 0.5625, and 2·atan(0.5625) ≈ 1.025 rad ≈ 58.7°.
-        var verticalFov = 2.0 * System.Math.Atan(System.Math.Tan(horizontalFov / 2) / (aspectRatio ?? DEFAULT_ASPECT_RATIO));
-        return verticalFov;
+        return 2.0 * System.Math.Atan(System.Math.Tan(horizontalFov / 2) / (aspectRatio ?? DEFAULT_ASPECT_RATIO));
     }
 
     /// <summary>
