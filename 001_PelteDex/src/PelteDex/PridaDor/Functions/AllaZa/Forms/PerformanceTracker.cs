@@ -59,8 +59,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             _operationName = operationName;
             _totalStopwatch.Start();
             
-            var msg = $"[TIMER_START] {_operationName}";
-            WriteLog(msg);
+            WriteLog($"[TIMER_START] {_operationName}");
         }
 
         /// <summary>
@@ -78,8 +77,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             // last run of each step.
             _timings[stepName] = stopwatch.ElapsedMilliseconds;
             
-            var msg = $"[TIMER] {_operationName} - {stepName}: {stopwatch.ElapsedMilliseconds}ms";
-            WriteLog(msg);
+            WriteLog($"[TIMER] {_operationName} - {stepName}: {stopwatch.ElapsedMilliseconds}ms");
         }
 
         /// <summary>
@@ -93,8 +91,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             
             _timings[stepName] = stopwatch.ElapsedMilliseconds;
             
-            var msg = $"[TIMER] {_operationName} - {stepName}: {stopwatch.ElapsedMilliseconds}ms";
-            WriteLog(msg);
+            WriteLog($"[TIMER] {_operationName} - {stepName}: {stopwatch.ElapsedMilliseconds}ms");
             
             return result;
         }
@@ -123,8 +120,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             
             summary.AppendLine($"{'=',70}\r\n");
             
-            var msg = summary.ToString();
-            WriteLog(msg);
+            WriteLog(summary.ToString());
         }
 
         /// <summary>
