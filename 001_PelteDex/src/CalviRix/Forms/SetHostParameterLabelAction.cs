@@ -38,8 +38,8 @@ namespace CalviRix.Forms
                 var hostParameter = familyParameters.Where(x => x.Definition.Name == HostParameter).FirstOrDefault();
                 if (hostParameter != null)
                 {
-                    var fc = new FilteredElementCollector(document);
-                    var familyInstances = fc.OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().ToList();
+                    var collector = new FilteredElementCollector(document);
+                    var familyInstances = collector.OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().ToList();
                     // An empty FamilyName prefix matches every placed family instance, because
                     // StartsWith("") is always true.
                     var instances = familyInstances.Where(x=>x.Symbol.FamilyName.StartsWith(FamilyName)).ToList();
