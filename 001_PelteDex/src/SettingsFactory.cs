@@ -11,29 +11,29 @@ static class SettingsFactory {
     {
         // Settings saved in the document are read first so that repeated exports keep the same
         // identifiers.
-        var setFromDoc = doc.GetSavedSiteDesignerSettings();
+        var savedSettings = doc.GetSavedSiteDesignerSettings();
         SiteDesignerSettings siteDesignerSettings = new()
         {
             FileVersion = "1.0.0",
             FileType = "axis.site-designer-settings",
             Settings = new Settings()
         };
-        if (setFromDoc?.AecSettings?.ViewTemplateId is not null) siteDesignerSettings.AecSettings.ViewTemplateId = setFromDoc.AecSettings.ViewTemplateId;
+        if (savedSettings?.AecSettings?.ViewTemplateId is not null) siteDesignerSettings.AecSettings.ViewTemplateId = savedSettings.AecSettings.ViewTemplateId;
         // A new GUID is generated only when no linkedId is stored. Without the stored value, each
         // export would look like a different site.
-        siteDesignerSettings.Settings.linkedId = string.IsNullOrEmpty(setFromDoc?.Settings?.linkedId) ? $"{Guid.NewGuid()}": setFromDoc.Settings.linkedId;
+        siteDesignerSettings.Settings.linkedId = string.IsNullOrEmpty(savedSettings?.Settings?.linkedId) ? $"{Guid.NewGuid()}": savedSettings.Settings.linkedId;
         // The fallback id is derived from ProjectInformation's UniqueId, so it is stable for the
         // same project.
-        siteDesignerSettings.Settings.id = string.IsNullOrEmpty(setFromDoc?.Settings?.id) ? "AXIS_" + doc.Document.ProjectInformation.UniqueId: setFromDoc.Settings.id;
+        siteDesignerSettings.Settings.id = string.IsNullOrEmpty(savedSettings?.Settings?.id) ? "AXIS_" + doc.Document.ProjectInformation.UniqueId: savedSettings.Settings.id;
 
         // The name comes from the central model file for workshared models and from the document
         // title otherwise.
         siteDesignerSettings.Settings.name = GetTemplateFileName(doc.Document) ?? "no project name";
         siteDesignerSettings.Settings.notes = "no site notes";
         siteDesignerSettings.Settings.exportDate = DateTime.Now;
-        if (setFromDoc?.Settings?.schedules is not null)
+        if (savedSettings?.Settings?.schedules is not null)
         {
-            siteDesignerSettings.Settings.schedules.AddRange(setFromDoc.Settings.schedules);
+            siteDesignerSettings.Settings.schedules.AddRange(savedSettings.Settings.schedules);
         }
         return siteDesignerSettings;
     }
