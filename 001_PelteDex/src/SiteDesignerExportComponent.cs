@@ -34,12 +34,12 @@ internal sealed class ImportExportLogger
     /// <summary>
     /// Entries keep insertion order; nothing is deduplicated.
     /// </summary>
-    public void AddLogItem(SDImportExportLogItemType logType, string s, long objectId)
+    public void AddLogItem(SDImportExportLogItemType logType, string message, long objectId)
     {
         SDImportExportLogItem item = new SDImportExportLogItem();
 
         item.itemType = logType;
-        item.message = s;
+        item.message = message;
         // Local time, so entries sort by wall clock.
         item.timeStamp = DateTime.Now;
         item.ObjectId = objectId;
