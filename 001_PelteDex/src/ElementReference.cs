@@ -10,16 +10,16 @@ internal sealed class ElementReference
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
     private string _name;
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-    private ElementId _productProperty;
+    private ElementId _elementId;
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-    private string _productPropertyValue;
+    private string _label;
 
     public string GetName() => _name;
     public void SetName(string value) => _name = value;
 
-    public ElementId GetElementId() => _productProperty;
-    public void SetElementId(ElementId value) => _productProperty = value;
+    public ElementId GetElementId() => _elementId;
+    public void SetElementId(ElementId value) => _elementId = value;
 
-    public string GetLabel() => _productPropertyValue;
-    public void SetLabel(string value) => _productPropertyValue = value;
+    public string GetLabel() => _label;
+    public void SetLabel(string value) => _label = value;
 }
