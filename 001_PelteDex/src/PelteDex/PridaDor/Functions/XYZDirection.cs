@@ -6,10 +6,10 @@ namespace PelteDex.PridaDor.Functions
     /// </summary>
     public class XYZDirection
     {
-        public XYZDirection(Autodesk.Revit.DB.XYZ xyz, double a)
+        public XYZDirection(Autodesk.Revit.DB.XYZ direction, double angle)
         {
-            Direction =xyz;
-            Angle=a;
+            Direction =direction;
+            Angle=angle;
         }
         public Autodesk.Revit.DB.XYZ Direction { get; set; }
         public double Angle { get; set; }
