@@ -9,10 +9,10 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
         /// Only the name and id are copied, so later changes to the template's name are not
         /// reflected here.
         /// </summary>
-        public ViewTemplateData( View vt )
+        public ViewTemplateData( View viewTemplate )
         {
-            Name = vt.Name;
-            Id = vt.Id;
+            Name = viewTemplate.Name;
+            Id = viewTemplate.Id;
         }
 
         public string Name { get; set; }
