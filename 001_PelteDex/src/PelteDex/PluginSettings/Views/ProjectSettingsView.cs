@@ -893,7 +893,7 @@ namespace PelteDex.PluginSettings.Views
                         {
                             // After a cancel, progress updates stop, while MigrateFamilies itself
                             // decides when to stop by using the same locker.
-                            if (((ILocked)migrationLocker).IsCanceled) return;
+                            if (migrationLocker.IsCanceled) return;
 
                             waitFormManager.SendCommand(WaitForm1.WaitFormCommand.SetDisplayText, StringTable.zs(-511103908) + familyName);
                             waitFormManager.SendCommand(WaitForm1.WaitFormCommand.SetProgress, current);
@@ -916,7 +916,7 @@ namespace PelteDex.PluginSettings.Views
 
                         // A cancel is tested first, so a cancelled run never reports full success,
                         // even when every family handled so far succeeded.
-                        if (((ILocked)migrationLocker).IsCanceled)
+                        if (migrationLocker.IsCanceled)
                         {
                             resultMessage.AppendLine(StringTable.zs(-511104635));
                             resultMessage.AppendLine(string.Format(StringTable.zs(-511104545), processed, total));
@@ -967,7 +967,7 @@ namespace PelteDex.PluginSettings.Views
 
                         // The warning icon is used when the run had errors or was cancelled, and
                         // the information icon otherwise.
-                        var resultIcon = migrationResult.HasErrors || ((ILocked)migrationLocker).IsCanceled
+                        var resultIcon = migrationResult.HasErrors || migrationLocker.IsCanceled
                             ? MessageBoxIcon.Warning
                             : MessageBoxIcon.Information;
                         XtraMessageBox.Show(resultMessage.ToString(), StringTable.zs(-511008496), MessageBoxButtons.OK, resultIcon);
