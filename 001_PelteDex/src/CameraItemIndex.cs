@@ -122,11 +122,11 @@ internal static class CameraItemIndex
         var allCategories = new List<BuiltInCategory>() { BuiltInCategory.OST_SecurityDevices, BuiltInCategory.OST_ElectricalEquipment };
         var elements = uidoc.Document.GetElements(allCategories, true);
 
-        var exist_elements = elements.Where(el => AxisCamera.IsZenneRia(el as FamilyInstance)).ToList();
-        _logger.Debug($"Found {exist_elements.Count} filtered elements");
+        var axisElements = elements.Where(el => AxisCamera.IsZenneRia(el as FamilyInstance)).ToList();
+        _logger.Debug($"Found {axisElements.Count} filtered elements");
 
         // One batch read for all Axis elements; elements with no link record are absent from cameraItems.
-        var cameraItems = ReadCameraItems(uidoc, exist_elements.Select(el => el.Id).ToList(), null);
+        var cameraItems = ReadCameraItems(uidoc, axisElements.Select(el => el.Id).ToList(), null);
         _logger.Debug($"Retrieved info for {cameraItems.Count} items");
         
         // Process each physical access controller
@@ -138,7 +138,7 @@ internal static class CameraItemIndex
             // whose element is missing from the filtered list are dropped.
             var encodersForController = cameraItems
                 .Where(kvp => kvp.Value.ParentLinkId == controller.linkedId && kvp.Value.ItemType == "F8FF5F06-B614-4FA7-A6A2-D41AAEC51035")
-                .Select(kvp => Tuple.Create(kvp.Key, kvp.Value, exist_elements.FirstOrDefault(el => el.Id == kvp.Key)))
+                .Select(kvp => Tuple.Create(kvp.Key, kvp.Value, axisElements.FirstOrDefault(el => el.Id == kvp.Key)))
                 .Where(pair => pair.Item3 != null)
                 .ToList();
 
@@ -246,8 +246,8 @@ internal static class CameraItemIndex
                             if (reader.ElementId != null)
                             {
                                 ElementId? elementId = new ElementId(reader.ElementId.Value);
-                                Element? element_reader = uidoc.Document.GetElement(elementId); // элемент по параметру
-                                if (element_reader == null)
+                                Element? readerElement = uidoc.Document.GetElement(elementId); // элемент по параметру
+                                if (readerElement == null)
                                 {
                                     _logger.Info($"Side A reader '{reader.name}' (LinkedId: {reader.linkedId}) references an element that was not found");
                                     reader.ElementId = null;
@@ -281,8 +281,8 @@ internal static class CameraItemIndex
                             if (reader.ElementId != null)
                             {
                                 ElementId? elementId = new ElementId(reader.ElementId.Value);
-                                Element? element_reader = uidoc.Document.GetElement(elementId); // элемент по параметру
-                                if (element_reader == null)
+                                Element? readerElement = uidoc.Document.GetElement(elementId); // элемент по параметру
+                                if (readerElement == null)
                                 {
                                     _logger.Info($"Side B reader '{reader.name}' (LinkedId: {reader.linkedId}) references an element that was not found");
                                     reader.ElementId = null;
@@ -404,8 +404,8 @@ internal static class CameraItemIndex
 
             }
 
-            int readers_count = controller.doors.SelectMany(d => (d.sideA?.readers ?? Enumerable.Empty<SettingsItem>()).Concat(d.sideB?.readers ?? Enumerable.Empty<SettingsItem>())).Count();
-            _logger.Info($"Synced {readers_count} readers to controller '{controller.name}'");
+            int readersCount = controller.doors.SelectMany(d => (d.sideA?.readers ?? Enumerable.Empty<SettingsItem>()).Concat(d.sideB?.readers ?? Enumerable.Empty<SettingsItem>())).Count();
+            _logger.Info($"Synced {readersCount} readers to controller '{controller.name}'");
         }
 
         _logger.Info("Door sync completed");
@@ -748,12 +748,12 @@ internal static class CameraItemIndex
     /// The transaction is always rolled back, so reading changes nothing in the document. Returns
     /// null when the element has no record or anything fails.
     /// </summary>
-    public static CameraItemInfo? ReadCameraItem(UIDocument uidoc, ElementId element_id)
+    public static CameraItemInfo? ReadCameraItem(UIDocument uidoc, ElementId elementId)
     {
         CameraItemInfo? result = null;
         try
         {
-            Element passed_element = uidoc.Document.GetElement(element_id);
+            Element element = uidoc.Document.GetElement(elementId);
             using (Transaction transaction = new Transaction(uidoc.Document, "Read Site Designer Link Info"))
             {
                 transaction.Start();
@@ -763,7 +763,7 @@ internal static class CameraItemIndex
                 Entity entity = null;
                 try
                 {
-                    entity = passed_element.GetEntity(schema);
+                    entity = element.GetEntity(schema);
                 }
                 catch
                 {
@@ -802,8 +802,8 @@ internal static class CameraItemIndex
     /// including a null schema, is swallowed and the element keeps its old record.
     /// </summary>
     public static void WriteCameraItem(Document doc, Schema linkSchema, ElementId elementId, string linkId,
-    string? p_parentLinkId,
-    string? p_itemType)
+    string? parentLinkId,
+    string? itemType)
     {
         try
         {
@@ -830,8 +830,8 @@ internal static class CameraItemIndex
                         // unchanged save does not modify the element.
                         if (existingInfo != null &&
                             existingInfo.SiteDesignerLinkId == linkId &&
-                            existingInfo.ParentLinkId == p_parentLinkId &&
-                            existingInfo.ItemType == p_itemType &&
+                            existingInfo.ParentLinkId == parentLinkId &&
+                            existingInfo.ItemType == itemType &&
                             existingInfo.ElementId == element.Id.Value
                         )
                         {
@@ -843,8 +843,8 @@ internal static class CameraItemIndex
                     CameraItemInfo linkInfo = new CameraItemInfo()
                     {
                         SiteDesignerLinkId = linkId,
-                        ParentLinkId = p_parentLinkId,
-                        ItemType = p_itemType,
+                        ParentLinkId = parentLinkId,
+                        ItemType = itemType,
                         ElementId = element.Id.Value
                     };
                     Entity entity = new Entity(linkSchema);
