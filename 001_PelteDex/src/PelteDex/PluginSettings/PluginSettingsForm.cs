@@ -393,7 +393,7 @@ namespace PelteDex.PluginSettings
                         //validate BEFORE shutting the panel, if it fails let the user know they need their input
                         if (!viewManager.CurrentView.ValidateSettings())
                         {
-                            var result = XtraMessageBox.Show(this, $"The {viewManager.CurrentView.ViewDisplayName} settings are invalid. Please correct the errors before leaving this view.", "Validation Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            XtraMessageBox.Show(this, $"The {viewManager.CurrentView.ViewDisplayName} settings are invalid. Please correct the errors before leaving this view.", "Validation Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
                             // Returning here leaves both the shown view and the menu highlight
                             // unchanged.
