@@ -34,9 +34,9 @@ internal sealed class GridEventService : IGridEventService
     /// The first tuple element is false only when the handler threw; in that case the product is
     /// null and every path is empty.
     /// </summary>
-    public (bool menuDisplayed, ProductNew product, string selectedPath, string imgPath, string optionsPath) HandleMouseUpEvent(MouseEventArgs e, PopupMenu _productImageContextMenu)
+    public (bool menuDisplayed, ProductNew product, string selectedPath, string imgPath, string optionsPath) HandleMouseUpEvent(MouseEventArgs e, PopupMenu productImageContextMenu)
     {
-        return HandleMouseUpEventInternal(e, _productImageContextMenu);
+        return HandleMouseUpEventInternal(e, productImageContextMenu);
     }
 
     public void HandleCustomColumnSort(CustomColumnSortEventArgs e)
@@ -63,7 +63,7 @@ internal sealed class GridEventService : IGridEventService
     /// Only a right click does anything here; any other button returns success with a null product
     /// and empty paths.
     /// </summary>
-    private (bool success, ProductNew selectedProduct, string newPagePath, string oldPagePath, string remoteBackupUrlPath) HandleMouseUpEventInternal(MouseEventArgs e, PopupMenu _productImageContextMenu)
+    private (bool success, ProductNew selectedProduct, string newPagePath, string oldPagePath, string remoteBackupUrlPath) HandleMouseUpEventInternal(MouseEventArgs e, PopupMenu productImageContextMenu)
     {
         try
         {
@@ -107,7 +107,7 @@ internal sealed class GridEventService : IGridEventService
                        
                     }                        
 
-                    _productImageContextMenu.ShowPopup(_winExplorerView.GridControl.PointToScreen(e.Location));
+                    productImageContextMenu.ShowPopup(_winExplorerView.GridControl.PointToScreen(e.Location));
                 }
 
                 // Checkbox click handling
