@@ -160,12 +160,12 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             set
             {
                 if (_productNew != null)
-                    _productNew.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(_product_PropertyChanged);
+                    _productNew.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(ProductNew_PropertyChanged);
 
                 _productNew = value;
 
                 if (_productNew != null)
-                    _productNew.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(_product_PropertyChanged);
+                    _productNew.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(ProductNew_PropertyChanged);
 
                 OnPropertyChanged(nameof(ProductNew));
             }
@@ -197,7 +197,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         /// Only an ImageInternal change is forwarded, so other product property changes never bump
         /// PhotoVersion or refresh the row.
         /// </summary>
-        private void _product_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void ProductNew_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == nameof(ProductNew.ImageInternal))
             {
