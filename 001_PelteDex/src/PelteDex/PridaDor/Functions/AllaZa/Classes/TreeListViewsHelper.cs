@@ -134,12 +134,12 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
 
         void TreeList_CustomColumnSort(object sender, CustomColumnSortEventArgs e)
         {
-            TreeList tl = sender as TreeList;
-            if (tl != null)
+            TreeList sortedTree = sender as TreeList;
+            if (sortedTree != null)
             {
                 //get revit item to get more information for columns
-                ViewListItem item1 = tl.GetRow(e.Node1.Id) as ViewListItem;
-                ViewListItem item2 = tl.GetRow(e.Node2.Id) as ViewListItem;
+                ViewListItem item1 = sortedTree.GetRow(e.Node1.Id) as ViewListItem;
+                ViewListItem item2 = sortedTree.GetRow(e.Node2.Id) as ViewListItem;
 
                 // The custom sort only short-circuits when both rows are folders (null
                 // ViewObject); a folder compared with a view still falls through to the
@@ -422,23 +422,23 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
                         if (param != null)
                         {
                             //determine if to show parameter
-                            bool showparam = false;
+                            bool showParameter = false;
                             // An empty inclusion list means every parameter column is shown;
                             // otherwise a column is visible only when its exact parameter name is
                             // in the list. Hidden columns are still created.
                             if (IncludedProperties.Count() == 0)
                             {
-                                showparam = true;
+                                showParameter = true;
                             }
                             else if (IncludedProperties.Count() > 0)
                             {
                                 if (IncludedProperties.Contains(param.Definition.Name))
                                 {
-                                    showparam = true;
+                                    showParameter = true;
                                 }
                             }
 
-                            CreateUnboundColumn(TreeList, param, showparam);
+                            CreateUnboundColumn(TreeList, param, showParameter);
                         }
                     }
                 }
@@ -684,7 +684,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
             string unboundFieldName = string.Format("BoundColumn:{0}-{1}", parameter.Definition.Name, parameter.Id.IntegerValue.ToString());
 
             //first try to find column (we cant create two columns with same FieldName)
-            TreeListColumn column = treelist.Columns.Where(tl => tl.FieldName == unboundFieldName && tl.Tag.ToString() == parameter.Id.IntegerValue.ToString()).FirstOrDefault();
+            TreeListColumn column = treelist.Columns.Where(col => col.FieldName == unboundFieldName && col.Tag.ToString() == parameter.Id.IntegerValue.ToString()).FirstOrDefault();
             if (column == null)
             {
                 //create rules column
