@@ -190,13 +190,13 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                 // Maps each sensor unit instance to its main unit by reference, in the same way as
                 // the reader map.
                 var sensorUnitParentMap = new Dictionary<SettingsItem, SettingsItem>();
-                foreach (var mu in mainUnits)
+                foreach (var mainUnit in mainUnits)
                 {
-                    if (mu?.sensorUnits == null) continue;
+                    if (mainUnit?.sensorUnits == null) continue;
 
-                    foreach (var cam in mu.sensorUnits)
+                    foreach (var sensorUnit in mainUnit.sensorUnits)
                     {
-                        sensorUnitParentMap[cam] = mu;
+                        sensorUnitParentMap[sensorUnit] = mainUnit;
                     }
                 }
 
@@ -219,9 +219,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 
                 foreach (var sensorUnit in sensorUnits)
                 {
-                    if (sensorUnitParentMap.TryGetValue(sensorUnit, out var mu))
+                    if (sensorUnitParentMap.TryGetValue(sensorUnit, out var mainUnit))
                     {
-                        sensorUnit.ParentLinkId = mu.linkedId;
+                        sensorUnit.ParentLinkId = mainUnit.linkedId;
                         sensorUnit.ItemType = "SensorUnit";
                     }
 
