@@ -15,35 +15,35 @@ internal static class StringMetrics
     /// <returns>The edit distance between the two strings.</returns>
     public static int LevenshteinDistance(string source, string target)
     {
-        int length = source.Length;
-        int length2 = target.Length;
+        int sourceLength = source.Length;
+        int targetLength = target.Length;
         // Cell [k,l] holds the distance between the first k characters of source and the first l
         // of target.
-        int[,] array = new int[length + 1, length2 + 1];
-        if (length == 0)
+        int[,] distances = new int[sourceLength + 1, targetLength + 1];
+        if (sourceLength == 0)
         {
-            return length2;
+            return targetLength;
         }
-        if (length2 == 0)
+        if (targetLength == 0)
         {
-            return length;
+            return sourceLength;
         }
         // Turning a prefix into the empty string costs one deletion per character.
-        for (int i = 0; i <= length; array[i, 0] = i++)
+        for (int i = 0; i <= sourceLength; distances[i, 0] = i++)
         {
         }
-        for (int j = 0; j <= length2; array[0, j] = j++)
+        for (int j = 0; j <= targetLength; distances[0, j] = j++)
         {
         }
-        for (int k = 1; k <= length; k++)
+        for (int k = 1; k <= sourceLength; k++)
         {
-            for (int l = 1; l <= length2; l++)
+            for (int l = 1; l <= targetLength; l++)
             {
-                int num = ((target[l - 1] == source[k - 1]) ? 0 : 1);
+                int substitutionCost = ((target[l - 1] == source[k - 1]) ? 0 : 1);
                 // For example, "cat" to "cut" gives 1, a single substitution.
-                array[k, l] = Math.Min(Math.Min(array[k - 1, l] + 1, array[k, l - 1] + 1), array[k - 1, l - 1] + num);
+                distances[k, l] = Math.Min(Math.Min(distances[k - 1, l] + 1, distances[k, l - 1] + 1), distances[k - 1, l - 1] + substitutionCost);
             }
         }
-        return array[length, length2];
+        return distances[sourceLength, targetLength];
     }
 }
