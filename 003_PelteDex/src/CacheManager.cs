@@ -98,13 +98,13 @@ internal sealed class CacheManager
 		// The attached document instance identifies the document, so a later save or rename still
 		// matches. Without one, the path is compared when known; an unsaved document has an empty
 		// PathName, so the title is compared instead.
-		bool flag = !string.IsNullOrEmpty(_documentPath);
-		if ((_document != null) ? !document.Equals(_document) : (flag ? (document.PathName != _documentPath) : (document.Title != _documentTitle)))
+		bool hasDocumentPath = !string.IsNullOrEmpty(_documentPath);
+		if ((_document != null) ? !document.Equals(_document) : (hasDocumentPath ? (document.PathName != _documentPath) : (document.Title != _documentTitle)))
 		{
-			string keyName = flag ? StringLookup.Get(996041874) : StringLookup.Get(996041870);
+			string keyName = hasDocumentPath ? StringLookup.Get(996041874) : StringLookup.Get(996041870);
 			_logger.Debug(StringLookup.Get(996042582) + StringLookup.Get(996041983) + keyName
-				+ StringLookup.Get(996041891) + (flag ? _documentPath : _documentTitle) + StringLookup.Get(996074209)
-				+ StringLookup.Get(996041916) + (flag ? document.PathName : document.Title) + StringLookup.Get(996074209));
+				+ StringLookup.Get(996041891) + (hasDocumentPath ? _documentPath : _documentTitle) + StringLookup.Get(996074209)
+				+ StringLookup.Get(996041916) + (hasDocumentPath ? document.PathName : document.Title) + StringLookup.Get(996074209));
 			return;
 		}
 		ICollection<ElementId> addedIds = e.GetAddedElementIds();
@@ -113,20 +113,20 @@ internal sealed class CacheManager
 		_logger.Debug(StringLookup.Get(996041801) + document.Title + StringLookup.Get(996074209)
 			+ StringLookup.Get(996041757) + addedIds.Count + StringLookup.Get(996041766) + deletedIds.Count
 			+ StringLookup.Get(996041782) + modifiedIds.Count + StringLookup.Get(996042176)
-			+ StringLookup.Get(996042192) + (flag ? StringLookup.Get(996041874) : StringLookup.Get(996041870)));
+			+ StringLookup.Get(996042192) + (hasDocumentPath ? StringLookup.Get(996041874) : StringLookup.Get(996041870)));
 		// IDs are queued as reported, with no de-duplication. One element can appear several times
 		// across events, or in more than one queue.
-		foreach (ElementId item in addedIds)
+		foreach (ElementId addedId in addedIds)
 		{
-			_addedIds.Enqueue(item);
+			_addedIds.Enqueue(addedId);
 		}
-		foreach (ElementId item2 in deletedIds)
+		foreach (ElementId deletedId in deletedIds)
 		{
-			_deletedIds.Enqueue(item2);
+			_deletedIds.Enqueue(deletedId);
 		}
-		foreach (ElementId item3 in modifiedIds)
+		foreach (ElementId modifiedId in modifiedIds)
 		{
-			_modifiedIds.Enqueue(item3);
+			_modifiedIds.Enqueue(modifiedId);
 		}
 		_logger.Debug(StringLookup.Get(996042217) + addedIds.Count + StringLookup.Get(996042134) + deletedIds.Count
 			+ StringLookup.Get(996042150) + modifiedIds.Count + StringLookup.Get(996042172)
@@ -143,26 +143,26 @@ internal sealed class CacheManager
 	/// </returns>
 	public (IReadOnlyList<ElementId> Added, IReadOnlyList<ElementId> Deleted, IReadOnlyList<ElementId> Modified) DrainChanges()
 	{
-		List<ElementId> list = new List<ElementId>();
-		List<ElementId> list2 = new List<ElementId>();
-		List<ElementId> list3 = new List<ElementId>();
+		List<ElementId> added = new List<ElementId>();
+		List<ElementId> deleted = new List<ElementId>();
+		List<ElementId> modified = new List<ElementId>();
 		// Each queue is drained separately while events may still arrive. An ID enqueued during
 		// the drain can land in this result or the next one, so the three lists are not a single
 		// snapshot.
-		while (_addedIds.TryDequeue(out var result))
+		while (_addedIds.TryDequeue(out var addedId))
 		{
-			list.Add(result);
+			added.Add(addedId);
 		}
-		while (_deletedIds.TryDequeue(out var result2))
+		while (_deletedIds.TryDequeue(out var deletedId))
 		{
-			list2.Add(result2);
+			deleted.Add(deletedId);
 		}
-		while (_modifiedIds.TryDequeue(out var result3))
+		while (_modifiedIds.TryDequeue(out var modifiedId))
 		{
-			list3.Add(result3);
+			modified.Add(modifiedId);
 		}
-		_logger.Debug(StringLookup.Get(996041996) + list.Count + StringLookup.Get(996042134) + list2.Count + StringLookup.Get(996047559) + list3.Count + StringLookup.Get(996042172));
-		return (Added: list, Deleted: list2, Modified: list3);
+		_logger.Debug(StringLookup.Get(996041996) + added.Count + StringLookup.Get(996042134) + deleted.Count + StringLookup.Get(996047559) + modified.Count + StringLookup.Get(996042172));
+		return (Added: added, Deleted: deleted, Modified: modified);
 	}
 
 	/// <summary>
