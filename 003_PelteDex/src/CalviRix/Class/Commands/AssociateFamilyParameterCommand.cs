@@ -42,18 +42,17 @@ public class AssociateFamilyParameterCommand : ExternalCommand
 
 			var form = new frmAssociateFamilyParameter();
 			var res = form.ShowDialog();
-			var isBool1 = res == DialogResult.OK;
-			var isBool = isBool1;
+			var isConfirmed = res == DialogResult.OK;
 			// Any result other than OK ends the command before a file is opened.
-			if (!isBool) return;
+			if (!isConfirmed) return;
 
 			var directoryInfo = new DirectoryInfo(form.Path.EditValue.ToString() ?? string.Empty);
 			// Subfolders are included, and the same option is reused for backup cleanup so both
 			// passes cover the same tree.
 			const SearchOption searchOption = SearchOption.AllDirectories;
 			var modelPaths = Utils.GetFamilyFiles(directoryInfo, searchOption);
-			var path = form.FamilyParameter.EditValue.ToString() ?? string.Empty;
-			var path2 = form.FOVParameter.EditValue.ToString() ?? string.Empty;
+			var familyParameterName = form.FamilyParameter.EditValue.ToString() ?? string.Empty;
+			var fovParameterName = form.FOVParameter.EditValue.ToString() ?? string.Empty;
 
 			// Start timer
 			var stopWatch = new Stopwatch();
@@ -69,8 +68,8 @@ public class AssociateFamilyParameterCommand : ExternalCommand
 					{
 						// A file lacking the family parameter, a viewing instance or that
 						// instance's parameter is closed unchanged and skipped.
-						var parameter = doc.FamilyManager.get_Parameter(path);
-						if (parameter == null)
+						var familyParameter = doc.FamilyManager.get_Parameter(familyParameterName);
+						if (familyParameter == null)
 						{
 							doc.Close();
 							continue;
@@ -91,8 +90,8 @@ public class AssociateFamilyParameterCommand : ExternalCommand
 							continue;
 						}
 
-						var parameter2 = familyInstance.LookupParameter(path2);
-						if (parameter2 == null)
+						var fovParameter = familyInstance.LookupParameter(fovParameterName);
+						if (fovParameter == null)
 						{
 							doc.Close();
 							continue;
@@ -100,11 +99,11 @@ public class AssociateFamilyParameterCommand : ExternalCommand
 
 						// The transaction starts only when association is allowed, so a file where
 						// it is not allowed is closed with no transaction opened.
-						var isBool2 = doc.FamilyManager.CanElementParameterBeAssociated(parameter2);
-						if (isBool2)
+						var canAssociate = doc.FamilyManager.CanElementParameterBeAssociated(fovParameter);
+						if (canAssociate)
 						{
 							transaction.Start();
-							doc.FamilyManager.AssociateElementParameterToFamilyParameter(parameter2, parameter);
+							doc.FamilyManager.AssociateElementParameterToFamilyParameter(fovParameter, familyParameter);
 							// Regeneration runs before the preview update so the preview reflects
 							// the new association.
 							doc.Regenerate();
