@@ -60,8 +60,8 @@ internal static partial class ProductCatalog
             }
             catch (Exception ex2)
             {
-                ILog CustomString = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
-                CustomString.Error(ex2.Message ?? string.Empty);
+                ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+                log.Error(ex2.Message ?? string.Empty);
 
                 productBindingList = new BindingList<ProductNew>();
             }
