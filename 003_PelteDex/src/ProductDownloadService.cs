@@ -381,10 +381,10 @@ internal sealed class ProductDownloadService : IDownloadService
                 downLoadWatch.Stop();
 
                 // Create and download to sharedfile path
-                var directory1 = Path.GetDirectoryName(sharedfile);
-                if (!Directory.Exists(directory1))
+                var sharedDirectory = Path.GetDirectoryName(sharedfile);
+                if (!Directory.Exists(sharedDirectory))
                 {
-                    Directory.CreateDirectory(directory1);
+                    Directory.CreateDirectory(sharedDirectory);
                 }
 
                 var downLoad2Watch = new Stopwatch();
