@@ -37,8 +37,7 @@ internal sealed class SettingsService : ISettingsService
 
     public List<string> GetFavoriteProducts()
     {
-        List<string> products = ReadFavoriteProducts();
-        return products;
+        return ReadFavoriteProducts();
     }
 
     public void SaveFavoriteProduct(string productPath)
@@ -70,8 +69,7 @@ internal sealed class SettingsService : ISettingsService
 
     public object GetRegistryValue(string keyPath, string valueName)
     {
-        object value = ReadRegistryValue(keyPath, valueName);
-        return value;
+        return ReadRegistryValue(keyPath, valueName);
     }
 
     public void SetRegistryValue(string keyPath, string valueName, object value)
@@ -81,8 +79,7 @@ internal sealed class SettingsService : ISettingsService
 
     public string GetDefaultSystem()
     {
-        string defaultSystem = ReadDefaultSystem();
-        return defaultSystem;
+        return ReadDefaultSystem();
     }
 
     public void SetDefaultSystem(string systemName)
@@ -92,8 +89,7 @@ internal sealed class SettingsService : ISettingsService
 
     public string GetLocalFolder()
     {
-        string localFolder = ReadLocalFolder();
-        return localFolder;
+        return ReadLocalFolder();
     }
 
     public void SetLocalFolder(string folderPath)
