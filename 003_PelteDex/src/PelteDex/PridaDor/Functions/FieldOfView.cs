@@ -277,13 +277,11 @@ namespace PelteDex.PridaDor.Functions
                 //Up vector must be valid, checking Z component
                 if (Up.Z < 0)
                 {
-                    ViewOrientation3D viewOrientation3d=new ViewOrientation3D(Eye, -Up, Forward);
-                    return viewOrientation3d;
+                    return new ViewOrientation3D(Eye, -Up, Forward);
                 }
                 else
                 {
-                    ViewOrientation3D viewOrientation3d = new ViewOrientation3D(Eye, Up, Forward);
-                    return viewOrientation3d;
+                    return new ViewOrientation3D(Eye, Up, Forward);
                 }
             }
         }
