@@ -93,8 +93,7 @@ internal static partial class ProductCatalog
         if (Warnings.Count > 0)
             Telemetry.TrackEvent(LogType.Memory, MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + PluginConstants.CommonStrings.DOT + MethodBase.GetCurrentMethod()?.Name, Warnings, null);
 
-        BindingList<ProductNew> productBindingList = new BindingList<ProductNew>(products);
-        return productBindingList;
+        return new BindingList<ProductNew>(products);
     }
 
     internal static string GetStandardFolder()
