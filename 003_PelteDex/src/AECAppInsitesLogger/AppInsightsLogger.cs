@@ -109,8 +109,7 @@ namespace AECAppInsitesLogger
             {
                 byte[] hash = md5.ComputeHash(Encoding.Default.GetBytes(input));
                 string temp = BitConverter.ToString(hash);
-                Guid guid = new Guid(hash);
-                return guid; 
+                return new Guid(hash);
             }
         }
         
