@@ -120,8 +120,7 @@ internal sealed class ReleaseNotice
         // Newtonsoft ignores the System.Text.Json name attributes, so this writes "Feature",
         // "Title" and so on; Newtonsoft reads names case-insensitively, so lowercase input still
         // binds.
-        string result = Newtonsoft.Json.JsonConvert.SerializeObject(this);
-        return result;
+        return Newtonsoft.Json.JsonConvert.SerializeObject(this);
     }
     #endregion
 }
