@@ -563,8 +563,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa
 
             // This overload places the instance in the active view, so that view must allow
             // view-specific placement.
-            FamilyInstance fi = uidoc.Document.FamilyCreate.NewFamilyInstance(pt, fs, uidoc.ActiveView);
-            return fi;
+            return uidoc.Document.FamilyCreate.NewFamilyInstance(pt, fs, uidoc.ActiveView);
         }
 
         /// <summary>
@@ -752,8 +751,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa
             double c = 2 * Math.Atan2(Math.Sqrt(a), Math.Sqrt(1 - a));
             // 6378137 is the equatorial radius in metres, so the result is in metres; a spherical
             // earth is assumed.
-            double d = 6378137 * c;
-            return d;
+            return 6378137 * c;
         }
 
         public static double DDEG2DegreeLat(double degree, double meter)
@@ -797,8 +795,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa
             double delta = Deg2rad(endLongitude - startLongitude);
             // Gives the same result as DdegToMLong: the difference is converted before scaling,
             // not each end. For example 0.01 degrees at latitude 0 is about 1113 m.
-            double result = 6378137 * delta * Math.Cos(lat1);
-            return result;
+            return 6378137 * delta * Math.Cos(lat1);
         }
 
         public static double DdegToMLong(double startLongitude, double endLongitude, double latitude)
@@ -806,8 +803,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa
             double lat1 = Deg2rad(latitude);
             double long1 = Deg2rad(startLongitude);
             double long2 = Deg2rad(endLongitude);
-            double result = (long2 - long1) * (6378137 * Math.Cos(lat1));
-            return result;
+            return (long2 - long1) * (6378137 * Math.Cos(lat1));
         }
 
         private static double Deg2rad(double degrees)
