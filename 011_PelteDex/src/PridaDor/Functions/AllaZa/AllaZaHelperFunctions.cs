@@ -332,7 +332,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa
                             settings?.ToJsonString(JsonFormat.PrettyTabbed));
                     }
 
-                    ((Element)uidoc.Document.ProjectInformation).SetEntity(entity);
+                    uidoc.Document.ProjectInformation.SetEntity(entity);
 
                     _ = trans.Commit();
                 }
@@ -703,7 +703,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa
                     Entity entity = null;
                     try
                     {
-                        entity = ((Element)uidoc.Document.ProjectInformation).GetEntity(schema);
+                        entity = uidoc.Document.ProjectInformation.GetEntity(schema);
                     }
                     catch (Exception)
                     {
