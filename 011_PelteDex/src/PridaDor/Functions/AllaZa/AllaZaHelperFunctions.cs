@@ -244,17 +244,17 @@ namespace PelteDex.PridaDor.Functions.AllaZa
                     SiteDesignerLinkId = newLinkedId
                 };
 
-                Entity entity2 = new Entity(schema);
+                Entity newEntity = new Entity(schema);
                 Field schemaField = schema.GetField("axis_element_settings_schema");
                 if (itemInfo == null)
                 {
-                    entity2.Clear(schemaField);
+                    newEntity.Clear(schemaField);
                 }
                 else
                 {
-                    entity2.Set<string>(schemaField, itemInfo?.ToJsonString(JsonFormat.PrettyTabbed));
+                    newEntity.Set<string>(schemaField, itemInfo?.ToJsonString(JsonFormat.PrettyTabbed));
                 }
-                e.SetEntity(entity2);
+                e.SetEntity(newEntity);
             }
             catch (Exception)
             {
