@@ -353,10 +353,10 @@ internal static partial class ProductCatalog
             FileInfo fileInfo = new FileInfo(product?.Files.File);
 
            productFilenameWithoutExtension = Path.GetFileNameWithoutExtension(fileInfo.Name);
-           bool tempRfa = HelperFunctions.DoesBlobExist(container, productFilenameWithoutExtension + ".rfa");
+           bool rfaExists = HelperFunctions.DoesBlobExist(container, productFilenameWithoutExtension + ".rfa");
            HelperFunctions.DoesBlobExist(container, productFilenameWithoutExtension + ".cms");
 
-           return tempRfa;
+           return rfaExists;
         }
         return false;
     }
@@ -366,9 +366,7 @@ internal static partial class ProductCatalog
         string container = GetStandardFolder();
         if (!string.IsNullOrEmpty(Filename))
         {
-           bool tempRfa = HelperFunctions.DoesBlobExist(container, Filename + ".rfa");
-
-            return tempRfa;
+           return HelperFunctions.DoesBlobExist(container, Filename + ".rfa");
         }
         return false;
     }
