@@ -27,14 +27,14 @@ internal static partial class ProductCatalog
     public static BindingList<ProductNew> LoadProducts(bool includeAll, bool downloadableOnly, ref Dictionary<string, string> errorReportStrings, bool forceDownload) //get products
     {
         BindingList<ProductNew> productBindingList;
-        Dictionary<string, string> categoryOptions = errorReportStrings;
+        Dictionary<string, string> collectedErrors = errorReportStrings;
         try
         {
             productBindingList = downloadableOnly
-                ? PelteDex.CommonFunctions.ProductCacheService.GetDownloadableProducts(() => GetProductsFromCustomPape(includeAll, downloadableOnly, categoryOptions), forceDownload)
-                : PelteDex.CommonFunctions.ProductCacheService.GetAllProducts(() => GetProductsFromCustomPape(includeAll, downloadableOnly, categoryOptions), forceDownload);
+                ? PelteDex.CommonFunctions.ProductCacheService.GetDownloadableProducts(() => GetProductsFromCustomPape(includeAll, downloadableOnly, collectedErrors), forceDownload)
+                : PelteDex.CommonFunctions.ProductCacheService.GetAllProducts(() => GetProductsFromCustomPape(includeAll, downloadableOnly, collectedErrors), forceDownload);
 
-            foreach (var warning in categoryOptions)
+            foreach (var warning in collectedErrors)
             {
                 if (!errorReportStrings.ContainsKey(warning.Key))
                 {
