@@ -68,12 +68,12 @@ internal sealed class ProductDownloadService : IDownloadService
     {
         // A new locker for each run, sent to the wait form, which can set IsCanceled. The loop
         // reads the flag after each product.
-        ILocked MyLocker = GetMyLocker();
+        ILocked locker = GetMyLocker();
 
         if (splashScreenManager != null)
         {
             splashScreenManager.ShowWaitForm();
-            splashScreenManager.SendCommand(WaitForm1.WaitFormCommand.SendObject, MyLocker);
+            splashScreenManager.SendCommand(WaitForm1.WaitFormCommand.SendObject, locker);
             // The maximum equals the product count, so progress runs from 0 to Count.
             splashScreenManager.SendCommand(WaitForm1.WaitFormCommand.SetMaxValue, listOfproducts.Count);
         }
@@ -143,12 +143,12 @@ internal sealed class ProductDownloadService : IDownloadService
                 _logger.Error($"Error downloading product {selectedProduct.Name}: {ex.Message}", ex);
                 Errors.Add($"Error downloading product {selectedProduct.Name}: {ex.Message}");
 
-                if (MyLocker != null)
+                if (locker != null)
                 {
                     // Only exceptions that escape DownloadSingleProduct land here. One of them
                     // stops the remaining products: the flag is checked after the progress update
                     // below.
-                    MyLocker.IsCanceled = true;
+                    locker.IsCanceled = true;
                 }
             }
 
@@ -163,7 +163,7 @@ internal sealed class ProductDownloadService : IDownloadService
                     progress + @" / " + listOfproducts.Count);
             }
 
-            if (MyLocker != null && MyLocker.IsCanceled)
+            if (locker != null && locker.IsCanceled)
             {
                 _logger.Info("Download operation was cancelled");
                 break;
@@ -195,9 +195,9 @@ internal sealed class ProductDownloadService : IDownloadService
             splashScreenManager.CloseWaitForm();
         }
 
-        if (MyLocker != null)
+        if (locker != null)
         {
-            MyLocker.IsCanceled = false;
+            locker.IsCanceled = false;
         }
 
         // The count is the whole input list even when the loop stopped early, and Errors.Count
