@@ -68,7 +68,7 @@ internal sealed class ProductDownloadService : IDownloadService
     {
         // A new locker for each run, sent to the wait form, which can set IsCanceled. The loop
         // reads the flag after each product.
-        ILocked locker = GetMyLocker();
+        ILocked locker = CreateLocker();
 
         if (splashScreenManager != null)
         {
@@ -430,7 +430,7 @@ internal sealed class ProductDownloadService : IDownloadService
         if (splashScreenManager != null)
         {
             splashScreenManager.ShowWaitForm();
-            splashScreenManager.SendCommand(WaitForm1.WaitFormCommand.SendObject, GetMyLocker());
+            splashScreenManager.SendCommand(WaitForm1.WaitFormCommand.SendObject, CreateLocker());
             splashScreenManager.SendCommand(WaitForm1.WaitFormCommand.SetMaxValue, listOfproducts.Count);
         }
 
@@ -487,7 +487,7 @@ internal sealed class ProductDownloadService : IDownloadService
     /// <summary>
     /// Create ILocked object for download locking
     /// </summary>
-    private ILocked GetMyLocker()
+    private ILocked CreateLocker()
     {
         return new Locker();
     }
