@@ -257,33 +257,33 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             }
 
             gridView1.Columns[getCameraCategory].ColumnEdit = hyperLinkEdit1;
-            hyperLinkEdit1.ButtonClick += (el, app) =>
+            hyperLinkEdit1.ButtonClick += (editor, args) =>
             {
                 var cam = gridView1.GetRow(gridView1.FocusedRowHandle) as SiteDesignerSettingsItem;
-                BrowseObject(cam, (ButtonPressed)app.Button.Index, null);
+                BrowseObject(cam, (ButtonPressed)args.Button.Index, null);
             };
 
-            var testList = new FilteredElementCollector(_uidoc.Document).OfClass(typeof(View)).Cast<View>();
-            var viewTemplates = new BindingList<View>(testList.Where(n => n.IsTemplate && n.ViewType == ViewType.FloorPlan).ToList());
+            var allViews = new FilteredElementCollector(_uidoc.Document).OfClass(typeof(View)).Cast<View>();
+            var viewTemplates = new BindingList<View>(allViews.Where(n => n.IsTemplate && n.ViewType == ViewType.FloorPlan).ToList());
 
             _viewTemplateBindings.Clear();
             // A null entry at the top lets the user choose no template.
             _viewTemplateBindings.Add(null);
-            foreach (var set in viewTemplates.OrderBy(cmd => cmd.Name))
+            foreach (var viewTemplate in viewTemplates.OrderBy(view => view.Name))
             {
-                ViewTemplateData setting = new ViewTemplateData(set);
+                ViewTemplateData setting = new ViewTemplateData(viewTemplate);
                 _viewTemplateBindings.Add(setting);
             }
 
             repositoryViewTemplate.DataSource = _viewTemplateBindings;
             viewTemplateLookup.EditValue = null;
 
-            var getId = _settings?.AecSettings?.ViewTemplateId;
+            var viewTemplateId = _settings?.AecSettings?.ViewTemplateId;
             // A null settings object gives a null id, which also counts as different from the
             // invalid id; the Where that follows then finds nothing and the lookup stays empty.
-            if (getId != ElementId.InvalidElementId.GetValue())
+            if (viewTemplateId != ElementId.InvalidElementId.GetValue())
             {
-                viewTemplateLookup.EditValue = _viewTemplateBindings.Where(end => end != null && end.Id.GetValue() == _settings?.AecSettings?.ViewTemplateId).FirstOrDefault();
+                viewTemplateLookup.EditValue = _viewTemplateBindings.Where(template => template != null && template.Id.GetValue() == _settings?.AecSettings?.ViewTemplateId).FirstOrDefault();
             }
 
             repositoryViewTemplate.DataSource = _viewTemplateBindings;
