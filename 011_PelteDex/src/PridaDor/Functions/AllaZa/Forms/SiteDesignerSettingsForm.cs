@@ -376,11 +376,11 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
         /// the given element. The button index from hyperLinkEdit1 is cast straight to
         /// ButtonPressed.
         /// </summary>
-        void BrowseObject(SiteDesignerSettingsItem camera, ButtonPressed b, Element cameraElement)
+        void BrowseObject(SiteDesignerSettingsItem camera, ButtonPressed button, Element cameraElement)
         {
             if (camera is null) return;
 
-            if (b == ButtonPressed.Left)
+            if (button == ButtonPressed.Left)
             {
                 // A product matches only when its id and its product system, compared without
                 // case, both agree with the row and this document's unit system.
@@ -407,7 +407,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                     _cameraItemToAdd = camera;
                 }
             }
-            else if (b == ButtonPressed.Right)
+            else if (button == ButtonPressed.Right)
             {
                 //get current existing item IDs that were selected:
                 var ids = _uidoc.Selection.GetElementIds();
@@ -430,11 +430,11 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
 
                 if (existingCam is null)
                 {
-                    Reference ixc = null;
+                    Reference pickedReference = null;
 
                     try
                     {
-                        ixc = _uidoc.Selection.PickObject(ObjectType.Element, string.Format("Please select an element tagged as a camera"));
+                        pickedReference = _uidoc.Selection.PickObject(ObjectType.Element, string.Format("Please select an element tagged as a camera"));
                     }
                     catch (Autodesk.Revit.Exceptions.OperationCanceledException)
                     {
@@ -445,15 +445,15 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                         return;
                     }
 
-                    var el = _uidoc.Document.GetElement(ixc.ElementId);
-                    var exCam = _existingCameras.Where(n => n.Id == el.Id).FirstOrDefault();
+                    var pickedElement = _uidoc.Document.GetElement(pickedReference.ElementId);
+                    var pickedCamera = _existingCameras.Where(n => n.Id == pickedElement.Id).FirstOrDefault();
                     // Only elements in the camera list built by SetupCameraRepository can be
                     // linked; any other pick is rejected with a message.
-                    if (exCam != null)
+                    if (pickedCamera != null)
                     {
-                        existingCam = exCam;
+                        existingCam = pickedCamera;
                     }
-                    else if (el != null && exCam == null)
+                    else if (pickedElement != null && pickedCamera == null)
                     {
                         XtraMessageBox.Show("The camera selection made isn't already in the environment and therefore cannot be used", "product not found", MessageBoxButtons.OK);
                     }
@@ -465,7 +465,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                     _cameraItemToAdd = camera;
                 }
             }
-            else if (b == ButtonPressed.Combo)
+            else if (button == ButtonPressed.Combo)
             {
                 _cameraElementToAdd = cameraElement;
                 _cameraItemToAdd = camera;
