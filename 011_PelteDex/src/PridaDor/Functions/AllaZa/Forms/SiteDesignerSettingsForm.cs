@@ -578,8 +578,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             _useEmptyMapping = true;
         }
 
-        // Written from the designer's wiring (no copy was in the repo): both buttons act on the one
-        // selected row, like the row's own buttons, and the work runs in the idle handler.
+        // Both buttons act on the one selected row, like the row's own buttons, and the work runs in
+        // the idle handler.
         private void productBrowserBtn_ItemClick(object sender, ItemClickEventArgs e)
         {
             BrowseObject(gridView1.GetRow(gridView1.GetSelectedRows().FirstOrDefault()) as SiteDesignerSettingsItem, ButtonPressed.Left, null);
