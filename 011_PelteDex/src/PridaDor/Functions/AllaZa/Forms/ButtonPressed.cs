@@ -1,7 +1,7 @@
 namespace PelteDex.PridaDor.Functions.AllaZa.Forms
 {
     /// <summary>
-    /// Written from its callers (SiteDesignerSettingsForm; no copy was in the repo): which action
+    /// Which action SiteDesignerSettingsForm's
     /// BrowseObject carries out. Left and Right are the indexes of the two buttons of the grid's
     /// button editor (place the row's product / link a camera picked in the model); Combo comes
     /// from the existing-camera lookup.
