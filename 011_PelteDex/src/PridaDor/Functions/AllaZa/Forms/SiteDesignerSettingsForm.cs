@@ -510,14 +510,12 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                 column.Visible = visibility;
                 if (type == DevExpress.Data.UnboundColumnType.Boolean)
                 {
-                    var repository = new DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit();
-                    column.ColumnEdit = repository;
+                    column.ColumnEdit = new DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit();
                 }
 
                 if (type == DevExpress.Data.UnboundColumnType.String)
                 {
-                    var repository = new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit();
-                    column.ColumnEdit = repository;
+                    column.ColumnEdit = new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit();
                 }
             }
             return column;
