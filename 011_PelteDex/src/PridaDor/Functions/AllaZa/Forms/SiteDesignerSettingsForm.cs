@@ -44,7 +44,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
         private ProductNew _productToAdd = null;
         private SiteDesignerSettingsItem _cameraItemToAdd = null;
         private Element _cameraElementToAdd = null;
-        private string _appId = "product_system";
+        private string _productSystemKey = "product_system";
         private Schema _schema = null;
         private List<ElementId> _existingObjectIds = new List<ElementId>();
         private bool _saveData = false;
@@ -71,7 +71,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
 
             if (_uidoc.Document.DisplayUnitSystem == DisplayUnit.METRIC)
             {
-                _appId = "product_system_metric";
+                _productSystemKey = "product_system_metric";
             }
 
             Setup();
@@ -100,10 +100,10 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             _uidoc = uidoc;
             _settings = settings;
 
-            _appId = "product_system";
+            _productSystemKey = "product_system";
             if (_uidoc.Document.DisplayUnitSystem == DisplayUnit.METRIC)
             {
-                _appId = "product_system_metric";
+                _productSystemKey = "product_system_metric";
             }
 
             Setup();
@@ -384,10 +384,10 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             {
                 // A product matches only when its id and its product system, compared without
                 // case, both agree with the row and this document's unit system.
-                var productToAdd = _products.Where(n => n.Id == camera.PiaId && n.ProductSystem?.ToLower() == _appId).FirstOrDefault();
+                var productToAdd = _products.Where(n => n.Id == camera.PiaId && n.ProductSystem?.ToLower() == _productSystemKey).FirstOrDefault();
                 if (productToAdd is null)
                 {
-                    var product = _allProducts.Where(n => n.Id == camera.PiaId && n.ProductSystem?.ToLower() == _appId).FirstOrDefault();
+                    var product = _allProducts.Where(n => n.Id == camera.PiaId && n.ProductSystem?.ToLower() == _productSystemKey).FirstOrDefault();
                     if (product != null)
                     {
                         if (XtraMessageBox.Show("The product is not in the environment, would you like to load it?", "", MessageBoxButtons.YesNo) == DialogResult.Yes)
@@ -790,7 +790,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                                 if (!RenraBex.Settings.OfflineMode)
                                 {
                                     log.Info("Get Previous Versions of Families");
-                                    var families = _uidoc.CreateBlockAndFamilyType(_products.ToList(), _allProducts.ToList(), _appId, _cameraItemToAdd.SettingsItem);
+                                    var families = _uidoc.CreateBlockAndFamilyType(_products.ToList(), _allProducts.ToList(), _productSystemKey, _cameraItemToAdd.SettingsItem);
 
                                     var cameraFamily = _cameraItemToAdd.SettingsItem.GetCameraFamilySymbol(families);
 
@@ -1067,7 +1067,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             var selectedCameraConfiguration = gridView1.GetFocusedRow() as SiteDesignerSettingsItem;
             if (selectedCameraConfiguration is null) return;
 
-            var product = _allProducts.Where(n => n.Id == selectedCameraConfiguration?.PiaId && n.ProductSystem?.ToLower() == _appId).FirstOrDefault();
+            var product = _allProducts.Where(n => n.Id == selectedCameraConfiguration?.PiaId && n.ProductSystem?.ToLower() == _productSystemKey).FirstOrDefault();
             pGrid.SelectedObject = product?.Properties;
         }
 
