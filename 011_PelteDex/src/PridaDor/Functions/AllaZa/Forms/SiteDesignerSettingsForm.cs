@@ -37,8 +37,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
         BindingList<SiteDesignerSettingsItem> _settingsItemBindings = new BindingList<SiteDesignerSettingsItem>();
         BindingList<ViewTemplateData> _viewTemplateBindings = new BindingList<ViewTemplateData>();
         private SiteDesignerSettings _settings = new SiteDesignerSettings();
-        private string getCameraCategory = "CAMERA_CATEGORY";
-        private string getElementCategory = "ELEMENT_CATEGORY";
+        private string cameraCategoryFieldName = "CAMERA_CATEGORY";
+        private string elementCategoryFieldName = "ELEMENT_CATEGORY";
         public bool ApplicationIdleEnabled = false;
         public bool IdleEventRunning = false;
         private ProductNew _productToAdd = null;
@@ -256,7 +256,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                 }
             }
 
-            gridView1.Columns[getCameraCategory].ColumnEdit = hyperLinkEdit1;
+            gridView1.Columns[cameraCategoryFieldName].ColumnEdit = hyperLinkEdit1;
             hyperLinkEdit1.ButtonClick += (editor, args) =>
             {
                 var cam = gridView1.GetRow(gridView1.FocusedRowHandle) as SiteDesignerSettingsItem;
@@ -298,10 +298,10 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
 
             #region add the camera repository
 
-            var revitColumn = gridView1.Columns.Where(n => n.FieldName == getCameraCategory).FirstOrDefault();
+            var revitColumn = gridView1.Columns.Where(n => n.FieldName == cameraCategoryFieldName).FirstOrDefault();
             var existingCameras = new GridColumn();
             existingCameras.Caption = "Existing Camera";
-            existingCameras.FieldName = getElementCategory;
+            existingCameras.FieldName = elementCategoryFieldName;
             existingCameras.UnboundDataType = typeof(SiteDesignerElement);
             existingCameras.Visible = true;
             gridView1.Columns.Add(existingCameras);
@@ -474,14 +474,14 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
 
         private void _checkUnboundColumn()
         {
-            var hintStatusColumn = gridView1.Columns.Where(a => a.FieldName == getCameraCategory).FirstOrDefault();
+            var hintStatusColumn = gridView1.Columns.Where(a => a.FieldName == cameraCategoryFieldName).FirstOrDefault();
             if (hintStatusColumn is not null)
             {
                 if (hintStatusColumn.UnboundType != DevExpress.Data.UnboundColumnType.String)
                     hintStatusColumn.UnboundType = DevExpress.Data.UnboundColumnType.String;
             }
 
-            CreateUnboundColumn(gridView1, getCameraCategory, true, DevExpress.Data.UnboundColumnType.String);
+            CreateUnboundColumn(gridView1, cameraCategoryFieldName, true, DevExpress.Data.UnboundColumnType.String);
         }
 
         /// <summary>
@@ -542,7 +542,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
 
             var item = e.Row as SiteDesignerSettingsItem;
 
-            if (e.Column.FieldName == getCameraCategory)
+            if (e.Column.FieldName == cameraCategoryFieldName)
             {
                 var uniqueId = item?.LinkedId?.Split(':').Last();
                 if (string.IsNullOrEmpty(uniqueId))
@@ -555,7 +555,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                 e.Value = element.Id;
             }
 
-            if (e.Column.FieldName == getElementCategory)
+            if (e.Column.FieldName == elementCategoryFieldName)
             {
                 if (!item.ElementId.HasValue || item.ElementId == -1L)
                     return;
@@ -1109,13 +1109,13 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                 var item = gridView1?.GetRow(e.RowHandle) as SiteDesignerSettingsItem;
                 if (item == null) return;
 
-                if (e.Column.FieldName == getCameraCategory)
+                if (e.Column.FieldName == cameraCategoryFieldName)
                 {
                     if (string.IsNullOrEmpty(e.CellValue?.ToString()))
                         e.Appearance.BackColor = System.Drawing.Color.LightYellow;
                 }
 
-                if (e.Column.FieldName == getElementCategory)
+                if (e.Column.FieldName == elementCategoryFieldName)
                 {
                     if (e.CellValue == null)
                     {
