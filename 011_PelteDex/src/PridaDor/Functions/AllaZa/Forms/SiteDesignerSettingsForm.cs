@@ -76,7 +76,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
 
             Setup();
 
-            viewTemplateLookup.EditValueChanged += (a, b) =>
+            viewTemplateLookup.EditValueChanged += (sender, e) =>
             {
                 var viewData = viewTemplateLookup.EditValue as ViewTemplateData;
                 // Clearing the lookup stores the invalid element id value, which layoutView_Load
@@ -128,9 +128,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
 
             if (_settings != null)
             {
-                foreach (var set in _settings.Settings.items.All)
+                foreach (var settingsItem in _settings.Settings.items.All)
                 {
-                    var cameraConfiguration = new SiteDesignerSettingsItem(set, null);
+                    var cameraConfiguration = new SiteDesignerSettingsItem(settingsItem, null);
                     _settingsItemBindings.Add(cameraConfiguration);
                 }
             }
@@ -178,13 +178,13 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                 tran.Dispose();
             }
 
-            foreach (var si in _settingsItemBindings)
+            foreach (var row in _settingsItemBindings)
             {
                 Element element = null;
 
                 // Prefers the link id stored on the element itself. Otherwise it falls back to
                 // matching the prefixed UniqueId held in the settings item.
-                var cameraInfoKey = cameraInfo.Where(n => n.Value.SiteDesignerLinkId == si.LinkedId).ToList();
+                var cameraInfoKey = cameraInfo.Where(n => n.Value.SiteDesignerLinkId == row.LinkedId).ToList();
                 if (cameraInfoKey.Count != 0)
                 {
                     var famInstId = cameraInfoKey.First().Key;
@@ -193,7 +193,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
 
                 if (element is null)
                 {
-                    element = cameraList.Where(n => ("item_0000_" + n.UniqueId.ToString()) == si.SettingsItem.linkedId).FirstOrDefault();
+                    element = cameraList.Where(n => ("item_0000_" + n.UniqueId.ToString()) == row.SettingsItem.linkedId).FirstOrDefault();
                 }
 
                 if (element is null)
@@ -201,7 +201,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                     continue;
                 }
 
-                si.SettingsItem.ElementId = element.Id.GetValue();
+                row.SettingsItem.ElementId = element.Id.GetValue();
             }
         }
 
