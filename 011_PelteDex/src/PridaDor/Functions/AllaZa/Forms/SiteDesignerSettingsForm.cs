@@ -640,8 +640,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                 // Once no instance of this form is open, the handler unsubscribes itself, but the
                 // rest of this pass still runs, so a save flagged by closing the form is still
                 // written.
-                var product = ProductBrowserCommand.IsFormAlreadyOpen(typeof(SiteDesignerSettingsForm));
-                var notOpen = product == null;
+                var openForm = ProductBrowserCommand.IsFormAlreadyOpen(typeof(SiteDesignerSettingsForm));
+                var notOpen = openForm == null;
                 if (notOpen)
                 {
                     this._uidoc.Application.Idling -= Application_Idling;
@@ -680,10 +680,10 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                     {
                         _uidoc.SetSiteDesignerSettings(_settings);
                     }
-                    catch (Exception e2)
+                    catch (Exception ex)
                     {
                         ILog logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
-                        logger.Error(e2.Message ?? string.Empty);
+                        logger.Error(ex.Message ?? string.Empty);
                     }
                     finally
                     {
@@ -697,10 +697,10 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                     {
                         DoSiteDesignerImport();
                     }
-                    catch (Exception e2)
+                    catch (Exception ex)
                     {
                         ILog logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
-                        logger.Error(e2.Message ?? string.Empty);
+                        logger.Error(ex.Message ?? string.Empty);
                     }
                     finally
                     {
@@ -773,14 +773,14 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                     // so the placement is tried again on the next idle pass.
                     if (_uidoc.Application.ActiveUIDocument is null) return;
 
-                    Transaction tran2 = new Transaction(_uidoc.Document);
+                    Transaction placementTransaction = new Transaction(_uidoc.Document);
                     try
                     {
                         try
                         {
                             try
                             {
-                                tran2.Start("Create Block and Family Type");
+                                placementTransaction.Start("Create Block and Family Type");
 
                                 var log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
@@ -810,8 +810,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                                             _existingObjectIds.Clear();
                                             _uidoc.Application.Application.DocumentChanged += Application_DocumentChanged;
 
-                                            if (tran2.HasStarted())
-                                                tran2.Commit();
+                                            if (placementTransaction.HasStarted())
+                                                placementTransaction.Commit();
 
                                             try
                                             {
@@ -826,7 +826,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
 
                                             _uidoc.Application.Application.DocumentChanged -= Application_DocumentChanged;
 
-                                            tran2.Start();
+                                            placementTransaction.Start();
 
                                             foreach (var elementId in _existingObjectIds)
                                             {
@@ -864,8 +864,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                                                 }
                                             }
 
-                                            if (tran2.HasStarted())
-                                                tran2.Commit();
+                                            if (placementTransaction.HasStarted())
+                                                placementTransaction.Commit();
 
                                             // Unsubscribes a handler that this class never
                                             // subscribes in the code here; removing a handler that
@@ -873,23 +873,23 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                                             _uidoc.Application.Application.DocumentClosing -= _Application_DocumentClosing;
                                         }
                                     }
-                                    catch (AccessViolationException ove)
+                                    catch (AccessViolationException accessViolation)
                                     {
-                                        log.Error(ove.Message ?? string.Empty);
+                                        log.Error(accessViolation.Message ?? string.Empty);
                                         _uidoc.Application.Application.DocumentClosing -= _Application_DocumentClosing;
-                                        throw ove;
+                                        throw accessViolation;
                                     }
-                                    catch (Exception e2)
+                                    catch (Exception ex)
                                     {
-                                        log.Error(e2.Message ?? string.Empty);
+                                        log.Error(ex.Message ?? string.Empty);
                                         _uidoc.Application.Application.DocumentClosing -= _Application_DocumentClosing;
-                                        throw e2;
+                                        throw ex;
                                     }
                                 }
                             }
                             catch (Exception)
                             {
-                                if (tran2.HasStarted()) tran2.RollBack();
+                                if (placementTransaction.HasStarted()) placementTransaction.RollBack();
                             }
                         }
                         finally
@@ -908,7 +908,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                     }
                     finally
                     {
-                        tran2.Dispose();
+                        placementTransaction.Dispose();
                     }
 
                     // Rebuilds the grid bindings so newly linked elements appear in the
@@ -930,9 +930,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             _existingObjectIds.AddRange(e.GetAddedElementIds());
         }
 
-        static void UnhandledException(object sender, UnhandledExceptionEventArgs o)
+        static void UnhandledException(object sender, UnhandledExceptionEventArgs args)
         {
-            Exception ex = (Exception)o.ExceptionObject;
+            Exception ex = (Exception)args.ExceptionObject;
             Console.WriteLine(@"An unhandled exception occurred. Error message: " + ex.Message);
             ILog logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
             logger.Error(ex.Message ?? string.Empty);
