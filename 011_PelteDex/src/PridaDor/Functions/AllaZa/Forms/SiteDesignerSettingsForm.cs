@@ -130,8 +130,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             {
                 foreach (var settingsItem in _settings.Settings.items.All)
                 {
-                    var cameraConfiguration = new SiteDesignerSettingsItem(settingsItem, null);
-                    _settingsItemBindings.Add(cameraConfiguration);
+                    _settingsItemBindings.Add(new SiteDesignerSettingsItem(settingsItem, null));
                 }
             }
         }
@@ -1051,8 +1050,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             List<SiteDesignerSettingsItem> items = new List<SiteDesignerSettingsItem>();
             foreach (var row in selectedRows)
             {
-                var cameraConfiguration = gridView1.GetRow(row) as SiteDesignerSettingsItem;
-                items.Add(cameraConfiguration);
+                items.Add(gridView1.GetRow(row) as SiteDesignerSettingsItem);
             }
 
             for (int i = 0; i < items.Count(); i++)
