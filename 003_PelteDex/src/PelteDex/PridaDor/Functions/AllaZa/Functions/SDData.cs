@@ -32,7 +32,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
             // The helpers read the project id through this field, so it must be set before any of
             // them run.
             _doc = uIDocument;
-            DateTime _dateNow = DateTime.Now;
+            DateTime dateNow = DateTime.Now;
 
             #region Cameras
 
@@ -58,13 +58,13 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
 
             String scheduleGuidAlways = $"schedule:{Guid.NewGuid()}";
 
-            List<BuiltInCategory> funcCategory = new List<BuiltInCategory>();
-            funcCategory.Add(BuiltInCategory.OST_SecurityDevices);
-            funcCategory.Add(BuiltInCategory.OST_ElectricalEquipment);
+            List<BuiltInCategory> deviceCategories = new List<BuiltInCategory>();
+            deviceCategories.Add(BuiltInCategory.OST_SecurityDevices);
+            deviceCategories.Add(BuiltInCategory.OST_ElectricalEquipment);
 
 
             // Only family instances recognised as Axis objects in the two categories are exported.
-            allItems = uIDocument.Document.GetElements(funcCategory, true).Where(x => AxisCamera.IsZenneRia(x as FamilyInstance)).ToList();
+            allItems = uIDocument.Document.GetElements(deviceCategories, true).Where(x => AxisCamera.IsZenneRia(x as FamilyInstance)).ToList();
             // This adds one profile per distinct Scenario value found on the elements. It has to
             // run before the device loop, which looks each element's scenario up in this
             // dictionary.
@@ -79,8 +79,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
             data.Project.Archived = false;
             data.Project.DefaultProfile = profileGuid;
 
-            data.Project.CreationDate = _dateNow;
-            data.Project.UpdatedDate = _dateNow;
+            data.Project.CreationDate = dateNow;
+            data.Project.UpdatedDate = dateNow;
             data.Project.InstallationPiaLocationId = 230;
             // The project id comes from the model's ProjectInformation, so re-exporting the same
             // model keeps it. All other generated ids are new GUIDs on each run.
@@ -109,11 +109,11 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
 
             data.Project.Children = new List<string>();
 
-            foreach (Element looper in allItems)
+            foreach (Element element in allItems)
             {
                 string profileGuidCamera = profileGuid;
-                AxisCamera cam = new AxisCamera(looper);
-                string scenario = GetProfileScenario(looper);
+                AxisCamera cam = new AxisCamera(element);
+                string scenario = GetProfileScenario(element);
                 // An unknown scenario keeps the default profile GUID set just above.
                 if (profiles.ContainsKey(scenario))
                 {
@@ -131,17 +131,17 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
                     continue; 
                 }
 
-                String itenclValue = looper.UniqueId.ToString();
-                data.Project.Children.Add("item:" + itenclValue);
+                String elementUniqueId = element.UniqueId.ToString();
+                data.Project.Children.Add("item:" + elementUniqueId);
                 SiteDesignerData.Child cameraChild = new SiteDesignerData.Child();
-                cameraChild.CreationDate = _dateNow;
+                cameraChild.CreationDate = dateNow;
                 cameraChild.Type = "item";
                 cameraChild.EntityVersion = _entityVersion;
-                cameraChild.Id = "item:" + itenclValue;
-                cameraChild.UniqueSoftwareId = itenclValue;
+                cameraChild.Id = "item:" + elementUniqueId;
+                cameraChild.UniqueSoftwareId = elementUniqueId;
                 cameraChild.Path.Add("project:" + _doc.Document.ProjectInformation.UniqueId.ToString());
-                cameraChild.Path.Add("item:" + itenclValue);
-                cameraChild.UpdatedDate = _dateNow;
+                cameraChild.Path.Add("item:" + elementUniqueId);
+                cameraChild.UpdatedDate = dateNow;
                 string unitName = cam.FamilySymbol.FamilyName;
                 string unitType = string.Empty;
                 string unitNumber = string.Empty;
@@ -220,38 +220,38 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
                 // AddDoorInfo reads Path[1] and Path[2].
                 if (camType == UnitType.CardReader)
                 {
-                    AddDoorInfo(_dateNow, data, cam, cameraChild);
+                    AddDoorInfo(dateNow, data, cam, cameraChild);
                 }
 
                 // add lenses
                 // does needed id exist
                 if (cam.LensOption.HasValue && !string.IsNullOrEmpty(cam.LensID) && cam.LensID.Contains(":"))
                 {
-                    AddLensInfo(_dateNow, data, cam, cameraChild);
+                    AddLensInfo(dateNow, data, cam, cameraChild);
                 }
                 // Lens slots 1 to 4 map to sensor indexes 0 to 3, as set in AddLensInfo. Slot 0
                 // carries no sensor index.
                 if (cam.LensOption1.HasValue && !string.IsNullOrEmpty(cam.LensID1) && cam.LensID1.Contains(":"))
                 {
-                    AddLensInfo(_dateNow, data, cam, cameraChild, 1);
+                    AddLensInfo(dateNow, data, cam, cameraChild, 1);
                 }
                 if (cam.LensOption2.HasValue && !string.IsNullOrEmpty(cam.LensID2) && cam.LensID2.Contains(":"))
                 {
-                    AddLensInfo(_dateNow, data, cam, cameraChild,2);
+                    AddLensInfo(dateNow, data, cam, cameraChild,2);
                 }
                 if (cam.LensOption3.HasValue && !string.IsNullOrEmpty(cam.LensID3) && cam.LensID3.Contains(":"))
                 {
-                    AddLensInfo(_dateNow, data, cam, cameraChild,3);
+                    AddLensInfo(dateNow, data, cam, cameraChild,3);
                 }
                 if (cam.LensOption4.HasValue && !string.IsNullOrEmpty(cam.LensID4) && cam.LensID4.Contains(":"))
                 {
-                    AddLensInfo(_dateNow, data, cam, cameraChild,4);
+                    AddLensInfo(dateNow, data, cam, cameraChild,4);
                 }
 
                 // Environment
                 if (cam.PlacementPIA != 0)
                 {
-                    AddPlacementInfo(_dateNow, data, cam, cameraChild);
+                    AddPlacementInfo(dateNow, data, cam, cameraChild);
                 }
 
                 // mounting type for the camera
@@ -259,29 +259,29 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
                 {
                     // The suffix keeps UniqueSoftwareId distinct for each accessory kind on the
                     // same device, for example "<uid>_mountingType" and "<uid>_accessoryType".
-                    SiteDesignerData.Child childProp = AddItem(cameraChild.UniqueSoftwareId + "_mountingType", _dateNow, data, cameraChild, cam.MountingTypePIA);
-                    AddItemRelation(_dateNow, data, cameraChild, childProp.Id, "primaryMount");
+                    SiteDesignerData.Child childProp = AddItem(cameraChild.UniqueSoftwareId + "_mountingType", dateNow, data, cameraChild, cam.MountingTypePIA);
+                    AddItemRelation(dateNow, data, cameraChild, childProp.Id, "primaryMount");
                 }
 
                 // housing accessory type for the camera
                 if (cam.HousingAccessoriesTypePIA != 0)
                 {
-                    SiteDesignerData.Child childProp = AddItem(cameraChild.UniqueSoftwareId + "_housingAccessoryType", _dateNow, data, cameraChild, cam.HousingAccessoriesTypePIA);
-                    AddItemRelation(_dateNow, data, cameraChild, childProp.Id, "deviceMount");
+                    SiteDesignerData.Child childProp = AddItem(cameraChild.UniqueSoftwareId + "_housingAccessoryType", dateNow, data, cameraChild, cam.HousingAccessoriesTypePIA);
+                    AddItemRelation(dateNow, data, cameraChild, childProp.Id, "deviceMount");
                 }
 
                 // Environment mount for the camera
                 if (cam.MountingAccessoriesTypePIA != 0)
                 {
-                    SiteDesignerData.Child childProp = AddItem(cameraChild.UniqueSoftwareId + "_mountingAccessoryType", _dateNow, data, cameraChild, cam.MountingAccessoriesTypePIA);
-                    AddItemRelation(_dateNow, data, cameraChild, childProp.Id, "environmentMount");
+                    SiteDesignerData.Child childProp = AddItem(cameraChild.UniqueSoftwareId + "_mountingAccessoryType", dateNow, data, cameraChild, cam.MountingAccessoriesTypePIA);
+                    AddItemRelation(dateNow, data, cameraChild, childProp.Id, "environmentMount");
                 }
 
                 // Accessory for the camera
                 if (cam.AccessoriesTypePIA != 0)
                 {
-                    SiteDesignerData.Child childProp = AddItem(cameraChild.UniqueSoftwareId + "_accessoryType", _dateNow, data, cameraChild, cam.AccessoriesTypePIA);
-                    AddItemRelation(_dateNow, data, cameraChild, childProp.Id, "accessory");
+                    SiteDesignerData.Child childProp = AddItem(cameraChild.UniqueSoftwareId + "_accessoryType", dateNow, data, cameraChild, cam.AccessoriesTypePIA);
+                    AddItemRelation(dateNow, data, cameraChild, childProp.Id, "accessory");
                 }
             }
 
@@ -289,16 +289,16 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
             // quotation and schedules are appended, so that those later entries are not regrouped.
             SortData(data);
             // Add profiles
-            AddProfileScenario(_dateNow, profileGuid, scheduleGuidAlways, data, profileNameDefault);
-            AddOutdoorProfileScenario(_dateNow, profileGuidOutdoor, scheduleGuidAlways, data, profileNameOutdoor);
-            AddIndoorProfileScenario(_dateNow, profileGuidIndoor, scheduleGuidAlways, data, profileNameIndoor);
+            AddProfileScenario(dateNow, profileGuid, scheduleGuidAlways, data, profileNameDefault);
+            AddOutdoorProfileScenario(dateNow, profileGuidOutdoor, scheduleGuidAlways, data, profileNameOutdoor);
+            AddIndoorProfileScenario(dateNow, profileGuidIndoor, scheduleGuidAlways, data, profileNameIndoor);
             // The first three profiles were written explicitly above with their own settings, so
             // only the scenario profiles that GetScenarios added are written here. This relies on
             // the three built-in names being enumerated first; they are added first and nothing is
             // ever removed from the dictionary.
             foreach (var item in profiles.Skip(3))
             {
-                AddProfileScenario(_dateNow, item.Value, scheduleGuidAlways, data, item.Key);
+                AddProfileScenario(dateNow, item.Value, scheduleGuidAlways, data, item.Key);
             }
 
 
@@ -315,8 +315,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
             qoutationChild.Path.Add("project:" + _doc.Document.ProjectInformation.UniqueId.ToString());
             qoutationChild.Path.Add(guidQuotation);
             qoutationChild.Type = "quotation";
-            qoutationChild.CreationDate = _dateNow;
-            qoutationChild.UpdatedDate = _dateNow;
+            qoutationChild.CreationDate = dateNow;
+            qoutationChild.UpdatedDate = dateNow;
             qoutationChild.EntityVersion = _entityVersion;
             qoutationChild.Id = guidQuotation;
             data.Children.Add(qoutationChild);
@@ -331,8 +331,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
             scheduleChild.UniqueSoftwareId = scheduleChild.Name;
             scheduleChild.SystemDefined = false;
             scheduleChild.Locked = false;
-            scheduleChild.CreationDate = _dateNow;
-            scheduleChild.UpdatedDate = _dateNow;
+            scheduleChild.CreationDate = dateNow;
+            scheduleChild.UpdatedDate = dateNow;
             scheduleChild.EntityVersion = _entityVersion;
             scheduleChild.Id = scheduleGuid;
             scheduleChild.Type = "schedule";
@@ -351,8 +351,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
             // lowest.
             timeSerieChild.Days = 124;
             timeSerieChild.Locked = false;
-            timeSerieChild.CreationDate = _dateNow;
-            timeSerieChild.UpdatedDate = _dateNow;
+            timeSerieChild.CreationDate = dateNow;
+            timeSerieChild.UpdatedDate = dateNow;
             timeSerieChild.EntityVersion = _entityVersion;
             timeSerieChild.Id = timeSerieChildId;
             data.Children.Add(timeSerieChild);
@@ -367,8 +367,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
             scheduleAlways.UniqueSoftwareId = scheduleAlways.Name;
             scheduleAlways.SystemDefined = true;
             scheduleAlways.Locked = false;
-            scheduleAlways.CreationDate = _dateNow;
-            scheduleAlways.UpdatedDate = _dateNow;
+            scheduleAlways.CreationDate = dateNow;
+            scheduleAlways.UpdatedDate = dateNow;
             scheduleAlways.EntityVersion = _entityVersion;
             scheduleAlways.Id = scheduleGuidAlways;
             scheduleAlways.Type = "schedule";
@@ -386,8 +386,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
             timeSerieChildAlways.End = "24:00";
             timeSerieChildAlways.Days = 127;
             timeSerieChildAlways.Locked = false;
-            timeSerieChildAlways.CreationDate = _dateNow;
-            timeSerieChildAlways.UpdatedDate = _dateNow;
+            timeSerieChildAlways.CreationDate = dateNow;
+            timeSerieChildAlways.UpdatedDate = dateNow;
             timeSerieChildAlways.EntityVersion = _entityVersion;
             timeSerieChildAlways.Id = timeSerieChildIdAlways;
             data.Children.Add(timeSerieChildAlways);
