@@ -391,10 +391,10 @@ namespace PelteDex.PridaDor.Functions
             var index = VisibleResolutionGuidesInOrder.IndexOf(rg);
             if (index <= 0)
                 return 0;
-            var n = VisibleResolutionGuidesInOrder[index - 1];
-            if (n == null)
+            var previous = VisibleResolutionGuidesInOrder[index - 1];
+            if (previous == null)
                 return 0;
-            return n.FarDistance;
+            return previous.FarDistance;
         }
 
 
