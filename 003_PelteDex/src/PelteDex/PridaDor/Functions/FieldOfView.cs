@@ -546,12 +546,11 @@ namespace PelteDex.PridaDor.Functions
                 // Hidden zones and zones with a far distance of 0 or less are dropped. The
                 // remaining zones are sorted nearest first, and GetResolutionGuideNearDistance
                 // depends on this order.
-                List<ResolutionGuide> resolutionGuides = ResolutionGuides
+                return ResolutionGuides
                     .Where(a => a.Visible)
                     .Where(a => a.FarDistance > 0)
                     .OrderBy(a => a.FarDistance)
                     .ToList();
-                return resolutionGuides;
             }
         }
 
@@ -564,10 +563,9 @@ namespace PelteDex.PridaDor.Functions
             {
                 // Draw order follows the ZoneType enum order, not the distance. Unlike the
                 // distance ordering, this list keeps zones whose far distance is 0.
-                var resolutionGuides = ResolutionGuides
+                return ResolutionGuides
                     .Where(a => a.Visible).OrderBy(a => a.ZoneType)
                     .ToList();
-                return resolutionGuides;
             }
         }
 
