@@ -368,8 +368,8 @@ internal sealed class ProductDownloadService : IDownloadService
                     var response = _httpClient.GetAsync(symbolFileUrl).Result;
 
                     response.EnsureSuccessStatusCode();
-                    var contentb = response.Content.ReadAsByteArrayAsync().Result;
-                    System.IO.File.WriteAllBytes(localPath, contentb);
+                    var content = response.Content.ReadAsByteArrayAsync().Result;
+                    System.IO.File.WriteAllBytes(localPath, content);
                 }
                 catch (Exception ex)
                 {
@@ -387,8 +387,8 @@ internal sealed class ProductDownloadService : IDownloadService
                     Directory.CreateDirectory(sharedDirectory);
                 }
 
-                var downLoad2Watch = new Stopwatch();
-                downLoad2Watch.Start();
+                var sharedDownloadWatch = new Stopwatch();
+                sharedDownloadWatch.Start();
 
                 try
                 {
@@ -409,7 +409,7 @@ internal sealed class ProductDownloadService : IDownloadService
                     Errors.Add(ex.Message + ": " + sharedFileUrl);
                 }
 
-                downLoad2Watch.Stop();
+                sharedDownloadWatch.Stop();
             }
         }
         catch (Exception ex)
