@@ -98,21 +98,15 @@ internal sealed class ReleaseNotice
     #region Methods
     public static ReleaseNotice FromJson(string jsonText)
     {
-        ReleaseNotice tr = null;
         // A JSON literal null yields null here, and the "as" cast also gives null rather than
         // throwing, so callers must check the result.
-        ReleaseNotice trN = JsonConvert.DeserializeObject(jsonText, typeof(ReleaseNotice)) as ReleaseNotice;
-        tr = trN;
-        return tr;
+        return JsonConvert.DeserializeObject(jsonText, typeof(ReleaseNotice)) as ReleaseNotice;
     }
 
     public static List<ReleaseNotice> FromJsonList(string jsonText)
     {
-        List<ReleaseNotice> tr = null;
         // A top-level array is required; a single object fails to bind to the list.
-        List<ReleaseNotice> trN = JsonConvert.DeserializeObject(jsonText, typeof(List<ReleaseNotice>)) as List<ReleaseNotice>;
-        tr = trN;
-        return tr;
+        return JsonConvert.DeserializeObject(jsonText, typeof(List<ReleaseNotice>)) as List<ReleaseNotice>;
     }
 
     public string ToJson()
