@@ -97,10 +97,9 @@ namespace PelteDex.CalviRix.Class
         {
             // Int32Rect.Empty converts the whole bitmap, and the default size options keep its
             // pixel size.
-            var i = Imaging.CreateBitmapSourceFromHBitmap(
+            return Imaging.CreateBitmapSourceFromHBitmap(
                 bm, IntPtr.Zero, System.Windows.Int32Rect.Empty,
                 System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
-            return i;
         }
     }
 }
