@@ -415,7 +415,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa
                 }
 
                 result = new List<FamilySymbol>();
-                FamilySymbol tempSymbol = null;
+                FamilySymbol fallbackSymbol = null;
                 foreach (ElementId id in family.GetFamilySymbolIds())
                 {
                     FamilySymbol fs = uidoc.Document.GetElement(id) as FamilySymbol;
@@ -424,9 +424,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa
                         continue;
                     }
 
-                    if (null == tempSymbol)
+                    if (null == fallbackSymbol)
                     {
-                        tempSymbol = fs;
+                        fallbackSymbol = fs;
                     }
 
                     // Without environment data the first symbol is taken and the PIA_ID matching
@@ -436,20 +436,20 @@ namespace PelteDex.PridaDor.Functions.AllaZa
                         break;
                     }
 
-                    string pn = "PIA_ID";
-                    var hasParam = HelperFunctions.CheckForParameter(pn, fs.ParametersMap);
+                    string parameterName = "PIA_ID";
+                    var hasParam = HelperFunctions.CheckForParameter(parameterName, fs.ParametersMap);
                     if (hasParam)
                     {
-                        string pvalue = fs.LookupParameter(pn).AsString();
-                        long pvaluenum = 0;
-                        bool hasValue = long.TryParse(pvalue, out pvaluenum);
+                        string piaIdText = fs.LookupParameter(parameterName).AsString();
+                        long piaId = 0;
+                        bool hasValue = long.TryParse(piaIdText, out piaId);
                         if (hasValue)
                         {
                             // Every symbol whose PIA_ID matches is added. When none match, the
                             // first valid symbol is used instead.
-                            if (settingsItem.environment.piaId == pvaluenum)
+                            if (settingsItem.environment.piaId == piaId)
                             {
-                                tempSymbol = fs;
+                                fallbackSymbol = fs;
                                 result.Add(fs);
                                 continue;
                             }
@@ -457,11 +457,11 @@ namespace PelteDex.PridaDor.Functions.AllaZa
                     }
                 }
 
-                // With no symbols at all, tempSymbol stays null, so the list holds a single null
+                // With no symbols at all, fallbackSymbol stays null, so the list holds a single null
                 // entry.
                 if (result.Count() == 0)
                 {
-                    result.Add(tempSymbol);
+                    result.Add(fallbackSymbol);
                 }
                 return result;
             }
@@ -486,7 +486,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa
             else
             {
                 // older match solution, made to work better with unknown environments.
-                var fs2 = fams.Where(f => f.Name.ToLower().Contains(settingsItem?.environment?.name?.ToLower())).ToList();
+                var nameMatches = fams.Where(f => f.Name.ToLower().Contains(settingsItem?.environment?.name?.ToLower())).ToList();
 
                 // The match is a case-insensitive substring on the type name, so "out" would also
                 // match "outdoor"; the first match wins.
