@@ -610,32 +610,32 @@ namespace PelteDex.PridaDor.Functions.AllaZa
                 // the first type.
                 if (type.HasValue && type != 0)
                 {
-                    // Unlike the other branch, p is not null-checked here, so a missing parameter
-                    // throws at Set.
-                    Parameter p = camera.FamilySymbol.LookupParameter(federatedType);
-                    FamilySymbol oFS = null;
-                    FamilySymbol oFSFirst = null;
+                    // Unlike the other branch, typeParameter is not null-checked here, so a missing
+                    // parameter throws at Set.
+                    Parameter typeParameter = camera.FamilySymbol.LookupParameter(federatedType);
+                    FamilySymbol matchingSymbol = null;
+                    FamilySymbol firstSymbol = null;
                     foreach (ElementId id in family.GetFamilySymbolIds())
                     {
                         FamilySymbol fs = uidoc.Document.GetElement(id) as FamilySymbol;
-                        if (null == oFSFirst)
+                        if (null == firstSymbol)
                         {
-                            oFSFirst = fs;
+                            firstSymbol = fs;
                         }
 
                         if (fs.Name == "not-attached")
                         {
-                            oFS = fs;
+                            matchingSymbol = fs;
                             break;
                         }
                     }
-                    if (null == oFS && null != oFSFirst)
+                    if (null == matchingSymbol && null != firstSymbol)
                     {
-                        oFS = oFSFirst.Duplicate("not-attached") as FamilySymbol;
+                        matchingSymbol = firstSymbol.Duplicate("not-attached") as FamilySymbol;
                     }
-                    if (null != oFS)
+                    if (null != matchingSymbol)
                     {
-                        p.Set(oFS.Id);
+                        typeParameter.Set(matchingSymbol.Id);
                     }
                 }
             }
@@ -646,34 +646,34 @@ namespace PelteDex.PridaDor.Functions.AllaZa
                 // already taken.
                 if (accessory.piaId != type)
                 {
-                    Parameter p = camera.FamilySymbol.LookupParameter(federatedType);
-                    if (null != p)
+                    Parameter typeParameter = camera.FamilySymbol.LookupParameter(federatedType);
+                    if (null != typeParameter)
                     {
-                        FamilySymbol oFS = null;
-                        FamilySymbol oFSFirst = null;
+                        FamilySymbol matchingSymbol = null;
+                        FamilySymbol firstSymbol = null;
                         foreach (ElementId id in family.GetFamilySymbolIds())
                         {
                             FamilySymbol fs = uidoc.Document.GetElement(id) as FamilySymbol;
-                            if (null == oFSFirst)
+                            if (null == firstSymbol)
                             {
-                                oFSFirst = fs;
+                                firstSymbol = fs;
                             }
 
                             if (fs.Name == accessory.piaId.ToString())
                             {
-                                oFS = fs;
+                                matchingSymbol = fs;
                                 break;
                             }
                         }
 
-                        if (null == oFS && null != oFSFirst)
+                        if (null == matchingSymbol && null != firstSymbol)
                         {
-                            oFS = oFSFirst.Duplicate(accessory.piaId.ToString()) as FamilySymbol;
+                            matchingSymbol = firstSymbol.Duplicate(accessory.piaId.ToString()) as FamilySymbol;
                         }
 
-                        if (null != oFS)
+                        if (null != matchingSymbol)
                         {
-                            p.Set(oFS.Id);
+                            typeParameter.Set(matchingSymbol.Id);
                         }
                     }
                 }
