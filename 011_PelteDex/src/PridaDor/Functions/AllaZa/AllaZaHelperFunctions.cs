@@ -822,15 +822,15 @@ namespace PelteDex.PridaDor.Functions.AllaZa
         {
             size = default;
             System.IO.FileInfo file = RenderViewImage(uidoc, viewToRender, bb, options, hiddenCategories, hideAnnotationCategories, validCategories);
-            string restult;
+            string result;
             // A missing file gives an empty string and leaves size at its default of 0 by 0.
             if (!file.Exists)
             {
-                restult = string.Empty;
+                result = string.Empty;
             }
             else
             {
-                restult = ConvertImageToBase64(file.FullName, imageFormat, out size);
+                result = ConvertImageToBase64(file.FullName, imageFormat, out size);
                 if (file.Exists)
                 {
                     // The temp image is deleted once encoded so repeated exports do not pile up in
@@ -838,7 +838,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa
                     file.Delete();
                 }
             }
-            return restult;
+            return result;
         }
 
         private static System.IO.FileInfo RenderViewImage(UIDocument uidoc, View viewToRender, BoundingBoxXYZ bb, ImageExportOptions options, List<Category> hiddenCategories, bool hideAnnotationCategories, List<Category> validCategories)
