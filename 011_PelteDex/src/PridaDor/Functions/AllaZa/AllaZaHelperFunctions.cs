@@ -844,10 +844,10 @@ namespace PelteDex.PridaDor.Functions.AllaZa
         private static System.IO.FileInfo RenderViewImage(UIDocument uidoc, View viewToRender, BoundingBoxXYZ bb, ImageExportOptions options, List<Category> hiddenCategories, bool hideAnnotationCategories, List<Category> validCategories)
         {
             string path = Path.GetTempPath();
-            DirectoryInfo d = new DirectoryInfo(path);
-            if (!d.Exists)
+            DirectoryInfo tempDirectory = new DirectoryInfo(path);
+            if (!tempDirectory.Exists)
             {
-                d.Create();
+                tempDirectory.Create();
             }
             // The view has to be active before the export, and it stays active after this method
             // returns.
@@ -890,12 +890,12 @@ namespace PelteDex.PridaDor.Functions.AllaZa
                 // The crop box is set before the crop shape is replaced, so the rectangular shape
                 // below lines up with the same bounds.
                 viewToRender.CropBox = bb;
-                ViewCropRegionShapeManager vcrs = viewToRender.GetCropRegionShapeManager();
+                ViewCropRegionShapeManager cropShapeManager = viewToRender.GetCropRegionShapeManager();
                 try
                 {
                     // Removing a crop shape throws when the view has no custom shape; that case is
                     // ignored so the rectangle can still be set.
-                    _ = vcrs.RemoveCropRegionShape();
+                    _ = cropShapeManager.RemoveCropRegionShape();
                 }
                 catch
                 {
@@ -912,7 +912,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa
                 curves.Add(bottom);
                 curves.Add(left);
                 CurveLoop newCropShape = Autodesk.Revit.DB.CurveLoop.Create(curves);
-                vcrs.SetCropShape(newCropShape);
+                cropShapeManager.SetCropShape(newCropShape);
                 List<ElementId> viewIds = new List<ElementId> { viewToRender.Id };
 
                 options.FilePath = path;
