@@ -946,15 +946,13 @@ namespace PelteDex.PridaDor.Functions.AllaZa
         {
             // Evaluated lazily, so the collector runs every time the result is enumerated and the
             // document must still be open then.
-            IEnumerable<Wall> walls = new Autodesk.Revit.DB.FilteredElementCollector(doc)
+            return new Autodesk.Revit.DB.FilteredElementCollector(doc)
                   .OfClass(typeof(Wall))
                   .Cast<Wall>()
-                  .Where(v =>
+                  .Where(wall =>
                   {
-                      Wall wall = v;
                       return IsWall(wall.WallType);
                   });
-            return walls;
         }
 
         /// <summary>
@@ -971,8 +969,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa
                     // GetBuffer returns the whole internal buffer, which can be longer than the
                     // bytes written, so the encoded string may carry trailing zero bytes past the
                     // image data.
-                    string rtn = Convert.ToBase64String(ms.GetBuffer()); //Get Base64
-                    return rtn;
+                    return Convert.ToBase64String(ms.GetBuffer()); //Get Base64
                 }
             }
         }
