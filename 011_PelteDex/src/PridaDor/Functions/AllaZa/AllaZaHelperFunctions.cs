@@ -982,31 +982,31 @@ namespace PelteDex.PridaDor.Functions.AllaZa
         private static void GetNestedFamilyInfo(FamilyInstance camera, string parameterName)
         {
             Dictionary<ElementId, string> info = new Dictionary<ElementId, string>();
-            Parameter p = camera.Symbol.LookupParameter(parameterName);
-            if (null == p)
+            Parameter parameter = camera.Symbol.LookupParameter(parameterName);
+            if (null == parameter)
             {
                 return;
             }
             // EditFamily opens a separate family document, which is closed without saving below.
-            Document fd = camera.Document.EditFamily(camera.Symbol.Family);
-            FilteredElementCollector collector = new FilteredElementCollector(fd);
-            ElementClassFilter typeFilter = new ElementClassFilter(typeof(FamilySymbol));
-            ElementCategoryFilter catFilter = new ElementCategoryFilter(BuiltInCategory.OST_SecurityDevices);
-            LogicalAndFilter andFilter = new LogicalAndFilter(typeFilter, catFilter);
-            List<Element> elements = collector.WherePasses(andFilter).ToElements().ToList();
-            foreach (Element e in collector)
+            Document familyDocument = camera.Document.EditFamily(camera.Symbol.Family);
+            FilteredElementCollector familyCollector = new FilteredElementCollector(familyDocument);
+            ElementClassFilter symbolFilter = new ElementClassFilter(typeof(FamilySymbol));
+            ElementCategoryFilter categoryFilter = new ElementCategoryFilter(BuiltInCategory.OST_SecurityDevices);
+            LogicalAndFilter familySymbolFilter = new LogicalAndFilter(symbolFilter, categoryFilter);
+            List<Element> familyElements = familyCollector.WherePasses(familySymbolFilter).ToElements().ToList();
+            foreach (Element e in familyCollector)
             {
             }
 
-            fd.Close(false);
+            familyDocument.Close(false);
 
-            FilteredElementCollector collector2 = new FilteredElementCollector(camera.Document);
-            ElementClassFilter typeFilter2 = new ElementClassFilter(typeof(FamilySymbol));
-            ElementCategoryFilter catFilter2 = new ElementCategoryFilter(BuiltInCategory.OST_SecurityDevices);
-            LogicalAndFilter andFilter2 = new LogicalAndFilter(typeFilter, catFilter);
-            List<Element> elements2 = collector2.WherePasses(andFilter2).ToElements().ToList();
+            FilteredElementCollector projectCollector = new FilteredElementCollector(camera.Document);
+            ElementClassFilter projectSymbolFilter = new ElementClassFilter(typeof(FamilySymbol));
+            ElementCategoryFilter projectCategoryFilter = new ElementCategoryFilter(BuiltInCategory.OST_SecurityDevices);
+            LogicalAndFilter projectFilter = new LogicalAndFilter(symbolFilter, categoryFilter);
+            List<Element> projectElements = projectCollector.WherePasses(projectFilter).ToElements().ToList();
 
-            foreach (Element e in collector2)
+            foreach (Element e in projectCollector)
             {
             }
 
