@@ -47,8 +47,7 @@ namespace PelteDex.PridaDor.Functions
             Level levelFound;
 
             // Try to cast as Level
-            Level lvl = doc.GetElement(a.FamilyInstance.LevelId) as Level;
-            levelFound = lvl;
+            levelFound = doc.GetElement(a.FamilyInstance.LevelId) as Level;
 
             if (levelFound != null)
             {
@@ -68,8 +67,7 @@ namespace PelteDex.PridaDor.Functions
             Level levelFound;
 
             // Try to cast as Level
-            Level lvl = doc.GetElement(a.LevelId) as Level;
-            levelFound = lvl;
+            levelFound = doc.GetElement(a.LevelId) as Level;
 
             if (levelFound != null)
             {
@@ -89,8 +87,7 @@ namespace PelteDex.PridaDor.Functions
             Level levelFound;
 
             // Try to cast as Level
-            Level lvl = doc.GetElement(a.FamilyInstance.LevelId) as Level;
-            levelFound = lvl;
+            levelFound = doc.GetElement(a.FamilyInstance.LevelId) as Level;
 
             if (levelFound != null)
             {
@@ -110,8 +107,7 @@ namespace PelteDex.PridaDor.Functions
             Level levelFound;
 
             // Try to cast as Level
-            Level lvl = doc.GetElement(a.LevelId) as Level;
-            levelFound = lvl;
+            levelFound = doc.GetElement(a.LevelId) as Level;
 
             if (levelFound != null)
             {
