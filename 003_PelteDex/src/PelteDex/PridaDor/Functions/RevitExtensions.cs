@@ -124,10 +124,9 @@ namespace PelteDex.PridaDor.Functions
         /// </summary>
         public static IEnumerable<Autodesk.Revit.DB.Element> OrderByElevation(this IEnumerable<Autodesk.Revit.DB.Element> elements)
         {
-            IEnumerable<Autodesk.Revit.DB.Element> ordered = from a in elements
+            return from a in elements
                                                              orderby GetRevitParameterValue(a, a.Document) ascending
                                                              select a;
-            return ordered;
         }
         /// <summary>
         /// Camera version of the elevation sort; each camera's FamilyInstance must be non-null or
@@ -135,10 +134,9 @@ namespace PelteDex.PridaDor.Functions
         /// </summary>
         public static IEnumerable<AxisCamera> OrderByElevation(this IEnumerable<AxisCamera> elements)
         {
-            IEnumerable<AxisCamera> ordered = from a in elements
+            return from a in elements
                                               orderby GetRevitParameterValue(a, a.FamilyInstance.Document) ascending
                                               select a;
-            return ordered;
         }
         /// <summary>
         /// Returns a plain IEnumerable rather than IOrderedEnumerable, so ThenBy cannot be chained
@@ -162,10 +160,9 @@ namespace PelteDex.PridaDor.Functions
         /// </summary>
         public static IOrderedEnumerable<AxisCamera> OrderByParameter(this IEnumerable<AxisCamera> elements, BuiltInParameter param, IComparer<string> comparer)
         {
-            IOrderedEnumerable<AxisCamera> ordered = elements.OrderBy(
+            return elements.OrderBy(
                 a => a.FamilyInstance.get_Parameter(param)?.AsString() ?? string.Empty,
                 comparer);
-            return ordered;
         }
         /// <summary>
         /// LookupParameter matches by name, and with duplicate names Revit returns the first match,
@@ -173,24 +170,21 @@ namespace PelteDex.PridaDor.Functions
         /// </summary>
         public static IOrderedEnumerable<AxisCamera> OrderByParameter(this IEnumerable<AxisCamera> elements, string paramName, IComparer<string> comparer)
         {
-            IOrderedEnumerable<AxisCamera> ordered = elements.OrderBy(
+            return elements.OrderBy(
                 a => a.FamilyInstance.LookupParameter(paramName)?.AsString() ?? string.Empty,
                 comparer);
-            return ordered;
         }
         public static IOrderedEnumerable<Element> OrderByParameter(this IEnumerable<Element> elements, BuiltInParameter param, IComparer<string> comparer)
         {
-            IOrderedEnumerable<Element> ordered = elements.OrderBy(
+            return elements.OrderBy(
                 a => a.get_Parameter(param)?.AsString() ?? string.Empty,
                 comparer);
-            return ordered;
         }
         public static IOrderedEnumerable<Element> OrderByParameter(this IEnumerable<Element> elements, string paramName, IComparer<string> comparer)
         {
-            IOrderedEnumerable<Element> ordered = elements.OrderBy(
+            return elements.OrderBy(
                 a => a.LookupParameter(paramName)?.AsString() ?? string.Empty,
                 comparer);
-            return ordered;
         }
         /// <summary>
         /// The comparer receives either the selector's result or string.Empty for a missing
@@ -203,15 +197,13 @@ namespace PelteDex.PridaDor.Functions
             Func<Parameter, object> valueSelector,
             IComparer<object> comparer)
         {
-            IOrderedEnumerable<AxisCamera> ordered = elements.OrderBy(
+            return elements.OrderBy(
                 a =>
                 {
                     var prm = a.FamilyInstance.get_Parameter(param);
                     return prm != null ? valueSelector(prm) : string.Empty;
                 },
                 comparer);
-
-            return ordered;
         }
         public static IOrderedEnumerable<AxisCamera> OrderByParameter(
             this IEnumerable<AxisCamera> elements,
@@ -219,15 +211,13 @@ namespace PelteDex.PridaDor.Functions
             Func<Parameter, object> valueSelector,
             IComparer<object> comparer)
         {
-            IOrderedEnumerable<AxisCamera> ordered = elements.OrderBy(
+            return elements.OrderBy(
                 a =>
                 {
                     var prm = a.FamilyInstance.LookupParameter(paramName);
                     return prm != null ? valueSelector(prm) : string.Empty;
                 },
                 comparer);
-
-            return ordered;
         }
         /// <summary>
         /// Secondary key applied only inside groups that tie on the earlier keys. Missing
@@ -238,28 +228,24 @@ namespace PelteDex.PridaDor.Functions
     BuiltInParameter param,
     Func<Parameter, object> valueSelector, IComparer<object> comparer)
         {
-            IOrderedEnumerable<AxisCamera> ordered = elements.ThenBy(
+            return elements.ThenBy(
                 a =>
                 {
                     var prm = a.FamilyInstance.get_Parameter(param);
                     return prm != null ? valueSelector(prm) : string.Empty;
                 }, comparer);
-
-            return ordered;
         }
         public static IOrderedEnumerable<AxisCamera> ThenByParameter(
             this IOrderedEnumerable<AxisCamera> elements,
             string paramName,
             Func<Parameter, object> valueSelector, IComparer<object> comparer)
         {
-            IOrderedEnumerable<AxisCamera> ordered = elements.ThenBy(
+            return elements.ThenBy(
                 a =>
                 {
                     var prm = a.FamilyInstance.LookupParameter(paramName);
                     return prm != null ? valueSelector(prm) : string.Empty;
                 }, comparer);
-
-            return ordered;
         }
 
         /// <summary>
