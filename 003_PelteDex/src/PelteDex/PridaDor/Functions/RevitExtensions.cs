@@ -42,7 +42,7 @@ namespace PelteDex.PridaDor.Functions
         /// the level id resolves to no Level, so cameras without a level sort first in ascending
         /// order.
         /// </summary>
-        private static double GetRevitParameterValue(AxisCamera a, Document doc)
+        private static double GetLevelElevation(AxisCamera a, Document doc)
         {
             Level levelFound;
 
@@ -62,7 +62,7 @@ namespace PelteDex.PridaDor.Functions
         /// Same key as the camera overload but read from the element's own LevelId. Elements
         /// without a level get double.MinValue and come first.
         /// </summary>
-        private static double GetRevitParameterValue(Element a, Document doc)
+        private static double GetLevelElevation(Element a, Document doc)
         {
             Level levelFound;
 
@@ -82,7 +82,7 @@ namespace PelteDex.PridaDor.Functions
         /// Sort key for floor name: the level's name, or null when the level id resolves to no
         /// Level. With AlphanumericComparer, null keys sort before every named level.
         /// </summary>
-        private static string GetRevitParameterValueStr(AxisCamera a, Document doc)
+        private static string GetLevelName(AxisCamera a, Document doc)
         {
             Level levelFound;
 
@@ -102,7 +102,7 @@ namespace PelteDex.PridaDor.Functions
         /// Element counterpart of the camera level-name key; null when the element has no
         /// resolvable Level.
         /// </summary>
-        private static string GetRevitParameterValueStr(Element a, Document doc)
+        private static string GetLevelName(Element a, Document doc)
         {
             Level levelFound;
 
@@ -125,7 +125,7 @@ namespace PelteDex.PridaDor.Functions
         public static IEnumerable<Autodesk.Revit.DB.Element> OrderByElevation(this IEnumerable<Autodesk.Revit.DB.Element> elements)
         {
             return from a in elements
-                                                             orderby GetRevitParameterValue(a, a.Document) ascending
+                                                             orderby GetLevelElevation(a, a.Document) ascending
                                                              select a;
         }
         /// <summary>
@@ -135,7 +135,7 @@ namespace PelteDex.PridaDor.Functions
         public static IEnumerable<AxisCamera> OrderByElevation(this IEnumerable<AxisCamera> elements)
         {
             return from a in elements
-                                              orderby GetRevitParameterValue(a, a.FamilyInstance.Document) ascending
+                                              orderby GetLevelElevation(a, a.FamilyInstance.Document) ascending
                                               select a;
         }
         /// <summary>
@@ -145,13 +145,13 @@ namespace PelteDex.PridaDor.Functions
         public static IEnumerable<Element> OrderByLevelName(this IEnumerable<Element> elements)
         {
             return elements.OrderBy(
-                a => GetRevitParameterValueStr(a, a.Document),
+                a => GetLevelName(a, a.Document),
                 new AlphanumericComparer()
             );
         }
         public static IOrderedEnumerable<AxisCamera> OrderByLevelName(this IEnumerable<AxisCamera> cameras)
         {
-            return cameras.OrderBy(a => GetRevitParameterValueStr(a, a.FamilyInstance.Document),new AlphanumericComparer());
+            return cameras.OrderBy(a => GetLevelName(a, a.FamilyInstance.Document),new AlphanumericComparer());
         }
         /// <summary>
         /// Missing parameters and parameters with no string value both give an empty string, so
