@@ -25,13 +25,13 @@ namespace AECAppInsitesLogger
         #region Private fields
         private const string _appInsightsInstrumentationKey = "<instrumentation-key>";
 
-        private static TelemetryClient _tc;
+        private static TelemetryClient _telemetryClient;
         #endregion
 
         #region Constructor for a static class is always called before any static member is accessed
         /// <summary>
-        /// If anything here throws, the error is only logged and _tc may stay null, so later Track
-        /// calls without a null check will throw.
+        /// If anything here throws, the error is only logged and _telemetryClient may stay null, so
+        /// later Track calls without a null check will throw.
         /// </summary>
         static AppInsightsLogger()
         {
@@ -41,16 +41,16 @@ namespace AECAppInsitesLogger
                 config.ConnectionString = "InstrumentationKey=<instrumentation-key>;";
                 config.TelemetryChannel = new Microsoft.ApplicationInsights.WindowsServer.TelemetryChannel.ServerTelemetryChannel();
                 config.TelemetryChannel.DeveloperMode = false;
-                _tc = new TelemetryClient(config);
+                _telemetryClient = new TelemetryClient(config);
 
-                if (_tc == null)
+                if (_telemetryClient == null)
                 {
                     throw new Exception("tc = new TelemetryClient(config); failed!");
                 }
 
-                _tc.Context.Session.Id = Guid.NewGuid().ToString();
+                _telemetryClient.Context.Session.Id = Guid.NewGuid().ToString();
 
-                _tc.Context.Device.OperatingSystem = Environment.OSVersion.ToString();
+                _telemetryClient.Context.Device.OperatingSystem = Environment.OSVersion.ToString();
 
                 // Encrypted is read while the type is being initialised, so setting it afterwards
                 // does not change the identifiers already set.
@@ -58,25 +58,25 @@ namespace AECAppInsitesLogger
                 {
                     // The user name and domain are sent only as a GUID derived from a salted hash,
                     // never as plain text.
-                    _tc.Context.User.AuthenticatedUserId = UserNameEncryptedGuid();
-                    _tc.Context.User.Id = UserNameEncryptedGuid();
-                    _tc.Context.Cloud.RoleInstance = EncryptedGuid(Environment.UserDomainName);
+                    _telemetryClient.Context.User.AuthenticatedUserId = UserNameEncryptedGuid();
+                    _telemetryClient.Context.User.Id = UserNameEncryptedGuid();
+                    _telemetryClient.Context.Cloud.RoleInstance = EncryptedGuid(Environment.UserDomainName);
                 }
                 else
                 {
-                    _tc.Context.User.AuthenticatedUserId = Environment.UserName;
-                    _tc.Context.User.Id = Environment.UserName;
-                    _tc.Context.Cloud.RoleInstance = Environment.UserDomainName;
+                    _telemetryClient.Context.User.AuthenticatedUserId = Environment.UserName;
+                    _telemetryClient.Context.User.Id = Environment.UserName;
+                    _telemetryClient.Context.Cloud.RoleInstance = Environment.UserDomainName;
                 }
 
-                _tc.Context.Component.Version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
-                _tc.Context.Device.Type = "PC";
+                _telemetryClient.Context.Component.Version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
+                _telemetryClient.Context.Device.Type = "PC";
                 
             }
             catch (Exception ex)
             {
                 ILog log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
-                if (_tc == null)
+                if (_telemetryClient == null)
                 {
                     log.Error("Unable to initiate AppInsightsLogger, unable to Configure tc, " + ex.Message);
                 }
@@ -151,14 +151,14 @@ namespace AECAppInsitesLogger
                 PageViewTelemetry page = new PageViewTelemetry();
                 page.Name = Name;
                 page.Context.Operation.Name = Operation;
-                _tc.TrackPageView(page);
+                _telemetryClient.TrackPageView(page);
             }
         }
 
         public static void SetUser(string user)
         {
             // This overwrites the hashed id with the given value as it is.
-            _tc.Context.User.AuthenticatedUserId = user;
+            _telemetryClient.Context.User.AuthenticatedUserId = user;
         }
 
         /// <summary>
@@ -220,15 +220,15 @@ namespace AECAppInsitesLogger
                     }
 
                     ev.Context.Operation.Name = Operation;
-                    // Unlike the other Log methods, this one checks _tc for null, so it stays
-                    // silent if the setup failed.
-                    if (_tc != null) _tc.TrackEvent(ev);
+                    // Unlike the other Log methods, this one checks _telemetryClient for null, so
+                    // it stays silent if the setup failed.
+                    if (_telemetryClient != null) _telemetryClient.TrackEvent(ev);
                 }
             }
             catch (Exception ex)
             {
                 ILog log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
-                log.Error("Unable to use AppInsightsLogger, " + ex.Message + ", " + _tc?.Context?.InstrumentationKey);
+                log.Error("Unable to use AppInsightsLogger, " + ex.Message + ", " + _telemetryClient?.Context?.InstrumentationKey);
             }
         }
         
@@ -252,7 +252,7 @@ namespace AECAppInsitesLogger
                 req.Duration = duration;
                 req.ResponseCode = responseCode;
                 req.Success = succsess;
-                _tc.TrackRequest(req);
+                _telemetryClient.TrackRequest(req);
             }
         }
 
@@ -267,7 +267,7 @@ namespace AECAppInsitesLogger
             {
                 ExceptionTelemetry e = new ExceptionTelemetry(ex);
                 e.Context.Operation.Name = Operation;
-                _tc.TrackException(e);
+                _telemetryClient.TrackException(e);
                 // Exceptions are sent at once, since the process may end soon after.
                 Flush();
             }
@@ -285,9 +285,9 @@ namespace AECAppInsitesLogger
             {
                 try
                 {
-                    if (_tc != null)
+                    if (_telemetryClient != null)
                     {
-                        _tc.Flush();
+                        _telemetryClient.Flush();
                         // Flush only hands data to the channel; the one-second wait gives it time
                         // to send before the process exits.
                         System.Threading.Thread.Sleep(1000);
