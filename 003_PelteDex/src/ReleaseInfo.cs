@@ -47,17 +47,12 @@ internal sealed class ReleaseInfo
     {
         // If the JSON is the literal null, or the result is not a ReleaseInfo, the cast gives
         // null, so callers must check for it.
-        var result = JsonConvert.DeserializeObject(jsonString, typeof(ReleaseInfo)) as ReleaseInfo;
-        ReleaseInfo? output = result;
-
-        return output;
+        return JsonConvert.DeserializeObject(jsonString, typeof(ReleaseInfo)) as ReleaseInfo;
     }
 
     // Convert to string
     public string ToJson()
     {
-        string jsonString = JsonConvert.SerializeObject(this);
-
-        return jsonString;
+        return JsonConvert.SerializeObject(this);
     }
 }
