@@ -28,15 +28,15 @@ namespace CalviRix.Forms
             using var doc = JsonDocument.ParseValue(ref reader);
             // A missing discriminator is rejected instead of guessed; the tag need not be the
             // first property.
-            if (!doc.RootElement.TryGetProperty("typeDiscriminator", out var property))
+            if (!doc.RootElement.TryGetProperty("typeDiscriminator", out var discriminatorElement))
             {
                 throw new JsonException();
             }
 
             // The raw text still holds "typeDiscriminator"; the concrete classes are deserialized
             // without this converter's options, so that extra property is ignored.
-            var propertyText = doc.RootElement.GetRawText();
-            var jsonObjectType = property.GetString();
+            var objectJson = doc.RootElement.GetRawText();
+            var jsonObjectType = discriminatorElement.GetString();
 
             // Tags are matched case-sensitively against class names; an unknown tag or a null
             // value falls to default and throws.
@@ -45,19 +45,19 @@ namespace CalviRix.Forms
                 case "UpdateAction":
                     // No options are passed, so default naming and settings apply here, not the
                     // caller's options.
-                    return (UpdateAction)JsonSerializer.Deserialize(propertyText, typeof(UpdateAction));
+                    return (UpdateAction)JsonSerializer.Deserialize(objectJson, typeof(UpdateAction));
                 case "CleanupFilesAction":
-                    return (CleanupFilesAction)JsonSerializer.Deserialize(propertyText, typeof(CleanupFilesAction));
+                    return (CleanupFilesAction)JsonSerializer.Deserialize(objectJson, typeof(CleanupFilesAction));
                 case "SetHostParameterLabelAction":
-                    return (SetHostParameterLabelAction)JsonSerializer.Deserialize(propertyText, typeof(SetHostParameterLabelAction));
+                    return (SetHostParameterLabelAction)JsonSerializer.Deserialize(objectJson, typeof(SetHostParameterLabelAction));
                 case "SetHostParameterSymbolAction":
-                    return (SetHostParameterSymbolAction)JsonSerializer.Deserialize(propertyText, typeof(SetHostParameterSymbolAction));
+                    return (SetHostParameterSymbolAction)JsonSerializer.Deserialize(objectJson, typeof(SetHostParameterSymbolAction));
                 case "LoadFamilyAction":
-                    return (LoadFamilyAction)JsonSerializer.Deserialize(propertyText, typeof(LoadFamilyAction));
+                    return (LoadFamilyAction)JsonSerializer.Deserialize(objectJson, typeof(LoadFamilyAction));
                 case "ParameterAction":
-                    return (ParameterAction)JsonSerializer.Deserialize(propertyText, typeof(ParameterAction));
+                    return (ParameterAction)JsonSerializer.Deserialize(objectJson, typeof(ParameterAction));
                 case "RemoveFamilyAction":
-                    return (RemoveFamilyAction)JsonSerializer.Deserialize(propertyText, typeof(RemoveFamilyAction));
+                    return (RemoveFamilyAction)JsonSerializer.Deserialize(objectJson, typeof(RemoveFamilyAction));
                 default:
                     throw new JsonException();
             }
