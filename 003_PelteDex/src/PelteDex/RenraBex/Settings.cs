@@ -125,25 +125,25 @@ namespace PelteDex.RenraBex
 
                      // The setters write a trailing ';', so "1;2;" splits into "1", "2" and "",
                      // and the last piece is skipped.
-                     var strList = _collisionCategories.Split(';');
-                     var parsedStrList = new System.Collections.Generic.List<long>();
+                     var parts = _collisionCategories.Split(';');
+                     var categoryIds = new System.Collections.Generic.List<long>();
 
-                     foreach (var str in strList)
+                     foreach (var part in parts)
                      {
                             long longValue;
-                            if (long.TryParse(str, out longValue))
+                            if (long.TryParse(part, out longValue))
                             {
-                                   parsedStrList.Add(longValue);
+                                   categoryIds.Add(longValue);
                             }
-                            else if (str.Length != 0 && str != "empty")
+                            else if (part.Length != 0 && part != "empty")
                             {
                                    // Any other failed parse adds -1 rather than skipping, so positions
                                    // are kept. Empty pieces and the marker "empty" are skipped, so
                                    // "1;2;" reads back as [1, 2] and "empty" as an empty list.
-                                   parsedStrList.Add(-1);
+                                   categoryIds.Add(-1);
                             }
                      }
-                     return parsedStrList;
+                     return categoryIds;
               }
 
               public static System.Collections.Generic.List<long> GetCollisionCategoriesSubZonesList()
@@ -153,22 +153,22 @@ namespace PelteDex.RenraBex
 
                      // Same parsing rules as GetCollisionCategoriesList, applied to the sub-zone
                      // string.
-                     var strList = _collisionCategoriesSubZones.Split(';');
-                     var parsedStrList = new System.Collections.Generic.List<long>();
+                     var parts = _collisionCategoriesSubZones.Split(';');
+                     var categoryIds = new System.Collections.Generic.List<long>();
 
-                     foreach (var str in strList)
+                     foreach (var part in parts)
                      {
                             long longValue;
-                            if (long.TryParse(str, out longValue))
+                            if (long.TryParse(part, out longValue))
                             {
-                                   parsedStrList.Add(longValue);
+                                   categoryIds.Add(longValue);
                             }
-                            else if (str.Length != 0 && str != "empty")
+                            else if (part.Length != 0 && part != "empty")
                             {
-                                   parsedStrList.Add(-1);
+                                   categoryIds.Add(-1);
                             }
                      }
-                     return parsedStrList;
+                     return categoryIds;
               }
 
               public static bool UseClassicApi
