@@ -111,7 +111,7 @@ namespace PelteDex.PridaDor.Functions
         /// </summary>
         private static List<ProductNew> GetProducts(Token token, object products, bool useCache, ref string jsonProducts, ref Config OnlineConfig, string logMethod)
         {
-            List<ProductNew> productsLn;
+            List<ProductNew> fetchedProducts;
             
             bool cached = false;
             bool offline = false;
@@ -121,12 +121,12 @@ namespace PelteDex.PridaDor.Functions
 
             if (products != null && products is string && !string.IsNullOrEmpty(products.ToString()) && Uri.IsWellFormedUriString(products.ToString(), UriKind.Absolute))
             {
-                productsLn = TelnoBex.API.GetProducts(token, ref jsonProducts, OnlineConfig, Global.apiProductsURL, useCache, 
+                fetchedProducts = TelnoBex.API.GetProducts(token, ref jsonProducts, OnlineConfig, Global.apiProductsURL, useCache, 
                     "2026", ref productsInfo, ref cached, ref offline, products.ToString());
             }
             else
             {
-                productsLn = TelnoBex.API.GetProducts(token, ref jsonProducts, OnlineConfig, Global.apiProductsURL, useCache, 
+                fetchedProducts = TelnoBex.API.GetProducts(token, ref jsonProducts, OnlineConfig, Global.apiProductsURL, useCache, 
                     "2026", ref productsInfo, ref cached, ref offline, null);
             }
 
@@ -139,7 +139,7 @@ namespace PelteDex.PridaDor.Functions
             }
 
             // Add the Config file to each product
-            foreach (var p in productsLn)
+            foreach (var p in fetchedProducts)
             {
                 // Every product holds the same Config instance, so a change through one product is
                 // seen by all.
@@ -160,7 +160,7 @@ namespace PelteDex.PridaDor.Functions
                 AppInsightsLogger.LogEvent("GetProducts", logMethod + "." + MethodBase.GetCurrentMethod()?.Name, productsInfo);
             }
 
-            return productsLn;
+            return fetchedProducts;
         }
     }
 }
