@@ -4,8 +4,7 @@ using DevExpress.XtraLayout;
 
 namespace PelteDex.PridaDor.Functions
 {
-    // Declared as namespace PelteDex.HelperFunctions, which hid the built HelperFunctions class from every
-    // caller in PelteDex.*; nested in that class instead, so HelperFunctions.Fonts still names it.
+    // Nested in HelperFunctions, so callers name it HelperFunctions.Fonts.
     public static partial class HelperFunctions
     {
     /// <summary>
