@@ -39,11 +39,11 @@ namespace PelteDex.PridaDor.Functions
                     {
                         // Layout items are not in the Controls collection, so their captions and
                         // groups are set here.
-                        foreach (var p in lc.Items)
+                        foreach (var layoutItem in lc.Items)
                         {
-                            p.AppearanceItemCaption.Font = new System.Drawing.Font(font, p.AppearanceItemCaption.Font.Size, p.AppearanceItemCaption.Font.Style);
+                            layoutItem.AppearanceItemCaption.Font = new System.Drawing.Font(font, layoutItem.AppearanceItemCaption.Font.Size, layoutItem.AppearanceItemCaption.Font.Style);
 
-                            if (p is LayoutControlGroup lg)
+                            if (layoutItem is LayoutControlGroup lg)
                             {
                                 SetFont(lg, font);
                             }
