@@ -9,8 +9,8 @@ using PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerData;
 namespace PelteDex.PridaDor.Functions.AllaZa.Classes;
 
 /// <summary>
-/// Builds the site designer data of a model for AllaZaExportCommand (011), which calls it and which
-/// no part declares: one project named after the document, and one child a placed top-level device.
+/// Builds the site designer data of a model for AllaZaExportCommand: one project named after the
+/// document, and one child a placed top-level device.
 /// </summary>
 public class SiteDesignerDataCollector
 {
