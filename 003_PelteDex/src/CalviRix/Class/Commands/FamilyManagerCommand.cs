@@ -30,9 +30,9 @@ public class FamilyManagerCommand : ExternalCommand
 			// Revit's main window handle becomes the dialog's owner, so the modal form stays above
 			// Revit and blocks it while open.
 			var proc = Process.GetCurrentProcess();
-			var intRes = proc.MainWindowHandle;
+			var mainWindowHandle = proc.MainWindowHandle;
 
-			var parent = new JtWindowHandle(intRes);
+			var parent = new JtWindowHandle(mainWindowHandle);
 			var form = new FamilyManagerForm(ExternalCommandData);
 			form.ShowDialog(parent);
 		}
