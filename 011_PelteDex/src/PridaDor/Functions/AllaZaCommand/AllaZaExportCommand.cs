@@ -28,8 +28,8 @@ public class AllaZaExportCommand : IExternalCommand
     /// <inheritdoc />
     public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
     {
-        var log4Net = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
-        log4Net.Info("Command started.");
+        var log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+        log.Info("Command started.");
         Telemetry.TrackEvent("Command started.", $"{MethodBase.GetCurrentMethod()?.DeclaringType?.FullName}.{MethodBase.GetCurrentMethod()?.Name}", null, null);
         HelperFunctions.SetDefaultAxisSkin();
 
@@ -74,19 +74,19 @@ public class AllaZaExportCommand : IExternalCommand
         Autodesk.Revit.DB.View rvtView = rvtDocument.ActiveView;
 
         // Let the user select the file path.
-        SaveFileDialog saveFileDialog1 = new SaveFileDialog();
+        SaveFileDialog saveFileDialog = new SaveFileDialog();
         var stopwatch = new System.Diagnostics.Stopwatch();
         stopwatch.Start();
         {
-            saveFileDialog1.Filter = @"Site Designer Settings files (*.asds)|*.asds|Universal Site Designer Export files (*.ausde)|*.ausde";
-            saveFileDialog1.Title = @"Save Site Designer Settings as...";
-            DialogResult result = saveFileDialog1.ShowDialog();
+            saveFileDialog.Filter = @"Site Designer Settings files (*.asds)|*.asds|Universal Site Designer Export files (*.ausde)|*.ausde";
+            saveFileDialog.Title = @"Save Site Designer Settings as...";
+            DialogResult result = saveFileDialog.ShowDialog();
 
             if (result == DialogResult.OK)
             {
                 // The dialog filter lists two extensions. A name that ends in .asds saves the
                 // settings; any other name goes to the data export branch.
-                if (saveFileDialog1.FileName.ToLower().EndsWith(".asds"))
+                if (saveFileDialog.FileName.ToLower().EndsWith(".asds"))
                 {
                     BindingList<ViewSheetSet> viewSheetSets = new BindingList<ViewSheetSet>();
 
@@ -94,13 +94,13 @@ public class AllaZaExportCommand : IExternalCommand
                     var viewSheetSetCollection = sheetSetFilter.OfClass(typeof(ViewSheetSet)).Cast<ViewSheetSet>().ToList();
 
                     SiteDesignerSettings siteDesignerSettings = SiteDesignerHelpers.LoadSettings(_doc) ?? SettingsBuilder.BuildSettings(_doc);
-                    siteDesignerSettings.ToJson(saveFileDialog1.FileName, JsonFormat.Pretty);
+                    siteDesignerSettings.ToJson(saveFileDialog.FileName, JsonFormat.Pretty);
                 }
                 else
                 {
                     SiteDesignerDataCollector siteDesignerDataCollector = new SiteDesignerDataCollector();
                     SiteDesignerData siteDesignerData = siteDesignerDataCollector.GetData(_doc);
-                    siteDesignerData.ToJson(saveFileDialog1.FileName, JsonFormat.Pretty);
+                    siteDesignerData.ToJson(saveFileDialog.FileName, JsonFormat.Pretty);
                 }
             }
         }
