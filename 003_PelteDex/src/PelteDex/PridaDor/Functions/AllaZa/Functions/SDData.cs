@@ -305,21 +305,21 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
             // Add a quotation
 
             String guidQuotation = $"quotation:{Guid.NewGuid()}";
-            SiteDesignerData.Child qoutationChild = new SiteDesignerData.Child();
-            qoutationChild.Properties = null;
-            qoutationChild.PricesByPartNumber = new SiteDesignerData.CustomItemPrices();
-            qoutationChild.CustomItemPrices = new SiteDesignerData.CustomItemPrices();
-            qoutationChild.Header = string.Empty;
-            qoutationChild.Footer = string.Empty;
-            qoutationChild.MsrpToQuoteMargin = 0;
-            qoutationChild.Path.Add("project:" + _doc.Document.ProjectInformation.UniqueId.ToString());
-            qoutationChild.Path.Add(guidQuotation);
-            qoutationChild.Type = "quotation";
-            qoutationChild.CreationDate = dateNow;
-            qoutationChild.UpdatedDate = dateNow;
-            qoutationChild.EntityVersion = _entityVersion;
-            qoutationChild.Id = guidQuotation;
-            data.Children.Add(qoutationChild);
+            SiteDesignerData.Child quotationChild = new SiteDesignerData.Child();
+            quotationChild.Properties = null;
+            quotationChild.PricesByPartNumber = new SiteDesignerData.CustomItemPrices();
+            quotationChild.CustomItemPrices = new SiteDesignerData.CustomItemPrices();
+            quotationChild.Header = string.Empty;
+            quotationChild.Footer = string.Empty;
+            quotationChild.MsrpToQuoteMargin = 0;
+            quotationChild.Path.Add("project:" + _doc.Document.ProjectInformation.UniqueId.ToString());
+            quotationChild.Path.Add(guidQuotation);
+            quotationChild.Type = "quotation";
+            quotationChild.CreationDate = dateNow;
+            quotationChild.UpdatedDate = dateNow;
+            quotationChild.EntityVersion = _entityVersion;
+            quotationChild.Id = guidQuotation;
+            data.Children.Add(quotationChild);
 
             // No profile refers to this schedule. It is exported only as a selectable schedule.
             SiteDesignerData.Child scheduleChild = new SiteDesignerData.Child();
