@@ -102,27 +102,25 @@ internal static partial class ProductCatalog
 
         PelteDex.PluginSettings.Core.Enums.DesignStandard standard = PelteDex.RenraBex.Functions.DesignStandardHelper.GetDesignStandard(doc);
 
-        string product = string.Empty;
+        string standardSubfolder = string.Empty;
 
         switch (standard)
         {
             case PelteDex.PluginSettings.Core.Enums.DesignStandard.Iec62676Standard2025:
-                product = "PCVS";
+                standardSubfolder = "PCVS";
                 break;
             case PelteDex.PluginSettings.Core.Enums.DesignStandard.Dori:
-                product = "DORI";
+                standardSubfolder = "DORI";
                 break;
             case PelteDex.PluginSettings.Core.Enums.DesignStandard.DoriLegacy:
-                product = "";
+                standardSubfolder = "";
                 break;
             default:
-                product = "";
+                standardSubfolder = "";
                 break;
         }
 
-        string container = PluginConstants.StorageConstants.PIA_PRODUCTS_CONTAINER + product;
-
-        return container;
+        return PluginConstants.StorageConstants.PIA_PRODUCTS_CONTAINER + standardSubfolder;
     }
 
     private static string GetLogicalVehicleFolder(string container)
