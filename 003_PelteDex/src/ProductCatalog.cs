@@ -375,14 +375,14 @@ internal static partial class ProductCatalog
 
         // 1. Azure -> Temp
         string tempFile = Path.Combine(Path.GetTempPath(), Path.GetTempFileName());
-        FileInfo fileInfo_prev = new FileInfo(productPath);
+        FileInfo productFile = new FileInfo(productPath);
 
         // --- Log file existence BEFORE metadata copy ---
         string hashPrev = null;
-        if (fileInfo_prev.Exists)
+        if (productFile.Exists)
         {
             hashPrev = IntegrityTracker.ComputeFileMD5Hash(productPath);
-            tracker?.LogFileExistence(Path.GetFileName(AzureFileName), true, fileInfo_prev.Length, fileInfo_prev.LastWriteTime);
+            tracker?.LogFileExistence(Path.GetFileName(AzureFileName), true, productFile.Length, productFile.LastWriteTime);
             tracker?.LogInfo("Product hash before download: " + (hashPrev ?? PluginConstants.CommonStrings.NA));
         }
         else
@@ -395,7 +395,7 @@ internal static partial class ProductCatalog
             // Download to temp
             FileInfo fileInfo = new FileInfo(tempFile);
             bool metadataCopied = false;
-            HelperFunctions.DownloadBlob(Folder, AzureFileName, fileInfo, out metadataCopied, fileInfo_prev);
+            HelperFunctions.DownloadBlob(Folder, AzureFileName, fileInfo, out metadataCopied, productFile);
 
             sw.Stop();
 
@@ -410,7 +410,7 @@ internal static partial class ProductCatalog
                     IntegrityTracker.ValidateAgainstAzureHash(Path.GetFileName(AzureFileName), hashPrev, containerType, out string error);
                 }
                 try { File.Delete(tempFile); } catch { } // cleanup temp
-                return fileInfo_prev;
+                return productFile;
             }
             else
             {
@@ -436,11 +436,11 @@ internal static partial class ProductCatalog
         // 2. Temp -> product destination
         try
         {
-            string pDirectory = Path.GetDirectoryName(productPath);
+            string productDirectory = Path.GetDirectoryName(productPath);
 
             // Check if directory exists
-            if (!Directory.Exists(pDirectory))
-                Directory.CreateDirectory(pDirectory);
+            if (!Directory.Exists(productDirectory))
+                Directory.CreateDirectory(productDirectory);
 
             File.Copy(tempFile, productPath, true);
             File.Delete(tempFile);
@@ -456,12 +456,12 @@ internal static partial class ProductCatalog
                 IntegrityTracker.ValidateAgainstAzureHash(Path.GetFileName(AzureFileName), localHash, containerType, out string error);
             }
         }
-        catch (Exception ex2)
+        catch (Exception ex)
         {
-            tracker?.LogError("Copy to destination failed: " + productPath, ex2);
+            tracker?.LogError("Copy to destination failed: " + productPath, ex);
         }
 
-        return fileInfo_prev; // returns the final downloaded file
+        return productFile; // returns the final downloaded file
     }
 
     public static async Task<bool> DownloadFilesAsync(string blobName, string targetPath, string tempPath)
