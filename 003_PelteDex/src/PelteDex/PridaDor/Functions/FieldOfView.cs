@@ -917,12 +917,12 @@ namespace PelteDex.PridaDor.Functions
         /// <returns>True if flipped state is odd</returns>
         public bool Inverted()
         {
-            bool retVal = false;
+            bool isInverted = false;
             // An odd number of flips reverses the handedness. Flipping both the facing and the
             // hand cancels out.
             if (FamilyInstance.FacingFlipped ^ FamilyInstance.HandFlipped)
-                retVal = true;
-            return retVal;
+                isInverted = true;
+            return isInverted;
         }
 
         /// <summary>
