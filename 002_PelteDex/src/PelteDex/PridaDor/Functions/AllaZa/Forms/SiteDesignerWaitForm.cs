@@ -53,37 +53,32 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
         public override void ProcessCommand(Enum cmd, object arg)
         {
             base.ProcessCommand(cmd, arg);
-            WaitFormCommand cmd2 = (WaitFormCommand)(object)cmd;
-            if (cmd2 == WaitFormCommand.SetProgress)
+            WaitFormCommand command = (WaitFormCommand)cmd;
+            if (command == WaitFormCommand.SetProgress)
             {
-                int num = (int)arg;
-                progressBarControl1.Position = num;
+                progressBarControl1.Position = (int)arg;
             }
-            if (cmd2 == WaitFormCommand.SetProgressText)
+            if (command == WaitFormCommand.SetProgressText)
             {
-                string text = (string)arg;
-                this.label2.Text = text;
+                this.label2.Text = (string)arg;
             }
-            if (cmd2 == WaitFormCommand.SetDisplayText)
+            if (command == WaitFormCommand.SetDisplayText)
             {
-                string text2 = (string)arg;
-                this.label1.Text = text2;
+                this.label1.Text = (string)arg;
             }
-            if (cmd2 == WaitFormCommand.SetProgress)
+            if (command == WaitFormCommand.SetProgress)
             {
-                int num2 = (int)arg;
-                progressBarControl1.Position = num2;
+                progressBarControl1.Position = (int)arg;
             }
-            if (cmd2 == WaitFormCommand.SetMaxValue)
+            if (command == WaitFormCommand.SetMaxValue)
             {
-                int properties = (int)arg;
-                progressBarControl1.Properties.Maximum = properties;
+                progressBarControl1.Properties.Maximum = (int)arg;
             }
-            if (cmd2 == WaitFormCommand.SendObject)
+            if (command == WaitFormCommand.SendObject)
             {
                 DataSourceProduct = arg;
             }
-            if (cmd2 == WaitFormCommand.SetProgressReporter)
+            if (command == WaitFormCommand.SetProgressReporter)
             {
                 // An argument that is not a reporter leaves the field null, so cancelling falls
                 // back to DataSourceProduct.
