@@ -19,8 +19,7 @@ namespace PelteDex.PridaDor.Functions
             {
                 // A null Name renders as empty text, and Proximity uses current culture
                 // formatting.
-                var Out = $"{Name}  {Proximity}";
-                return Out;
+                return $"{Name}  {Proximity}";
             }
             catch
             {
