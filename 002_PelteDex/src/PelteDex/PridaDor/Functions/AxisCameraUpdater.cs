@@ -460,14 +460,12 @@ namespace PelteDex.PridaDor.Functions
 
   public UpdaterId GetUpdaterId()
   {
-   var result = updater_id;
-   return result;
+   return updater_id;
   }
 
   public ChangePriority GetChangePriority()
   {
-   var result = ChangePriority.Views;
-   return result;
+   return ChangePriority.Views;
   }
 
   public string GetUpdaterName()
