@@ -1338,8 +1338,7 @@ namespace PelteDex.PridaDor.Functions
         public bool HasCollisionDomains(FieldOfView fov)
         {
             // The full match list is built just to test whether it is non-empty.
-            var result = GetCollisionDomains(fov).Any();
-            return result;
+            return GetCollisionDomains(fov).Any();
         }
 
         /// <summary>
