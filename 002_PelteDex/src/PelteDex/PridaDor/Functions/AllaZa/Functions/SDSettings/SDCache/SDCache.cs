@@ -117,23 +117,23 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
             var familyTypeId = family.LookupParameter(paramName).AsElementId();
             var type = family.Document.GetElement(familyTypeId);
 
-            var change = "";
-            var name = "";
+            var familyName = "";
+            var typeName = "";
 
             switch (type)
             {
                 case NestedFamilyTypeReference nestedRef:
                 {
-                    change = nestedRef.FamilyName;
-                    name = nestedRef.TypeName;
+                    familyName = nestedRef.FamilyName;
+                    typeName = nestedRef.TypeName;
                     // Tray-basket matches keep id 0 even if the type name is numeric.
                     if ("Tray-Basket" == nestedRef.FamilyName ||
                         nestedRef.TypeName == "Tray-Basket::1.5\""
                        )
                     {
                         var trayInfo = new FamilyTypeAccessoryInfo();
-                        trayInfo.SetAccessoryLabel(change);
-                        trayInfo.SetAccessoryCode(name);
+                        trayInfo.SetAccessoryLabel(familyName);
+                        trayInfo.SetAccessoryCode(typeName);
                         trayInfo.SetAccessoryId(0L);
                         trayInfo.SetWidth(family.Family.Id.GetValue());
                         trayInfo.SetHeight(family.Id.GetValue());
@@ -142,11 +142,11 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
                     }
                     // A numeric type name becomes the accessory id: a type named "42" gives id 42.
                     // Anything else, including names too large for int, gives 0.
-                    if (int.TryParse(name, out var number))
+                    if (int.TryParse(typeName, out var number))
                     {
                         var numberInfo = new FamilyTypeAccessoryInfo();
-                        numberInfo.SetAccessoryLabel(change);
-                        numberInfo.SetAccessoryCode(name);
+                        numberInfo.SetAccessoryLabel(familyName);
+                        numberInfo.SetAccessoryCode(typeName);
                         numberInfo.SetAccessoryId(number);
                         numberInfo.SetWidth(family.Family.Id.GetValue());
                         numberInfo.SetHeight(family.Id.GetValue());
@@ -156,8 +156,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
                     else
                     {
                         var otherInfo = new FamilyTypeAccessoryInfo();
-                        otherInfo.SetAccessoryLabel(change);
-                        otherInfo.SetAccessoryCode(name);
+                        otherInfo.SetAccessoryLabel(familyName);
+                        otherInfo.SetAccessoryCode(typeName);
                         otherInfo.SetAccessoryId(0L);
                         otherInfo.SetWidth(family.Family.Id.GetValue());
                         otherInfo.SetHeight(family.Id.GetValue());
@@ -167,26 +167,26 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
                 }
                 case FamilySymbol mainNestedFamilyType:
                 {
-                    change = mainNestedFamilyType.FamilyName;
-                    name = mainNestedFamilyType.Name;
+                    familyName = mainNestedFamilyType.FamilyName;
+                    typeName = mainNestedFamilyType.Name;
 
                     if (mainNestedFamilyType.FamilyName == "Tray-Basket" ||
                         mainNestedFamilyType.Name == "Tray-Basket::1.5\"")
                     {
                         var trayInfo = new FamilyTypeAccessoryInfo();
-                        trayInfo.SetAccessoryLabel(change);
-                        trayInfo.SetAccessoryCode(name);
+                        trayInfo.SetAccessoryLabel(familyName);
+                        trayInfo.SetAccessoryCode(typeName);
                         trayInfo.SetAccessoryId(0L);
                         trayInfo.SetWidth(family.Family.Id.GetValue());
                         trayInfo.SetHeight(family.Id.GetValue());
                         return trayInfo;
                     }
 
-                    if (int.TryParse(name, out var number))
+                    if (int.TryParse(typeName, out var number))
                     {
                         var numberInfo = new FamilyTypeAccessoryInfo();
-                        numberInfo.SetAccessoryLabel(change);
-                        numberInfo.SetAccessoryCode(name);
+                        numberInfo.SetAccessoryLabel(familyName);
+                        numberInfo.SetAccessoryCode(typeName);
                         numberInfo.SetAccessoryId(number);
                         numberInfo.SetWidth(family.Family.Id.GetValue());
                         numberInfo.SetHeight(family.Id.GetValue());
@@ -195,8 +195,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
                     else
                     {
                         var otherInfo = new FamilyTypeAccessoryInfo();
-                        otherInfo.SetAccessoryLabel(change);
-                        otherInfo.SetAccessoryCode(name);
+                        otherInfo.SetAccessoryLabel(familyName);
+                        otherInfo.SetAccessoryCode(typeName);
                         otherInfo.SetAccessoryId(0L);
                         otherInfo.SetWidth(family.Family.Id.GetValue());
                         otherInfo.SetHeight(family.Id.GetValue());
