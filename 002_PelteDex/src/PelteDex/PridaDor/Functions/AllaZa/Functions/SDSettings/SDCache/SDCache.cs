@@ -223,8 +223,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
         /// </summary>
         internal static bool ContainsEntry(long typeId)
         {
-            var cacheItem = _sdFamilyAssetList.Any(f => f.GetLastValue() == typeId);
-            return cacheItem;
+            return _sdFamilyAssetList.Any(f => f.GetLastValue() == typeId);
         }
 
         /// <summary>
@@ -233,8 +232,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
         /// </summary>
         internal static void AddEntry(long typeId, Dictionary<int, long> assetTypeIds)
         {
-            var cacheItem = _sdFamilyAssetList.Any(f => f.GetLastValue() == typeId);
-            if (cacheItem) return;
+            if (_sdFamilyAssetList.Any(f => f.GetLastValue() == typeId)) return;
 
             var typeToStore = new CounterState();
             typeToStore.SetLastValue(typeId);
@@ -245,14 +243,12 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
         internal static Dictionary<int, long> GetEntryData(long typeId)
         {
             // Returns null when typeId has no entry.
-            var cacheItem = _sdFamilyAssetList.FirstOrDefault(f => f.GetLastValue() == typeId)?.GetValueMap();
-            return cacheItem;
+            return _sdFamilyAssetList.FirstOrDefault(f => f.GetLastValue() == typeId)?.GetValueMap();
         }
 
         internal static List<FamilyInfo> GetFamilies()
         {
-            var types = _sdFamilyList.ToList();
-            return types;
+            return _sdFamilyList.ToList();
         }
 
 
@@ -281,8 +277,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
 
         internal static List<FamilyInfo> GetFamilySnapshot()
         {
-            var types = _sdFamilyList.ToList();
-            return types;
+            return _sdFamilyList.ToList();
         }
 
         /// <summary>
