@@ -115,8 +115,7 @@ public class SiteDesignerData
             string json = System.IO.File.ReadAllText(path);
             // Deserializes with JsonConfig.SerializerSettings, not with the serializer settings used
             // by ToJson.
-            var siteDesignerData = Newtonsoft.Json.JsonConvert.DeserializeObject<SiteDesignerData>(json, JsonConfig.SerializerSettings);
-            return siteDesignerData;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<SiteDesignerData>(json, JsonConfig.SerializerSettings);
         }
         finally
         {
