@@ -64,38 +64,35 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
         /// </summary>
         public static void AddLensOptions(AxisCamera cam, Camera settingsitemascamera, Camera storedsettingscamera)
         {
-            FieldOfView storedsettingsimagesensorfov= null;
             int fovindex = 1;
 
-            foreach (var FOV in cam.FOV)
+            foreach (var fov in cam.FOV)
             {
-                storedsettingsimagesensorfov = FOV;
-
                 // A camera with a single field of view always gets index 1, whatever its tag says.
-                bool flag = cam != null && cam.FOV?.Count == 1;
+                bool hasSingleFov = cam != null && cam.FOV?.Count == 1;
 
-                if (flag)
+                if (hasSingleFov)
                 {
                     fovindex = 1;
                 }
-                else if (storedsettingsimagesensorfov.IDFOV.Contains("lens-Lens-0 [V]"))
+                else if (fov.IDFOV.Contains("lens-Lens-0 [V]"))
                 {
                     fovindex = 1;
                 }
-                else if (storedsettingsimagesensorfov.IDFOV.Contains("lens-Lens-1 [V]"))
+                else if (fov.IDFOV.Contains("lens-Lens-1 [V]"))
                 {
                     fovindex = 2;
                 }
-                else if (storedsettingsimagesensorfov.IDFOV.Contains("lens-Lens-3 [V]"))
+                else if (fov.IDFOV.Contains("lens-Lens-3 [V]"))
                 {
                     fovindex = 3;
                 }
-                else if (storedsettingsimagesensorfov.IDFOV.Contains("lens-Lens-7 [V]"))
+                else if (fov.IDFOV.Contains("lens-Lens-7 [V]"))
                 {
                     fovindex = 4;
                 }
 
-                CreateLensOptions(cam, storedsettingsimagesensorfov, fovindex, settingsitemascamera, storedsettingscamera);
+                CreateLensOptions(cam, fov, fovindex, settingsitemascamera, storedsettingscamera);
 
                 fovindex++;
             }
