@@ -163,11 +163,11 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
             // This is the upper limit from the lens's vertical range text. A value of 0 means no
             // limit.
             var range = GetVerticalRangeString(cam, fov);
-            var temp = ParseVerticalRange(range);
+            var rangeLimit = ParseVerticalRange(range);
 
             var aspectRatio = fov.AspectRatio;
-            var tempFovRad = CalculateVerticalFovFromHorizontal(fov.FOVHorisontalAngle, aspectRatio);
-            var verticalLensAngle = tempFovRad * 2 / Math.PI * 180;
+            var halfVerticalFovRad = CalculateVerticalFovFromHorizontal(fov.FOVHorisontalAngle, aspectRatio);
+            var verticalLensAngle = halfVerticalFovRad * 2 / Math.PI * 180;
 
             // A non-positive computed angle falls back to the family's own vertical angle.
             if (verticalLensAngle <= 0)
@@ -180,7 +180,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
             // The vertical field of view is capped only when a range limit exists and is exceeded.
             // The camera's maximum vertical angle takes priority over the parsed limit when it is
             // set.
-            if (temp > 0 && verticalLensAngle > temp)
+            if (rangeLimit > 0 && verticalLensAngle > rangeLimit)
             {
                 if (cam.FOVVerticalAngleMax > 0)
                 {
@@ -188,7 +188,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
                 }
                 else
                 {
-                    ims.verticalFov = temp;
+                    ims.verticalFov = rangeLimit;
                 }
             }
 
@@ -352,8 +352,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
             if (sitedesignersettingscamera.lenses == null)
                 sitedesignersettingscamera.lenses = new List<Lens>();
 
-            string tempLensName = string.Empty;
-            long tempLensId = -1;
+            string lensName = string.Empty;
+            long lensId = -1;
 
             // A single field of view uses the camera-level lens fields. Several fields of view use
             // the per-lens fields selected by the tag.
@@ -361,17 +361,17 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
             {
                 if (cam.LensOption != null && cam.LensOption > 0 && !string.IsNullOrEmpty(cam.LensID) && cam.LensID.Contains("Lens"))
                 {
-                    tempLensId = GetLensId(cam, 0, out tempLensName);
+                    lensId = GetLensId(cam, 0, out lensName);
                     // sensorIndex is zero-based, one less than the image sensor index.
-                    sitedesignersettingscamera.lenses.Add(new Lens(tempLensId, tempLensName, fovindex - 1));
+                    sitedesignersettingscamera.lenses.Add(new Lens(lensId, lensName, fovindex - 1));
                 }
                 else if (cam.LensOption == -1)
                 {
                     if (storedsettingscamera != null && storedsettingscamera?.lenses != null)
                     {
-                        var Lens = storedsettingscamera?.lenses?.FirstOrDefault();
-                        if (Lens != null)
-                            sitedesignersettingscamera?.lenses?.Add(new Lens(Lens.piaId, Lens.name, fovindex - 1));
+                        var storedLens = storedsettingscamera?.lenses?.FirstOrDefault();
+                        if (storedLens != null)
+                            sitedesignersettingscamera?.lenses?.Add(new Lens(storedLens.piaId, storedLens.name, fovindex - 1));
                     }
                 }
             }
@@ -385,10 +385,10 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
                         {
                             // Stored lenses are looked up by sensorIndex 1 here, while new entries
                             // are written with fovindex - 1.
-                            var linsn = storedsettingscamera.lenses.FirstOrDefault(eye => eye.sensorIndex == 1);
-                            if (linsn != null)
+                            var storedLens = storedsettingscamera.lenses.FirstOrDefault(lens => lens.sensorIndex == 1);
+                            if (storedLens != null)
                             {
-                                sitedesignersettingscamera.lenses.Add(new Lens(linsn.piaId, linsn.name, fovindex - 1));
+                                sitedesignersettingscamera.lenses.Add(new Lens(storedLens.piaId, storedLens.name, fovindex - 1));
                                 // Returning here skips the sort at the end of the method.
                                 return;
                             }
@@ -396,8 +396,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
                     }
                     else if (cam.LensOption1 > 0)
                     {
-                        tempLensId = GetLensId(cam, 1, out tempLensName);
-                        sitedesignersettingscamera.lenses.Add(new Lens(tempLensId, tempLensName, fovindex - 1));
+                        lensId = GetLensId(cam, 1, out lensName);
+                        sitedesignersettingscamera.lenses.Add(new Lens(lensId, lensName, fovindex - 1));
                     }
                 }
                 else if (fovAxis.IDFOV.Contains("lens-Lens-1 [V]") && cam.LensOption2 != null && cam.LensOption2 > 0 && !string.IsNullOrEmpty(cam.LensID2) && cam.LensID2.Contains("Lens"))
@@ -406,18 +406,18 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
                     {
                         if (storedsettingscamera != null && storedsettingscamera.lenses != null)
                         {
-                            var linsn = storedsettingscamera.lenses.FirstOrDefault(lat => lat.sensorIndex == 2);
-                            if (linsn != null)
+                            var storedLens = storedsettingscamera.lenses.FirstOrDefault(lens => lens.sensorIndex == 2);
+                            if (storedLens != null)
                             {
-                                sitedesignersettingscamera.lenses.Add(new Lens(linsn.piaId, linsn.name, fovindex - 1));
+                                sitedesignersettingscamera.lenses.Add(new Lens(storedLens.piaId, storedLens.name, fovindex - 1));
                                 return;
                             }
                         }
                     }
                     else if (cam.LensOption2 > 0)
                     {
-                        tempLensId = GetLensId(cam, 2, out tempLensName);
-                        sitedesignersettingscamera.lenses.Add(new Lens(tempLensId, tempLensName, fovindex - 1));
+                        lensId = GetLensId(cam, 2, out lensName);
+                        sitedesignersettingscamera.lenses.Add(new Lens(lensId, lensName, fovindex - 1));
                     }
                 }
                 else if (fovAxis.IDFOV.Contains("lens-Lens-3 [V]") && cam.LensOption3 != null && cam.LensOption3 > 0 && !string.IsNullOrEmpty(cam.LensID3) && cam.LensID3.Contains("Lens"))
@@ -426,18 +426,18 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
                     {
                         if (storedsettingscamera != null && storedsettingscamera.lenses != null)
                         {
-                            var linsn = storedsettingscamera?.lenses?.FirstOrDefault(lat => lat.sensorIndex == 3);
-                            if (linsn != null)
+                            var storedLens = storedsettingscamera?.lenses?.FirstOrDefault(lens => lens.sensorIndex == 3);
+                            if (storedLens != null)
                             {
-                                sitedesignersettingscamera.lenses.Add(new Lens(linsn.piaId, linsn.name, fovindex - 1));
+                                sitedesignersettingscamera.lenses.Add(new Lens(storedLens.piaId, storedLens.name, fovindex - 1));
                                 return;
                             }
                         }
                     }
                     else if (cam.LensOption3 > 0)
                     {
-                        tempLensId = GetLensId(cam, 3, out tempLensName);
-                        sitedesignersettingscamera.lenses.Add(new Lens(tempLensId, tempLensName, fovindex - 1));
+                        lensId = GetLensId(cam, 3, out lensName);
+                        sitedesignersettingscamera.lenses.Add(new Lens(lensId, lensName, fovindex - 1));
                     }
                 }
                 else if (fovAxis.IDFOV.Contains("lens-Lens-7 [V]") && cam.LensOption4 != null && cam.LensOption4 > 0 && !string.IsNullOrEmpty(cam.LensID4) && cam.LensID4.Contains("Lens"))
@@ -446,18 +446,18 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
                     {
                         if (storedsettingscamera != null && storedsettingscamera.lenses != null)
                         {
-                            var linsn = storedsettingscamera.lenses.FirstOrDefault(lat => lat.sensorIndex == 4);
-                            if (linsn != null)
+                            var storedLens = storedsettingscamera.lenses.FirstOrDefault(lens => lens.sensorIndex == 4);
+                            if (storedLens != null)
                             {
-                                sitedesignersettingscamera.lenses.Add(new Lens(linsn.piaId, linsn.name, fovindex - 1));
+                                sitedesignersettingscamera.lenses.Add(new Lens(storedLens.piaId, storedLens.name, fovindex - 1));
                                 return;
                             }
                         }
                     }
                     else if (cam.LensOption4 > 0)
                     {
-                        tempLensId = GetLensId(cam, 4, out tempLensName);
-                        sitedesignersettingscamera.lenses.Add(new Lens(tempLensId, tempLensName, fovindex - 1));
+                        lensId = GetLensId(cam, 4, out lensName);
+                        sitedesignersettingscamera.lenses.Add(new Lens(lensId, lensName, fovindex - 1));
                     }
                 }
 
@@ -466,7 +466,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
             // Keeps lenses ordered by sensor index, since they are added in cam.FOV order.
             if (sitedesignersettingscamera.lenses != null)
             {
-                sitedesignersettingscamera.lenses = sitedesignersettingscamera.lenses.OrderBy(lat => lat.sensorIndex).ToList();
+                sitedesignersettingscamera.lenses = sitedesignersettingscamera.lenses.OrderBy(lens => lens.sensorIndex).ToList();
             }
         }
 
@@ -476,8 +476,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
 
         private static double CalculateVerticalFovFromHorizontal(double fovHorizontalAngle, double aspectRatio)
         {
-            double fov = Math.Atan(Math.Tan(fovHorizontalAngle) / aspectRatio);
-            return fov;
+            return Math.Atan(Math.Tan(fovHorizontalAngle) / aspectRatio);
         }
 
         #endregion Data Fetching
