@@ -1,6 +1,5 @@
-// Piece of the built PridaDor HelperFunctions: CreateProfileLoopsFromRegions, which 002 HelperFunctions.2.cs
-// calls but which is declared only in the FenbeVos HelperFunctions (002 FenbeVos HelperFunctions.2.cs,
-// not built); copied from there unchanged.
+// CreateProfileLoopsFromRegions, called by CreateProfileLoops (HelperFunctions.CameraRegions.cs); the same
+// method as in the FenbeVos HelperFunctions.
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
