@@ -195,7 +195,7 @@ namespace PelteDex.PridaDor.Functions
                     rawJson = sr.ReadToEnd();
                 }
 
-                // Step 2: deserialize
+                // Deserialize
                 var deserializedObject = JsonConvert.DeserializeObject(rawJson, typeof(JaldeRo));
                 // A file holding only "null" deserializes to null and is handled as a failed load.
                 JaldeRo aCameraParams = deserializedObject as JaldeRo;
