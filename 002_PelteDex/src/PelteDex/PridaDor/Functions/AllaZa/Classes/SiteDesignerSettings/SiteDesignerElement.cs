@@ -28,7 +28,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 		/// Throws if AxisCamera or its FamilyInstance is null, as do the other camera-backed
 		/// properties.
 		/// </summary>
-		public long? ElementId => ((Element)AxisCamera.FamilyInstance).Id.GetValue();
+		public long? ElementId => AxisCamera.FamilyInstance.Id.GetValue();
 
 		public string Name
 		{
@@ -74,7 +74,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 		{
 			get
 			{
-				Parameter parameter = ((Element)AxisCamera.FamilyInstance).get_Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS);
+				Parameter parameter = AxisCamera.FamilyInstance.get_Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS);
 				string result;
 				// Both a missing comments parameter and an empty value give an empty string.
 				if (parameter != null && !string.IsNullOrEmpty(parameter.AsString()))
