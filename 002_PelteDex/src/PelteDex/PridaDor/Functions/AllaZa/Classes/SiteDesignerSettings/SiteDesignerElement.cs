@@ -43,8 +43,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 				}
 				else
 				{
-					string empty = string.Empty;
-					result = empty;
+					result = string.Empty;
 				}
 				return result;
 			}
@@ -63,8 +62,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 				}
 				else
 				{
-					string empty = string.Empty;
-					result = empty;
+					result = string.Empty;
 				}
 				return result;
 			}
@@ -83,8 +81,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 				}
 				else
 				{
-					string empty = string.Empty;
-					result = empty;
+					result = string.Empty;
 				}
 				return result;
 			}
