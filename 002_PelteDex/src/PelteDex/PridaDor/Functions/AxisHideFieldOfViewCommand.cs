@@ -54,14 +54,14 @@ namespace PelteDex.PridaDor.Functions
             try
             {
                 //Get the field of view elements
-                List<ElementId> column1 = HelperFunctions.CollectFOVids(_doc, v, null);
+                List<ElementId> fovIds = HelperFunctions.CollectFOVids(_doc, v, null);
                 // The second set is collected by group name, so renaming that group in the
                 // families would leave those lines visible.
-                List<ElementId> column2 = HelperFunctions.CollectFOXids(_doc, v, null, "IfcLineElement.AxisGroup");
-                column1.AddRange(column2);
+                List<ElementId> groupLineIds = HelperFunctions.CollectFOXids(_doc, v, null, "IfcLineElement.AxisGroup");
+                fovIds.AddRange(groupLineIds);
 
                 //check that the views can accomodate the hides
-                List<ElementId> acceptedBatch = HelperFunctions.GetCanHideElementIds(v, column1);
+                List<ElementId> acceptedBatch = HelperFunctions.GetCanHideElementIds(v, fovIds);
 
                 // Revit rejects HideElements for ids that cannot be hidden in this view. The ids
                 // are filtered first, and the transaction is skipped when nothing qualifies.

@@ -52,14 +52,14 @@ namespace PelteDex.PridaDor.Functions
             try
             {
                 //Get the field of view elements
-                List<ElementId> column1 = HelperFunctions.CollectFOVids(_doc, v, null);
+                List<ElementId> fovIds = HelperFunctions.CollectFOVids(_doc, v, null);
                 // The second set is collected by group name and must match the group name used by
                 // the hide command, or these lines could be hidden but never shown again.
-                List<ElementId> column2 = HelperFunctions.CollectFOXids(_doc, v, null, "IfcLineElement.AxisGroup");
-                column1.AddRange(column2);
+                List<ElementId> groupLineIds = HelperFunctions.CollectFOXids(_doc, v, null, "IfcLineElement.AxisGroup");
+                fovIds.AddRange(groupLineIds);
 
                 //check that the views can accomodate the unhides
-                List<ElementId> acceptedIds = HelperFunctions.GetHiddenElementIds(v, column1);
+                List<ElementId> acceptedIds = HelperFunctions.GetHiddenElementIds(v, fovIds);
 
                 // UnhideElements fails on ids that are not hidden, so the transaction is skipped
                 // when the filtered list is empty.
