@@ -118,7 +118,7 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
                 SiteDesignerSettings? fileSettings = SiteDesignerSettings.Load(fi.FullName);
                 // This log collects warning and error entries during ApplySettings; it is passed
                 // by ref, so the helper may replace the instance.
-                var killFlag = new ImportExportLog2();
+                var importLog = new ImportExportLog2();
                 var progress = new SDProgressReporter();
                 // Forwards each progress report to the wait form. Default is null-checked because
                 // the form may already be closed when a late report arrives.
@@ -143,7 +143,7 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
                     // A cancel raised as OperationCanceledException ends the command without
                     // storing any settings. Other exceptions still close the wait form in finally
                     // and then propagate.
-                    SiteDesignerHelpers.ApplySettings(cData.Application.ActiveUIDocument, fileSettings, ref killFlag, progress);
+                    SiteDesignerHelpers.ApplySettings(cData.Application.ActiveUIDocument, fileSettings, ref importLog, progress);
                 }
                 catch (OperationCanceledException)
                 {
@@ -163,7 +163,7 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
                 }
 
                 // Check for warnings/errors after import
-                var logItems = killFlag.Entries.Where(x => x.itemType == SDImportExportLogItemType.Warning || x.itemType == SDImportExportLogItemType.Error).ToList();
+                var logItems = importLog.Entries.Where(x => x.itemType == SDImportExportLogItemType.Warning || x.itemType == SDImportExportLogItemType.Error).ToList();
                 if (logItems.Any())
                 {
                     String message = $"{logItems.Count} warnings encountered during import.\r\n\r\nClick Yes will show a detailed report of all warnings\r\n\r\nClicking No will complete the import ignoring warnings.";
@@ -189,17 +189,17 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
                 log.Info($"AllaZaCommand - saving settings with {fileSettings.Settings?.items?.All?.Count() ?? 0} items.");
                 // Reads back what was just stored and runs it through the import helper with its
                 // own log and reporter. Entries in this second log are never shown to the user.
-                var conflictingSettings = SiteDesignerHelpers.LoadSettings(cData.Application.ActiveUIDocument);
-                var killFlag4 = new ImportExportLog2();
-                var progress3 = new SDProgressReporter();
-                var awpmJson = SiteDesignerHelpers.ImportSiteDesignerSettings(cData.Application.ActiveUIDocument, false, conflictingSettings, ref killFlag4, progress3);
-                if (awpmJson != null)
+                var storedSettings = SiteDesignerHelpers.LoadSettings(cData.Application.ActiveUIDocument);
+                var reimportLog = new ImportExportLog2();
+                var reimportProgress = new SDProgressReporter();
+                var reimportedSettings = SiteDesignerHelpers.ImportSiteDesignerSettings(cData.Application.ActiveUIDocument, false, storedSettings, ref reimportLog, reimportProgress);
+                if (reimportedSettings != null)
                 {
                     // Prefers the AEC settings kept from the model. It falls back to those on the
                     // re-read settings, which are the same stored values, so this is normally the
                     // same result.
-                    awpmJson.AecSettings = fileSettings.AecSettings ?? conflictingSettings?.AecSettings;
-                    SiteDesignerHelpers.StoreSettings(cData.Application.ActiveUIDocument, awpmJson);
+                    reimportedSettings.AecSettings = fileSettings.AecSettings ?? storedSettings?.AecSettings;
+                    SiteDesignerHelpers.StoreSettings(cData.Application.ActiveUIDocument, reimportedSettings);
                 }
                 else
                 {
