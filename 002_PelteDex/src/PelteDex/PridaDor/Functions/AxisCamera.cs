@@ -1201,13 +1201,13 @@ namespace PelteDex.PridaDor.Functions
         internal int GetTypeNumber(string paramString)
         {
             // Read from the type, so the result is shared by all instances of the type.
-            var mp = FamilyInstance.Symbol.LookupParameter(paramString);
+            var parameter = FamilyInstance.Symbol.LookupParameter(paramString);
 
             // The type parameter holds an ElementId pointing at a nested family type, and the
             // number is that type's name parsed as an integer. For example, type name "5507" gives
             // 5507. A "Generic" family, type name "0" or non-numeric names all give 0. A missing
             // parameter throws here, so callers test for it first and catch.
-            var valueId = mp.AsElementId();
+            var valueId = parameter.AsElementId();
             var element = ((Document)this.FamilyInstance.Document).GetElement(valueId);
 
             if (element is NestedFamilyTypeReference nestedFamilyType)
@@ -1500,8 +1500,8 @@ namespace PelteDex.PridaDor.Functions
                     // four getters below follow the same rule for their own parameters.
                     try
                     {
-                        var mp = FamilyInstance.Symbol.LookupParameter("AXIS Mounting");
-                        if (mp != null)
+                        var parameter = FamilyInstance.Symbol.LookupParameter("AXIS Mounting");
+                        if (parameter != null)
                         {
                             mountingTypePIA = this.GetTypeNumber("AXIS Mounting");
                         }
@@ -1532,9 +1532,9 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.Symbol.LookupParameter("AXIS Mounting Accessories");
+                        var parameter = FamilyInstance.Symbol.LookupParameter("AXIS Mounting Accessories");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
                             mountingAccessoriesTypePIA = this.GetTypeNumber("AXIS Mounting Accessories");
                         }
@@ -1565,9 +1565,9 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.Symbol.LookupParameter("AXIS Housing");
+                        var parameter = FamilyInstance.Symbol.LookupParameter("AXIS Housing");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
                             housingTypePIA = this.GetTypeNumber("AXIS Housing");
                         }
@@ -1598,9 +1598,9 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.Symbol.LookupParameter("AXIS Housing Accessories");
+                        var parameter = FamilyInstance.Symbol.LookupParameter("AXIS Housing Accessories");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
                             housingAccessoriesTypePIA = this.GetTypeNumber("AXIS Housing Accessories");
                         }
@@ -1631,9 +1631,9 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.Symbol.LookupParameter("AXIS Accessories");
+                        var parameter = FamilyInstance.Symbol.LookupParameter("AXIS Accessories");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
                             accessoriesTypePIA = this.GetTypeNumber("AXIS Accessories");
                         }
@@ -1744,14 +1744,14 @@ namespace PelteDex.PridaDor.Functions
                 // family name rather than a number. It returns null when the parameter is absent,
                 // the referenced element is neither kind, the name is empty or "Generic", or
                 // anything throws.
-                var mp = FamilyInstance.Symbol.LookupParameter("AXIS Mounting");
+                var parameter = FamilyInstance.Symbol.LookupParameter("AXIS Mounting");
 
-                if (mp == null)
+                if (parameter == null)
                 {
                     return null;
                 }
 
-                var valueId = mp.AsElementId();
+                var valueId = parameter.AsElementId();
                 var element = ((Document)this.FamilyInstance.Document).GetElement(valueId);
 
                 string nestedFamilyName;
@@ -1802,12 +1802,12 @@ namespace PelteDex.PridaDor.Functions
                         // The concatenation gives "AXIS Collision Domain Support". A missing
                         // parameter or an exception defaults to true, the opposite of Panoramic's
                         // default. Any non-zero integer counts as true.
-                        var mp = FamilyInstance.Symbol.LookupParameter("AXIS Collision" + " Domain Support");
-                        if (mp != null)
+                        var parameter = FamilyInstance.Symbol.LookupParameter("AXIS Collision" + " Domain Support");
+                        if (parameter != null)
                         {
                             // Read as an integer, so a Yes/No parameter's 1 maps to true and 0 to
                             // false.
-                            collisionDomainSupport = mp.AsInteger() != 0;
+                            collisionDomainSupport = parameter.AsInteger() != 0;
                         }
                         else
                         {
@@ -1835,12 +1835,12 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.Symbol.LookupParameter("AXIS Panoramic");
+                        var parameter = FamilyInstance.Symbol.LookupParameter("AXIS Panoramic");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
                             // A missing parameter or an exception gives false.
-                            panoramic = mp.AsInteger() != 0;
+                            panoramic = parameter.AsInteger() != 0;
                         }
                         else
                         {
@@ -1871,11 +1871,11 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.LookupParameter("AXIS Lens Option");
+                        var parameter = FamilyInstance.LookupParameter("AXIS Lens Option");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
-                            lensOption = mp.AsInteger();
+                            lensOption = parameter.AsInteger();
                         }
                     }
                     catch
@@ -1898,11 +1898,11 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.LookupParameter("AXIS Lens ID");
+                        var parameter = FamilyInstance.LookupParameter("AXIS Lens ID");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
-                            lensID = mp.AsString();
+                            lensID = parameter.AsString();
                         }
                     }
                     catch
@@ -1927,11 +1927,11 @@ namespace PelteDex.PridaDor.Functions
                     {
                         // Lens 1 uses the "FOV_Lens1_" names while lenses 2 to 4 use "Lens N"
                         // names, matching GetLensOptionParamater and GetLensIdParamater.
-                        var mp = FamilyInstance.LookupParameter("FOV_Lens1_Option");
+                        var parameter = FamilyInstance.LookupParameter("FOV_Lens1_Option");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
-                            lensOption1 = mp.AsInteger();
+                            lensOption1 = parameter.AsInteger();
                         }
                     }
                     catch
@@ -1954,11 +1954,11 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.LookupParameter("FOV_Lens1_ID");
+                        var parameter = FamilyInstance.LookupParameter("FOV_Lens1_ID");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
-                            lensID1 = mp.AsString();
+                            lensID1 = parameter.AsString();
                         }
                     }
                     catch
@@ -1981,11 +1981,11 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.LookupParameter("Lens 2 Option");
+                        var parameter = FamilyInstance.LookupParameter("Lens 2 Option");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
-                            lensOption2 = mp.AsInteger();
+                            lensOption2 = parameter.AsInteger();
                         }
                     }
                     catch
@@ -2008,11 +2008,11 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.LookupParameter("Lens 2 ID");
+                        var parameter = FamilyInstance.LookupParameter("Lens 2 ID");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
-                            lensID2 = mp.AsString();
+                            lensID2 = parameter.AsString();
                         }
                     }
                     catch
@@ -2035,11 +2035,11 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.LookupParameter("Lens 3 Option");
+                        var parameter = FamilyInstance.LookupParameter("Lens 3 Option");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
-                            lensOption3 = mp.AsInteger();
+                            lensOption3 = parameter.AsInteger();
                         }
                     }
                     catch
@@ -2062,11 +2062,11 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.LookupParameter("Lens 3 ID");
+                        var parameter = FamilyInstance.LookupParameter("Lens 3 ID");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
-                            lensID3 = mp.AsString();
+                            lensID3 = parameter.AsString();
                         }
                     }
                     catch
@@ -2089,11 +2089,11 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.LookupParameter("Lens 4 Option");
+                        var parameter = FamilyInstance.LookupParameter("Lens 4 Option");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
-                            lensOption4 = mp.AsInteger();
+                            lensOption4 = parameter.AsInteger();
                         }
                     }
                     catch
@@ -2116,11 +2116,11 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.LookupParameter("Lens 4 ID");
+                        var parameter = FamilyInstance.LookupParameter("Lens 4 ID");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
-                            lensID4 = mp.AsString();
+                            lensID4 = parameter.AsString();
                         }
                     }
                     catch
@@ -2145,11 +2145,11 @@ namespace PelteDex.PridaDor.Functions
                     {
                         // The unindexed range uses the "BH_" parameter names, while the per-lens
                         // ranges use the "FOV_..._RangeN" names.
-                        var mp = FamilyInstance.LookupParameter("BH_FOV_VERTICAL_RANGE");
+                        var parameter = FamilyInstance.LookupParameter("BH_FOV_VERTICAL_RANGE");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
-                            fOVVerticalRange = mp.AsString();
+                            fOVVerticalRange = parameter.AsString();
                         }
                     }
                     catch
@@ -2172,11 +2172,11 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.LookupParameter("FOV_Vertical_Range1");
+                        var parameter = FamilyInstance.LookupParameter("FOV_Vertical_Range1");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
-                            fOVVerticalRangeLens1 = mp.AsString();
+                            fOVVerticalRangeLens1 = parameter.AsString();
                         }
                     }
                     catch
@@ -2199,11 +2199,11 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.LookupParameter("Fov_Vertical_Range2");
+                        var parameter = FamilyInstance.LookupParameter("Fov_Vertical_Range2");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
-                            fOVVerticalRangeLens2 = mp.AsString();
+                            fOVVerticalRangeLens2 = parameter.AsString();
                         }
                     }
                     catch
@@ -2226,11 +2226,11 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.LookupParameter("FOV_Vertical_Range3");
+                        var parameter = FamilyInstance.LookupParameter("FOV_Vertical_Range3");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
-                            fOVVerticalRangeLens3 = mp.AsString();
+                            fOVVerticalRangeLens3 = parameter.AsString();
                         }
                     }
                     catch
@@ -2253,11 +2253,11 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.LookupParameter("FOV_Vertical_Range4");
+                        var parameter = FamilyInstance.LookupParameter("FOV_Vertical_Range4");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
-                            fOVVerticalRangeLens4 = mp.AsString();
+                            fOVVerticalRangeLens4 = parameter.AsString();
                         }
                     }
                     catch
@@ -2280,11 +2280,11 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.LookupParameter("BH_FOV_HORIZONTAL_RANGE");
+                        var parameter = FamilyInstance.LookupParameter("BH_FOV_HORIZONTAL_RANGE");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
-                            fOVHorizontalRange = mp.AsString();
+                            fOVHorizontalRange = parameter.AsString();
                         }
                     }
                     catch
@@ -2307,11 +2307,11 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.LookupParameter("FOV_Horizontal_Range1");
+                        var parameter = FamilyInstance.LookupParameter("FOV_Horizontal_Range1");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
-                            fOVHorizontalRangeLens1 = mp.AsString();
+                            fOVHorizontalRangeLens1 = parameter.AsString();
                         }
                     }
                     catch
@@ -2334,11 +2334,11 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.LookupParameter("FOV_Horizontal_Range2");
+                        var parameter = FamilyInstance.LookupParameter("FOV_Horizontal_Range2");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
-                            fOVHorizontalRangeLens2 = mp.AsString();
+                            fOVHorizontalRangeLens2 = parameter.AsString();
                         }
                     }
                     catch
@@ -2361,11 +2361,11 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.LookupParameter("FOV_Horizontal_Range3");
+                        var parameter = FamilyInstance.LookupParameter("FOV_Horizontal_Range3");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
-                            fOVHorizontalRangeLens3 = mp.AsString();
+                            fOVHorizontalRangeLens3 = parameter.AsString();
                         }
                     }
                     catch
@@ -2388,11 +2388,11 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        var mp = FamilyInstance.LookupParameter("FOV_Horizontal_Range4");
+                        var parameter = FamilyInstance.LookupParameter("FOV_Horizontal_Range4");
 
-                        if (mp != null)
+                        if (parameter != null)
                         {
-                            fOVHorizontalRangeLens4 = mp.AsString();
+                            fOVHorizontalRangeLens4 = parameter.AsString();
                         }
                     }
                     catch
