@@ -1208,7 +1208,7 @@ namespace PelteDex.PridaDor.Functions
             // 5507. A "Generic" family, type name "0" or non-numeric names all give 0. A missing
             // parameter throws here, so callers test for it first and catch.
             var valueId = parameter.AsElementId();
-            var element = ((Document)this.FamilyInstance.Document).GetElement(valueId);
+            var element = this.FamilyInstance.Document.GetElement(valueId);
 
             if (element is NestedFamilyTypeReference nestedFamilyType)
             {
@@ -1752,7 +1752,7 @@ namespace PelteDex.PridaDor.Functions
                 }
 
                 var valueId = parameter.AsElementId();
-                var element = ((Document)this.FamilyInstance.Document).GetElement(valueId);
+                var element = this.FamilyInstance.Document.GetElement(valueId);
 
                 string nestedFamilyName;
                 if (element is NestedFamilyTypeReference nestedFamilyType)
