@@ -560,10 +560,10 @@ namespace PelteDex.PridaDor.Functions
                     }
                     else
                     {
-                        var doParam = FamilySymbol.LookupParameter("CORE_PRODUCT_DESCRIPTION");
-                        if (doParam != null)
+                        var coreDescriptionParameter = FamilySymbol.LookupParameter("CORE_PRODUCT_DESCRIPTION");
+                        if (coreDescriptionParameter != null)
                         {
-                            description = doParam.AsString();
+                            description = coreDescriptionParameter.AsString();
                         }
                         else
                         {
@@ -984,73 +984,73 @@ namespace PelteDex.PridaDor.Functions
                 cProd.CameraNumber = cameraNumber.GetDisplayValue();
             }
 
-            var param1 = fam1.GetFOVTiltParameter();
-            var param2 = fam1.GetFOVPanParameter();
-            var param3 = fam1.LookupParameter("FOV_Actual_Focal_Length");
-            var param4 = fam1.LookupParameter("FOV_Desired_Focal_Length");
-            var param5 = fam1.LookupParameter("FOV_Distance_To_Object");
-            var param6 = fam1.LookupParameter("FOV_Upper_Limit");
-            var param7 = fam1.LookupParameter("FOV_Bottom_Limit");
-            var param8 = fam1.LookupParameter("FOV_Target_Resolution");
-            var param9 = fam1.LookupParameter("FOV_Corridor_Format");
+            var tiltParam = fam1.GetFOVTiltParameter();
+            var panParam = fam1.GetFOVPanParameter();
+            var actualFocalLengthParam = fam1.LookupParameter("FOV_Actual_Focal_Length");
+            var desiredFocalLengthParam = fam1.LookupParameter("FOV_Desired_Focal_Length");
+            var distanceToObjectParam = fam1.LookupParameter("FOV_Distance_To_Object");
+            var upperLimitParam = fam1.LookupParameter("FOV_Upper_Limit");
+            var bottomLimitParam = fam1.LookupParameter("FOV_Bottom_Limit");
+            var targetResolutionParam = fam1.LookupParameter("FOV_Target_Resolution");
+            var corridorFormatParam = fam1.LookupParameter("FOV_Corridor_Format");
 
             cProd.FamilyInstanceId = fam1.Id.Value;
             cProd.FamilyName = fam1.Name;
 
             // Each display string and raw value pair is set together and only when the parameter
             // exists. Absent parameters leave whatever the cloned product already held.
-            if (param1 != null)
+            if (tiltParam != null)
             {
-                cProd.FOVTilt = param1.GetDisplayValue();
-                cProd.FOVTiltValue = param1.AsDouble();
+                cProd.FOVTilt = tiltParam.GetDisplayValue();
+                cProd.FOVTiltValue = tiltParam.AsDouble();
             }
 
-            if (param2 != null)
+            if (panParam != null)
             {
-                cProd.FOVPan = param2.GetDisplayValue();
-                cProd.FOVPanValue = param2.AsDouble();
+                cProd.FOVPan = panParam.GetDisplayValue();
+                cProd.FOVPanValue = panParam.AsDouble();
             }
 
-            if (param3 != null)
+            if (actualFocalLengthParam != null)
             {
-                cProd.FOVActualFocalLength = param3.GetDisplayValue();
-                cProd.FOVActualFocalLengthValue = param3.AsDouble();
+                cProd.FOVActualFocalLength = actualFocalLengthParam.GetDisplayValue();
+                cProd.FOVActualFocalLengthValue = actualFocalLengthParam.AsDouble();
             }
 
-            if (param4 != null)
+            if (desiredFocalLengthParam != null)
             {
-                cProd.FOVDesiredFocalLength = param4.GetDisplayValue();
-                cProd.FOVDesiredFocalLengthValue = param4.AsDouble();
+                cProd.FOVDesiredFocalLength = desiredFocalLengthParam.GetDisplayValue();
+                cProd.FOVDesiredFocalLengthValue = desiredFocalLengthParam.AsDouble();
             }
 
-            if (param5 != null)
+            if (distanceToObjectParam != null)
             {
-                cProd.FOVDistanceToObject = param5.GetDisplayValue();
-                cProd.FOVDistanceToObjectValue = param5.AsDouble();
+                cProd.FOVDistanceToObject = distanceToObjectParam.GetDisplayValue();
+                cProd.FOVDistanceToObjectValue = distanceToObjectParam.AsDouble();
             }
 
-            if (param6 != null)
+            if (upperLimitParam != null)
             {
-                cProd.FOVUpperLimit = param6.GetDisplayValue();
-                cProd.FOVUpperLimitValue = param6.AsDouble();
+                cProd.FOVUpperLimit = upperLimitParam.GetDisplayValue();
+                cProd.FOVUpperLimitValue = upperLimitParam.AsDouble();
             }
 
-            if (param7 != null)
+            if (bottomLimitParam != null)
             {
-                cProd.FOVBottomLimit = param7.GetDisplayValue();
-                cProd.FOVBottomLimitValue = param7.AsDouble();
+                cProd.FOVBottomLimit = bottomLimitParam.GetDisplayValue();
+                cProd.FOVBottomLimitValue = bottomLimitParam.AsDouble();
             }
-            if (param8 != null)
+            if (targetResolutionParam != null)
             {
-                cProd.FOVTargetResolution = param8.GetDisplayValue();
-                cProd.FOVTargetResolutionValue = param8.AsInteger();
+                cProd.FOVTargetResolution = targetResolutionParam.GetDisplayValue();
+                cProd.FOVTargetResolutionValue = targetResolutionParam.AsInteger();
             }
 
-            if (param9 != null)
+            if (corridorFormatParam != null)
             {
                 // Any non-zero integer becomes true; the raw integer is kept alongside.
-                cProd.CorridorFormat = Convert.ToBoolean(param9.AsInteger());
-                cProd.CorridorFormatValue = param9.AsInteger();
+                cProd.CorridorFormat = Convert.ToBoolean(corridorFormatParam.AsInteger());
+                cProd.CorridorFormatValue = corridorFormatParam.AsInteger();
             }
         }
 
@@ -1058,12 +1058,12 @@ namespace PelteDex.PridaDor.Functions
         /// Checks the product by name.
         /// </summary>
         /// <param name="products">The products.</param>
-        /// <returns><c>true</c> if [XXXX] [the specified result1]; otherwise, <c>false</c>.</returns>
+        /// <returns><c>true</c> if [XXXX] [the specified product]; otherwise, <c>false</c>.</returns>
         public bool CheckProductByName(BindingList<ProductNew> products)
         {
-            var result1 = GetProductByNameBase(products);
+            var product = GetProductByNameBase(products);
 
-            if (result1 != null)
+            if (product != null)
             {
                 return true;
             }
@@ -1078,11 +1078,11 @@ namespace PelteDex.PridaDor.Functions
         /// <returns>ProductNew.</returns>
         public TelnoBex.Classes.ProductNew GetProductByName(BindingList<ProductNew> products)
         {
-            var result1 = GetProductByNameBase(products);
+            var product = GetProductByNameBase(products);
 
-            if (result1 != null)
+            if (product != null)
             {
-                var cloneResult = result1.Clone();
+                var cloneResult = product.Clone();
                 AddProductInfo(ref cloneResult, FamilyInstance);
                 return cloneResult;
             }
@@ -2556,10 +2556,10 @@ namespace PelteDex.PridaDor.Functions
             }
 
             //Check to grab name (Note: This differs than grabing the fam instance name for model tag)
-            var p3 = FamilySymbol.GetParameter(ParameterTypeId.AllModelModel);
-            if (p3 != null)
+            var builtInModelParam = FamilySymbol.GetParameter(ParameterTypeId.AllModelModel);
+            if (builtInModelParam != null)
             {
-                return p3;
+                return builtInModelParam;
             }
 
             return null;
@@ -2577,14 +2577,14 @@ namespace PelteDex.PridaDor.Functions
             // returns its Formula as is.
             using (var doc = this.FamilyInstance.Document.EditFamily(this.FamilySymbol.Family))
             {
-                var man = doc.FamilyManager;
-                var param = man.get_Parameter("AXIS Lens ID");
+                var familyManager = doc.FamilyManager;
+                var param = familyManager.get_Parameter("AXIS Lens ID");
                 if (param != null)
                 {
                     return param.Formula;
                 }
 
-                var param2 = man.get_Parameter("FOV_Lens1_ID");
+                var param2 = familyManager.get_Parameter("FOV_Lens1_ID");
                 if (param2 != null)
                 {
                     return param2.Formula;
@@ -2629,7 +2629,7 @@ namespace PelteDex.PridaDor.Functions
                         var isValid = familyType is NestedFamilyTypeReference;
                         if (isValid)
                         {
-                            var f3 = familyType as NestedFamilyTypeReference;
+                            var nestedReference = familyType as NestedFamilyTypeReference;
 
                             if (fam.Name == "Generic" || familyType.Name == "0")
                             {
@@ -2639,7 +2639,7 @@ namespace PelteDex.PridaDor.Functions
                                 info.SetAccessoryId(0);
                                 info.SetWidth(fam.Id.GetValue());
                                 info.SetHeight(familyType.Id.GetValue());
-                                info.SetDepth(f3.Id.GetValue());
+                                info.SetDepth(nestedReference.Id.GetValue());
                                 list.Add(info);
                             }
                             else if (int.TryParse(familyType.Name, out int value))
@@ -2650,7 +2650,7 @@ namespace PelteDex.PridaDor.Functions
                                 info.SetAccessoryId(value);
                                 info.SetWidth(fam.Id.GetValue());
                                 info.SetHeight(familyType.Id.GetValue());
-                                info.SetDepth(f3.Id.GetValue());
+                                info.SetDepth(nestedReference.Id.GetValue());
                                 list.Add(info);
                             }
                             else
@@ -2661,7 +2661,7 @@ namespace PelteDex.PridaDor.Functions
                                 info.SetAccessoryId(0);
                                 info.SetWidth(fam.Id.GetValue());
                                 info.SetHeight(familyType.Id.GetValue());
-                                info.SetDepth(f3.Id.GetValue());
+                                info.SetDepth(nestedReference.Id.GetValue());
                                 list.Add(info);
                             }
                         }
