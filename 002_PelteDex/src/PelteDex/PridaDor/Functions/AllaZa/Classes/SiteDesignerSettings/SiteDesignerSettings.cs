@@ -339,52 +339,52 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         internal static void AssignReadersToDoors(AxisCamera cam, Settings settings)
         {
             
-            ElectricalSystem? camera_es = null;
+            ElectricalSystem? cameraSystem = null;
 
-            var electrical_systems = cam.FamilyInstance.MEPModel.GetElectricalSystems();
-            foreach (ElectricalSystem computer_es in electrical_systems)
+            var electricalSystems = cam.FamilyInstance.MEPModel.GetElectricalSystems();
+            foreach (ElectricalSystem electricalSystem in electricalSystems)
             {
                 // Only the first electrical system is ever kept. Later iterations reuse it, so the
                 // loop effectively scans that one system's connectors once for each system the
                 // camera has.
-                if (camera_es == null)
+                if (cameraSystem == null)
                 {
-                    camera_es = computer_es;
+                    cameraSystem = electricalSystem;
                 }
 
-                if (camera_es == null)
+                if (cameraSystem == null)
                 {
                     continue;
                 }
 
-                List<Element> slfRefs = new List<Element>();
-                ConnectorSet? connectorsSet = camera_es is not null ?
-                    camera_es.ConnectorManager?.Connectors : null;
+                List<Element> connectedElements = new List<Element>();
+                ConnectorSet? connectorsSet = cameraSystem is not null ?
+                    cameraSystem.ConnectorManager?.Connectors : null;
                 if (connectorsSet != null)
                 {
                     foreach (Connector connector in connectorsSet)
                     {
                         foreach (Connector pairedConnector in connector.AllRefs)
                         {
-                            slfRefs.Add(pairedConnector.Owner);
+                            connectedElements.Add(pairedConnector.Owner);
                         }
                     }
                 }
 
-                var slfRefs2 = slfRefs.Where(e => e != null && e.Category.BuiltInCategory == BuiltInCategory.OST_ElectricalEquipment).ToList();
+                var electricalEquipment = connectedElements.Where(e => e != null && e.Category.BuiltInCategory == BuiltInCategory.OST_ElectricalEquipment).ToList();
 
                 // Get reader circuit
-                Element? computer_ep = null;
-                foreach (Element slfRef in slfRefs2)
+                Element? matchedPanel = null;
+                foreach (Element equipment in electricalEquipment)
                 {
                     // A paired element counts as the controller when its name equals the circuit's
                     // panel name, ignoring case. Only the first such match is used.
-                    if (slfRef?.Name.ToLower() == camera_es.PanelName.ToLower())
+                    if (equipment?.Name.ToLower() == cameraSystem.PanelName.ToLower())
                     {
                         
                         // Controllers are matched by their settings id containing the panel
                         // element's UniqueId, because the stored ids embed it.
-                        Physicalaccesscontroller pac = settings.items.physicalAccessControllers.Where(a => a.id.Contains(slfRef.UniqueId)).FirstOrDefault();
+                        Physicalaccesscontroller pac = settings.items.physicalAccessControllers.Where(a => a.id.Contains(equipment.UniqueId)).FirstOrDefault();
                         
                         if (pac != null)
                         {
@@ -399,34 +399,34 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                             // first door.
                             if (pac.doors.Count == 0)
                             {
-                                var door1 = new SettingsItem
+                                var placeholderDoor = new SettingsItem
                                 {
-                                    id = $"{slfRef.UniqueId.ToString()}-door1",
-                                    linkedId = $"{slfRef.UniqueId.ToString()}-door1",
+                                    id = $"{equipment.UniqueId.ToString()}-door1",
+                                    linkedId = $"{equipment.UniqueId.ToString()}-door1",
                                     name = "Door 1",
                                 };
-                                pac.doors.Add(new Door(door1));
+                                pac.doors.Add(new Door(placeholderDoor));
                             }
 
-                            var r = pac.doors.FirstOrDefault();
+                            var door = pac.doors.FirstOrDefault();
 
-                            DoorSide ds = null;
+                            DoorSide doorSide = null;
                             // The reader fills side A first. Once side A exists, every further
                             // call adds the reader to side B, creating side B when it is missing.
-                            if (r.sideA == null)
+                            if (door.sideA == null)
                             {
-                                ds = new DoorSide();
-                                ds.readers = new List<SettingsItem>();
-                                r.sideA = ds;
+                                doorSide = new DoorSide();
+                                doorSide.readers = new List<SettingsItem>();
+                                door.sideA = doorSide;
                             }
                             else
                             {
-                                ds = r.sideB ?? new DoorSide();
-                                if (ds.readers == null) ds.readers = new List<SettingsItem>();
-                                r.sideB = ds;
+                                doorSide = door.sideB ?? new DoorSide();
+                                if (doorSide.readers == null) doorSide.readers = new List<SettingsItem>();
+                                door.sideB = doorSide;
                             }
 
-                            var si = new SettingsItem
+                            var reader = new SettingsItem
                             {
                                 id = $"{cam.FamilyInstance.UniqueId.ToString()}",
                                 linkedId = $"{cam.FamilyInstance.UniqueId.ToString()}",
@@ -437,21 +437,21 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                             };
                             // Doors carried over from stored settings already hold the readers
                             // of the last import; a reader is not added to the door twice.
-                            if (!(r.sideA?.readers?.Any(x => x.id == si.id) ?? false) && !(r.sideB?.readers?.Any(x => x.id == si.id) ?? false))
+                            if (!(door.sideA?.readers?.Any(x => x.id == reader.id) ?? false) && !(door.sideB?.readers?.Any(x => x.id == reader.id) ?? false))
                             {
-                                ds.readers.Add(si);
+                                doorSide.readers.Add(reader);
                             }
 
                         }
                         
                         // The loop stops once the panel is found, even if there is no matching
                         // controller in the settings.
-                        computer_ep = slfRef;
+                        matchedPanel = equipment;
                         break;
                     }
                 }
 
-                if (computer_ep != null)
+                if (matchedPanel != null)
                 {
                     break;
                 }
@@ -463,50 +463,50 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         /// </summary>
         internal static void AssignSensorUnits(AxisCamera cam, Settings settings)
         {
-            ElectricalSystem? camera_es = null;
+            ElectricalSystem? cameraSystem = null;
 
-            var electrical_systems = cam.FamilyInstance.MEPModel.GetElectricalSystems();
-            foreach (ElectricalSystem computer_es in electrical_systems)
+            var electricalSystems = cam.FamilyInstance.MEPModel.GetElectricalSystems();
+            foreach (ElectricalSystem electricalSystem in electricalSystems)
             {
-                if (camera_es == null)
+                if (cameraSystem == null)
                 {
-                    camera_es = computer_es;
+                    cameraSystem = electricalSystem;
                 }
 
-                if (camera_es == null)
+                if (cameraSystem == null)
                 {
                     continue;
                 }
 
-                List<Element> slfRefs = new List<Element>();
-                ConnectorSet? connectorsSet = camera_es is not null ?
-                    camera_es.ConnectorManager?.Connectors : null;
+                List<Element> connectedElements = new List<Element>();
+                ConnectorSet? connectorsSet = cameraSystem is not null ?
+                    cameraSystem.ConnectorManager?.Connectors : null;
                 if (connectorsSet != null)
                 {
                     foreach (Connector connector in connectorsSet)
                     {
                         foreach (Connector pairedConnector in connector.AllRefs)
                         {
-                            slfRefs.Add(pairedConnector.Owner);
+                            connectedElements.Add(pairedConnector.Owner);
                         }
                     }
                 }
 
-                var slfRefs2 = slfRefs.Where(e => e != null && e.Category.BuiltInCategory == BuiltInCategory.OST_ElectricalEquipment).ToList();
+                var electricalEquipment = connectedElements.Where(e => e != null && e.Category.BuiltInCategory == BuiltInCategory.OST_ElectricalEquipment).ToList();
 
                 // Get reader circuit
-                Element? computer_ep = null;
-                foreach (Element slfRef in slfRefs2)
+                Element? matchedPanel = null;
+                foreach (Element equipment in electricalEquipment)
                 {
-                    if (slfRef?.Name.ToLower() == camera_es.PanelName.ToLower())
+                    if (equipment?.Name.ToLower() == cameraSystem.PanelName.ToLower())
                     {
                         // This mirrors AssignReadersToDoors but adds the camera as a sensor unit
                         // of the matching main unit. sensorUnits must already exist, because it is
                         // not created here. Calling this again adds a duplicate entry.
-                        MainUnit mu = settings.items.mainUnits.Where(a => a.id.Contains(slfRef.UniqueId)).FirstOrDefault();
-                        if (mu != null)
+                        MainUnit mainUnit = settings.items.mainUnits.Where(a => a.id.Contains(equipment.UniqueId)).FirstOrDefault();
+                        if (mainUnit != null)
                         {
-                            var door1 = new SettingsItem
+                            var sensorUnit = new SettingsItem
                             {
                                 id = $"{cam.FamilyInstance.UniqueId.ToString()}",
                                 linkedId = $"{cam.FamilyInstance.UniqueId.ToString()}",
@@ -515,14 +515,14 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                                 quantity = 1,
                                 ElementId = cam.FamilyInstance.Id.GetValue()
                             };
-                            mu.sensorUnits.Add(door1);
+                            mainUnit.sensorUnits.Add(sensorUnit);
                         }
-                        computer_ep = slfRef;
+                        matchedPanel = equipment;
                         break;
                     }
                 }
 
-                if (computer_ep != null)
+                if (matchedPanel != null)
                 {
                     break;
                 }
