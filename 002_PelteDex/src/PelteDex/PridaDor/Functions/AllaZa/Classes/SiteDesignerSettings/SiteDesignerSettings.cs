@@ -557,10 +557,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             // leave it en-US.
             try
             {
-                string result = File.ReadAllText(path);
-                var sds = JsonConvert.DeserializeObject<SiteDesignerSettings>(result, JsonConfig.SerializerSettings);
-
-                return sds;
+                string json = File.ReadAllText(path);
+                return JsonConvert.DeserializeObject<SiteDesignerSettings>(json, JsonConfig.SerializerSettings);
             }
             finally
             {
