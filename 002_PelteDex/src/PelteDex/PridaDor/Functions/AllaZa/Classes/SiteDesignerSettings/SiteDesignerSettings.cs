@@ -209,7 +209,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             // The id joins the project GUID, the element's UniqueId and the prefix. The same
             // camera and prefix therefore always give the same id, so repeated runs rebuild an
             // identical id instead of a new random one.
-            var si = new SettingsItem
+            var accessoryItem = new SettingsItem
             {
                 id = $"{PelteDex.Classes.RevitExtensions.DocumentExtension.GetProjectGUID(element.Document)}{element.UniqueId}{prefix}",
                 piaId = piaId,
@@ -217,14 +217,14 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                 quantity = 1
             };
 
-            var acc = new Accessory(si)
+            var accessory = new Accessory(accessoryItem)
             {
                 category = category,
                 relationType = relationType
             };
-            acc.categories.Add(category);
+            accessory.categories.Add(category);
 
-            return acc;
+            return accessory;
         }
 
         /// <summary>
@@ -244,34 +244,34 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                 ("housing", (long)cam.HousingAccessoriesTypePIA),
             };
 
-            // p only moves forward when an accessory is actually built. So if "location" is
+            // prefixIndex only moves forward when an accessory is actually built. So if "location" is
             // skipped, "mount" gets the first prefix, not the second. Reordering toProcess or the
             // skip checks changes which prefix each relation receives.
-            int p = 0;
+            int prefixIndex = 0;
 
             List<Accessory> newAccessories = new List<Accessory>();
 
-            foreach ((string xAccessoryType, long xPiaid) in toProcess)
+            foreach ((string accessoryType, long piaId) in toProcess)
             {
                 // A PIA id of zero means no type is chosen for this relation, so nothing is built.
-                if (xPiaid == 0)
+                if (piaId == 0)
                 {
                     continue;
                 }
 
                 // Accessories that the camera's own item already lists as element accessories,
                 // directly or through their parent, are left out so they are not entered twice.
-                if (IsAccessoryIncluded(cam.PIAID, xPiaid))
+                if (IsAccessoryIncluded(cam.PIAID, piaId))
                 {
                     continue;
                 }
 
                 // The argument order here does not follow the parameter names. The accessory-type
-                // string goes in as prefix, the looked-up string as category, and prefixes[p] as
+                // string goes in as prefix, the looked-up string as category, and prefixes[prefixIndex] as
                 // relationType. In the later call the literal "Accessory of Element" lands in
                 // relationType, which is the value the else branch filters on.
                 newAccessories.Add(
-                    MakeAndAddAccessory(element, xAccessoryType, StringTable.bwk(-1962649675), prefixes[p++], xPiaid, settingsItem));
+                    MakeAndAddAccessory(element, accessoryType, StringTable.bwk(-1962649675), prefixes[prefixIndex++], piaId, settingsItem));
             }
 
             if (cam.AccessoriesTypePIA != 0)
