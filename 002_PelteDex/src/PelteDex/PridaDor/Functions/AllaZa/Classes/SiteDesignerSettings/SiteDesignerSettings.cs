@@ -181,7 +181,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         /// Creates an Accessory entry for a given PIA relation (Mounting, Mounting accessories, Housing accessories)
         /// and returns the Accessory.
         /// </summary>
-        private static Accessory MakeAndAddAccessory(
+        private static Accessory MakeAccessory(
             Element element,
             string prefix,
             string category,
@@ -271,7 +271,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                 // relationType. In the later call the literal "Accessory of Element" lands in
                 // relationType, which is the value the else branch filters on.
                 newAccessories.Add(
-                    MakeAndAddAccessory(element, accessoryType, StringTable.bwk(-1962649675), prefixes[prefixIndex++], piaId, settingsItem));
+                    MakeAccessory(element, accessoryType, StringTable.bwk(-1962649675), prefixes[prefixIndex++], piaId, settingsItem));
             }
 
             if (cam.AccessoriesTypePIA != 0)
@@ -279,7 +279,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                 if (!IsAccessoryIncluded(cam.PIAID, cam.AccessoriesTypePIA))
                 {
                     newAccessories.Add(
-                        MakeAndAddAccessory(element, "macctp", StringTable.bwk(-1962649916), "Accessory of Element", cam.AccessoriesTypePIA, settingsItem));
+                        MakeAccessory(element, "macctp", StringTable.bwk(-1962649916), "Accessory of Element", cam.AccessoriesTypePIA, settingsItem));
                 }
             }
             else
