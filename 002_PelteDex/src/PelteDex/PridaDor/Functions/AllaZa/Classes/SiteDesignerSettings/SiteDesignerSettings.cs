@@ -698,37 +698,37 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         public static string GetCameraName(AxisCamera cam)
         {
             string result = "FenbeVo";
-            string tempName = string.Empty;
-            string tempNumber = string.Empty;
+            string name = string.Empty;
+            string number = string.Empty;
 
-            Parameter tempNameParameter = cam.FamilyInstance.GetNameParameter();
-            if (tempNameParameter != null)
+            Parameter nameParameter = cam.FamilyInstance.GetNameParameter();
+            if (nameParameter != null)
             {
-                tempName = tempNameParameter?.AsString() ?? string.Empty;
+                name = nameParameter?.AsString() ?? string.Empty;
             }
 
-            Parameter tempNumberParameter = cam.FamilyInstance.GetNumberParameter();
-            if (tempNumberParameter != null)
+            Parameter numberParameter = cam.FamilyInstance.GetNumberParameter();
+            if (numberParameter != null)
             {
-                tempNumber = tempNumberParameter?.AsString() ?? string.Empty;
+                number = numberParameter?.AsString() ?? string.Empty;
             }
 
             // The name comes out as "Name [Number]", for example "Lobby [A12]". With only one part
             // set, that part is returned alone, and with neither set the default "FenbeVo" is
             // returned. ParseNameAndIdentifier reverses this format.
-            if (!string.IsNullOrEmpty(tempName) || !string.IsNullOrEmpty(tempNumber))
+            if (!string.IsNullOrEmpty(name) || !string.IsNullOrEmpty(number))
             {
-                if (!string.IsNullOrEmpty(tempName) && string.IsNullOrEmpty(tempNumber))
+                if (!string.IsNullOrEmpty(name) && string.IsNullOrEmpty(number))
                 {
-                    result = tempName ?? string.Empty;
+                    result = name ?? string.Empty;
                 }
-                else if (string.IsNullOrEmpty(tempName) && !string.IsNullOrEmpty(tempNumber))
+                else if (string.IsNullOrEmpty(name) && !string.IsNullOrEmpty(number))
                 {
-                    result = tempNumber ?? string.Empty;
+                    result = number ?? string.Empty;
                 }
                 else
                 {
-                    result = $"{tempName} [{tempNumber}]";
+                    result = $"{name} [{number}]";
                 }
             }
 
