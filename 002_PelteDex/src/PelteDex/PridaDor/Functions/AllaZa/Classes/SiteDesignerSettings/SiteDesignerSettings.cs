@@ -980,34 +980,33 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             var views = new FilteredElementCollector(uidoc.Document).OfCategory(BuiltInCategory.OST_Views)
                 .WhereElementIsNotElementType().ToElements();
 
-            foreach (var view in views)
+            foreach (var element in views)
             {
-                var view1 = view as View;
+                var view = element as View;
 
                 // View templates cannot be shown, so they are skipped.
-                if (view1.IsTemplate)
+                if (view.IsTemplate)
                 {
                     continue;
                 }
 
                 // RequestViewChange only queues the switch. The view is exported only if it is
                 // already among the open UI views in this pass.
-                if (view1.ViewType.ToString() == "FloorPlan")
+                if (view.ViewType.ToString() == "FloorPlan")
                 {
                     // Open the view
-                    uidoc.RequestViewChange(view1);
+                    uidoc.RequestViewChange(view);
 
-                    IList<UIView> views2 = uidoc.GetOpenUIViews();
+                    IList<UIView> openUIViews = uidoc.GetOpenUIViews();
 
-                    foreach (UIView v in views2)
+                    foreach (UIView uiview in openUIViews)
                     {
-                        if (v.ViewId.Equals(view1.Id))
+                        if (uiview.ViewId.Equals(view.Id))
                         {
                             // Get the Revit window rectangle to zoom into.
-                            UIView uiview = v;
                             uiview.ZoomToFit();
                             var corners = uiview.GetZoomCorners();
-                            var c = view1.CropBox;
+                            var c = view.CropBox;
 
                             // Every matching floor plan exports to the same path, so each export
                             // replaces the previous file, and the per-view result is ignored.
