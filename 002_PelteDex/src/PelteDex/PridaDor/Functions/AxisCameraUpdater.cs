@@ -406,15 +406,15 @@ namespace PelteDex.PridaDor.Functions
       ElementId hostFov = FovFams_With_FOVident.Where(a => a.Value == item.Value).FirstOrDefault();
       if (hostFov is not null) { fovIdsForAllcams.Add(hostFov); continue; }
 
-      var e = _doc.Document.GetElement(item) as FamilyInstance;
-      if (e is not null)
+      var cameraInstance = _doc.Document.GetElement(item) as FamilyInstance;
+      if (cameraInstance is not null)
       {
-       var subfovs = e.GetSubComponentIds();
-       var fs = subfovs.Where(a => (_doc.Document.GetElement(a) as FamilyInstance).Symbol.Family.Name.StartsWith(fovidentifier ?? string.Empty)); //FOV family ID pattern
+       var subfovs = cameraInstance.GetSubComponentIds();
+       var fovSubComponentIds = subfovs.Where(a => (_doc.Document.GetElement(a) as FamilyInstance).Symbol.Family.Name.StartsWith(fovidentifier ?? string.Empty)); //FOV family ID pattern
 
-       foreach (var element in fs)
+       foreach (var subComponentId in fovSubComponentIds)
        {
-        ElementId sub_fovid = FovFams_With_FOVident.Where(a => a.Value == element.Value).FirstOrDefault();
+        ElementId sub_fovid = FovFams_With_FOVident.Where(a => a.Value == subComponentId.Value).FirstOrDefault();
         if (sub_fovid is not null)
         {
          fovIdsForAllcams.Add(sub_fovid);
