@@ -107,16 +107,16 @@ namespace PelteDex.PridaDor.Functions
 
                     // Unsupported families are listed once by family name. Invalid cameras and
                     // cameras without FOVs are skipped without stopping the loop.
-                    foreach (Autodesk.Revit.DB.Element ecm in CameraElements)
+                    foreach (Autodesk.Revit.DB.Element cameraElement in CameraElements)
                     {
                         int paramValue = 0;
 
                         // Runs inside the transaction started above, which the sub-transactions in
                         // CheckWorkSetNum need. It can write to the camera even if the camera is
                         // later skipped.
-                        List<Parameter> parameters = CheckWorkSetNum(doc, ecm, ref paramValue);
+                        List<Parameter> parameters = CheckWorkSetNum(doc, cameraElement, ref paramValue);
 
-                        AxisCamera actcamera = new AxisCamera(ecm);
+                        AxisCamera actcamera = new AxisCamera(cameraElement);
 
                         if (!actcamera.CollisionDomainSupport)
                         {
@@ -152,14 +152,14 @@ namespace PelteDex.PridaDor.Functions
 
                         // The counter is 1-based per camera and goes up once per FOV, so the
                         // second FOV of a camera gets 2 in its view name.
-                        int cnt = 1;
+                        int fovNumber = 1;
                         foreach (FieldOfView fov in actcamera.FOV)
                         {
                             string modelName = string.Empty;
-                            Parameter para1 = fov.FamilyInstance.GetCameraNameParameter();
-                            if (para1 != null)
+                            Parameter cameraNameParameter = fov.FamilyInstance.GetCameraNameParameter();
+                            if (cameraNameParameter != null)
                             {
-                                modelName = para1.AsString();
+                                modelName = cameraNameParameter.AsString();
                             }
 
                             string FOVID = string.Empty;
@@ -169,7 +169,7 @@ namespace PelteDex.PridaDor.Functions
                                 FOVID = fovidParameter.AsString();
                             }
 
-                            string viewName = HelperFunctions.GetViewName(actcamera, cnt, modelName, FOVID);
+                            string viewName = HelperFunctions.GetViewName(actcamera, fovNumber, modelName, FOVID);
                             Autodesk.Revit.UI.Result result = CreateViewForFOV(actcamera, viewName, doc, fov, subTran, planView, actschema, FOVID, run3d);
 
                             // Returning here skips Commit, so disposing the started transaction in
@@ -180,22 +180,22 @@ namespace PelteDex.PridaDor.Functions
                                 return Autodesk.Revit.UI.Result.Cancelled;
                             }
 
-                            cnt++;
+                            fovNumber++;
                         }
                     }
 
                     // Hide any Camera FOVs
-                    View cview = commandData.Application.ActiveUIDocument.ActiveView;
+                    View activeView = commandData.Application.ActiveUIDocument.ActiveView;
 
-                    List<ElementId> elids = HelperFunctions.CollectFOVids(_doc, cview, CameraElements);
+                    List<ElementId> fovIds = HelperFunctions.CollectFOVids(_doc, activeView, CameraElements);
 
                     // Figure out which one need to be hidden
-                    List<ElementId> Ids = HelperFunctions.GetCanHideElementIds(cview, elids);
-                    if (Ids.Count > 0)
+                    List<ElementId> hideableIds = HelperFunctions.GetCanHideElementIds(activeView, fovIds);
+                    if (hideableIds.Count > 0)
                     {
                         using (Transaction newTransaction = new Transaction(_doc.Document, Globals.HIDECAMERASFOV_TRANSACTION))
                         {
-                            cview.HideElements(Ids);
+                            activeView.HideElements(hideableIds);
                         }
                     }
 
