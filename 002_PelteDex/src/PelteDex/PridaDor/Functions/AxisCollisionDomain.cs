@@ -218,14 +218,14 @@ namespace PelteDex.PridaDor.Functions
                         Caption = "Section Collision failed"
                     };
 
-                    StringBuilder mssg = new StringBuilder("Didn't create collision for the following families because of missing collision support on:");
-                    mssg.AppendLine();
-                    foreach (string fa in missingDomainSupport)
+                    StringBuilder warningText = new StringBuilder("Didn't create collision for the following families because of missing collision support on:");
+                    warningText.AppendLine();
+                    foreach (string familyName in missingDomainSupport)
                     {
-                        mssg.AppendLine($"- {fa}");
+                        warningText.AppendLine($"- {familyName}");
                     }
 
-                    args.Text = mssg.ToString();
+                    args.Text = warningText.ToString();
 
                     // A monospaced font keeps the "- family" lines aligned. Size and style are
                     // taken from the default.
@@ -243,7 +243,7 @@ namespace PelteDex.PridaDor.Functions
         // Check that it's not already a ParameterValue of 1 that could indicate problem
         static List<Autodesk.Revit.DB.Parameter> CheckWorkSetNum(Autodesk.Revit.DB.Document doc, Autodesk.Revit.DB.Element camera, ref int paramValue)
         {
-            Autodesk.Revit.DB.Parameter AxisCamWorkset = null;
+            Autodesk.Revit.DB.Parameter worksetParameter = null;
             List<Autodesk.Revit.DB.Parameter> parameters = null;
 
             // Store all Parameters to be checked
@@ -255,13 +255,13 @@ namespace PelteDex.PridaDor.Functions
                                    "edist_Camera_X_Axis_Z"};
             foreach (string name in names)
             {
-                AxisCamWorkset = camera.LookupParameter(name);
-                if (AxisCamWorkset != null)
+                worksetParameter = camera.LookupParameter(name);
+                if (worksetParameter != null)
                 {
                     // paramValue keeps the value read before any Set, and it is overwritten for
                     // each name found. The last matching name in the array decides what the caller
                     // gets back.
-                    paramValue = AxisCamWorkset.AsInteger();
+                    paramValue = worksetParameter.AsInteger();
                     // A value of 0 is replaced with 1 when the parameter is writable. Read-only
                     // parameters keep 0 but are still added to the returned list.
                     if (paramValue == 0)
@@ -271,10 +271,10 @@ namespace PelteDex.PridaDor.Functions
                         try
                         {
                             subTran.Start();
-                            if (!AxisCamWorkset.IsReadOnly)
+                            if (!worksetParameter.IsReadOnly)
                             {
                                 // Parameter should not have the value 0 when this is detection area
-                                AxisCamWorkset.Set(1);
+                                worksetParameter.Set(1);
                             }
                             subTran.Commit();
                             doc.Regenerate();
@@ -285,7 +285,7 @@ namespace PelteDex.PridaDor.Functions
                         }
                     }
 
-                    parameters.Add(AxisCamWorkset);
+                    parameters.Add(worksetParameter);
                 }
             }
 
