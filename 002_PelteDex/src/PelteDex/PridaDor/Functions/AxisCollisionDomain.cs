@@ -327,10 +327,10 @@ namespace PelteDex.PridaDor.Functions
             View3D actView3D = null;
 
             // Make sure to view is view 3d
-            Autodesk.Revit.DB.FilteredElementCollector col1 = new FilteredElementCollector(doc).OfClass(typeof(Autodesk.Revit.DB.ViewFamilyType));
+            Autodesk.Revit.DB.FilteredElementCollector viewFamilyTypes = new FilteredElementCollector(doc).OfClass(typeof(Autodesk.Revit.DB.ViewFamilyType));
 
-            var vft
-                = from elem in col1
+            var threeDViewFamilyTypes
+                = from elem in viewFamilyTypes
                   let type = elem as ViewFamilyType
                   where type.ViewFamily == ViewFamily.ThreeDimensional
                   select type;
@@ -352,13 +352,13 @@ namespace PelteDex.PridaDor.Functions
             if (actView3D == null)
             {
                 // Create New
-                actView3D = View3D.CreatePerspective(doc, vft.First().Id);
+                actView3D = View3D.CreatePerspective(doc, threeDViewFamilyTypes.First().Id);
                 newActview3d = true;
             }
 
-            // Ids is captured before any visibility change so that the hidden elements can be
+            // fovIds is captured before any visibility change so that the hidden elements can be
             // re-hidden at the end for an existing view.
-            List<ElementId> Ids = HelperFunctions.CollectFOVids(_doc, actView3D, null);
+            List<ElementId> fovIds = HelperFunctions.CollectFOVids(_doc, actView3D, null);
 
             bool pinned = false;
             bool locked = false;
@@ -412,20 +412,20 @@ namespace PelteDex.PridaDor.Functions
 
                 foreach (BuiltInCategory bic in cats)
                 {
-                    Autodesk.Revit.DB.ElementId bi = new Autodesk.Revit.DB.ElementId(bic);
+                    Autodesk.Revit.DB.ElementId categoryId = new Autodesk.Revit.DB.ElementId(bic);
                     // Categories without a valid id are skipped before any visibility call.
-                    if (bi == ElementId.InvalidElementId)
+                    if (categoryId == ElementId.InvalidElementId)
                     {
                         continue;
                     }
 
                     // Only categories that are hidden and allowed to change are switched on.
                     // Others are left as they are.
-                    if (actView3D.GetCategoryHidden(bi))
+                    if (actView3D.GetCategoryHidden(categoryId))
                     {
-                        if (actView3D.CanCategoryBeHidden(bi))
+                        if (actView3D.CanCategoryBeHidden(categoryId))
                         {
-                            actView3D.SetCategoryHidden(bi, false);
+                            actView3D.SetCategoryHidden(categoryId, false);
                         }
                     }
                 }
@@ -433,7 +433,7 @@ namespace PelteDex.PridaDor.Functions
                 // Unhide all subcategories
                 HelperFunctions.ShowViewVisibilitySubCategories(actView3D);
 
-                List<ElementId> hiddenElIds = HelperFunctions.GetHiddenElementIds(actView3D, Ids);
+                List<ElementId> hiddenElIds = HelperFunctions.GetHiddenElementIds(actView3D, fovIds);
                 if (hiddenElIds.Count > 0)
                 {
                     actView3D.UnhideElements(hiddenElIds);
@@ -493,10 +493,10 @@ namespace PelteDex.PridaDor.Functions
                     // check if a temporary view mode is on before removing
                     if (actView3D.CanEnableTemporaryViewPropertiesMode())
                     {
-                        TemporaryViewModes tmp = actView3D.TemporaryViewModes;
-                        if (tmp != null)
+                        TemporaryViewModes temporaryViewModes = actView3D.TemporaryViewModes;
+                        if (temporaryViewModes != null)
                         {
-                            tmp.DeactivateAllModes();
+                            temporaryViewModes.DeactivateAllModes();
                         }
                     }
 
@@ -510,7 +510,7 @@ namespace PelteDex.PridaDor.Functions
                     // Cleaning up other elements if they where not part of the original view.
                     // done in this fashion because visible and hidden are not added together
                     // before this
-                    List<ElementId> canHideElementIds = HelperFunctions.GetCanHideElementIds(actView3D, Ids);
+                    List<ElementId> canHideElementIds = HelperFunctions.GetCanHideElementIds(actView3D, fovIds);
                     if (canHideElementIds.Count > 0)
                     {
                         actView3D.HideElements(canHideElementIds);
