@@ -453,7 +453,7 @@ namespace PelteDex.PridaDor.Functions
                 actView3D.SetOrientation(fov.ViewOrientation3D);
 
                 double angle = 0;
-                Autodesk.Revit.DB.DirectShape mshape = null;
+                Autodesk.Revit.DB.DirectShape collisionShape = null;
 
                 // We do use the max angle of the camera
                 if (fov.FOVHorisontalAngle != 0)
@@ -467,11 +467,11 @@ namespace PelteDex.PridaDor.Functions
                     angle = fov.Owner.MaxAngle;
                 }
 
-                // Only the version 2 path can return a DirectShape. After DrawTest mshape stays
+                // Only the version 2 path can return a DirectShape. After DrawTest collisionShape stays
                 // null, so the hiding block below is skipped.
                 if (fov.FOVVersion > 1)
                 {
-                    HelperFunctions.CreateCameraRegionsFOVv2(fov, actcamera, doc, actViewPlan, actView3D, run3d, out mshape);
+                    HelperFunctions.CreateCameraRegionsFOVv2(fov, actcamera, doc, actViewPlan, actView3D, run3d, out collisionShape);
                 }
                 else
                 {
@@ -534,12 +534,12 @@ namespace PelteDex.PridaDor.Functions
                 // section views.
                 var allViews = new FilteredElementCollector(doc).WherePasses(classFilter).Cast<View>().Where(v => !v.IsTemplate);
 
-                // mshape is null when no shape was produced, and then no view is changed.
-                if (mshape?.Id != null)
+                // collisionShape is null when no shape was produced, and then no view is changed.
+                if (collisionShape?.Id != null)
                 {
                     // Make the collision shape invisible in existing views
                     List<ElementId> tohide = new List<ElementId>();
-                    tohide.Add(mshape.Id);
+                    tohide.Add(collisionShape.Id);
                     foreach (View v in allViews)
                     {
                         v.HideElements(tohide);
