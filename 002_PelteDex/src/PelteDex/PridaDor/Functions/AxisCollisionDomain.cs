@@ -565,8 +565,7 @@ namespace PelteDex.PridaDor.Functions
 
         public WorksetVisibility GetWorkset(Autodesk.Revit.DB.View view, WorksetId worksetId)
         {
-            WorksetVisibility currentViewWorksetVisibility = view.GetWorksetVisibility(worksetId);
-            return currentViewWorksetVisibility;
+            return view.GetWorksetVisibility(worksetId);
         }
 
         /// <summary>
