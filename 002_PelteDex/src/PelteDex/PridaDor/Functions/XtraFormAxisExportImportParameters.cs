@@ -47,13 +47,13 @@ public partial class XtraFormAxisExportImportParameters : XtraForm
             else
             {
                 // Matching by id value also catches the same element held as a different object.
-                var se = SelectedAxisCameras.Where(s => s.Id.Value == e.Id.Value).FirstOrDefault();
-                if (se != null)
+                var selectedCamera = SelectedAxisCameras.Where(s => s.Id.Value == e.Id.Value).FirstOrDefault();
+                if (selectedCamera != null)
                     select = true;
             }
 
             // Получение имени камеры
-            string name = string.Empty, id = string.Empty;
+            string name = string.Empty, number = string.Empty;
             // Name and number stay empty when their parameter is not found.
             Parameter cameraName = famInst.GetCameraNameParameter();
             if(cameraName != null)
@@ -62,7 +62,7 @@ public partial class XtraFormAxisExportImportParameters : XtraForm
             // Получение номера камеры
             Parameter cameraNumber = famInst.GetCameraNumberParameter();
             if(cameraNumber != null)
-                id = cameraNumber.AsString();
+                number = cameraNumber.AsString();
             
             AxisBasicCameraExtended _axisBasicCamera = new AxisBasicCameraExtended()
             {
@@ -74,7 +74,7 @@ public partial class XtraFormAxisExportImportParameters : XtraForm
                 Type = famInst.Symbol.Name,
                 Level = level?.Name ?? string.Empty,
                 CameraName = name,
-                Id = id
+                Id = number
             };
 
             #endregion
