@@ -62,9 +62,9 @@ namespace PelteDex.PridaDor.Functions
                 };
                 cameraParameters.cameras.Add(camera);
                 ParamCount = 0;
-                foreach (string s in parameterNames)
+                foreach (string parameterName in parameterNames)
                 {
-                    param = e.LookupParameter(s);
+                    param = e.LookupParameter(parameterName);
                     if (param != null && param.HasValue && !param.IsReadOnly)
                     {
                         ParamCount++;
@@ -96,15 +96,15 @@ namespace PelteDex.PridaDor.Functions
                         }
                     }
                 }
-                foreach (System.Tuple<string, string> s in updatedParameterNames)
+                foreach (System.Tuple<string, string> renamedParameter in updatedParameterNames)
                 {
                     // Read under the old name (Item1) but saved under the new one (Item2), so
                     // import looks up the new name.
-                    param = e.LookupParameter(s.Item1);
+                    param = e.LookupParameter(renamedParameter.Item1);
                     if (param != null && param.HasValue && !param.IsReadOnly)
                     {
                         ParamCount++;
-                        AxisParameter axisparam = new AxisParameter { Name = s.Item2 ?? String.Empty };
+                        AxisParameter axisparam = new AxisParameter { Name = renamedParameter.Item2 ?? String.Empty };
                         camera.Parameters.Add(axisparam);
                         switch (param.StorageType)
                         {
