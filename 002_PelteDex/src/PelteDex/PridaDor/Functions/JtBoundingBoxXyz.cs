@@ -59,12 +59,12 @@ namespace PelteDex.PridaDor.Functions
 		/// </summary>
 		public BoundingBoxXYZ BoundingBoxXYZ(double margin = 0)
 		{
-			var b=new BoundingBoxXYZ();
-			b.Min = new XYZ(minx - margin, miny - margin,
+			var box=new BoundingBoxXYZ();
+			box.Min = new XYZ(minx - margin, miny - margin,
 				 minz - margin);
-			b.Max = new XYZ(maxx + margin, maxy + margin,
+			box.Max = new XYZ(maxx + margin, maxy + margin,
 				maxz + margin);
-			return b;
+			return box;
 		}
 
 		/// <summary>
