@@ -1715,10 +1715,10 @@ namespace PelteDex.PridaDor.Functions
                 {
                     try
                     {
-                        string pn = SDCache.GetItemById(placement)?.Name;
-                        if (!string.IsNullOrEmpty(pn))
+                        string placementName = SDCache.GetItemById(placement)?.Name;
+                        if (!string.IsNullOrEmpty(placementName))
                         {
-                            return pn;
+                            return placementName;
                         }
                     }
                     catch
