@@ -15,26 +15,26 @@ namespace PelteDex.PridaDor.Functions
         /// <param name="appendUnitSymbol">Добавить символ единицы измерения</param>
         public static string GetParameterValue(this Parameter par, bool appendUnitSymbol = false)
         {
-            var FormatOptions = new FormatValueOptions();
-            FormatOptions.AppendUnitSymbol = appendUnitSymbol;
+            var formatOptions = new FormatValueOptions();
+            formatOptions.AppendUnitSymbol = appendUnitSymbol;
             // Formatting follows the owning document's unit settings, so the same value reads
             // differently in projects with different units.
             var units = par.Element.Document.GetUnits();
 
-            string htmlValue;
+            string formattedValue;
             string parValue = string.Empty;
             switch (par.StorageType)
             {
                 case StorageType.Double:
                     // Only measurable specs carry units. Other doubles print the raw stored number
                     // using the current culture.
-                    bool isLengthProportion = UnitUtils.IsMeasurableSpec(par.Definition.GetDataType());
-                    if (isLengthProportion)
+                    bool isDoubleMeasurable = UnitUtils.IsMeasurableSpec(par.Definition.GetDataType());
+                    if (isDoubleMeasurable)
                     {
                         // The value is passed in internal units, and Format converts it to display
                         // units. The true argument asks for the editable form.
-                        htmlValue = UnitFormatUtils.Format(units, par.Definition.GetDataType(), par.AsDouble(), true, FormatOptions);
-                        parValue = $"{htmlValue}";
+                        formattedValue = UnitFormatUtils.Format(units, par.Definition.GetDataType(), par.AsDouble(), true, formatOptions);
+                        parValue = $"{formattedValue}";
                     }
                     else
                     {
@@ -53,8 +53,8 @@ namespace PelteDex.PridaDor.Functions
                     {
                         // The integer widens to double and goes through the same unit formatting
                         // as the double case.
-                        htmlValue = UnitFormatUtils.Format(units, par.Definition.GetDataType(), par.AsInteger(), true, FormatOptions);
-                        parValue = $"{htmlValue}";
+                        formattedValue = UnitFormatUtils.Format(units, par.Definition.GetDataType(), par.AsInteger(), true, formatOptions);
+                        parValue = $"{formattedValue}";
                     }
                     else
                     {
