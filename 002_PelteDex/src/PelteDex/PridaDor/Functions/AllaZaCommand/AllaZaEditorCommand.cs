@@ -28,7 +28,7 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
     {
         #region LOCAL Variables
 
-        SiteDesignerSettingsForm fss;
+        SiteDesignerSettingsForm settingsForm;
         public UIDocument _doc = null;
 
         #endregion LOCAL Variables
@@ -125,10 +125,10 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
         public void Dispose()
         {
             // Sets the field to null after disposing so a later Dispose call does nothing.
-            if (fss != null)
+            if (settingsForm != null)
             {
-                fss.Dispose();
-                fss = null;
+                settingsForm.Dispose();
+                settingsForm = null;
             }
         }
 
@@ -342,12 +342,12 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
                             logger.Info("Checking whether SiteDesignerSettingsForm is already open");
                             // Only one editor window may exist; a second run reuses the open
                             // instance instead of building another.
-                            fss = (SiteDesignerSettingsForm)IsFormAlreadyOpen(typeof(SiteDesignerSettingsForm));
-                            logger.Info($"Form already open: {fss != null}");
+                            settingsForm = (SiteDesignerSettingsForm)IsFormAlreadyOpen(typeof(SiteDesignerSettingsForm));
+                            logger.Info($"Form already open: {settingsForm != null}");
                         });
 
                         // A null here means no open editor, so a new one is created and shown.
-                        if (fss == null)
+                        if (settingsForm == null)
                         {
                             logger.Info("Opening new Site Designer form");
                             SplashScreenManager.Default?.SendCommand(SiteDesignerWaitForm.WaitFormCommand.SetDisplayText, "Processing targeted equipment...");
@@ -358,7 +358,7 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
                             tracker.Measure("Show_Site_Designer_Form", () =>
                             {
                                 logger.Info("Creating SiteDesignerSettingsForm");
-                                fss = new SiteDesignerSettingsForm(ExternalCommandData.Application.ActiveUIDocument, newSettings)
+                                settingsForm = new SiteDesignerSettingsForm(ExternalCommandData.Application.ActiveUIDocument, newSettings)
                                 {
                                     commandData = ExternalCommandData,
                                     elements = ElementSet
@@ -369,10 +369,10 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
                             // Register event handler BEFORE Show()
                             tracker.Measure("Enable_Application_Idle", () =>
                             {
-                                if (!fss.ApplicationIdleEnabled)
+                                if (!settingsForm.ApplicationIdleEnabled)
                                 {
-                                    ExternalCommandData.Application.Idling += fss.Application_Idling;
-                                    fss.ApplicationIdleEnabled = true;
+                                    ExternalCommandData.Application.Idling += settingsForm.Application_Idling;
+                                    settingsForm.ApplicationIdleEnabled = true;
                                 }
                             });
 
@@ -387,7 +387,7 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
                                 JtWindowHandle owner = new JtWindowHandle(mainWindowHandle);
                                 // Show, not ShowDialog: the command returns at once and the editor
                                 // keeps running from Idling events.
-                                fss.Show(owner);
+                                settingsForm.Show(owner);
                                 // Timing stops once the window is displayed; on the reuse path and
                                 // on early returns EndTiming is never called.
                                 DiagnosticLog.EndTimer("SiteDesigner_Editor");
@@ -411,7 +411,7 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
                                 // The open window is given the current document and the newly
                                 // built settings, as the active document may have changed since it
                                 // was opened.
-                                fss.UpdateDataSource(ExternalCommandData.Application.ActiveUIDocument, newSettings);
+                                settingsForm.UpdateDataSource(ExternalCommandData.Application.ActiveUIDocument, newSettings);
                                 logger.Info("Data source updated");
                             });
 
@@ -419,10 +419,10 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
                             {
                                 // Re-checked because the open form may have unhooked Idling since
                                 // it was first shown.
-                                if (!fss.ApplicationIdleEnabled)
+                                if (!settingsForm.ApplicationIdleEnabled)
                                 {
-                                    ExternalCommandData.Application.Idling += fss.Application_Idling;
-                                    fss.ApplicationIdleEnabled = true;
+                                    ExternalCommandData.Application.Idling += settingsForm.Application_Idling;
+                                    settingsForm.ApplicationIdleEnabled = true;
                                 }
                             });
 
@@ -431,8 +431,8 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
                                 logger.Info("Restoring SiteDesignerSettingsForm");
                                 // Restores a minimised window before activating it, otherwise
                                 // Activate would leave it minimised.
-                                fss.WindowState = FormWindowState.Normal;
-                                fss.Activate();
+                                settingsForm.WindowState = FormWindowState.Normal;
+                                settingsForm.Activate();
                                 logger.Info("SiteDesignerSettingsForm restored");
                             });
                         }

@@ -26,7 +26,7 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
         /// This holds the settings window between runs of the command, either created here or found
         /// among the open forms.
         /// </summary>
-        private SiteDesignerSettingsForm fss = null;
+        private SiteDesignerSettingsForm settingsForm = null;
 
         public UIDocument _doc = null;
 
@@ -79,10 +79,10 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
         /// </summary>
         public void Dispose()
         {
-            if (fss != null)
+            if (settingsForm != null)
             {
-                fss.Dispose();
-                fss = null;
+                settingsForm.Dispose();
+                settingsForm = null;
             }
         }
 
@@ -255,11 +255,11 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
                         // Only one settings window is kept. If one is already among the open
                         // WinForms forms, it is reused and refreshed with the new settings rather
                         // than a second window being built.
-                        this.fss = (SiteDesignerSettingsForm)IsFormAlreadyOpen(typeof(SiteDesignerSettingsForm));
-                        logger.Info($"{StringLookup.cob(996046976)}{this.fss != null}");
+                        this.settingsForm = (SiteDesignerSettingsForm)IsFormAlreadyOpen(typeof(SiteDesignerSettingsForm));
+                        logger.Info($"{StringLookup.cob(996046976)}{this.settingsForm != null}");
                     });
 
-                    if (this.fss == null)
+                    if (this.settingsForm == null)
                     {
                         logger.Info(StringLookup.cob(996045184));
                         SplashScreenManager.Default?.SendCommand(SiteDesignerWaitForm.WaitFormCommand.SetDisplayText, "Preparing config options");
@@ -272,7 +272,7 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
 
 
                             // Open settings form from active doc and pass settings on init 
-                            this.fss = new SiteDesignerSettingsForm(ExternalCommandData.Application.ActiveUIDocument, configsettings)
+                            this.settingsForm = new SiteDesignerSettingsForm(ExternalCommandData.Application.ActiveUIDocument, configsettings)
                             {
                                 commandData = ExternalCommandData,
                                 elements = ElementSet
@@ -285,10 +285,10 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
                             // event only once. Without it, every run of the command against the
                             // same form would add another subscription, and the handler would fire
                             // several times per idle cycle.
-                            if (!this.fss.ApplicationIdleEnabled)
+                            if (!this.settingsForm.ApplicationIdleEnabled)
                             {
-                                ExternalCommandData.Application.Idling += this.fss.Application_Idling;
-                                this.fss.ApplicationIdleEnabled = true;
+                                ExternalCommandData.Application.Idling += this.settingsForm.Application_Idling;
+                                this.settingsForm.ApplicationIdleEnabled = true;
                             }
                         });
                         tracker.Measure("Window_Setup", () =>
@@ -298,7 +298,7 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
                             IntPtr handle = currentProcess.MainWindowHandle;
                             JtWindowHandle mainWindowHandle = new JtWindowHandle(handle);
                             // open in top most position                
-                            this.fss.Show(mainWindowHandle);
+                            this.settingsForm.Show(mainWindowHandle);
                             // Timing ends here, so it covers only the path that opens a new
                             // window.
                             FileLogger.EndTiming(StringLookup.cob(996046918));
@@ -315,15 +315,15 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
                         tracker.Measure("Update_Settings", () =>
                         {
                             logger.Info("(command timeout check) this.fss.UpdateDataSource(ExternalCommandData.Application.ActiveUIDocument, settings);");
-                            this.fss.UpdateDataSource(ExternalCommandData.Application.ActiveUIDocument, configsettings);
+                            this.settingsForm.UpdateDataSource(ExternalCommandData.Application.ActiveUIDocument, configsettings);
                             logger.Info("updated the settings in the form (Startup.Updated settings == window.settings)");
                         });
                         tracker.Measure(StringLookup.cob(996045121), () =>
                         {
-                            if (!this.fss.ApplicationIdleEnabled)
+                            if (!this.settingsForm.ApplicationIdleEnabled)
                             {
-                                ExternalCommandData.Application.Idling += this.fss.Application_Idling;
-                                this.fss.ApplicationIdleEnabled = true;
+                                ExternalCommandData.Application.Idling += this.settingsForm.Application_Idling;
+                                this.settingsForm.ApplicationIdleEnabled = true;
                             }
                         });
                         // focus form:
@@ -335,8 +335,8 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
                             new JtWindowHandle(handle);
                             // Restoring the window state first makes a minimized settings window
                             // visible before it is activated.
-                            this.fss.WindowState = FormWindowState.Normal;
-                            this.fss.Activate();
+                            this.settingsForm.WindowState = FormWindowState.Normal;
+                            this.settingsForm.Activate();
                             logger.Info(StringLookup.cob(996046867));
                         });
                     }
