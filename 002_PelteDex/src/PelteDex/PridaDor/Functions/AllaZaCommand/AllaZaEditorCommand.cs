@@ -58,13 +58,13 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
             Settings.Load();
 
             // Check internet status
-            bool Online = API.IsInternetConnected();
+            bool online = API.IsInternetConnected();
 
             // Enabled status
-            bool CommandAvailability = Online && !Settings.OfflineMode;
+            bool commandAvailable = online && !Settings.OfflineMode;
 
             // set tool tip
-            string toolTip = Online ? (Settings.OfflineMode ? "Site Designer disabled in Offline Mode" : "") : "Site Designer requires internet connection";
+            string toolTip = online ? (Settings.OfflineMode ? "Site Designer disabled in Offline Mode" : "") : "Site Designer requires internet connection";
 
             // Ribbon lookup failures are ignored so a tooltip problem can never change whether the
             // button is enabled.
@@ -115,7 +115,7 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
 
             // Revit calls this often to refresh button state, so settings are reloaded each time
             // to reflect a change of Offline Mode at once.
-            return CommandAvailability;
+            return commandAvailable;
 
         }
 
