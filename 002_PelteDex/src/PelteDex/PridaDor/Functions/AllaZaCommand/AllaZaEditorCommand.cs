@@ -158,14 +158,14 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
 
 
                 // check internet connection before deciding
-                bool Online = API.IsInternetConnected();
+                bool online = API.IsInternetConnected();
                 // The same test as IsCommandAvailable, repeated because availability is checked at
                 // an earlier moment and the connection or setting may have changed since.
-                bool offline = !Online || Settings.OfflineMode;
+                bool offline = !online || Settings.OfflineMode;
                 if (offline)
                 {
-                    string reason = !Online ? "No internet connection was detected." : "Offline Mode is enabled in Axis Preferences.";
-                    logger.Info($"Site Designer not available: online = {Online}, offline mode = {Settings.OfflineMode}");
+                    string reason = !online ? "No internet connection was detected." : "Offline Mode is enabled in Axis Preferences.";
+                    logger.Info($"Site Designer not available: online = {online}, offline mode = {Settings.OfflineMode}");
                     XtraMessageBox.Show("The Site Designer requires an internet connection and Offline Mode disabled in Axis Preferences to function.\r\n\r\n" + reason + "\r\n\r\nPlease check your network connection or power down the Site Designer.", "Internet Connection Required", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
                     return;
