@@ -239,7 +239,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                 }
 
                 // Find the nested element by it's Element ID that we found above.
-                var element = (familySymbol as Element).Document.GetElement( foundNestedFamaily );
+                var element = familySymbol.Document.GetElement( foundNestedFamaily );
                 // Nested types can come back as NestedFamilyTypeReference or as a loaded
                 // FamilySymbol; both are handled the same way.
                 if (element is NestedFamilyTypeReference nestedRef)
