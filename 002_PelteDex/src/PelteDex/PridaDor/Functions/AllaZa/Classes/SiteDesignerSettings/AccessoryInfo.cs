@@ -230,16 +230,16 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                     return piaId;
                 }
 
-                ElementId foundNestedFamaily = familySymbol.LookupParameter( paramName )?.AsElementId();
+                ElementId nestedTypeId = familySymbol.LookupParameter( paramName )?.AsElementId();
 
-                if (foundNestedFamaily == null || foundNestedFamaily == ElementId.InvalidElementId)
+                if (nestedTypeId == null || nestedTypeId == ElementId.InvalidElementId)
                 {
                     piaId = foundIntParam;
                     return piaId;
                 }
 
                 // Find the nested element by it's Element ID that we found above.
-                var element = familySymbol.Document.GetElement( foundNestedFamaily );
+                var element = familySymbol.Document.GetElement( nestedTypeId );
                 // Nested types can come back as NestedFamilyTypeReference or as a loaded
                 // FamilySymbol; both are handled the same way.
                 if (element is NestedFamilyTypeReference nestedRef)
