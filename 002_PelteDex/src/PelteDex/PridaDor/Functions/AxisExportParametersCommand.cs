@@ -44,7 +44,7 @@ namespace PelteDex.PridaDor.Functions
 
             Autodesk.Revit.DB.View view = doc.ActiveView;
 
-            List<Element> Cameras = new List<Element>();
+            List<Element> selectedCameras = new List<Element>();
 
             ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
             _logger.Info("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name);
@@ -54,11 +54,11 @@ namespace PelteDex.PridaDor.Functions
             {
                 // This reads the current selection without prompting the user to pick, so an empty
                 // selection is allowed and simply preselects nothing.
-                Cameras = HelperFunctions.GetSelectedPridaDorNoPick(_doc);
+                selectedCameras = HelperFunctions.GetSelectedPridaDorNoPick(_doc);
 
-                List<Element> cameras = HelperFunctions.GetAllPridaDor(_doc);
+                List<Element> allCameras = HelperFunctions.GetAllPridaDor(_doc);
 
-                var form = new XtraFormAxisExportImportParameters(cameras, Cameras);
+                var form = new XtraFormAxisExportImportParameters(allCameras, selectedCameras);
                 form.IconOptions.Image = Resources.Import_Parameters_32x32;
                 form.Text = "Export Axis Parameters";
 
@@ -70,16 +70,16 @@ namespace PelteDex.PridaDor.Functions
                 }
                 // The list is replaced with the dialog's choice, so the earlier selection no
                 // longer matters.
-                Cameras = form.SelectedCameras(); //get cameras from the form - may be different that one used to load the form
+                selectedCameras = form.SelectedCameras(); //get cameras from the form - may be different that one used to load the form
 
-                if (Cameras.Count == 0)
+                if (selectedCameras.Count == 0)
                 {
                     XtraMessageBox.Show("You must at least one camera to export.", "Export Parameters");
                     return;
                 }
 
                 //read the parameters from the model into serialize-able class
-                var jaldeRo = JaldeRo.GetFromSelection(Cameras, _logger);
+                var jaldeRo = JaldeRo.GetFromSelection(selectedCameras, _logger);
 
                 //save the json file locally
                 var result = jaldeRo.ToJson(_logger);

@@ -44,7 +44,7 @@ namespace PelteDex.PridaDor.Functions
 
             Autodesk.Revit.DB.View view = doc.ActiveView;
 
-            List<Element> Cameras = new List<Element>();
+            List<Element> selectedCameras = new List<Element>();
 
             ILog _logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
             _logger.Info("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name);
@@ -52,15 +52,15 @@ namespace PelteDex.PridaDor.Functions
 
             try
             {
-                Cameras = HelperFunctions.GetSelectedPridaDorNoPick(_doc);
+                selectedCameras = HelperFunctions.GetSelectedPridaDorNoPick(_doc);
 
                 //get the cameras
 
-                List<Element> cameras = HelperFunctions.GetAllPridaDor(_doc);
+                List<Element> allCameras = HelperFunctions.GetAllPridaDor(_doc);
 
 
                 //load the form showing the cameras in the project and the ones we will export to
-                var form = new XtraFormAxisExportImportParameters(cameras, Cameras);
+                var form = new XtraFormAxisExportImportParameters(allCameras, selectedCameras);
                 form.IconOptions.Image = Resources.Export_Parameters_32x32;
                 form.Text = "Axis Import Parameters";
                 DialogResult dr = form.ShowDialog();
@@ -72,7 +72,7 @@ namespace PelteDex.PridaDor.Functions
 
                 // The list is replaced with the dialog's choice, so the earlier selection no
                 // longer matters.
-                Cameras = form.SelectedCameras(); //get cameras from the form - may be different that one used to load the form
+                selectedCameras = form.SelectedCameras(); //get cameras from the form - may be different that one used to load the form
 
                 //deserialize the json object
                 var jaldeRo = JaldeRo.FromJson(_logger);
@@ -85,7 +85,7 @@ namespace PelteDex.PridaDor.Functions
 
                 int cameraUpdateCount = 0;
 
-                if (Cameras != null)
+                if (selectedCameras != null)
                 {
                     //create the parameters in the cameras
                     using (Transaction tranParam = new Transaction(doc))
@@ -96,7 +96,7 @@ namespace PelteDex.PridaDor.Functions
                         tranParam.Start();
                         // The counter goes in as zero, and the returned value is what the message
                         // reports.
-                        cameraUpdateCount = jaldeRo.UpdateModel(Cameras, _logger, cameraUpdateCount);
+                        cameraUpdateCount = jaldeRo.UpdateModel(selectedCameras, _logger, cameraUpdateCount);
                         tranParam.Commit();
                     }
                     _logger.Info($"Checked {cameraUpdateCount} Cameras for Axis Parameters.");
