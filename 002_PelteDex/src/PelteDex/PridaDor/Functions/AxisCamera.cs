@@ -962,95 +962,95 @@ namespace PelteDex.PridaDor.Functions
         /// <summary>
         /// Adds the product information.
         /// </summary>
-        /// <param name="cProd">The c product.</param>
-        /// <param name="fam1">The fam1.</param>
-        private void AddProductInfo(ref ProductNew cProd, FamilyInstance fam1)
+        /// <param name="product">The product.</param>
+        /// <param name="familyInstance">The family instance.</param>
+        private void AddProductInfo(ref ProductNew product, FamilyInstance familyInstance)
         {
             // GetElement returns null for an instance with no level (InvalidElementId), and the
             // level name is then empty.
-            var level = fam1.Document.GetElement(fam1.LevelId) as Level;
+            var level = familyInstance.Document.GetElement(familyInstance.LevelId) as Level;
 
-            cProd.Level = level?.Name ?? string.Empty;
+            product.Level = level?.Name ?? string.Empty;
 
-            var cameraName = fam1.GetCameraNameParameter();
+            var cameraName = familyInstance.GetCameraNameParameter();
             if (cameraName != null)
             {
-                cProd.CameraName = cameraName.GetDisplayValue();
+                product.CameraName = cameraName.GetDisplayValue();
             }
 
-            var cameraNumber = fam1.GetCameraNumberParameter();
+            var cameraNumber = familyInstance.GetCameraNumberParameter();
             if (cameraNumber != null)
             {
-                cProd.CameraNumber = cameraNumber.GetDisplayValue();
+                product.CameraNumber = cameraNumber.GetDisplayValue();
             }
 
-            var tiltParam = fam1.GetFOVTiltParameter();
-            var panParam = fam1.GetFOVPanParameter();
-            var actualFocalLengthParam = fam1.LookupParameter("FOV_Actual_Focal_Length");
-            var desiredFocalLengthParam = fam1.LookupParameter("FOV_Desired_Focal_Length");
-            var distanceToObjectParam = fam1.LookupParameter("FOV_Distance_To_Object");
-            var upperLimitParam = fam1.LookupParameter("FOV_Upper_Limit");
-            var bottomLimitParam = fam1.LookupParameter("FOV_Bottom_Limit");
-            var targetResolutionParam = fam1.LookupParameter("FOV_Target_Resolution");
-            var corridorFormatParam = fam1.LookupParameter("FOV_Corridor_Format");
+            var tiltParam = familyInstance.GetFOVTiltParameter();
+            var panParam = familyInstance.GetFOVPanParameter();
+            var actualFocalLengthParam = familyInstance.LookupParameter("FOV_Actual_Focal_Length");
+            var desiredFocalLengthParam = familyInstance.LookupParameter("FOV_Desired_Focal_Length");
+            var distanceToObjectParam = familyInstance.LookupParameter("FOV_Distance_To_Object");
+            var upperLimitParam = familyInstance.LookupParameter("FOV_Upper_Limit");
+            var bottomLimitParam = familyInstance.LookupParameter("FOV_Bottom_Limit");
+            var targetResolutionParam = familyInstance.LookupParameter("FOV_Target_Resolution");
+            var corridorFormatParam = familyInstance.LookupParameter("FOV_Corridor_Format");
 
-            cProd.FamilyInstanceId = fam1.Id.Value;
-            cProd.FamilyName = fam1.Name;
+            product.FamilyInstanceId = familyInstance.Id.Value;
+            product.FamilyName = familyInstance.Name;
 
             // Each display string and raw value pair is set together and only when the parameter
             // exists. Absent parameters leave whatever the cloned product already held.
             if (tiltParam != null)
             {
-                cProd.FOVTilt = tiltParam.GetDisplayValue();
-                cProd.FOVTiltValue = tiltParam.AsDouble();
+                product.FOVTilt = tiltParam.GetDisplayValue();
+                product.FOVTiltValue = tiltParam.AsDouble();
             }
 
             if (panParam != null)
             {
-                cProd.FOVPan = panParam.GetDisplayValue();
-                cProd.FOVPanValue = panParam.AsDouble();
+                product.FOVPan = panParam.GetDisplayValue();
+                product.FOVPanValue = panParam.AsDouble();
             }
 
             if (actualFocalLengthParam != null)
             {
-                cProd.FOVActualFocalLength = actualFocalLengthParam.GetDisplayValue();
-                cProd.FOVActualFocalLengthValue = actualFocalLengthParam.AsDouble();
+                product.FOVActualFocalLength = actualFocalLengthParam.GetDisplayValue();
+                product.FOVActualFocalLengthValue = actualFocalLengthParam.AsDouble();
             }
 
             if (desiredFocalLengthParam != null)
             {
-                cProd.FOVDesiredFocalLength = desiredFocalLengthParam.GetDisplayValue();
-                cProd.FOVDesiredFocalLengthValue = desiredFocalLengthParam.AsDouble();
+                product.FOVDesiredFocalLength = desiredFocalLengthParam.GetDisplayValue();
+                product.FOVDesiredFocalLengthValue = desiredFocalLengthParam.AsDouble();
             }
 
             if (distanceToObjectParam != null)
             {
-                cProd.FOVDistanceToObject = distanceToObjectParam.GetDisplayValue();
-                cProd.FOVDistanceToObjectValue = distanceToObjectParam.AsDouble();
+                product.FOVDistanceToObject = distanceToObjectParam.GetDisplayValue();
+                product.FOVDistanceToObjectValue = distanceToObjectParam.AsDouble();
             }
 
             if (upperLimitParam != null)
             {
-                cProd.FOVUpperLimit = upperLimitParam.GetDisplayValue();
-                cProd.FOVUpperLimitValue = upperLimitParam.AsDouble();
+                product.FOVUpperLimit = upperLimitParam.GetDisplayValue();
+                product.FOVUpperLimitValue = upperLimitParam.AsDouble();
             }
 
             if (bottomLimitParam != null)
             {
-                cProd.FOVBottomLimit = bottomLimitParam.GetDisplayValue();
-                cProd.FOVBottomLimitValue = bottomLimitParam.AsDouble();
+                product.FOVBottomLimit = bottomLimitParam.GetDisplayValue();
+                product.FOVBottomLimitValue = bottomLimitParam.AsDouble();
             }
             if (targetResolutionParam != null)
             {
-                cProd.FOVTargetResolution = targetResolutionParam.GetDisplayValue();
-                cProd.FOVTargetResolutionValue = targetResolutionParam.AsInteger();
+                product.FOVTargetResolution = targetResolutionParam.GetDisplayValue();
+                product.FOVTargetResolutionValue = targetResolutionParam.AsInteger();
             }
 
             if (corridorFormatParam != null)
             {
                 // Any non-zero integer becomes true; the raw integer is kept alongside.
-                cProd.CorridorFormat = Convert.ToBoolean(corridorFormatParam.AsInteger());
-                cProd.CorridorFormatValue = corridorFormatParam.AsInteger();
+                product.CorridorFormat = Convert.ToBoolean(corridorFormatParam.AsInteger());
+                product.CorridorFormatValue = corridorFormatParam.AsInteger();
             }
         }
 
