@@ -1174,16 +1174,16 @@ namespace PelteDex.PridaDor.Functions
         /// <returns>System.Int32.</returns>
         public static int GetPIAIDFromFamilySymbol(FamilySymbol famSymb)
         {
-            string j;
+            string piaIdText;
 
             // Same parsing rule as PIAID, but static and with nothing recorded in
             // MissingParameters. An absent parameter, empty text or non-numeric text all return 0.
             if (HelperFunctions.CheckForParameter("QUAVOTRA ID", famSymb.ParametersMap))
             {
-                j = famSymb.LookupParameter("QUAVOTRA ID").AsString();
-                if (!string.IsNullOrEmpty(j))
+                piaIdText = famSymb.LookupParameter("QUAVOTRA ID").AsString();
+                if (!string.IsNullOrEmpty(piaIdText))
                 {
-                    if (int.TryParse(j, out int result))
+                    if (int.TryParse(piaIdText, out int result))
                     {
                         return result;
                     }
@@ -1259,9 +1259,9 @@ namespace PelteDex.PridaDor.Functions
             // DirectShapes. Matching is a case-insensitive substring test of the element comment
             // against this instance's id. Deleting and unpinning change the document, so an open
             // transaction is required.
-            var ViewPlanFilter = activeView is ViewPlan;
+            var isPlanView = activeView is ViewPlan;
 
-            if (ViewPlanFilter)
+            if (isPlanView)
             {
                 // 2D
                 var filledRegions = this.FamilyInstance.Document.GetElements<FilledRegion>();
@@ -1313,20 +1313,20 @@ namespace PelteDex.PridaDor.Functions
         /// <param name="famId">The fam identifier.</param>
         private void GenericElementDelete<T>(string famId) where T : Element
         {
-            var filledRegions = this.FamilyInstance.Document.GetElements<T>();
-            var filledRegionIds = filledRegions
+            var elements = this.FamilyInstance.Document.GetElements<T>();
+            var elementIds = elements
                 .Where(p => p.GetComment() != null && p.GetComment().ToLower().Contains(famId.ToLower()))
                 .Select(a => a.Id)
                 .ToList();
-            if (filledRegionIds.Count > 0)
+            if (elementIds.Count > 0)
             {
-                var filledRegionToDelete = this.FamilyInstance.Document.GetElement(filledRegionIds.First());
-                if (filledRegionToDelete.Pinned)
+                var elementToDelete = this.FamilyInstance.Document.GetElement(elementIds.First());
+                if (elementToDelete.Pinned)
                 {
-                    filledRegionToDelete.Pinned = false;
+                    elementToDelete.Pinned = false;
                 }
 
-                this.FamilyInstance.Document.Delete(filledRegionIds);
+                this.FamilyInstance.Document.Delete(elementIds);
             }
         }
 
