@@ -306,12 +306,12 @@ namespace PelteDex.PridaDor.Functions
                 // Sub-components count only when their family name starts with the literal "AXIS
                 // Category". The query is deferred, so Count and the foreach each evaluate it and
                 // call GetElement again.
-                var subElements = subIds.Where(x => hostedElement.Document.GetElement(x) is FamilyInstance familySymbol && familySymbol.Symbol.Family.Name.StartsWith("AXIS Category"));
+                var subElements = subIds.Where(x => hostedElement.Document.GetElement(x) is FamilyInstance subInstance && subInstance.Symbol.Family.Name.StartsWith("AXIS Category"));
                 if (subElements.Count() >= 1)
                 {
-                    foreach (ElementId el in subElements)
+                    foreach (ElementId subId in subElements)
                     {
-                        var fov = new FieldOfView(hostedElement.Document, el, this);
+                        var fov = new FieldOfView(hostedElement.Document, subId, this);
                         FOV.Add(fov);
                     }
                     // ViewName is set only when at least one field of view was found; otherwise it
