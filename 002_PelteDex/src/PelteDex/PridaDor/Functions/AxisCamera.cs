@@ -1128,12 +1128,12 @@ namespace PelteDex.PridaDor.Functions
             // stripped name + suffix, BracketRemoveGen1Text + stripped name + suffix, then the
             // last two without the suffix. Products with null Files are never matched. Within a
             // candidate, the earliest product in list order is returned.
-            var descriptionMatches = products.Where(a => a.Files != null && a.Files.Filename == FamilySymbol.FamilyName + string.Empty);
+            var fileNameMatches = products.Where(a => a.Files != null && a.Files.Filename == FamilySymbol.FamilyName + string.Empty);
 
             // if not already found, try family name with unit suffix
-            if (descriptionMatches == null || descriptionMatches.FirstOrDefault() == null)
+            if (fileNameMatches == null || fileNameMatches.FirstOrDefault() == null)
             {
-                descriptionMatches = products.Where(a => a.Files != null && a.Files.Filename == FamilySymbol.FamilyName + suffix);
+                fileNameMatches = products.Where(a => a.Files != null && a.Files.Filename == FamilySymbol.FamilyName + suffix);
             }
 
             Func<ProductNew, bool> extendedCheck = a =>
@@ -1141,30 +1141,30 @@ namespace PelteDex.PridaDor.Functions
                 a.Files.Filename == Constants.BracketRemoveText + famName + suffix;
 
             // if not already found, try replaced family name
-            if (descriptionMatches == null || descriptionMatches.FirstOrDefault() == null)
+            if (fileNameMatches == null || fileNameMatches.FirstOrDefault() == null)
             {
-                descriptionMatches = products.Where(extendedCheck);
+                fileNameMatches = products.Where(extendedCheck);
             }
 
             // if not already found, try replaced family name
-            if (descriptionMatches == null || descriptionMatches.FirstOrDefault() == null)
+            if (fileNameMatches == null || fileNameMatches.FirstOrDefault() == null)
             {
-                descriptionMatches = products.Where(a => a.Files != null && a.Files.Filename == Constants.BracketRemoveGen1Text + famName + suffix);
+                fileNameMatches = products.Where(a => a.Files != null && a.Files.Filename == Constants.BracketRemoveGen1Text + famName + suffix);
             }
 
             // if not already found, try replaced family name (without suffix)
-            if (descriptionMatches == null || descriptionMatches.FirstOrDefault() == null)
+            if (fileNameMatches == null || fileNameMatches.FirstOrDefault() == null)
             {
-                descriptionMatches = products.Where(a => a.Files != null && a.Files.Filename == Constants.BracketRemoveGen1Text + famName + string.Empty);
+                fileNameMatches = products.Where(a => a.Files != null && a.Files.Filename == Constants.BracketRemoveGen1Text + famName + string.Empty);
             }
 
             // if not already found, try replaced family name (without suffix)
-            if (descriptionMatches == null || descriptionMatches.FirstOrDefault() == null)
+            if (fileNameMatches == null || fileNameMatches.FirstOrDefault() == null)
             {
-                descriptionMatches = products.Where(a => a.Files != null && a.Files.Filename == Constants.BracketRemoveText + famName + string.Empty);
+                fileNameMatches = products.Where(a => a.Files != null && a.Files.Filename == Constants.BracketRemoveText + famName + string.Empty);
             }
 
-            return descriptionMatches.FirstOrDefault();
+            return fileNameMatches.FirstOrDefault();
         }
 
         /// <summary>
@@ -2484,17 +2484,17 @@ namespace PelteDex.PridaDor.Functions
         public ElementId GetAssociated3dView(Document doc, Schema schema, string fovIDName)
         {
             // Every 3D view in the document is scanned, so cost grows with the number of views.
-            var v = new FilteredElementCollector(doc).OfClass(typeof(View3D)).ToElementIds().ToList();
+            var view3DIds = new FilteredElementCollector(doc).OfClass(typeof(View3D)).ToElementIds().ToList();
 
-            foreach (var elmID in v)
+            foreach (var viewId in view3DIds)
             {
-                var viewElm = doc.GetElement(elmID) as View3D;
+                var view = doc.GetElement(viewId) as View3D;
 
-                if (viewElm != null)
+                if (view != null)
                 {
                     // GetEntity returns an invalid Entity when the view holds no data for this
                     // schema, so IsValid filters out views this tool never tagged.
-                    var entity = viewElm.GetEntity(schema);
+                    var entity = view.GetEntity(schema);
 
                     if (entity != null && entity.IsValid())
                     {
@@ -2515,11 +2515,11 @@ namespace PelteDex.PridaDor.Functions
                                 // collector order wins.
                                 if (this.FamilyInstance.Id == cameraElementKey && this.FOV.Count <= 1)
                                 {
-                                    return elmID;
+                                    return viewId;
                                 }
                                 else if (this.FamilyInstance.Id == cameraElementKey && this.FOV.Count > 1 && fovIdKey == fovIDName)
                                 {
-                                    return elmID;
+                                    return viewId;
                                 }
                             }
                         }
@@ -2602,7 +2602,7 @@ namespace PelteDex.PridaDor.Functions
         {
             Element familyType;
 
-            List<FamilyTypeAccessoryInfo> list = new List<FamilyTypeAccessoryInfo>();
+            List<FamilyTypeAccessoryInfo> accessories = new List<FamilyTypeAccessoryInfo>();
 
             using (var nestedDoc = this.FamilyInstance.Document.EditFamily(this.FamilySymbol.Family))
             {
@@ -2640,7 +2640,7 @@ namespace PelteDex.PridaDor.Functions
                                 info.SetWidth(fam.Id.GetValue());
                                 info.SetHeight(familyType.Id.GetValue());
                                 info.SetDepth(nestedReference.Id.GetValue());
-                                list.Add(info);
+                                accessories.Add(info);
                             }
                             else if (int.TryParse(familyType.Name, out int value))
                             {
@@ -2651,7 +2651,7 @@ namespace PelteDex.PridaDor.Functions
                                 info.SetWidth(fam.Id.GetValue());
                                 info.SetHeight(familyType.Id.GetValue());
                                 info.SetDepth(nestedReference.Id.GetValue());
-                                list.Add(info);
+                                accessories.Add(info);
                             }
                             else
                             {
@@ -2662,7 +2662,7 @@ namespace PelteDex.PridaDor.Functions
                                 info.SetWidth(fam.Id.GetValue());
                                 info.SetHeight(familyType.Id.GetValue());
                                 info.SetDepth(nestedReference.Id.GetValue());
-                                list.Add(info);
+                                accessories.Add(info);
                             }
                         }
                         else
@@ -2675,7 +2675,7 @@ namespace PelteDex.PridaDor.Functions
                                 info.SetAccessoryId(0);
                                 info.SetWidth(fam.Id.GetValue());
                                 info.SetHeight(familyType.Id.GetValue());
-                                list.Add(info);
+                                accessories.Add(info);
                             }
                             else if (int.TryParse(familyType.Name, out int value))
                             {
@@ -2685,7 +2685,7 @@ namespace PelteDex.PridaDor.Functions
                                 info.SetAccessoryId(value);
                                 info.SetWidth(fam.Id.GetValue());
                                 info.SetHeight(familyType.Id.GetValue());
-                                list.Add(info);
+                                accessories.Add(info);
                             }
                             else
                             {
@@ -2695,14 +2695,14 @@ namespace PelteDex.PridaDor.Functions
                                 info.SetAccessoryId(0);
                                 info.SetWidth(fam.Id.GetValue());
                                 info.SetHeight(familyType.Id.GetValue());
-                                list.Add(info);
+                                accessories.Add(info);
                             }
                         }
                     }
                 }
             }
 
-            return list;
+            return accessories;
         }
 
         #endregion
