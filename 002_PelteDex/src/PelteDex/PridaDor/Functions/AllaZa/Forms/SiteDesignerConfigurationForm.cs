@@ -108,13 +108,13 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                     // linkedId is split on ':' and only the last segment is used as the view's
                     // UniqueId; a value with no ':' is used whole, and one ending in ':' gives an
                     // empty id that is skipped.
-                    string viewId = x.linkedId.Split(':').Last();
+                    string viewUniqueId = x.linkedId.Split(':').Last();
 
-                    if (!string.IsNullOrEmpty(viewId))
+                    if (!string.IsNullOrEmpty(viewUniqueId))
                     {
                         // This calls the string overload, which matches on UniqueId; the ElementId
                         // overload is not used on this path.
-                        var treeNode = GetNodeByViewId(_viewsListHelper.TreeList, viewId);
+                        var treeNode = GetNodeByViewId(_viewsListHelper.TreeList, viewUniqueId);
 
                         if (treeNode != null)
                         {
@@ -179,11 +179,11 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
         /// Depth-first search over all roots for the node whose view has this UniqueId; returns the
         /// first match or null.
         /// </summary>
-        private TreeListNode GetNodeByViewId(TreeList treeList, string viewId)
+        private TreeListNode GetNodeByViewId(TreeList treeList, string viewUniqueId)
         {
             foreach (TreeListNode rootNode in treeList.Nodes)
             {
-                var result = GetNodeByViewId(treeList, rootNode, viewId);
+                var result = GetNodeByViewId(treeList, rootNode, viewUniqueId);
 
                 if (result != null)
                     return result;
@@ -192,10 +192,10 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             return null;
         }
 
-        private TreeListNode GetNodeByViewId(TreeList treeList, TreeListNode node, string viewId)
+        private TreeListNode GetNodeByViewId(TreeList treeList, TreeListNode node, string viewUniqueId)
         {
             ViewListItem data = treeList.GetDataRecordByNode(node) as ViewListItem;
-            if (data != null && data.ViewObject != null && data.ViewObject.UniqueId == viewId)
+            if (data != null && data.ViewObject != null && data.ViewObject.UniqueId == viewUniqueId)
             {
                 return node;
             }
@@ -204,7 +204,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             {
                 foreach (TreeListNode childNode in node.Nodes)
                 {
-                    var result = GetNodeByViewId(treeList, childNode, viewId);
+                    var result = GetNodeByViewId(treeList, childNode, viewUniqueId);
                     if (result != null)
                     {
                         return result;
@@ -229,15 +229,15 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
         /// Returns the views of all checked nodes; nodes without a ViewListItem or without a view
         /// are skipped, and an empty list comes back when nothing is checked.
         /// </summary>
-        private List<Autodesk.Revit.DB.View> GetCheckedViews(TreeList viewListItems)
+        private List<Autodesk.Revit.DB.View> GetCheckedViews(TreeList treeList)
         {
             List<Autodesk.Revit.DB.View> result = new List<Autodesk.Revit.DB.View>();
 
-            if (viewListItems.GetAllCheckedNodes() != null)
+            if (treeList.GetAllCheckedNodes() != null)
             {
-                foreach (var node in viewListItems.GetAllCheckedNodes())
+                foreach (var node in treeList.GetAllCheckedNodes())
                 {
-                    var item = viewListItems.GetDataRecordByNode(node) as ViewListItem;
+                    var item = treeList.GetDataRecordByNode(node) as ViewListItem;
 
                     if (item != null)
                     {
