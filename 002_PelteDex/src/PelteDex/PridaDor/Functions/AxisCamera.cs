@@ -933,15 +933,15 @@ namespace PelteDex.PridaDor.Functions
         /// <returns>System.String.</returns>
         private string GetProductSystem()
         {
-            // Family-name tags take precedence over the document's display unit system. PixelTag
-            // is tested before ImperialTag, so a name containing both gets the first branch's
+            // Family-name tags take precedence over the document's display unit system. ImperialTag
+            // is tested before MetricTag, so a name containing both gets the first branch's
             // value.
-            if (FamilySymbol.FamilyName.Contains(Constants.PixelTag))
+            if (FamilySymbol.FamilyName.Contains(Constants.ImperialTag))
             {
                 return "Imperial";
             }
 
-            if (FamilySymbol.FamilyName.Contains(Constants.ImperialTag))
+            if (FamilySymbol.FamilyName.Contains(Constants.MetricTag))
             {
                 return "Metric";
             }
@@ -1101,15 +1101,15 @@ namespace PelteDex.PridaDor.Functions
             // GetSuffix builds the same value and must be kept in step with this method.
             string suffix = string.Empty;
 
-            if (!FamilyInstance.Symbol.FamilyName.EndsWith(Constants.PixelTag, StringComparison.InvariantCultureIgnoreCase) || !FamilyInstance.Symbol.FamilyName.EndsWith(Constants.ImperialTag, StringComparison.InvariantCultureIgnoreCase))
+            if (!FamilyInstance.Symbol.FamilyName.EndsWith(Constants.ImperialTag, StringComparison.InvariantCultureIgnoreCase) || !FamilyInstance.Symbol.FamilyName.EndsWith(Constants.MetricTag, StringComparison.InvariantCultureIgnoreCase))
             {
                 switch (FamilyInstance.Document.DisplayUnitSystem)
                 {
                     case DisplayUnit.METRIC:
-                        suffix = Constants.ImperialTag;
+                        suffix = Constants.MetricTag;
                         break;
                     case DisplayUnit.IMPERIAL:
-                        suffix = Constants.PixelTag;
+                        suffix = Constants.ImperialTag;
                         break;
                 }
             }
@@ -1428,15 +1428,15 @@ namespace PelteDex.PridaDor.Functions
         public string GetSuffix()
         {
             var suffix = string.Empty;
-            if (!FamilyInstance.Symbol.FamilyName.EndsWith(Constants.PixelTag, StringComparison.InvariantCultureIgnoreCase) || !FamilyInstance.Symbol.FamilyName.EndsWith(Constants.ImperialTag, StringComparison.InvariantCultureIgnoreCase))
+            if (!FamilyInstance.Symbol.FamilyName.EndsWith(Constants.ImperialTag, StringComparison.InvariantCultureIgnoreCase) || !FamilyInstance.Symbol.FamilyName.EndsWith(Constants.MetricTag, StringComparison.InvariantCultureIgnoreCase))
             {
                 switch (FamilyInstance.Document.DisplayUnitSystem)
                 {
                     case DisplayUnit.METRIC:
-                        suffix = Constants.ImperialTag;
+                        suffix = Constants.MetricTag;
                         break;
                     case DisplayUnit.IMPERIAL:
-                        suffix = Constants.PixelTag;
+                        suffix = Constants.ImperialTag;
                         break;
                 }
             }

@@ -10,10 +10,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
         /// </summary>
         public const double ASPECT_RATIO = 16.0 / 9.0;
 
-        // Unit markers at the end of family names. AxisCamera reads PixelTag as the imperial
-        // marker and ImperialTag as the metric one (GetProductSystem, GetSuffix).
-        public const string PixelTag = "(imperial)";
-        public const string ImperialTag = "(m)";
+        // Unit markers at the end of family names (AxisCamera.GetProductSystem, GetSuffix).
+        public const string ImperialTag = "(imperial)";
+        public const string MetricTag = "(m)";
 
         // Bracket markers put in front of family names; AxisCamera strips them to find the
         // catalogue file name.
