@@ -59,9 +59,9 @@ namespace PelteDex.PridaDor.Functions
    try
    {
     // While the global flag is set, every change is let through with no processing.
-    bool Temporarily_Disable_Updaters = Global.TemporarilyDisableUpdaters;
+    bool updatersDisabled = Global.TemporarilyDisableUpdaters;
 
-    if (Temporarily_Disable_Updaters == true)
+    if (updatersDisabled == true)
     {
      return;
     }
@@ -134,11 +134,11 @@ namespace PelteDex.PridaDor.Functions
        }
        else
        {
-        var viewId = activeView as View3D;
+        var active3DView = activeView as View3D;
 
-        if (viewId != null)
+        if (active3DView != null)
         {
-         views.Add(viewId);
+         views.Add(active3DView);
         }
        }
       }
@@ -147,14 +147,14 @@ namespace PelteDex.PridaDor.Functions
 
     try
     {
-     var Schema = SiteDesignerHelpers.GetSchema(doc);
+     var schema = SiteDesignerHelpers.GetSchema(doc);
      foreach (var item in addedTarget)
      {
       // One camera failing to save does not stop the rest; each added camera gets an empty info
       // string.
       try
       {
-       SiteDesignerHelpers.SaveCameraItemInfo(doc, Schema, item.Id, string.Empty);
+       SiteDesignerHelpers.SaveCameraItemInfo(doc, schema, item.Id, string.Empty);
       }
       catch (Exception)
       {
@@ -184,9 +184,9 @@ namespace PelteDex.PridaDor.Functions
       // Unhiding runs only for modified cameras that have filled-region or direct-shape views.
       if (filledRegionView.Count > 0 || views.Count > 0)
       {
-       var UIdocs = new UIDocument(doc);
-       var activeView = UIdocs.ActiveView;
-       var fovIdsForAllCams = CollectFOVidsForModifiedCameras(UIdocs, activeView, modifyTarget);
+       var uiDocument = new UIDocument(doc);
+       var activeView = uiDocument.ActiveView;
+       var fovIdsForAllCams = CollectFOVidsForModifiedCameras(uiDocument, activeView, modifyTarget);
 
        UnhideRequiredCameraElements(filledRegionView, fovIdsForAllCams);
 
