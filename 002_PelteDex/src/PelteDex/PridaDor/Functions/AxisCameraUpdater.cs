@@ -243,15 +243,13 @@ namespace PelteDex.PridaDor.Functions
   /// </summary>
   private bool AreBoundingBoxesOverlapping(BoundingBoxXYZ boxA, BoundingBoxXYZ boxB)
   {
-   bool result =
+   return
            boxA.Max.X >= boxB.Min.X &&
            boxA.Min.X <= boxB.Max.X &&
            boxA.Max.Y >= boxB.Min.Y &&
            boxA.Min.Y <= boxB.Max.Y &&
            boxA.Max.Z >= boxB.Min.Z &&
            boxA.Min.Z <= boxB.Max.Z;
-
-   return result;
   }
 
   /// <summary>
@@ -373,9 +371,7 @@ namespace PelteDex.PridaDor.Functions
     }
    }
 
-   List<View> Views = viewDict.Values.ToList();
-
-   return Views;
+   return viewDict.Values.ToList();
   }
 
   /// <summary>
@@ -449,9 +445,7 @@ namespace PelteDex.PridaDor.Functions
     }
    }
 
-   List<View> views = viewDict.Values.ToList();
-
-   return views;
+   return viewDict.Values.ToList();
   }
 
   #endregion *** EXECUTE ***
