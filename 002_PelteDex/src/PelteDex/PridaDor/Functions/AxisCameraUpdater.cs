@@ -260,8 +260,8 @@ namespace PelteDex.PridaDor.Functions
   {
    try
    {
-    var allcams = HelperFunctions.GetCameras(doc);
-    foreach (var item in allcams)
+    var allCameras = HelperFunctions.GetCameras(doc);
+    foreach (var item in allCameras)
     {
      item.Pinned = false;
     }
@@ -274,8 +274,8 @@ namespace PelteDex.PridaDor.Functions
      }
     }
 
-    List<Element> resultViewCameras = HelperFunctions.GetCameras(doc);
-    foreach (var item in resultViewCameras)
+    List<Element> refetchedCameras = HelperFunctions.GetCameras(doc);
+    foreach (var item in refetchedCameras)
     {
      if (item != null)
      {
@@ -296,7 +296,7 @@ namespace PelteDex.PridaDor.Functions
   private static List<ElementId> GetElementIdsToRemove(Document doc, Transaction t)
   {
    View3D viewAtThisTime = null;
-   var elements = new List<ElementId>();
+   var viewIdsToRemove = new List<ElementId>();
    List<View3D> allViews = HelperFunctions.Get3DViews(doc);
 
    Schema existingSchema = Schema.Lookup(new Guid(HelperFunctions.cameraViewGUID));
@@ -304,10 +304,10 @@ namespace PelteDex.PridaDor.Functions
    {
     Entity existingEntity;
     ElementId camSchemaElementId;
-    Schema Schema;
+    Schema schema;
 
     var schemaGuid = new Guid(HelperFunctions.cameraViewGUID);
-    Schema = HelperFunctions.GetOrCreateSchema(schemaGuid, doc);
+    schema = HelperFunctions.GetOrCreateSchema(schemaGuid, doc);
 
     foreach (var item in allViews)
     {
@@ -321,7 +321,7 @@ namespace PelteDex.PridaDor.Functions
 
      if (viewAtThisTime != null)
      {
-      existingEntity = viewAtThisTime.GetEntity(Schema);
+      existingEntity = viewAtThisTime.GetEntity(schema);
 
       if (existingEntity != null && existingEntity.IsValid())
       {
@@ -329,7 +329,7 @@ namespace PelteDex.PridaDor.Functions
 
        if (camSchemaElementId != null && camSchemaElementId.Value == ElementId.InvalidElementId.Value)
        {
-        elements.Add(viewAtThisTime.Id);
+        viewIdsToRemove.Add(viewAtThisTime.Id);
         viewAtThisTime.Pinned = false;
         viewAtThisTime.Unlock();
        }
@@ -338,7 +338,7 @@ namespace PelteDex.PridaDor.Functions
     }
    }
 
-   return elements;
+   return viewIdsToRemove;
   }
 
   private static void UnhideRequiredCameraElements(List<View> views, List<ElementId> fovIdsForAllCams)
