@@ -383,9 +383,9 @@ namespace PelteDex.PridaDor.Functions
   {
    List<ElementId> fovIdsForAllcams = new List<ElementId>();
 
-   var CamIDs = SelectedAXISCameras?.Select(x => x.Id).ToList() ?? new List<ElementId>();
+   var cameraIds = SelectedAXISCameras?.Select(x => x.Id).ToList() ?? new List<ElementId>();
 
-   var FovFams_With_FOVident = new FilteredElementCollector(_doc.Document)
+   var fovInstanceIds = new FilteredElementCollector(_doc.Document)
                .OfClass(typeof(FamilyInstance))
                .Cast<FamilyInstance>().ToList()
                .Where(a => a.Symbol.FamilyName.StartsWith(fovidentifier + " - "))
@@ -395,11 +395,11 @@ namespace PelteDex.PridaDor.Functions
 
    try
    {
-    if (CamIDs.Count > 0)
+    if (cameraIds.Count > 0)
     {
-     foreach (var item in CamIDs)
+     foreach (var item in cameraIds)
      {
-      ElementId hostFov = FovFams_With_FOVident.Where(a => a.Value == item.Value).FirstOrDefault();
+      ElementId hostFov = fovInstanceIds.Where(a => a.Value == item.Value).FirstOrDefault();
       if (hostFov is not null) { fovIdsForAllcams.Add(hostFov); continue; }
 
       var cameraInstance = _doc.Document.GetElement(item) as FamilyInstance;
@@ -410,10 +410,10 @@ namespace PelteDex.PridaDor.Functions
 
        foreach (var subComponentId in fovSubComponentIds)
        {
-        ElementId sub_fovid = FovFams_With_FOVident.Where(a => a.Value == subComponentId.Value).FirstOrDefault();
-        if (sub_fovid is not null)
+        ElementId subFovId = fovInstanceIds.Where(a => a.Value == subComponentId.Value).FirstOrDefault();
+        if (subFovId is not null)
         {
-         fovIdsForAllcams.Add(sub_fovid);
+         fovIdsForAllcams.Add(subFovId);
         }
        }
       }
