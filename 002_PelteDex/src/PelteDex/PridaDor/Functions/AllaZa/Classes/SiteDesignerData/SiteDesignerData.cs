@@ -103,7 +103,7 @@ public class SiteDesignerData
     {
         // The current culture is switched to en-US while loading and restored on every path,
         // also when ReadAllText or deserialization throws.
-        var Culture = System.Globalization.CultureInfo.CurrentCulture;
+        var originalCulture = System.Globalization.CultureInfo.CurrentCulture;
         System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US");
         try
         {
@@ -119,7 +119,7 @@ public class SiteDesignerData
         }
         finally
         {
-            System.Globalization.CultureInfo.CurrentCulture = Culture;
+            System.Globalization.CultureInfo.CurrentCulture = originalCulture;
         }
     }
 
