@@ -150,8 +150,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 
             try
             {
-                using (var stringwriter = new StreamWriter(path))
-                using (JsonTextWriter jsonTextWriter = new JsonTextWriter(stringwriter))
+                using (var streamWriter = new StreamWriter(path))
+                using (JsonTextWriter jsonTextWriter = new JsonTextWriter(streamWriter))
                 {
                     switch (jsonFormat)
                     {
