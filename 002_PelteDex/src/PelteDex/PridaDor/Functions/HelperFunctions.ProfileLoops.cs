@@ -18,10 +18,10 @@ public static partial class HelperFunctions
     {
         IList<CurveLoop> profileloops = new List<CurveLoop>();
         var profileloop = new CurveLoop();
-        var tempPoints = new List<XYZ>();
+        var arcPoints = new List<XYZ>();
 
         XYZ start = null;
-        Line curLine2 = null;
+        Line nextLine = null;
         for (var i = 0; i < points.Count; i++)
         {
             var point = points[i];
@@ -33,27 +33,27 @@ public static partial class HelperFunctions
             else
             {
                 var curLine = Line.CreateBound(PushDown(start), PushDown(point));
-                curLine2 = Line.CreateBound(PushDown(point), PushDown(nextPoint));
-                var direction1run = curLine.Direction;
-                var direction2run = curLine2.Direction;
+                nextLine = Line.CreateBound(PushDown(point), PushDown(nextPoint));
+                var lineDirection = curLine.Direction;
+                var nextLineDirection = nextLine.Direction;
 
-                var angle = direction1run.AngleTo(direction2run);
+                var angle = lineDirection.AngleTo(nextLineDirection);
                 if (angle < 0.024000 && angle > 0.01000)
                 {
-                    tempPoints.Add(start);
-                    tempPoints.Add(point);
-                    tempPoints.Add(nextPoint);
+                    arcPoints.Add(start);
+                    arcPoints.Add(point);
+                    arcPoints.Add(nextPoint);
                     start = point;
                 }
                 else
                 {
-                    if (tempPoints.Count >= 3)
+                    if (arcPoints.Count >= 3)
                     {
-                        var midPointIndex = tempPoints.Count / 2; // Utractar halva längden på listan för att få plats
-                        var arc = Arc.Create(PushDown(tempPoints.FirstOrDefault()), PushDown(tempPoints.LastOrDefault()),
-                            PushDown(tempPoints[midPointIndex]));
+                        var midPointIndex = arcPoints.Count / 2; // Utractar halva längden på listan för att få plats
+                        var arc = Arc.Create(PushDown(arcPoints.FirstOrDefault()), PushDown(arcPoints.LastOrDefault()),
+                            PushDown(arcPoints[midPointIndex]));
                         profileloop.Append(arc);
-                        tempPoints.Clear(); // Töm listan
+                        arcPoints.Clear(); // Töm listan
                         start = point;
                     }
                     else
@@ -66,11 +66,11 @@ public static partial class HelperFunctions
             }
         }
 
-        if (tempPoints.Count >= 3)
+        if (arcPoints.Count >= 3)
         {
-            var midPointIndex = tempPoints.Count / 2;
-            var arc = Arc.Create(PushDown(tempPoints.FirstOrDefault()), PushDown(tempPoints.LastOrDefault()),
-                PushDown(tempPoints[midPointIndex]));
+            var midPointIndex = arcPoints.Count / 2;
+            var arc = Arc.Create(PushDown(arcPoints.FirstOrDefault()), PushDown(arcPoints.LastOrDefault()),
+                PushDown(arcPoints[midPointIndex]));
             profileloop.Append(arc);
         }
         else
