@@ -47,11 +47,11 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
         /// deduplicated here, so calling it twice for the same id stores two entries. types must be
         /// non-empty, because First() throws on an empty list.
         /// </summary>
-        internal static FamilyInfo BuildFamilyInfo(List<FamilySymbol> types, long inferiorFamilyTypeId)
+        internal static FamilyInfo BuildFamilyInfo(List<FamilySymbol> types, long familyId)
         {
             // 1. Создаем и настраиваем основную семью
             var familyToStore = new FamilyInfo();
-            familyToStore.SetFamilyId(inferiorFamilyTypeId);
+            familyToStore.SetFamilyId(familyId);
             // The family name is taken from the first type's FamilyName.
             familyToStore.SetFamilyName(types.First().FamilyName);
             familyToStore.SetFamilySymbols(types);
