@@ -110,12 +110,12 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
         /// always carry the host family id and the type id. Depth is set only for a
         /// NestedFamilyTypeReference.
         /// </summary>
-        private static FamilyTypeAccessoryInfo GetFamilyTypeParametersInfo(FamilySymbol family, string paramName)
+        private static FamilyTypeAccessoryInfo GetFamilyTypeParametersInfo(FamilySymbol symbol, string paramName)
         {
             // LookupParameter is not null-checked here. Callers first confirm the parameter exists
             // with CheckForParameter.
-            var familyTypeId = family.LookupParameter(paramName).AsElementId();
-            var type = family.Document.GetElement(familyTypeId);
+            var familyTypeId = symbol.LookupParameter(paramName).AsElementId();
+            var type = symbol.Document.GetElement(familyTypeId);
 
             var familyName = "";
             var typeName = "";
@@ -135,8 +135,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
                         trayInfo.SetAccessoryLabel(familyName);
                         trayInfo.SetAccessoryCode(typeName);
                         trayInfo.SetAccessoryId(0L);
-                        trayInfo.SetWidth(family.Family.Id.GetValue());
-                        trayInfo.SetHeight(family.Id.GetValue());
+                        trayInfo.SetWidth(symbol.Family.Id.GetValue());
+                        trayInfo.SetHeight(symbol.Id.GetValue());
                         trayInfo.SetDepth(nestedRef.Id.GetValue());
                         return trayInfo;
                     }
@@ -148,8 +148,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
                         numberInfo.SetAccessoryLabel(familyName);
                         numberInfo.SetAccessoryCode(typeName);
                         numberInfo.SetAccessoryId(number);
-                        numberInfo.SetWidth(family.Family.Id.GetValue());
-                        numberInfo.SetHeight(family.Id.GetValue());
+                        numberInfo.SetWidth(symbol.Family.Id.GetValue());
+                        numberInfo.SetHeight(symbol.Id.GetValue());
                         numberInfo.SetDepth(nestedRef.Id.GetValue());
                         return numberInfo;
                     }
@@ -159,8 +159,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
                         otherInfo.SetAccessoryLabel(familyName);
                         otherInfo.SetAccessoryCode(typeName);
                         otherInfo.SetAccessoryId(0L);
-                        otherInfo.SetWidth(family.Family.Id.GetValue());
-                        otherInfo.SetHeight(family.Id.GetValue());
+                        otherInfo.SetWidth(symbol.Family.Id.GetValue());
+                        otherInfo.SetHeight(symbol.Id.GetValue());
                         otherInfo.SetDepth(nestedRef.Id.GetValue());
                         return otherInfo;
                     }
@@ -177,8 +177,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
                         trayInfo.SetAccessoryLabel(familyName);
                         trayInfo.SetAccessoryCode(typeName);
                         trayInfo.SetAccessoryId(0L);
-                        trayInfo.SetWidth(family.Family.Id.GetValue());
-                        trayInfo.SetHeight(family.Id.GetValue());
+                        trayInfo.SetWidth(symbol.Family.Id.GetValue());
+                        trayInfo.SetHeight(symbol.Id.GetValue());
                         return trayInfo;
                     }
 
@@ -188,8 +188,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
                         numberInfo.SetAccessoryLabel(familyName);
                         numberInfo.SetAccessoryCode(typeName);
                         numberInfo.SetAccessoryId(number);
-                        numberInfo.SetWidth(family.Family.Id.GetValue());
-                        numberInfo.SetHeight(family.Id.GetValue());
+                        numberInfo.SetWidth(symbol.Family.Id.GetValue());
+                        numberInfo.SetHeight(symbol.Id.GetValue());
                         return numberInfo;
                     }
                     else
@@ -198,8 +198,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
                         otherInfo.SetAccessoryLabel(familyName);
                         otherInfo.SetAccessoryCode(typeName);
                         otherInfo.SetAccessoryId(0L);
-                        otherInfo.SetWidth(family.Family.Id.GetValue());
-                        otherInfo.SetHeight(family.Id.GetValue());
+                        otherInfo.SetWidth(symbol.Family.Id.GetValue());
+                        otherInfo.SetHeight(symbol.Id.GetValue());
                         return otherInfo;
                     }
                 }
@@ -210,8 +210,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
                     emptyInfo.SetAccessoryLabel(string.Empty);
                     emptyInfo.SetAccessoryCode(string.Empty);
                     emptyInfo.SetAccessoryId(0L);
-                    emptyInfo.SetWidth(family.Family.Id.GetValue());
-                    emptyInfo.SetHeight(family.Id.GetValue());
+                    emptyInfo.SetWidth(symbol.Family.Id.GetValue());
+                    emptyInfo.SetHeight(symbol.Id.GetValue());
                     return emptyInfo;
                 }
             }
