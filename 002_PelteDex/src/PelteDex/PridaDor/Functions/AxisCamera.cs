@@ -409,11 +409,11 @@ namespace PelteDex.PridaDor.Functions
 
                         if (string.IsNullOrEmpty(model))
                         {
-                            var typeName = FamilySymbol.get_Parameter(BuiltInParameter.SYMBOL_NAME_PARAM);
+                            var typeNameParameter = FamilySymbol.get_Parameter(BuiltInParameter.SYMBOL_NAME_PARAM);
 
-                            if (typeName != null)
+                            if (typeNameParameter != null)
                             {
-                                modelName = typeName.AsString();
+                                modelName = typeNameParameter.AsString();
                             }
                             else
                             {
@@ -436,11 +436,11 @@ namespace PelteDex.PridaDor.Functions
 
                             if (string.IsNullOrEmpty(model))
                             {
-                                var typeName = FamilySymbol.get_Parameter(BuiltInParameter.SYMBOL_NAME_PARAM);
+                                var typeNameParameter = FamilySymbol.get_Parameter(BuiltInParameter.SYMBOL_NAME_PARAM);
 
-                                if (typeName != null)
+                                if (typeNameParameter != null)
                                 {
-                                    modelName = typeName.AsString();
+                                    modelName = typeNameParameter.AsString();
                                 }
                                 else
                                 {
@@ -455,11 +455,11 @@ namespace PelteDex.PridaDor.Functions
                         }
                         else
                         {
-                            var symbolName = FamilySymbol.get_Parameter(BuiltInParameter.SYMBOL_NAME_PARAM);
+                            var symbolNameParameter = FamilySymbol.get_Parameter(BuiltInParameter.SYMBOL_NAME_PARAM);
 
-                            if (symbolName != null)
+                            if (symbolNameParameter != null)
                             {
-                                modelName = symbolName.AsString();
+                                modelName = symbolNameParameter.AsString();
                             }
                             else
                             {
