@@ -610,7 +610,7 @@ namespace PelteDex.PridaDor.Functions
         }
     }
 
-#if false // repeats the built AxisCollisionDomainCommand (008 copy)
+#if false // the same AxisCollisionDomainCommand as in AxisCollisionDomainCommand.cs
     /// <summary>
     /// Entry point for the plan collision domain command.
     /// </summary>
