@@ -2622,10 +2622,8 @@ namespace PelteDex.PridaDor.Functions
                         familyType = nestedDoc.GetElement(id);
 
                         // The accessory id is the type name parsed as an integer. "Generic"
-                        // families, type name "0" and non-numeric names all get 0. The Width and
-                        // Height setters receive element id values (family id and type id), not
-                        // dimensions. Depth is set only for nested references and holds that same
-                        // type id.
+                        // families, type name "0" and non-numeric names all get 0. The nested type
+                        // id is set only for nested references and holds that same type id.
                         var isValid = familyType is NestedFamilyTypeReference;
                         if (isValid)
                         {
@@ -2637,9 +2635,9 @@ namespace PelteDex.PridaDor.Functions
                                 info.SetAccessoryLabel(fam.Name);
                                 info.SetAccessoryCode(familyType.Name);
                                 info.SetAccessoryId(0);
-                                info.SetWidth(fam.Id.GetValue());
-                                info.SetHeight(familyType.Id.GetValue());
-                                info.SetDepth(nestedReference.Id.GetValue());
+                                info.SetFamilyId(fam.Id.GetValue());
+                                info.SetTypeId(familyType.Id.GetValue());
+                                info.SetNestedTypeId(nestedReference.Id.GetValue());
                                 accessories.Add(info);
                             }
                             else if (int.TryParse(familyType.Name, out int value))
@@ -2648,9 +2646,9 @@ namespace PelteDex.PridaDor.Functions
                                 info.SetAccessoryLabel(fam.Name);
                                 info.SetAccessoryCode(familyType.Name);
                                 info.SetAccessoryId(value);
-                                info.SetWidth(fam.Id.GetValue());
-                                info.SetHeight(familyType.Id.GetValue());
-                                info.SetDepth(nestedReference.Id.GetValue());
+                                info.SetFamilyId(fam.Id.GetValue());
+                                info.SetTypeId(familyType.Id.GetValue());
+                                info.SetNestedTypeId(nestedReference.Id.GetValue());
                                 accessories.Add(info);
                             }
                             else
@@ -2659,9 +2657,9 @@ namespace PelteDex.PridaDor.Functions
                                 info.SetAccessoryLabel(fam.Name);
                                 info.SetAccessoryCode(familyType.Name);
                                 info.SetAccessoryId(0);
-                                info.SetWidth(fam.Id.GetValue());
-                                info.SetHeight(familyType.Id.GetValue());
-                                info.SetDepth(nestedReference.Id.GetValue());
+                                info.SetFamilyId(fam.Id.GetValue());
+                                info.SetTypeId(familyType.Id.GetValue());
+                                info.SetNestedTypeId(nestedReference.Id.GetValue());
                                 accessories.Add(info);
                             }
                         }
@@ -2673,8 +2671,8 @@ namespace PelteDex.PridaDor.Functions
                                 info.SetAccessoryLabel(fam.Name);
                                 info.SetAccessoryCode(familyType.Name);
                                 info.SetAccessoryId(0);
-                                info.SetWidth(fam.Id.GetValue());
-                                info.SetHeight(familyType.Id.GetValue());
+                                info.SetFamilyId(fam.Id.GetValue());
+                                info.SetTypeId(familyType.Id.GetValue());
                                 accessories.Add(info);
                             }
                             else if (int.TryParse(familyType.Name, out int value))
@@ -2683,8 +2681,8 @@ namespace PelteDex.PridaDor.Functions
                                 info.SetAccessoryLabel(fam.Name);
                                 info.SetAccessoryCode(familyType.Name);
                                 info.SetAccessoryId(value);
-                                info.SetWidth(fam.Id.GetValue());
-                                info.SetHeight(familyType.Id.GetValue());
+                                info.SetFamilyId(fam.Id.GetValue());
+                                info.SetTypeId(familyType.Id.GetValue());
                                 accessories.Add(info);
                             }
                             else
@@ -2693,8 +2691,8 @@ namespace PelteDex.PridaDor.Functions
                                 info.SetAccessoryLabel(fam.Name);
                                 info.SetAccessoryCode(familyType.Name);
                                 info.SetAccessoryId(0);
-                                info.SetWidth(fam.Id.GetValue());
-                                info.SetHeight(familyType.Id.GetValue());
+                                info.SetFamilyId(fam.Id.GetValue());
+                                info.SetTypeId(familyType.Id.GetValue());
                                 accessories.Add(info);
                             }
                         }

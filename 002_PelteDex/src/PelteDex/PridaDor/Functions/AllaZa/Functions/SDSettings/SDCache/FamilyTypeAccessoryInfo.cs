@@ -1,8 +1,8 @@
 namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
 {
     /// <summary>
-    /// One accessory record. The id starts at 0, the text fields at empty, and the sizes at -1
-    /// until set.
+    /// One accessory record. The accessory id starts at 0, the text fields at empty, and the element
+    /// ids at -1 until set.
     /// </summary>
     internal sealed class FamilyTypeAccessoryInfo
     {
@@ -13,14 +13,13 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
         private string accessoryCode = string.Empty;
 
         /// <summary>
-        /// The -1 default marks a size that was never assigned. Check for it before using a
-        /// dimension in any arithmetic.
+        /// The -1 default marks an id that was never assigned. Check for it before using an id.
         /// </summary>
-        private long width = -1L;
+        private long familyId = -1L;
 
-        private long height = -1L;
+        private long typeId = -1L;
 
-        private long depth = -1L;
+        private long nestedTypeId = -1L;
 
         public long GetAccessoryId()
         {
@@ -52,38 +51,38 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
             this.accessoryCode = value;
         }
 
-        public long GetWidth()
+        public long GetFamilyId()
         {
-            return this.width;
+            return this.familyId;
         }
 
         /// <summary>
-        /// Any value is accepted, including zero or negative ones, so -1 cannot tell an unset size
+        /// Any value is accepted, including zero or negative ones, so -1 cannot tell an unset id
         /// from one explicitly set to -1.
         /// </summary>
-        public void SetWidth(long value)
+        public void SetFamilyId(long value)
         {
-            this.width = value;
+            this.familyId = value;
         }
 
-        public long GetHeight()
+        public long GetTypeId()
         {
-            return this.height;
+            return this.typeId;
         }
 
-        public void SetHeight(long value)
+        public void SetTypeId(long value)
         {
-            this.height = value;
+            this.typeId = value;
         }
 
-        public long GetDepth()
+        public long GetNestedTypeId()
         {
-            return this.depth;
+            return this.nestedTypeId;
         }
 
-        public void SetDepth(long value)
+        public void SetNestedTypeId(long value)
         {
-            this.depth = value;
+            this.nestedTypeId = value;
         }
     }
 }

@@ -106,8 +106,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
         }
 
         /// <summary>
-        /// Resolves the element id stored in paramName into an accessory record. Width and Height
-        /// always carry the host family id and the type id. Depth is set only for a
+        /// Resolves the element id stored in paramName into an accessory record. The family id and
+        /// the type id are always those of the host. The nested type id is set only for a
         /// NestedFamilyTypeReference.
         /// </summary>
         private static FamilyTypeAccessoryInfo GetFamilyTypeParametersInfo(FamilySymbol symbol, string paramName)
@@ -135,9 +135,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
                         trayInfo.SetAccessoryLabel(familyName);
                         trayInfo.SetAccessoryCode(typeName);
                         trayInfo.SetAccessoryId(0L);
-                        trayInfo.SetWidth(symbol.Family.Id.GetValue());
-                        trayInfo.SetHeight(symbol.Id.GetValue());
-                        trayInfo.SetDepth(nestedRef.Id.GetValue());
+                        trayInfo.SetFamilyId(symbol.Family.Id.GetValue());
+                        trayInfo.SetTypeId(symbol.Id.GetValue());
+                        trayInfo.SetNestedTypeId(nestedRef.Id.GetValue());
                         return trayInfo;
                     }
                     // A numeric type name becomes the accessory id: a type named "42" gives id 42.
@@ -148,9 +148,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
                         numberInfo.SetAccessoryLabel(familyName);
                         numberInfo.SetAccessoryCode(typeName);
                         numberInfo.SetAccessoryId(number);
-                        numberInfo.SetWidth(symbol.Family.Id.GetValue());
-                        numberInfo.SetHeight(symbol.Id.GetValue());
-                        numberInfo.SetDepth(nestedRef.Id.GetValue());
+                        numberInfo.SetFamilyId(symbol.Family.Id.GetValue());
+                        numberInfo.SetTypeId(symbol.Id.GetValue());
+                        numberInfo.SetNestedTypeId(nestedRef.Id.GetValue());
                         return numberInfo;
                     }
                     else
@@ -159,9 +159,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
                         otherInfo.SetAccessoryLabel(familyName);
                         otherInfo.SetAccessoryCode(typeName);
                         otherInfo.SetAccessoryId(0L);
-                        otherInfo.SetWidth(symbol.Family.Id.GetValue());
-                        otherInfo.SetHeight(symbol.Id.GetValue());
-                        otherInfo.SetDepth(nestedRef.Id.GetValue());
+                        otherInfo.SetFamilyId(symbol.Family.Id.GetValue());
+                        otherInfo.SetTypeId(symbol.Id.GetValue());
+                        otherInfo.SetNestedTypeId(nestedRef.Id.GetValue());
                         return otherInfo;
                     }
                 }
@@ -177,8 +177,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
                         trayInfo.SetAccessoryLabel(familyName);
                         trayInfo.SetAccessoryCode(typeName);
                         trayInfo.SetAccessoryId(0L);
-                        trayInfo.SetWidth(symbol.Family.Id.GetValue());
-                        trayInfo.SetHeight(symbol.Id.GetValue());
+                        trayInfo.SetFamilyId(symbol.Family.Id.GetValue());
+                        trayInfo.SetTypeId(symbol.Id.GetValue());
                         return trayInfo;
                     }
 
@@ -188,8 +188,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
                         numberInfo.SetAccessoryLabel(familyName);
                         numberInfo.SetAccessoryCode(typeName);
                         numberInfo.SetAccessoryId(number);
-                        numberInfo.SetWidth(symbol.Family.Id.GetValue());
-                        numberInfo.SetHeight(symbol.Id.GetValue());
+                        numberInfo.SetFamilyId(symbol.Family.Id.GetValue());
+                        numberInfo.SetTypeId(symbol.Id.GetValue());
                         return numberInfo;
                     }
                     else
@@ -198,8 +198,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
                         otherInfo.SetAccessoryLabel(familyName);
                         otherInfo.SetAccessoryCode(typeName);
                         otherInfo.SetAccessoryId(0L);
-                        otherInfo.SetWidth(symbol.Family.Id.GetValue());
-                        otherInfo.SetHeight(symbol.Id.GetValue());
+                        otherInfo.SetFamilyId(symbol.Family.Id.GetValue());
+                        otherInfo.SetTypeId(symbol.Id.GetValue());
                         return otherInfo;
                     }
                 }
@@ -210,8 +210,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
                     emptyInfo.SetAccessoryLabel(string.Empty);
                     emptyInfo.SetAccessoryCode(string.Empty);
                     emptyInfo.SetAccessoryId(0L);
-                    emptyInfo.SetWidth(symbol.Family.Id.GetValue());
-                    emptyInfo.SetHeight(symbol.Id.GetValue());
+                    emptyInfo.SetFamilyId(symbol.Family.Id.GetValue());
+                    emptyInfo.SetTypeId(symbol.Id.GetValue());
                     return emptyInfo;
                 }
             }
