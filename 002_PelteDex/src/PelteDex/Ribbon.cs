@@ -178,10 +178,10 @@ namespace PelteDex
           RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(Global.registryPath ?? string.Empty, false);
           if (registryKey != null)
           {
-            object obj = registryKey.GetValue("ValueIsUnlimited");
+            object unlimitedValue = registryKey.GetValue("ValueIsUnlimited");
             // The internal ribbon loads only when ValueIsUnlimited is a DWORD equal to 1. A
             // missing value, a string "1" or any other number is ignored.
-            if (obj != null && obj is int && (int) obj == 1)
+            if (unlimitedValue != null && unlimitedValue is int && (int) unlimitedValue == 1)
               this.LoadInternalRibbon(this.Application);
           }
         });
@@ -353,22 +353,21 @@ namespace PelteDex
       // GetCacheAgeHours returning a negative value is treated as no cache at all. A missing cache
       // always refreshes, whatever the configured age.
       double cacheAgeHours = PelteDex.CommonFunctions.ProductCacheService.GetCacheAgeHours();
-      bool flag = cacheAgeHours >= 0.0;
+      bool cacheExists = cacheAgeHours >= 0.0;
       // A setting of zero or less falls back to 168 hours. With the setting at 0 and a cache
       // 170.00 hours old, it refreshes. With the setting at 24 and a cache 10.00 hours old, it
       // skips and logs 14.00 more hours.
-      int num = PelteDex.PluginSettings.Settings.CacheExpirationHours <= 0
+      int maxAgeHours = PelteDex.PluginSettings.Settings.CacheExpirationHours <= 0
                   ? 168
                   : PelteDex.PluginSettings.Settings.CacheExpirationHours;
-      bool should = !flag || cacheAgeHours >= (double) num;
-      if (should)
+      if (!cacheExists || cacheAgeHours >= (double) maxAgeHours)
       {
-        DiagnosticLog.LogInfo($"Product cache {(!flag ? "is missing" : $"is {cacheAgeHours:F2} hours old")}, max age is {num} hours, refreshing now...");
+        DiagnosticLog.LogInfo($"Product cache {(!cacheExists ? "is missing" : $"is {cacheAgeHours:F2} hours old")}, max age is {maxAgeHours} hours, refreshing now...");
         await RefreshProductCacheAsync();
       }
       else
       {
-        DiagnosticLog.LogInfo($"Product cache is fresh ({cacheAgeHours:F2} hours old), skipping refresh for {(double) num - cacheAgeHours:F2} more hours");
+        DiagnosticLog.LogInfo($"Product cache is fresh ({cacheAgeHours:F2} hours old), skipping refresh for {(double) maxAgeHours - cacheAgeHours:F2} more hours");
       }
     }
 
