@@ -132,15 +132,15 @@ namespace PelteDex
             // Inside this delegate GetCurrentMethod reports the anonymous method, not OnStartup. A
             // null part concatenates as an empty string.
             MethodBase? currentMethod1 = MethodBase.GetCurrentMethod();
-            Telemetry.TrackEvent("Could not locate PrimaryFont.ttf at " + fileInfo.FullName, (currentMethod1 != null ? currentMethod1.DeclaringType?.FullName : (string) null) + "::" + (System.Reflection.MethodBase.GetCurrentMethod()?.Name), additionalData, null);
-            myLogger.Error((object) ("Could not locate PrimaryFont.ttf at " + fileInfo.FullName));
+            Telemetry.TrackEvent("Could not locate PrimaryFont.ttf at " + fileInfo.FullName, (currentMethod1 != null ? currentMethod1.DeclaringType?.FullName : null) + "::" + (System.Reflection.MethodBase.GetCurrentMethod()?.Name), additionalData, null);
+            myLogger.Error("Could not locate PrimaryFont.ttf at " + fileInfo.FullName);
           }
           DXFontRepository.Instance.GetFonts();
         });
       }
       catch (Exception e)
       {
-        myLogger.Error((object) ("Could not locate PrimaryFont.ttf at " + fileInfo.FullName + "\r\n" + e.Message));
+        myLogger.Error("Could not locate PrimaryFont.ttf at " + fileInfo.FullName + "\r\n" + e.Message);
       }
       ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
       try
@@ -152,12 +152,12 @@ namespace PelteDex
           Telemetry.CustomPropertyThree = this.Application.ControlledApplication.VersionName;
           Telemetry.CustomPropertyFour = Assembly.GetExecutingAssembly().GetName().Version.ToString();
           MethodBase? currentMethod2 = MethodBase.GetCurrentMethod();
-          Telemetry.TrackEvent("Revit document has been opened by selected user", (currentMethod2 != null ? currentMethod2.DeclaringType?.FullName : (string) null) + "::" + (System.Reflection.MethodBase.GetCurrentMethod()?.Name), null, null);
+          Telemetry.TrackEvent("Revit document has been opened by selected user", (currentMethod2 != null ? currentMethod2.DeclaringType?.FullName : null) + "::" + (System.Reflection.MethodBase.GetCurrentMethod()?.Name), null, null);
           AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(this.OnAppDomainUnhandledException);
           TaskScheduler.UnobservedTaskException += delegate(object a, UnobservedTaskExceptionEventArgs args)
           {
             MethodBase? currentMethod3 = MethodBase.GetCurrentMethod();
-            string str = (currentMethod3 != null ? currentMethod3.DeclaringType?.FullName : (string) null) + "::" + (System.Reflection.MethodBase.GetCurrentMethod()?.Name);
+            string str = (currentMethod3 != null ? currentMethod3.DeclaringType?.FullName : null) + "::" + (System.Reflection.MethodBase.GetCurrentMethod()?.Name);
             Exception exception = args.Exception;
             Telemetry.TrackException(str, exception);
           };
@@ -165,11 +165,11 @@ namespace PelteDex
       }
       catch (Exception ex)
       {
-        log.Error((object) (ex.Message ?? string.Empty));
+        log.Error(ex.Message ?? string.Empty);
       }
       try
       {
-        log.Info((object) "Load Revit Ribbon");
+        log.Info("Load Revit Ribbon");
         // LoadRibbon reports its own failures by log and message box, so the returned value is not
         // inspected here.
         performanceTracker.Measure<bool>("Load Revit Ribbon", () => LoadRibbon(this.Application));
@@ -212,7 +212,7 @@ namespace PelteDex
       catch (Exception ex)
       {
         XtraMessageBox.Show(ex.Message);
-        log.Error((object) (ex.Message ?? string.Empty));
+        log.Error(ex.Message ?? string.Empty);
         performanceTracker.LogSummary();
         return;
       }
@@ -239,13 +239,13 @@ namespace PelteDex
         {
           return;
         }
-        log.Info((object) ("----> Setting current document to: " + newDocument.Title + "..."));
+        log.Info("----> Setting current document to: " + newDocument.Title + "...");
         Global.SetCurrentDocument(newDocument);
       }
       catch (Exception ex)
       {
         ILog errorLog = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
-        errorLog.Error((object) ("Error setting current document: " + ex.Message), ex);
+        errorLog.Error("Error setting current document: " + ex.Message, ex);
       }
     }
 
@@ -265,14 +265,14 @@ namespace PelteDex
         {
           return;
         }
-        log.Info((object) "WE CLOSED ALL DOCUMENTS");
+        log.Info("WE CLOSED ALL DOCUMENTS");
         // The list is snapshotted because closing a form removes it from OpenForms, and
         // enumerating the live collection while it changes would throw.
         foreach (Form openForm in System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList<Form>())
         {
           if (openForm is frmProductSelector || openForm is SiteDesignerSettingsForm)
           {
-            log.Info((object) ("CLOSED " + openForm.GetType().Name));
+            log.Info("CLOSED " + openForm.GetType().Name);
             openForm.Close();
           }
         }
@@ -280,7 +280,7 @@ namespace PelteDex
       catch (Exception ex)
       {
         ILog errorLog = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
-        errorLog.Error((object) ("Error closing open forms: " + ex.Message), ex);
+        errorLog.Error("Error closing open forms: " + ex.Message, ex);
       }
     }
 
@@ -293,7 +293,7 @@ namespace PelteDex
       string viewType = e.CurrentActiveView?.ViewType.ToString() ?? "null";
       if (document == null)
       {
-        log.Info((object) "View was activated in model, but model is undefined. Setting the current document to null");
+        log.Info("View was activated in model, but model is undefined. Setting the current document to null");
         Global.SetCurrentDocument(null);
       }
       else
@@ -310,14 +310,14 @@ namespace PelteDex
         string currentCleanName = Global.CurrentDocument == null || !Global.CurrentDocument.IsValidObject ? "None" : (!string.IsNullOrEmpty(Global.CurrentDocument.PathName) ? Global.CurrentDocument.PathName : (!string.IsNullOrEmpty(Global.CurrentDocument.Title) ? "title: " + Global.CurrentDocument.Title : "Unsaved"));
         // Documents are matched by GetHashCode rather than by reference. The global is replaced
         // and logged at Info only on a mismatch or when no valid current document is held.
-        if (Global.CurrentDocument == null || !Global.CurrentDocument.IsValidObject || document.GetHashCode() != ((object) Global.CurrentDocument).GetHashCode())
+        if (Global.CurrentDocument == null || !Global.CurrentDocument.IsValidObject || document.GetHashCode() != Global.CurrentDocument.GetHashCode())
         {
-          log.Info((object) $"CurrentDocument is {currentCleanName}, but current document is {cleanName} viewName: {currentViewName} viewType: {viewType}");
+          log.Info($"CurrentDocument is {currentCleanName}, but current document is {cleanName} viewName: {currentViewName} viewType: {viewType}");
           Global.SetCurrentDocument(document);
         }
         else
         {        
-          log.Debug((object) $"CurrentDocument and model are the same {currentViewName} viewType: {viewType}, and document {cleanName}");
+          log.Debug($"CurrentDocument and model are the same {currentViewName} viewType: {viewType}, and document {cleanName}");
         }
       }
     }
@@ -437,15 +437,15 @@ namespace PelteDex
       AxisCameraUpdater axisCameraUpdater = new AxisCameraUpdater(application.ActiveAddInId);
       // Passing true registers the updater as optional, so a model saved with it opens without a
       // warning when the add-in is absent.
-      UpdaterRegistry.RegisterUpdater((IUpdater) axisCameraUpdater, true);
+      UpdaterRegistry.RegisterUpdater(axisCameraUpdater, true);
       // Triggers fire only for family instances in the security devices category, on geometry
       // change, addition and deletion.
       ElementClassFilter elementClassFilter = new ElementClassFilter(typeof (FamilyInstance));
       ElementCategoryFilter elementCategoryFilter = new ElementCategoryFilter(BuiltInCategory.OST_SecurityDevices);
-      LogicalAndFilter filter = new LogicalAndFilter((ElementFilter) elementClassFilter, (ElementFilter) elementCategoryFilter);
-      UpdaterRegistry.AddTrigger(axisCameraUpdater.GetUpdaterId(), (ElementFilter) filter, Element.GetChangeTypeGeometry());
-      UpdaterRegistry.AddTrigger(axisCameraUpdater.GetUpdaterId(), (ElementFilter) filter, Element.GetChangeTypeElementAddition());
-      UpdaterRegistry.AddTrigger(axisCameraUpdater.GetUpdaterId(), (ElementFilter) filter, Element.GetChangeTypeElementDeletion());
+      LogicalAndFilter filter = new LogicalAndFilter(elementClassFilter, elementCategoryFilter);
+      UpdaterRegistry.AddTrigger(axisCameraUpdater.GetUpdaterId(), filter, Element.GetChangeTypeGeometry());
+      UpdaterRegistry.AddTrigger(axisCameraUpdater.GetUpdaterId(), filter, Element.GetChangeTypeElementAddition());
+      UpdaterRegistry.AddTrigger(axisCameraUpdater.GetUpdaterId(), filter, Element.GetChangeTypeElementDeletion());
     }
 
     private void uninitiateDynamicViewportUpdater(UIControlledApplication application)
@@ -472,18 +472,18 @@ namespace PelteDex
         }
         else
         {
-          log1.Error((object) "UNABLE TO LOCATE CONFIGURATION FILE");
+          log1.Error("UNABLE TO LOCATE CONFIGURATION FILE");
         }
         ILog log2 = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
-        log2.Info((object) "*****************");
-        log2.Info((object) "* Starting Axis Ribbon... *");
-        log2.Info((object) "*****************");
+        log2.Info("*****************");
+        log2.Info("* Starting Axis Ribbon... *");
+        log2.Info("*****************");
         return true;
       }
       catch (Exception ex)
       {
         ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
-        log.Error((object) (ex.Message ?? string.Empty));
+        log.Error(ex.Message ?? string.Empty);
         return false;
       }
     }
@@ -496,11 +496,11 @@ namespace PelteDex
         RibbonControl ribbon = ComponentManager.Ribbon;
         // The tab is looked up first because CreateRibbonTab throws when a tab of that name
         // already exists. LoadRibbon and LoadInternalRibbon may both reach this.
-        RibbonTab ribbonTab = ribbon.Tabs.Where<RibbonTab>((Func<RibbonTab, bool>) (t => t.Id == "Axis")).FirstOrDefault<RibbonTab>();
+        RibbonTab ribbonTab = ribbon.Tabs.Where<RibbonTab>(t => t.Id == "Axis").FirstOrDefault<RibbonTab>();
         if (ribbonTab == null)
         {
           application.CreateRibbonTab("Axis");
-          ribbonTab = ComponentManager.Ribbon.Tabs.Where<RibbonTab>((Func<RibbonTab, bool>) (t => t.Id == "Axis")).FirstOrDefault<RibbonTab>();
+          ribbonTab = ComponentManager.Ribbon.Tabs.Where<RibbonTab>(t => t.Id == "Axis").FirstOrDefault<RibbonTab>();
         }
         ALVOTIX.SyviBex.Ribbon.Panels.InternalFunctionsPanel.CreatePanel(application, "Axis", "Release Notes", this.assemblyPath);
       }
@@ -518,11 +518,11 @@ namespace PelteDex
       {
         this.assemblyPath = this.GetType().Assembly.Location;
         RibbonControl ribbon = ComponentManager.Ribbon;
-        RibbonTab ribbonTab = ribbon.Tabs.Where<RibbonTab>((Func<RibbonTab, bool>) (t => t.Id == "Axis")).FirstOrDefault<RibbonTab>();
+        RibbonTab ribbonTab = ribbon.Tabs.Where<RibbonTab>(t => t.Id == "Axis").FirstOrDefault<RibbonTab>();
         if (ribbonTab == null)
         {
           application.CreateRibbonTab("Axis");
-          ribbonTab = ComponentManager.Ribbon.Tabs.Where<RibbonTab>((Func<RibbonTab, bool>) (t => t.Id == "Axis")).FirstOrDefault<RibbonTab>();
+          ribbonTab = ComponentManager.Ribbon.Tabs.Where<RibbonTab>(t => t.Id == "Axis").FirstOrDefault<RibbonTab>();
         }
         // Panels appear on the tab in the order they are created here.
         Ribbons.Tabs.Axis.Panels.HelpPanel.CreatePanel(this.assemblyPath, application);
@@ -537,7 +537,7 @@ namespace PelteDex
       catch (Exception ex)
       {
         ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
-        log.Error((object) (ex.Message ?? string.Empty));
+        log.Error(ex.Message ?? string.Empty);
         System.Windows.Forms.MessageBox.Show(ex.StackTrace);
         return false;
       }
