@@ -131,8 +131,8 @@ namespace PelteDex
             };
             // Inside this delegate GetCurrentMethod reports the anonymous method, not OnStartup. A
             // null part concatenates as an empty string.
-            MethodBase? currentMethod1 = MethodBase.GetCurrentMethod();
-            Telemetry.TrackEvent("Could not locate PrimaryFont.ttf at " + fileInfo.FullName, (currentMethod1 != null ? currentMethod1.DeclaringType?.FullName : null) + "::" + (System.Reflection.MethodBase.GetCurrentMethod()?.Name), additionalData, null);
+            MethodBase? currentMethod = MethodBase.GetCurrentMethod();
+            Telemetry.TrackEvent("Could not locate PrimaryFont.ttf at " + fileInfo.FullName, (currentMethod != null ? currentMethod.DeclaringType?.FullName : null) + "::" + (System.Reflection.MethodBase.GetCurrentMethod()?.Name), additionalData, null);
             myLogger.Error("Could not locate PrimaryFont.ttf at " + fileInfo.FullName);
           }
           DXFontRepository.Instance.GetFonts();
@@ -151,15 +151,13 @@ namespace PelteDex
           Telemetry.CustomPropertyTwo = this.Application.ControlledApplication.VersionNumber;
           Telemetry.CustomPropertyThree = this.Application.ControlledApplication.VersionName;
           Telemetry.CustomPropertyFour = Assembly.GetExecutingAssembly().GetName().Version.ToString();
-          MethodBase? currentMethod2 = MethodBase.GetCurrentMethod();
-          Telemetry.TrackEvent("Revit document has been opened by selected user", (currentMethod2 != null ? currentMethod2.DeclaringType?.FullName : null) + "::" + (System.Reflection.MethodBase.GetCurrentMethod()?.Name), null, null);
+          MethodBase? currentMethod = MethodBase.GetCurrentMethod();
+          Telemetry.TrackEvent("Revit document has been opened by selected user", (currentMethod != null ? currentMethod.DeclaringType?.FullName : null) + "::" + (System.Reflection.MethodBase.GetCurrentMethod()?.Name), null, null);
           AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(this.OnAppDomainUnhandledException);
           TaskScheduler.UnobservedTaskException += delegate(object a, UnobservedTaskExceptionEventArgs args)
           {
-            MethodBase? currentMethod3 = MethodBase.GetCurrentMethod();
-            string str = (currentMethod3 != null ? currentMethod3.DeclaringType?.FullName : null) + "::" + (System.Reflection.MethodBase.GetCurrentMethod()?.Name);
-            Exception exception = args.Exception;
-            Telemetry.TrackException(str, exception);
+            MethodBase? handlerMethod = MethodBase.GetCurrentMethod();
+            Telemetry.TrackException((handlerMethod != null ? handlerMethod.DeclaringType?.FullName : null) + "::" + (System.Reflection.MethodBase.GetCurrentMethod()?.Name), args.Exception);
           };
         });
       }
