@@ -48,33 +48,28 @@ namespace PelteDex.ZalbeNo
             {
                 // SetProgress and SetMaxValue need a boxed int; any other argument type throws
                 // InvalidCastException.
-                var num = (int)arg;
-                progressBarControl1.Position = num;
+                progressBarControl1.Position = (int)arg;
             }
 
             if (command == WaitFormCommand.SetProgressText)
             {
                 // A null argument is accepted and blanks the label.
-                var text = (string)arg;
-                progressTextLabel.Text = text;
+                progressTextLabel.Text = (string)arg;
             }
 
             if (command == WaitFormCommand.SetDisplayText)
             {
-                var text = (string)arg;
-                displayTextLabel.Text = text;
+                displayTextLabel.Text = (string)arg;
             }
             
             if (command == WaitFormCommand.SetProgress)
             {
-                var num = (int)arg;
-                progressBarControl1.Position = num;
+                progressBarControl1.Position = (int)arg;
             }
 
             if (command == WaitFormCommand.SetMaxValue)
             {
-                var num = (int)arg;
-                progressBarControl1.Properties.Maximum = num;
+                progressBarControl1.Properties.Maximum = (int)arg;
             }
 
             if (command == WaitFormCommand.SendObject)
