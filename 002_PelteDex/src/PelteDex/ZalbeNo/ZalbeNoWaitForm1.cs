@@ -43,7 +43,7 @@ namespace PelteDex.ZalbeNo
             base.ProcessCommand(cmd, arg);
             // Every command reaches the base form first; only values of the nested WaitFormCommand
             // enum are handled here.
-            var command = (WaitFormCommand)((object)cmd);
+            var command = (WaitFormCommand)cmd;
             if (command == WaitFormCommand.SetProgress)
             {
                 // SetProgress and SetMaxValue need a boxed int; any other argument type throws
