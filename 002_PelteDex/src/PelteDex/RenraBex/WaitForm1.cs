@@ -40,7 +40,7 @@ namespace PelteDex.RenraBex
         public override void ProcessCommand(Enum cmd, object arg)
         {
             base.ProcessCommand(cmd, arg);
-            WaitForm1.WaitFormCommand switchCmd = (WaitForm1.WaitFormCommand)(object)cmd;
+            WaitForm1.WaitFormCommand switchCmd = (WaitForm1.WaitFormCommand)cmd;
             if (switchCmd == WaitFormCommand.SetProgress)
             {
                 int progress = (int)arg;
