@@ -87,7 +87,7 @@ namespace PelteDex.CommonForms
                 // A category is added only when no existing root node has column-0 display text
                 // equal to the category name. A second category with the same name is skipped.
                 var node = tlModelObstacles.Nodes.Cast<TreeListNode>()
-                    .Where(i => (string)i.GetDisplayText(0) == category.Name)
+                    .Where(i => i.GetDisplayText(0) == category.Name)
                     .Select(ln => ln).FirstOrDefault();
                 if (node == null)
                     node = tlModelObstacles.Nodes.Add(new object[] { rc, category, null });
@@ -100,7 +100,7 @@ namespace PelteDex.CommonForms
                     Category = category
                 };
                 var node = tlSubZones.Nodes.Cast<TreeListNode>()
-                    .Where(i => (string)i.GetDisplayText(0) == category.Name)
+                    .Where(i => i.GetDisplayText(0) == category.Name)
                     .Select(ln => ln).FirstOrDefault();
                 if (node == null)
                     node = tlSubZones.Nodes.Add(new object[] { rc, category, null });
