@@ -24,8 +24,7 @@ namespace PelteDex.Ribbons.Tabs.Axis.Panels
                 object pluginAccess = key.GetValue(Global.registryAccess);
                 // The button shows only for an integer (DWORD) value of exactly 1. A string "1" or
                 // any other type leaves it hidden.
-                var condition1 = pluginAccess != null && pluginAccess is int && (int)pluginAccess == 1;
-                if (condition1)
+                if (pluginAccess != null && pluginAccess is int && (int)pluginAccess == 1)
                 {
                     panel.AddItem(ProductSelectorButtonFactory.CreateProductSelectorListButton(STR_ASSEMBLY_PATH));
                 }
