@@ -13,13 +13,13 @@ namespace PelteDex.Ribbons.Tabs.Axis.Panels
         public static void CreatePanel(UIControlledApplication application)
         {
             // The panel sits on the shared tab under the name held in Global.
-            RibbonPanel axisAdvancePanel = application.CreateRibbonPanel(Global.TAB_NAME, Global.TAB_AXIS_BACKUP_NAME);
+            RibbonPanel axisBackupPanel = application.CreateRibbonPanel(Global.TAB_NAME, Global.TAB_AXIS_BACKUP_NAME);
 
             {
                 // Add item - Backup and Disaster Recovery
-                axisAdvancePanel.AddItem(global::RibbonButtons.CreateBackupButton(STR_ASSEMBLY_PATH));
+                axisBackupPanel.AddItem(global::RibbonButtons.CreateBackupButton(STR_ASSEMBLY_PATH));
                 // Restore is added after Backup, so it appears to the right of Backup.
-                axisAdvancePanel.AddItem(global::RibbonButtons.CreateRestoreButton(STR_ASSEMBLY_PATH));
+                axisBackupPanel.AddItem(global::RibbonButtons.CreateRestoreButton(STR_ASSEMBLY_PATH));
             }
         }
 
