@@ -20,17 +20,17 @@ namespace PelteDex.Ribbons.Tabs.Axis.Panels
             RibbonPanel axisCameraViews3DPanel = application.CreateRibbonPanel(Global.TAB_NAME, Global.TAB_AXIS_CAMERAVIEWS3D_NAME);
 
             // Add item - Lock
-            PushButtonData axisPauseViewBtn = global::RibbonButtons.CreateLockButton(STR_ASSEMBLY_PATH);
+            PushButtonData axisLockBtn = global::RibbonButtons.CreateLockButton(STR_ASSEMBLY_PATH);
 
             // Add item - Unlock
-            PushButtonData axisControlViews3DBtn = global::RibbonButtons.CreateUnlockButton(STR_ASSEMBLY_PATH);
+            PushButtonData axisUnlockBtn = global::RibbonButtons.CreateUnlockButton(STR_ASSEMBLY_PATH);
 
             // Add item - 3D camera view
             axisCameraViews3DPanel.AddItem(global::RibbonButtons.CreateThreeDCameraViewButton(STR_ASSEMBLY_PATH));
             // Order on the ribbon follows AddItem, not creation. The 3D camera view button comes
             // first, then Lock, then Unlock.
-            axisCameraViews3DPanel.AddItem(axisPauseViewBtn);
-            axisCameraViews3DPanel.AddItem(axisControlViews3DBtn);
+            axisCameraViews3DPanel.AddItem(axisLockBtn);
+            axisCameraViews3DPanel.AddItem(axisUnlockBtn);
         }
 
         #endregion
