@@ -19,14 +19,14 @@ namespace PelteDex.Ribbons.Tabs.Axis.Panels
             RibbonPanel axisFOVControlPanel = application.CreateRibbonPanel(Global.TAB_NAME, Global.TAB_AXIS_FIELD_OF_VIEW_NAME);
 
             // Add item - Show
-            PushButtonData axisFOVControlBtn = global::RibbonButtons.CreateShowButton(STR_ASSEMBLY_PATH);
+            PushButtonData axisFOVShowBtn = global::RibbonButtons.CreateShowButton(STR_ASSEMBLY_PATH);
 
             // Add item - Hide
-            PushButtonData axisFOVControlSyncBtn = global::RibbonButtons.CreateHideButton(STR_ASSEMBLY_PATH);
+            PushButtonData axisFOVHideBtn = global::RibbonButtons.CreateHideButton(STR_ASSEMBLY_PATH);
 
             // Buttons appear in the order they are added, so Show sits left of Hide.
-            axisFOVControlPanel.AddItem(axisFOVControlBtn);
-            axisFOVControlPanel.AddItem(axisFOVControlSyncBtn);
+            axisFOVControlPanel.AddItem(axisFOVShowBtn);
+            axisFOVControlPanel.AddItem(axisFOVHideBtn);
         }
 
         #endregion
