@@ -13,14 +13,14 @@ namespace PelteDex.Ribbons.Tabs.Axis.Panels
 
         public static void CreatePanel(string _PathRibbon, UIControlledApplication application)
         {
-            RibbonPanel axisGeneralPanel = application.CreateRibbonPanel(Global.TAB_NAME, Global.TAB_BELVONIA_NAME);
+            RibbonPanel axisHelpPanel = application.CreateRibbonPanel(Global.TAB_NAME, Global.TAB_BELVONIA_NAME);
             // Builds the folder the help buttons point to. For example, _PathRibbon C:\A\B.dll
             // with assembly name N gives C:\A\N\Browser\html\, keeping the trailing backslash. If
             // GetDirectoryName returns null, the result starts with a backslash.
-            string rfaFamilyPath = Path.GetDirectoryName(_PathRibbon) + @"\" + System.Reflection.Assembly.GetExecutingAssembly().GetName().Name + @"\Browser\html\";
+            string helpHtmlPath = Path.GetDirectoryName(_PathRibbon) + @"\" + System.Reflection.Assembly.GetExecutingAssembly().GetName().Name + @"\Browser\html\";
 
             // Add item - Report a Problem
-            PushButtonData axisReportAProblemBtn = RibbonButtonFactory.CreateSimpleButton(rfaFamilyPath, Global.TAB_AXIS_REPORT_A_PROBLEM_NAME);
+            PushButtonData axisReportAProblemBtn = RibbonButtonFactory.CreateSimpleButton(helpHtmlPath, Global.TAB_AXIS_REPORT_A_PROBLEM_NAME);
             // The large and small images both use the same 32x32 resource, and each comes from its
             // own GetHbitmap call.
             axisReportAProblemBtn.LargeImage = PelteDex.CommonFunctions.Images.Get(PelteDex.Properties.Resources.Report_A_Problem_32x32_yellow.GetHbitmap());
@@ -29,12 +29,12 @@ namespace PelteDex.Ribbons.Tabs.Axis.Panels
             axisReportAProblemBtn.ToolTip = string.Empty;
 
             // Add item - Show Help
-            PushButtonData axisReShowHelpBtn = RibbonButtonFactory.CreateTooltipButton(rfaFamilyPath, Global.TAB_AXIS_SHOW_HELP_NAME);            
+            PushButtonData axisReShowHelpBtn = RibbonButtonFactory.CreateTooltipButton(helpHtmlPath, Global.TAB_AXIS_SHOW_HELP_NAME);            
             axisReShowHelpBtn.LargeImage = PelteDex.CommonFunctions.Images.Get(PelteDex.Properties.Resources.Help_32x32_yellow.GetHbitmap());
             axisReShowHelpBtn.Image = PelteDex.CommonFunctions.Images.Get(PelteDex.Properties.Resources.Help_32x32_yellow.GetHbitmap());
             axisReShowHelpBtn.ToolTip = string.Empty;
 
-            PushButtonData axisReShowWorkfFlowHelpBtn = RibbonButtonFactory.CreateDetailedButton(rfaFamilyPath, Global.TAB_AXIS_SHOW_WORKFLOW_HELP_NAME);
+            PushButtonData axisReShowWorkfFlowHelpBtn = RibbonButtonFactory.CreateDetailedButton(helpHtmlPath, Global.TAB_AXIS_SHOW_WORKFLOW_HELP_NAME);
             axisReShowWorkfFlowHelpBtn.LargeImage = PelteDex.CommonFunctions.Images.Get(PelteDex.Properties.Resources.Links_32x32.GetHbitmap());
             axisReShowWorkfFlowHelpBtn.Image = PelteDex.CommonFunctions.Images.Get(PelteDex.Properties.Resources.Links_32x32.GetHbitmap());
             axisReShowWorkfFlowHelpBtn.ToolTip = string.Empty;
@@ -48,8 +48,8 @@ namespace PelteDex.Ribbons.Tabs.Axis.Panels
             {
                 // Only these two buttons are placed on the panel, with Report a Problem left of
                 // Show Help.
-                axisGeneralPanel.AddItem(axisReportAProblemBtn);
-                axisGeneralPanel.AddItem(axisReShowHelpBtn);
+                axisHelpPanel.AddItem(axisReportAProblemBtn);
+                axisHelpPanel.AddItem(axisReShowHelpBtn);
             }
         }
 
