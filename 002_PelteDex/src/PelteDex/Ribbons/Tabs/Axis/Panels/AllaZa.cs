@@ -50,8 +50,7 @@ namespace PelteDex
         /// </summary>
         public override string ToString()
         {
-            string varString = this.value;
-            return varString;
+            return this.value;
         }
     }
 
@@ -60,8 +59,7 @@ namespace PelteDex
         public string value;
         public override string ToString()
         {
-            string varString = this.value;
-            return varString;
+            return this.value;
         }
     }
 }
