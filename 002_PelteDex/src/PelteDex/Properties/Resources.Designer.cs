@@ -17,22 +17,19 @@ namespace PelteDex.Properties {
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
         public static global::System.Resources.ResourceManager ResourceManager {
             get {
-                bool a = object.ReferenceEquals(resourceMan, null);
                 global::System.Resources.ResourceManager b;
-                if (a) {
+                if (object.ReferenceEquals(resourceMan, null)) {
                     b = new global::System.Resources.ResourceManager(StringTable.bwk(-1962520456), typeof(Resources).Assembly);
                     resourceMan = b;
                 }
-                global::System.Resources.ResourceManager d = resourceMan;
-                return d;
+                return resourceMan;
             }
         }
         
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
         public static global::System.Globalization.CultureInfo Culture {
             get {
-                global::System.Globalization.CultureInfo a = resourceCulture;
-                return a;
+                return resourceCulture;
             }
             set {
                 resourceCulture = value;
@@ -42,896 +39,784 @@ namespace PelteDex.Properties {
         public static System.Drawing.Bitmap _3D_Camera_View {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962520493), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap _3D_Camera_View_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962520539), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap _3D_Camera_View_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962520575), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap _3D_Camera_View_32x32_yellow {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962520339), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap _3d_view_32_px {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962520382), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap _3d_view_64_px {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962520363), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap zenvarel {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962520392), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap zenvarel_32x32px {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962520446), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap SyviBex_Tooltip {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962520212), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap SyviBex_x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962520243), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap SyviBex_x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962520278), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap azure32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962520265), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Backup_32x32_yellow {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962520319), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Camera_Report_32x32_yellow {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962520081), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap check_32_px {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962520114), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap check_64_px {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962520100), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Close_Ribbon_btn1_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962520158), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Close_Ribbon_btn1_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962520180), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Close_Ribbon_btn2_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962519954), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Collapse_All_Groups_Ribbon_btn1_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962519992), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Collapse_All_Groups_Ribbon_btn1_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962520028), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Collision_Detection_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962520048), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Collision_Detection_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962519824), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Collision_Detection_Clear_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962519856), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Collision_Detection_Clear_No_Camera_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962519926), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Collision_Domain {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962519686), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap CollisionDetection_32x32_yellow {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962519741), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap config_32x_32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962519771), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap delete_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962519799), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Delete_32x32_yellow {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962519778), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Download_All_Ribbon_btn1_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962519580), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Download_All_Ribbon_btn1_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962519585), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Download_All_Ribbon_btn2_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962519630), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Download_Selected_Ribbon_btn1_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962519659), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Download_Selected_Ribbon_btn1_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517437), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Download_Selected_Ribbon_btn2_32_32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517447), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Expand_All_Groups_Ribbon_btn1_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517481), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Expand_All_Groups_Ribbon_btn1_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517299), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Export_Excel_Ribbon_btn1_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517317), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Export_Excel_Ribbon_btn1_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517346), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Export_Parameters_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517135), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Export_Parameters_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517165), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Export_Word_32x32_yellow {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517187), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap General_Settings_32x32_yellow {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517218), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap generic_help_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517006), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap generic_help_32x321 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517031), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Help_32x32_yellow {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517081), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Hide_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517105), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Hide_32x32_yellow {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517090), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap icons8_azure_color_32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962516890), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Import_Parameters_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962516926), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Import_Parameters_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962516948), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap info_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962516978), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap info_16x161 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962516963), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap info_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962516765), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Links_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962516750), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Links_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962516800), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Load_Ribbon_btn1_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962516778), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Load_Ribbon_btn1_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962516815), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Lock_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962516836), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Lock_32x32_yellow {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962516637), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap new_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962516661), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Offline_Mode_Ribbon_btn1_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962516645), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Offline_Mode_Ribbon_btn1_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962516674), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap open_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962516719), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap PinLarge {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962516512), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap PinTab {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962516495), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Place_Ribbon_btn1_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962516532), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Place_Ribbon_btn1_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962516562), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Product_Selector {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962516600), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Product_Selector_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962516591), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap product_selector_32_px {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962518404), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Product_Selector_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962518433), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap product_selector_64_px {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962518470), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Product_Update_Tool_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962518523), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Product_Update_Tool_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962518299), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Product_update_tool_32x32_yellow {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962518331), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Report_A_Problem_32x32_yellow {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962518338), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Report_An_Issue_Ribbon_btn1_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962518382), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Report_An_Issue_Ribbon_btn1_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962518198), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap report_issue_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962518238), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap report_issue_32x321 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962518263), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Rescan_Project_Ribbon_btn1_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962518249), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Rescan_Project_Ribbon_btn1_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962518072), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Restore_32x32_yellow {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962518111), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Revit_Portal {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962518130), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Select_All_Ribbon_btn1_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962518125), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Select_All_Ribbon_btn1_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517904), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Show_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517931), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Show_32x32_yellow {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517980), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Show_Type_Dialog_Ribbon_btn1_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962518004), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Show_Type_Dialog_Ribbon_btn1_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517765), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Site_Designer_Clear_32x32_yellow {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517806), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Site_Designer_Export_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517877), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Site_Designer_Export_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517654), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Site_Designer_Export_32x32_yellow {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517687), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Site_Designer_Import_32x32_yellow {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517727), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Site_Designer_Settings_32x32_yellow {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517735), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap SiteDesignerExport_x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517513), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap ThreeDCollisionDetection_32x32_yellow {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517550), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap time_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517618), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap time2_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962517603), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Unlock_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962523549), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Unlock_32x32_yellow {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962523536), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap UnPinLarge {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962523554), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap UnpinTab {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962523603), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Unselect_All_Ribbon_btn1_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962523586), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Update_Product_Family_ribbon_btn1_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962523631), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Update_Product_Family_ribbon_btn1_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962523453), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Update_Products_Ribbon_btn1_16x16 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962523459), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Update_Products_Ribbon_btn1_32x32 {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962523499), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
         
         public static System.Drawing.Bitmap Update_Tool {
             get {
                 object a = ResourceManager.GetObject(StringTable.bwk(-1962523315), resourceCulture);
-                System.Drawing.Bitmap b = ((System.Drawing.Bitmap)(a));
-                return b;
+                return ((System.Drawing.Bitmap)(a));
             }
         }
     }
