@@ -64,8 +64,7 @@ namespace PelteDex.ZalbeNo
 
         private IList<Parameter> GetParameters(Element element)
         {
-            IList<Parameter> parameters = element.GetOrderedParameters();
-            return parameters;
+            return element.GetOrderedParameters();
         }
 
         /// <summary>
@@ -75,7 +74,6 @@ namespace PelteDex.ZalbeNo
         /// </summary>
         private object? GetParameterValue(Parameter parameter)
         {
-            object? value;
             bool hasParameter = parameter is not null;
             if (hasParameter)
             {
@@ -85,24 +83,18 @@ namespace PelteDex.ZalbeNo
                     default:
                         break;
                     case StorageType.Double:
-                        value = parameter.AsDouble();
-                        return value;
+                        return parameter.AsDouble();
                     case StorageType.ElementId:
-                        value = parameter.AsElementId();
-                        return value;
+                        return parameter.AsElementId();
                     case StorageType.Integer:
-                        value = parameter.AsInteger();
-                        return value;
+                        return parameter.AsInteger();
                     case StorageType.None:
-                        value = parameter.AsValueString();
-                        return value;
+                        return parameter.AsValueString();
                     case StorageType.String:
-                        value = parameter.AsString();
-                        return value;
+                        return parameter.AsString();
                 }
             }
-            value = null;
-            return value;
+            return null;
         }
 
         /// <summary>
@@ -111,8 +103,7 @@ namespace PelteDex.ZalbeNo
         public static FamilyInstanceParameterSet Get(FamilyInstance fi)
         {
             // The constructor is private, so this is the only way to build a set.
-            FamilyInstanceParameterSet set = new FamilyInstanceParameterSet(fi);
-            return set;
+            return new FamilyInstanceParameterSet(fi);
         }
 
         /// <summary>
