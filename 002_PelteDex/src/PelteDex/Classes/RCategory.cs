@@ -40,8 +40,7 @@ namespace PelteDex.Classes
         }
         public override string ToString()
         {
-            var str = Name;
-            return str;
+            return Name;
         }
     }
 }
