@@ -13,8 +13,7 @@ namespace PelteDex.Classes.RevitExtensions
         public static long GetValue(this ElementId elementId)
         {
             // Returns the 64-bit id that GetCollisionIds compares against parsed comment numbers.
-            long id = elementId.Value;
-            return id;
+            return elementId.Value;
         }
 
     }
