@@ -13,9 +13,7 @@ public class GenericItem
     public override string ToString()
     {
         // ToString returns the field unchanged, so a null value yields null.
-        var _text = this.value;
-
-        return _text;
+        return this.value;
     }
     #endregion
 }
