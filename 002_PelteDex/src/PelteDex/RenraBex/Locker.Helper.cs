@@ -16,8 +16,7 @@ namespace PelteDex.RenraBex
         {
             get
             {
-                bool canceled = isCanceled;
-                return canceled;
+                return isCanceled;
             }
             set
             {
