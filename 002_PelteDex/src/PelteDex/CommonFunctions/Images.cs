@@ -14,9 +14,7 @@ namespace PelteDex.CommonFunctions
         /// </summary>
         public static ImageSource Get(IntPtr bm)
         {
-            BitmapSource Image = Imaging.CreateBitmapSourceFromHBitmap(bm, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-            ImageSource ImageResult = Image;
-            return ImageResult;
+            return Imaging.CreateBitmapSourceFromHBitmap(bm, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
         }
     }
 }
