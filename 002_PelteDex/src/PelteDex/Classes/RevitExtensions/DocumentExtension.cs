@@ -36,9 +36,7 @@ namespace PelteDex.Classes.RevitExtensions
             // The collector covers the whole document, so element types are returned along with
             // instances wherever T matches both.
             FilteredElementCollector collector = new FilteredElementCollector(doc);
-            List<T> filteredEls = collector.OfClass(typeof(T)).AsEnumerable().Cast<T>().ToList();
-
-            return filteredEls;
+            return collector.OfClass(typeof(T)).AsEnumerable().Cast<T>().ToList();
         }
 
 
@@ -85,8 +83,7 @@ namespace PelteDex.Classes.RevitExtensions
             // Every category filter is ORed together, so an element matching any listed category
             // is returned once.
             var logicalOrFilters = new LogicalOrFilter(logicalFilters);
-            var elements = collector.WherePasses(logicalOrFilters).ToElements().ToList();
-            return elements;
+            return collector.WherePasses(logicalOrFilters).ToElements().ToList();
         }
 
 
@@ -125,8 +122,7 @@ namespace PelteDex.Classes.RevitExtensions
             }
 
             var logicalOrFilters = new LogicalOrFilter(logicalFilters);
-            var elements = collector.WherePasses(logicalOrFilters).ToElements().ToList();
-            return elements;
+            return collector.WherePasses(logicalOrFilters).ToElements().ToList();
         }
 
         /// <summary>
@@ -173,15 +169,13 @@ namespace PelteDex.Classes.RevitExtensions
             List<Element> SelectedCameras = null)
         {
             List<Element> FilledRegions = doc.GetFilledRegionsAsElements(view);
-            List<ElementId> Ids = doc.GetCollisionDetectionIds(FilledRegions, view, SelectedCameras);
-            return Ids;
+            return doc.GetCollisionDetectionIds(FilledRegions, view, SelectedCameras);
         }
 
         public static List<ElementId> GetCollisionDetectionDirectShapesIds(this Document doc, View view, List<Element> SelectedCameras = null)
         {
             List<Element> FilledRegions = doc.GetDirectShapeAsElements(view);
-            List<ElementId> Ids = doc.GetCollisionDetectionIds(FilledRegions, view, SelectedCameras);
-            return Ids;
+            return doc.GetCollisionDetectionIds(FilledRegions, view, SelectedCameras);
         }
 
 
@@ -247,43 +241,37 @@ namespace PelteDex.Classes.RevitExtensions
 
         public static List<FilledRegion> GetFilledRegions(this Document doc, View view)
         {
-            List<FilledRegion> filledRegions = new FilteredElementCollector(doc, view.Id).OfClass(typeof(FilledRegion)).Cast<FilledRegion>().ToList();
-            return filledRegions;
+            return new FilteredElementCollector(doc, view.Id).OfClass(typeof(FilledRegion)).Cast<FilledRegion>().ToList();
         }
 
 
         public static List<Element> GetFilledRegionsAsElements(this Document doc, View view)
         {
-            List<Element> filledRegions = new FilteredElementCollector(doc, view.Id).OfClass(typeof(FilledRegion)).ToList();
-            return filledRegions;
+            return new FilteredElementCollector(doc, view.Id).OfClass(typeof(FilledRegion)).ToList();
         }
 
 
         public static List<ElementId> GetFilledRegionIds(this Document doc)
         {
-            List<ElementId> filledRegionIds = new FilteredElementCollector(doc).OfClass(typeof(FilledRegion)).Select(a => a.Id).ToList();
-            return filledRegionIds;
+            return new FilteredElementCollector(doc).OfClass(typeof(FilledRegion)).Select(a => a.Id).ToList();
         }
 
 
         public static List<DirectShape> GetDirectShapes(this Document doc, View view)
         {
-            List<DirectShape> directShapes = new FilteredElementCollector(doc, view.Id).OfClass(typeof(DirectShape)).Cast<DirectShape>().ToList();
-            return directShapes;
+            return new FilteredElementCollector(doc, view.Id).OfClass(typeof(DirectShape)).Cast<DirectShape>().ToList();
         }
 
 
         public static List<Element> GetDirectShapeAsElements(this Document doc, View view)
         {
-            List<Element> directShapes = new FilteredElementCollector(doc, view.Id).OfClass(typeof(DirectShape)).ToList();
-            return directShapes;
+            return new FilteredElementCollector(doc, view.Id).OfClass(typeof(DirectShape)).ToList();
         }
 
 
         public static List<ElementId> GetDirectShapesIds(this Document doc)
         {
-            List<ElementId> directShapesIds = new FilteredElementCollector(doc).OfClass(typeof(DirectShape)).Select(d => d.Id).ToList();
-            return directShapesIds;
+            return new FilteredElementCollector(doc).OfClass(typeof(DirectShape)).Select(d => d.Id).ToList();
         }
 
 
@@ -369,8 +357,7 @@ namespace PelteDex.Classes.RevitExtensions
         internal static List<GraphicsStyle> GetGraphicsStyles(Document doc)
         {
             // All GraphicsStyle elements are returned, including those of non-line categories.
-            List<GraphicsStyle> LineStyles = new FilteredElementCollector(doc).OfClass(typeof(GraphicsStyle)).Cast<GraphicsStyle>().ToList();
-            return LineStyles;
+            return new FilteredElementCollector(doc).OfClass(typeof(GraphicsStyle)).Cast<GraphicsStyle>().ToList();
         }
 
 
@@ -398,8 +385,7 @@ namespace PelteDex.Classes.RevitExtensions
                 Parameter bpZ = pbp.get_Parameter(BuiltInParameter.BASEPOINT_ELEVATION_PARAM);
                 double nZ = bpZ.AsDouble();
 
-                XYZ nP = new XYZ(nX, nY, nZ);
-                return nP;
+                return new XYZ(nX, nY, nZ);
             }
             // A document with no project base point yields the origin.
             return XYZ.Zero;
@@ -436,8 +422,7 @@ namespace PelteDex.Classes.RevitExtensions
         /// <returns>A list of strings, each representing a parameter group in the document.</returns>
         public static List<string> GetAllParameterGroups(this Document doc)
         {
-            List<string> parameterGroupNames = GetParameterGroupNames(doc);
-            return parameterGroupNames;
+            return GetParameterGroupNames(doc);
         }
 
         /// <summary>
