@@ -132,11 +132,11 @@ namespace PelteDex.Classes.RevitExtensions
         public static List<ElementId> GetHiddenCollisionDetectionFilledRegionIds(this Document doc, View view, List<Element> SelectedCameras = null)
         {
             List<ElementId> FilledRegions = new List<ElementId>();
-            List<ElementId> HiddenFilledRegionIds = doc.GetFilledRegionIds();
+            List<ElementId> FilledRegionIds = doc.GetFilledRegionIds();
             // Only filled regions that the view hides are checked here, so visible ones are left
             // to the non-hidden variant.
-            List<ElementId> HiddenCameraElementIds = HelperFunctions.GetHiddenElementIds(view, HiddenFilledRegionIds);
-            foreach (ElementId EId in HiddenCameraElementIds)
+            List<ElementId> HiddenFilledRegionIds = HelperFunctions.GetHiddenElementIds(view, FilledRegionIds);
+            foreach (ElementId EId in HiddenFilledRegionIds)
             {
                 Element Element = doc.GetElement(EId);
                 // Results are not deduplicated here; each region adds its id once at most because
@@ -151,15 +151,15 @@ namespace PelteDex.Classes.RevitExtensions
         /// </summary>
         public static List<ElementId> GetHiddenCollisionDetectionDirectShapesIds(this Document doc, View view, List<Element> SelectedCameras = null)
         {
-            List<ElementId> FilledRegions = new List<ElementId>();
-            List<ElementId> HiddenDirectShapeIds = doc.GetDirectShapesIds();
-            List<ElementId> HiddenCameraElementIds = HelperFunctions.GetHiddenElementIds(view, HiddenDirectShapeIds);
-            foreach (ElementId EId in HiddenCameraElementIds)
+            List<ElementId> DirectShapes = new List<ElementId>();
+            List<ElementId> DirectShapeIds = doc.GetDirectShapesIds();
+            List<ElementId> HiddenDirectShapeIds = HelperFunctions.GetHiddenElementIds(view, DirectShapeIds);
+            foreach (ElementId EId in HiddenDirectShapeIds)
             {
                 Element Element = doc.GetElement(EId);
-                FilledRegions.AddRange(GetCollisionIds(doc, SelectedCameras, Element));
+                DirectShapes.AddRange(GetCollisionIds(doc, SelectedCameras, Element));
             }
-            return FilledRegions;
+            return DirectShapes;
         }
 
         /// <summary>
@@ -174,8 +174,8 @@ namespace PelteDex.Classes.RevitExtensions
 
         public static List<ElementId> GetCollisionDetectionDirectShapesIds(this Document doc, View view, List<Element> SelectedCameras = null)
         {
-            List<Element> FilledRegions = doc.GetDirectShapeAsElements(view);
-            return doc.GetCollisionDetectionIds(FilledRegions, view, SelectedCameras);
+            List<Element> DirectShapes = doc.GetDirectShapeAsElements(view);
+            return doc.GetCollisionDetectionIds(DirectShapes, view, SelectedCameras);
         }
 
 
@@ -186,13 +186,13 @@ namespace PelteDex.Classes.RevitExtensions
         public static List<ElementId> GetCollisionDetectionIds(this Document doc, List<Element> elements, View view,
             List<Element> SelectedCameras = null)
         {
-            List<ElementId> AffectedCameras = new List<ElementId>();
+            List<ElementId> CollisionIds = new List<ElementId>();
             foreach (Element e in elements)
             {
-                AffectedCameras.AddRange(GetCollisionIds(doc, SelectedCameras, e));
+                CollisionIds.AddRange(GetCollisionIds(doc, SelectedCameras, e));
             }
-            AffectedCameras = AffectedCameras.Distinct().ToList();
-            return AffectedCameras;
+            CollisionIds = CollisionIds.Distinct().ToList();
+            return CollisionIds;
         }
 
 
@@ -203,7 +203,7 @@ namespace PelteDex.Classes.RevitExtensions
         private static List<ElementId> GetCollisionIds(Document doc, List<Element> SelectedCameras, 
             Element e)
         {
-            List<ElementId> AffectedCameras = new List<ElementId>();
+            List<ElementId> CollisionIds = new List<ElementId>();
             Parameter p = e.GetCommentParameter();
             if (p != null)
             {
@@ -229,14 +229,14 @@ namespace PelteDex.Classes.RevitExtensions
                             // so ids of deleted or other elements do not link the shape.
                             if (AxisCamera.IsZenneRia(doc.GetElement(camId) as FamilyInstance))
                             {
-                                AffectedCameras.Add(e.Id);
+                                CollisionIds.Add(e.Id);
                             }
                         }
                     }
                 }
             }
-            AffectedCameras = AffectedCameras.Distinct().ToList();
-            return AffectedCameras;
+            CollisionIds = CollisionIds.Distinct().ToList();
+            return CollisionIds;
         }
 
         public static List<FilledRegion> GetFilledRegions(this Document doc, View view)
