@@ -210,8 +210,7 @@ namespace PelteDex.CommonFunctions
         private double RadianToDegree(double angle)
         {
             // For example, π/2 gives 90.
-            double result = angle * 180.0 / System.Math.PI;
-            return result;
+            return angle * 180.0 / System.Math.PI;
         }
 
 
