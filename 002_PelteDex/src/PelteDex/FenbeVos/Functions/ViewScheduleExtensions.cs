@@ -22,8 +22,7 @@ namespace PelteDex.FenbeVos.Functions
             // shows, with element types excluded. ToElementIds runs the query at once.
             FilteredElementCollector filteredElementColector = new FilteredElementCollector(doc, viewSchedule.Id);
             var viewScheduleElements = filteredElementColector.WhereElementIsNotElementType();
-            var elementIds = viewScheduleElements.ToElementIds();
-            return elementIds;
+            return viewScheduleElements.ToElementIds();
         }
 
         /// <summary>
