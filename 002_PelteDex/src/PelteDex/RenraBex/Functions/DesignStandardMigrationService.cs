@@ -267,8 +267,7 @@ namespace PelteDex.RenraBex.Functions
         /// </summary>
         private long GetCurrentDesignStandardNumber(Family family)
         {
-            long dsn = FamilyResolver.GetPiaId(family);
-            return dsn;
+            return FamilyResolver.GetPiaId(family);
         }
 
         /// <summary>
@@ -348,9 +347,7 @@ namespace PelteDex.RenraBex.Functions
                 var searchParamList = new Dictionary<string, string>();
                 bool viewAllItems = true;
 
-                BindingList<ProductNew> products = ProductDownloader.LoadProducts(viewAllItems, false, ref searchParamList, false);
-
-                return products;
+                return ProductDownloader.LoadProducts(viewAllItems, false, ref searchParamList, false);
             }
             catch (Exception)
             {
