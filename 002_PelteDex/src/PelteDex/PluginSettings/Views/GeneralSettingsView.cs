@@ -234,15 +234,13 @@ namespace PelteDex.PluginSettings.Views
         {
             // The helper copies the control values into the model before validating, so validation
             // checks what is on screen.
-            bool isValid = _viewHelper.ValidateSettings(UpdateSettingsModelFromProperties);
-            return isValid;
+            return _viewHelper.ValidateSettings(UpdateSettingsModelFromProperties);
         }
 
         public bool ValidateSettings(out string validationMessage)
         {
             // Same as above, and it also returns the helper's message.
-            bool isValid = _viewHelper.ValidateSettings(UpdateSettingsModelFromProperties, out validationMessage);
-            return isValid;
+            return _viewHelper.ValidateSettings(UpdateSettingsModelFromProperties, out validationMessage);
         }
 
         /// <summary>
