@@ -17,18 +17,18 @@ namespace PelteDex.Classes.RevitExtensions
             // Returns the first parameter found in the order "Camera Name", "Title", "Описание",
             // or null when the instance has none of them.
             Parameter _return = null;
-            Parameter par1 = FamilyInstance.LookupParameter( "Camera Name" );
-            Parameter par2 = FamilyInstance.LookupParameter( "Title" );
-            Parameter par3 = FamilyInstance.LookupParameter( "Описание" );
+            Parameter cameraNameParam = FamilyInstance.LookupParameter( "Camera Name" );
+            Parameter titleParam = FamilyInstance.LookupParameter( "Title" );
+            Parameter descriptionParam = FamilyInstance.LookupParameter( "Описание" );
 
             // The order of the checks sets precedence: an instance that carries several of these
             // names always yields "Camera Name" first.
-            if ( par1 != null )
-                _return = par1;
-            else if ( par2 != null )
-                _return = par2;
-            else if ( par3 != null )
-                _return = par3;
+            if ( cameraNameParam != null )
+                _return = cameraNameParam;
+            else if ( titleParam != null )
+                _return = titleParam;
+            else if ( descriptionParam != null )
+                _return = descriptionParam;
             else
                 _return = null;
 
@@ -44,12 +44,12 @@ namespace PelteDex.Classes.RevitExtensions
         {
             // Only "Camera Name" is looked up here, with no fallback, so callers get null for
             // families that use only "Title" or "Описание".
-            Parameter par1 = FamilyInstance.LookupParameter( "Camera Name" );
+            Parameter cameraNameParam = FamilyInstance.LookupParameter( "Camera Name" );
 
             Parameter _return = null;
 
-            if ( par1 != null )
-                _return = par1;
+            if ( cameraNameParam != null )
+                _return = cameraNameParam;
             else
                 _return = null;
 
@@ -65,15 +65,15 @@ namespace PelteDex.Classes.RevitExtensions
         {
             // Looks up "Number" first and falls back to "Номер"; returns null when neither exists
             // on the instance.
-            Parameter par1 = FamilyInstance.LookupParameter( "Number" );
-            Parameter par2 = FamilyInstance.LookupParameter( "Номер" );
+            Parameter numberParam = FamilyInstance.LookupParameter( "Number" );
+            Parameter localizedNumberParam = FamilyInstance.LookupParameter( "Номер" );
 
             Parameter _return = null;
 
-            if ( par1 != null )
-                _return = par1;
-            else if ( par2 != null )
-                _return = par2;
+            if ( numberParam != null )
+                _return = numberParam;
+            else if ( localizedNumberParam != null )
+                _return = localizedNumberParam;
             else
                 _return = null;
 
@@ -89,12 +89,12 @@ namespace PelteDex.Classes.RevitExtensions
         {
             // Unlike GetNumberParameter, this has no "Номер" fallback and returns null when
             // "Number" is missing.
-            Parameter par1 = FamilyInstance.LookupParameter( "Number" );
+            Parameter numberParam = FamilyInstance.LookupParameter( "Number" );
 
             Parameter _return = null;
 
-            if ( par1 != null )
-                _return = par1;
+            if ( numberParam != null )
+                _return = numberParam;
             else
                 _return = null;
 
@@ -110,11 +110,11 @@ namespace PelteDex.Classes.RevitExtensions
         {
             // LookupParameter matches by name, so a family whose parameter is spelled differently
             // yields null; callers must handle that.
-            Parameter par1 = FamilyInstance.LookupParameter( "ID_FOV" );
+            Parameter idFovParam = FamilyInstance.LookupParameter( "ID_FOV" );
             Parameter _return = null;
 
-            if ( par1 != null )
-                _return = par1;
+            if ( idFovParam != null )
+                _return = idFovParam;
             else
                 _return = null;
 
@@ -129,11 +129,11 @@ namespace PelteDex.Classes.RevitExtensions
         public static Parameter GetFOVTiltParameter( this FamilyInstance FamilyInstance )
         {
             // Returns null when the family has no "FOV_Tilt" parameter.
-            Parameter par1 = FamilyInstance.LookupParameter( "FOV_Tilt" );
+            Parameter fovTiltParam = FamilyInstance.LookupParameter( "FOV_Tilt" );
             Parameter _return = null;
 
-            if ( par1 != null )
-                _return = par1;
+            if ( fovTiltParam != null )
+                _return = fovTiltParam;
             else
                 _return = null;
 
@@ -148,11 +148,11 @@ namespace PelteDex.Classes.RevitExtensions
         public static Parameter GetFOVPanParameter( this FamilyInstance FamilyInstance )
         {
             // Returns null when the family has no "FOV_Pan" parameter.
-            Parameter par1 = FamilyInstance.LookupParameter( "FOV_Pan" );
+            Parameter fovPanParam = FamilyInstance.LookupParameter( "FOV_Pan" );
             Parameter _return = null;
 
-            if ( par1 != null )
-                _return = par1;
+            if ( fovPanParam != null )
+                _return = fovPanParam;
             else
                 _return = null;
 
