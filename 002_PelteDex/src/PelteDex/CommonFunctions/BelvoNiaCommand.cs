@@ -33,11 +33,11 @@ namespace PelteDex.CommonFunctions
                 log = log4net.LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
                 log.Info("BelvoNiaCommand: Execute");
 
-                var s1 = "BelvoNiaCommand: Execute";
+                var eventName = "BelvoNiaCommand: Execute";
                 var methodName = MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + "." + "." + MethodBase.GetCurrentMethod()?.Name;
-                IDictionary<string, string> properties1 = null;
-                IDictionary<string, double> metrics1 = null;
-                Telemetry.TrackEvent(s1, methodName, properties1, metrics1);
+                IDictionary<string, string> properties = null;
+                IDictionary<string, double> metrics = null;
+                Telemetry.TrackEvent(eventName, methodName, properties, metrics);
                 string pathLookUpHelpfiles = "<default help location>";
                 try
                 {
