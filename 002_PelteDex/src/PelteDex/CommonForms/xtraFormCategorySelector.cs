@@ -254,11 +254,11 @@ namespace PelteDex.CommonForms
         {
             // Only root-level nodes are read. This covers every category because all nodes are
             // added at the root.
-            var cats1 = tlModelObstacles.Nodes.Where(i => i.Checked).Select(i => i.GetValue(0) as RCategory).ToList();
-            var cats4 = tlSubZones.Nodes.Where(i => i.Checked).Select(i => i.GetValue(0) as RCategory).ToList();
+            var obstacleCategories = tlModelObstacles.Nodes.Where(i => i.Checked).Select(i => i.GetValue(0) as RCategory).ToList();
+            var subZoneCategories = tlSubZones.Nodes.Where(i => i.Checked).Select(i => i.GetValue(0) as RCategory).ToList();
 
-            Settings.SetCollisionCategoriesList(cats1.Select(i => i.Id).ToList());
-            Settings.SetCollisionCategoriesSubZonesList(cats4.Select(i => i.Id).ToList());
+            Settings.SetCollisionCategoriesList(obstacleCategories.Select(i => i.Id).ToList());
+            Settings.SetCollisionCategoriesSubZonesList(subZoneCategories.Select(i => i.Id).ToList());
             Settings.Save();
         }
     }
