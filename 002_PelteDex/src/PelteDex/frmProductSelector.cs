@@ -144,21 +144,21 @@ namespace PelteDex
                                     mb.Text = "A new version of the Axis Plugin is available." + Environment.NewLine + Environment.NewLine + "Would you like to download it now?";
                                     var currentProcess = Process.GetCurrentProcess();
                                     IntPtr mainWindowHandle = currentProcess.MainWindowHandle;
-                                    JtWindowHandle iwin32 = new JtWindowHandle(mainWindowHandle);
-                                    mb.Owner = iwin32;
+                                    JtWindowHandle ownerWindow = new JtWindowHandle(mainWindowHandle);
+                                    mb.Owner = ownerWindow;
 
-                                    DialogResult result1 = XtraMessageBox.Show(mb);
+                                    DialogResult answer = XtraMessageBox.Show(mb);
 
-                                    if (result1 == DialogResult.OK)
+                                    if (answer == DialogResult.OK)
                                     {
-                                        ProcessStartInfo url2 = new($@"https://apps.syvivel.com/")
+                                        ProcessStartInfo downloadPage = new($@"https://apps.syvivel.com/")
                                         {
                                             UseShellExecute = true,
                                         };
 
-                                        Process.Start(url2);
+                                        Process.Start(downloadPage);
                                     }
-                                    else if (result1 == DialogResult.Cancel)
+                                    else if (answer == DialogResult.Cancel)
                                     {
                                         // Update last update check time
                                         Properties.Settings.Default.LastUpdateCheck = DateTime.Now;
@@ -255,8 +255,8 @@ namespace PelteDex
                             mb.Text = showMsg.Message;
                             var currentProcess = Process.GetCurrentProcess();
                             IntPtr mainWindowHandle = currentProcess.MainWindowHandle;
-                            JtWindowHandle iwin32 = new JtWindowHandle(mainWindowHandle);
-                            mb.Owner = iwin32;
+                            JtWindowHandle ownerWindow = new JtWindowHandle(mainWindowHandle);
+                            mb.Owner = ownerWindow;
                             // A single OK button, so the result is not inspected.
                             mb.Buttons = new DialogResult[] { DialogResult.OK };
 
