@@ -105,7 +105,7 @@ namespace PelteDex.CalviRix.Forms.AzureContent
         /// </summary>
         private void sbtnFind_Click(object sender, EventArgs e)
         {
-            List<string> colonnelist = ccbColumns.Properties.Items.Where(x => CheckState.Checked == x.CheckState).Select(y => y.Value.ToString()).ToList();
+            List<string> checkedColumns = ccbColumns.Properties.Items.Where(x => CheckState.Checked == x.CheckState).Select(y => y.Value.ToString()).ToList();
 
             var grdv = _mainform.GetCurrentGridView();
 
@@ -121,17 +121,17 @@ namespace PelteDex.CalviRix.Forms.AzureContent
 
             // Starts one row past the focused row, so repeated clicks move forward and never land
             // on the same row twice.
-            var _focuseRow = grdv.FocusedRowHandle + 1;
+            var rowHandle = grdv.FocusedRowHandle + 1;
 
 
-            while (_focuseRow <= grdv.DataRowCount)
+            while (rowHandle <= grdv.DataRowCount)
             {
                 foreach (GridColumn col in _mainform.GetCurrentGridView().Columns)
                 {
                     // With no column checked, every column of the view is searched.
-                    if (colonnelist.Count == 0 || colonnelist.Contains(col.FieldName))
+                    if (checkedColumns.Count == 0 || checkedColumns.Contains(col.FieldName))
                     {
-                        object _celltext = grdv.GetRowCellDisplayText(_focuseRow, col);
+                        object _celltext = grdv.GetRowCellDisplayText(rowHandle, col);
                         // Cells showing nothing are never matched or rewritten.
                         if (_celltext.ToString() == string.Empty) continue;
 
@@ -139,12 +139,12 @@ namespace PelteDex.CalviRix.Forms.AzureContent
                         // An empty search text matches any non-empty cell.
                         if (_celltext.ToString().Contains(_texttofind))
                         {
-                            grdv.FocusedRowHandle = _focuseRow;
+                            grdv.FocusedRowHandle = rowHandle;
                             return;
                         }
                     }
                 }
-                _focuseRow++;
+                rowHandle++;
             }
 
         }
@@ -177,7 +177,7 @@ namespace PelteDex.CalviRix.Forms.AzureContent
         /// </summary>
         private void sbtnReplaceAll_Click(object sender, EventArgs e)
         {
-            List<string> colonnelist = ccbColumns.Properties.Items.Where(x => CheckState.Checked == x.CheckState).Select(y => y.Value.ToString()).ToList();
+            List<string> checkedColumns = ccbColumns.Properties.Items.Where(x => CheckState.Checked == x.CheckState).Select(y => y.Value.ToString()).ToList();
 
             var grdv = _mainform.GetCurrentGridView();
 
@@ -187,33 +187,33 @@ namespace PelteDex.CalviRix.Forms.AzureContent
             if (string.IsNullOrEmpty(_texttofind)) return;
 
 
-            var _focuseRow = grdv.FocusedRowHandle + 1;
+            var rowHandle = grdv.FocusedRowHandle + 1;
 
-            while (_focuseRow <= grdv.DataRowCount)
+            while (rowHandle <= grdv.DataRowCount)
             {
                 foreach (GridColumn col in _mainform.GetCurrentGridView().Columns)
                 {
-                    if (colonnelist.Count == 0 || colonnelist.Contains(col.FieldName))
+                    if (checkedColumns.Count == 0 || checkedColumns.Contains(col.FieldName))
                     {
-                        object _claltext = grdv.GetRowCellDisplayText(_focuseRow, col);
-                        if (_claltext.ToString() == string.Empty) continue;
+                        object _celltext = grdv.GetRowCellDisplayText(rowHandle, col);
+                        if (_celltext.ToString() == string.Empty) continue;
 
 
-                        if (_claltext.ToString().Contains(_texttofind))
+                        if (_celltext.ToString().Contains(_texttofind))
                         {
                             // Replaces every occurrence inside the cell. For example, "ab-ab" with
                             // "ab" to "x" becomes "x-x".
-                            var neotechrow = _claltext.ToString().Replace(_texttofind, _texttoreplace);
+                            var replacedText = _celltext.ToString().Replace(_texttofind, _texttoreplace);
                             // Writes back the edited display text as the cell value, not an edit
                             // of the underlying value.
-                            grdv.SetRowCellValue(_focuseRow, col, neotechrow);
-                            grdv.FocusedRowHandle = _focuseRow;
+                            grdv.SetRowCellValue(rowHandle, col, replacedText);
+                            grdv.FocusedRowHandle = rowHandle;
                             return;
 
                         }
                     }
                 }
-                _focuseRow++;
+                rowHandle++;
             }
         }
 
@@ -223,7 +223,7 @@ namespace PelteDex.CalviRix.Forms.AzureContent
         /// </summary>
         private void sbtnNext_Click(object sender, EventArgs e)
         {
-            List<string> colonnelist = ccbColumns.Properties.Items.Where(x => CheckState.Checked == x.CheckState).Select(y => y.Value.ToString()).ToList();
+            List<string> checkedColumns = ccbColumns.Properties.Items.Where(x => CheckState.Checked == x.CheckState).Select(y => y.Value.ToString()).ToList();
 
             var grdv = _mainform.GetCurrentGridView();
 
@@ -232,32 +232,32 @@ namespace PelteDex.CalviRix.Forms.AzureContent
             if (string.IsNullOrEmpty(_texttofind)) return;
 
 
-            var _focuseRow = 0;
+            var rowHandle = 0;
 
             // The handle is read back after focusing, so the scan starts at the row the grid
             // actually focused.
-            grdv.FocusedRowHandle = _focuseRow;
-            _focuseRow = grdv.FocusedRowHandle;
+            grdv.FocusedRowHandle = rowHandle;
+            rowHandle = grdv.FocusedRowHandle;
 
-            while (_focuseRow <= grdv.DataRowCount)
+            while (rowHandle <= grdv.DataRowCount)
             {
                 foreach (GridColumn col in _mainform.GetCurrentGridView().Columns)
                 {
-                    if (colonnelist.Count == 0 || colonnelist.Contains(col.FieldName))
+                    if (checkedColumns.Count == 0 || checkedColumns.Contains(col.FieldName))
                     {
-                        object _claltext = grdv.GetRowCellDisplayText(_focuseRow, col);
-                        if (_claltext.ToString() == string.Empty) continue;
+                        object _celltext = grdv.GetRowCellDisplayText(rowHandle, col);
+                        if (_celltext.ToString() == string.Empty) continue;
 
-                        if (_claltext.ToString().Contains(_texttofind))
+                        if (_celltext.ToString().Contains(_texttofind))
                         {
-                            var neotechrow = _claltext.ToString().Replace(_texttofind, _texttoreplace);
-                            grdv.SetRowCellValue(_focuseRow, col, neotechrow);
-                            grdv.FocusedRowHandle = _focuseRow;
+                            var replacedText = _celltext.ToString().Replace(_texttofind, _texttoreplace);
+                            grdv.SetRowCellValue(rowHandle, col, replacedText);
+                            grdv.FocusedRowHandle = rowHandle;
 
                         }
                     }
                 }
-                _focuseRow++;
+                rowHandle++;
             }
         }
 
