@@ -68,7 +68,7 @@ namespace PelteDex.CalviRix.Forms.AzureContent
         {
             _defaulttab = defaulttab;
             xtraTabControl1.SelectedTabPageIndex = _defaulttab;
-            tabguibeha();
+            ShowButtonsForTab();
         }
 
 
@@ -94,7 +94,7 @@ namespace PelteDex.CalviRix.Forms.AzureContent
             // the grid later do not appear in this list.
             ccbColumns.Properties.DataSource = _mainform.GetCurrentGridView().Columns.Select(x => x.FieldName);
             xtraTabControl1.SelectedTabPageIndex = _defaulttab;
-            tabguibeha();
+            ShowButtonsForTab();
         }
 
 
@@ -148,7 +148,7 @@ namespace PelteDex.CalviRix.Forms.AzureContent
             }
 
         }
-        private void tabguibeha()
+        private void ShowButtonsForTab()
         {
             // On tab 0 this hides the "Sostituisci" and "Sostituisci Tutto" buttons, leaving "Trova
             // Successivo" and "Chiudi".
@@ -166,7 +166,7 @@ namespace PelteDex.CalviRix.Forms.AzureContent
 
         private void xtraTabControl1_Selected(object sender, TabPageEventArgs e)
         {
-            tabguibeha();
+            ShowButtonsForTab();
         }
 
 
