@@ -58,7 +58,7 @@ namespace PelteDex.CalviRix.Forms.AzureContent
             _mainform = mainform;
             _defaulttab = defaulttab;
             InitializeComponent();
-            icon();
+            LoadIcon();
         }
 
         /// <summary>
@@ -72,12 +72,12 @@ namespace PelteDex.CalviRix.Forms.AzureContent
         }
 
 
-        void icon()
+        void LoadIcon()
         {
-            var i = PelteDex.CommonFunctions.SvgImageHelper.LoadSvgFromFile(IconPath.findreplace);
-            if (i != null)
+            var svgIcon = PelteDex.CommonFunctions.SvgImageHelper.LoadSvgFromFile(IconPath.findreplace);
+            if (svgIcon != null)
             {
-                IconOptions.SvgImage = i;
+                IconOptions.SvgImage = svgIcon;
             }
 
         }
