@@ -9,9 +9,8 @@ using TelnoBex.Classes;
 namespace PelteDex.Classes.RevitExtensions
 {
     /// <summary>
-    /// Written from its callers (SiteDesignerSettingsForm of part 011, ProjectSettingsView; no copy
-    /// was in the repo): the Site Designer data kept in the model's extensible storage, reached
-    /// from the document. The work is done by CameraInfoLookup, SettingsBuilder,
+    /// The Site Designer data kept in the model's extensible storage, reached from the document
+    /// (used by SiteDesignerSettingsForm and ProjectSettingsView). The work is done by CameraInfoLookup, SettingsBuilder,
     /// FamilySymbolHelper and SiteDesignerHelpers.
     /// </summary>
     public static class ExtensibleStorageExtension
