@@ -8,7 +8,7 @@ using TelnoBex.Classes;
 namespace PelteDex.CommonFunctions
 {
     /// <summary>
-    /// The product catalogue cache (written from its callers; no copy was in the repo). The two
+    /// The product catalogue cache. The two
     /// catalogue lists (all products, downloadable products) are kept in memory and, while
     /// PluginSettings.Settings.UsePersistentCache is on, as JSON files in the "ProductCache" folder
     /// of the local folder, so a new session starts from disk. A list is fetched again through the
