@@ -6,7 +6,7 @@ using DevExpress.Utils.Svg;
 namespace PelteDex.CommonFunctions
 {
     /// <summary>
-    /// Written from its callers (no copy was in the repo): loads an SVG icon by path. A relative
+    /// Loads an SVG icon by path. A relative
     /// path is taken from the add-in's folder; a name that is no file there is looked up among the
     /// assembly's embedded resources (callers pass both forms). Null when neither exists.
     /// </summary>
