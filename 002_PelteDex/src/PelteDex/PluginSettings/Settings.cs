@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace PelteDex.PluginSettings
 {
     /// <summary>
-    /// The plug-in's global settings (written from its callers; no copy was in the repo). All
+    /// The plug-in's global settings. All
     /// members are static, so one set of values is shared by the whole session. Load and Save keep
     /// them under Global.registryPath, like PelteDex.RenraBex.Settings; the settings both classes
     /// have (LocalFolder, UseAxisFileBlob, UseRedisCache, OnlyLoadableFamilies) are read from and
