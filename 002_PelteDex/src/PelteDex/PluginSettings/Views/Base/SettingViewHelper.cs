@@ -103,7 +103,7 @@ namespace PelteDex.PluginSettings.Views.Base
 
         #region 공통 설정 저장/검증 메서드
 
-        // Written from the views' calls (no copy was in the repo): loads the model from storage
+        // Loads the model from storage
         // and copies it into the view, with model events swallowed meanwhile.
         public virtual void LoadSettings(Action loadToViewAction)
         {
@@ -119,7 +119,7 @@ namespace PelteDex.PluginSettings.Views.Base
             }
         }
 
-        // Written from the views' calls: resets the model to its defaults, shows them in the
+        // Resets the model to its defaults, shows them in the
         // view, then reports the change once.
         public virtual void ResetSettings(Action loadToViewAction)
         {
