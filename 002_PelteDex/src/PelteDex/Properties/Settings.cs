@@ -1,8 +1,7 @@
 namespace PelteDex.Properties
 {
     /// <summary>
-    /// The add-in's application settings (the designer-generated settings class was not in the
-    /// repo; written from its callers). User-scoped values persist through Save() in the user's
+    /// The add-in's application settings. User-scoped values persist through Save() in the user's
     /// settings file. File names are the local catalogue files; the product API addresses default
     /// to the local stand-in of the maker's service (stubs/CatalogueServer).
     /// </summary>
