@@ -1,8 +1,7 @@
 namespace PelteDex.Properties
 {
     /// <summary>
-    /// Strongly typed string resources (the generated class and its .resx were not in the repo;
-    /// written from its callers). Each property looks its text up in the assembly's
+    /// Strongly typed string resources. Each property looks its text up in the assembly's
     /// "PelteDex.Properties.Strings" resources; the texts are not in the repo in plain text, so
     /// when the resource is missing a property returns its own name.
     /// </summary>
