@@ -1,8 +1,7 @@
 namespace PelteDex.RenraBex.RenraBex.Core.Constants
 {
     /// <summary>
-    /// Texts shown or logged for values that are missing (written from its callers; no copy was in
-    /// the repo).
+    /// Texts shown or logged for values that are missing.
     /// </summary>
     public static class DialogMessages
     {
