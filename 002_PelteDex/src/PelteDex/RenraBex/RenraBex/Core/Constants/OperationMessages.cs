@@ -1,8 +1,7 @@
 namespace PelteDex.RenraBex.RenraBex.Core.Constants
 {
     /// <summary>
-    /// Texts the product download writes into the integrity log in place of a hash it has not got
-    /// (written from its callers; no copy was in the repo).
+    /// Texts the product download writes into the integrity log in place of a hash it has not got.
     /// </summary>
     public static class OperationMessages
     {
