@@ -22,8 +22,7 @@ namespace PelteDex.Features.CollisionDetection
     {
         public override void Execute()
         {
-            ClearCollisionDetection ff = new ClearCollisionDetection();
-            ff.Execute(this.ExternalCommandData, this.ErrorMessage, this.ElementSet, false);
+            new ClearCollisionDetection().Execute(this.ExternalCommandData, this.ErrorMessage, this.ElementSet, false);
         }
     }
 }
