@@ -25,13 +25,13 @@ namespace PelteDex.Features.CollisionDetection
         public UIDocument _doc = null;
         public override void Execute()
         {
-            var uiApplication = ExternalCommandData;
+            var commandData = ExternalCommandData;
             HelperFunctions.SetDefaultAxisSkin(false);
 
-            _doc = uiApplication.Application.ActiveUIDocument;
+            _doc = commandData.Application.ActiveUIDocument;
 
-            View _revitViews = uiApplication.Application.ActiveUIDocument.ActiveView;
-            var document = uiApplication.Application.ActiveUIDocument.Document;
+            View activeView = commandData.Application.ActiveUIDocument.ActiveView;
+            var document = commandData.Application.ActiveUIDocument.Document;
 
             log4net.ILog log = log4net.LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
             log.Info("Hide Collision Detection");
@@ -39,8 +39,8 @@ namespace PelteDex.Features.CollisionDetection
 
             // These two lists default to every camera's overlays in the view. They are replaced
             // below only when a camera selection exists.
-            var regionElementIds = document.GetCollisionDetectionFilledRegionIds(_revitViews);
-            var directShapeElementIds = document.GetCollisionDetectionDirectShapesIds(_revitViews);
+            var regionElementIds = document.GetCollisionDetectionFilledRegionIds(activeView);
+            var directShapeElementIds = document.GetCollisionDetectionDirectShapesIds(activeView);
 
             var selectedElements = new List<Autodesk.Revit.DB.Element>();
             selectedElements = HelperFunctions.GetSelectedPridaDorNoPick(_doc);
@@ -48,8 +48,8 @@ namespace PelteDex.Features.CollisionDetection
             // selected hides all overlays.
             if(selectedElements != null && selectedElements.Count > 0)
             {
-                regionElementIds = document.GetCollisionDetectionFilledRegionIds(_revitViews, selectedElements);
-                directShapeElementIds = document.GetCollisionDetectionDirectShapesIds(_revitViews, selectedElements);
+                regionElementIds = document.GetCollisionDetectionFilledRegionIds(activeView, selectedElements);
+                directShapeElementIds = document.GetCollisionDetectionDirectShapesIds(activeView, selectedElements);
 
             }
 
@@ -62,12 +62,12 @@ namespace PelteDex.Features.CollisionDetection
                     // collection.
                     if (regionElementIds.Count > 0)
                     {
-                        _revitViews.HideElements(regionElementIds);
+                        activeView.HideElements(regionElementIds);
                     }
 
                     if (directShapeElementIds.Count > 0)
                     {
-                        _revitViews.HideElements(directShapeElementIds);
+                        activeView.HideElements(directShapeElementIds);
                     }
 
                     // Both hide calls share one transaction, so regions and shapes are committed
