@@ -25,13 +25,13 @@ namespace PelteDex.Features.CollisionDetection
         public UIDocument _doc = null;
         public override void Execute()
         {
-            var uiApplication = ExternalCommandData;
+            var commandData = ExternalCommandData;
             HelperFunctions.SetDefaultAxisSkin(false);
 
-            _doc = uiApplication.Application.ActiveUIDocument;
+            _doc = commandData.Application.ActiveUIDocument;
 
-            View _revitViews = uiApplication.Application.ActiveUIDocument.ActiveView;
-            var document = uiApplication.Application.ActiveUIDocument.Document;
+            View activeView = commandData.Application.ActiveUIDocument.ActiveView;
+            var document = commandData.Application.ActiveUIDocument.Document;
 
             log4net.ILog log = log4net.LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
             log.Info("Show Collision Detection");
@@ -39,22 +39,22 @@ namespace PelteDex.Features.CollisionDetection
 
             // This cast is null for any view that is not a plan. It decides below whether direct
             // shapes may be unhidden.
-            var _planView = _revitViews as ViewPlan;
+            var planView = activeView as ViewPlan;
 
             try
             {
                 // These lookups sit inside the try, unlike in the hide command, so a failure while
                 // collecting ids is reported through the same error dialog.
-                var regionElementIds = document.GetHiddenCollisionDetectionFilledRegionIds(_revitViews);
-                var directShapeElementIds = document.GetHiddenCollisionDetectionDirectShapesIds(_revitViews);
+                var regionElementIds = document.GetHiddenCollisionDetectionFilledRegionIds(activeView);
+                var directShapeElementIds = document.GetHiddenCollisionDetectionDirectShapesIds(activeView);
 
                 var selectedElements = new List<Autodesk.Revit.DB.Element>();
                 selectedElements = HelperFunctions.GetSelectedPridaDorNoPick(_doc);
                 // A null or empty selection keeps the view-wide hidden lists.
                 if (selectedElements != null && selectedElements.Count > 0)
                 {
-                    regionElementIds = document.GetHiddenCollisionDetectionFilledRegionIds(_revitViews, selectedElements);
-                    directShapeElementIds = document.GetHiddenCollisionDetectionDirectShapesIds(_revitViews, selectedElements);
+                    regionElementIds = document.GetHiddenCollisionDetectionFilledRegionIds(activeView, selectedElements);
+                    directShapeElementIds = document.GetHiddenCollisionDetectionDirectShapesIds(activeView, selectedElements);
                 }
 
                 using (var tran = new Transaction(_doc.Document, "Show Collision Detection"))
@@ -62,16 +62,16 @@ namespace PelteDex.Features.CollisionDetection
                     tran.Start();
                     if (regionElementIds.Count > 0)
                     {
-                        _revitViews.UnhideElements(regionElementIds);
+                        activeView.UnhideElements(regionElementIds);
                     }
 
                     if (directShapeElementIds.Count > 0)
                     {
                         // Direct shapes are unhidden only outside plan views. In a plan view only
                         // the filled regions become visible again, while the shapes stay hidden.
-                        if (_planView == null)
+                        if (planView == null)
                         {
-                            _revitViews.UnhideElements(directShapeElementIds);
+                            activeView.UnhideElements(directShapeElementIds);
                         }
                     }
                     // The commit still runs when both lists are empty or when the shapes were
