@@ -289,8 +289,8 @@ namespace PelteDex.ZalbeNo.Data.Repositories
                     }
                 }
 
-                var existingReplacement2 = product.Replacement.Any(a => a.Id == newReplacement.Id);
-                if (existingReplacement2 == false)
+                var existingProductReplacement = product.Replacement.Any(a => a.Id == newReplacement.Id);
+                if (existingProductReplacement == false)
                 {
                     product.Replacement.Add(newReplacement);
                 }
@@ -461,11 +461,9 @@ namespace PelteDex.ZalbeNo.Data.Repositories
         {
             // Only whether this parameter exists is checked here, not its value. A device without
             // the parameter counts as having no replacement.
-            var produktExists = camera.FamilyInstance.LookupParameter("AXIS Produkt Existerar");
+            var produktExistsParameter = camera.FamilyInstance.LookupParameter("AXIS Produkt Existerar");
 
-            bool famExists = produktExists == null;
-
-            if (famExists)
+            if (produktExistsParameter == null)
             {
                 return true;
             }
