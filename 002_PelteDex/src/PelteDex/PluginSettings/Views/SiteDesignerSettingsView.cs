@@ -281,14 +281,14 @@ namespace PelteDex.PluginSettings.Views
                 {
                     try
                     {
-                        bool bResult = _model.CommandData != null;
-                        if (bResult)
+                        bool hasCommandData = _model.CommandData != null;
+                        if (hasCommandData)
                         {
-                            UIDocument idoc = _model.CommandData.Application.ActiveUIDocument;
-                            SiteDesignerHelpers.ResetStorage(idoc);
+                            UIDocument uiDocument = _model.CommandData.Application.ActiveUIDocument;
+                            SiteDesignerHelpers.ResetStorage(uiDocument);
                             XtraMessageBox.Show("Features have been reset successfully!", "Reset Complete", MessageBoxButtons.OK, MessageBoxIcon.Information);
                             
-                            PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.SiteDesignerSettings SD = SiteDesignerHelpers.LoadSettings(idoc);
+                            PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.SiteDesignerSettings SD = SiteDesignerHelpers.LoadSettings(uiDocument);
                             if (SD != null)
                             {
                                 XtraMessageBox.Show("Site Designer settings were not discovered in the project so a new set have been saved from users settings. \n Please review Settingsand save ADSS Settings if desired", "Error Resetting Features", MessageBoxButtons.OK, MessageBoxIcon.Warning);
