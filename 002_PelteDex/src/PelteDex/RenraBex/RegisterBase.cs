@@ -25,31 +25,31 @@ namespace PelteDex.RenraBex
 
             RegistryKey key = Registry.CurrentUser.OpenSubKey(path, true);
             if (key == null) key = Registry.CurrentUser.CreateSubKey(path, RegistryKeyPermissionCheck.ReadWriteSubTree);
-            PropertyInfo[] propertys = type.GetProperties(BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly);
+            PropertyInfo[] properties = type.GetProperties(BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly);
 
-            foreach (PropertyInfo info_ in propertys)
+            foreach (PropertyInfo propertyInfo in properties)
             {
 
-                if (info_.PropertyType.Namespace != "System" && !info_.PropertyType.IsEnum && info_.PropertyType != type)
+                if (propertyInfo.PropertyType.Namespace != "System" && !propertyInfo.PropertyType.IsEnum && propertyInfo.PropertyType != type)
                 {
-                    Type saveType = info_.PropertyType;
-                    SaveSettingsToRegistry(saveType, string.Format("{0}\\{1}", path, info_.Name));
+                    Type nestedType = propertyInfo.PropertyType;
+                    SaveSettingsToRegistry(nestedType, string.Format("{0}\\{1}", path, propertyInfo.Name));
                     continue;
                 }
                 try
                 {
-                    object value = info_.GetValue(type, null);
+                    object value = propertyInfo.GetValue(type, null);
 
                     if (value != null)
                     {
-                        if (info_.PropertyType.IsEnum)
+                        if (propertyInfo.PropertyType.IsEnum)
                         {
                             // Removes any subkey named after the enum property, since Load treats
                             // such a subkey, when the value itself is missing, as a request for
                             // the enum's first declared value.
-                            DeleteFromRegistryIfExists(path, info_.Name);
+                            DeleteFromRegistryIfExists(path, propertyInfo.Name);
                         }
-                        key.SetValue(info_.Name, value.ToString());
+                        key.SetValue(propertyInfo.Name, value.ToString());
                     }
 
                 }
@@ -65,10 +65,10 @@ namespace PelteDex.RenraBex
             try
             {
                 var fullPath = string.Format("{0}\\{1}", path, name);
-                var oldValue = Registry.CurrentUser.OpenSubKey(fullPath, false);
-                if (oldValue != null)
+                var existingKey = Registry.CurrentUser.OpenSubKey(fullPath, false);
+                if (existingKey != null)
                 {
-                    oldValue.Close();
+                    existingKey.Close();
                     Registry.CurrentUser.DeleteSubKeyTree(fullPath, false);
                 }
             }
@@ -88,27 +88,27 @@ namespace PelteDex.RenraBex
         internal static void LoadSettingsFromRegistry(Type type, string path)
         {
 
-            PropertyInfo[] propertys = type.GetProperties(BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly);
+            PropertyInfo[] properties = type.GetProperties(BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly);
 
-            foreach (PropertyInfo info_ in propertys)
+            foreach (PropertyInfo propertyInfo in properties)
             {
 
-                if (!info_.CanWrite)
+                if (!propertyInfo.CanWrite)
                 {
                     continue;
                 }
 
-                if (info_.PropertyType.Namespace != "System" && !info_.PropertyType.IsEnum && info_.PropertyType != type)
+                if (propertyInfo.PropertyType.Namespace != "System" && !propertyInfo.PropertyType.IsEnum && propertyInfo.PropertyType != type)
                 {
-                    Type saveType = info_.PropertyType;
-                    LoadSettingsFromRegistry(saveType, string.Format("{0}\\{1}", path, info_.Name));
+                    Type nestedType = propertyInfo.PropertyType;
+                    LoadSettingsFromRegistry(nestedType, string.Format("{0}\\{1}", path, propertyInfo.Name));
                     continue;
                 }
                 object readValue = null;
 
-                if (info_.PropertyType.IsEnum)
+                if (propertyInfo.PropertyType.IsEnum)
                 {
-                    readValue = ReadRegistryValue(path, info_);
+                    readValue = ReadRegistryValue(path, propertyInfo);
 
                     // Neither hive has a value. If a subkey named after the property exists, the
                     // enum falls back to its first declared value, index 0 of Enum.GetValues.
@@ -116,11 +116,11 @@ namespace PelteDex.RenraBex
                     {
                         try
                         {
-                            var registryPath = string.Format("{0}\\{1}", path, info_.Name);
+                            var registryPath = string.Format("{0}\\{1}", path, propertyInfo.Name);
                             RegistryKey key = Registry.CurrentUser.OpenSubKey(registryPath, false);
                             if (key != null)
                             {
-                                var value = Enum.GetValues(info_.PropertyType).GetValue(0);
+                                var value = Enum.GetValues(propertyInfo.PropertyType).GetValue(0);
                                 readValue = value != null ? value.ToString() : null;
                             }
                         }
@@ -131,22 +131,22 @@ namespace PelteDex.RenraBex
                     }
 
                 }
-                else readValue = ReadRegistryValue(path, info_);
+                else readValue = ReadRegistryValue(path, propertyInfo);
 
                 if (readValue != null)
                 {
                     try
                     {
-                        if (info_.PropertyType.IsEnum)
+                        if (propertyInfo.PropertyType.IsEnum)
                         {
-                            object enumValue = Enum.Parse(info_.PropertyType, readValue.ToString());
-                            info_.SetValue(null, enumValue, null);
+                            object enumValue = Enum.Parse(propertyInfo.PropertyType, readValue.ToString());
+                            propertyInfo.SetValue(null, enumValue, null);
                         }
                         else
                         {
                             // The stored text is converted using the current culture, and text it
                             // cannot parse is ignored.
-                            info_.SetValue(null, Convert.ChangeType(readValue, info_.PropertyType), null);
+                            propertyInfo.SetValue(null, Convert.ChangeType(readValue, propertyInfo.PropertyType), null);
                         }
                     }
 
