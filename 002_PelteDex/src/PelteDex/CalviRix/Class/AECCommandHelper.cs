@@ -109,12 +109,11 @@ namespace PelteDex.CalviRix.Class
         {
             // The whole bitmap is converted with its own palette and size; Int32Rect.Empty means
             // no cropping.
-            BitmapSource bitmapSource =  Imaging.CreateBitmapSourceFromHBitmap(
+            return Imaging.CreateBitmapSourceFromHBitmap(
                 bitmap: hBitmap,
                 palette: IntPtr.Zero,
                 sourceRect: Int32Rect.Empty,
                 sizeOptions: BitmapSizeOptions.FromEmptyOptions());
-            return bitmapSource;
         }
     }
 }
