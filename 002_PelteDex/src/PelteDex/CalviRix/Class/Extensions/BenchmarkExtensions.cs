@@ -24,10 +24,10 @@ namespace PelteDex.CalviRix.Class.Extensions
             long memoryAfter = GC.GetTotalMemory(true);
             long memoryUsed = memoryAfter - memoryBefore;
 
-            var eslapsed = sw.Elapsed;
+            var elapsed = sw.Elapsed;
             // Hours wrap at a day because only TimeSpan.Hours is used; for example 90061 ms gives
             // 01:01:01:061.
-            string timeStr = $"{eslapsed.Hours:D2}:{eslapsed.Minutes:D2}:{eslapsed.Seconds:D2}:{eslapsed.Milliseconds:D3}"; // hh:mm:ss:ms
+            string timeStr = $"{elapsed.Hours:D2}:{elapsed.Minutes:D2}:{elapsed.Seconds:D2}:{elapsed.Milliseconds:D3}"; // hh:mm:ss:ms
 
             string memoryStr = FormatMemory(memoryUsed);
 
@@ -49,8 +49,8 @@ namespace PelteDex.CalviRix.Class.Extensions
             long memoryAfter = GC.GetTotalMemory(true);
             long memoryUsed = memoryAfter - memoryBefore;
 
-            var eslapsed = sw.Elapsed;
-            string timeStr = $"{eslapsed.Hours:D2}:{eslapsed.Minutes:D2}:{eslapsed.Seconds:D2}:{eslapsed.Milliseconds:D3}"; // hh:mm:ss:ms
+            var elapsed = sw.Elapsed;
+            string timeStr = $"{elapsed.Hours:D2}:{elapsed.Minutes:D2}:{elapsed.Seconds:D2}:{elapsed.Milliseconds:D3}"; // hh:mm:ss:ms
 
             string memoryStr = FormatMemory(memoryUsed);
         }
