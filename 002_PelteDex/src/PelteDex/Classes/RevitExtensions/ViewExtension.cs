@@ -43,7 +43,7 @@ namespace PelteDex.Classes.RevitExtensions
             double elevation = projectPosition.Elevation;
             double offset = viewRange.GetOffset( PlanViewPlane.CutPlane );
 
-            var test = viewRange.GetLevelId( PlanViewPlane.CutPlane );
+            var cutPlaneLevelId = viewRange.GetLevelId( PlanViewPlane.CutPlane );
 
             Level level = v.Document.GetElement( viewRange.GetLevelId( PlanViewPlane.CutPlane ) ) as Level;
 
@@ -83,8 +83,8 @@ namespace PelteDex.Classes.RevitExtensions
             Autodesk.Revit.DB.Document doc = el.Document;
             ElementId id = el.Id;
             // This rule compares the element id parameter against the element's own id.
-            FilterRule filter = ParameterFilterRuleFactory.CreateEqualsRule( new ElementId( BuiltInParameter.ID_PARAM ), id );
-            ElementParameterFilter test = new ElementParameterFilter( filter );
+            FilterRule idRule = ParameterFilterRuleFactory.CreateEqualsRule( new ElementId( BuiltInParameter.ID_PARAM ), id );
+            ElementParameterFilter idFilter = new ElementParameterFilter( idRule );
             Category cat = el.Category;
             // el.Category must be non-null here; elements without a category would throw at this
             // point.
@@ -94,7 +94,7 @@ namespace PelteDex.Classes.RevitExtensions
             var elementCollector = new FilteredElementCollector( doc, view.Id )
                                     .WhereElementIsNotElementType()
                                     .WherePasses( elementCategory )
-                                    .WherePasses( test );
+                                    .WherePasses( idFilter );
 
             return elementCollector.Any();
         }
