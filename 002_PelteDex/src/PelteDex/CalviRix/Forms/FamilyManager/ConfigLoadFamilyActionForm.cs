@@ -652,7 +652,7 @@ namespace PelteDex.CalviRix.Forms.FamilyManager
             // This must run first, since it creates every editor written below. It also hooks
             // Load, so the AsTextEdit switch on X, Y and Z happens after these values are set.
             this.InitializeComponent();
-            this.AppLoadSvgForUiComponont();
+            this.LoadSvgIcons();
 
             //Инициализация начальных значений;
             this.FamilyPath.Text = action.FamilyPath;
@@ -675,7 +675,7 @@ namespace PelteDex.CalviRix.Forms.FamilyManager
             this.FineDetailLevel.Checked = action.FineDetailLevel;
         }
 
-        private void AppLoadSvgForUiComponont()
+        private void LoadSvgIcons()
         {
             SvgImage svg = SvgImageHelper.LoadSvgFromFile(@"F:\!!! Отдел mes2\12.5. Плагин PelteDex\ЗАДАЧИ\АТОМ Джет 1 хвостовой отсек\40.9.13 Значения по умолчанию в функции \06 02 Файлов － 02 01 главный корпус\SVG(4)\save.svg");
             // An image is assigned only when loading returns one, so a failed load leaves the
