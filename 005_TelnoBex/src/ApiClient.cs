@@ -154,15 +154,15 @@ internal static class ApiClient
 
 	internal static async Task<List<ItemCompact>> GetAllCompactItemsAsync()
 	{
-		List<ItemCompact> list = new List<ItemCompact>();
+		List<ItemCompact> items = new List<ItemCompact>();
 		// A non-OK status makes GetCompactItemsByStringAsync throw, so neither list is returned.
 		// If either source's JSON fails to parse, that call returns null and AddRange throws
 		// ArgumentNullException.
-		List<ItemCompact> list1 = await GetCompactItemsByStringAsync("RF_PIA_Boxes_12_34");
-		List<ItemCompact> list2 = await GetCompactItemsByStringAsync("RF_PIA_Boxes_25_69");
-		list.AddRange(list1);
-		list.AddRange(list2);
-		return list;
+		List<ItemCompact> boxes12To34 = await GetCompactItemsByStringAsync("RF_PIA_Boxes_12_34");
+		List<ItemCompact> boxes25To69 = await GetCompactItemsByStringAsync("RF_PIA_Boxes_25_69");
+		items.AddRange(boxes12To34);
+		items.AddRange(boxes25To69);
+		return items;
 	}
 
 	internal static async Task<ItemCompact> GetCompactItemAsync(long itemId)
@@ -172,14 +172,14 @@ internal static class ApiClient
 
 	internal static async Task<List<ItemCompact>> GetCombinedCompactItemsAsync()
 	{
-		List<ItemCompact> list = new List<ItemCompact>();
+		List<ItemCompact> items = new List<ItemCompact>();
 		// This follows the same rules as GetAllCompactItemsAsync: a non-OK status throws and a
 		// null list makes AddRange throw.
-		List<ItemCompact> list1 = await GetCompactItemsForAsync("RF_PIA_Boxes_12_34");
-		List<ItemCompact> list2 = await GetCompactItemsForAsync("RF_PIA_Boxes_25_69");
-		list.AddRange(list1);
-		list.AddRange(list2);
-		return list;
+		List<ItemCompact> boxes12To34 = await GetCompactItemsForAsync("RF_PIA_Boxes_12_34");
+		List<ItemCompact> boxes25To69 = await GetCompactItemsForAsync("RF_PIA_Boxes_25_69");
+		items.AddRange(boxes12To34);
+		items.AddRange(boxes25To69);
+		return items;
 	}
 
 	/// <summary>
@@ -188,15 +188,15 @@ internal static class ApiClient
 	/// </summary>
 	internal static List<ItemCompact> GetCompactItems(ref Dictionary<string, string> setupParams)
 	{
-		List<ItemCompact> list3 = new List<ItemCompact>();
+		List<ItemCompact> items = new List<ItemCompact>();
 		try
 		{
 			// A null list means the JSON did not parse and is skipped. Transport or status errors
 			// throw and are swallowed by the catch.
-			List<ItemCompact> list = GetCompactItemsFor("RF_PIA_Boxes_12_34", ref setupParams);
-			if (list != null)
+			List<ItemCompact> boxes12To34 = GetCompactItemsFor("RF_PIA_Boxes_12_34", ref setupParams);
+			if (boxes12To34 != null)
 			{
-				list3.AddRange(list);
+				items.AddRange(boxes12To34);
 			}
 		}
 		catch (Exception)
@@ -204,16 +204,16 @@ internal static class ApiClient
 		}
 		try
 		{
-			List<ItemCompact> list2 = GetCompactItemsFor("RF_PIA_Boxes_25_69", ref setupParams);
-			if (list2 != null)
+			List<ItemCompact> boxes25To69 = GetCompactItemsFor("RF_PIA_Boxes_25_69", ref setupParams);
+			if (boxes25To69 != null)
 			{
-				list3.AddRange(list2);
+				items.AddRange(boxes25To69);
 			}
 		}
 		catch (Exception)
 		{
 		}
-		return list3;
+		return items;
 	}
 
 	/// <summary>
@@ -385,8 +385,8 @@ internal static class ApiClient
 		{
 			try
 			{
-				Item item2 = Item.FromJson(restResponse.Content);
-				item.Relations = item2.Relations;
+				Item fetchedItem = Item.FromJson(restResponse.Content);
+				item.Relations = fetchedItem.Relations;
 			}
 			catch (Exception)
 			{
@@ -539,35 +539,35 @@ internal static class ApiClient
 	{
 		// The default content file is used. An empty download, which is how DownloadTextAsync
 		// reports failure, gives null.
-		string text = await DownloadTextAsync(new Uri(new Uri(PelteDex.Properties.Settings.Default.apiBaseURL), "systemdata/content/165.json").ToString());
-		if (string.IsNullOrEmpty(text))
+		string json = await DownloadTextAsync(new Uri(new Uri(PelteDex.Properties.Settings.Default.apiBaseURL), "systemdata/content/165.json").ToString());
+		if (string.IsNullOrEmpty(json))
 		{
 			return null;
 		}
-		return AxisFileData.FromJson(text);
+		return AxisFileData.FromJson(json);
 	}
 
 	internal static AxisFileData ParseFileData(string url)
 	{
 		// A null or empty url falls back to the default content file.
-		string text = ((!string.IsNullOrEmpty(url)) ? DownloadText(url) : DownloadText(new Uri(new Uri(PelteDex.Properties.Settings.Default.apiBaseURL), "systemdata/content/165.json").ToString()));
-		if (string.IsNullOrEmpty(text))
+		string json = ((!string.IsNullOrEmpty(url)) ? DownloadText(url) : DownloadText(new Uri(new Uri(PelteDex.Properties.Settings.Default.apiBaseURL), "systemdata/content/165.json").ToString()));
+		if (string.IsNullOrEmpty(json))
 		{
 			return null;
 		}
-		return AxisFileData.FromJson(text);
+		return AxisFileData.FromJson(json);
 	}
 
 	internal static List<ProductNew> GetProducts(string url)
 	{
 		// A null or empty url falls back to the default products file. A failed download gives
 		// null.
-		string text = ((!string.IsNullOrEmpty(url)) ? DownloadText(url) : DownloadText(new Uri(new Uri(PelteDex.Properties.Settings.Default.apiBaseURL), "systemdata/content/168.json").ToString()));
-		if (string.IsNullOrEmpty(text))
+		string json = ((!string.IsNullOrEmpty(url)) ? DownloadText(url) : DownloadText(new Uri(new Uri(PelteDex.Properties.Settings.Default.apiBaseURL), "systemdata/content/168.json").ToString()));
+		if (string.IsNullOrEmpty(json))
 		{
 			return null;
 		}
-		return ProductNew.FromJson(text);
+		return ProductNew.FromJson(json);
 	}
 
 	/// <summary>
