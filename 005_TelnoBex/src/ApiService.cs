@@ -259,9 +259,9 @@ internal sealed partial class ApiService
 
 
           // Execute Request As Task
-          var productsResponse = ConfigClient.ExecuteAsync<Config>(_configRequest).GetAwaiter();
+          var configAwaiter = ConfigClient.ExecuteAsync<Config>(_configRequest).GetAwaiter();
 
-          productsResponse.GetResult();
+          configAwaiter.GetResult();
 
 
           var apiResponse = ConfigClient.ExecuteAsync(_configRequest).GetAwaiter().GetResult();
@@ -305,10 +305,10 @@ internal sealed partial class ApiService
     internal static string DownloadContent()
     {
 
-       var blobbbb = new RestRequest();
-       blobbbb.Method = Method.Get;
+       var downloadRequest = new RestRequest();
+       downloadRequest.Method = Method.Get;
 
-       var apiResponse = DownloadClient.ExecuteAsync(blobbbb).GetAwaiter().GetResult();
+       var apiResponse = DownloadClient.ExecuteAsync(downloadRequest).GetAwaiter().GetResult();
 
        return apiResponse.Content;
     }
@@ -323,23 +323,23 @@ internal sealed partial class ApiService
     {
 
 
-       var blobbbb = new RestRequest();
-       blobbbb.Method = Method.Get;
+       var downloadRequest = new RestRequest();
+       downloadRequest.Method = Method.Get;
 
-       var apiResponse = DownloadClient.ExecuteAsync(blobbbb).GetAwaiter().GetResult();
+       var apiResponse = DownloadClient.ExecuteAsync(downloadRequest).GetAwaiter().GetResult();
 
        if (!apiResponse.IsSuccessful)
        {
           return false;
        }
 
-       string p = Path.GetDirectoryName(p_Path);
+       string directory = Path.GetDirectoryName(p_Path);
 
-       if (!Directory.Exists(p))
+       if (!Directory.Exists(directory))
        {
           try
           {
-             Directory.CreateDirectory(p);
+             Directory.CreateDirectory(directory);
           }
           catch
           {
@@ -391,26 +391,26 @@ internal sealed partial class ApiService
     /// <summary>
     /// Saves Products List As Xml
     /// </summary>
-    /// <param name="a"></param>
-    /// <param name="p"></param>
+    /// <param name="products"></param>
+    /// <param name="path"></param>
     /// <returns></returns>
-    internal static bool SaveProductsXml(BindingList<ProductNew> a, string p)
+    internal static bool SaveProductsXml(BindingList<ProductNew> products, string path)
     {
        try
        {
-          if (!Directory.Exists(Path.GetDirectoryName(p)))
+          if (!Directory.Exists(Path.GetDirectoryName(path)))
           {
-             Directory.CreateDirectory(Path.GetDirectoryName(p));
+             Directory.CreateDirectory(Path.GetDirectoryName(path));
 
           }
 
-          System.Xml.Serialization.XmlSerializer x = new System.Xml.Serialization.XmlSerializer(typeof(BindingList<ProductNew>));
+          System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(BindingList<ProductNew>));
 
           // FileMode.Create truncates any existing file. The writer is closed only on success, so
           // a serialize error leaves the file handle open until finalization.
-          TextWriter writer = new StreamWriter(new FileStream(p, FileMode.Create),new UTF8Encoding());
+          TextWriter writer = new StreamWriter(new FileStream(path, FileMode.Create),new UTF8Encoding());
 
-          x.Serialize(writer, a);
+          serializer.Serialize(writer, products);
 
           writer.Close();
 
@@ -426,10 +426,10 @@ internal sealed partial class ApiService
     /// <summary>
     /// Saves Products List As Json
     /// </summary>
-    /// <param name="a"></param>
+    /// <param name="products"></param>
     /// <param name="path"></param>
     /// <returns></returns>
-    internal static bool SaveProductsJson(BindingList<ProductNew> a, string path)
+    internal static bool SaveProductsJson(BindingList<ProductNew> products, string path)
     {
        try
        {
@@ -438,7 +438,7 @@ internal sealed partial class ApiService
              Directory.CreateDirectory(Path.GetDirectoryName(path));
           }
 
-          string _json = SerializeProductNew.ToJson(a.ToList());
+          string _json = SerializeProductNew.ToJson(products.ToList());
 
           File.WriteAllText(path, _json, Encoding.UTF8 );
         
@@ -515,11 +515,11 @@ internal sealed partial class ApiService
              Directory.CreateDirectory(Path.GetDirectoryName(path));
           }
 
-          System.Xml.Serialization.XmlSerializer x = new System.Xml.Serialization.XmlSerializer(typeof(Config));
+          System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(Config));
 
           TextWriter writer = new StreamWriter(new FileStream(path, FileMode.Create),new UTF8Encoding());
 
-          x.Serialize(writer, config);
+          serializer.Serialize(writer, config);
 
           writer.Close();
 
@@ -558,7 +558,7 @@ internal sealed partial class ApiService
 
         
 
-       System.Xml.Serialization.XmlSerializer x =
+       System.Xml.Serialization.XmlSerializer serializer =
           new System.Xml.Serialization.XmlSerializer(typeof(BindingList<ProductNew>));
 
        p_CachedProduct = Path.GetFullPath(p_CachedProduct);
@@ -571,7 +571,7 @@ internal sealed partial class ApiService
 
              try
              {
-                _cachedProduct = (BindingList<ProductNew>) x.Deserialize(reader);
+                _cachedProduct = (BindingList<ProductNew>) serializer.Deserialize(reader);
              }
              catch (Exception)
              {
@@ -585,14 +585,14 @@ internal sealed partial class ApiService
        }
 
 
-       foreach (ProductNew _p in _cachedProduct)
+       foreach (ProductNew product in _cachedProduct)
        {
           // A product is kept only if its design file exists at p_Path + Filename + ProductSystem
           // + ".rfa". The parts are joined without a separator, so p_Path must end with one. For
           // example, "C:\\rfa\\" + "Door" + "A1" gives "C:\\rfa\\DoorA1.rfa".
-          if (File.Exists(string.Format(@"{0}{1}{2}.rfa",p_Path, _p.Files.Filename, _p.ProductSystem)))
+          if (File.Exists(string.Format(@"{0}{1}{2}.rfa",p_Path, product.Files.Filename, product.ProductSystem)))
           {
-             _loadedProduct.Add(_p);
+             _loadedProduct.Add(product);
           }
        }
 
@@ -632,15 +632,15 @@ internal sealed partial class ApiService
 
 
 
-       foreach (ProductNew _p in _cachedProducts)
+       foreach (ProductNew product in _cachedProducts)
        {
           // Config is attached to every cached product, including the ones filtered out below.
-          _p.Config = config;
+          product.Config = config;
 
           if (File.Exists(
-                 string.Format(@"{0}{1}{2}.rfa", p_Path, _p?.Files?.Filename, _p.ProductSystem)))
+                 string.Format(@"{0}{1}{2}.rfa", p_Path, product?.Files?.Filename, product.ProductSystem)))
           {
-             _storedProducts.Add(_p);
+             _storedProducts.Add(product);
           }
        }
 
@@ -691,7 +691,7 @@ internal sealed partial class ApiService
           return config;
        }
 
-       System.Xml.Serialization.XmlSerializer x =
+       System.Xml.Serialization.XmlSerializer serializer =
           new System.Xml.Serialization.XmlSerializer(typeof(Config));
 
        path = Path.GetFullPath(path);
@@ -704,7 +704,7 @@ internal sealed partial class ApiService
 
              try
              {
-                config = (Config) x.Deserialize(reader);
+                config = (Config) serializer.Deserialize(reader);
              }
              catch (Exception)
              {
@@ -774,7 +774,7 @@ internal sealed partial class ApiService
     
    #region Support Requests
 
-   internal static System.Net.HttpStatusCode SendSupportRequest(SupportRequest a )
+   internal static System.Net.HttpStatusCode SendSupportRequest(SupportRequest details )
    {
 
 
@@ -784,25 +784,25 @@ internal sealed partial class ApiService
       _supportRequest.RequestFormat = DataFormat.Json;
       // The final true marks each value as already encoded, so RestSharp sends it without encoding
       // it again.
-      _supportRequest.AddParameter("name", a.Name ?? string.Empty, true);
-      _supportRequest.AddParameter("email", a.Email ?? string.Empty, true);
-      _supportRequest.AddParameter("subject", a.Subject ?? string.Empty, true);
-      _supportRequest.AddParameter("message", a.Description ?? string.Empty, true);
+      _supportRequest.AddParameter("name", details.Name ?? string.Empty, true);
+      _supportRequest.AddParameter("email", details.Email ?? string.Empty, true);
+      _supportRequest.AddParameter("subject", details.Subject ?? string.Empty, true);
+      _supportRequest.AddParameter("message", details.Description ?? string.Empty, true);
       _supportRequest.AlwaysMultipartFormData = true;
       // The attachment is added only for a non-empty path; a path to a missing file makes AddFile
       // or the send fail.
-      if (!string.IsNullOrEmpty(a.Attatchment))
+      if (!string.IsNullOrEmpty(details.Attatchment))
       {
-         _supportRequest.AddFile("attachments", a.Attatchment);
+         _supportRequest.AddFile("attachments", details.Attatchment);
       }
 
-      var productsResponse = _supportClient.ExecuteAsync<SupportRequest>(_supportRequest).GetAwaiter();
+      var responseAwaiter = _supportClient.ExecuteAsync<SupportRequest>(_supportRequest).GetAwaiter();
 
-      var productsTask = productsResponse.GetResult();
+      var response = responseAwaiter.GetResult();
 
       // Only the status code is returned; transport failures surface as the status code RestSharp
       // reports, often 0.
-      return productsTask.StatusCode;
+      return response.StatusCode;
    }
    #endregion
 
@@ -828,7 +828,7 @@ internal sealed partial class ApiService
       return new Token { TokenType = reply?.TokenType, AccessToken = reply?.AccessToken?.ToString() };
    }
 
-   internal static TokenTest TestToken(string P_UID, string P_PSS, string p_TokenServer, string p_proxyTokenServer, string p_disctrictCode)
+   internal static TokenTest TestToken(string P_UID, string P_PSS, string p_TokenServer, string p_district, string p_clientId)
    {
       
       // A colon inside P_UID would split the Basic credentials in the wrong place. Encoding as
@@ -841,8 +841,8 @@ internal sealed partial class ApiService
       authRequest.Method = Method.Post;
       authRequest.RequestFormat = DataFormat.Json;
       authRequest.AddHeader("Authorization", encodedAuthorization ?? string.Empty);
-      authRequest.AddHeader("district", p_proxyTokenServer ?? string.Empty);
-      authRequest.AddHeader("clientId", p_disctrictCode ?? string.Empty);
+      authRequest.AddHeader("district", p_district ?? string.Empty);
+      authRequest.AddHeader("clientId", p_clientId ?? string.Empty);
 
       var _response = authClient.ExecuteAsync<TokenTest>(authRequest).GetAwaiter().GetResult();
       // Data is null when the call fails or the body does not deserialize, so callers get null
