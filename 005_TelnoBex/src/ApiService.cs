@@ -847,9 +847,7 @@ internal sealed partial class ApiService
       var _response = authClient.ExecuteAsync<TokenTest>(authRequest).GetAwaiter().GetResult();
       // Data is null when the call fails or the body does not deserialize, so callers get null
       // rather than an exception.
-      var _data = _response.Data;
-
-      return _data;
+      return _response.Data;
 
    }
 
@@ -944,8 +942,7 @@ internal sealed partial class ApiService
 
           if (value.HasValue)
           {
-             var x = value.ToString();
-             return x;
+             return value.ToString();
           }
           else
           {
