@@ -48,17 +48,17 @@ internal sealed partial class ApiService
         try
         {
             IDatabase cache = LazyConnection.Value.GetDatabase();
-            RedisValue cachedCsv = cache.StringGet(name);
+            RedisValue cachedJson = cache.StringGet(name);
             log.Add(serverLogKey, LazyConnection.Value?.Configuration?.Split(',')?.FirstOrDefault());
             log.Add("Cache Name", name);
             log.Add("Cache Idle Time", cache.KeyIdleTime(name)?.ToString());
-            log.Add("Cache Has Value", cachedCsv.HasValue.ToString());
+            log.Add("Cache Has Value", cachedJson.HasValue.ToString());
             log.Add("Debug", "false");
-            if (cachedCsv.HasValue)
+            if (cachedJson.HasValue)
             {
                 try
                 {
-                    return parse(cachedCsv.ToString());
+                    return parse(cachedJson.ToString());
                 }
                 catch
                 {
