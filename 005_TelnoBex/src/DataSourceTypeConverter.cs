@@ -47,20 +47,20 @@ internal sealed class DataSourceTypeConverter : JsonConverter
 
         switch ((DataSourceInfo.TypeEnum)value)
         {
-            case DataSourceInfo.TypeEnum.Boolean: serializer.Serialize(writer, (object)VQ.QATYA.ikwUOLfqb8qZMn2AYuAg); return;
-            case DataSourceInfo.TypeEnum.Category: serializer.Serialize(writer, (object)VQ.QATYA.lQrpEqZdu6qURNa6y4He); return;
-            case DataSourceInfo.TypeEnum.Datetime: serializer.Serialize(writer, (object)VQ.QATYA.EGQSGByN3RxcnmTDp5yF); return;
-            case DataSourceInfo.TypeEnum.Float: serializer.Serialize(writer, (object)VQ.QATYA.Y3THtUANR3BOxHOMD7gl); return;
-            case DataSourceInfo.TypeEnum.Int: serializer.Serialize(writer, (object)VQ.QATYA.c6QfluEj9H3FZ8Em6Vi2); return;
-            case DataSourceInfo.TypeEnum.Json: serializer.Serialize(writer, (object)VQ.QATYA.y7J4Lzy8gmCk4LKZgjHW); return;
-            case DataSourceInfo.TypeEnum.Largetext: serializer.Serialize(writer, (object)VQ.QATYA.XV4KoDYf1ffSn7wv8Zq7); return;
-            case DataSourceInfo.TypeEnum.Range: serializer.Serialize(writer, (object)VQ.QATYA.Q7hRbVVXhUDLyoo4N5RM); return;
-            case DataSourceInfo.TypeEnum.String: serializer.Serialize(writer, (object)VQ.QATYA.HaAeIKYndQ5WPyE9GYnN); return;
+            case DataSourceInfo.TypeEnum.Boolean: serializer.Serialize(writer, VQ.QATYA.ikwUOLfqb8qZMn2AYuAg); return;
+            case DataSourceInfo.TypeEnum.Category: serializer.Serialize(writer, VQ.QATYA.lQrpEqZdu6qURNa6y4He); return;
+            case DataSourceInfo.TypeEnum.Datetime: serializer.Serialize(writer, VQ.QATYA.EGQSGByN3RxcnmTDp5yF); return;
+            case DataSourceInfo.TypeEnum.Float: serializer.Serialize(writer, VQ.QATYA.Y3THtUANR3BOxHOMD7gl); return;
+            case DataSourceInfo.TypeEnum.Int: serializer.Serialize(writer, VQ.QATYA.c6QfluEj9H3FZ8Em6Vi2); return;
+            case DataSourceInfo.TypeEnum.Json: serializer.Serialize(writer, VQ.QATYA.y7J4Lzy8gmCk4LKZgjHW); return;
+            case DataSourceInfo.TypeEnum.Largetext: serializer.Serialize(writer, VQ.QATYA.XV4KoDYf1ffSn7wv8Zq7); return;
+            case DataSourceInfo.TypeEnum.Range: serializer.Serialize(writer, VQ.QATYA.Q7hRbVVXhUDLyoo4N5RM); return;
+            case DataSourceInfo.TypeEnum.String: serializer.Serialize(writer, VQ.QATYA.HaAeIKYndQ5WPyE9GYnN); return;
         }
 
         // An enum value with no case, such as a cast integer, is written as the String text,
         // matching the reading fallback.
-        serializer.Serialize(writer, (object)VQ.QATYA.HaAeIKYndQ5WPyE9GYnN);
+        serializer.Serialize(writer, VQ.QATYA.HaAeIKYndQ5WPyE9GYnN);
 
     }
 }
