@@ -14,9 +14,9 @@ internal sealed class OriginConverter : JsonConverter
 	public override object ReadJson(JsonReader reader, Type t, object pExistingValue, JsonSerializer serializer)
 	{
 		if (reader.TokenType == JsonToken.Null) return null;
-		var str = serializer.Deserialize<string>(reader);
+		var value = serializer.Deserialize<string>(reader);
 		// Any other string is rejected with an exception rather than mapped to a default.
-		if (str == ResourceStrings.Lookup(-1074924853)) return Origin.Parent;
+		if (value == ResourceStrings.Lookup(-1074924853)) return Origin.Parent;
 		throw new Exception(ResourceStrings.Lookup(-1074924802));
 	}
 
