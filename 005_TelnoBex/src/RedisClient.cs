@@ -84,8 +84,7 @@ internal sealed class RedisClient
 			message = cache.StringGet(ResourceStrings.Lookup(-1074922218));
 			if (!string.IsNullOrEmpty(message))
 			{
-				RedisUpdated redisUpdated = RedisUpdated.FromJson(message);
-				return redisUpdated;
+				return RedisUpdated.FromJson(message);
 			}
 			else
 			{
