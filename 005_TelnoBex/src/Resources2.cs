@@ -30,7 +30,6 @@ internal sealed class Resources2
 
     internal static Bitmap GetBitmap()
     {
-        object @object = GetResourceManager().GetObject(ResourceStrings.Lookup(-1074927262), resourceCulture);
-        return (Bitmap)@object;
+        return (Bitmap)GetResourceManager().GetObject(ResourceStrings.Lookup(-1074927262), resourceCulture);
     }
 }
