@@ -52,20 +52,20 @@ internal sealed class ImageLoader
     {
         // The Bitmap copy stays usable after the source image is disposed, so the returned image
         // has no tie to the stream.
-        using (Image val = Image.FromStream(new MemoryStream(data), useEmbeddedColorManagement: false, validateImageData: true))
+        using (Image image = Image.FromStream(new MemoryStream(data), useEmbeddedColorManagement: false, validateImageData: true))
         {
-            return new Bitmap(val);
+            return new Bitmap(image);
         }
     }
 
     public static byte[] ReadStreamToBytes(Stream stream)
     {
         stream.Position = 0L;
-        var b = new byte[stream.Length];
+        var bytes = new byte[stream.Length];
         // Read may return fewer bytes than asked, so the loop keeps going until the whole length
         // is filled.
-        for (int n = 0; n < stream.Length; n += stream.Read(b, n, Convert.ToInt32(stream.Length) - n))
+        for (int offset = 0; offset < stream.Length; offset += stream.Read(bytes, offset, Convert.ToInt32(stream.Length) - offset))
             continue;
-        return b;
+        return bytes;
     }
 }
