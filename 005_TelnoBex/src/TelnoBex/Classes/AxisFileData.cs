@@ -17,20 +17,20 @@ namespace TelnoBex.Classes
         /// </summary>
         public static AxisFileData FromJson(string json)
         {
-            AxisFileData fd;
+            AxisFileData fileData;
             try
             {
                 // Throws when the JSON is a bare array or is missing the required families key,
                 // which sends control to the fallback.
-                fd = JsonConvert.DeserializeObject<AxisFileData>(json, JsonIsoSettings.Settings);
+                fileData = JsonConvert.DeserializeObject<AxisFileData>(json, JsonIsoSettings.Settings);
             }
             catch
             {
                 // If this second parse also fails, its exception propagates to the caller.
-                List<AxisFamily> fdlist = JsonConvert.DeserializeObject<List<AxisFamily>>(json, JsonIsoSettings.Settings);
-                fd = new AxisFileData() { Families = fdlist };
+                List<AxisFamily> families = JsonConvert.DeserializeObject<List<AxisFamily>>(json, JsonIsoSettings.Settings);
+                fileData = new AxisFileData() { Families = families };
             }
-            return fd;
+            return fileData;
         }
     }
 }
