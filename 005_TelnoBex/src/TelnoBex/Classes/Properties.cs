@@ -303,8 +303,7 @@ namespace TelnoBex.Classes
                     // The category field arrives as a string holding a JSON array, such as
                     // "[\"Box\",\"Dome\"]", and is parsed again on every read. Callers get a fresh
                     // list each time, so changes made to it are not kept.
-                    List<string> results = JsonConvert.DeserializeObject<List<string>>(OfficialCategoriesRaw);
-                    listResult = results;
+                    listResult = JsonConvert.DeserializeObject<List<string>>(OfficialCategoriesRaw);
                 }
                 catch (Exception FailedToDeserializeOfficialCategories)
                 {
@@ -341,8 +340,7 @@ namespace TelnoBex.Classes
                     // Same rules as OfficialCategories: the value is a JSON array held in a
                     // string, a null or malformed value yields an empty list, and each read parses
                     // it again.
-                    List<string> results = JsonConvert.DeserializeObject<List<string>>(ProductCategoriesRaw);
-                    listResult = results;
+                    listResult = JsonConvert.DeserializeObject<List<string>>(ProductCategoriesRaw);
                 }
                 catch (Exception FailedToDeserializeProductCategories)
                 {
@@ -376,8 +374,7 @@ namespace TelnoBex.Classes
 
                     // Same rules as OfficialCategories: a null, "null" or malformed value yields
                     // an empty list rather than an exception.
-                    List<string> results = JsonConvert.DeserializeObject<List<string>>(AnalyticsComputeCapabilityRaw);
-                    listResult = results;
+                    listResult = JsonConvert.DeserializeObject<List<string>>(AnalyticsComputeCapabilityRaw);
                 }
                 catch (Exception FAILEDTODESERIALIZEANALCOMPCAP)
                 {
