@@ -305,7 +305,7 @@ namespace TelnoBex.Classes
                     // list each time, so changes made to it are not kept.
                     listResult = JsonConvert.DeserializeObject<List<string>>(OfficialCategoriesRaw);
                 }
-                catch (Exception FailedToDeserializeOfficialCategories)
+                catch (Exception)
                 {
 
                 }
@@ -342,7 +342,7 @@ namespace TelnoBex.Classes
                     // it again.
                     listResult = JsonConvert.DeserializeObject<List<string>>(ProductCategoriesRaw);
                 }
-                catch (Exception FailedToDeserializeProductCategories)
+                catch (Exception)
                 {
 
                 }
@@ -376,7 +376,7 @@ namespace TelnoBex.Classes
                     // an empty list rather than an exception.
                     listResult = JsonConvert.DeserializeObject<List<string>>(AnalyticsComputeCapabilityRaw);
                 }
-                catch (Exception FAILEDTODESERIALIZEANALCOMPCAP)
+                catch (Exception)
                 {
 
                 }
