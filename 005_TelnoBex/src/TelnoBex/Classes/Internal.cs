@@ -214,19 +214,19 @@ namespace TelnoBex.Classes
                 IDatabase cache = cacheConnection.GetDatabase();
 
                 name = "R" + cacheVersion + "_Config";
-                RedisValue cachedCsv = cache.StringGet(name);
+                RedisValue cachedJson = cache.StringGet(name);
                 log.Add($"Config", _lazyConnection.Value?.Configuration?.Split(',')?.FirstOrDefault());
                 log.Add("Cache Name", name);
                 // KeyIdleTime is a second round trip to the cache and returns null when the key is
                 // missing, which gives a null value here.
                 log.Add("Cache Idle Time", cache.KeyIdleTime(name)?.ToString());
-                log.Add("Cache Has Value", cachedCsv.HasValue.ToString());
+                log.Add("Cache Has Value", cachedJson.HasValue.ToString());
                 log.Add("Debug", "false");
-                if (cachedCsv.HasValue)
+                if (cachedJson.HasValue)
                 {
                     try
                     {
-                        return Config.FromJson(cachedCsv.ToString());
+                        return Config.FromJson(cachedJson.ToString());
 
                     }
                     catch
@@ -280,17 +280,17 @@ namespace TelnoBex.Classes
                 IDatabase cache = cacheConnection.GetDatabase();
 
                 string cacheString = "R" + cacheVersion + "_Products";
-                RedisValue cachedCsv = cache.StringGet(cacheString);
+                RedisValue cachedJson = cache.StringGet(cacheString);
                 log.Add($"Products", _lazyConnection.Value?.Configuration?.Split(',')?.FirstOrDefault());
                 log.Add("Cache Name", cacheString);
                 log.Add("Cache Idle Time", cache.KeyIdleTime(cacheString)?.ToString());
-                log.Add("Cache Has Value", cachedCsv.HasValue.ToString());
+                log.Add("Cache Has Value", cachedJson.HasValue.ToString());
                 log.Add("Debug", "false");
-                if (cachedCsv.HasValue)
+                if (cachedJson.HasValue)
                 {
                     try
                     {
-                        return ProductNew.FromJson(cachedCsv.ToString());
+                        return ProductNew.FromJson(cachedJson.ToString());
 
                     }
                     catch
@@ -320,18 +320,18 @@ namespace TelnoBex.Classes
                 var cacheConnection = _lazyConnection.Value;
                 IDatabase cache = cacheConnection.GetDatabase();
                 name = "R2023_" + cacheString;
-                RedisValue cachedCsv = cache.StringGet(name);
+                RedisValue cachedJson = cache.StringGet(name);
                 // The Guid in the key keeps repeated calls from colliding in the log dictionary.
                 log.Add($"{Guid.NewGuid()} - {cacheString}", _lazyConnection.Value?.Configuration?.Split(',')?.FirstOrDefault());
                 log.Add("Cache Name", name);
                 log.Add("Cache Idle Time", cache.KeyIdleTime(name)?.ToString());
-                log.Add("Cache Has Value", cachedCsv.HasValue.ToString());
+                log.Add("Cache Has Value", cachedJson.HasValue.ToString());
                 log.Add("Debug", "false");
-                if (cachedCsv.HasValue)
+                if (cachedJson.HasValue)
                 {
                     try
                     {
-                        return TelnoBex.PIAAPI.Classes.DataSource.ItemCompact.ItemsFromJson(cachedCsv.ToString());
+                        return TelnoBex.PIAAPI.Classes.DataSource.ItemCompact.ItemsFromJson(cachedJson.ToString());
 
                     }
                     catch
@@ -484,8 +484,8 @@ namespace TelnoBex.Classes
                 }
                 // JSON is written through SerializeProductNew, whereas the XML path uses
                 // XmlSerializer, so the two formats can differ in which members they carry.
-                var res = SerializeProductNew.ToJson(localProducts.ToList());
-                File.WriteAllText(path, res, System.Text.Encoding.UTF8);
+                var json = SerializeProductNew.ToJson(localProducts.ToList());
+                File.WriteAllText(path, json, System.Text.Encoding.UTF8);
                 return true;
             }
             catch (Exception e)
@@ -501,8 +501,8 @@ namespace TelnoBex.Classes
                 {
                     Directory.CreateDirectory(Path.GetDirectoryName(path));
                 }
-                var res = SerializeConfig.ToJson(config);
-                File.WriteAllText(path, res, System.Text.Encoding.UTF8);
+                var json = SerializeConfig.ToJson(config);
+                File.WriteAllText(path, json, System.Text.Encoding.UTF8);
                 return true;
             }
             catch (Exception e)
@@ -554,7 +554,7 @@ namespace TelnoBex.Classes
         /// </summary>
         internal static BindingList<ProductNew> LoadXML(Config config, string lpath, string rootDir, string rfaPath)
         {
-            var val = new BindingList<ProductNew>();
+            var storedProducts = new BindingList<ProductNew>();
             BindingList<ProductNew> localProducts = new BindingList<ProductNew>();
             if (String.IsNullOrEmpty(lpath))
             {
@@ -579,17 +579,17 @@ namespace TelnoBex.Classes
                     }
                 }
             }
-            foreach (ProductNew p in localProducts)
+            foreach (ProductNew product in localProducts)
             {
                 // Unlike the JSON loader, a product with null Files throws a
                 // NullReferenceException here.
-                var rfalocal = $@"{rootDir}Families\{p.ProductSystem}\{p.Files.Filename}.rfa";
+                var rfalocal = $@"{rootDir}Families\{product.ProductSystem}\{product.Files.Filename}.rfa";
                 if (File.Exists(rfalocal))
                 {
-                    val.Add(p);
+                    storedProducts.Add(product);
                 }
             }
-            return val;
+            return storedProducts;
         }
         /// <summary>
         /// Attaches config to every product, even those dropped afterwards. A product with null
@@ -597,7 +597,7 @@ namespace TelnoBex.Classes
         /// </summary>
         internal static BindingList<ProductNew> LoadJson(Config config, string lpath, string rootDir)
         {
-            var val = new BindingList<ProductNew>();
+            var storedProducts = new BindingList<ProductNew>();
             BindingList<ProductNew> localProducts = new BindingList<ProductNew>();
             if (String.IsNullOrEmpty(lpath))
             {
@@ -611,16 +611,16 @@ namespace TelnoBex.Classes
                 // ArgumentNullException.
                 localProducts = new BindingList<ProductNew>(ProductNew.FromJson(jsonString));
             }
-            foreach (ProductNew p in localProducts)
+            foreach (ProductNew product in localProducts)
             {
-                p.Config = config;
-                var rfalocal = $@"{rootDir}Families\{p.ProductSystem}\{p?.Files?.Filename}.rfa";
+                product.Config = config;
+                var rfalocal = $@"{rootDir}Families\{product.ProductSystem}\{product?.Files?.Filename}.rfa";
                 if (File.Exists(rfalocal))
                 {
-                    val.Add(p);
+                    storedProducts.Add(product);
                 }
             }
-            return val;
+            return storedProducts;
         }
         /// <summary>
         /// Loads every product with no existence filter and no config attached.
@@ -646,10 +646,10 @@ namespace TelnoBex.Classes
         /// </summary>
         internal static Config LoadConfigXML(string path)
         {
-            var val = new Config();
+            var config = new Config();
             if (String.IsNullOrEmpty(path))
             {
-                return val;
+                return config;
             }
             XmlSerializer serializer = new XmlSerializer(typeof(Config));
             path = Path.GetFullPath(path);
@@ -659,7 +659,7 @@ namespace TelnoBex.Classes
                 {
                     try
                     {
-                        val = (Config)serializer.Deserialize(XmlReader.Create(reader, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null }));
+                        config = (Config)serializer.Deserialize(XmlReader.Create(reader, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null }));
                     }
                     catch (Exception e)
                     {
@@ -667,7 +667,7 @@ namespace TelnoBex.Classes
                     }
                 }
             }
-            return val;
+            return config;
         }
         /// <summary>
         /// Returns true whenever the file exists, even if its content fails to parse; in that case
@@ -709,7 +709,7 @@ namespace TelnoBex.Classes
         /// </summary>
         internal static System.Net.HttpStatusCode PostSupportRequest(SupportRequest sr)
         {
-            var c = new RestClient(new RestClientOptions("https://api-server.example/api/cad/revit/support") { Encoding = System.Text.Encoding.UTF8 });
+            var client = new RestClient(new RestClientOptions("https://api-server.example/api/cad/revit/support") { Encoding = System.Text.Encoding.UTF8 });
             //indicate you want to receive Json
             var request = new RestRequest();
             request.Method = Method.Post;
@@ -720,7 +720,7 @@ namespace TelnoBex.Classes
             request.AddParameter("description", sr.Description ?? string.Empty, true);
             request.AddHeader("Content-Type", "multipart/form-data");
             if (!string.IsNullOrEmpty(sr.Attatchment)) { request.AddFile("file", sr.Attatchment); }
-            var response = c.ExecuteAsync<SupportRequest>(request);
+            var response = client.ExecuteAsync<SupportRequest>(request);
             response.ConfigureAwait(false).GetAwaiter().GetResult();
             return response.Result.StatusCode;
         }
@@ -734,7 +734,7 @@ namespace TelnoBex.Classes
             var authInfo = key + ":" + secret;
             authInfo = Convert.ToBase64String(Encoding.ASCII.GetBytes(authInfo));
             authInfo = "Basic " + authInfo;
-            var c = new RestClient(new RestClientOptions(url) { Encoding = System.Text.Encoding.UTF8 });
+            var client = new RestClient(new RestClientOptions(url) { Encoding = System.Text.Encoding.UTF8 });
             //indicate you want to receive Json
             var request = new RestRequest();
             request.Method = Method.Post;
@@ -742,7 +742,7 @@ namespace TelnoBex.Classes
             request.AddHeader("Authorization", authInfo ?? string.Empty);
             request.AddHeader("Api-Version", apiVersion ?? string.Empty);
             request.AddHeader("Revit-Version", revitVersion ?? string.Empty);
-            var response = c.ExecuteAsync<TokenTest>(request);
+            var response = client.ExecuteAsync<TokenTest>(request);
             response.ConfigureAwait(false).GetAwaiter().GetResult();
             return response.Result.Data;
         }
