@@ -189,9 +189,7 @@ namespace TelnoBex.Classes
             }
             try
             {
-                res = GetConfig(token, ref json);
-
-                return res;
+                return GetConfig(token, ref json);
             }
             catch
             {
