@@ -63,7 +63,7 @@ namespace TelnoBex.Classes
         /// non-empty, takes priority over url. An empty cache result list still counts as a cache
         /// hit.
         /// </summary>
-        internal static List<ProductNew> CatalogQuety2(Token token, ref string json, Config Config, string url, bool useCache, string cacheVersion, ref Dictionary<string, string> log, ref bool cacheUsedSuccessfully, ref bool foundpiadata, string product = null)
+        internal static List<ProductNew> GetProductsInternal(Token token, ref string json, Config Config, string url, bool useCache, string cacheVersion, ref Dictionary<string, string> log, ref bool cacheUsedSuccessfully, ref bool foundpiadata, string product = null)
         {
             // Reset up front so the caller sees false on every path that ends in the live request.
             cacheUsedSuccessfully = false;
@@ -157,7 +157,7 @@ namespace TelnoBex.Classes
             return res;
         }
         /// <summary>
-        /// Same order as CatalogQuety2: cache first, then the live endpoint, with config taking
+        /// Same order as GetProductsInternal: cache first, then the live endpoint, with config taking
         /// priority over url. Cache errors are swallowed without a log entry.
         /// </summary>
         internal static Config GetConfigInternal(Token token, ref string json, string url, bool useCache, string cacheVersion, ref Dictionary<string, string> log, string config = null)
