@@ -54,7 +54,7 @@ namespace TelnoBex.Classes
         // Internal Clients
         internal static RestClient _restClient = new RestClient("https://api-server.example/api/cad/revit/old");
         internal const string _c_url = "https://api-server.example/api/cad/revit/old";
-        internal static RestClient _restClient2;
+        internal static RestClient _productsClient;
         internal static RestClient _restClientConfig;
         #endregion
         /// <summary>
@@ -99,11 +99,11 @@ namespace TelnoBex.Classes
             {
                 // The shared static client is replaced on every live call, so concurrent callers
                 // can overwrite each other's client.
-                _restClient2 = new RestClient(product);
+                _productsClient = new RestClient(product);
             }
             else
             {
-                _restClient2 = new RestClient(url);
+                _productsClient = new RestClient(url);
             }
             List<ProductNew> res = new List<ProductNew>();
             try
@@ -114,7 +114,7 @@ namespace TelnoBex.Classes
                 RestRequest request = new RestRequest();
                 request.AddHeader("Authorization", token?.TokenType + " " + token?.AccessToken);
                 request.Method = Method.Get;
-                var response = _restClient2.ExecuteAsync(request);
+                var response = _productsClient.ExecuteAsync(request);
                 // Blocks until the request finishes. ConfigureAwait(false) keeps the continuation
                 // off the caller's context, which avoids a deadlock when this is called from a UI
                 // thread.
@@ -129,11 +129,11 @@ namespace TelnoBex.Classes
                         // cannot tell the two apart.
                         if (string.IsNullOrEmpty(response.Result.Content))
                         {
-                            throw new HttpException((int)HttpStatusCode.NotFound, string.Format("HTTP ERROR 404: '{0}' Not Found", _restClient2.BuildUri(request)));
+                            throw new HttpException((int)HttpStatusCode.NotFound, string.Format("HTTP ERROR 404: '{0}' Not Found", _productsClient.BuildUri(request)));
                         }
                         if (response.Result.StatusCode == HttpStatusCode.NotFound)
                         {
-                            throw new HttpException((int)HttpStatusCode.NotFound, string.Format("HTTP ERROR 404: '{0}' Not Found", _restClient2.BuildUri(request)));
+                            throw new HttpException((int)HttpStatusCode.NotFound, string.Format("HTTP ERROR 404: '{0}' Not Found", _productsClient.BuildUri(request)));
                         }
                         // json receives the raw body before parsing, so it is set even if FromJson
                         // then throws.
