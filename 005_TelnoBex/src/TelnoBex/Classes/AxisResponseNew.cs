@@ -17,21 +17,21 @@ namespace TelnoBex.Classes
 
             // Throws on malformed JSON; a literal "null" yields null, and the Count check below
             // then throws.
-            var resp = JsonConvert.DeserializeObject<Dictionary<string, object>>(jsonstring);
-            if (resp.Count>0)
+            var topLevel = JsonConvert.DeserializeObject<Dictionary<string, object>>(jsonstring);
+            if (topLevel.Count>0)
             {
-                var values = resp.Values;
+                var values = topLevel.Values;
                 
                 // Only the first top-level value is used; any further top-level keys are ignored.
                 var first = values.First();
-                var increst = JsonConvert.DeserializeObject<Dictionary<string, object>>(first.ToString());
-                foreach (KeyValuePair<string, object> kvp in increst)
+                var productEntries = JsonConvert.DeserializeObject<Dictionary<string, object>>(first.ToString());
+                foreach (KeyValuePair<string, object> kvp in productEntries)
                 {
                     // Each entry is re-serialised to text and parsed again as a ProductNew; the
                     // keys are discarded.
-                    var child  = JsonConvert.DeserializeObject<ProductNew>(kvp.Value.ToString());
+                    var product = JsonConvert.DeserializeObject<ProductNew>(kvp.Value.ToString());
                     
-                    Products.Add(child);
+                    Products.Add(product);
                 }
             }
             
