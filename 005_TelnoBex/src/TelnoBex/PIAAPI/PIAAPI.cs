@@ -31,8 +31,7 @@ namespace TelnoBex.PIAAPI
         /// <returns></returns>
         public static async Task<List<Category>> GetAllCategoriesAsync()
         {
-            var categories = await ApiClient.GetCategoriesAsync();
-            return categories;
+            return await ApiClient.GetCategoriesAsync();
         }
 
 #if false // no copy of RedisClient in the repo has this reader, and nothing calls this wrapper
@@ -49,8 +48,7 @@ namespace TelnoBex.PIAAPI
 
         public static List<Category> GetAllCategories()
         {
-            var categories = ApiClient.GetCategories();
-            return categories;
+            return ApiClient.GetCategories();
         }
 
         /// <summary>
@@ -60,14 +58,12 @@ namespace TelnoBex.PIAAPI
         /// <returns></returns>
         public static async Task<Item> GetItemAsync(long id)
         {
-            var item = await ApiClient.GetItemAsync(id);
-            return item;
+            return await ApiClient.GetItemAsync(id);
         }
 
         public static Item GetItem(long id)
         {
-            var item = ApiClient.GetItemById(id);
-            return item;
+            return ApiClient.GetItemById(id);
         }
 
         /// <summary>
@@ -77,13 +73,11 @@ namespace TelnoBex.PIAAPI
         /// <returns></returns>
         public static async Task<List<ItemSmall>> GetItemsSmallAsync(List<long> ids)
         {
-            var items = await ApiClient.GetSmallItemsAsync(ids);
-            return items;
+            return await ApiClient.GetSmallItemsAsync(ids);
         }
         public static List<ItemSmall> GetItemsSmall(List<long> ids)
         {
-            var items = ApiClient.GetSmallItems(ids);            
-            return items;
+            return ApiClient.GetSmallItems(ids);
         }
 
         /// <summary>
@@ -188,8 +182,7 @@ namespace TelnoBex.PIAAPI
 
         public static Item GetRelations(long id, ref Dictionary<string, string> log)
         {
-            var result = ApiClient.GetItem(id, ref log);
-            return result;
+            return ApiClient.GetItem(id, ref log);
         }
 
         /// <summary>
@@ -240,8 +233,7 @@ namespace TelnoBex.PIAAPI
 
         public async static Task<List<Item>> GetAllItemsRedisAsync(string cacheVersion)
         {
-            var results = await RedisClient.FetchItemsAsync(cacheVersion);
-            return results;
+            return await RedisClient.FetchItemsAsync(cacheVersion);
         }
 
         /// <summary>
@@ -293,20 +285,17 @@ namespace TelnoBex.PIAAPI
         /// </summary>
         public static AxisFileData GetFilesFromOldAPI(string url = "")
         {
-            var files = ApiClient.ParseFileData(url);
-            return files;
+            return ApiClient.ParseFileData(url);
         }
 
         public static List<ProductNew> GetProductsFromOldAPI(string url = "")
         {
-            var products = ApiClient.GetProducts(url);
-            return products;
+            return ApiClient.GetProducts(url);
         }
 
         public static async Task<AxisFileData> GetFilesFromOldAPIAsync()
         {
-            var files = await ApiClient.GetFileDataAsync();
-            return files;
+            return await ApiClient.GetFileDataAsync();
         }
 
         public static RedisUpdated GetRedisUpdatedTime()
