@@ -209,18 +209,18 @@ namespace TelnoBex.PIAAPI
                 return new List<Item>();
             }
 
-            var res = new List<Item>();
+            var items = new List<Item>();
             // Requests are made one at a time in input order, so duplicate ids are fetched and
             // added again.
             foreach(var id in ids)
             {
-                var result = ApiClient.GetItemById(id);
-                if (result != null)
+                var item = ApiClient.GetItemById(id);
+                if (item != null)
                 {
-                    res.Add(result);
+                    items.Add(item);
                 }             
             }
-            return res;
+            return items;
         }
 
 #if false // no copy of RedisClient in the repo has this reader, and nothing calls this wrapper
