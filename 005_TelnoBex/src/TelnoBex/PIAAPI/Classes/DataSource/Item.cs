@@ -156,15 +156,14 @@ namespace TelnoBex.PIAAPI.Classes.DataSource
             {
                 // Uses the first parent whose Type is exactly "series"; the match is
                 // case-sensitive.
-                var result = Parents?.Where(c => c.Type == "series")?.FirstOrDefault();
-                if (result != null)
+                var series = Parents?.Where(c => c.Type == "series")?.FirstOrDefault();
+                if (series != null)
                 {
                     try
                     {
                         // The name is wrapped in angle brackets; for example, a series named X12
                         // gives "<X12>". A null name gives "<>".
-                        var id = "<" + result.Name + ">";
-                        return id;
+                        return "<" + series.Name + ">";
                     }
                     catch
                     {
