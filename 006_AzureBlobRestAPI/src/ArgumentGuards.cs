@@ -1,12 +1,12 @@
 using System;
 
 /// <summary>
-/// The argument checks RequestSigner calls (y.fd, y.fc; written from that caller, no copy was in the
-/// repo): fd rejects a null or empty string, fc a null reference, naming the argument.
+/// The argument checks RequestSigner calls (written from that caller, no copy was in the repo):
+/// NotNullOrEmpty rejects a null or empty string, NotNull a null reference, naming the argument.
 /// </summary>
 internal static class y
 {
-    internal static void fd(string value, string name)
+    internal static void NotNullOrEmpty(string value, string name)
     {
         if (value == null)
             throw new ArgumentNullException(name);
@@ -14,7 +14,7 @@ internal static class y
             throw new ArgumentException("Value cannot be empty.", name);
     }
 
-    internal static void fc(object value, string name)
+    internal static void NotNull(object value, string name)
     {
         if (value == null)
             throw new ArgumentNullException(name);
