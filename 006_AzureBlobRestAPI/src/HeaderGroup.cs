@@ -1,6 +1,6 @@
 /// <summary>
 /// A header name with its values, as RequestSigner groups them (written from that caller, no copy
-/// was in the repo): ed() gives the name, ee() the values.
+/// was in the repo): GetKey() gives the name, GetValue() the values.
 /// </summary>
 internal sealed class HeaderGroup<TKey, TValue>
 {
@@ -13,7 +13,7 @@ internal sealed class HeaderGroup<TKey, TValue>
         _value = value;
     }
 
-    internal TKey ed() => _key;
+    internal TKey GetKey() => _key;
 
-    internal TValue ee() => _value;
+    internal TValue GetValue() => _value;
 }

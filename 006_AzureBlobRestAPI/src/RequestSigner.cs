@@ -45,11 +45,11 @@ internal static class RequestSigner {
             .Select(header => new HeaderGroup<string, IEnumerable<string>>(header.Key.ToLowerInvariant(), header.Value));
         StringBuilder canonical = new StringBuilder();
         foreach (HeaderGroup<string, IEnumerable<string>> group in groups) {
-            StringBuilder line = new StringBuilder(group.ed());
+            StringBuilder line = new StringBuilder(group.GetKey());
             char separator = ':';
             // Several values for one header are joined with commas after the first colon, for
             // example "name:a,b".
-            foreach (string headerValue in group.ee()) {
+            foreach (string headerValue in group.GetValue()) {
                 string cleaned = headerValue.TrimStart().Replace(v.eo(1745253578), string.Empty);
                 line.Append(separator).Append(cleaned);
                 separator = ',';
