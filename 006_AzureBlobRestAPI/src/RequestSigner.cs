@@ -56,7 +56,7 @@ internal static class RequestSigner {
             }
             // Each header line ends with a newline, including the last one, so an empty header set
             // yields an empty string.
-            canonical.Append((object)line).Append('\n');
+            canonical.Append(line).Append('\n');
         }
         return canonical.ToString();
     }
