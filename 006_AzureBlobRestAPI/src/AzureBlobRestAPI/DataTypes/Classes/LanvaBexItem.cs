@@ -230,80 +230,80 @@ namespace AzureBlobRestAPI.DataTypes.Classes
                     return;
                 }
 
-                if (value.TryGetValue("AxisVersion", out var _caxisversion))
+                if (value.TryGetValue("AxisVersion", out var axisVersion))
                 {
                     // AxisVersion and Timestamp come from the base item and are written back
                     // through its setters.
-                    AxisVersion = _caxisversion;
+                    AxisVersion = axisVersion;
                 }
 
-                if (value.TryGetValue("AxisVersion", out _caxisversion))
+                if (value.TryGetValue("AxisVersion", out axisVersion))
                 {
-                    AxisVersion = _caxisversion;
+                    AxisVersion = axisVersion;
                 }
 
-                if (value.TryGetValue("Version", out var _version))
+                if (value.TryGetValue("Version", out var version))
                 {
-                    Version = _version;
+                    Version = version;
                 }
 
-                if (value.TryGetValue("Version", out _version))
+                if (value.TryGetValue("Version", out version))
                 {
-                    Version = _version;
+                    Version = version;
                 }
 
                 // Setting FamilyName also recomputes FamilyFileName from the stored name, so the
                 // file name follows the stored family name.
-                if (value.TryGetValue("FamilyName", out var _familyname))
+                if (value.TryGetValue("FamilyName", out var familyName))
                 {
-                    FamilyName = _familyname;
+                    FamilyName = familyName;
                 }
 
-                if (value.TryGetValue("FamilyName", out _familyname))
+                if (value.TryGetValue("FamilyName", out familyName))
                 {
-                    FamilyName = _familyname;
+                    FamilyName = familyName;
                 }
 
-                if (value.TryGetValue("Id", out var _id))
+                if (value.TryGetValue("Id", out var id))
                 {
-                    Id = _id;
+                    Id = id;
                 }
 
-                if (value.TryGetValue("Id", out _id))
+                if (value.TryGetValue("Id", out id))
                 {
-                    Id = _id;
+                    Id = id;
                 }
 
-                if (value.TryGetValue("Image", out var _grid))
+                if (value.TryGetValue("Image", out var image))
                 {
-                    Image = _grid;
+                    Image = image;
                 }
 
-                if (value.TryGetValue("Image", out _grid))
+                if (value.TryGetValue("Image", out image))
                 {
-                    Image = _grid;
+                    Image = image;
                 }
 
-                if (value.TryGetValue("Timestamp", out var _timestamp))
+                if (value.TryGetValue("Timestamp", out var timestamp))
                 {
-                    Timestamp = _timestamp;
+                    Timestamp = timestamp;
                 }
 
-                if (value.TryGetValue("Timestamp", out _timestamp))
+                if (value.TryGetValue("Timestamp", out timestamp))
                 {
-                    Timestamp = _timestamp;
+                    Timestamp = timestamp;
                 }
 
-                if (value.TryGetValue("Versioncomment", out var _versioncomment))
+                if (value.TryGetValue("Versioncomment", out var versionComment))
                 {
-                    VersionComment = _versioncomment;
+                    VersionComment = versionComment;
                 }
 
                 // "Commit_Message" is read after "Versioncomment", so it wins when both keys are
                 // present.
-                if (value.TryGetValue("Commit_Message", out _versioncomment))
+                if (value.TryGetValue("Commit_Message", out versionComment))
                 {
-                    VersionComment = _versioncomment;
+                    VersionComment = versionComment;
                 }
             }
         }
