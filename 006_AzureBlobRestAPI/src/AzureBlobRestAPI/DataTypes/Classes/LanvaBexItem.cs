@@ -20,7 +20,7 @@ namespace AzureBlobRestAPI.DataTypes.Classes
 
         private string _image;
 
-        private string _textures;
+        private string _version;
 
         private string _typeFileVersion;
 
@@ -146,8 +146,8 @@ namespace AzureBlobRestAPI.DataTypes.Classes
         [Display(Order = 6)]
         public string Version
         {
-            get => _textures;
-            set => _textures = value;
+            get => _version;
+            set => _version = value;
         }
 
         /// <summary>
