@@ -79,15 +79,13 @@ namespace AzureBlobRestAPI.DataTypes.Classes
                     // "a.txt" gives the family name "a" and the file name "a.txt".
                     if (value.Contains(".txt"))
                     {
-                        var replace = value;
-                        FamilyFileName = replace;
-                        _familyname = replace.Replace(".txt", string.Empty);
+                        FamilyFileName = value;
+                        _familyname = value.Replace(".txt", string.Empty);
                     }
                     else if (value.Contains(".xml"))
                     {
-                        var replace = value;
-                        FamilyFileName = replace;
-                        _familyname = replace.Replace(".xml", string.Empty);
+                        FamilyFileName = value;
+                        _familyname = value.Replace(".xml", string.Empty);
                     }
                     else
                     {
@@ -212,13 +210,12 @@ namespace AzureBlobRestAPI.DataTypes.Classes
             {
                 // Values may be null when fields are unset. FamilyFileName and TypeFileVersion are
                 // not written, because FamilyFileName is rebuilt when FamilyName is read back.
-                var dictionary = new Dictionary<string, string>
+                return new Dictionary<string, string>
                     {
                     { "AxisVersion", AxisVersion }, { "Version", Version }, { "FamilyName", FamilyName }, { "Id", Id },
                     { "Image", Image }, { "Versioncomment", VersionComment },
                     { "Timestamp", Timestamp }
                     };
-                return dictionary;
             }
 
             set
