@@ -101,10 +101,10 @@ namespace AzureBlobRestAPI.DataTypes.Classes
                     var index = Blob.Name.LastIndexOf('_');
                     // With no underscore, or an underscore as the last character, the whole stored
                     // name is used instead, so "Door" gives "Door.Door".
-                    var text = ((index >= 0) && (index < (Blob.Name.Length - 1)))
+                    var extension = ((index >= 0) && (index < (Blob.Name.Length - 1)))
                                    ? Blob.Name.Substring(index + 1)
                                    : Blob.Name;
-                    FamilyFileName = _familyname + "." + text;
+                    FamilyFileName = _familyname + "." + extension;
                 }
             }
         }
