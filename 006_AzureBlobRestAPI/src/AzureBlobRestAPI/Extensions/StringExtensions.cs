@@ -12,8 +12,7 @@ namespace AzureBlobRestAPI.Extensions
         {
             if (source == null) throw new ArgumentNullException($"source");
             if (value == null) throw new ArgumentNullException($"value");
-            bool result = (source.IndexOf(value, comparisonType) >= 0);
-            return result;
+            return (source.IndexOf(value, comparisonType) >= 0);
         }
 
         public static string Replace(this string source, string oldValue, string newValue, StringComparison comparisonType)
