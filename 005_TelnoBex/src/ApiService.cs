@@ -52,14 +52,14 @@ internal sealed partial class ApiService
     /// <param name="_useProxy"></param>
     /// <param name="p_Proxy"></param>
     /// <returns></returns>
-    internal static List<ProductNew> FetchProducts(Token p_Token, ref string p_CachedProduct, string p_ProductsClient, bool _useProxy, string p_Proxy, ref Dictionary<string,string> p_Response, ref bool p_useMvc, ref bool _updatedFamilies, string console)
+    internal static List<ProductNew> FetchProducts(Token p_Token, ref string p_CachedProduct, string p_ProductsClient, bool _useProxy, string p_Proxy, ref Dictionary<string,string> p_Response, ref bool p_proxyUsed, ref bool _updatedFamilies, string console)
     {
 
        #region Redis Cache Manager
 
        // Reset up front so the caller sees true only when the products came from the proxy; every
        // fallback path leaves it false.
-       p_useMvc = false;
+       p_proxyUsed = false;
        if(_useProxy)
        {
           try
@@ -81,7 +81,7 @@ internal sealed partial class ApiService
                 // "products" or "useproxy". A second call with the same dictionary throws
                 // ArgumentException.
                 p_Response.Add("products", "Proxy");
-                p_useMvc = true;
+                p_proxyUsed = true;
                 return _products;
 
              }
