@@ -130,12 +130,12 @@ internal sealed partial class ApiService
              {
                 if(string.IsNullOrEmpty(productsResponse.Content))
                 {
-                   throw new HttpException(404, $"No Response From Api - {ProductClient.BuildUri(_productsRequest)}");
+                   throw new HttpException((int)System.Net.HttpStatusCode.NotFound, $"No Response From Api - {ProductClient.BuildUri(_productsRequest)}");
                 }
                 
                 if (productsResponse.StatusCode == System.Net.HttpStatusCode.NotFound)
                 {
-                   throw new HttpException(404, $"No Response From Api - {ProductClient.BuildUri(_productsRequest)}");
+                   throw new HttpException((int)System.Net.HttpStatusCode.NotFound, $"No Response From Api - {ProductClient.BuildUri(_productsRequest)}");
                 }
 
                 // The raw JSON is handed back before parsing, so the caller gets the text even if
