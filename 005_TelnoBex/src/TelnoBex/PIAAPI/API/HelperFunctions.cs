@@ -106,8 +106,8 @@ namespace TelnoBex.PIAAPI.API
             // across products and does not follow product order.
             addedList = addedList.Distinct().ToList();
             addedList.Sort();
-            foreach (var s in addedList)
-                System.Diagnostics.Debug.WriteLine(s);
+            foreach (var message in addedList)
+                System.Diagnostics.Debug.WriteLine(message);
            
         }
 
@@ -218,8 +218,8 @@ namespace TelnoBex.PIAAPI.API
 
             addedList = addedList.Distinct().ToList();
             addedList.Sort();
-            foreach (var s in addedList)
-                System.Diagnostics.Debug.WriteLine(s);
+            foreach (var message in addedList)
+                System.Diagnostics.Debug.WriteLine(message);
 
         }
 
