@@ -15,60 +15,59 @@ namespace CalviRix.Forms
 {
     public partial class frmAzureContent : RibbonForm
     {
-        private void OnItemCheckChanged(object a, DevExpress.XtraEditors.Controls.ItemCheckEventArgs b)
+        private void OnItemCheckChanged(object sender, DevExpress.XtraEditors.Controls.ItemCheckEventArgs e)
         {
-            List<CheckedListBoxItem> objs = new List<CheckedListBoxItem>();
+            List<CheckedListBoxItem> checkedItems = new List<CheckedListBoxItem>();
             List<ItemCompact> itemCompacts = new List<ItemCompact>();
             
-            bool flag;
+            bool isChecked;
 
-            if (b.Index == 0)
+            if (e.Index == 0)
             {
-                flag = b.State == CheckState.Checked;
-                if (flag)
+                isChecked = e.State == CheckState.Checked;
+                if (isChecked)
                 {
-                    objs = containerCombo.Properties.Items.ToList<CheckedListBoxItem>();
+                    checkedItems = containerCombo.Properties.Items.ToList<CheckedListBoxItem>();
                 }
                 else
                 {
                     // Unticking the first entry leaves the list empty, so the memo shows an empty
                     // JSON array.
-                    objs.Clear();
+                    checkedItems.Clear();
                 }
             }
             else
             {
                 // Checked states are read before this change takes effect, so the toggled item is
                 // added or removed by hand below.
-                objs = containerCombo.Properties.Items.Where<CheckedListBoxItem>((CheckedListBoxItem @as) => @as.CheckState == CheckState.Checked).ToList();
-                flag = b.State == CheckState.Checked;
-                if (flag)
+                checkedItems = containerCombo.Properties.Items.Where<CheckedListBoxItem>((CheckedListBoxItem item) => item.CheckState == CheckState.Checked).ToList();
+                isChecked = e.State == CheckState.Checked;
+                if (isChecked)
                 {
                     // Entry 0 is the select-all entry, so list index i maps to Items[i - 1].
-                    objs.Add(containerCombo.Properties.Items[b.Index - 1]);
+                    checkedItems.Add(containerCombo.Properties.Items[e.Index - 1]);
                 }
                 else
                 {
-                    objs.Remove(containerCombo.Properties.Items[b.Index - 1]);
+                    checkedItems.Remove(containerCombo.Properties.Items[e.Index - 1]);
                 }
             }
 
-            foreach (CheckedListBoxItem obj in objs)
+            foreach (CheckedListBoxItem checkedItem in checkedItems)
             {
                 // FirstOrDefault yields null when no id matches, and that null is serialised as
                 // a null element.
-                ItemCompact itemCompact = PiaItems.Where<ItemCompact>((ItemCompact bb) => Convert.ToString(bb.id) == Convert.ToString(obj.Value)).FirstOrDefault<ItemCompact>();
-                itemCompacts.Add(itemCompact);
+                itemCompacts.Add(PiaItems.Where<ItemCompact>((ItemCompact compact) => Convert.ToString(compact.id) == Convert.ToString(checkedItem.Value)).FirstOrDefault<ItemCompact>());
             }
 
             jsonMemo.Text = JsonConvert.SerializeObject(itemCompacts, Newtonsoft.Json.Formatting.Indented);
         }
 
-        private void OnGridSelectionChanged(object a, SelectionChangedEventArgs b)
+        private void OnGridSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             GridView gridView;
-            gridView = a as GridView;
-            bool flag;
+            gridView = sender as GridView;
+            bool hasNoLocalFile;
 
             if (gridView == null)
             {
@@ -78,17 +77,17 @@ namespace CalviRix.Forms
             BindingList<LanvaBexFileItem> lanvaBexFileItems = GetSelectedFiles();
             gridView.BeginUpdate();
 
-            int num2 = b.ControllerRow;
+            int rowHandle = e.ControllerRow;
             LanvaBexFileItem lanvaBexFileItem;
             string fullName = "";
-            lanvaBexFileItem = gridView.GetRow(num2) as LanvaBexFileItem;
+            lanvaBexFileItem = gridView.GetRow(rowHandle) as LanvaBexFileItem;
             
             // A row with no data item or no local file has no partner to sync.
-            flag = lanvaBexFileItem == null || lanvaBexFileItem.LocalFile == null;
+            hasNoLocalFile = lanvaBexFileItem == null || lanvaBexFileItem.LocalFile == null;
 
-            // Every exit path calls EndUpdate before lvy so that the BeginUpdate above is always
-            // balanced.
-            if (flag)
+            // Every exit path calls EndUpdate before RefreshStatusCaption so that the BeginUpdate
+            // above is always balanced.
+            if (hasNoLocalFile)
             {
                 gridView.EndUpdate();
                 RefreshStatusCaption();
@@ -98,15 +97,11 @@ namespace CalviRix.Forms
                 fullName = string.Empty;
                 // The two extensions are paired so that each maps to the other; a file with
                 // neither returns early and has no partner.
-                bool flag1 = lanvaBexFileItem.LocalFile.Extension.ToLower().Contains(StringTable.bwk(-1962493355));
-
-                if (flag1)
+                if (lanvaBexFileItem.LocalFile.Extension.ToLower().Contains(StringTable.bwk(-1962493355)))
                     fullName = lanvaBexFileItem.LocalFile.FullName.ToLower().Replace(StringTable.bwk(-1962493355), StringTable.bwk(-1962493405));
                 else
                 {
-                    bool flag2 = lanvaBexFileItem.LocalFile.Extension.ToLower().Contains(StringTable.bwk(-1962493405));
-
-                    if (flag2)
+                    if (lanvaBexFileItem.LocalFile.Extension.ToLower().Contains(StringTable.bwk(-1962493405)))
                     {
                         fullName = lanvaBexFileItem.LocalFile.FullName.ToLower().Replace(StringTable.bwk(-1962493405), StringTable.bwk(-1962493355));
                     }
@@ -120,14 +115,13 @@ namespace CalviRix.Forms
                 }
                 // Matching is a case-insensitive substring test on the full path, so every file
                 // whose path contains the partner name copies this row's Selected state.
-                foreach (LanvaBexFileItem lanvaBexFileItem2 in lanvaBexFileItems.Where((LanvaBexFileItem az) => az.LocalFile != null && az.LocalFile.FullName.ToLower().Contains(fullName)).ToList<LanvaBexFileItem>())
+                foreach (LanvaBexFileItem partner in lanvaBexFileItems.Where((LanvaBexFileItem file) => file.LocalFile != null && file.LocalFile.FullName.ToLower().Contains(fullName)).ToList<LanvaBexFileItem>())
                 {
-                    lanvaBexFileItem2.Selected = lanvaBexFileItem.Selected;
+                    partner.Selected = lanvaBexFileItem.Selected;
                     // A data-source index is turned into a row handle, because under sorting or
                     // filtering the handle differs from the index.
-                    int  lvz = gridView.GetRowHandle(lanvaBexFileItems.IndexOf(lanvaBexFileItem2));
-                    gridView.RefreshRow(lvz);
-                    gridView.RefreshRow(num2);
+                    gridView.RefreshRow(gridView.GetRowHandle(lanvaBexFileItems.IndexOf(partner)));
+                    gridView.RefreshRow(rowHandle);
                     gridView.GridControl.RefreshDataSource();
                 }
 
@@ -136,7 +130,7 @@ namespace CalviRix.Forms
             }
         }
 
-        private void OnFormLoad(object a, EventArgs b)
+        private void OnFormLoad(object sender, EventArgs e)
         {
         }
     }
