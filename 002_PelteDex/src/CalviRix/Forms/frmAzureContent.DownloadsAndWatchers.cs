@@ -57,7 +57,7 @@ namespace CalviRix.Forms
             }
         }
 
-        private void PostEditsAndUpdateRow(object a, EventArgs b)
+        private void PostEditsAndUpdateRow(object sender, EventArgs e)
         {
             if (GetCurrentGridView() != null)
             {
@@ -83,19 +83,19 @@ namespace CalviRix.Forms
             RefreshStatusCaption();
         }
 
-        private void OpenSettings(object a, ItemClickEventArgs b)
+        private void OpenSettings(object sender, ItemClickEventArgs e)
         {
             // The dialog gets its own list copy of the container names. Cancelling leaves useCache
             // and the loaded content untouched.
-            var frmAzureContentConfigMask = new frmAzureContentSettings(useCache, containerNames.ToList());
-            if (frmAzureContentConfigMask.ShowDialog(this) == DialogResult.OK)
+            var settingsDialog = new frmAzureContentSettings(useCache, containerNames.ToList());
+            if (settingsDialog.ShowDialog(this) == DialogResult.OK)
             {
-                useCache = frmAzureContentConfigMask.GetUseRedisCache();
+                useCache = settingsDialog.GetUseRedisCache();
                 RefreshContent(true);
             }
         }
 
-        private void DownloadContentFiles(object a, ItemClickEventArgs b)
+        private void DownloadContentFiles(object sender, ItemClickEventArgs e)
         {
             try
             {
@@ -106,13 +106,13 @@ namespace CalviRix.Forms
 
                 if (directoryInfo.Exists && GetSelectedFiles() != null)
                 {
-                    var num = 0;
+                    var position = 0;
 
                     foreach (var lanvaBexFileItem in GetSelectedFiles())
                     {
-                        num++;
+                        position++;
                         // Shows progress as position/total plus the name, e.g. "3/10 Chair.rfa".
-                        statusItem.Caption = $"{num}/{GetSelectedFiles().Count} {lanvaBexFileItem.BlobName}";
+                        statusItem.Caption = $"{position}/{GetSelectedFiles().Count} {lanvaBexFileItem.BlobName}";
                         // Blank blob names are skipped but still counted, so the progress total
                         // stays equal to the list count.
                         if (string.IsNullOrEmpty(lanvaBexFileItem.BlobName))
@@ -144,7 +144,7 @@ namespace CalviRix.Forms
             }
         }
 
-        private void DownloadImageFiles(object a, ItemClickEventArgs b)
+        private void DownloadImageFiles(object sender, ItemClickEventArgs e)
         {
             try
             {
@@ -153,13 +153,13 @@ namespace CalviRix.Forms
 
                 if (directoryInfo.Exists)
                 {
-                    var num = 0;
+                    var position = 0;
 
                     // Walks every entry in imageItems, not only those flagged Selected.
                     foreach (var lanvaBexFileItem in imageItems)
                     {
-                        num++;
-                        statusItem.Caption = $"{num}/{imageItems.Count} {lanvaBexFileItem.BlobName}";
+                        position++;
+                        statusItem.Caption = $"{position}/{imageItems.Count} {lanvaBexFileItem.BlobName}";
                         if (string.IsNullOrEmpty(lanvaBexFileItem.BlobName))
                         {
                         }
@@ -190,7 +190,7 @@ namespace CalviRix.Forms
             }
         }
 
-        private void DownloadInstallerFiles(object a, ItemClickEventArgs b)
+        private void DownloadInstallerFiles(object sender, ItemClickEventArgs e)
         {
             try
             {
@@ -199,12 +199,12 @@ namespace CalviRix.Forms
 
                 if (directoryInfo.Exists)
                 {
-                    var num = 0;
+                    var position = 0;
 
                     foreach (var lanvaBexFileItem in installerItems)
                     {
-                        num++;
-                        statusItem.Caption = $"{num}/{installerItems.Count} {lanvaBexFileItem.BlobName}";
+                        position++;
+                        statusItem.Caption = $"{position}/{installerItems.Count} {lanvaBexFileItem.BlobName}";
                         if (string.IsNullOrEmpty(lanvaBexFileItem.BlobName))
                         {
                         }
@@ -231,7 +231,7 @@ namespace CalviRix.Forms
             }
         }
 
-        private void RefreshGrids(object a, ItemClickEventArgs b)
+        private void RefreshGrids(object sender, ItemClickEventArgs e)
         {
             // When any grid controls are returned, all of them are refreshed. The per-tab fallback
             // is used only when there are none.
@@ -254,7 +254,7 @@ namespace CalviRix.Forms
             }
         }
 
-        private void ReloadContent(object a, ItemClickEventArgs b)
+        private void ReloadContent(object sender, ItemClickEventArgs e)
         {
             RefreshContent(false);
         }
