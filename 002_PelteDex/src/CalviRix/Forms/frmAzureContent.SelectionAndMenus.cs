@@ -23,19 +23,19 @@ namespace CalviRix.Forms
 {
     public partial class frmAzureContent : RibbonForm
     {
-        private void DeleteSelectedBlobs(object a, ItemClickEventArgs b)
+        private void DeleteSelectedBlobs(object sender, ItemClickEventArgs e)
         {
             // The counter runs across every collection and is never reset, so the shown position
             // keeps climbing from one container to the next.
-            var j = 0;
+            var position = 0;
 
             // A non-empty result from GetFileCollections takes precedence. The tab caption is only
             // checked when no file collections are returned, so the Images and Installers branches
             // depend on that list being empty.
-            var g = GetItemCollections(true);
-            if (g.Count > 0)
+            var collections = GetItemCollections(true);
+            if (collections.Count > 0)
             {
-                foreach (LanvaBexItemCollection i in g)
+                foreach (LanvaBexItemCollection collection in collections)
                 {
                     // Each collection has its own try. A failed delete skips the rest of that
                     // collection, but the following collections are still processed.
@@ -43,13 +43,13 @@ namespace CalviRix.Forms
                     {
                         // The selected items are copied to a list before any deletes, so the loop
                         // does not enumerate the live collection while blobs are removed.
-                        var ab = i.Files.Where(vt => vt.Selected).ToList();
-                        foreach (LanvaBexFileItem vb in ab)
+                        var selectedFiles = collection.Files.Where(file => file.Selected).ToList();
+                        foreach (LanvaBexFileItem item in selectedFiles)
                         {
-                            j++;
-                            statusItem.Caption = $"{j} of {i.Files.Count} ({vb.BlobName}";
+                            position++;
+                            statusItem.Caption = $"{position} of {collection.Files.Count} ({item.BlobName}";
 
-                            HelperFunctions.DeleteBlob(i.Container, vb.BlobName);
+                            HelperFunctions.DeleteBlob(collection.Container, item.BlobName);
                             // Pumping messages lets the status caption repaint between blocking
                             // delete calls. Other UI events can also run mid-loop, including ones
                             // that change the selection.
@@ -68,13 +68,13 @@ namespace CalviRix.Forms
                 // image deletes.
                 try
                 {
-                    var vt = imageItems.Where(it => it.Selected).ToList();
-                    foreach (LanvaBexImageItem vb in vt)
+                    var selectedItems = imageItems.Where(image => image.Selected).ToList();
+                    foreach (LanvaBexImageItem item in selectedItems)
                     {
-                        j++;
-                        statusItem.Caption = $"{j} of {imageItems.Count} ({vb.BlobName}";
+                        position++;
+                        statusItem.Caption = $"{position} of {imageItems.Count} ({item.BlobName}";
 
-                        HelperFunctions.DeleteBlob(imageContainer, vb.BlobName);
+                        HelperFunctions.DeleteBlob(imageContainer, item.BlobName);
                         Application.DoEvents();
                     }
                 }
@@ -88,13 +88,13 @@ namespace CalviRix.Forms
                 // As with images, the first failure ends the installer loop.
                 try
                 {
-                    var vt = installerItems.Where(it => it.Selected).ToList();
-                    foreach (LanvaBexInstallerItem vb in vt)
+                    var selectedItems = installerItems.Where(installer => installer.Selected).ToList();
+                    foreach (LanvaBexInstallerItem item in selectedItems)
                     {
-                        j++;
-                        statusItem.Caption = $"{j} of {installerItems.Count} ({vb.BlobName}";
+                        position++;
+                        statusItem.Caption = $"{position} of {installerItems.Count} ({item.BlobName}";
 
-                        HelperFunctions.DeleteBlob(imageContainer, vb.BlobName);
+                        HelperFunctions.DeleteBlob(imageContainer, item.BlobName);
                         Application.DoEvents();
                     }
                 }
@@ -110,33 +110,33 @@ namespace CalviRix.Forms
             // left.
             statusItem.Caption += " - refresh needed";
         }
-        private void SelectAllItems(object a, ItemClickEventArgs b)
+        private void SelectAllItems(object sender, ItemClickEventArgs e)
         {
-            var g = GetItemCollections(true);
-            if (g.Count > 0)
+            var collections = GetItemCollections(true);
+            if (collections.Count > 0)
             {
-                foreach (LanvaBexItemCollection i in g)
+                foreach (LanvaBexItemCollection collection in collections)
                 {
-                    foreach (LanvaBexFileItem vb in i.Files)
+                    foreach (LanvaBexFileItem item in collection.Files)
                     {
-                        vb.Selected = true;
+                        item.Selected = true;
                     }
-                    FindGridControlByName(i.Container)?.RefreshDataSource();
+                    FindGridControlByName(collection.Container)?.RefreshDataSource();
                 }
             }
             else if (tabControl.SelectedTabPage.Text == "Images")
             {
-                foreach (LanvaBexImageItem vb in imageItems)
+                foreach (LanvaBexImageItem item in imageItems)
                 {
-                    vb.Selected = true;
+                    item.Selected = true;
                 }
                 imagesGrid.RefreshDataSource();
             }
             else if (tabControl.SelectedTabPage.Text == "Installers")
             {
-                foreach (LanvaBexInstallerItem vb in installerItems)
+                foreach (LanvaBexInstallerItem item in installerItems)
                 {
-                    vb.Selected = true;
+                    item.Selected = true;
                 }
                 installersGrid.RefreshDataSource();
             }
@@ -145,87 +145,87 @@ namespace CalviRix.Forms
             // matched.
             RefreshStatusCaption();
         }
-        private void DeselectAllItems(object a, ItemClickEventArgs b)
+        private void DeselectAllItems(object sender, ItemClickEventArgs e)
         {
-            var g = GetItemCollections(true);
-            if (g.Count > 0)
+            var collections = GetItemCollections(true);
+            if (collections.Count > 0)
             {
-                foreach (LanvaBexItemCollection i in g)
+                foreach (LanvaBexItemCollection collection in collections)
                 {
-                    foreach (LanvaBexFileItem vb in i.Files)
+                    foreach (LanvaBexFileItem item in collection.Files)
                     {
-                        vb.Selected = false;
+                        item.Selected = false;
                     }
-                    FindGridControlByName(i.Container)?.RefreshDataSource();
+                    FindGridControlByName(collection.Container)?.RefreshDataSource();
                 }
             }
             else if (tabControl.SelectedTabPage.Text == "Images")
             {
-                foreach (LanvaBexImageItem vb in imageItems)
+                foreach (LanvaBexImageItem item in imageItems)
                 {
-                    vb.Selected = false;
+                    item.Selected = false;
                 }
                 imagesGrid.RefreshDataSource();
             }
             else if (tabControl.SelectedTabPage.Text == "Installers")
             {
-                foreach (LanvaBexInstallerItem vb in installerItems)
+                foreach (LanvaBexInstallerItem item in installerItems)
                 {
-                    vb.Selected = false;
+                    item.Selected = false;
                 }
                 installersGrid.RefreshDataSource();
             }
 
             RefreshStatusCaption();
         }
-        private void InvertItemSelection(object a, ItemClickEventArgs b)
+        private void InvertItemSelection(object sender, ItemClickEventArgs e)
         {
-            var g = GetItemCollections(true);
-            if (g.Count > 0)
+            var collections = GetItemCollections(true);
+            if (collections.Count > 0)
             {
-                foreach (LanvaBexItemCollection i in g)
+                foreach (LanvaBexItemCollection collection in collections)
                 {
-                    foreach (LanvaBexFileItem vb in i.Files)
+                    foreach (LanvaBexFileItem item in collection.Files)
                     {
                         // Selection here is decided by the item's current Selected value.
-                        if (!vb.Selected)
+                        if (!item.Selected)
                         {
-                            vb.Selected = true;
+                            item.Selected = true;
                         }
                         else
                         {
-                            vb.Selected = false;
+                            item.Selected = false;
                         }
                     }
-                    FindGridControlByName(i.Container)?.RefreshDataSource();
+                    FindGridControlByName(collection.Container)?.RefreshDataSource();
                 }
             }
             else if (tabControl.SelectedTabPage.Text == "Images")
             {
-                foreach (LanvaBexImageItem vb in imageItems)
+                foreach (LanvaBexImageItem item in imageItems)
                 {
-                    if (!vb.Selected)
+                    if (!item.Selected)
                     {
-                        vb.Selected = true;
+                        item.Selected = true;
                     }
                     else
                     {
-                        vb.Selected = false;
+                        item.Selected = false;
                     }
                 }
                 imagesGrid.RefreshDataSource();
             }
             else if (tabControl.SelectedTabPage.Text == "Installers")
             {
-                foreach (LanvaBexInstallerItem vb in installerItems)
+                foreach (LanvaBexInstallerItem item in installerItems)
                 {
-                    if (!vb.Selected)
+                    if (!item.Selected)
                     {
-                        vb.Selected = true;
+                        item.Selected = true;
                     }
                     else
                     {
-                        vb.Selected = false;
+                        item.Selected = false;
                     }
                 }
                 installersGrid.RefreshDataSource();
@@ -233,88 +233,88 @@ namespace CalviRix.Forms
 
             RefreshStatusCaption();
         }
-        private void SelectChangedItems(object a, ItemClickEventArgs b)
+        private void SelectChangedItems(object sender, ItemClickEventArgs e)
         {
-            var g = GetItemCollections(true);
-            if (g.Count > 0)
+            var collections = GetItemCollections(true);
+            if (collections.Count > 0)
             {
-                foreach (LanvaBexItemCollection i in g)
+                foreach (LanvaBexItemCollection collection in collections)
                 {
-                    foreach (LanvaBexFileItem vb in i.Files)
+                    foreach (LanvaBexFileItem item in collection.Files)
                     {
                         // Items with no local file or no blob properties are deselected, not left
                         // alone. This command therefore always replaces the previous selection
                         // rather than adding to it.
-                        if (vb.LocalFile.Exists && vb.Blob.Properties != null && vb.Blob.Properties.ContentMD5 != null)
+                        if (item.LocalFile.Exists && item.Blob.Properties != null && item.Blob.Properties.ContentMD5 != null)
                         {
                             // The stored hash arrives as base64 of the raw digest bytes. It is
                             // turned into lowercase hex with no dashes so it can be compared as a
                             // string with the local hash. For example, bytes 0A FF become "0A-FF"
                             // and then "0aff". The two only match if CalculateMD5 returns the same
                             // lowercase hex form.
-                            var jo = BitConverter.ToString(Convert.FromBase64String(vb.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
-                            var pa = HelperFunctions.CalculateMD5(vb.LocalFile.FullName);
-                            if (jo != pa)
+                            var blobHash = BitConverter.ToString(Convert.FromBase64String(item.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
+                            var localHash = HelperFunctions.CalculateMD5(item.LocalFile.FullName);
+                            if (blobHash != localHash)
                             {
-                                vb.Selected = true;
+                                item.Selected = true;
                             }
                             else
                             {
-                                vb.Selected = false;
+                                item.Selected = false;
                             }
                         }
                         else
                         {
-                            vb.Selected = false;
+                            item.Selected = false;
                         }
                     }
-                    FindGridControlByName(i.Container)?.RefreshDataSource();
+                    FindGridControlByName(collection.Container)?.RefreshDataSource();
                 }
             }
             else if (tabControl.SelectedTabPage.Text == "Images")
             {
-                foreach (LanvaBexImageItem vb in imageItems)
+                foreach (LanvaBexImageItem item in imageItems)
                 {
-                    if (vb.LocalFile.Exists && vb.Blob.Properties != null && vb.Blob.Properties.ContentMD5 != null)
+                    if (item.LocalFile.Exists && item.Blob.Properties != null && item.Blob.Properties.ContentMD5 != null)
                     {
-                        var vt = BitConverter.ToString(Convert.FromBase64String(vb.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
-                        var vu = HelperFunctions.CalculateMD5(vb.LocalFile.FullName);
-                        if (vt != vu)
+                        var blobHash = BitConverter.ToString(Convert.FromBase64String(item.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
+                        var localHash = HelperFunctions.CalculateMD5(item.LocalFile.FullName);
+                        if (blobHash != localHash)
                         {
-                            vb.Selected = true;
+                            item.Selected = true;
                         }
                         else
                         {
-                            vb.Selected = false;
+                            item.Selected = false;
                         }
                     }
                     else
                     {
-                        vb.Selected = false;
+                        item.Selected = false;
                     }
                 }
                 imagesGrid.RefreshDataSource();
             }
             else if (tabControl.SelectedTabPage.Text == "Installers")
             {
-                foreach (LanvaBexInstallerItem vb in installerItems)
+                foreach (LanvaBexInstallerItem item in installerItems)
                 {
-                    if (vb.LocalFile.Exists && vb.Blob.Properties != null && vb.Blob.Properties.ContentMD5 != null)
+                    if (item.LocalFile.Exists && item.Blob.Properties != null && item.Blob.Properties.ContentMD5 != null)
                     {
-                        var vt = BitConverter.ToString(Convert.FromBase64String(vb.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
-                        var vu = HelperFunctions.CalculateMD5(vb.LocalFile.FullName);
-                        if (vt != vu)
+                        var blobHash = BitConverter.ToString(Convert.FromBase64String(item.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
+                        var localHash = HelperFunctions.CalculateMD5(item.LocalFile.FullName);
+                        if (blobHash != localHash)
                         {
-                            vb.Selected = true;
+                            item.Selected = true;
                         }
                         else
                         {
-                            vb.Selected = false;
+                            item.Selected = false;
                         }
                     }
                     else
                     {
-                        vb.Selected = false;
+                        item.Selected = false;
                     }
                 }
                 installersGrid.RefreshDataSource();
@@ -322,29 +322,29 @@ namespace CalviRix.Forms
 
             RefreshStatusCaption();
         }
-        private void FilterHiddenRows(object a, RowFilterEventArgs b)
+        private void FilterHiddenRows(object sender, RowFilterEventArgs e)
         {
-            var i = a as ColumnView;
-            FileInfo e = i.GetListSourceRowCellValue(b.ListSourceRow, "LocalFile") as FileInfo;
+            var view = sender as ColumnView;
+            FileInfo localFile = view.GetListSourceRowCellValue(e.ListSourceRow, "LocalFile") as FileInfo;
             // Rows are visible by default. Handled is set only when hiding, so in every other case
             // the grid's own filtering decides.
-            b.Visible = true;
+            e.Visible = true;
             if (hideMissingFiles)
             {
                 // Exists reflects the FileInfo's cached state, which may be from when the item was
                 // built rather than the current disk state.
-                if (!e.Exists)
+                if (!localFile.Exists)
                 {
-                    b.Visible = false;
-                    b.Handled = true;
+                    e.Visible = false;
+                    e.Handled = true;
                 }
             }
         }
-        private void OnRowFilterRelay(object a, RowFilterEventArgs b)
+        private void OnRowFilterRelay(object sender, RowFilterEventArgs e)
         {
-            FilterHiddenRows(a, b);
+            FilterHiddenRows(sender, e);
         }
-        private void ToggleShowChanged(object a, ItemClickEventArgs b)
+        private void ToggleShowChanged(object sender, ItemClickEventArgs e)
         {
             // A checked button means missing files are shown, so the hide flag is the inverse of
             // the check state.
@@ -372,109 +372,109 @@ namespace CalviRix.Forms
                 installersGrid.RefreshDataSource();
             }
         }
-        private void OpenLocalContent(object a, ItemClickEventArgs b)
+        private void OpenLocalContent(object sender, ItemClickEventArgs e)
         {
-            var kw = Path.Combine(Settings.LocalAzureContentFolder, GetSelectedTabName());
+            var path = Path.Combine(Settings.LocalAzureContentFolder, GetSelectedTabName());
             // If the selected item's local path is not an existing file, Explorer opens the root
             // content folder instead.
-            if (File.Exists(kw))
+            if (File.Exists(path))
             {
-                System.Diagnostics.Process.Start("explorer.exe", kw);
+                System.Diagnostics.Process.Start("explorer.exe", path);
             }
             else
             {
                 System.Diagnostics.Process.Start("explorer.exe", Settings.LocalAzureContentFolder);
             }
         }
-        private void OpenImagesFolder(object a, ItemClickEventArgs b)
+        private void OpenImagesFolder(object sender, ItemClickEventArgs e)
         {
             System.Diagnostics.Process.Start("explorer.exe", Settings.LocalAzureImagesFolder);
         }
-        private void OpenInstallsFolder(object a, ItemClickEventArgs b)
+        private void OpenInstallsFolder(object sender, ItemClickEventArgs e)
         {
             System.Diagnostics.Process.Start("explorer.exe", Settings.LocalAzureInstallsFolder);
         }
-        private void OpenStorageExplorer(object a, ItemClickEventArgs b)
+        private void OpenStorageExplorer(object sender, ItemClickEventArgs e)
         {
-            string kw = "https://blobstore.example/Content/Forms/AllItems.aspx";
+            string portalUrl = "https://blobstore.example/Content/Forms/AllItems.aspx";
             // The setting chooses which web portal address is opened.
             if (!PelteDex.PluginSettings.Settings.UseAxisFileBlob)
             {
-                kw = "https://contentportal.example/sites/RevitContentManagement/Shared%20Documents/Forms/AllItems.aspx";
+                portalUrl = "https://contentportal.example/sites/RevitContentManagement/Shared%20Documents/Forms/AllItems.aspx";
             }
 
             // UseShellExecute must be true on .NET 8 to open a URL in the default browser, because
             // it defaults to false there and a URL is not an executable.
-            Process.Start(new ProcessStartInfo(kw) { UseShellExecute = true });
+            Process.Start(new ProcessStartInfo(portalUrl) { UseShellExecute = true });
         }
-        private void OnPopupMenuShowing(object a, PopupMenuShowingEventArgs b)
+        private void OnPopupMenuShowing(object sender, PopupMenuShowingEventArgs e)
         {
-            if (b.MenuType == GridMenuType.Row)
+            if (e.MenuType == GridMenuType.Row)
             {
-                var g = b.Menu;
+                var menu = e.Menu;
                 // The grid's built-in row menu is cleared so only these two entries appear.
-                g.Items.Clear();
+                menu.Items.Clear();
                 // The result is null when the row is not a LanvaBexFileItem. Both menu handlers
                 // check for null before using it.
-                var d = GetCurrentGridView()?.GetRow(b.HitInfo.RowHandle) as LanvaBexFileItem;
-                g.Items.Add(CreateMenuItem("Select / Deselect", d));
-                g.Items.Add(CreateInfoMenuItem("View Details", d, b));
+                var fileItem = GetCurrentGridView()?.GetRow(e.HitInfo.RowHandle) as LanvaBexFileItem;
+                menu.Items.Add(CreateMenuItem("Select / Deselect", fileItem));
+                menu.Items.Add(CreateInfoMenuItem("View Details", fileItem, e));
             }
 
         }
-        private DXMenuItem CreateMenuItem(string a, LanvaBexFileItem b, Image d = null)
+        private DXMenuItem CreateMenuItem(string caption, LanvaBexFileItem fileItem, Image image = null)
         {
             // The optional image parameter is not used.
-            DXMenuItem e = new DXMenuItem(a, ToggleItemSelection);
-            e.Tag = b;
-            return e;
+            DXMenuItem menuItem = new DXMenuItem(caption, ToggleItemSelection);
+            menuItem.Tag = fileItem;
+            return menuItem;
         }
 
-        private DXMenuItem CreateInfoMenuItem(string a, LanvaBexFileItem b, PopupMenuShowingEventArgs d, Image e = null)
+        private DXMenuItem CreateInfoMenuItem(string caption, LanvaBexFileItem fileItem, PopupMenuShowingEventArgs menuArgs, Image image = null)
         {
-            DXMenuItem l = new DXMenuItem(a, ShowItemInfo);
+            DXMenuItem menuItem = new DXMenuItem(caption, ShowItemInfo);
             // The tag carries the item and the menu event args together, so the details handler
             // can later read which column was right-clicked.
-            l.Tag = new List<object>() { b, d };
-            return l;
+            menuItem.Tag = new List<object>() { fileItem, menuArgs };
+            return menuItem;
         }
-        private void ToggleItemSelection(object a, EventArgs b)
+        private void ToggleItemSelection(object sender, EventArgs e)
         {
-            DXMenuItem g = a as DXMenuItem;
-            LanvaBexFileItem c = g.Tag as LanvaBexFileItem;
-            if (c != null)
+            DXMenuItem menuItem = sender as DXMenuItem;
+            LanvaBexFileItem fileItem = menuItem.Tag as LanvaBexFileItem;
+            if (fileItem != null)
             {
                 // Only the clicked item is toggled. The rest of the selection is left as it is.
-                c.Selected = !c.Selected;
+                fileItem.Selected = !fileItem.Selected;
                 // RefreshData redraws the view from the existing data so the checkbox change is
                 // shown.
                 GetCurrentGridView()?.RefreshData();
             }
         }
-        private void ShowItemInfo(object a, EventArgs b)
+        private void ShowItemInfo(object sender, EventArgs e)
         {
-            DXMenuItem e = a as DXMenuItem;
-            List<object> f = e.Tag as List<object>;
+            DXMenuItem menuItem = sender as DXMenuItem;
+            List<object> tag = menuItem.Tag as List<object>;
             // The list order set in CreateInfoMenuItem is relied on here: the item first, then the
             // event args.
-            LanvaBexFileItem g = f[0] as LanvaBexFileItem;
-            PopupMenuShowingEventArgs h = f[1] as PopupMenuShowingEventArgs;
-            if (g != null)
+            LanvaBexFileItem fileItem = tag[0] as LanvaBexFileItem;
+            PopupMenuShowingEventArgs menuArgs = tag[1] as PopupMenuShowingEventArgs;
+            if (fileItem != null)
             {
-                var cb = BuildItemDetails(g);
+                var details = BuildItemDetails(fileItem);
                 // The column name may be null when the click was not on a column.
                 // BuildColumnDetails receives it as is.
-                cb += BuildColumnDetails(g, h?.HitInfo?.Column?.FieldName);
-                XtraMessageBox.Show(cb, "View Details", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                details += BuildColumnDetails(fileItem, menuArgs?.HitInfo?.Column?.FieldName);
+                XtraMessageBox.Show(details, "View Details", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }
-        private void OnBlankItemClick(object a, ItemClickEventArgs b)
+        private void OnBlankItemClick(object sender, ItemClickEventArgs e)
         {
         }
-        private void OnBlankEventOne(object a, EventArgs b)
+        private void OnBlankEventOne(object sender, EventArgs e)
         {
         }
-        private void OnBlankEventTwo(object a, EventArgs b)
+        private void OnBlankEventTwo(object sender, EventArgs e)
         {
         }
 
