@@ -29,103 +29,95 @@ namespace CalviRix.Forms
                 // catalogue-derived names; null when no loaded container matches the configured
                 // folder.
                 LanvaBexItemCollection source = Enumerable.FirstOrDefault(from s in containerItems where (s.Container == PelteDex.PluginSettings.Settings.SourceOfTruthFolder) select s);
-                foreach (LanvaBexItemCollection value in GetItemCollections(false))
+                foreach (LanvaBexItemCollection collection in GetItemCollections(false))
                 {
                     // When any file in a collection is selected, only selected files are
                     // processed; with none selected, every file gets ids, images and versions.
                     // Family names are only filled for selected files, so with no selection they
                     // are never touched.
-                    bool anySelected = value.Files.Where(p => p.Selected).Count() > 0;
-                    foreach (LanvaBexFileItem f in value.Files)
+                    bool anySelected = collection.Files.Where(p => p.Selected).Count() > 0;
+                    foreach (LanvaBexFileItem file in collection.Files)
                     {
-                        bool process = anySelected ? f.Selected : true;
+                        bool process = anySelected ? file.Selected : true;
                         if (!process)
                         {
                             continue;
                         }
                         // An id that cannot be read is stored as "-1", which is not empty, so
                         // later runs never retry reading it.
-                        if (string.IsNullOrEmpty(f.Id))
+                        if (string.IsNullOrEmpty(file.Id))
                         {
-                            long id = ReadFileId(f.LocalFile);
-                            f.Id = id.ToString();
+                            file.Id = ReadFileId(file.LocalFile).ToString();
                         }
-                        if (f.Selected)
+                        if (file.Selected)
                         {
 
-                            ItemCompact itemCompact = Enumerable.FirstOrDefault(from m in PiaItems where m.id.ToString() == f.Id select m);
+                            ItemCompact itemCompact = Enumerable.FirstOrDefault(from m in PiaItems where m.id.ToString() == file.Id select m);
                             if (itemCompact != null)
                             {
                                 if (source != null)
                                 {
-                                    LanvaBexFileItem lanvaBexFileItem = Enumerable.FirstOrDefault(from i in source.Files
+                                    LanvaBexFileItem sourceFile = Enumerable.FirstOrDefault(from i in source.Files
                                                                                                             where i.Id == itemCompact.id.ToString()
                                                                                                             select i);
-                                    if (lanvaBexFileItem != null && lanvaBexFileItem.FamilyName != null)
+                                    if (sourceFile != null && sourceFile.FamilyName != null)
                                     {
                                         // The override flag is set only when the name actually
                                         // changes, so a file whose name already matches the source
                                         // keeps its previous flag.
-                                        bool flag = f.FamilyName != lanvaBexFileItem.FamilyName;
-                                        if (flag)
+                                        if (file.FamilyName != sourceFile.FamilyName)
                                         {
-                                            f.FamilyName = lanvaBexFileItem.FamilyName;
-                                            f.FamilyNameOverridden = true;
+                                            file.FamilyName = sourceFile.FamilyName;
+                                            file.FamilyNameOverridden = true;
                                         }
                                     }
                                 }
                                 // Runs after the source-of-truth step, so a catalogue-derived name
                                 // is only used when the source supplied nothing.
-                                bool flag2 = string.IsNullOrEmpty(f.FamilyName);
-                                if (flag2)
+                                if (string.IsNullOrEmpty(file.FamilyName))
                                 {
-                                    bool flag3 = itemCompact.name != null;
-                                    if (flag3)
+                                    if (itemCompact.name != null)
                                     {
                                         // Spaces become underscores so the family name can be used
                                         // directly as a file name.
-                                        f.FamilyName = TelnoBex.ZALTAVEX.Renverel.RevitAPI.Filename(itemCompact.Category, itemCompact.name).Replace(' ', '_');
-                                        bool flag4 = string.IsNullOrEmpty(f.FamilyName);
-                                        if (flag4)
+                                        file.FamilyName = TelnoBex.ZALTAVEX.Renverel.RevitAPI.Filename(itemCompact.Category, itemCompact.name).Replace(' ', '_');
+                                        if (string.IsNullOrEmpty(file.FamilyName))
                                         {
-                                            string fn = itemCompact?.name?.Replace(' ', '_');
-                                            f.FamilyName = fn;
+                                            file.FamilyName = itemCompact?.name?.Replace(' ', '_');
                                         }
                                         // The extension is checked with Contains on the lowered
                                         // name, so ".RFA" matches; a file that is neither rfa nor
                                         // rvt gets a family name but no family file name.
-                                        bool? flag8 = f?.LocalFile?.Name?.ToLower().Contains(".rfa");
-                                        if (flag8.GetValueOrDefault())
+                                        bool? isFamilyFile = file?.LocalFile?.Name?.ToLower().Contains(".rfa");
+                                        if (isFamilyFile.GetValueOrDefault())
                                         {
-                                            f.FamilyFileName = f.FamilyName + ".rfa";
+                                            file.FamilyFileName = file.FamilyName + ".rfa";
                                         }
                                         else
                                         {
-                                            bool? flag11 = f?.LocalFile?.Name?.ToLower().Contains(".rvt");
-                                            if (flag11.GetValueOrDefault())
+                                            bool? isProjectFile = file?.LocalFile?.Name?.ToLower().Contains(".rvt");
+                                            if (isProjectFile.GetValueOrDefault())
                                             {
-                                                f.FamilyFileName = f.FamilyName + ".rvt";
+                                                file.FamilyFileName = file.FamilyName + ".rvt";
                                             }
                                         }
                                     }
                                 }
                             }
                         }
-                        bool flag5 = string.IsNullOrEmpty(f.Image);
-                        if (flag5)
+                        if (string.IsNullOrEmpty(file.Image))
                         {
-                            f.Image = GetImageMatch(f);
+                            file.Image = GetImageMatch(file);
                         }
-                        bool flag6 = string.IsNullOrEmpty(f.Version);
-                        if (flag6)
+                        if (string.IsNullOrEmpty(file.Version))
                         {
                             // An empty version defaults to the container name.
-                            f.Version = value.Container;
+                            file.Version = collection.Container;
                         }
                     }
                     // Refreshes the grid for this container only; the images grid is refreshed
                     // after the loop even when an exception aborted processing.
-                    FindGridControlByName(value.Container)?.RefreshDataSource();
+                    FindGridControlByName(collection.Container)?.RefreshDataSource();
                 }
                 stopwatch.Stop();
             }
@@ -155,32 +147,29 @@ namespace CalviRix.Forms
 
         {
 
-            Dictionary<string, string> dict = new Dictionary<string, string>();
-            AzureBlobRestAPI.DataTypes.Classes.LanvaBexImageItem matchitem;
-            foreach (LanvaBexImageItem i in imageItems)
+            Dictionary<string, string> blobNameByNumber = new Dictionary<string, string>();
+            foreach (LanvaBexImageItem image in imageItems)
 
             {
                 // Look for a match for the numerical part of the filename
-                string s = @"\d+";
-                matchitem = i;
-                Match m = Regex.Match(matchitem?.LocalFile?.Name, s);
-                if (m.Success)
+                Match digits = Regex.Match(image?.LocalFile?.Name, @"\d+");
+                if (digits.Success)
                 {
-                    if (!dict.ContainsKey(m.Value))
-                        dict.Add(m.Value, matchitem.BlobName);
+                    if (!blobNameByNumber.ContainsKey(digits.Value))
+                        blobNameByNumber.Add(digits.Value, image.BlobName);
                 }
             }
             // Only a null id is read here, unlike the caller, which also reads an empty id.
-            if (file.Id == null) { long ids = ReadFileId(file.LocalFile); file.Id = ids.ToString(); }
+            if (file.Id == null) { file.Id = ReadFileId(file.LocalFile).ToString(); }
 
             if (string.IsNullOrEmpty(file.Image) && !string.IsNullOrEmpty(file.Id))
             {
-                string value = string.Empty;
+                string blobName = string.Empty;
 
                 // Lookup is by exact string, so id "123" does not match an image numbered "0123".
-                if (dict.TryGetValue(file.Id, out value))
+                if (blobNameByNumber.TryGetValue(file.Id, out blobName))
 
-                    return value;
+                    return blobName;
             }
             return string.Empty;
         }
@@ -192,25 +181,25 @@ namespace CalviRix.Forms
         /// fails the parse and falls through to reading the file. Returns -1 when neither the name
         /// nor the file yields an id.
         /// </summary>
-        static long ReadFileId(FileInfo csvfile)
+        static long ReadFileId(FileInfo dataFile)
 
         {
             string line;
 
             List<List<string>> parsedData;
-            string rex = @"\d+"; Match rex2 = Regex.Match(csvfile.Name, rex);
+            Match digits = Regex.Match(dataFile.Name, @"\d+");
 
-            if (rex2.Success)
+            if (digits.Success)
 
             {
 
-                string filenum = rex2.Value; long id = -1; bool cs = long.TryParse(filenum, out id);
+                long id = -1;
 
-                if (cs) { return id; }
+                if (long.TryParse(digits.Value, out id)) { return id; }
 
             }
 
-            if (csvfile.Exists)
+            if (dataFile.Exists)
 
             {
 
@@ -220,13 +209,13 @@ namespace CalviRix.Forms
 
                 // For .uff files the id is read from the sibling ".uffproj" file with the same
                 // base name, parsed as comma-separated text.
-                if (csvfile.Extension.ToLower().EndsWith(".uff"))
+                if (dataFile.Extension.ToLower().EndsWith(".uff"))
 
                 {
 
-                    FileInfo jsonFile = new FileInfo(Path.Combine(csvfile.Directory.FullName, Path.GetFileNameWithoutExtension(csvfile.FullName) + ".uffproj"));
+                    FileInfo projectFile = new FileInfo(Path.Combine(dataFile.Directory.FullName, Path.GetFileNameWithoutExtension(dataFile.FullName) + ".uffproj"));
 
-                    if (jsonFile.Exists)
+                    if (projectFile.Exists)
 
                     {
 
@@ -234,11 +223,11 @@ namespace CalviRix.Forms
 
                         {
 
-                            StreamReader sr = new StreamReader(jsonFile.FullName);
+                            StreamReader reader = new StreamReader(projectFile.FullName);
 
-                            line = sr.ReadLine();
+                            line = reader.ReadLine();
 
-                            int i = 0;
+                            int lineIndex = 0;
 
                             while (line != null)
 
@@ -247,17 +236,17 @@ namespace CalviRix.Forms
                                 // Splits on a comma and any whitespace after it only where the rest
                                 // of the line holds an even number of double quotes, so commas
                                 // inside quoted fields are kept.
-                                if (i == 0) { headers = new List<string>(Regex.Split(line, @",\s*(?=(?:[^\x22]*\x22[^\x22]*\x22)*[^\x22]*$)")); }
+                                if (lineIndex == 0) { headers = new List<string>(Regex.Split(line, @",\s*(?=(?:[^\x22]*\x22[^\x22]*\x22)*[^\x22]*$)")); }
 
                                 else { parsedData.Add(new List<string>(Regex.Split(line, @",\s*(?=(?:[^\x22]*\x22[^\x22]*\x22)*[^\x22]*$)"))); }
 
                                 Console.WriteLine(line);
 
-                                line = sr.ReadLine(); i++;
+                                line = reader.ReadLine(); lineIndex++;
 
                             }
 
-                            sr.Close();
+                            reader.Close();
 
                             // Blocks on console input after reading.
                             Console.ReadLine();
@@ -276,7 +265,7 @@ namespace CalviRix.Forms
 
                 }
 
-                else if (csvfile.Extension.ToLower().EndsWith(".csv"))
+                else if (dataFile.Extension.ToLower().EndsWith(".csv"))
 
                 {
 
@@ -284,27 +273,27 @@ namespace CalviRix.Forms
 
                     {
 
-                        StreamReader sr = new StreamReader(csvfile.FullName);
+                        StreamReader reader = new StreamReader(dataFile.FullName);
 
-                        line = sr.ReadLine();
+                        line = reader.ReadLine();
 
-                        int i = 0;
+                        int lineIndex = 0;
 
                         while (line != null)
 
                         {
 
-                            if (i == 0) { headers = new List<string>(Regex.Split(line, @",\s*(?=(?:[^\x22]*\x22[^\x22]*\x22)*[^\x22]*$)")); }
+                            if (lineIndex == 0) { headers = new List<string>(Regex.Split(line, @",\s*(?=(?:[^\x22]*\x22[^\x22]*\x22)*[^\x22]*$)")); }
 
                             else { parsedData.Add(new List<string>(Regex.Split(line, @",\s*(?=(?:[^\x22]*\x22[^\x22]*\x22)*[^\x22]*$)"))); }
 
                             Console.WriteLine(line);
 
-                            line = sr.ReadLine(); i++;
+                            line = reader.ReadLine(); lineIndex++;
 
                         }
 
-                        sr.Close();
+                        reader.Close();
 
                         Console.ReadLine();
 
@@ -329,27 +318,27 @@ namespace CalviRix.Forms
                 }
 
                 // The header match is case-sensitive apart from the three spellings listed.
-                string idHead = Enumerable.FirstOrDefault(from s in headers where s == "ID" || s == "Id" || s == "id" select s);
+                string idHeader = Enumerable.FirstOrDefault(from s in headers where s == "ID" || s == "Id" || s == "id" select s);
 
-                if (!string.IsNullOrEmpty(idHead))
+                if (!string.IsNullOrEmpty(idHeader))
 
                 {
 
-                    int id2 = headers.IndexOf(idHead);
+                    int idColumn = headers.IndexOf(idHeader);
 
                     // Only the first data row is consulted for the id; a file with a header but no
                     // data rows yields -1.
-                    bool valid = Enumerable.FirstOrDefault(parsedData) != null && Enumerable.FirstOrDefault(parsedData).Count > id2;
+                    bool valid = Enumerable.FirstOrDefault(parsedData) != null && Enumerable.FirstOrDefault(parsedData).Count > idColumn;
 
                     if (valid)
 
                     {
 
-                        string sid = Enumerable.FirstOrDefault(parsedData)[id2];
+                        string idText = Enumerable.FirstOrDefault(parsedData)[idColumn];
 
-                        long id = -1; bool cs = long.TryParse(sid, out id);
+                        long id = -1;
 
-                        if (cs) return id;
+                        if (long.TryParse(idText, out id)) return id;
 
                     }
 
@@ -398,54 +387,48 @@ namespace CalviRix.Forms
 
         {
 
-            Dictionary<string, string> dict = new Dictionary<string, string>();
+            Dictionary<string, string> blobNameByNumber = new Dictionary<string, string>();
 
-            AzureBlobRestAPI.DataTypes.Classes.LanvaBexImageItem matchitem;
-
-            foreach (AzureBlobRestAPI.DataTypes.Classes.LanvaBexImageItem p in imageItems)
+            foreach (AzureBlobRestAPI.DataTypes.Classes.LanvaBexImageItem image in imageItems)
 
             {
 
                 // Look for a match for the numerical part of the filename
 
-                string s = @"\d+";
-
-                matchitem = p;
-
-                Match m = Regex.Match(matchitem.LocalFile.Name, s);
+                Match digits = Regex.Match(image.LocalFile.Name, @"\d+");
 
                 // Image files whose names contain no digits cannot be matched and are skipped.
-                if (!m.Success) { continue; }
+                if (!digits.Success) { continue; }
 
-                if (!dict.ContainsKey(m.Value))
+                if (!blobNameByNumber.ContainsKey(digits.Value))
 
-                    dict.Add(m.Value, matchitem.BlobName);
+                    blobNameByNumber.Add(digits.Value, image.BlobName);
 
             }
 
-            foreach (AzureBlobRestAPI.DataTypes.Classes.LanvaBexItemCollection c in GetItemCollections(false))
+            foreach (AzureBlobRestAPI.DataTypes.Classes.LanvaBexItemCollection collection in GetItemCollections(false))
 
             {
-                foreach (AzureBlobRestAPI.DataTypes.Classes.LanvaBexFileItem maa in c.Files)
+                foreach (AzureBlobRestAPI.DataTypes.Classes.LanvaBexFileItem file in collection.Files)
 
                 {
                     // An unreadable id becomes "-1", which is non-empty, so it is looked up and
                     // matches only an image named with "-1".
-                    if (maa.Id == null) { long ids = ReadFileId(maa.LocalFile); maa.Id = ids.ToString(); }
+                    if (file.Id == null) { file.Id = ReadFileId(file.LocalFile).ToString(); }
 
-                    if (string.IsNullOrEmpty(maa.Image) && !string.IsNullOrEmpty(maa.Id))
+                    if (string.IsNullOrEmpty(file.Image) && !string.IsNullOrEmpty(file.Id))
 
                     {
 
-                        string value = string.Empty;
+                        string blobName = string.Empty;
 
-                        if (dict.TryGetValue(maa.Id, out value))
+                        if (blobNameByNumber.TryGetValue(file.Id, out blobName))
 
-                            maa.Image = value;
+                            file.Image = blobName;
 
                     }
                 }
-                FindGridViewByName(c.Container)?.RefreshData();
+                FindGridViewByName(collection.Container)?.RefreshData();
             }
 
         }
