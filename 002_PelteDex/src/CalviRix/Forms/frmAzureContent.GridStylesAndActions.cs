@@ -25,7 +25,7 @@ namespace CalviRix.Forms
         {
             try
             {
-                string strFilePrefix = "_hash.json";
+                string hashFileSuffix = "_hash.json";
 
                 DirectoryInfo dirInfo = new DirectoryInfo(PelteDex.PluginSettings.Settings.LocalAzureImagesFolder);
                 // Create does nothing if the folder already exists. If the folder still is not
@@ -44,14 +44,14 @@ namespace CalviRix.Forms
 
                     // The item id plus "_hash.json" is used as both the local file name and the
                     // blob name. For example, id "12" gives "12_hash.json".
-                    string strUrl = item.id + strFilePrefix;
-                    FileInfo flInfoDest = new FileInfo(Path.Combine(dirInfo.FullName, strUrl));
-                    Uri url = new Uri(PelteDex.Properties.Settings.Default.InstallerFilesURL + strUrl);
+                    string blobName = item.id + hashFileSuffix;
+                    FileInfo destination = new FileInfo(Path.Combine(dirInfo.FullName, blobName));
+                    Uri url = new Uri(PelteDex.Properties.Settings.Default.InstallerFilesURL + blobName);
 
                     // GetTempFileName creates an empty file and returns its full path, so Combine
                     // returns that path unchanged.
-                    string tmpFilename = Path.Combine(Path.GetTempPath(), Path.GetTempFileName());
-                    DownloadToFile(url, flInfoDest.FullName, tmpFilename);
+                    string tempFile = Path.Combine(Path.GetTempPath(), Path.GetTempFileName());
+                    DownloadToFile(url, destination.FullName, tempFile);
 
                     // The loop runs on the UI thread, so this lets the status caption repaint
                     // between downloads.
@@ -114,12 +114,12 @@ namespace CalviRix.Forms
                     i += 1;
                     statusItem.Caption = $"{topLevel.Container}/{i}/{topLevel.Files.Count}: {item.BlobName}";
 
-                    FileInfo parent = GetLocalFamilyFile(item, topLevel);
+                    FileInfo typesFile = GetLocalFamilyFile(item, topLevel);
 
-                    if (parent == null) continue;
-                    if (parent.Exists == false) continue;
+                    if (typesFile == null) continue;
+                    if (typesFile.Exists == false) continue;
 
-                    FamilyTypesFile contents = FamilyTypesFile.Read(parent);
+                    FamilyTypesFile contents = FamilyTypesFile.Read(typesFile);
                     item.FamilyTypeNames = contents.FamilyTypeNames;
                     if (contents.HasVersion)
                     {
@@ -143,13 +143,13 @@ namespace CalviRix.Forms
 
         private FileInfo GetLocalFamilyFile(LanvaBexFileItem item, LanvaBexItemCollection topLevel)
         {
-            FileInfo flParent = null;
+            FileInfo typesFile = null;
 
             // The extension is matched with Contains, so any extension with "txt" in it counts as
             // a types file.
             if (item.LocalFile.Extension.Contains("txt"))
             {
-                flParent = item.LocalFile;
+                typesFile = item.LocalFile;
             }
             else
             {
@@ -160,12 +160,11 @@ namespace CalviRix.Forms
 
                 if (txtFile != null)
                 {
-                    flParent = txtFile.LocalFile;
+                    typesFile = txtFile.LocalFile;
                 }
             }
 
-            FileInfo flInfoParent = flParent;
-            return flInfoParent;
+            return typesFile;
         }
 
         private void SaveSettingsClick(object sender, ItemClickEventArgs e)
@@ -219,10 +218,10 @@ namespace CalviRix.Forms
                 // dashes removed before being compared with CalculateMD5's string. For example,
                 // bytes 0A FF give "0A-FF" from BitConverter, which becomes "0aff". The local file
                 // is read and hashed every time the row is styled.
-                string test1 = BitConverter.ToString(Convert.FromBase64String(azureBlob.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
-                string test2 = AzureBlobRestAPI.HelperFunctions.CalculateMD5(azureBlob.LocalFile.FullName);
+                string blobHash = BitConverter.ToString(Convert.FromBase64String(azureBlob.Blob.Properties.ContentMD5)).Replace("-", string.Empty).ToLowerInvariant();
+                string localHash = AzureBlobRestAPI.HelperFunctions.CalculateMD5(azureBlob.LocalFile.FullName);
 
-                bool modified = test1 != test2;
+                bool modified = blobHash != localHash;
 
                 if (modified == true)
                 {
