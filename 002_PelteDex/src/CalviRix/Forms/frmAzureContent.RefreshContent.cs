@@ -102,7 +102,7 @@ namespace CalviRix.Forms
             {
                 // Maps container name to listing. A container name that appears twice in the
                 // source list makes Add throw, and the catch then ends the whole refresh.
-                Dictionary<string, BlobListResponse> dict = new Dictionary<string, BlobListResponse>();
+                Dictionary<string, BlobListResponse> listingsByContainer = new Dictionary<string, BlobListResponse>();
                 if (refreshAll == true)
                 {
                     // Test connetion for all containers:
@@ -114,8 +114,7 @@ namespace CalviRix.Forms
                             // DoEvents lets the status caption repaint during a slow listing. It
                             // also lets other UI events run in the middle of the refresh.
                             System.Windows.Forms.Application.DoEvents();
-                            BlobListResponse? blobResponse = HelperFunctions.ListAllBlobs(containername);
-                            dict.Add(containername, blobResponse);
+                            listingsByContainer.Add(containername, HelperFunctions.ListAllBlobs(containername));
                         }
                     }
                     catch (Exception ex)
@@ -133,8 +132,7 @@ namespace CalviRix.Forms
                             {
                                 this.statusItem.Caption = item.Container + " Connecting to Azure BLOB Storage";
                                 System.Windows.Forms.Application.DoEvents();
-                                BlobListResponse? blobResponse = HelperFunctions.ListAllBlobs(item.Container);
-                                dict.Add(item.Container, blobResponse);
+                                listingsByContainer.Add(item.Container, HelperFunctions.ListAllBlobs(item.Container));
                             }
                         }
                         catch (Exception ex)
@@ -146,9 +144,9 @@ namespace CalviRix.Forms
                     }
                 }
 
-                if (dict != null && dict.Count > 0)
+                if (listingsByContainer != null && listingsByContainer.Count > 0)
                 {
-                    foreach (KeyValuePair<string, BlobListResponse> kvp in dict)
+                    foreach (KeyValuePair<string, BlobListResponse> kvp in listingsByContainer)
                     {
                         BindingList<LanvaBexFileItem>? items = new BindingList<LanvaBexFileItem>();
                         BlobListResponse? blobResponse = kvp.Value;
@@ -188,8 +186,7 @@ namespace CalviRix.Forms
                                 System.Windows.Forms.Application.DoEvents();
                                 // Every blob is linked to the path where its local copy would sit,
                                 // whether or not that file exists yet.
-                                FileInfo localFile = new FileInfo(Path.Combine(containerFolder.FullName, item.BlobName));
-                                item.LocalFile = localFile;
+                                item.LocalFile = new FileInfo(Path.Combine(containerFolder.FullName, item.BlobName));
                             }
                         }
 
@@ -315,8 +312,7 @@ namespace CalviRix.Forms
                         imageCount++;
                         this.statusItem.Caption = $"Connected to {imageCount} of {this.imageItems.Count}";
                         System.Windows.Forms.Application.DoEvents();
-                        FileInfo localFile = new FileInfo(Path.Combine(imageFolder.FullName, item.BlobName));
-                        item.LocalFile = localFile;
+                        item.LocalFile = new FileInfo(Path.Combine(imageFolder.FullName, item.BlobName));
                     }
                 }
 
@@ -391,8 +387,7 @@ namespace CalviRix.Forms
                         installerCount++;
                         this.statusItem.Caption = $"Connected to {installerCount} of {this.installerItems.Count}";
                         System.Windows.Forms.Application.DoEvents();
-                        FileInfo localFile = new FileInfo(Path.Combine(installerFolder.FullName, item.BlobName));
-                        item.LocalFile = localFile;
+                        item.LocalFile = new FileInfo(Path.Combine(installerFolder.FullName, item.BlobName));
                     }
                 }
 
@@ -401,10 +396,9 @@ namespace CalviRix.Forms
                 // There is no DoEvents in this loop, so the "Testing" caption may not repaint
                 // until the loop ends.
                 FileInfo[] installerFiles = installerFolder.GetFiles();
-                FileInfo[] folderFiles = installerFiles;
-                for (int index = 0; index < folderFiles.Length; index++)
+                for (int index = 0; index < installerFiles.Length; index++)
                 {
-                    FileInfo installerFile = folderFiles[index];
+                    FileInfo installerFile = installerFiles[index];
                     installerCount++;
                     this.statusItem.Caption = $"Testing {installerCount} of {installerFiles.Length}";
 
