@@ -53,18 +53,18 @@ public partial class frmAzureContent : RibbonForm
 					foreach (LanvaBexFileItem file in files)
 					{
 						index++;
-						((LanvaBexItemBase)file).AxisVersion = uploadForm.AxisVersion;
-						((LanvaBexItemBase)file).VersionComment = uploadForm.VersionComment;
+						file.AxisVersion = uploadForm.AxisVersion;
+						file.VersionComment = uploadForm.VersionComment;
 						// BlobName is filled from the local file name before the existence check,
 						// so this runs while LocalFile is still unchecked.
-						if (string.IsNullOrEmpty(((LanvaBexItemBase)file).BlobName))
+						if (string.IsNullOrEmpty(file.BlobName))
 						{
-							((LanvaBexItemBase)file).BlobName = ((LanvaBexItemBase)file).LocalFile?.Name;
+							file.BlobName = file.LocalFile?.Name;
 						}
 						// The count shown is per collection, so the index restarts at 1 for each
 						// container.
-						statusItem.Caption = $"{index}/{files.Count} - {((LanvaBexItemBase)file).BlobName}";
-						if (((LanvaBexItemBase)file).LocalFile == null || !((LanvaBexItemBase)file).LocalFile.Exists)
+						statusItem.Caption = $"{index}/{files.Count} - {file.BlobName}";
+						if (file.LocalFile == null || !file.LocalFile.Exists)
 						{
 							continue;
 						}
@@ -80,15 +80,15 @@ public partial class frmAzureContent : RibbonForm
 							// it is.
 							if (useFileVersion.Checked && familyTypesFile.HasVersion)
 							{
-								((LanvaBexItemBase)file).AxisVersion = familyTypesFile.Version;
+								file.AxisVersion = familyTypesFile.Version;
 							}
-							else if (((LanvaBexItemBase)file).LocalFile.Extension.Contains("rftyp") && familyTypesFile.HasVersion && familyTypesFile.Version != ((LanvaBexItemBase)file).AxisVersion && familyTypesFile.UpdateVersion(((LanvaBexItemBase)file).AxisVersion))
+							else if (file.LocalFile.Extension.Contains("rftyp") && familyTypesFile.HasVersion && familyTypesFile.Version != file.AxisVersion && familyTypesFile.UpdateVersion(file.AxisVersion))
 							{
 								file.TypeFileVersion = familyTypesFile.Version;
 								familyTypesFile.Save();
 							}
 						}
-						HelperFunctions.UploadBlob(collection.Container, ((LanvaBexItemBase)file).BlobName, ((LanvaBexItemBase)file).LocalFile, ((LanvaBexItemBase)file).Metadata, ((LanvaBexItemBase)file).Blob);
+						HelperFunctions.UploadBlob(collection.Container, file.BlobName, file.LocalFile, file.Metadata, file.Blob);
 						uploaded++;
 						// DoEvents lets the status caption repaint between blocking uploads; it
 						// also lets other ribbon clicks run mid-loop.
@@ -102,7 +102,7 @@ public partial class frmAzureContent : RibbonForm
 				{
 					return;
 				}
-				List<LanvaBexImageItem> images = imageItems.Where(image => ((LanvaBexItemBase)image).Selected).ToList();
+				List<LanvaBexImageItem> images = imageItems.Where(image => image.Selected).ToList();
 				DirectoryInfo imagesFolder = new DirectoryInfo(PelteDex.PluginSettings.Settings.LocalAzureImagesFolder);
 				imagesFolder.Create();
 				int index = 0;
@@ -111,20 +111,20 @@ public partial class frmAzureContent : RibbonForm
 					foreach (LanvaBexImageItem image in images)
 					{
 						index++;
-						((LanvaBexItemBase)image).AxisVersion = uploadForm.AxisVersion;
-						((LanvaBexItemBase)image).VersionComment = uploadForm.VersionComment;
-						if (string.IsNullOrEmpty(((LanvaBexItemBase)image).BlobName))
+						image.AxisVersion = uploadForm.AxisVersion;
+						image.VersionComment = uploadForm.VersionComment;
+						if (string.IsNullOrEmpty(image.BlobName))
 						{
-							((LanvaBexItemBase)image).BlobName = ((LanvaBexItemBase)image).LocalFile?.Name;
+							image.BlobName = image.LocalFile?.Name;
 						}
 						// The total here is every image item, not only the selected ones, so the
 						// count can end below its total.
-						statusItem.Caption = $"{index}/{imageItems.Count} - {((LanvaBexItemBase)image).BlobName}";
-						if (((LanvaBexItemBase)image).LocalFile == null || !((LanvaBexItemBase)image).LocalFile.Exists)
+						statusItem.Caption = $"{index}/{imageItems.Count} - {image.BlobName}";
+						if (image.LocalFile == null || !image.LocalFile.Exists)
 						{
 							continue;
 						}
-						HelperFunctions.UploadBlob(imageContainer, ((LanvaBexItemBase)image).BlobName, ((LanvaBexItemBase)image).LocalFile, ((LanvaBexItemBase)image).Metadata, ((LanvaBexItemBase)image).Blob);
+						HelperFunctions.UploadBlob(imageContainer, image.BlobName, image.LocalFile, image.Metadata, image.Blob);
 						uploaded++;
 						System.Windows.Forms.Application.DoEvents();
 					}
@@ -132,7 +132,7 @@ public partial class frmAzureContent : RibbonForm
 			}
 			else if (tabControl.SelectedTabPage.Text == "Installers")
 			{
-				List<LanvaBexInstallerItem> installers = installerItems.Where(installer => ((LanvaBexItemBase)installer).Selected).ToList();
+				List<LanvaBexInstallerItem> installers = installerItems.Where(installer => installer.Selected).ToList();
 				DirectoryInfo installsFolder = new DirectoryInfo(PelteDex.PluginSettings.Settings.LocalAzureInstallsFolder);
 				installsFolder.Create();
 				int index = 0;
@@ -141,18 +141,18 @@ public partial class frmAzureContent : RibbonForm
 					foreach (LanvaBexInstallerItem installer in installers)
 					{
 						index++;
-						if (string.IsNullOrEmpty(((LanvaBexItemBase)installer).BlobName))
+						if (string.IsNullOrEmpty(installer.BlobName))
 						{
-							((LanvaBexItemBase)installer).BlobName = ((LanvaBexItemBase)installer).LocalFile?.Name;
+							installer.BlobName = installer.LocalFile?.Name;
 						}
 						// As with images, the total counts every installer item rather than the
 						// selected ones.
-						statusItem.Caption = $"{index}/{installerItems.Count} - {((LanvaBexItemBase)installer).BlobName}";
-						if (((LanvaBexItemBase)installer).LocalFile == null || !((LanvaBexItemBase)installer).LocalFile.Exists)
+						statusItem.Caption = $"{index}/{installerItems.Count} - {installer.BlobName}";
+						if (installer.LocalFile == null || !installer.LocalFile.Exists)
 						{
 							continue;
 						}
-						HelperFunctions.UploadBlob(installerContainer, ((LanvaBexItemBase)installer).BlobName, ((LanvaBexItemBase)installer).LocalFile, ((LanvaBexItemBase)installer).Metadata, ((LanvaBexItemBase)installer).Blob);
+						HelperFunctions.UploadBlob(installerContainer, installer.BlobName, installer.LocalFile, installer.Metadata, installer.Blob);
 						uploaded++;
 						System.Windows.Forms.Application.DoEvents();
 					}
@@ -198,22 +198,22 @@ public partial class frmAzureContent : RibbonForm
 					foreach (LanvaBexFileItem file in files)
 					{
 						index++;
-						statusItem.Caption = $"{index}/{files.Count} - {((LanvaBexItemBase)file).BlobName}";
+						statusItem.Caption = $"{index}/{files.Count} - {file.BlobName}";
 						// An item with no blob name has no remote copy to fetch and is skipped,
 						// though it still counts in the progress index.
-						if (string.IsNullOrEmpty(((LanvaBexItemBase)file).BlobName))
+						if (string.IsNullOrEmpty(file.BlobName))
 						{
 							continue;
 						}
 						bool downloaded = false;
-						((LanvaBexItemBase)file).Metadata = HelperFunctions.DownloadBlob(collection.Container, (LanvaBexItemBase)file, out downloaded, null);
+						file.Metadata = HelperFunctions.DownloadBlob(collection.Container, file, out downloaded, null);
 						System.Windows.Forms.Application.DoEvents();
 					}
 				}
 			}
 			else if (tabControl.SelectedTabPage.Text == "Images")
 			{
-				List<LanvaBexImageItem> images = imageItems.Where(image => ((LanvaBexItemBase)image).Selected).ToList();
+				List<LanvaBexImageItem> images = imageItems.Where(image => image.Selected).ToList();
 				DirectoryInfo imagesFolder = new DirectoryInfo(PelteDex.PluginSettings.Settings.LocalAzureImagesFolder);
 				imagesFolder.Create();
 				if (imagesFolder.Exists)
@@ -222,13 +222,13 @@ public partial class frmAzureContent : RibbonForm
 					foreach (LanvaBexImageItem image in images)
 					{
 						index++;
-						statusItem.Caption = $"{index}/{images.Count} - {((LanvaBexItemBase)image).BlobName}";
-						if (string.IsNullOrEmpty(((LanvaBexItemBase)image).BlobName))
+						statusItem.Caption = $"{index}/{images.Count} - {image.BlobName}";
+						if (string.IsNullOrEmpty(image.BlobName))
 						{
 							continue;
 						}
 						bool downloaded = false;
-						((LanvaBexItemBase)image).Metadata = HelperFunctions.DownloadBlob(imageContainer, (LanvaBexItemBase)image, out downloaded, null);
+						image.Metadata = HelperFunctions.DownloadBlob(imageContainer, image, out downloaded, null);
 						System.Windows.Forms.Application.DoEvents();
 					}
 				}
@@ -244,13 +244,13 @@ public partial class frmAzureContent : RibbonForm
 					foreach (LanvaBexInstallerItem installer in installers)
 					{
 						index++;
-						statusItem.Caption = $"{index}/{installers.Count} - {((LanvaBexItemBase)installer).BlobName}";
-						if (string.IsNullOrEmpty(((LanvaBexItemBase)installer).BlobName))
+						statusItem.Caption = $"{index}/{installers.Count} - {installer.BlobName}";
+						if (string.IsNullOrEmpty(installer.BlobName))
 						{
 							continue;
 						}
 						bool downloaded = false;
-						((LanvaBexItemBase)installer).Metadata = HelperFunctions.DownloadBlob(installerContainer, (LanvaBexItemBase)installer, out downloaded, null);
+						installer.Metadata = HelperFunctions.DownloadBlob(installerContainer, installer, out downloaded, null);
 						System.Windows.Forms.Application.DoEvents();
 					}
 				}
