@@ -190,38 +190,30 @@ namespace CalviRix.Forms
 
         #region Accessors
 
-        private GridView FindGridViewByName(string strFindMe)
+        private GridView FindGridViewByName(string containerName)
         {
             // An exact container name is matched first. Otherwise this matches by suffix, so a
             // name that is the tail of another returns whichever view was added first. Views are
             // added in reversed containerNames order.
-            GridView result = gridViews.Where(gv => gv.Name == "GridView" + strFindMe).FirstOrDefault()
-                ?? gridViews.Where(gv => gv.Name.EndsWith(strFindMe)).FirstOrDefault();
-
-            return result;
+            return gridViews.Where(gv => gv.Name == "GridView" + containerName).FirstOrDefault()
+                ?? gridViews.Where(gv => gv.Name.EndsWith(containerName)).FirstOrDefault();
         }
 
-        private GridControl FindGridControlByName(string strFindMe)
+        private GridControl FindGridControlByName(string containerName)
         {
-            GridControl result = gridControls.Where(gc => gc.Name == "gridControl" + strFindMe).FirstOrDefault()
-                ?? gridControls.Where(gc => gc.Name.EndsWith(strFindMe)).FirstOrDefault();
-
-            return result;
+            return gridControls.Where(gc => gc.Name == "gridControl" + containerName).FirstOrDefault()
+                ?? gridControls.Where(gc => gc.Name.EndsWith(containerName)).FirstOrDefault();
         }
 
         public GridView GetCurrentGridView()
         {
-            GridView result = gridViews.Where(gv => gv.IsFocusedView && gv.GridControl.Parent == tabControl.SelectedTabPage).FirstOrDefault();
-
-            return result;
+            return gridViews.Where(gv => gv.IsFocusedView && gv.GridControl.Parent == tabControl.SelectedTabPage).FirstOrDefault();
         }
 
         public GridControl GetCurrentGridControl()
         {
             // This is null when keyboard focus is outside every container grid.
-            GridControl result = gridControls.Where(gc => gc.ContainsFocus).FirstOrDefault();
-
-            return result;
+            return gridControls.Where(gc => gc.ContainsFocus).FirstOrDefault();
         }
 
         private List<GridControl> GetGridControls()
@@ -266,26 +258,22 @@ namespace CalviRix.Forms
             return result;
         }
 
-        private BindingList<AzureBlobRestAPI.DataTypes.Classes.LanvaBexFileItem> GetFilesForCollection(string a_containerName)
+        private BindingList<AzureBlobRestAPI.DataTypes.Classes.LanvaBexFileItem> GetFilesForCollection(string containerName)
         {
             // The result is null when no collection carries this container name.
-            var result = containerItems.Where(x => x.Container == a_containerName)?.FirstOrDefault()?.Files;
-            return result;
+            return containerItems.Where(x => x.Container == containerName)?.FirstOrDefault()?.Files;
         }
 
         private BindingList<AzureBlobRestAPI.DataTypes.Classes.LanvaBexFileItem> GetSelectedFiles()
         {
             // Tab text doubles as the container key, so any tab that isn't a container tab gives
             // null.
-            var result = containerItems.Where(x => x.Container == tabControl.SelectedTabPage?.Text)?.FirstOrDefault()?.Files;
-            return result;
+            return containerItems.Where(x => x.Container == tabControl.SelectedTabPage?.Text)?.FirstOrDefault()?.Files;
         }
 
         private AzureBlobRestAPI.DataTypes.Classes.LanvaBexItemCollection GetSelectedItemCollection()
         {
-            var result = containerItems.Where(x => x.Container == tabControl.SelectedTabPage?.Text)?.FirstOrDefault();
-
-            return result;
+            return containerItems.Where(x => x.Container == tabControl.SelectedTabPage?.Text)?.FirstOrDefault();
         }
 
         private List<AzureBlobRestAPI.DataTypes.Classes.LanvaBexItemCollection> GetItemCollections(Boolean enforceSelected)
