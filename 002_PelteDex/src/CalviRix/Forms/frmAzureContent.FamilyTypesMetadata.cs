@@ -74,8 +74,7 @@ namespace CalviRix.Forms
                   {
                      foreach (var azureItem in containerFiles)
                      {
-                        var index = currentIndex;
-                        currentIndex = index + 1;
+                        currentIndex++;
 
                         if (string.IsNullOrEmpty(azureItem.BlobName))
                         {
