@@ -47,7 +47,7 @@ namespace CalviRix.Class
 		/// <summary>
 		/// Column index of the version, or -1 when the header lacks it.
 		/// </summary>
-		private int _CarrierIndex
+		private int VersionColumnIndex
 		{
 			get
 			{
@@ -88,38 +88,36 @@ namespace CalviRix.Class
 			FamilyTypesFile familyTypesFile = new FamilyTypesFile();
 			familyTypesFile._file = TextFile;
 			familyTypesFile.encoding = GetEncoding(TextFile.FullName);
-			string[] array = File.ReadAllLines(TextFile.FullName, familyTypesFile.encoding);
-			int num = 0;
-			string[] array2 = array;
-			foreach (string input in array2)
+			string[] lines = File.ReadAllLines(TextFile.FullName, familyTypesFile.encoding);
+			int lineIndex = 0;
+			foreach (string input in lines)
 			{
-				if (num == 0)
+				if (lineIndex == 0)
 				{
 					familyTypesFile._headers = new List<string>(input.Split(','));
-					num++;
+					lineIndex++;
 					continue;
 				}
 				FamilyTypeLine familyTypeLine = new FamilyTypeLine();
 				familyTypesFile.FamilyTypeLines.Add(familyTypeLine);
-				int num2 = 0;
-				string[] array3 = SplitCSV(input);
+				int column = 0;
+				string[] fields = SplitCSV(input);
 				// Sized to the fields actually found on this line, not to the header count.
-				familyTypeLine.Values = new List<string>(new string[array3.Length]);
-				string[] array5 = array3;
-				foreach (string text in array5)
+				familyTypeLine.Values = new List<string>(new string[fields.Length]);
+				foreach (string field in fields)
 				{
-					string text2 = familyTypesFile._headers[num2];
-					if (num2 == 0)
+					string header = familyTypesFile._headers[column];
+					if (column == 0)
 					{
 						// Column 0 is always the type name, whatever its header says.
-						familyTypeLine.TypeName = text;
+						familyTypeLine.TypeName = field;
 					}
-					else if (text2 == "AXIS Version##OTHER##")
+					else if (header == "AXIS Version##OTHER##")
 					{
-						familyTypeLine.Version = text;
+						familyTypeLine.Version = field;
 					}
-					familyTypeLine.Values[num2] = text;
-					num2++;
+					familyTypeLine.Values[column] = field;
+					column++;
 				}
 			}
 			return familyTypesFile;
@@ -132,8 +130,8 @@ namespace CalviRix.Class
 		public bool UpdateVersion(string Version)
 		{
 			bool result = false;
-			int carrierIndex = _CarrierIndex;
-			if (carrierIndex < 0)
+			int versionColumn = VersionColumnIndex;
+			if (versionColumn < 0)
 			{
 				return false;
 			}
@@ -145,7 +143,7 @@ namespace CalviRix.Class
 					familyTypeLine.Version = Version;
 					// Values is what Save writes, so the version must be set here too, not only on
 					// the Version property.
-					familyTypeLine.Values[carrierIndex] = Version;
+					familyTypeLine.Values[versionColumn] = Version;
 				}
 			}
 			return result;
@@ -159,21 +157,19 @@ namespace CalviRix.Class
 			{
 				File.Delete(_file.FullName);
 			}
-			Encoding aSCII = Encoding.ASCII;
+			Encoding fileEncoding = Encoding.ASCII;
 			// The encoding found by Read is reused so the file keeps its original byte-order
 			// marker.
 			if (encoding != null)
 			{
-				aSCII = encoding;
+				fileEncoding = encoding;
 			}
 			_file.Directory.Create();
-			using StreamWriter streamWriter = new StreamWriter(new FileStream(_file.FullName, FileMode.OpenOrCreate, FileAccess.ReadWrite), aSCII);
-			string value = string.Join(",", _headers.ToArray()) ?? string.Empty;
-			streamWriter.WriteLine(value);
+			using StreamWriter streamWriter = new StreamWriter(new FileStream(_file.FullName, FileMode.OpenOrCreate, FileAccess.ReadWrite), fileEncoding);
+			streamWriter.WriteLine(string.Join(",", _headers.ToArray()) ?? string.Empty);
 			foreach (FamilyTypeLine familyTypeLine in FamilyTypeLines)
 			{
-				string value2 = string.Join(",", familyTypeLine.Values.ToArray()) ?? string.Empty;
-				streamWriter.WriteLine(value2);
+				streamWriter.WriteLine(string.Join(",", familyTypeLine.Values.ToArray()) ?? string.Empty);
 			}
 		}
 
@@ -183,28 +179,28 @@ namespace CalviRix.Class
 		/// </summary>
 		public static Encoding GetEncoding(string filename)
 		{
-			byte[] array = new byte[4];
+			byte[] bom = new byte[4];
 			using (FileStream fileStream = new FileStream(filename, FileMode.Open, FileAccess.Read))
 			{
-				fileStream.Read(array, 0, 4);
+				fileStream.Read(bom, 0, 4);
 			}
-			if (array[0] == 43 && array[1] == 47 && array[2] == 118)
+			if (bom[0] == 43 && bom[1] == 47 && bom[2] == 118)
 			{
 				return Encoding.UTF7;
 			}
-			if (array[0] == 239 && array[1] == 187 && array[2] == 191)
+			if (bom[0] == 239 && bom[1] == 187 && bom[2] == 191)
 			{
 				return Encoding.UTF8;
 			}
-			if (array[0] == 255 && array[1] == 254)
+			if (bom[0] == 255 && bom[1] == 254)
 			{
 				return Encoding.Unicode;
 			}
-			if (array[0] == 254 && array[1] == 255)
+			if (bom[0] == 254 && bom[1] == 255)
 			{
 				return Encoding.BigEndianUnicode;
 			}
-			if (array[0] == 0 && array[1] == 0 && array[2] == 254 && array[3] == 255)
+			if (bom[0] == 0 && bom[1] == 0 && bom[2] == 254 && bom[3] == 255)
 			{
 				return Encoding.UTF32;
 			}
@@ -217,22 +213,22 @@ namespace CalviRix.Class
 		/// </summary>
 		public static string[] SplitCSV(string input)
 		{
-			List<string> list = new List<string>();
+			List<string> fields = new List<string>();
 			Regex regex = new Regex("(?<=^|,)(\"(?:[^\"]|\"\")*\"|[^,]*)", RegexOptions.Compiled);
-			string text = null;
-			foreach (Match item in regex.Matches(input))
+			string field = null;
+			foreach (Match match in regex.Matches(input))
 			{
-				text = item.Value;
-				if (text.Length == 0)
+				field = match.Value;
+				if (field.Length == 0)
 				{
-					list.Add(string.Empty);
+					fields.Add(string.Empty);
 				}
 				else
 				{
-					list.Add(text.TrimStart(','));
+					fields.Add(field.TrimStart(','));
 				}
 			}
-			return list.ToArray();
+			return fields.ToArray();
 		}
 	}
 }
