@@ -10,8 +10,8 @@ namespace CalviRix.Class
 	public class FamilyTypesFile
 	{
 		/// <summary>
-		/// Read and UpdateVersion compare headers against this same literal, so all three must stay
-		/// identical.
+		/// The version column's header; HasVersion, the version column index and Read compare
+		/// headers against it.
 		/// </summary>
 		public const string VersionParameterName = "AXIS Version##OTHER##";
 
@@ -38,7 +38,7 @@ namespace CalviRix.Class
 		/// <summary>
 		/// A file without this header column has no version; it is never added by this class.
 		/// </summary>
-		public bool HasVersion => _headers.Contains("AXIS Version##OTHER##");
+		public bool HasVersion => _headers.Contains(VersionParameterName);
 
 		public string FamilyTypes => string.Join(",", FamilyTypeLines.Select((FamilyTypeLine x) => x.TypeName).ToList());
 
@@ -55,7 +55,7 @@ namespace CalviRix.Class
 				{
 					return -1;
 				}
-				return _headers.IndexOf("AXIS Version##OTHER##");
+				return _headers.IndexOf(VersionParameterName);
 			}
 		}
 
@@ -112,7 +112,7 @@ namespace CalviRix.Class
 						// Column 0 is always the type name, whatever its header says.
 						familyTypeLine.TypeName = field;
 					}
-					else if (header == "AXIS Version##OTHER##")
+					else if (header == VersionParameterName)
 					{
 						familyTypeLine.Version = field;
 					}
