@@ -400,17 +400,17 @@ namespace CalviRix.Forms
                     //To nsure that all modeificaitons are done to the open families, an oen UIdocument is required here
                     var activeView = doc.ActiveView;
                     UIView uiView = null;
-                    var array = uiDoc.GetOpenUIViews();
+                    var openViews = uiDoc.GetOpenUIViews();
                     // The transaction is started only for the open UI view that shows the active
                     // view. The break ensures it is started at most once. If no such view is open,
                     // the file keeps only the first save.
                     using (var transaction = new Transaction(doc, "DLS_Fix"))
                     {
-                        foreach (var views in array)
+                        foreach (var openView in openViews)
                         {
-                            if (views.ViewId.Equals(activeView.Id))
+                            if (openView.ViewId.Equals(activeView.Id))
                             {
-                                uiView = views;
+                                uiView = openView;
                                 uiView.ZoomToFit();
                                 transaction.Start();
                                 doc.Regenerate();
@@ -971,14 +971,14 @@ namespace CalviRix.Forms
                     //To nsure that all modeificaitons are done to the open families, an oen UIdocument is required here
                     var activeView = doc.ActiveView;
                     UIView uiView = null;
-                    var array = uiDoc.GetOpenUIViews();
+                    var openViews = uiDoc.GetOpenUIViews();
                     using (var transaction = new Transaction(doc, "DLS_Fix"))
                     {
-                        foreach (var views in array)
+                        foreach (var openView in openViews)
                         {
-                            if (views.ViewId.Equals(activeView.Id))
+                            if (openView.ViewId.Equals(activeView.Id))
                             {
-                                uiView = views;
+                                uiView = openView;
                                 uiView.ZoomToFit();
                                 transaction.Start();
                                 doc.Regenerate();
