@@ -13,8 +13,7 @@ namespace CalviRix.Forms
 			var failureMessages = failuresAccessor.GetFailureMessages();
 			foreach (var item in failureMessages)
 			{
-				var f = item.GetSeverity();
-				if (f == FailureSeverity.Warning)
+				if (item.GetSeverity() == FailureSeverity.Warning)
 				{
 					failuresAccessor.DeleteWarning(item);
 				}
