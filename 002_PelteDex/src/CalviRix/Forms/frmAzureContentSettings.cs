@@ -96,13 +96,13 @@ namespace CalviRix.Forms
             }
 
             // 3) Try to preselect the value from settings; else pick the first available item
-            var sot = PelteDex.PluginSettings.Settings.SourceOfTruthFolder;
+            var sourceOfTruthFolder = PelteDex.PluginSettings.Settings.SourceOfTruthFolder;
             // Contains compares exactly, with case. For folders Azure and Local and a saved value
             // Other, the combo shows Azure. With an empty list nothing is selected, EditValue
             // stays null, and Save keeps the stored value.
-            if (ContentFolders.Contains(sot))
+            if (ContentFolders.Contains(sourceOfTruthFolder))
             {
-                ceSourceOfTruthFolder.EditValue = sot;
+                ceSourceOfTruthFolder.EditValue = sourceOfTruthFolder;
             }
             else if (ContentFolders.Contains("Azure"))
             {
