@@ -219,9 +219,9 @@ namespace CalviRix.Forms
             int updated = 0;
 
             var dInfo = new DirectoryInfo(frm.Path.EditValue.ToString());
-            var opt = SearchOption.AllDirectories;
+            var searchOption = SearchOption.AllDirectories;
 
-            var fFiles = Utils.GetFamilyFiles(dInfo, opt);
+            var fFiles = Utils.GetFamilyFiles(dInfo, searchOption);
 
             string sourceFile = frm.SourceFamily.EditValue.ToString();
 
@@ -329,7 +329,7 @@ namespace CalviRix.Forms
 
                 // Rollback Transaction, since this only should load family
                 if (frm.CleanupBackupFiles.Checked)
-                    Utils.CleanupBackupFiles(dInfo, opt);
+                    Utils.CleanupBackupFiles(dInfo, searchOption);
                 
                 tx.RollBack();
             }
@@ -433,21 +433,21 @@ namespace CalviRix.Forms
                         return false;
                     }
 
-                    var transaction1 = new Transaction(famDoc, "Break parameter association");
+                    var breakTransaction = new Transaction(famDoc, "Break parameter association");
                     try
                     {
                         _log.Info($"Breaking family param: {param.NestedFamily} to family param: {param.NestedFamilyParameter}");
-                        transaction1.Start();
+                        breakTransaction.Start();
                         // break parameter association
                         famDoc.FamilyManager.AssociateElementParameterToFamilyParameter(unassociateParam, null);
                         famDoc.Regenerate();
                         Utils.UpdatePreviewView(famDoc);
                         _log.Info($"Saved Family | {famDoc.PathName}");
-                        transaction1.Commit();
+                        breakTransaction.Commit();
                     }
                     finally
                     {
-                        transaction1.Dispose();
+                        breakTransaction.Dispose();
                     }
                 }
             }
@@ -517,10 +517,10 @@ namespace CalviRix.Forms
                 var identityParam = inst.LookupParameter(param.IdentityParameter);
                 if (identityParam is not null)
                 {
-                    var n = identityParam.AsString()?.Trim();
-                    var nc = param.IdentityParameterValue.Trim();
+                    var instanceValue = identityParam.AsString()?.Trim();
+                    var expectedValue = param.IdentityParameterValue.Trim();
                     // Two blank values match after trimming, e.g. "  " and "".
-                    if (string.IsNullOrEmpty(n) && string.IsNullOrEmpty(nc))
+                    if (string.IsNullOrEmpty(instanceValue) && string.IsNullOrEmpty(expectedValue))
                         return true; 
                     
                     // Non-blank values are compared untrimmed but ignoring case: "Type A" matches
@@ -602,10 +602,10 @@ namespace CalviRix.Forms
                                 // checkbox says.
                                 foreach (var inst in fInstances.Where((f) => f.Symbol.FamilyName.StartsWith(nameAndPattern)))
                                 {
-                                    var c = string.Empty;
+                                    var oldTypeText = string.Empty;
                                     // The old type's BKI_Typ display text is read before the type
                                     // is switched, so it can be written back afterwards.
-                                    GetTextValues(inst, familySymbol, out c);
+                                    GetTextValues(inst, familySymbol, out oldTypeText);
 
                                     // Switches to the first type of the source family.
                                     inst.Symbol = familySymbol;
@@ -617,17 +617,17 @@ namespace CalviRix.Forms
                                         subTransaction.Start();
                                         try
                                         {
-                                            var p = inst.LookupParameter("BKI_Typ");
-                                            if (p is not null && !p.IsReadOnly)
+                                            var typParameter = inst.LookupParameter("BKI_Typ");
+                                            if (typParameter is not null && !typParameter.IsReadOnly)
                                             {
-                                                p.Set(c);
+                                                typParameter.Set(oldTypeText);
                                                 doc.Regenerate();
                                                 // Read back after regeneration, so a value that does
                                                 // not hold fails the file. Returning here leaves the
                                                 // outer transaction uncommitted.
-                                                if (p.AsString() != c)
+                                                if (typParameter.AsString() != oldTypeText)
                                                 {
-                                                    _log.Error($"BKI typ failed setting {c}, has now {p.AsString()}");
+                                                    _log.Error($"BKI typ failed setting {oldTypeText}, has now {typParameter.AsString()}");
 
                                                     return false;
                                                 }
@@ -737,10 +737,10 @@ namespace CalviRix.Forms
 
             foreach (var key in new[] { "BKI_Typ" })
             {
-                var p = inst.LookupParameter(key);
-                if (p is not null)
+                var parameter = inst.LookupParameter(key);
+                if (parameter is not null)
                 {
-                    value = p.AsValueString();
+                    value = parameter.AsValueString();
                     break;
                 }
                 else
