@@ -60,8 +60,7 @@ namespace CalviRix.Forms
 				// Matches names such as Door.rfa.0003. Base names with spaces or hyphens are not
 				// matched.
 				Regex regex = new Regex("^([\\w]+)\\.(rfa).([\\d]+)$", RegexOptions.IgnoreCase);
-				FileInfo[] array = files;
-				foreach (FileInfo fileInfo in array)
+				foreach (FileInfo fileInfo in files)
 				{
 					if (regex.IsMatch(fileInfo.Name))
 					{
