@@ -6,8 +6,7 @@ using Autodesk.Revit.UI;
 namespace CalviRix.Forms
 {
     /// <summary>
-    /// Base of the family manager's actions (written from its callers; no copy of it was in the
-    /// repo). An action has an id (its place in the document's list), a display name, runs on one
+    /// Base of the family manager's actions. An action has an id (its place in the document's list), a display name, runs on one
     /// family file (Execute) and edits its settings in a dialog (Configure). The document is saved
     /// with System.Text.Json; FamilyManagerActionConverter writes and reads the concrete class.
     /// </summary>
