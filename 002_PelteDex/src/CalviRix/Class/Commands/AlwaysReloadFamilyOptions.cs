@@ -5,7 +5,7 @@ namespace CalviRix.Class.Commands
     /// <summary>
     /// Family load options that always load the family again when it is already in the document,
     /// in use or not, with the file's parameter values; a shared nested family is taken from the
-    /// loaded family too (written from its callers; no copy was in the repo).
+    /// loaded family too.
     /// </summary>
     public class AlwaysReloadFamilyOptions : IFamilyLoadOptions
     {
