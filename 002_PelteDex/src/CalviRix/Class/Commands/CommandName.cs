@@ -1,8 +1,8 @@
 namespace CalviRix.Class.Commands
 {
     /// <summary>
-    /// Names the family commands log and report to telemetry (written from its callers; no copy was
-    /// in the repo): each command's own ribbon text, as in its AECCommand attribute.
+    /// Names the family commands log and report to telemetry: each command's own ribbon text, as in
+    /// its AECCommand attribute.
     /// </summary>
     public static class CommandName
     {
