@@ -1,7 +1,7 @@
 namespace CalviRix.Class
 {
     /// <summary>
-    /// Answers the host when the family update loads its source family into the open family: the same answers as AlwaysReloadFamilyOptions (written from its callers; no copy was in the repo).
+    /// Answers the host when the family update loads its source family into the open family: the same answers as AlwaysReloadFamilyOptions.
     /// </summary>
     public class FamilyLoadHandler : global::CalviRix.Class.Commands.AlwaysReloadFamilyOptions
     {
