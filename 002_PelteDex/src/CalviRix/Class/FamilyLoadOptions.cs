@@ -1,7 +1,7 @@
 namespace CalviRix.Class
 {
     /// <summary>
-    /// Family load options of the family update: the same answers as AlwaysReloadFamilyOptions (written from its callers; no copy was in the repo).
+    /// Family load options of the family update: the same answers as AlwaysReloadFamilyOptions.
     /// </summary>
     public class FamilyLoadOptions : global::CalviRix.Class.Commands.AlwaysReloadFamilyOptions
     {
