@@ -5,7 +5,7 @@ using DevExpress.XtraWaitForm;
 namespace CalviRix.Forms
 {
     /// <summary>
-    /// Wait form of the family update (written from its callers; no copy was in the repo): shows
+    /// Wait form of the family update: shows
     /// the caption and the file being updated (SetWaitFormDescription), and its Cancel button
     /// raises IsCanceled on the ILocked object sent with SendObject, which the update loop polls.
     /// </summary>
