@@ -167,8 +167,8 @@ namespace CalviRix.Class.Extensions
 
         /// <summary>
         /// Binds the shared parameter to each of its categories that lacks it yet, creating its
-        /// definition in the group when the group has none of that name (brought in from the part
-        /// 010 copy of this class). Must run inside an open transaction.
+        /// definition in the group when the group has none of that name. Must run inside an open
+        /// transaction.
         /// </summary>
         public static void CreateSharedParameter(this Document doc, DefinitionGroup group, SharedParameters sharedParameter)
         {
