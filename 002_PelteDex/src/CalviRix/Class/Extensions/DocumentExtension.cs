@@ -40,10 +40,9 @@ namespace CalviRix.Class.Extensions
                 case StorageType.Double:
                     // Doubles are stored in internal units and are converted with the document's
                     // display unit for this parameter's spec.
-                    Units un = item.Document.GetUnits();
-                    var decimalPlaces = un.GetFormatOptions(param.Definition.GetDataType());
-                    var val = UnitUtils.ConvertFromInternalUnits(param.AsDouble(), decimalPlaces.GetUnitTypeId());
-                    value = val;
+                    Units units = item.Document.GetUnits();
+                    var formatOptions = units.GetFormatOptions(param.Definition.GetDataType());
+                    value = UnitUtils.ConvertFromInternalUnits(param.AsDouble(), formatOptions.GetUnitTypeId());
 
                     break;
                 case StorageType.ElementId:
@@ -103,14 +102,12 @@ namespace CalviRix.Class.Extensions
 
         public static List<Category> GetAllAnnotationCategories(this Document doc)
         {
-            var categoryList = doc.Settings.Categories.Cast<Category>().Where(a => a.CategoryType == CategoryType.Annotation).ToList();
-            return categoryList;
+            return doc.Settings.Categories.Cast<Category>().Where(a => a.CategoryType == CategoryType.Annotation).ToList();
         }
 
         public static List<Category> GetAllModelCategories(this Document doc)
         {
-            var categoryList = doc.Settings.Categories.Cast<Category>().Where(a => a.CategoryType == CategoryType.Model).ToList();
-            return categoryList;
+            return doc.Settings.Categories.Cast<Category>().Where(a => a.CategoryType == CategoryType.Model).ToList();
 
         }
 
@@ -145,9 +142,7 @@ namespace CalviRix.Class.Extensions
 
                         // Built-in categories have negative ids, so the enum value cast to long is
                         // compared against the id value.
-                        var condition = cat.Id.Value.Equals(((long)boundCategory));
-
-                        if (condition)
+                        if (cat.Id.Value.Equals(((long)boundCategory)))
                         {
                             return true;
                         }
@@ -241,19 +236,19 @@ namespace CalviRix.Class.Extensions
                         {
                             // The SubTransaction can only start inside a transaction that the
                             // caller has already opened.
-                            using (var tg = new SubTransaction (doc))
+                            using (var subTransaction = new SubTransaction (doc))
                             {
-                                tg.Start();
+                                subTransaction.Start();
                                 try
                                 {
 
                                     idef.SetAllowVaryBetweenGroups(doc, true); // Necessary to init property
-                                    tg.Commit();
+                                    subTransaction.Commit();
 
                                 }
                                 catch(Exception e)
                                 {
-                                    tg.RollBack();
+                                    subTransaction.RollBack();
                                 }
                             }
                         }
