@@ -35,16 +35,13 @@ namespace CalviRix.Class.Extensions
         {
 
             var catAttr = value.GetAttribute<EnumGuid>();
-            string catAttrValue = catAttr == null ? value.ToString() : catAttr.Name;
-           
-            return catAttrValue;
+            return catAttr == null ? value.ToString() : catAttr.Name;
         }
 
         public static Guid GetGuid(this Enum value)
         {
             var catAttr = value.GetAttribute<EnumGuid>();
-            var catAttrValue = catAttr.Guid;
-            return catAttrValue;
+            return catAttr.Guid;
         }
 
         /// <summary>
@@ -54,29 +51,25 @@ namespace CalviRix.Class.Extensions
         public static BuiltInCategory[] GetCategories(this Enum value)
         {
             var catAttr = value.GetAttribute<EnumGuid>();
-            var catAttrValue = catAttr.Categories;
-            return catAttrValue;
+            return catAttr.Categories;
         }
 
         public static BindingType GetBidningType(this Enum value)
         {
             var catAttr = value.GetAttribute<EnumGuid>();
-            var catAttrValue = catAttr.Binding;
-            return catAttrValue;
+            return catAttr.Binding;
         }
 
         public static bool AllowVaryBetweenGroups(this Enum value)
         {
             var catAttr = value.GetAttribute<EnumGuid>();
-            var catAttrValue = catAttr.AllowVaryBetweenGroups;
-            return catAttrValue;
+            return catAttr.AllowVaryBetweenGroups;
         }
 
         public static bool isVisible(this Enum value)
         {
             var catAttr = value.GetAttribute<EnumGuid>();
-            var catAttrValue = catAttr.Visible;
-            return catAttrValue;
+            return catAttr.Visible;
         }
     }
 }
