@@ -78,11 +78,7 @@ namespace CalviRix.Forms
 
                     // Keeps only the first item for each Id, so the combo lists each Id once and
                     // in Id order.
-                    PiaItems = PiaItems.GroupBy(a => a.id).Select(a =>
-                    {
-                        TelnoBex.PIAAPI.Classes.DataSource.ItemCompact firstItem = a.First();
-                        return firstItem;
-                    }).ToList();
+                    PiaItems = PiaItems.GroupBy(a => a.id).Select(a => a.First()).ToList();
                     containerCombo.Properties.DataSource = PiaItems.OrderBy(a => a.id);
 
                 }
