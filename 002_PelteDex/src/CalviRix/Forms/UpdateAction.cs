@@ -152,8 +152,7 @@ public class UpdateAction : FamilyManagerActionBase
             SourcePath += Path.DirectorySeparatorChar;
         }
 
-        string result = file.FullName.Substring(SourcePath.Length);
-        return result;
+        return file.FullName.Substring(SourcePath.Length);
     }
 
     private void EnsureDirectoryExists(string newnamePath)
