@@ -55,13 +55,12 @@ namespace CalviRix
         /// </summary>
         public static BitmapSource GetImage(System.IntPtr bm)
         {
-            BitmapSource returnImage = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
+            return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
                 bm,
                 new System.IntPtr(0),
                 System.Windows.Int32Rect.Empty,
                 System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions()
             );
-            return returnImage;
         }
 
         public static bool IsNotBackupFile(FileInfo fileInfo)
