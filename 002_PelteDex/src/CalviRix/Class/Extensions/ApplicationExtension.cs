@@ -18,7 +18,6 @@ namespace CalviRix.Class.Extensions
         public static DefinitionFile AccessOrCreateSharedParameterFile(this Autodesk.Revit.ApplicationServices.Application app, bool useCurrentIfExists)
         {
             string filepath, filePathAttribute;
-            DefinitionFile fileUpdated = null;
             // An existing current file wins; only when none is set, or its path does not exist on
             // disk, does the fallback file beside the assembly take over.
             if (useCurrentIfExists)
@@ -31,9 +30,7 @@ namespace CalviRix.Class.Extensions
                     {
                         // Sets the same name again before opening the file.
                         app.SharedParametersFilename = filePathAttribute;
-                        DefinitionFile file = app.OpenSharedParameterFile();
-                        fileUpdated = file;
-                        return fileUpdated;
+                        return app.OpenSharedParameterFile();
                     }
                 }
             }
@@ -44,7 +41,6 @@ namespace CalviRix.Class.Extensions
             // one file in the assembly folder.
             filepath += @"\transactionsparameters.txt";
 
-            fileUpdated = null;
             FileInfo info = new FileInfo(filepath);
             if (!info.Exists)
             {
@@ -58,9 +54,7 @@ namespace CalviRix.Class.Extensions
             // This replaces the application's shared parameter file setting for the rest of the
             // session, not just for this call.
             app.SharedParametersFilename = filepath;
-            fileUpdated = app.OpenSharedParameterFile();
-
-            return fileUpdated;
+            return app.OpenSharedParameterFile();
         }
 
         /// <summary>
@@ -73,10 +67,10 @@ namespace CalviRix.Class.Extensions
             DefinitionFile defFile = app.OpenSharedParameterFile();
             //whether the definitiongroup in the file already exists or not. If not, we are creating new one.
             DefinitionGroups dGroups = defFile.Groups;
-            DefinitionGroup _definitionGroup = dGroups[GroupName];
-            if (_definitionGroup == null)
-                _definitionGroup = dGroups.Create(GroupName);
-            return _definitionGroup;
+            DefinitionGroup definitionGroup = dGroups[GroupName];
+            if (definitionGroup == null)
+                definitionGroup = dGroups.Create(GroupName);
+            return definitionGroup;
         }
         /// <summary>
         /// method to process a categorySet object so that it will contain all the categories required for a particular parameter
