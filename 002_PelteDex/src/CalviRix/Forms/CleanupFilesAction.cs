@@ -47,7 +47,7 @@ namespace CalviRix.Forms
 			ConfigureCleanupActionForm configureCleanupActionForm = new ConfigureCleanupActionForm(this);
 			if (configureCleanupActionForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 			{
-				Path = ((BaseEdit)configureCleanupActionForm.Path).EditValue?.ToString() ?? string.Empty;
+				Path = configureCleanupActionForm.Path.EditValue?.ToString() ?? string.Empty;
 			}
 			return false;
 		}
