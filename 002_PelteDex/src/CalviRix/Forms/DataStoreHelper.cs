@@ -19,8 +19,7 @@ namespace CalviRix.Forms
 			{
 				xmlSerializer.Serialize(stream, storeobject);
 				stream.Seek(0L, SeekOrigin.Begin);
-				object storeobject2 = (T)xmlSerializer.Deserialize(stream);
-				storedObject = storeobject2;
+				storedObject = (T)xmlSerializer.Deserialize(stream);
 			}
 			catch
 			{
