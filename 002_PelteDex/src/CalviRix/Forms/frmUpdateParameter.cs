@@ -54,7 +54,7 @@ namespace CalviRix.Forms
 
         private void Path_ButtonClick(object sender, ButtonPressedEventArgs e)
         {
-            var monkey = (DevExpress.XtraEditors.ButtonEdit)sender;
+            var buttonEdit = (DevExpress.XtraEditors.ButtonEdit)sender;
             var button = e.Button;
             // Only the ellipsis button opens the folder dialog.
             if (button.Kind == ButtonPredefines.Ellipsis)
