@@ -195,8 +195,8 @@ namespace CalviRix.Forms
         /// </summary>
         private void rgUseAxisFileBlob_SelectedIndexChanged(object sender, EventArgs e)
         {
-            bool useBlob = (bool)rgUseRedisCache.EditValue;
-            if (useBlob)
+            bool useRedis = (bool)rgUseRedisCache.EditValue;
+            if (useRedis)
             {
                 if (!(DevExpress.XtraEditors.XtraMessageBox.Show("Redis Cache is currently Beta. It is advised to keep a backup of AXIS files before cutting over. Confirm you would like to proceed.", "Redis Cache Warning", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.OK))
                 {
