@@ -215,7 +215,7 @@ namespace CalviRix.Forms
         private void UpdateFamily(UIDocument _uiDoc, Autodesk.Revit.ApplicationServices.Application rvtApp, frmFamilyUpdate frm)
         {
 
-            int all = 0;
+            int processed = 0;
             int updated = 0;
 
             var dInfo = new DirectoryInfo(frm.Path.EditValue.ToString());
@@ -250,24 +250,22 @@ namespace CalviRix.Forms
                     // finishes.
                     if (_lockedCls.IsCanceled)
                     {
-                        _log.Info($"Update Family | Broken by user {all} of {fFiles.Count}");
+                        _log.Info($"Update Family | Broken by user {processed} of {fFiles.Count}");
                         break;
                     }
-                    all++;
+                    processed++;
 
                     try
                     {
-                        splashScreenManager1.SetWaitFormDescription($"Updating {all} of {fFiles.Count}...\r\n{fFile.FullName}");
+                        splashScreenManager1.SetWaitFormDescription($"Updating {processed} of {fFiles.Count}...\r\n{fFile.FullName}");
 
                         _log.Info($"Update Family | {fFile.FullName}");
 
                         Document doc = rvtApp.OpenDocumentFile(fFile.FullName);
 
                         // Read-only files are closed unsaved and are not counted as updated, but
-                        // they still count in "all".
-                        bool savein = doc.IsReadOnlyFile;
-
-                        if (savein)
+                        // they still count in "processed".
+                        if (doc.IsReadOnlyFile)
                         {
                             doc.Close(false);
                             continue;
@@ -278,17 +276,17 @@ namespace CalviRix.Forms
                         if (File.Exists(sourceFile) && fFamily is not null)
                         {
                             _log.Info($"Update Family {fFile.FullName} found family {fFamily.Name}");
-                            var oldFN = frm.TargetFamilyName.EditValue.ToString();
+                            var targetFamilyNames = frm.TargetFamilyName.EditValue.ToString();
                             // Several old names may be given, split on ',' or ';'. They are tried
                             // in order and the first success stops the search; "A;B" tries A, then
                             // B.
-                            var oldFNArray = oldFN.Split(',', ';');
+                            var oldFamilyNames = targetFamilyNames.Split(',', ';');
 
                             var hasDeletedAtLeastOne = false;
 
-                            foreach (var fnToDelete in oldFNArray)
+                            foreach (var oldFamilyName in oldFamilyNames)
                             {
-                                hasDeletedAtLeastOne = DeleteFamilyByName(fnToDelete, frm, _uiDoc, doc, fFamily, sourceFile);
+                                hasDeletedAtLeastOne = DeleteFamilyByName(oldFamilyName, frm, _uiDoc, doc, fFamily, sourceFile);
                                 if (hasDeletedAtLeastOne)
                                 {
                                     break;
@@ -382,7 +380,7 @@ namespace CalviRix.Forms
         /// </summary>
         private bool ProcessAssociateParameter(Document famDoc, AssociateParameter param)
         {
-            string nestedFamN = param.NestedFamily;
+            string nestedFamilyName = param.NestedFamily;
 
             // Child Families usually have the structure like
             // - Family A
@@ -404,7 +402,7 @@ namespace CalviRix.Forms
                     {
                         // A leaf takes its nested family name from its direct parent row; a row
                         // without a parent uses its own name.
-                        nestedFamN = nextParam.NestedFamily;
+                        nestedFamilyName = nextParam.NestedFamily;
                     }
                 }
             }
@@ -418,7 +416,7 @@ namespace CalviRix.Forms
 
                 // Matched by prefix, so "Door" also matches "Door_Frame", and an empty name
                 // matches every instance.
-                var nestedFamilyInstances = fInstances.Where(inst => inst.Symbol.FamilyName.StartsWith(nestedFamN)).ToList();
+                var nestedFamilyInstances = fInstances.Where(inst => inst.Symbol.FamilyName.StartsWith(nestedFamilyName)).ToList();
                 foreach (var nestedFamInst in nestedFamilyInstances)
                 {
                     if (nestedFamInst is null)
@@ -462,7 +460,7 @@ namespace CalviRix.Forms
                 var fc = new FilteredElementCollector(famDoc);
                 var fInstances = fc.OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().ToList();
 
-                var nestedFamilyInstances = fInstances.Where(inst => inst.Symbol.FamilyName.StartsWith(nestedFamN)).ToList();
+                var nestedFamilyInstances = fInstances.Where(inst => inst.Symbol.FamilyName.StartsWith(nestedFamilyName)).ToList();
                 foreach (var nestedFamInst in nestedFamilyInstances)
                 {
                     if (nestedFamInst is null)
@@ -572,17 +570,17 @@ namespace CalviRix.Forms
                 else
                     baseFamily = families.Where((f) => f.Name.StartsWith(familyName)).FirstOrDefault();
 
-                var baseFamily2 = families?.Where((f) => f.Name == fFamily?.Name).FirstOrDefault();
-                if (baseFamily is null && baseFamily2 is null)
+                var loadedSourceFamily = families?.Where((f) => f.Name == fFamily?.Name).FirstOrDefault();
+                if (baseFamily is null && loadedSourceFamily is null)
                     return false;
 
-                if (baseFamily is null && baseFamily2 is not null)
-                    baseFamily = baseFamily2;
+                if (baseFamily is null && loadedSourceFamily is not null)
+                    baseFamily = loadedSourceFamily;
 
                 transaction.Start();
 
                 Family? sourceFam = null;
-                if (baseFamily2 is null)
+                if (loadedSourceFamily is null)
                 {
                     _log.Info($"Loading source family {sourceFile} to {doc.PathName}");
 
@@ -669,13 +667,13 @@ namespace CalviRix.Forms
 
                     _log.Info($"Delete | Save Family {doc.PathName}");
 
-                    var fp = transaction.GetFailureHandlingOptions();
+                    var failureOptions = transaction.GetFailureHandlingOptions();
 
                     // Warnings and errors raised on commit go to FailureSwallower instead of
                     // prompting.
-                    fp.SetFailuresPreprocessor(new FailureSwallower());
+                    failureOptions.SetFailuresPreprocessor(new FailureSwallower());
 
-                    transaction.Commit(fp);
+                    transaction.Commit(failureOptions);
                 }
             }
             finally
@@ -701,9 +699,9 @@ namespace CalviRix.Forms
         {
             TreeListNode node;
             bool expanded;
-            foreach (var ele in nodes)
+            foreach (var entry in nodes)
             {
-                node = ele as TreeListNode;
+                node = entry as TreeListNode;
                 expanded = node.HasChildren;
 
                 if (expanded)
