@@ -87,8 +87,8 @@ namespace CalviRix.Forms
                 familyIndex++;
 
                 var doc = app.OpenDocumentFile(file.FullName);
-                var ddad = doc.FamilyManager;
-                var types = ddad.Types;
+                var familyManager = doc.FamilyManager;
+                var types = familyManager.Types;
                 var familyTypeIterator = types.ForwardIterator();
                 familyTypeIterator.Reset();
 
@@ -105,7 +105,7 @@ namespace CalviRix.Forms
                         // for each type to be updated.
                         doc.FamilyManager.CurrentType = familyType;
 
-                        foreach (FamilyParameter p in ddad.GetParameters())
+                        foreach (FamilyParameter p in familyManager.GetParameters())
                         {
                             var parameter = new FamilyParameterNew();
                             parameter.IsShared = p.IsShared;
@@ -144,14 +144,14 @@ namespace CalviRix.Forms
                             }
                         }
 
-                        var stateParameter = ddad.get_Parameter("Dis_WhiteRoom");
+                        var stateParameter = familyManager.get_Parameter("Dis_WhiteRoom");
                         if (stateParameter != null)
                         {
                             // Only an integer value of exactly 1 is cleared to 0. A missing
                             // parameter, other storage types and other values are left alone.
                             if (stateParameter.StorageType == StorageType.Integer && familyType.AsInteger(stateParameter) == 1)
                             {
-                                ddad.Set(stateParameter, 0);
+                                familyManager.Set(stateParameter, 0);
                             }
                         }
 
