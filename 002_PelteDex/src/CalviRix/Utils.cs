@@ -298,15 +298,15 @@ namespace CalviRix
 
             UIView uIView = null;
             var openUIViews = uidoc.GetOpenUIViews();
-            foreach (var v in openUIViews)
+            foreach (var openView in openUIViews)
             {
                 // The zoom, regenerate and preview update run inside one transaction for the
                 // matching open view only.
-                if (v.ViewId.Equals(activeView.Id))
+                if (openView.ViewId.Equals(activeView.Id))
                 {
                     using var tx = new Transaction(doc);
                     tx.Start(@"ZoomToFit");
-                    uIView = v;
+                    uIView = openView;
                     uIView.ZoomToFit();
                     doc.Regenerate();
                     UpdatePreviewView(doc);
