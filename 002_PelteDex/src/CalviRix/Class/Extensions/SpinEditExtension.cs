@@ -69,28 +69,27 @@ namespace CalviRix.Class.Extensions
             // must handle null.
             edit.Properties.MaskSettings.Set("ValueAfterDelete", DevExpress.Data.Mask.NumericMaskManager.ValueAfterDelete.Null);
 
-            edit.Enter += (a, b) =>
+            edit.Enter += (sender, args) =>
             {
-                if (a is SpinEdit c)
+                if (sender is SpinEdit spinEdit)
                 {
-                    c.SelectAll();
+                    spinEdit.SelectAll();
                 }
             };
 
             // A click places the caret after Enter has fired, so the whole text is selected again
             // on mouse up.
-            edit.MouseUp += (a, b) =>
+            edit.MouseUp += (sender, args) =>
             {
-                if (a is SpinEdit c)
+                if (sender is SpinEdit spinEdit)
                 {
-                    c.SelectAll();
+                    spinEdit.SelectAll();
 
-                    if (a is TextEdit e)
+                    if (sender is TextEdit textEdit)
                     {
-                        e.SelectAll();
+                        textEdit.SelectAll();
 
-                        var text = e.Text;
-                        e.Select(0, text.Length);
+                        textEdit.Select(0, textEdit.Text.Length);
                     }
                 }
 
