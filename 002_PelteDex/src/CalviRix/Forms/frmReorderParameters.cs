@@ -92,8 +92,7 @@ namespace CalviRix.Forms
          var button = e.Button;
          if (button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Ellipsis)
          {
-            var result = folderBrowserDialog.ShowDialog(this);
-            if (result == DialogResult.OK)
+            if (folderBrowserDialog.ShowDialog(this) == DialogResult.OK)
             {
                Path.EditValue = folderBrowserDialog.SelectedPath;
                // SelectedPath changes only through this dialog. Text typed into Path does not
@@ -115,8 +114,8 @@ namespace CalviRix.Forms
          var paramGroup = default(FamParameterGroup);
          var param = default(FamParameter);
          DirectoryInfo dirInfo = new DirectoryInfo(path);
-         var dirs = Utils.GetFamilyFiles(dirInfo, SearchOption.AllDirectories);
-         foreach (FileInfo file in dirs)
+         var familyFiles = Utils.GetFamilyFiles(dirInfo, SearchOption.AllDirectories);
+         foreach (FileInfo file in familyFiles)
          {
             Autodesk.Revit.DB.Document doc = app.OpenDocumentFile(file.FullName);
             try
