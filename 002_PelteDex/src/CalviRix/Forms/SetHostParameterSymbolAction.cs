@@ -25,7 +25,7 @@ public class SetHostParameterSymbolAction : FamilyManagerActionBase
 
     public override bool Execute(Autodesk.Revit.UI.UIDocument uiDoc, Document document, Autodesk.Revit.UI.ExternalCommandData commandData, System.IO.FileInfo file)
     {
-        bool retVal = false;
+        bool isAssigned = false;
         using Transaction tx = new(document, "Assign Host Parameter to Symbol");
 
         tx.Start();
@@ -61,7 +61,7 @@ public class SetHostParameterSymbolAction : FamilyManagerActionBase
                         // FamilyManager.Set writes the value for the family manager's current type
                         // only.
                         fm.Set(familyParam, symbol.Id);
-                        retVal = true;
+                        isAssigned = true;
                     }
                 }
             }
@@ -73,12 +73,12 @@ public class SetHostParameterSymbolAction : FamilyManagerActionBase
         _ = tx.Commit(failOpt);
 
         // Save only when a value was actually set.
-        if (retVal == true)
+        if (isAssigned == true)
         {
             document.Save();
         }
 
-        return retVal;
+        return isAssigned;
     }
 
     public override bool Configure()
