@@ -119,10 +119,10 @@ namespace CalviRix.Forms
                         if (sharedParameterData != null && sharedParameterData.FamilyDefinition != null)
                         {
                             // Convert modelData to specTypeId and get datatype enumerator as a string
-                            string type_label = LabelUtils.GetLabelForSpec(sharedParameterData.FamilyDefinition.GetDataType());
+                            string specLabel = LabelUtils.GetLabelForSpec(sharedParameterData.FamilyDefinition.GetDataType());
                             // Convert that string into an enumerator
-                            SpecTypeEnum type_enum = StringToEnum(type_label);
-                            switch (type_enum)
+                            SpecTypeEnum specType = StringToEnum(specLabel);
+                            switch (specType)
                             {
                                 case SpecTypeEnum.YesNo:
                                     e.RepositoryItem = repositoryItemCheckEditYesNo;
@@ -358,16 +358,16 @@ namespace CalviRix.Forms
                     // save below needs its open UI views.
                     var uiDoc = this.activeUiDocument.Application.OpenAndActivateDocument(file.FullName);
                     var doc = uiDoc.Document;
-                    var soa = new SaveAsOptions();
-                    soa.Compact = true;
-                    soa.OverwriteExistingFile = true;
+                    var saveAsOptions = new SaveAsOptions();
+                    saveAsOptions.Compact = true;
+                    saveAsOptions.OverwriteExistingFile = true;
 
                     //This will allow the family doc to regenerate (Not waiting on user to switch view)
                     var docPrefs = doc.GetDocumentPreviewSettings();
                     docPrefs.ForceViewUpdate(true);
 
                     //This setting decreases the save times
-                    soa.MaximumBackups = 1;
+                    saveAsOptions.MaximumBackups = 1;
 
                     if (doc.IsReadOnlyFile)
                         continue;
@@ -393,7 +393,7 @@ namespace CalviRix.Forms
 
                         // Overwrites the family in place. MaximumBackups of 1 keeps at most one
                         // backup file per family.
-                        doc.SaveAs(uiDoc.Document.PathName, soa);
+                        doc.SaveAs(uiDoc.Document.PathName, saveAsOptions);
                     }
 
 
@@ -417,7 +417,7 @@ namespace CalviRix.Forms
                                 Utils.UpdatePreviewView(doc);
                                 transaction.Commit();
 
-                                doc.SaveAs(uiDoc.Document.PathName, soa);
+                                doc.SaveAs(uiDoc.Document.PathName, saveAsOptions);
                                 break;
                             }
                         }
@@ -934,16 +934,16 @@ namespace CalviRix.Forms
                 {
                     var uiDoc = this.activeUiDocument.Application.OpenAndActivateDocument(file.FullName);
                     var doc = uiDoc.Document;
-                    var soa = new SaveAsOptions();
-                    soa.Compact = true;
-                    soa.OverwriteExistingFile = true;
+                    var saveAsOptions = new SaveAsOptions();
+                    saveAsOptions.Compact = true;
+                    saveAsOptions.OverwriteExistingFile = true;
 
                     //This will allow the family doc to regenerate (Not waiting on user to switch view)
                     var docPrefs = doc.GetDocumentPreviewSettings();
                     docPrefs.ForceViewUpdate(true);
 
                     //This setting decreases the save times
-                    soa.MaximumBackups = 1;
+                    saveAsOptions.MaximumBackups = 1;
 
                     if (doc.IsReadOnlyFile)
                         continue;
@@ -964,7 +964,7 @@ namespace CalviRix.Forms
 
                         transaction.Commit();
 
-                        doc.SaveAs(uiDoc.Document.PathName, soa);
+                        doc.SaveAs(uiDoc.Document.PathName, saveAsOptions);
                     }
 
 
@@ -985,7 +985,7 @@ namespace CalviRix.Forms
                                 Utils.UpdatePreviewView(doc);
                                 transaction.Commit();
 
-                                doc.SaveAs(uiDoc.Document.PathName, soa);
+                                doc.SaveAs(uiDoc.Document.PathName, saveAsOptions);
                                 break;
                             }
                         }
