@@ -117,7 +117,7 @@ namespace CalviRix
         public static void UpdatePreviewView(Document famDocument)
         {
             L.Info($"UpdatePreviewView(): family: {famDocument.PathName}");
-            var previewView = (View)new FilteredElementCollector(famDocument)
+            var previewView = new FilteredElementCollector(famDocument)
                                     .OfClass(typeof(View))
                                     .ToElements()
                                     .Where(e => e.Name == "Family Preview")
