@@ -111,8 +111,7 @@ public class RemoveFamilyAction : FamilyManagerActionBase
 			transaction.Start();
 			// Only "\r\n" and a lone "\r" split entries, so lines separated by a bare "\n" stay
 			// one prefix; blank lines are dropped.
-			string[] names = FamilyNames.Split(new string[2] { "\r\n", "\r" }, global::System.StringSplitOptions.RemoveEmptyEntries);
-			string[] prefixes = names;
+			string[] prefixes = FamilyNames.Split(new string[2] { "\r\n", "\r" }, global::System.StringSplitOptions.RemoveEmptyEntries);
 			foreach (string familyName in prefixes)
 			{
 				// The collector runs again for each prefix, so a family already deleted by an
