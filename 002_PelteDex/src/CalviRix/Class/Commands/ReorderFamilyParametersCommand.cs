@@ -45,9 +45,8 @@ namespace CalviRix.Class.Commands
 
                 frmReorderParameters frm = new frmReorderParameters(ExternalCommandData);
                 DialogResult dialogResult = frm.ShowDialog();
-                bool result = dialogResult == DialogResult.OK ||
-                    dialogResult == DialogResult.Yes;
-                if (result)
+                if (dialogResult == DialogResult.OK ||
+                    dialogResult == DialogResult.Yes)
                 {
                     if (frm.OrderedParameters != null && frm.OrderedParameters.Count > 0)
                     {
@@ -57,7 +56,6 @@ namespace CalviRix.Class.Commands
                         List<FamParameterGroup> orderedParameters = frm.OrderedParameters.ToList();
                         DirectoryInfo directoryInfo = new DirectoryInfo(path);
                         SearchOption searchOption = SearchOption.AllDirectories;
-                        searchOption = SearchOption.AllDirectories;
                         List<FileInfo> fileInfos = Utils.GetFamilyFiles(directoryInfo, searchOption);
                         int total = fileInfos.Count;
 
@@ -97,9 +95,9 @@ namespace CalviRix.Class.Commands
             try
             {
                 bool isReadOnly = doc.IsReadOnlyFile;
-                using (Transaction ts = new Transaction(doc, "Reorder Parameters"))
+                using (Transaction transaction = new Transaction(doc, "Reorder Parameters"))
                 {
-                    ts.Start();
+                    transaction.Start();
                     FamilyManager manager = doc.FamilyManager;
                     List<FamilyParameter> parameters = new List<FamilyParameter>();
                     List<FamilyParameter> famParameters = doc.FamilyManager.GetParameters().ToList();
@@ -119,7 +117,7 @@ namespace CalviRix.Class.Commands
                     // remaining family parameter in its current order.
                     parameters.AddRange(famParameters.Where(x => !parameters.Contains(x)).ToList());
                     doc.FamilyManager.ReorderParameters(parameters);
-                    ts.Commit();
+                    transaction.Commit();
                     // Saving after the commit writes the reordered parameters back to the same
                     // file path.
                     doc.Save();
