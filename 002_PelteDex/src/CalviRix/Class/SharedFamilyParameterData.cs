@@ -18,7 +18,7 @@ namespace CalviRix.Class
 
 		private Guid _guid;
 
-		private string _definiiongroup = string.Empty;
+		private string _definitiongroup = string.Empty;
 
 		private string _definitionname = string.Empty;
 
@@ -77,11 +77,11 @@ namespace CalviRix.Class
 		{
 			get
 			{
-				return _definiiongroup;
+				return _definitiongroup;
 			}
 			set
 			{
-				_definiiongroup = value;
+				_definitiongroup = value;
 				OnPropertyChanged("DefinitionGroup");
 			}
 		}
