@@ -13,7 +13,7 @@ namespace CalviRix.Class.Enums
     /// </summary>
     public class EnumGuid : Attribute
     {
-        // Written from its callers (SharedParameters in EnumShared.cs): name, GUID, binding, data type, group, two flags, categories.
+        // The arguments as SharedParameters in EnumShared.cs gives them: name, GUID, binding, data type, group, two flags, categories.
         public EnumGuid(string name, string guid, BindingType binding, SpecTypeEnum type, BuiltInParameterGroup group, bool allowVaryBetweenGroups, bool visible, params BuiltInCategory[] categories)
         {
             Name = name; Guid.TryParse(guid, out Guid); /* the GUID texts in EnumShared.cs are not well-formed: those leave Guid empty */ _binding = binding; Type = type; Group = group;
