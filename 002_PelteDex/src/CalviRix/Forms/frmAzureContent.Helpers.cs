@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 
 namespace CalviRix.Forms
 {
-    // Members the other pieces call.
+    // Members called from the form's other partial files.
     public partial class frmAzureContent
     {
         /// <summary>The blob of the family-type lists container holding the exported catalogue cards.</summary>
