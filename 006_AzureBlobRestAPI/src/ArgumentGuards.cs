@@ -4,7 +4,7 @@ using System;
 /// The argument checks RequestSigner calls (written from that caller, no copy was in the repo):
 /// NotNullOrEmpty rejects a null or empty string, NotNull a null reference, naming the argument.
 /// </summary>
-internal static class y
+internal static class ArgumentGuards
 {
     internal static void NotNullOrEmpty(string value, string name)
     {

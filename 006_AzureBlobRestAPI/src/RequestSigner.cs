@@ -13,10 +13,10 @@ internal static class RequestSigner {
     /// rebuilds byte for byte, so field order, separators and empty values all matter.
     /// </summary>
     internal static AuthenticationHeaderValue ComputeSignatureHeader(string accountName, string accountKey, HttpRequestMessage request, string headerSection, string trailingSection) {
-        y.NotNullOrEmpty(accountName, v.eo(1745253426));
-        y.NotNullOrEmpty(accountKey, v.eo(1745253453));
-        y.NotNull(request, v.eo(1745253477));
-        y.NotNull(request.RequestUri, v.eo(1745253500));
+        ArgumentGuards.NotNullOrEmpty(accountName, v.eo(1745253426));
+        ArgumentGuards.NotNullOrEmpty(accountKey, v.eo(1745253453));
+        ArgumentGuards.NotNull(request, v.eo(1745253477));
+        ArgumentGuards.NotNull(request.RequestUri, v.eo(1745253500));
         HttpMethod method = request.Method;
         string contentLength;
         // GET and HEAD always sign an empty length; other methods sign the content length, or
