@@ -229,8 +229,7 @@ namespace PelteDex.PluginSettings
                 accNavigation.Elements.Add(developerGroup);
 
                 // This must run after the groups are added, because GetDeveloperSettingsElement
-                // looks them up in accNavigation.Elements. Despite its name, the method sets the
-                // developer group's visibility.
+                // looks them up in accNavigation.Elements.
                 SetDeveloperGroupVisibility();
 
             }
