@@ -47,8 +47,8 @@ namespace PelteDex.CommonFunctions.SiteDesigner
             jsonSerializer.NullValueHandling = NullValueHandling.Ignore;
             try
             {
-                using (StreamWriter sr = new StreamWriter(path))
-                using (JsonTextWriter writer = new JsonTextWriter(sr))
+                using (StreamWriter streamWriter = new StreamWriter(path))
+                using (JsonTextWriter writer = new JsonTextWriter(streamWriter))
                 {
                     // Pretty indents with four spaces; PrettyTabbed indents with the writer's
                     // default count of tab characters; any other value writes compact JSON.
