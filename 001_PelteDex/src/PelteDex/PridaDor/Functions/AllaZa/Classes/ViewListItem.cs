@@ -37,9 +37,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
                     return _name;
                 else
                 {
-                    var vs = ViewObject as ViewSheet;
-                    if ( vs != null )
-                        return vs.SheetNumber + " " + vs.Name;
+                    var viewSheet = ViewObject as ViewSheet;
+                    if ( viewSheet != null )
+                        return viewSheet.SheetNumber + " " + viewSheet.Name;
                     else
                         return _name;
                 }
