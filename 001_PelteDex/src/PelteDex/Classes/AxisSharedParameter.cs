@@ -344,11 +344,11 @@ namespace PelteDex.Classes
                 BindingMap bindingMap = doc.ParameterBindings;
                 Binding sharedParameterBinding = null;
                 CategorySet catSet = new CategorySet();
-                foreach (var c in Categories)
+                foreach (var builtInCategory in Categories)
                 {
                     // Each built-in category is looked up in the document's category settings
                     // before being added to the set that is bound.
-                    catSet.Insert(doc.Settings.Categories.get_Item(c));
+                    catSet.Insert(doc.Settings.Categories.get_Item(builtInCategory));
                 }
                 // Binding values other than Instance and Type leave the binding null, and the
                 // insert fails, which returns null.
