@@ -661,11 +661,11 @@ internal sealed class ProductGridManager : IGridManager
     /// <param name="filterByProductManager">Whether to count the main collection instead of the custom one</param>
     /// <param name="productModelCollection">Main product collection</param>
     /// <param name="customProductModelCollection">Custom product collection</param>
-    /// <param name="bs">BindingSource (optional)</param>
+    /// <param name="bindingSource">BindingSource (optional)</param>
     /// <returns>String representation of the product count info</returns>
     public string SetProductCount(string searchText, bool useSearch, bool filterByProductManager, 
         BindingList<ProductNew> productModelCollection, 
-        BindingList<ProductNew> customProductModelCollection, object bs = null)
+        BindingList<ProductNew> customProductModelCollection, object bindingSource = null)
     {
         try
         {

@@ -43,9 +43,9 @@ namespace PelteDex.RenraBex.RenraBex.Interfaces.Managers
         void SelectAll();
         /// <summary>
         /// filterByProductManager picks the main collection when true and the custom one when
-        /// false; bs is accepted but not used by the People implementation.
+        /// false; bindingSource is accepted but not used by the People implementation.
         /// </summary>
-        string SetProductCount(string searchText, bool useSearch, bool filterByProductManager, BindingList<ProductNew> productModelCollection, BindingList<ProductNew> customProductModelCollection, object bs = null);
+        string SetProductCount(string searchText, bool useSearch, bool filterByProductManager, BindingList<ProductNew> productModelCollection, BindingList<ProductNew> customProductModelCollection, object bindingSource = null);
         void OnDataSourceChanged(BindingList<ProductNew> dataSource);
         void OnColumnFilterChanged();
         void RefreshData();
