@@ -228,14 +228,14 @@ namespace PelteDex.RenraBex.RenraBex.Core.Utils
             LogToFileAndConsole($"  RFA Path: {(rfaExists ? "SUCCESS" : "SUCCESS")} {rfaPath}");
             if (rfaExists)
             {
-                FileInfo fi = new FileInfo(rfaPath);
-                LogToFileAndConsole($"  Size: {FormatBytes(fi.Length)}, Modified: {fi.LastWriteTime}");
+                FileInfo fileInfo = new FileInfo(rfaPath);
+                LogToFileAndConsole($"  Size: {FormatBytes(fileInfo.Length)}, Modified: {fileInfo.LastWriteTime}");
             }
             LogToFileAndConsole($"  TXT Path: {(txtExists ? "SUCCESS" : "SUCCESS")} {txtPath}");
             if (txtExists)
             {
-                FileInfo fi = new FileInfo(txtPath);
-                LogToFileAndConsole($"  Size: {FormatBytes(fi.Length)}, Modified: {fi.LastWriteTime}");
+                FileInfo fileInfo = new FileInfo(txtPath);
+                LogToFileAndConsole($"  Size: {FormatBytes(fileInfo.Length)}, Modified: {fileInfo.LastWriteTime}");
             }
 
             // Only the .txt file is treated as required; a missing .rfa file produces no error
