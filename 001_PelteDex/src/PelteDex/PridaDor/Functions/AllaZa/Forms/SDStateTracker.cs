@@ -89,7 +89,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
         /// Captures the current state of Site Designer settings and cameras
         /// </summary>
         public static SDState CaptureState(
-            SiteDesignerSettings sds,
+            SiteDesignerSettings siteDesignerSettings,
             BindingList<SiteDesignerSettingsItem> settings,
             BindingList<Element> existingCameras,
             BindingList<SiteDesignerElement> existingCamerasAsElements)
@@ -97,7 +97,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             var state = new SDState
             {
                 Timestamp = DateTime.Now,
-                SettingsItemsCount = sds?.Settings?.items?.All?.Count() ?? 0,
+                SettingsItemsCount = siteDesignerSettings?.Settings?.items?.All?.Count() ?? 0,
                 PlacedItemsCount = settings?.Count(item => item.ElementId.HasValue && item.ElementId != -1) ?? 0,
                 NotPlacedItemsCount = settings?.Count(item => !item.ElementId.HasValue || item.ElementId == -1) ?? 0,
                 ExistingCamerasCount = existingCameras?.Count ?? 0,
@@ -134,7 +134,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
         /// <summary>
         /// Logs the state before an operation
         /// </summary>
-        public static int LogBeforeOperation(string operationName, SiteDesignerSettings sds,
+        public static int LogBeforeOperation(string operationName, SiteDesignerSettings siteDesignerSettings,
             BindingList<SiteDesignerSettingsItem> settings,
             BindingList<Element> existingCameras,
             BindingList<SiteDesignerElement> existingCamerasAsElements,
@@ -146,7 +146,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             int operationId = operationCounter;
             // The caller is expected to keep this before state and pass it to LogAfterOperation.
             // This method returns only the id, not the state.
-            SDState beforeState = CaptureState(sds, settings, existingCameras, existingCamerasAsElements);
+            SDState beforeState = CaptureState(siteDesignerSettings, settings, existingCameras, existingCamerasAsElements);
             
             var logEntry = new System.Text.StringBuilder();
             logEntry.AppendLine("\n========================================");
@@ -177,7 +177,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
         /// <summary>
         /// Logs the state after an operation and compares with before state
         /// </summary>
-        public static void LogAfterOperation(int operationId, string operationName, SiteDesignerSettings sds,
+        public static void LogAfterOperation(int operationId, string operationName, SiteDesignerSettings siteDesignerSettings,
             BindingList<SiteDesignerSettingsItem> settings,
             BindingList<Element> existingCameras,
             BindingList<SiteDesignerElement> existingCamerasAsElements,
@@ -187,7 +187,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             // The after state is captured fresh, so the deltas compare two snapshots taken at
             // different times. They do not compare against the live values at the moment each
             // delta is formatted.
-            SDState afterState = CaptureState(sds, settings, existingCameras, existingCamerasAsElements);
+            SDState afterState = CaptureState(siteDesignerSettings, settings, existingCameras, existingCamerasAsElements);
             
             // Build after state section
             var logEntry = new System.Text.StringBuilder();
