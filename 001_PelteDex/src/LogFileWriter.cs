@@ -78,11 +78,11 @@ internal static class LogFileWriter
         WriteLog(tag, reflectedType, CombineLogMessages(message, $"Version: {GetApplicationVersion(uiApplication)}"));
     }
 
-    private static string CombineLogMessages(string message, string message2)
+    private static string CombineLogMessages(string message, string secondMessage)
     {
         // If the first message is blank, only the second is used, so the entry has no leading
         // separator.
-        return string.IsNullOrWhiteSpace(message) ? message2 : $"{message} \r\n {message2}";
+        return string.IsNullOrWhiteSpace(message) ? secondMessage : $"{message} \r\n {secondMessage}";
     }
 
     private static string GetApplicationVersion(Autodesk.Revit.UI.UIControlledApplication uiControlledApplication)
