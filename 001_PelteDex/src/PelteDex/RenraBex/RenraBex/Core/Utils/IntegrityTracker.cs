@@ -70,8 +70,7 @@ namespace PelteDex.RenraBex.RenraBex.Core.Utils
             instance = this;
             
             // Log operation start - WRITE TO FILE DIRECTLY
-            var operationStart = $"INTEGRITY TRACKER: {operationName} - Operation Started";
-            LogToFileAndConsole(operationStart);
+            LogToFileAndConsole($"INTEGRITY TRACKER: {operationName} - Operation Started");
         }
         
         
