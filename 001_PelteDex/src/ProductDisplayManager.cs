@@ -65,9 +65,7 @@ internal sealed class ProductDisplayManager : IProductDisplayManager, IDisposabl
             // stay ahead of them.
             e.Draw();
 
-            var updateAvailable = product.UpdateAvailable;
-
-            if (updateAvailable)
+            if (product.UpdateAvailable)
             {
                 this.DrawProduct(product, e, this._updateIndicatorImage);
             }
