@@ -304,8 +304,7 @@ namespace PelteDex.PluginSettings.Views
 
                 foreach (var view in views)
                 {
-                    var viewTemplateData = new ViewTemplateData(view);
-                    bindingList.Add(viewTemplateData);
+                    bindingList.Add(new ViewTemplateData(view));
                 }
 
                 glueViewTemplate.Properties.DataSource = bindingList;
