@@ -532,8 +532,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
             ViewListItem noFolder = new ViewListItem(2, 0, "OTHERS", null, null);
             items.Add(noFolder);
 
-            BrowserOrganization schdOrg = BrowserOrganization.GetCurrentBrowserOrganizationForSchedules(_revitDocument);
-            ViewListItem schedulesFolder = new ViewListItem(3, 0, "SCHEDULES IN " + schdOrg.Name + " VIEW BROWSER STRUCTURE", null, null);
+            BrowserOrganization schedulesOrg = BrowserOrganization.GetCurrentBrowserOrganizationForSchedules(_revitDocument);
+            ViewListItem schedulesFolder = new ViewListItem(3, 0, "SCHEDULES IN " + schedulesOrg.Name + " VIEW BROWSER STRUCTURE", null, null);
             items.Add(schedulesFolder);
 
             BrowserOrganization sheetsOrg = BrowserOrganization.GetCurrentBrowserOrganizationForSheets(_revitDocument);
@@ -579,8 +579,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
                     //Try to discover folder information on schedules
                     else if (item is Autodesk.Revit.DB.ViewSchedule)
                     {
-                        filtersSatisfied = schdOrg.AreFiltersSatisfied(item.Id);
-                        IList<FolderItemInfo> folders = schdOrg.GetFolderItems(item.Id);
+                        filtersSatisfied = schedulesOrg.AreFiltersSatisfied(item.Id);
+                        IList<FolderItemInfo> folders = schedulesOrg.GetFolderItems(item.Id);
                         parentId = schedulesFolder.ID;
 
                         if (filtersSatisfied)
