@@ -317,14 +317,14 @@ namespace PelteDex.Classes
                 }
 
                 var groups = file.Groups;
-                // A missing group is created in the definition file; if creation fails pGroup
-                // stays null and a missing definition then fails, returning null.
-                var pGroup = groups[group];
-                if (pGroup == null)
+                // A missing group is created in the definition file; if creation fails
+                // definitionGroup stays null and a missing definition then fails, returning null.
+                var definitionGroup = groups[group];
+                if (definitionGroup == null)
                 {
                     try
                     {
-                        pGroup = groups.Create(group);
+                        definitionGroup = groups.Create(group);
                     }
                     catch (Exception err)
                     {
@@ -339,7 +339,7 @@ namespace PelteDex.Classes
                         Visible = true,
                         GUID = Guid
                     };
-                    def = pGroup.Definitions.Create(defOpt);
+                    def = definitionGroup.Definitions.Create(defOpt);
                 }
                 BindingMap bindingMap = doc.ParameterBindings;
                 Binding sharedParameterBinding = null;
