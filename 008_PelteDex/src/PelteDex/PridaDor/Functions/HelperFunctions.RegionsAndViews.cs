@@ -472,7 +472,7 @@ namespace PelteDex.PridaDor.Functions
             }
         }
 
-#if false // repeat the built 010 HelperFunctions.2.cs methods (SetFarClip, SetGraphicStyle, CreateCropBox, SetActiveView)
+#if false // repeat the built 010 HelperFunctions.ViewsAndSelection.cs methods (SetFarClip, SetGraphicStyle, CreateCropBox, SetActiveView)
         public static void SetFarClip(View3D view3D, double distance)
         {
             try
