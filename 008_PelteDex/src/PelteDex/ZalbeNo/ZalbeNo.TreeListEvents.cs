@@ -16,77 +16,75 @@ namespace PelteDex.ZalbeNo
 {
 	public partial class ZalbeNo : RibbonForm
 	{
-		private void CustomDrawRowFont(object a, RowObjectCustomDrawEventArgs b)
+		private void CustomDrawRowFont(object sender, RowObjectCustomDrawEventArgs e)
 		{
-			((CustomDrawEventArgs)b).Appearance.Font = new Font("VnArial Narrow Bold", ((CustomDrawEventArgs)b).Appearance.Font.Size, ((CustomDrawEventArgs)b).Appearance.Font.Style);
+			((CustomDrawEventArgs)e).Appearance.Font = new Font("VnArial Narrow Bold", ((CustomDrawEventArgs)e).Appearance.Font.Size, ((CustomDrawEventArgs)e).Appearance.Font.Style);
 		}
 
-		private void OnItemClick(object a, ItemClickEventArgs b)
+		private void OnItemClick(object sender, ItemClickEventArgs e)
 		{
 			ShowUpdateReport();
 		}
 
-		private void OnLookUpButtonPressed(object a, ButtonPressedEventArgs b)
+		private void OnLookUpButtonPressed(object sender, ButtonPressedEventArgs e)
 		{
 			// Only the glyph button applies the replacement. Other button kinds are ignored.
-			if (b.Button.Kind == ButtonPredefines.Glyph)
+			if (e.Button.Kind == ButtonPredefines.Glyph)
 			{
-				LookUpEdit obj = a as LookUpEdit;
-				if (obj == null)
+				LookUpEdit lookUpEdit = sender as LookUpEdit;
+				if (lookUpEdit == null)
 				{
 					return;
 				}
-				TreeList treeList = ((Control)obj).Parent as TreeList;
+				TreeList treeList = ((Control)lookUpEdit).Parent as TreeList;
 				if (treeList == null)
 				{
 					return;
 				}
-				ApplyReplacementToNode(treeList, b);
+				ApplyReplacementToNode(treeList, e);
 			}
 		}
 
-		private void OnCellValueChanged(object a, CellValueChangedEventArgs b)
+		private void OnCellValueChanged(object sender, CellValueChangedEventArgs e)
 		{
-			OnBestFitTreeList(a, b);
+			OnBestFitTreeList(sender, e);
 		}
 
-		private void OnCustomDrawNodeCell(object a, CustomDrawNodeCellEventArgs b)
+		private void OnCustomDrawNodeCell(object sender, CustomDrawNodeCellEventArgs e)
 		{
 			// Drawing errors are swallowed so one bad cell cannot break painting of the whole
 			// tree.
 			try
 			{
-				if (b.Column.FieldName == "Số lượng")
+				if (e.Column.FieldName == "Số lượng")
 				{
-					TreeListNode node = ((CustomDrawNodeEventArgs<StyleObjectInfoArgs>)b).Node;
-					int num = CountLeafNodes(node);
-					if (num > 0)
+					TreeListNode node = ((CustomDrawNodeEventArgs<StyleObjectInfoArgs>)e).Node;
+					int leafCount = CountLeafNodes(node);
+					if (leafCount > 0)
 					{
 						// Shows the group's own quantity followed by its leaf count in brackets,
 						// e.g. a value of 12 over three leaf rows draws "12 (3)". Rows with no
 						// children keep their plain value.
-						string cellText = string.Format("{0} ({1})", b.CellValue, num);
-						b.CellText = cellText;
+						e.CellText = string.Format("{0} ({1})", e.CellValue, leafCount);
 					}
 				}
-				else if (b.Column.FieldName == "Tên mới")
+				else if (e.Column.FieldName == "Tên mới")
 				{
 					// Group rows show "(nhiều)" only when their children disagree. Otherwise the
 					// bound value is drawn unchanged.
-					if (((CustomDrawNodeEventArgs<StyleObjectInfoArgs>)b).Node.GetValue("IsParentNodeForMultipleGroups") is bool && (bool)((CustomDrawNodeEventArgs<StyleObjectInfoArgs>)b).Node.GetValue("IsParentNodeForMultipleGroups"))
+					if (((CustomDrawNodeEventArgs<StyleObjectInfoArgs>)e).Node.GetValue("IsParentNodeForMultipleGroups") is bool && (bool)((CustomDrawNodeEventArgs<StyleObjectInfoArgs>)e).Node.GetValue("IsParentNodeForMultipleGroups"))
 					{
-						TreeListNode node2 = ((CustomDrawNodeEventArgs<StyleObjectInfoArgs>)b).Node;
-						if (HasMultipleDistinctValues(node2))
+						if (HasMultipleDistinctValues(((CustomDrawNodeEventArgs<StyleObjectInfoArgs>)e).Node))
 						{
-							b.CellText = "(nhiều)";
+							e.CellText = "(nhiều)";
 						}
 					}
 				}
-				else if (((CustomDrawNodeEventArgs<StyleObjectInfoArgs>)b).Node.GetValue("IsParentNodeForMultipleGroups") is bool && (bool)((CustomDrawNodeEventArgs<StyleObjectInfoArgs>)b).Node.GetValue("IsParentNodeForMultipleGroups"))
+				else if (((CustomDrawNodeEventArgs<StyleObjectInfoArgs>)e).Node.GetValue("IsParentNodeForMultipleGroups") is bool && (bool)((CustomDrawNodeEventArgs<StyleObjectInfoArgs>)e).Node.GetValue("IsParentNodeForMultipleGroups"))
 				{
 					// Other columns are blanked on group rows because they carry no per-element
 					// value.
-					b.CellText = string.Empty;
+					e.CellText = string.Empty;
 				}
 			}
 			catch (Exception)
@@ -94,9 +92,9 @@ namespace PelteDex.ZalbeNo
 			}
 		}
 
-		private void RefreshParentNode(TreeListNode a)
+		private void RefreshParentNode(TreeListNode node)
 		{
-			TreeListNode parentNode = a.ParentNode;
+			TreeListNode parentNode = node.ParentNode;
 			if (parentNode != null && (bool)parentNode.GetValue("IsParentNodeForMultipleGroups"))
 			{
 				treeList.RefreshNode(parentNode);
@@ -108,10 +106,10 @@ namespace PelteDex.ZalbeNo
 		/// children. Group children and empty names are ignored, so a group whose children all
 		/// share one name, or have none, counts as uniform.
 		/// </summary>
-		private bool HasMultipleDistinctValues(TreeListNode a)
+		private bool HasMultipleDistinctValues(TreeListNode parent)
 		{
-			HashSet<string> hashSet = new HashSet<string>();
-			foreach (TreeListNode node in a.Nodes)
+			HashSet<string> newNames = new HashSet<string>();
+			foreach (TreeListNode node in parent.Nodes)
 			{
 				if ((bool)node.GetValue("IsParentNodeForMultipleGroups"))
 				{
@@ -119,12 +117,12 @@ namespace PelteDex.ZalbeNo
 				}
 				try
 				{
-					string text = node.GetValue("Tên mới")?.ToString() ?? string.Empty;
-					if (!string.IsNullOrEmpty(text))
+					string newName = node.GetValue("Tên mới")?.ToString() ?? string.Empty;
+					if (!string.IsNullOrEmpty(newName))
 					{
-						hashSet.Add(text);
+						newNames.Add(newName);
 					}
-					if (hashSet.Count > 1)
+					if (newNames.Count > 1)
 					{
 						return true;
 					}
@@ -140,63 +138,62 @@ namespace PelteDex.ZalbeNo
 		/// Counts only rows with no children, recursing through subgroups, so intermediate group
 		/// rows never add to the total. An empty node returns zero.
 		/// </summary>
-		private int CountLeafNodes(TreeListNode a)
+		private int CountLeafNodes(TreeListNode node)
 		{
-			int num = 0;
-			if (a.Nodes == null)
+			int leafCount = 0;
+			if (node.Nodes == null)
 			{
-				return num;
+				return leafCount;
 			}
-			foreach (TreeListNode node in a.Nodes)
+			foreach (TreeListNode child in node.Nodes)
 			{
-				if (node.HasChildren)
+				if (child.HasChildren)
 				{
-					num += CountLeafNodes(node);
+					leafCount += CountLeafNodes(child);
 				}
 				else
 				{
-					num++;
+					leafCount++;
 				}
 			}
-			return num;
+			return leafCount;
 		}
 
-		private void OnCustomDrawButton(object a, CustomDrawButtonEventArgs b)
+		private void OnCustomDrawButton(object sender, CustomDrawButtonEventArgs e)
 		{
 		}
 
-		private void OnPopupSelectionChanged(object a, PopupSelectionChangedEventArgs b)
+		private void OnPopupSelectionChanged(object sender, PopupSelectionChangedEventArgs e)
 		{
-			if (!(a is LookUpEdit))
+			if (!(sender is LookUpEdit))
 			{
 				return;
 			}
-			TreeList obj = treeList;
-			TreeListNode focusedNode = obj.FocusedNode;
+			TreeListNode focusedNode = treeList.FocusedNode;
 			// After a child's selection changes, the parent is redrawn too, since its count and
 			// "(nhiều)" text depend on its children.
 			if (focusedNode != null && !(bool)focusedNode.GetValue("IsParentNodeForMultipleGroups"))
 			{
 				RefreshParentNode(focusedNode);
-				obj.RefreshNode(focusedNode);
+				treeList.RefreshNode(focusedNode);
 			}
 		}
 
-		private void OnLoadValues(object a, EventArgs b)
+		private void OnLoadValues(object sender, EventArgs e)
 		{
-			List<string> list = RefreshProductGrid(false);
+			RefreshProductGrid(false);
 		}
 
-		private void OnReloadItemClick(object a, ItemClickEventArgs b)
+		private void OnReloadItemClick(object sender, ItemClickEventArgs e)
 		{
-			List<string> list = RefreshProductGrid(true);
+			RefreshProductGrid(true);
 		}
 
-		private void OnCustomColumnDisplayText(object a, CustomColumnDisplayTextEventArgs b)
+		private void OnCustomColumnDisplayText(object sender, CustomColumnDisplayTextEventArgs e)
 		{
 		}
 
-		private void OnBestFitTreeList(object a, EventArgs b)
+		private void OnBestFitTreeList(object sender, EventArgs e)
 		{
 			// Commits the active editor first so the column widths are fitted to the value just
 			// entered.
