@@ -37,8 +37,8 @@ namespace PelteDex.PridaDor.Functions
             Level genLevel = document.ActiveView.GenLevel;
             LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType).Info("Axis Camera Report");
             TelemetryReporter.TrackEvent("Axis Camera Report", MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + " " + MethodBase.GetCurrentMethod()?.Name, null, null);
-            List<View3D> list = [];
-            View3D val = null;
+            List<View3D> generatedViews = [];
+            View3D lastView = null;
             var axisCameras = new List<Element>();
             axisCameras = HelperFunctions.GetSelectedPridaDor(_doc, "cameras");
 
@@ -49,20 +49,20 @@ namespace PelteDex.PridaDor.Functions
                 {
                     transaction.SetName("Generate Field of View Report");
                     transaction.Start();
-                    Schema orCreateSchema = HelperFunctions.GetOrCreateSchema(new System.Guid("785C6208-CE16-4efe-9006-A8C722019DD3"), document);
-                    if (orCreateSchema == null)
+                    Schema schema = HelperFunctions.GetOrCreateSchema(new System.Guid("785C6208-CE16-4efe-9006-A8C722019DD3"), document);
+                    if (schema == null)
                     {
                         // Returning here leaves the transaction started; Dispose in finally
                         // discards it.
                         return Result.Succeeded;
                     }
-                    foreach (Element item in axisCameras)
+                    foreach (Element cameraElement in axisCameras)
                     {
                         // Called before validation, so FOV visibility changes are collected even
                         // for cameras that are then skipped. Those changes are applied only after
                         // the camera's views are generated.
-                        var geometryElement = HelperFunctions.ShowFieldOfView(document, item);
-                        var axisCamera = new AxisCamera(item);
+                        var fovVisibility = HelperFunctions.ShowFieldOfView(document, cameraElement);
+                        var axisCamera = new AxisCamera(cameraElement);
                         // Invalid cameras are skipped. A message appears only when required
                         // parameters are missing.
                         if (!axisCamera.Valid)
@@ -88,40 +88,40 @@ namespace PelteDex.PridaDor.Functions
                         // 1-based index used in view names so each FOV of one camera gets a
                         // distinct name.
                         int viewIndex = 1;
-                        foreach (FieldOfView fOV in axisCamera.FOV)
+                        foreach (FieldOfView fov in axisCamera.FOV)
                         {
                             string id = string.Empty;
-                            var idfovParameter = FamilyInstanceExtension.GetIDFOVParameter(fOV.FamilyInstance);
+                            var idfovParameter = FamilyInstanceExtension.GetIDFOVParameter(fov.FamilyInstance);
                             if (idfovParameter != null)
                             {
                                 id = idfovParameter.AsString();
                             }
 
                             string viewName = HelperFunctions.GetViewName(axisCamera, viewIndex, cameraNameStr, id) + " FOV View";
-                            var associated3dView = axisCamera.GetAssociated3dView(document, orCreateSchema, id);
+                            var associated3dView = axisCamera.GetAssociated3dView(document, schema, id);
                             // Any generation failure aborts the whole command. The transaction is
                             // never committed, so views made for earlier cameras are discarded
                             // too.
-                            if (!HelperFunctions.GenerateView(axisCamera, viewName, associated3dView, document, fOV, transaction, activeView, orCreateSchema, id, out val, true))
+                            if (!HelperFunctions.GenerateView(axisCamera, viewName, associated3dView, document, fov, transaction, activeView, schema, id, out lastView, true))
                             {
                                 
                                 return Result.Failed;
                             }
-                            // val is also read after the loop: the last non-null view is the one
+                            // lastView is also read after the loop: the last non-null view is the one
                             // activated at the end.
-                            if (val != null)
+                            if (lastView != null)
                             {
-                                list.Add(val);
+                                generatedViews.Add(lastView);
                             }
                             viewIndex++;
                         }
-                        if (geometryElement.Count() > 0)
+                        if (fovVisibility.Count() > 0)
                         {
                             var subTransaction = new SubTransaction(document);
                             try
                             {
                                 subTransaction.Start();
-                                foreach (var v in geometryElement)
+                                foreach (var v in fovVisibility)
                                 {
                                     // Each parameter gets back its stored ShowFieldOfView value;
                                     // read-only ones are left as is.
@@ -145,24 +145,24 @@ namespace PelteDex.PridaDor.Functions
                         .ToList();
 
                     View activeview = commandData.Application.ActiveUIDocument.ActiveView;
-                    foreach (View3D item2 in list)
+                    foreach (View3D view3D in generatedViews)
                     {
-                        List<ElementId> list2 = HelperFunctions.CollectFOVids(_doc, item2, null);
-                        var idsToHide = HelperFunctions.GetCanHideElementIds(item2, list2);
+                        List<ElementId> fovIds = HelperFunctions.CollectFOVids(_doc, view3D, null);
+                        var idsToHide = HelperFunctions.GetCanHideElementIds(view3D, fovIds);
                         if (idsToHide.Count > 0)
                         {
-                            item2.HideElements(idsToHide);
+                            view3D.HideElements(idsToHide);
                         }
-                        HelperFunctions.SetViewSize(_doc, item2, 50.0);
+                        HelperFunctions.SetViewSize(_doc, view3D, 50.0);
 
                         try
                         {
                             // A camera element is pinned when its name equals a new view's name.
                             // Any exception from pinning is ignored.
-                            var element4 = desiredModels.FirstOrDefault((Element element) => element?.Name == item2?.Name);
-                            if (element4 != null)
+                            var cameraToPin = desiredModels.FirstOrDefault((Element element) => element?.Name == view3D?.Name);
+                            if (cameraToPin != null)
                             {
-                                element4.Pinned = true;
+                                cameraToPin.Pinned = true;
                             }
                         }
                         catch
@@ -178,9 +178,9 @@ namespace PelteDex.PridaDor.Functions
                 }
                 // Activation happens after the commit, since changing the active view cannot
                 // happen inside an open transaction.
-                if (val != null)
+                if (lastView != null)
                 {
-                    HelperFunctions.SetActiveView(_doc, val);
+                    HelperFunctions.SetActiveView(_doc, lastView);
                 }
                 _doc.RefreshActiveView();
             }
