@@ -155,11 +155,10 @@ namespace PelteDex.PridaDor.Functions
         {
             try
             {
-                foreach (var item in deletedCameras)
+                foreach (var cameraId in deletedCameras)
                 {
-                    var owner = item;
                     List<ElementId> filledRegions = doc.GetElements<FilledRegion>()
-                        .Where(filledRegion => filledRegion.LookupParameter(AxisCamera.axisCameraIdString).AsString() == owner.IntegerValue.ToString()).Select(f => f.Id).ToList();
+                        .Where(filledRegion => filledRegion.LookupParameter(AxisCamera.axisCameraIdString).AsString() == cameraId.IntegerValue.ToString()).Select(f => f.Id).ToList();
 
                     if (filledRegions.Count > 0)
                     {
@@ -172,15 +171,15 @@ namespace PelteDex.PridaDor.Functions
 
                     }
 
-                    List<ElementId> ShapeImage = doc.GetElements<DirectShape>()
-                        .Where(filledRegion => filledRegion.LookupParameter(AxisCamera.axisCameraIdString).AsString() == owner.IntegerValue.ToString()).Select(f => f.Id).ToList();
+                    List<ElementId> directShapes = doc.GetElements<DirectShape>()
+                        .Where(directShape => directShape.LookupParameter(AxisCamera.axisCameraIdString).AsString() == cameraId.IntegerValue.ToString()).Select(f => f.Id).ToList();
 
-                    if (ShapeImage.Count > 0)
+                    if (directShapes.Count > 0)
                     {
-                        var filledregion = doc.GetElement(ShapeImage.First()) as DirectShape;
-                        if (filledregion.Pinned)
-                            filledregion.Pinned = false;
-                        doc.Delete(ShapeImage);
+                        var directShape = doc.GetElement(directShapes.First()) as DirectShape;
+                        if (directShape.Pinned)
+                            directShape.Pinned = false;
+                        doc.Delete(directShapes);
                     }
                 }
             }
@@ -219,23 +218,23 @@ namespace PelteDex.PridaDor.Functions
                 int i = 1;
                 foreach (FieldOfView fov in cam.FOV)
                 {
-                    string camera = string.Empty;
-                    Parameter parameter = cam.FamilyInstance.GetCameraNameParameter();
-                    if (parameter != null)
+                    string cameraName = string.Empty;
+                    Parameter cameraNameParameter = cam.FamilyInstance.GetCameraNameParameter();
+                    if (cameraNameParameter != null)
                     {
-                        camera = parameter.AsString();
+                        cameraName = cameraNameParameter.AsString();
                     }
                     string fovid = string.Empty;
-                    Parameter parammeter = fov.FamilyInstance.GetIDFOVParameter();
-                    if (parammeter != null)
+                    Parameter fovIdParameter = fov.FamilyInstance.GetIDFOVParameter();
+                    if (fovIdParameter != null)
                     {
-                        fovid = parammeter.AsString();
+                        fovid = fovIdParameter.AsString();
                     }
 
-                    ElementId viewlementid = cam.GetAssociated3dView(doc, schema, fovid);
-                    string viewName = GetViewName(cam, i, camera, fovid);
+                    ElementId viewId = cam.GetAssociated3dView(doc, schema, fovid);
+                    string viewName = GetViewName(cam, i, cameraName, fovid);
                     View3D lastView;
-                    updatedView = GenerateView(cam, viewName, viewlementid, doc, fov, trans, activeplanview, schema, fovid, out lastView, createViewsifneeded);
+                    updatedView = GenerateView(cam, viewName, viewId, doc, fov, trans, activeplanview, schema, fovid, out lastView, createViewsifneeded);
 
                     cam.DeleteCollisionDetectionUppdate();
 
@@ -262,8 +261,7 @@ namespace PelteDex.PridaDor.Functions
                 if ((!createViewsifneeded && !DoesViewExists(doc, trans, viewId)))
                     return false;
 
-                string newViewName = ValidateViewName(doc, trans, viewName, cam, schema, fovIDName);
-                viewName = newViewName;
+                viewName = ValidateViewName(doc, trans, viewName, cam, schema, fovIDName);
 
 
             }
@@ -323,7 +321,7 @@ namespace PelteDex.PridaDor.Functions
                 // camera.
                 if (!reusingView || GetIfAutoUpdateViewName(cam))
                 {
-                    int num = 0;
+                    int suffixNumber = 0;
                     if (!IsValidViewName(viewName))
                         viewName = SanitizeViewName(viewName);
                     string uniqueName = viewName;
@@ -338,8 +336,8 @@ namespace PelteDex.PridaDor.Functions
                     string sanitized;
                     while (Enumerable.FirstOrDefault(views, (Element x) => x.Name == uniqueName && x.Id != viewPerspective.Id) != null)
                     {
-                        num++;
-                        uniqueName = string.Format("{0}_{1}", viewName, num);
+                        suffixNumber++;
+                        uniqueName = string.Format("{0}_{1}", viewName, suffixNumber);
                     }
                     // For an invalid name, the sanitized form is applied. If sanitizing leaves
                     // nothing, the view keeps its current name.
@@ -389,8 +387,7 @@ namespace PelteDex.PridaDor.Functions
         public static string SanitizeViewName(string name)
         {
             // Drops every character outside that set. For example, "Cam 1 (A)" becomes "Cam1A".
-            var replace = Regex.Replace(name, @"[^\w\.-]", string.Empty);
-            return replace;
+            return Regex.Replace(name, @"[^\w\.-]", string.Empty);
         }
 
 
@@ -491,17 +488,17 @@ namespace PelteDex.PridaDor.Functions
         {
             if (symbol == null) return false;
             Parameter parameter = symbol.get_Parameter(BuiltInParameter.ALL_MODEL_FAMILY_NAME);
-            string[] strArrays = new string[] { "AXIS F" };
-            foreach (string str in strArrays)
+            string[] modelPrefixes = new string[] { "AXIS F" };
+            foreach (string prefix in modelPrefixes)
             {
-                if (!(model?.ToLower().StartsWith(str.ToLower()) ?? false))
+                if (!(model?.ToLower().StartsWith(prefix.ToLower()) ?? false))
                 {
                     continue;
                 }
-                Parameter parameter1 = symbol.LookupParameter("PartType");
+                Parameter partTypeParameter = symbol.LookupParameter("PartType");
                 // A symbol without PartType is never a main unit, even when its model prefix
                 // matches.
-                if ((parameter1 == null) || !(parameter1.AsString() ?? string.Empty).ToLower().Contains("elementcontainer"))
+                if ((partTypeParameter == null) || !(partTypeParameter.AsString() ?? string.Empty).ToLower().Contains("elementcontainer"))
                 {
                     continue;
                 }
@@ -517,15 +514,15 @@ namespace PelteDex.PridaDor.Functions
         {
             if (symbol == null) return false;
             Parameter parameter = symbol.get_Parameter(BuiltInParameter.ALL_MODEL_FAMILY_NAME);
-            string[] strArrays = new string[] { "AXIS F" };
-            foreach (string str in strArrays)
+            string[] modelPrefixes = new string[] { "AXIS F" };
+            foreach (string prefix in modelPrefixes)
             {
-                if (!(model?.ToLower().StartsWith(str.ToLower()) ?? false))
+                if (!(model?.ToLower().StartsWith(prefix.ToLower()) ?? false))
                 {
                     continue;
                 }
-                Parameter parameter1 = symbol.LookupParameter("PartType");
-                if ((parameter1 == null) || !(parameter1.AsString() ?? string.Empty).ToLower().Contains("elementsensorunit"))
+                Parameter partTypeParameter = symbol.LookupParameter("PartType");
+                if ((partTypeParameter == null) || !(partTypeParameter.AsString() ?? string.Empty).ToLower().Contains("elementsensorunit"))
                 {
                     continue;
                 }
@@ -540,10 +537,10 @@ namespace PelteDex.PridaDor.Functions
         /// </summary>
         internal static bool IsSpeakerModel(string model)
         {
-            string[] strArrays = new string[] { "Audio Speaker" };
-            foreach (string str in strArrays)
+            string[] modelPrefixes = new string[] { "Audio Speaker" };
+            foreach (string prefix in modelPrefixes)
             {
-                if (!(model?.ToLower().StartsWith(str.ToLower()) ?? false))
+                if (!(model?.ToLower().StartsWith(prefix.ToLower()) ?? false))
                 {
                     continue;
                 }
@@ -554,10 +551,10 @@ namespace PelteDex.PridaDor.Functions
 
         internal static bool IsRadarDetectorModel(string model)
         {
-            string[] strArrays = new string[] { "AXIS D2110-VE Radar" };
-            foreach (string str in strArrays)
+            string[] modelPrefixes = new string[] { "AXIS D2110-VE Radar" };
+            foreach (string prefix in modelPrefixes)
             {
-                if (!(model?.ToLower().StartsWith(str.ToLower()) ?? false))
+                if (!(model?.ToLower().StartsWith(prefix.ToLower()) ?? false))
                 {
                     continue;
                 }
@@ -568,10 +565,10 @@ namespace PelteDex.PridaDor.Functions
 
         internal static bool IsAlerterModel(string model)
         {
-            string[] strArrays = new string[] { "AXIS W101" };
-            foreach (string str in strArrays)
+            string[] modelPrefixes = new string[] { "AXIS W101" };
+            foreach (string prefix in modelPrefixes)
             {
-                if (!(model?.ToLower().StartsWith(str.ToLower()) ?? false))
+                if (!(model?.ToLower().StartsWith(prefix.ToLower()) ?? false))
                 {
                     continue;
                 }
@@ -582,10 +579,10 @@ namespace PelteDex.PridaDor.Functions
 
         internal static bool IsPeopleCounterModel(string model)
         {
-            string[] strArrays = new string[] { "AXIS P82-S" };
-            foreach (string str in strArrays)
+            string[] modelPrefixes = new string[] { "AXIS P82-S" };
+            foreach (string prefix in modelPrefixes)
             {
-                if (!(model?.ToLower().StartsWith(str.ToLower()) ?? false))
+                if (!(model?.ToLower().StartsWith(prefix.ToLower()) ?? false))
                 {
                     continue;
                 }
@@ -597,10 +594,10 @@ namespace PelteDex.PridaDor.Functions
         internal static bool IsVideoEncoderModel(string model)
         {
             // A model is counted as an encoder when it starts with any of these prefixes.
-            string[] strArrays = new string[] { "AXIS C8171", "AXIS C8177", "AXIS C8201", "AXIS Audio Manager Pro", "AXIS M7104", "AXIS M7116" };
-            foreach (string str in strArrays)
+            string[] modelPrefixes = new string[] { "AXIS C8171", "AXIS C8177", "AXIS C8201", "AXIS Audio Manager Pro", "AXIS M7104", "AXIS M7116" };
+            foreach (string prefix in modelPrefixes)
             {
-                if (!(model?.ToLower().StartsWith(str.ToLower()) ?? false))
+                if (!(model?.ToLower().StartsWith(prefix.ToLower()) ?? false))
                 {
                     continue;
                 }
@@ -611,10 +608,10 @@ namespace PelteDex.PridaDor.Functions
 
         internal static bool IsVideoDecoderModel(string model)
         {
-            string[] strArrays = new string[] { "AXIS D1110", "AXIS D6210" };
-            foreach (string str in strArrays)
+            string[] modelPrefixes = new string[] { "AXIS D1110", "AXIS D6210" };
+            foreach (string prefix in modelPrefixes)
             {
-                if (!(model?.ToLower().StartsWith(str.ToLower()) ?? false))
+                if (!(model?.ToLower().StartsWith(prefix.ToLower()) ?? false))
                 {
                     continue;
                 }
@@ -626,10 +623,10 @@ namespace PelteDex.PridaDor.Functions
         // From part 008 (HelperFunctions.4), with the "AXIS " model prefix the other checks here use.
         internal static bool IsDoorControllerModel(string model)
         {
-            string[] strArrays = new string[] { "AXIS A9188" };
-            foreach (string str in strArrays)
+            string[] modelPrefixes = new string[] { "AXIS A9188" };
+            foreach (string prefix in modelPrefixes)
             {
-                if (!(model?.ToLower().StartsWith(str.ToLower()) ?? false))
+                if (!(model?.ToLower().StartsWith(prefix.ToLower()) ?? false))
                 {
                     continue;
                 }
@@ -640,10 +637,10 @@ namespace PelteDex.PridaDor.Functions
 
         internal static bool IsNetworkIORelayModel(string model)
         {
-            string[] strArrays = new string[] { "AXIS A9210" };
-            foreach (string str in strArrays)
+            string[] modelPrefixes = new string[] { "AXIS A9210" };
+            foreach (string prefix in modelPrefixes)
             {
-                if (!(model?.ToLower().StartsWith(str.ToLower()) ?? false))
+                if (!(model?.ToLower().StartsWith(prefix.ToLower()) ?? false))
                 {
                     continue;
                 }
