@@ -59,36 +59,36 @@ namespace PelteDex.PridaDor.Functions
 
             // Only primary headers are edited; header fields whose code contains "AXIS Header
             // Footer" get the report file name as their result.
-            foreach (Section sec1 in document.Sections)
+            foreach (Section section in document.Sections)
             {
-                if (sec1.HasHeader(HeaderFooterType.Primary))
+                if (section.HasHeader(HeaderFooterType.Primary))
                 {
-                    SubDocument sd = sec1.BeginUpdateHeader();
+                    SubDocument header = section.BeginUpdateHeader();
 
                     // Fields are walked from last to first so replacing a result range does not
                     // shift the fields still to be visited.
-                    for (int f = sd.Fields.Count - 1; f >= 0; f--)
+                    for (int fieldIndex = header.Fields.Count - 1; fieldIndex >= 0; fieldIndex--)
                     {
-                        var fil = sd.Fields[f];
-                        string strfield = sd.GetText(fil.CodeRange);
-                        var resultStart = fil.ResultRange.Start;
+                        var field = header.Fields[fieldIndex];
+                        string fieldCode = header.GetText(field.CodeRange);
+                        var resultStart = field.ResultRange.Start;
 
-                        if (strfield.Contains("AXIS Header Footer"))
+                        if (fieldCode.Contains("AXIS Header Footer"))
                         {
-                            string replacedText = sd.GetText(fil.ResultRange);
-                            sd.Replace(fil.ResultRange, reportName);
-                            fil.Update();
+                            string replacedText = header.GetText(field.ResultRange);
+                            header.Replace(field.ResultRange, reportName);
+                            field.Update();
                         }
                     }
 
-                    sd.Fields.Update();
-                    sec1.EndUpdateHeader(sd);
+                    header.Fields.Update();
+                    section.EndUpdateHeader(header);
                 }
 
-                if (sec1.HasFooter(HeaderFooterType.Primary))
+                if (section.HasFooter(HeaderFooterType.Primary))
                 {
-                    SubDocument sd2 = sec1.BeginUpdateFooter();
-                    sec1.EndUpdateFooter(sd2);
+                    SubDocument footer = section.BeginUpdateFooter();
+                    section.EndUpdateFooter(footer);
 
                 }
 
@@ -154,9 +154,9 @@ namespace PelteDex.PridaDor.Functions
 
             // The locker is handed to the wait form so its cancel button can stop the loop between
             // cameras.
-            var l = new Locker();
+            var locker = new Locker();
 
-            SplashScreenManager.Default.SendCommand(WaitFormCommand.SendObject, l);
+            SplashScreenManager.Default.SendCommand(WaitFormCommand.SendObject, locker);
             SplashScreenManager.Default.SendCommand(WaitFormCommand.SetProgress, 0);
             SplashScreenManager.Default.SendCommand(WaitFormCommand.SetMaxValue, cameras.Count);
 
@@ -164,28 +164,28 @@ namespace PelteDex.PridaDor.Functions
 
             // Cameras are sorted by family and type name, then camera name, then camera number,
             // all with alphanumeric ordering so "Cam2" precedes "Cam10".
-            var cam = cameras.OrderByParameter(BuiltInParameter.SYMBOL_FAMILY_AND_TYPE_NAMES_PARAM, x => x?.AsValueString(),
+            var byFamilyAndType = cameras.OrderByParameter(BuiltInParameter.SYMBOL_FAMILY_AND_TYPE_NAMES_PARAM, x => x?.AsValueString(),
                 new AlphanumericComparer());
 
-            var def = cam.ThenBy(x => x.FamilyInstance.GetCameraNameParameter()?.AsString() ?? string.Empty,
+            var byCameraName = byFamilyAndType.ThenBy(x => x.FamilyInstance.GetCameraNameParameter()?.AsString() ?? string.Empty,
                 new AlphanumericComparer());
 
-            foreach (var camera in def.ThenBy(x => x.FamilyInstance.GetCameraNumberParameter()?.ToString() ?? string.Empty, new AlphanumericComparer()).ToList())
+            foreach (var camera in byCameraName.ThenBy(x => x.FamilyInstance.GetCameraNumberParameter()?.ToString() ?? string.Empty, new AlphanumericComparer()).ToList())
             {
                 // Cancellation is checked only between cameras; a camera already started finishes
                 // all its fields of view.
-                if (l.IsCanceled)
+                if (locker.IsCanceled)
                 {
                     ExportCancelled = true;
                     break;
                 }
 
-                var g = camera.FamilyInstance.Document;
+                var modelDocument = camera.FamilyInstance.Document;
                 var cameraname = string.Empty;
-                var c = camera.FamilyInstance.GetCameraNameParameter();
-                if(c != null)
+                var cameraNameParameter = camera.FamilyInstance.GetCameraNameParameter();
+                if(cameraNameParameter != null)
                 {
-                    cameraname = c.AsString();
+                    cameraname = cameraNameParameter.AsString();
                 }
                 SplashScreenManager.Default.SendCommand(WaitFormCommand.SetProgressText, cameraname);
                 SplashScreenManager.Default.SendCommand(WaitFormCommand.SetProgress, progressValue);
@@ -205,30 +205,30 @@ namespace PelteDex.PridaDor.Functions
                         fovid = fovid_param.AsString();
                     }
                     HelperFunctions.GetViewName(camera, i, cameraname, fovid);
-                    var viewid = camera.GetAssociated3dView(g, schema, fovid);
+                    var viewid = camera.GetAssociated3dView(modelDocument, schema, fovid);
                     if (viewid != null)
                     {
-                        if (g.GetElement(viewid) is View3D view)
+                        if (modelDocument.GetElement(viewid) is View3D view)
                         {
                             var views = new List<ElementId>();
                             views.Add(view.Id);
 
 
-                            ImageExportOptions imgex = new ImageExportOptions();
-                            imgex.ZoomType = ZoomFitType.FitToPage;
-                            imgex.PixelSize = 1024;
+                            ImageExportOptions imageExportOptions = new ImageExportOptions();
+                            imageExportOptions.ZoomType = ZoomFitType.FitToPage;
+                            imageExportOptions.PixelSize = 1024;
                             // Revit writes the PNG to the temp folder under a name from
                             // GetFileName, which is rebuilt below to read it back.
-                            imgex.FilePath = Path.GetTempPath() ?? string.Empty;
-                            imgex.FitDirection = FitDirectionType.Horizontal;
-                            imgex.HLRandWFViewsFileType = ImageFileType.PNG;
-                            imgex.ShadowViewsFileType = ImageFileType.PNG;
-                            imgex.ImageResolution = ImageResolution.DPI_600;
-                            imgex.ExportRange = ExportRange.SetOfViews;
-                            imgex.SetViewsAndSheets(views);
+                            imageExportOptions.FilePath = Path.GetTempPath() ?? string.Empty;
+                            imageExportOptions.FitDirection = FitDirectionType.Horizontal;
+                            imageExportOptions.HLRandWFViewsFileType = ImageFileType.PNG;
+                            imageExportOptions.ShadowViewsFileType = ImageFileType.PNG;
+                            imageExportOptions.ImageResolution = ImageResolution.DPI_600;
+                            imageExportOptions.ExportRange = ExportRange.SetOfViews;
+                            imageExportOptions.SetViewsAndSheets(views);
 
-                            g.ExportImage(imgex);
-                            var filename = ImageExportOptions.GetFileName(g, view.Id);
+                            modelDocument.ExportImage(imageExportOptions);
+                            var filename = ImageExportOptions.GetFileName(modelDocument, view.Id);
                             img = GetBitmapFromFile(Path.Combine(Path.GetTempPath() ?? string.Empty, filename + ".png"));
 
                         }
@@ -302,9 +302,7 @@ namespace PelteDex.PridaDor.Functions
             int index = document.Range.End.ToInt();
 
             // Appending at the document end keeps the tables in camera order.
-            Table table = document.Tables.Create(document.Range.End, 1, 3, AutoFitBehaviorType.AutoFitToWindow);
-
-            return table;
+            return document.Tables.Create(document.Range.End, 1, 3, AutoFitBehaviorType.AutoFitToWindow);
         }
 
         private void DrawCameraAndFOV(Table table)
@@ -320,12 +318,10 @@ namespace PelteDex.PridaDor.Functions
 
         private void MergeCells(Table table)
         {
-            Table tableLocal = table;
-            tableLocal.BeginUpdate();
-            Table table1 = table;
+            table.BeginUpdate();
             // Cells 0 and 1 of the first row are merged, so the header spans the first two
             // columns.
-            tableLocal.MergeCells(table1[0, 1], table[0, 0]);
+            table.MergeCells(table[0, 1], table[0, 0]);
 
             table.EndUpdate();
         }
@@ -346,24 +342,24 @@ namespace PelteDex.PridaDor.Functions
             else
             {
 
-                TableStyle newStyle1 = document.TableStyles.CreateNew();
-                newStyle1.TableBorders.InsideHorizontalBorder.LineStyle = TableBorderLineStyle.Single;
-                newStyle1.TableBorders.InsideHorizontalBorder.LineColor = System.Drawing.Color.White;
+                TableStyle newStyle = document.TableStyles.CreateNew();
+                newStyle.TableBorders.InsideHorizontalBorder.LineStyle = TableBorderLineStyle.Single;
+                newStyle.TableBorders.InsideHorizontalBorder.LineColor = System.Drawing.Color.White;
 
-                newStyle1.TableBorders.InsideVerticalBorder.LineStyle = TableBorderLineStyle.Single;
-                newStyle1.TableBorders.InsideVerticalBorder.LineColor = System.Drawing.Color.White;
+                newStyle.TableBorders.InsideVerticalBorder.LineStyle = TableBorderLineStyle.Single;
+                newStyle.TableBorders.InsideVerticalBorder.LineColor = System.Drawing.Color.White;
 
-                newStyle1.CellBackgroundColor = System.Drawing.Color.FromArgb(227, 238, 220);
+                newStyle.CellBackgroundColor = System.Drawing.Color.FromArgb(227, 238, 220);
                 
-                newStyle1.Name = TableStyleName;
+                newStyle.Name = TableStyleName;
 
                 // The style is added to the collection before its conditional first-row and
                 // last-column colours are set.
-                document.TableStyles.Add(newStyle1);
-                newStyle1.ConditionalStyleProperties.CreateConditionalStyle(ConditionalTableStyleFormattingTypes.FirstRow).CellBackgroundColor = System.Drawing.Color.FromArgb(196, 220, 182);
-                newStyle1.ConditionalStyleProperties.CreateConditionalStyle(ConditionalTableStyleFormattingTypes.LastColumn).CellBackgroundColor = System.Drawing.Color.FromArgb(188, 214, 201);
+                document.TableStyles.Add(newStyle);
+                newStyle.ConditionalStyleProperties.CreateConditionalStyle(ConditionalTableStyleFormattingTypes.FirstRow).CellBackgroundColor = System.Drawing.Color.FromArgb(196, 220, 182);
+                newStyle.ConditionalStyleProperties.CreateConditionalStyle(ConditionalTableStyleFormattingTypes.LastColumn).CellBackgroundColor = System.Drawing.Color.FromArgb(188, 214, 201);
 
-                table.Style = newStyle1;
+                table.Style = newStyle;
             }
             document.EndUpdate();
 
@@ -374,8 +370,7 @@ namespace PelteDex.PridaDor.Functions
         public void DeleteCells(TableRow row, int i)
         {
 
-            TableRow row2 = row;
-            row2.Cells[1].Delete();
+            row.Cells[1].Delete();
 
         }
     }
