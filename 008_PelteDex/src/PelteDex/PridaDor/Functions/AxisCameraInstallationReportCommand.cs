@@ -39,19 +39,18 @@ namespace PelteDex.PridaDor.Functions
                 var col = new FilteredElementCollector(_doc.Document);
                 // Offers schedules whose category is security devices or electrical equipment. A
                 // multi-category schedule is offered only if it lists elements of either category.
-                foreach (ViewSchedule value in col.OfClass(typeof(ViewSchedule)).Cast<ViewSchedule>().ToList())
+                foreach (ViewSchedule viewSchedule in col.OfClass(typeof(ViewSchedule)).Cast<ViewSchedule>().ToList())
                 {
-                    ViewSchedule viewSchedule = value;
                     if (viewSchedule.Definition.CategoryId != ElementId.InvalidElementId)
                     {
-                        var arg = viewSchedule.Definition.CategoryId.IntegerValue;
-                        if (arg == (int)BuiltInCategory.OST_SecurityDevices)
+                        var categoryId = viewSchedule.Definition.CategoryId.IntegerValue;
+                        if (categoryId == (int)BuiltInCategory.OST_SecurityDevices)
                         {
                             openViewSchedules.Add(viewSchedule);
                         }
                         // Security-device schedules were added just above and skip here;
                         // electrical-equipment schedules fall through to be added once.
-                        if (arg != (int)BuiltInCategory.OST_ElectricalEquipment)
+                        if (categoryId != (int)BuiltInCategory.OST_ElectricalEquipment)
                         {
                             continue;
                         }
@@ -77,25 +76,25 @@ namespace PelteDex.PridaDor.Functions
                 {
                     return Result.Succeeded;
                 }
-                ViewSchedule viewSchedule2 = null;
-                // A selected value that is not a ViewSchedule leaves viewSchedule2 null, and the
+                ViewSchedule selectedSchedule = null;
+                // A selected value that is not a ViewSchedule leaves selectedSchedule null, and the
                 // next line then throws into the outer catch, which shows the message.
                 if (viewScheduleSelectForm.SelectedViewSchedule.EditValue is ViewSchedule)
                 {
-                    viewSchedule2 = viewScheduleSelectForm.SelectedViewSchedule.EditValue as ViewSchedule;
+                    selectedSchedule = viewScheduleSelectForm.SelectedViewSchedule.EditValue as ViewSchedule;
                 }
-                List<ElementId> list = viewSchedule2.GetElementIdsInSchedule().ToList();
+                List<ElementId> scheduledElementIds = selectedSchedule.GetElementIdsInSchedule().ToList();
                 // Both this count and the matched-camera count are passed to SaveDocument, so the
                 // report can compare schedule rows with cameras found.
-                var viewScheduleStartElementCount = list.Count;
+                var viewScheduleStartElementCount = scheduledElementIds.Count;
                 List<Element> axisCameras = [];
-                axisCameras = HelperFunctions.GetSelectedPridaDor(_doc, list, "cameras");
+                axisCameras = HelperFunctions.GetSelectedPridaDor(_doc, scheduledElementIds, "cameras");
                 var selectedElementCount = axisCameras.Count;
                 string ext = Path.GetExtension(_doc.Document.PathName);
                 // Suggested name is "<model file name>_<schedule name>.docx". For example,
                 // "Plant.rvt" with schedule "Cams" gives "Plant_Cams.docx". An unsaved model has
                 // an empty PathName, giving "_Cams.docx".
-                string path = Path.ChangeExtension(Path.GetFileNameWithoutExtension(_doc.Document.PathName) + "_" + ReplaceInvalidChars(viewSchedule2.Name) + ext, "docx");
+                string path = Path.ChangeExtension(Path.GetFileNameWithoutExtension(_doc.Document.PathName) + "_" + ReplaceInvalidChars(selectedSchedule.Name) + ext, "docx");
                 // The schedule name was already cleaned; this pass also covers characters coming
                 // from the model file name.
                 path = ReplaceInvalidChars(path);
@@ -119,8 +118,8 @@ namespace PelteDex.PridaDor.Functions
                         // kept.
                         transaction.Start();
 
-                        Schema orCreateSchema = HelperFunctions.GetOrCreateSchema(new System.Guid("6C778B29-5C00-4FF8-A33E-3A5EEBEC75ED"), document);
-                        if (orCreateSchema == null)
+                        Schema schema = HelperFunctions.GetOrCreateSchema(new System.Guid("6C778B29-5C00-4FF8-A33E-3A5EEBEC75ED"), document);
+                        if (schema == null)
                         {
                             // Returning here leaves the transaction started; the finally block's
                             // Dispose discards it.
@@ -143,7 +142,7 @@ namespace PelteDex.PridaDor.Functions
                             transaction.RollBack();
                             return Result.Succeeded;
                         }
-                        WordDocumentHelper wordDocumentHelper = new(path, orCreateSchema, axisCameras);
+                        WordDocumentHelper wordDocumentHelper = new(path, schema, axisCameras);
                         if (wordDocumentHelper.ExportCancelled)
                         {
                             XtraMessageBox.Show("No camera data available for the selected rows. No report generated.", "Axis Camera Installation Report", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -187,13 +186,9 @@ namespace PelteDex.PridaDor.Functions
         /// </summary>
         public string ReplaceInvalidChars(string filename)
         {
-            string text = "_";
-            string text2 = filename;
             char[] invalidFileNameChars = Path.GetInvalidFileNameChars();
             
-            string result = string.Join(text, text2.Split(invalidFileNameChars));
-            
-            return result;
+            return string.Join("_", filename.Split(invalidFileNameChars));
         }
     }
 }
