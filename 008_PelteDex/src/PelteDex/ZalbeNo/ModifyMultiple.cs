@@ -17,7 +17,7 @@ namespace PelteDex.ZalbeNo
 
     public partial class ModifyMultiple : XtraForm
     {
-        public ModifyMultiple(BindingList<TelnoBex.Classes.ProductNew> list)
+        public ModifyMultiple(BindingList<TelnoBex.Classes.ProductNew> products)
         {
             this.InitializeComponent();
             FontApplier.ApplyFont(this, ResourceStrings.GetString(271246743));
@@ -25,7 +25,7 @@ namespace PelteDex.ZalbeNo
             this.LookAndFeel.SetSkinStyle("Office 2010 Blue", "Office 2010 Blue");
             this.LookAndFeel.UpdateStyleSettings();
 
-            this.FamilyName.Properties.DataSource = list;
+            this.FamilyName.Properties.DataSource = products;
             this.FamilyName.AsComboBox("FamilyName", "FamilyName");
         }
 
