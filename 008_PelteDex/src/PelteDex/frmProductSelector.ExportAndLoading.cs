@@ -163,7 +163,7 @@ namespace PelteDex
             return ProductGrid.DataSource as BindingList<ProductNew>;
         }
 
-        private void LoadProducts(Config c, object p)
+        private void LoadProducts(Config config, object productsUri)
         {
             var fromCache = false;
             var secondAttempt = false;
@@ -184,27 +184,27 @@ namespace PelteDex
                     return;
                 }
 
-                if (p != null)
+                if (productsUri != null)
                 {
-                    // A non-empty absolute URI passed as p is forwarded to GetProducts; any other
-                    // value is treated like null.
-                    if (p is string && !string.IsNullOrEmpty(p.ToString()) && Uri.IsWellFormedUriString((string)p, UriKind.Absolute))
+                    // A non-empty absolute URI passed as productsUri is forwarded to GetProducts; any
+                    // other value is treated like null.
+                    if (productsUri is string && !string.IsNullOrEmpty(productsUri.ToString()) && Uri.IsWellFormedUriString((string)productsUri, UriKind.Absolute))
                     {
-                        filteredProducts = API.GetProducts(API.GetToken(ResourceStrings.GetString(271229714), ResourceStrings.GetString(271229805), Properties.Settings.Default.apiTokenURL), ref message, c, Global.apiProductsURL, ForceRefresh, ResourceStrings.GetString(271229768), ref errorExport, ref secondAttempt, ref fromCache, (string)p);
+                        filteredProducts = API.GetProducts(API.GetToken(ResourceStrings.GetString(271229714), ResourceStrings.GetString(271229805), Properties.Settings.Default.apiTokenURL), ref message, config, Global.apiProductsURL, ForceRefresh, ResourceStrings.GetString(271229768), ref errorExport, ref secondAttempt, ref fromCache, (string)productsUri);
                     }
                     else
                     {
-                        filteredProducts = API.GetProducts(API.GetToken(ResourceStrings.GetString(271229714), ResourceStrings.GetString(271229805), Properties.Settings.Default.apiTokenURL), ref message, c, Global.apiProductsURL, ForceRefresh, ResourceStrings.GetString(271229768), ref errorExport, ref secondAttempt, ref fromCache, null);
+                        filteredProducts = API.GetProducts(API.GetToken(ResourceStrings.GetString(271229714), ResourceStrings.GetString(271229805), Properties.Settings.Default.apiTokenURL), ref message, config, Global.apiProductsURL, ForceRefresh, ResourceStrings.GetString(271229768), ref errorExport, ref secondAttempt, ref fromCache, null);
                     }
                 }
                 else
                 {
-                    filteredProducts = API.GetProducts(API.GetToken(ResourceStrings.GetString(271229714), ResourceStrings.GetString(271229805), Properties.Settings.Default.apiTokenURL), ref message, c, Global.apiProductsURL, ForceRefresh, ResourceStrings.GetString(271229768), ref errorExport, ref secondAttempt, ref fromCache, null);
+                    filteredProducts = API.GetProducts(API.GetToken(ResourceStrings.GetString(271229714), ResourceStrings.GetString(271229805), Properties.Settings.Default.apiTokenURL), ref message, config, Global.apiProductsURL, ForceRefresh, ResourceStrings.GetString(271229768), ref errorExport, ref secondAttempt, ref fromCache, null);
                 }
 
-                if (c != null)
+                if (config != null)
                 {
-                    API.SaveConfigJson(c, Settings.LocalFolder + @"\" + Properties.Settings.Default.ConfigFile);
+                    API.SaveConfigJson(config, Settings.LocalFolder + @"\" + Properties.Settings.Default.ConfigFile);
                 }
                 // Extra product data is merged only into fresh online results; a list served from
                 // cache is assumed to already contain it.
