@@ -147,14 +147,14 @@ namespace PelteDex
             SetUnitDisplayText(e);
             if (CommandData == null) return;
 
-            if (e.Value != null && ((object)e.Value).ToString() == "Metric")
+            if (e.Value != null && e.Value.ToString() == "Metric")
             {
-                BindingList<DisplayUnits> DataSource = ((RepositoryItemLookUpEditBase)LookUp4.Properties).DataSource as BindingList<DisplayUnits>;
-                // FirstOrDefault leaves obj null when the list has no "Metric" item, and the copy
-                // is skipped.
-                DisplayUnits obj = DataSource.Where(p => p.Value == "Metric").FirstOrDefault();
-                if (obj != null)
-                    obj.DisplayName = e.DisplayText.ToString();
+                BindingList<DisplayUnits> displayUnits = ((RepositoryItemLookUpEditBase)LookUp4.Properties).DataSource as BindingList<DisplayUnits>;
+                // FirstOrDefault leaves metricUnits null when the list has no "Metric" item, and the
+                // copy is skipped.
+                DisplayUnits metricUnits = displayUnits.Where(p => p.Value == "Metric").FirstOrDefault();
+                if (metricUnits != null)
+                    metricUnits.DisplayName = e.DisplayText.ToString();
             }
         }
 
