@@ -304,17 +304,15 @@ namespace PelteDex.PridaDor.Functions
         public static List<Category> GetListOfCollidableCategories(Document doc)
         {
             // ok we can get all categories and filter the Suitable ones;
-            Category myCat;
             List<Category> returnlist = new List<Category>();
             Categories cats = doc.Settings.Categories;
-            List<string> str = new List<string>();
-            foreach ( Category c in cats)
+            List<string> cuttableNames = new List<string>();
+            foreach ( Category myCat in cats)
             {
-                myCat = c;
                 bool isCuttable = myCat.IsCuttable;
                 if( isCuttable)
                 {
-                    str.Add(myCat.Name);
+                    cuttableNames.Add(myCat.Name);
                     returnlist.Add(myCat);
                     // A cuttable category is added once and skips the fixed-set test, so it cannot
                     // appear twice.
