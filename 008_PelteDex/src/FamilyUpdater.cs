@@ -183,7 +183,7 @@ internal static partial class FamilyUpdater
                         FamilySymbol? newFamily = null;
                         string filePath = ZalbeNo.ResolveProductFile(forWait, cam!, Settings.LocalFolder!, ref errorList);
 
-                        List<string> array = new();
+                        List<string> parameterNames = new();
 
                         // The parameter list lives next to the family file, with "_lpm.rfa"
                         // replaced by "-lpm.txt". The path is lowercased first, so the match
@@ -211,7 +211,7 @@ internal static partial class FamilyUpdater
                             while (!file.EndOfStream)
                             {
                                 var lineParams = file.ReadLine()!.Split(separator!.ToCharArray()[0]);
-                                array.Add(lineParams[0]);
+                                parameterNames.Add(lineParams[0]);
                                 intParams++;
                             }
                             file.Close();
