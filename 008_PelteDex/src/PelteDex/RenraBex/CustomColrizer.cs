@@ -48,9 +48,9 @@ namespace PelteDex.RenraBex
             return base.ConvertColorByHueCore(color, ToFineTuneColor(maskColor));
         }
 
-        private bool IsBaseColor(Color a)
+        private bool IsBaseColor(Color color)
         {
-            return GetBaseColor() == a;
+            return GetBaseColor() == color;
         }
 
         /// <summary>
