@@ -421,16 +421,16 @@ namespace PelteDex.PridaDor.Functions
             {
                 if (cam.Panoramic)
                 {
-                    ResolutionGuide c = (from pd in fov.ResolutionGuides
+                    ResolutionGuide visualisationGuide = (from pd in fov.ResolutionGuides
                                          where pd.ZoneType == ResolutionGuideZoneType.Visualisation
                                          select pd)
                                          .FirstOrDefault();
 
                     // In panoramic mode the visualisation guide is dropped only when a head ring
                     // guide exists.
-                    if (c != null && firstGuide != null)
+                    if (visualisationGuide != null && firstGuide != null)
                     {
-                        resolutionGuides.Remove(c);
+                        resolutionGuides.Remove(visualisationGuide);
                     }
                 }
             }
