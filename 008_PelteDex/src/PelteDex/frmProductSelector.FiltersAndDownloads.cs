@@ -240,7 +240,7 @@ namespace PelteDex
             // no error reaches the grid.
             try
             {
-                if (CommandData != null && e.Value != null && ((object)e.Value).ToString() == "Metric")
+                if (CommandData != null && e.Value != null && e.Value.ToString() == "Metric")
                 {
                     Document doc = CommandData.Application.ActiveUIDocument?.Document;
                     if (doc == null) return;
