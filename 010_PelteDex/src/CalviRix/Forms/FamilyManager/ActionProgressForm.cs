@@ -48,7 +48,7 @@ namespace CalviRix.Forms.FamilyManager
         public override void ProcessCommand(Enum cmd, object arg)
         {
             base.ProcessCommand(cmd, arg);
-            switch ((WaitFormCommand)(object)cmd)
+            switch ((WaitFormCommand)cmd)
             {
                 case WaitFormCommand.SendObject:
                     locker = arg;
