@@ -224,26 +224,26 @@ namespace PelteDex.ZalbeNo
             // The sender is the grid's lookup editor, so the row that gets edited is the grid's
             // focused row.
             var names = new List<string>();
-            var row2 =
+            var focusedRow =
                 gridView.GetRow(
                     gridView.FocusedRowHandle) as ProductNew;
 
-            if (row2 == null) return;
-            frmProductSelector frm = ShowProductSelector(row2);
+            if (focusedRow == null) return;
+            frmProductSelector frm = ShowProductSelector(focusedRow);
             ProductNew product = frm.ReplacementProduct;
             var symb = frm.ReplacementSymbol;
             if (symb != null)
             {
                 // The family name comparison here ignores case. EnsureSymbolSelection compares
                 // exactly, so the two paths can add differently cased duplicates.
-                var symbol = row2.SymbolNames.Where(x => string.Equals(x.Name, symb, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
+                var symbol = focusedRow.SymbolNames.Where(x => string.Equals(x.Name, symb, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
                 if (symbol == null)
                 {
                     var asset = PrepareProductFileInfo(product, PelteDex.RenraBex.Settings.LocalFolder, ref names, false, true);
                     symbol = new FamilySymbolSelection(symb, symb, asset.RFA, product);
-                    row2.SymbolNames.Add(symbol);
+                    focusedRow.SymbolNames.Add(symbol);
                 }
-                row2.SelectedSymbol = symbol;
+                focusedRow.SelectedSymbol = symbol;
                 gridView.RefreshEditor(true);
                 var columnFunction = gridView.Columns.Where(IsNamedColumn).FirstOrDefault();
                 gridView.RefreshRowCell(gridView.FocusedRowHandle, columnFunction);
@@ -313,8 +313,8 @@ namespace PelteDex.ZalbeNo
                                 foreach (var item in nodelist)
                                 {
                                     names = EnsureSymbolSelection(names, item, replacement, symb);
-                                    var node3 = treeList.FindNodeByID(item.NodeId);
-                                    if (node3 != null) leafs.Add(node3);
+                                    var leafNode = treeList.FindNodeByID(item.NodeId);
+                                    if (leafNode != null) leafs.Add(leafNode);
 
                                 }
                                 var column =
