@@ -381,7 +381,7 @@ namespace PelteDex.ZalbeNo
 
         private void OnRefreshClicked(object sender, ItemClickEventArgs e)
         {
-            List<string> names = RefreshProductGrid(false);
+            RefreshProductGrid(false);
 
         }
 
@@ -439,12 +439,12 @@ namespace PelteDex.ZalbeNo
             var testNames = new List<string>();
             var symbolNames = new List<string>();
 
-            var bl = new BindingList<ProductNew>();
+            var matchedProducts = new BindingList<ProductNew>();
 
             var CountedItemsNotPIAID = 0;
             var NumberEquipmentItemsApi = 0;
             int numberCameraItems = 0;
-            bool? result = false;
+            bool? isSaltoFamily = false;
             // This lookup groups FamilyInstances by family name. It is not used below.
             var productGroupedLookups = elementList.OfType<FamilyInstance>().ToList().GroupBy(GetFamilyNameOfInstance).ToDictionary(x => x.Key, ToInstanceList);
             foreach (var item in elementList)
@@ -454,8 +454,8 @@ namespace PelteDex.ZalbeNo
                 {
                     // Families whose name contains "salto" in any case are skipped entirely when
                     // they have no PIAID. They are not listed as found or not found.
-                    result = product?.FamilySymbol?.FamilyName?.ToLower()?.Contains("salto");
-                    if (result == true)
+                    isSaltoFamily = product?.FamilySymbol?.FamilyName?.ToLower()?.Contains("salto");
+                    if (isSaltoFamily == true)
                         continue;
                     //check name if no pia id
                     var prod = product.GetProductByName(Products);
@@ -488,7 +488,7 @@ namespace PelteDex.ZalbeNo
                         // The same catalogue product object is returned for every element that
                         // matches it. It can be added more than once, and each match overwrites
                         // its Revit names and element id.
-                        bl.Add(prod);
+                        matchedProducts.Add(prod);
                         CountedItemsNotPIAID++;
                     }
                     else
@@ -528,7 +528,7 @@ namespace PelteDex.ZalbeNo
 
                         }
 
-                        bl.Add(prod);
+                        matchedProducts.Add(prod);
                     }
                     else
                     {
@@ -542,7 +542,7 @@ namespace PelteDex.ZalbeNo
 
             }
 
-            return bl;
+            return matchedProducts;
         }
     }
 }
