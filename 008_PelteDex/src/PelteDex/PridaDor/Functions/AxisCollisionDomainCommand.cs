@@ -53,12 +53,12 @@ namespace PelteDex.PridaDor.Functions
             TelemetryReporter.TrackEvent("Viewing Camera FOVs (Field of View)", MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + ": " + MethodBase.GetCurrentMethod()?.Name, null, null);
 
 
-            List<Element> collisionDomain = new List<Element>();
+            List<Element> selectedCameras = new List<Element>();
             // Prompts the user to pick cameras; null or an empty selection ends the command as
             // succeeded with no changes.
-            collisionDomain = HelperFunctions.GetSelectedPridaDor(_doc, "SELECT CAMERAS");
+            selectedCameras = HelperFunctions.GetSelectedPridaDor(_doc, "SELECT CAMERAS");
 
-            if (collisionDomain != null && collisionDomain.Count > 0)
+            if (selectedCameras != null && selectedCameras.Count > 0)
             {
                 using (Transaction tx = new Transaction(doc))
                 {
@@ -69,13 +69,13 @@ namespace PelteDex.PridaDor.Functions
                     var cameraSchema = HelperFunctions.GetOrCreateSchema(new Guid(HelperFunctions.cameraViewGUID), doc);
                     if (cameraSchema != null)
                     {
-                        foreach (Element e in collisionDomain)
+                        foreach (Element cameraElement in selectedCameras)
                         {
-                            int test = 0;
+                            int lastParameterValue = 0;
                             // Called for its side effect of replacing zero-valued camera
                             // parameters before the camera is read.
-                            List<Parameter> test22 = VerifyParameters(doc, e, ref test);
-                            AxisCamera _axisCamera = new AxisCamera(e);
+                            List<Parameter> verifiedParameters = VerifyParameters(doc, cameraElement, ref lastParameterValue);
+                            AxisCamera _axisCamera = new AxisCamera(cameraElement);
                             // Unsupported families are gathered once each by family name and
                             // reported together after the loop.
                             if (!_axisCamera.CollisionDomainSupport)
@@ -131,14 +131,14 @@ namespace PelteDex.PridaDor.Functions
 
                         // After drawing, elements that can be hidden among the selected cameras'
                         // regions are hidden in the active view.
-                        View viewX = commandData.Application.ActiveUIDocument.ActiveView;
-                        List<ElementId> fovIds = HelperFunctions.CollectFOVids(_doc, viewX, collisionDomain);
-                        List<ElementId> hideAdditional = HelperFunctions.GetCanHideElementIds(viewX, fovIds);
+                        View activeUiView = commandData.Application.ActiveUIDocument.ActiveView;
+                        List<ElementId> fovIds = HelperFunctions.CollectFOVids(_doc, activeUiView, selectedCameras);
+                        List<ElementId> hideAdditional = HelperFunctions.GetCanHideElementIds(activeUiView, fovIds);
                         if (hideAdditional.Count > 0)
                         {
                             using (Transaction tx2 = new Transaction(_doc.Document, "Hide Camera, Monitor, Intercom"))
                             {
-                                viewX.HideElements(hideAdditional);
+                                activeUiView.HideElements(hideAdditional);
                             }
                         }
 
@@ -170,7 +170,7 @@ namespace PelteDex.PridaDor.Functions
         /// <summary>
         /// Verify the parameters in the collision domain. Trap and fix parameters that are 0.
         /// </summary>
-        static private List<Parameter> VerifyParameters(Document document, Element element, ref int test)
+        static private List<Parameter> VerifyParameters(Document document, Element element, ref int parameterValue)
         {
             List<Parameter> _valid = new List<Parameter>();
 
@@ -183,22 +183,22 @@ namespace PelteDex.PridaDor.Functions
                 "Vertical Angle"
             };
 
-            foreach (var item in _parameters)
+            foreach (var parameterName in _parameters)
             {
-                var _p = element.LookupParameter(item);
-                if (_p != null)
+                var parameter = element.LookupParameter(parameterName);
+                if (parameter != null)
                 {
-                    test = _p.AsInteger();
-                    if (test == 0)
+                    parameterValue = parameter.AsInteger();
+                    if (parameterValue == 0)
                     {
                         // A sub-transaction keeps each correction inside the caller's open
                         // transaction.
                         using (SubTransaction _tx = new SubTransaction(document))
                         {
                             _tx.Start();
-                            if (!_p.IsReadOnly)
+                            if (!parameter.IsReadOnly)
                             {
-                                _p.Set(1);
+                                parameter.Set(1);
                             }
                             _tx.Commit();
                         }
@@ -207,7 +207,7 @@ namespace PelteDex.PridaDor.Functions
                     }
                     // Read-only parameters still stay at zero but are added to the result list
                     // anyway.
-                    _valid.Add(_p);
+                    _valid.Add(parameter);
                 }
             }
 
