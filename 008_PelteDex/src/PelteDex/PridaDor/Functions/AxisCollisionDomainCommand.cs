@@ -281,30 +281,30 @@ namespace PelteDex.PridaDor.Functions
 
                 // Aims the view along the field of view's eye and direction.
                 _v3d.SetOrientation(fov.ViewOrientation3D);
-                double _w = 0.0;
+                double _fovAngle = 0.0;
 
-                DirectShape _bb = null;
+                DirectShape _boundingShape = null;
 
                 // A nonzero horizontal angle is taken as half-width and doubled, so 45 gives 90;
                 // zero falls back to the owner's maximum angle.
                 if (fov.FOVHorisontalAngle != 0.0)
                 {
-                    _w = fov.FOVHorisontalAngle * 2;
+                    _fovAngle = fov.FOVHorisontalAngle * 2;
                 }
                 else
                 {
-                    _w = fov.Owner.MaxAngle;
+                    _fovAngle = fov.Owner.MaxAngle;
                 }
 
                 // Version 2 and above use the region builder; older versions draw from the eye,
                 // direction, width and object distance.
                 if (fov.FOVVersion > 1)
                 {
-                    HelperFunctions.CreateCameraRegionsFOVv2(fov, axisCamera, document, view, _v3d, out _bb);
+                    HelperFunctions.CreateCameraRegionsFOVv2(fov, axisCamera, document, view, _v3d, out _boundingShape);
                 }
                 else
                 {
-                    HelperFunctions.DrawTest(fov, axisCamera, document, view, _v3d, fov.Eye, fov.Forward, _w, fov.DistanceToObject, 0.25, 0.0001);
+                    HelperFunctions.DrawTest(fov, axisCamera, document, view, _v3d, fov.Eye, fov.Forward, _fovAngle, fov.DistanceToObject, 0.25, 0.0001);
                 }
 
                 // A view created only for drawing is deleted; an existing view keeps its settings
@@ -336,10 +336,10 @@ namespace PelteDex.PridaDor.Functions
 
                 // The bounding shape from the version 2 builder is hidden in the plan view so only
                 // the regions show.
-                if (_bb?.Id != null)
+                if (_boundingShape?.Id != null)
                 {
                     List<ElementId> _elemsToHide = new List<ElementId>();
-                    _elemsToHide.Add(_bb.Id);
+                    _elemsToHide.Add(_boundingShape.Id);
                     view.HideElements(_elemsToHide);
                 }
 
