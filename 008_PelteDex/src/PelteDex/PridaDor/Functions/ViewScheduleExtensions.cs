@@ -23,12 +23,11 @@ namespace PelteDex.PridaDor.Functions
             // Category ids are built once so each element is matched by its category id; elements
             // without a category are skipped.
             var sbics = bics.Select(x => new ElementId(x)).ToList();
-            var coll2 = new FilteredElementCollector(viewSchedule.Document, viewSchedule.Id)
+            // The query is lazy, so the collector runs each time the result is enumerated.
+            return new FilteredElementCollector(viewSchedule.Document, viewSchedule.Id)
                      .WhereElementIsNotElementType()
                      .Where(x => x.Category != null && sbics.Contains(x.Category.Id))
                      .Select(x => x.Id);
-            // The query is lazy, so the collector runs each time the result is enumerated.
-            return coll2;
         }
     }
 }
