@@ -1,4 +1,4 @@
-// Piece of the built PridaDor HelperFunctions beside 008 HelperFunctions.RegionsAndViews.cs: CreateRotatedDirections and SimplifyDirections (from 008 HelperFunctions.cs, whose other methods repeat built ones) and adb (declared nowhere), which the collision-domain drawing calls.
+// Piece of the built PridaDor HelperFunctions beside 008 HelperFunctions.RegionsAndViews.cs: CreateRotatedDirections and SimplifyDirections (from 008 HelperFunctions.cs, whose other methods repeat built ones) and GetOrCreateFilledRegionType (declared nowhere), which the collision-domain drawing calls.
 using Autodesk.Revit.DB;
 using log4net;
 using Simplifynet;
@@ -28,15 +28,15 @@ namespace PelteDex.PridaDor.Functions
                 {
                     i = endrad;
                 }
-                Line line2 = Line.CreateUnbound(eyeplx, forwardplx);
+                Line forwardLine = Line.CreateUnbound(eyeplx, forwardplx);
                 // The rotation is about the vertical axis through the eye point flattened to z =
                 // 0. Each stored angle is the offset in radians from the forward line, and it is
                 // paired with the direction it produced.
-                Transform t = Transform.CreateRotationAtPoint(new XYZ(0, 0, 1), i,
+                Transform rotation = Transform.CreateRotationAtPoint(new XYZ(0, 0, 1), i,
                     new XYZ(eyeplx.X, eyeplx.Y, 0));
-                Line l2 = line2.CreateTransformed(t) as Line;
+                Line rotatedLine = forwardLine.CreateTransformed(rotation) as Line;
                 //MakeLine unbound causes normal vector issues
-                xyzDirections.Add(new XYZDirection(l2.Direction, i));
+                xyzDirections.Add(new XYZDirection(rotatedLine.Direction, i));
             }
 
             return xyzDirections;
@@ -66,8 +66,8 @@ namespace PelteDex.PridaDor.Functions
             return (simplifiedxyzDirections);
         }
 
-        // adb: declared nowhere; written from its callers: the region type of that name, or a copy of the first one with that colour and fill pattern.
-        private static FilledRegionType adb(Patterns pattern, Document doc, List<FilledRegionType> regionTypes, string name, Color color, bool visible)
+        // The region type of that name, or a copy of the first one with that colour and fill pattern.
+        private static FilledRegionType GetOrCreateFilledRegionType(Patterns pattern, Document doc, List<FilledRegionType> regionTypes, string name, Color color, bool visible)
         {
             var type = regionTypes.FirstOrDefault(t => t.Name == name);
             if (type == null && regionTypes.Count > 0)

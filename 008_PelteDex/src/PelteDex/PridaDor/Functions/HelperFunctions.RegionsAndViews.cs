@@ -154,11 +154,11 @@ namespace PelteDex.PridaDor.Functions
 
             try
             {
-                magnifiedType = adb(solidPattern, doc, regionTypes, "Magnified Field of view Type", new Color(196, 59, 59), true);
-                fovType  = adb(solidPattern, doc, regionTypes, "Axis Field of view Type", new Color(153, 235, 255), true);
+                magnifiedType = GetOrCreateFilledRegionType(solidPattern, doc, regionTypes, "Magnified Field of view Type", new Color(196, 59, 59), true);
+                fovType  = GetOrCreateFilledRegionType(solidPattern, doc, regionTypes, "Axis Field of view Type", new Color(153, 235, 255), true);
                 // This uses the same type name and colour as the field-of-view type, but with no
                 // pattern.
-                discreteType  = adb(null, doc, regionTypes, "Axis Field of view Type", new Color(153, 235, 255), true);
+                discreteType  = GetOrCreateFilledRegionType(null, doc, regionTypes, "Axis Field of view Type", new Color(153, 235, 255), true);
             }
             catch (Exception ex)
             {
@@ -455,9 +455,9 @@ namespace PelteDex.PridaDor.Functions
                         // User-defined and behind-window zones use the resolution-guide pattern.
                         // All other zones use solid fill.
                         if (pd.ZoneType == ResolutionGuideZoneType.UserDefined || pd.ZoneType == ResolutionGuideZoneType.BehindWindow)
-                            pd.FilledRegionType = adb(guidePattern, doc, regionTypes, pd.FilledRegionTypeNameDORI, pd.FilledRegionTypeColor, true);
+                            pd.FilledRegionType = GetOrCreateFilledRegionType(guidePattern, doc, regionTypes, pd.FilledRegionTypeNameDORI, pd.FilledRegionTypeColor, true);
                         else
-                            pd.FilledRegionType = adb(solidPattern, doc, regionTypes, pd.FilledRegionTypeNameDORI, pd.FilledRegionTypeColor, true);
+                            pd.FilledRegionType = GetOrCreateFilledRegionType(solidPattern, doc, regionTypes, pd.FilledRegionTypeNameDORI, pd.FilledRegionTypeColor, true);
                     }
                     catch (Exception ex)
                     {
