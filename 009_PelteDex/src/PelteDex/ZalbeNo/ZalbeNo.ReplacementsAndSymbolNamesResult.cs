@@ -23,11 +23,11 @@ namespace PelteDex.ZalbeNo
         {
             private List<Replacement> replacementList;
 
-            private BindingList<FamilySymbolSelection> symbolList2;
+            private BindingList<FamilySymbolSelection> symbolList;
 
             public List<Replacement> Replacements { get => replacementList; set => replacementList = value; }
 
-            public BindingList<FamilySymbolSelection> SymbolList { get => symbolList2; set => symbolList2 = value; }
+            public BindingList<FamilySymbolSelection> SymbolList { get => symbolList; set => symbolList = value; }
         }
     }
 }
