@@ -37,8 +37,8 @@ namespace PelteDex.PridaDor.Functions
 
             int i = 0;
             Document doc = commandData.Application.ActiveUIDocument.Document;
-            log4net.ILog log3 = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
-            log3.Info("Command Show Fields of View");
+            log4net.ILog log = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
+            log.Info("Command Show Fields of View");
             Telemetry.TrackEvent("Command Show Fields of View", MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + " - " + MethodBase.GetCurrentMethod()?.Name, null, null);
 
 
@@ -183,7 +183,7 @@ namespace PelteDex.PridaDor.Functions
                     elementIds.Add(BuiltInCategory.OST_Cameras);
                     var filter = new ElementCategoryFilter(BuiltInCategory.OST_Cameras);
                     var collector = new FilteredElementCollector(doc);
-                    var elements1 = collector.WhereElementIsNotElementType().WherePasses(filter).ToElements().ToList();
+                    var cameraElements = collector.WhereElementIsNotElementType().WherePasses(filter).ToElements().ToList();
                     var activeView = commandData.Application.ActiveUIDocument.ActiveView;
                   
 
@@ -201,7 +201,7 @@ namespace PelteDex.PridaDor.Functions
                             // A camera element is matched to the view only by equal name, so a
                             // view renamed with a suffix finds no match and its element stays
                             // unpinned.
-                            var element = elements1.Where(q => q?.Name == view3D?.Name).FirstOrDefault();
+                            var element = cameraElements.Where(q => q?.Name == view3D?.Name).FirstOrDefault();
                             if (element != null)
                             {
                                 element.Pinned = true;
@@ -260,12 +260,12 @@ namespace PelteDex.PridaDor.Functions
             .Where((e) => e.tq.ViewFamily == ViewFamily.ThreeDimensional)
             .Select(q => q.tq);
 
-            ElementCategoryFilter filter2 = new ElementCategoryFilter(BuiltInCategory.OST_Views);
+            ElementCategoryFilter viewFilter = new ElementCategoryFilter(BuiltInCategory.OST_Views);
             FilteredElementCollector collector = new FilteredElementCollector(doc);
-            var cameras = collector.WhereElementIsNotElementType().WherePasses(filter2).ToElements().ToList();
+            var views = collector.WhereElementIsNotElementType().WherePasses(viewFilter).ToElements().ToList();
             // An associated id that matches no view leaves this null, which makes a new view get
             // created.
-            var sameElevationAssociatedView = cameras.Where(q => q?.Id?.IntegerValue == associated3dView?.IntegerValue).FirstOrDefault();
+            var sameElevationAssociatedView = views.Where(q => q?.Id?.IntegerValue == associated3dView?.IntegerValue).FirstOrDefault();
 
             bool hasBeenCreatedYet = true;
             view3D = sameElevationAssociatedView as View3D;
@@ -310,7 +310,7 @@ namespace PelteDex.PridaDor.Functions
                 // edited by hand are otherwise kept.
                 if (!hasBeenCreatedYet || AutoUpdateOn)
                 {
-                    var name = CreateName(cam, IsValidViewName(viewName) ? viewName : SanitizeViewName(viewName), view3D, cameras);
+                    var name = CreateName(cam, IsValidViewName(viewName) ? viewName : SanitizeViewName(viewName), view3D, views);
 
                     if (!IsValidViewName(name))
                     {
@@ -400,16 +400,16 @@ namespace PelteDex.PridaDor.Functions
         /// becomes "Cam1-4711". Any further clash uses the base name plus a counter, "Cam1-1",
         /// "Cam1-2", and so on. The view being named is never counted as a clash.
         /// </summary>
-        private static string CreateName(AxisCamera cam, string viewName, View3D view3D, List<Element> cameras)
+        private static string CreateName(AxisCamera cam, string viewName, View3D view3D, List<Element> views)
         {
             var startViewName = viewName;
             int i = 0;
-            if (cameras.Where(q => q?.Name == viewName && q.Id.IntegerValue != view3D.Id.IntegerValue).FirstOrDefault() != null)
+            if (views.Where(q => q?.Name == viewName && q.Id.IntegerValue != view3D.Id.IntegerValue).FirstOrDefault() != null)
             {
                 viewName = viewName + "-" + cam.FamilyInstance.Id.IntegerValue.ToString();
             }
 
-            while (cameras.Where(q => q?.Name == viewName && q.Id.IntegerValue != view3D.Id.IntegerValue).FirstOrDefault() != null)
+            while (views.Where(q => q?.Name == viewName && q.Id.IntegerValue != view3D.Id.IntegerValue).FirstOrDefault() != null)
             {
                 i++;
                 viewName = string.Format("{0}-{1}", startViewName, i);
@@ -432,9 +432,7 @@ namespace PelteDex.PridaDor.Functions
         public string SanitizeViewName(string name)
         {
             // Remove invalid characters: \ : { } [ ] | ; < > ? ` ~
-            string sanitized = Regex.Replace(name, @"[\\:{}\[\]\|;<>?`~]", string.Empty);
-
-            return sanitized;
+            return Regex.Replace(name, @"[\\:{}\[\]\|;<>?`~]", string.Empty);
         }
     }
 }
