@@ -182,7 +182,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
         /// Downloads the rfa and txt files of a product into the local folder
         /// </summary>
         /// <param name="product"></param>
-        private static void DownloadProductFiles(Locker Locker, ProductNew product, string addinLocalFolder, ref List<string> ownloadErrors)
+        private static void DownloadProductFiles(Locker Locker, ProductNew product, string addinLocalFolder, ref List<string> downloadErrors)
         {
             try
             {
@@ -248,7 +248,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
                     // A rejected product only adds an error and is skipped.
                     if (!IsInsideFolder(addinLocalFolder, rfaFilePath) || !IsInsideFolder(addinLocalFolder, txtFilePath))
                     {
-                        ownloadErrors.Add(string.Format("Invalid product file name: {0}", product.Files.Filename));
+                        downloadErrors.Add(string.Format("Invalid product file name: {0}", product.Files.Filename));
                         return;
                     }
 
@@ -297,7 +297,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
                             catch (Exception ex)
                             {
                                 log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType).Error($"{ex.Message ?? string.Empty}");
-                                ownloadErrors.Add(string.Format(@"{0}
+                                downloadErrors.Add(string.Format(@"{0}
 {1}", ex.Message, fileUrl));
                             }
                             // Cancellation is checked between the two downloads, so a cancel can
@@ -325,7 +325,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
                             catch (Exception ex)
                             {
                                 log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType).Error($"{ex.Message ?? string.Empty}");
-                                ownloadErrors.Add(string.Format(@"{0}
+                                downloadErrors.Add(string.Format(@"{0}
 {1}", ex.Message, fileUrlFakeMaybe));
                             }
                             ws.Stop();
@@ -376,7 +376,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
 
         }
 
-        private static ProductFileInfo PrepareProductFileInfo(ProductNew product, string addinLocalFolder, ref List<string> ownloadErrors, bool downloadFileIfNewer, bool downloadTxtIfNewer)
+        private static ProductFileInfo PrepareProductFileInfo(ProductNew product, string addinLocalFolder, ref List<string> downloadErrors, bool downloadFileIfNewer, bool downloadTxtIfNewer)
         {
             var productFileInfo = new ProductFileInfo();
             try
@@ -437,7 +437,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
 
                         if (!IsInsideFolder(addinLocalFolder, rfaFilePath) || !IsInsideFolder(addinLocalFolder, txtFilePath))
                         {
-                            ownloadErrors.Add(string.Format("Invalid product file name: {0}", product.Files.Filename));
+                            downloadErrors.Add(string.Format("Invalid product file name: {0}", product.Files.Filename));
                             return productFileInfo;
                         }
 
@@ -473,7 +473,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
                                 catch (Exception ex)
                                 {
                                     log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType).Error($"{ex.Message ?? string.Empty}");
-                                    ownloadErrors.Add(string.Format(@"{0}
+                                    downloadErrors.Add(string.Format(@"{0}
 {1}", ex.Message, fileUrl));
                                 }
 
@@ -497,7 +497,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
                                 catch (Exception ex)
                                 {
                                     log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType).Error($"{ex.Message ?? string.Empty}");
-                                    ownloadErrors.Add(string.Format(@"{0}
+                                    downloadErrors.Add(string.Format(@"{0}
 {1}", ex.Message, fileUrlFakeMaybe));
                                 }
                                 ws.Stop();
