@@ -449,15 +449,14 @@ namespace PelteDex.PridaDor.Functions
             {
                 foreach ( var guide in resolutionGuides)
                 {
-                    ResolutionGuide pd = guide;
                     try
                     {
                         // User-defined and behind-window zones use the resolution-guide pattern.
                         // All other zones use solid fill.
-                        if (pd.ZoneType == ResolutionGuideZoneType.UserDefined || pd.ZoneType == ResolutionGuideZoneType.BehindWindow)
-                            pd.FilledRegionType = GetOrCreateFilledRegionType(guidePattern, doc, regionTypes, pd.FilledRegionTypeNameDORI, pd.FilledRegionTypeColor, true);
+                        if (guide.ZoneType == ResolutionGuideZoneType.UserDefined || guide.ZoneType == ResolutionGuideZoneType.BehindWindow)
+                            guide.FilledRegionType = GetOrCreateFilledRegionType(guidePattern, doc, regionTypes, guide.FilledRegionTypeNameDORI, guide.FilledRegionTypeColor, true);
                         else
-                            pd.FilledRegionType = GetOrCreateFilledRegionType(solidPattern, doc, regionTypes, pd.FilledRegionTypeNameDORI, pd.FilledRegionTypeColor, true);
+                            guide.FilledRegionType = GetOrCreateFilledRegionType(solidPattern, doc, regionTypes, guide.FilledRegionTypeNameDORI, guide.FilledRegionTypeColor, true);
                     }
                     catch (Exception ex)
                     {
