@@ -306,9 +306,7 @@ namespace PelteDex.ZalbeNo
         /// </summary>
         private bool HasNoFamilyParameter(AxisCamera telvonexCamera, ProductNew productInfo)
         {
-            AxisCamera cam = telvonexCamera;
-
-            if (cam.FamilyInstance.LookupParameter("Product") is Parameter product)
+            if (telvonexCamera.FamilyInstance.LookupParameter("Product") is Parameter product)
             {
                 return false;
             }
