@@ -179,7 +179,7 @@ namespace PelteDex.ZalbeNo
             this.closeButton.Id = 2;
             this.closeButton.Name = ResourceStrings.GetString(271229439);
             this.closeButton.Visibility = DevExpress.XtraBars.BarItemVisibility.Never;
-            this.closeButton.ItemClick += (a, b) =>
+            this.closeButton.ItemClick += (sender, e) =>
             {
 	            this.gridView.BeginUpdate();
 	            this.gridView.BestFitColumns(true);
@@ -259,7 +259,7 @@ namespace PelteDex.ZalbeNo
             this.reloadButton.ImageOptions.LargeImage = global::PelteDex.Properties.Resources.Select_All_Ribbon_btn1_32x32;
             this.reloadButton.Name = ResourceStrings.GetString(271231831);
             this.reloadButton.RibbonStyle = DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large;
-            this.reloadButton.ItemClick += (a, b) =>
+            this.reloadButton.ItemClick += (sender, e) =>
             {
 	            this.SelectAllProducts();
             };
@@ -365,44 +365,44 @@ namespace PelteDex.ZalbeNo
             this.treeList.ShowButtonMode = DevExpress.XtraTreeList.ShowButtonModeEnum.ShowAlways;
             this.treeList.Size = new System.Drawing.Size(970, 123);
             this.treeList.TabIndex = 8;
-            this.treeList.CustomNodeCellEdit += (a, b) =>
+            this.treeList.CustomNodeCellEdit += (sender, e) =>
             {
-	            if (b.Node.Id < 0)
+	            if (e.Node.Id < 0)
 	            {
 		            return;
 	            }
-	            if (b.Column.FieldName == nameof(ProductNew.SelectedSymbol))
+	            if (e.Column.FieldName == nameof(ProductNew.SelectedSymbol))
 	            {
-		            b.RepositoryItem = this.repositoryLookUpSecond;
+		            e.RepositoryItem = this.repositoryLookUpSecond;
 	            }
-	            if (b.Node.HasChildren)
+	            if (e.Node.HasChildren)
 	            {
-		            if (b.Node.Nodes.FirstNode.HasChildren)
+		            if (e.Node.Nodes.FirstNode.HasChildren)
 		            {
-			            if (b.Column.FieldName == nameof(ProductNew.Replacement))
+			            if (e.Column.FieldName == nameof(ProductNew.Replacement))
 			            {
-				            b.RepositoryItem = null; // nested families, leave colum blank
+				            e.RepositoryItem = null; // nested families, leave colum blank
 			            }
 		            }
 		            else
 		            {
-			            if (b.Column.FieldName == nameof(ProductNew.Replacement))
+			            if (e.Column.FieldName == nameof(ProductNew.Replacement))
 			            {
-				            b.RepositoryItem = this.repositoryButtonEdit;
+				            e.RepositoryItem = this.repositoryButtonEdit;
 			            }
 		            }
 	            }
 	            else // has no children
 	            {
-		            if (b.Column.FieldName == nameof(ProductNew.Replacement))
+		            if (e.Column.FieldName == nameof(ProductNew.Replacement))
 		            {
-			            b.RepositoryItem = this.repositoryButtonEdit;
+			            e.RepositoryItem = this.repositoryButtonEdit;
 		            }
 	            }
 
-	            if (b.Column.FieldName == nameof(ProductNew.SelectedSymbol))
+	            if (e.Column.FieldName == nameof(ProductNew.SelectedSymbol))
 	            {
-		            ProductNew product = (a as TreeList).GetRow(b.Node.Id) as ProductNew;
+		            ProductNew product = (sender as TreeList).GetRow(e.Node.Id) as ProductNew;
 		            var lookup = new RepositoryItemLookUpEdit();
 		            lookup.Buttons.Add(new EditorButton(ButtonPredefines.Glyph));
 		            lookup.Buttons[1].Image = (System.Drawing.Image)new System.ComponentModel.ComponentResourceManager(typeof(ZalbeNo)).GetObject(ResourceStrings.GetString(271231690));
@@ -410,10 +410,10 @@ namespace PelteDex.ZalbeNo
 		            lookup.DataSource = product.SymbolNames;
 		            lookup.AsComboBox(nameof(FamilySymbolSelection.SymbolName), nameof(FamilySymbolSelection.SymbolName), false, false);
 		            lookup.DisplayMember = nameof(FamilySymbolSelection.SymbolName);
-		            b.RepositoryItem = lookup;
-		            lookup.EditValueChanged += (i, p) =>
+		            e.RepositoryItem = lookup;
+		            lookup.EditValueChanged += (editor, args) =>
 		            {
-			            var cmd = i as LookUpEdit;
+			            var lookUpEdit = editor as LookUpEdit;
 			            var nodeToUpdate = this.treeList.FocusedNode; // this seems to act more like `Selected Node`
 			            if (this.treeList.GetRow(nodeToUpdate.Id) is ProductNew myProduct)
 			            {
@@ -427,7 +427,7 @@ namespace PelteDex.ZalbeNo
 						            {
 							            foreach (var gProduct in groupedProducts)
 							            {
-								            if (cmd.EditValue is FamilySymbolSelection symbol)
+								            if (lookUpEdit.EditValue is FamilySymbolSelection symbol)
 								            {
 									            gProduct.SelectedSymbol = symbol;
 								            }
@@ -449,12 +449,12 @@ namespace PelteDex.ZalbeNo
 	            }
             };
 			
-	        this.treeList.NodeChanged += (a, b) =>
+	        this.treeList.NodeChanged += (sender, e) =>
 			{
-				var product = this.treeList.GetDataRecordByNode(b.Node) as ProductNew;
+				var product = this.treeList.GetDataRecordByNode(e.Node) as ProductNew;
 				if (product != null)
 				{
-					product.Selected = b.Node.Checked;
+					product.Selected = e.Node.Checked;
 				}
 			};
 			this.treeList.CustomColumnDisplayText += this.OnCustomColumnDisplayText;
@@ -586,10 +586,10 @@ namespace PelteDex.ZalbeNo
             this.gridView.OptionsView.ColumnAutoWidth = false;
             this.gridView.OptionsView.ShowPreview = true;
             this.gridView.CustomDrawGroupPanel += this.OnCustomFontDraw;
-            this.gridView.CustomDrawColumnHeader += (a, b) =>
+            this.gridView.CustomDrawColumnHeader += (sender, e) =>
 			{
 				// set font label size for column headers
-				b.Appearance.Font = GetCachedFont(b.Appearance.Font);
+				e.Appearance.Font = GetCachedFont(e.Appearance.Font);
 			};
 			this.gridView.CustomDrawRowIndicator += this.OnRowIndicatorFontDraw;
 			this.gridView.CustomDrawCell += this.OnRowCellFontDraw;
@@ -614,11 +614,11 @@ namespace PelteDex.ZalbeNo
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Glyph, "", -1, true, true, false, editorButtonImageOptions3, new DevExpress.Utils.KeyShortcut(System.Windows.Forms.Keys.None), serializableAppearanceObject9, serializableAppearanceObject10, serializableAppearanceObject11, serializableAppearanceObject12, "", nameof(ProductNew.Replacement), null, DevExpress.Utils.ToolTipAnchor.Default)});
             this.repositoryPatternLookUp.Name = "lookUpEditRepository";
             this.repositoryPatternLookUp.NullText = "";
-            this.repositoryPatternLookUp.ButtonClick += (a, b) =>
+            this.repositoryPatternLookUp.ButtonClick += (sender, e) =>
             {
-				if (b.Button.Kind == ButtonPredefines.Glyph) this.SelectReplacementSymbol(a, b);
+				if (e.Button.Kind == ButtonPredefines.Glyph) this.SelectReplacementSymbol(sender, e);
             };
-            this.repositoryPatternLookUp.EditValueChanged += (a, b) =>
+            this.repositoryPatternLookUp.EditValueChanged += (sender, e) =>
             {
             };
 			// 
@@ -734,7 +734,7 @@ namespace PelteDex.ZalbeNo
 			// saveFileDialog
 			// 
 			this.saveFileDialog.Filter = "Excel Files|.xlsx";
-			this.saveFileDialog.FileOk += (a, b) =>
+			this.saveFileDialog.FileOk += (sender, e) =>
 			{
 				try
 				{
