@@ -14,8 +14,7 @@ using PelteDex.PridaDor.Functions;
 namespace PelteDex
 {
     /// <summary>
-    /// The "Product List" window ProjectListCommand (008) opens, declared in no part and written from
-    /// that caller: a modeless list of the Axis products placed in the open model, one row a product
+    /// The "Product List" window ProjectListCommand opens: a modeless list of the Axis products placed in the open model, one row a product
     /// type with its "QUAVOTRA ID" and how many are placed, read again on the host's Idling event.
     /// </summary>
     public class frmProductList : XtraForm

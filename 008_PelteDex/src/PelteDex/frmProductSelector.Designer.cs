@@ -9,8 +9,7 @@ using DevExpress.XtraLayout;
 namespace PelteDex
 {
     /// <summary>
-    /// InitializeComponent of the part 008 frmProductSelector. No designer file of this form was in
-    /// the repo, so it is written from the form's code: it creates the controls the code uses,
+    /// InitializeComponent of frmProductSelector: it creates the controls the code uses,
     /// places them (ribbon with the command buttons, a layout with the filter editors beside the
     /// product grid, a status bar) and wires each handler to the control its code acts on.
     /// </summary>

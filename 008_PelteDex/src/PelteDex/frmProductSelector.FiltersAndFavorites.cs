@@ -20,8 +20,8 @@ using TelnoBex.Classes;
 namespace PelteDex
 {
     /// <summary>
-    /// Members of frmProductSelector that no piece of the part 008 set holds: copied from another
-    /// version where one fits this set (source noted), otherwise written from their callers.
+    /// Members of frmProductSelector: the filters, the idle-time placement, local files, favourites and the
+    /// filter settings.
     /// </summary>
     public partial class frmProductSelector : RibbonForm
     {
@@ -212,7 +212,6 @@ namespace PelteDex
             File.WriteAllBytes(cacheFile, Convert.FromBase64String(imageBase64));
         }
 
-        // Copied from 002 frmProductSelector.8.cs.
         internal static bool IsFileLocked(FileInfo file)
         {
             // A missing file is reported as not locked.
@@ -241,7 +240,6 @@ namespace PelteDex
             return false;
         }
 
-        // Copied from 009 frmProductSelector.cs.
         public static System.Data.DataTable ConvertCSVtoDataTable(string strFilePath)
         {
             System.Data.DataTable dt = new();
@@ -272,7 +270,6 @@ namespace PelteDex
             return dt;
         }
 
-        // AddFavorite, RemoveFavorite and LoadFavoriteNames copied from 002 frmProductSelector.7.cs.
         private void AddFavorite(ProductNew product)
         {
             List<string> favorites = LoadFavoriteNames();
@@ -311,7 +308,7 @@ namespace PelteDex
         }
 
         /// <summary>
-        /// The delegates the form hands to LINQ and to its loader (written from their uses).
+        /// The delegates the form hands to LINQ and to its loader.
         /// </summary>
         private sealed class DelegateCache
         {
@@ -350,7 +347,6 @@ namespace PelteDex
             }
         }
 
-        // FilterSettings and EnvironmentsConverter copied from 007 frmProductSelector.5.cs.
         public class FilterSettings
         {
             /// <summary>

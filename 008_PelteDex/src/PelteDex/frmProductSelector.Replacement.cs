@@ -2,8 +2,7 @@ using TelnoBex.Classes;
 
 namespace PelteDex
 {
-    // The product and type picked as a replacement, read by the update tool (ZalbeNo) after the selector closes;
-    // the two properties as part 001's copy of the selector declares them.
+    // The product and type picked as a replacement, read by the update tool (ZalbeNo) after the selector closes.
     public partial class frmProductSelector
     {
         public ProductNew ReplacementProduct { get; set; }

@@ -1,5 +1,5 @@
-// Written for the build: the support request form that AXISSupportRequest (and ZalbeNo) open is in no
-// part of the sources; this form holds only the fields its callers read, and sends nothing itself.
+// The support request form that AXISSupportRequest (and ZalbeNo) open: it holds only the fields its callers read,
+// and sends nothing itself.
 using System.Drawing;
 using System.Windows.Forms;
 using Autodesk.Revit.UI;

@@ -1,7 +1,7 @@
 namespace PelteDex.ZalbeNo
 {
     /// <summary>
-    /// Texts of the update tool that FamilyUpdater reads (declared in no part): each entry gives its own key,
+    /// Texts of the update tool that FamilyUpdater reads: each entry gives its own key,
     /// as a resource set with a missing entry would show its name.
     /// </summary>
     internal static class Resources

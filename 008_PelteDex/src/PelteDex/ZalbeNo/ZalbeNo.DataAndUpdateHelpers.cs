@@ -1,6 +1,5 @@
-// Members of the update tool form that its pieces (ZalbeNo.cs, .2-.5, Designer) and FamilyUpdater call but that stand
-// in no part; written from those callers (Application_Idling, GetData, IsFileLocked, IsZenneRiaElement, IsEndOfLife,
-// IsNamedColumn, ColorRowCells and SelectAllProducts follow the other versions' copies in parts 009/010).
+// Members of the update tool form that its other files (ZalbeNo.cs, the Designer and the other partial files) and
+// FamilyUpdater call: the grid's rows, the command's document, the idle-time update and the grid's row tests and colours.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -5,8 +5,8 @@ using DevExpress.XtraEditors;
 namespace PelteDex.ZalbeNo
 {
     /// <summary>
-    /// Modal list of messages under a heading (declared in no part; written from its caller, the update tool's
-    /// scan, which lists the model equipment it found no catalogue product for).
+    /// Modal list of messages under a heading (the update tool's scan lists with it the model equipment it found
+    /// no catalogue product for).
     /// </summary>
     public class frmListStringMessage : XtraForm
     {

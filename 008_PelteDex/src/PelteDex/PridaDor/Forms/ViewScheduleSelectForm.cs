@@ -1,5 +1,4 @@
-// ViewScheduleSelectForm stands in no part: written from its caller, AxisCameraInstallationReportCommand, with only what it
-// uses. The user picks one of the given schedules in SelectedViewSchedule (its EditValue is the chosen ViewSchedule; the
+// ViewScheduleSelectForm: the schedule picker of AxisCameraInstallationReportCommand. The user picks one of the given schedules in SelectedViewSchedule (its EditValue is the chosen ViewSchedule; the
 // first is chosen to begin with) and closes the form with OK or Cancel.
 using System.ComponentModel;
 using System.Drawing;

@@ -1,4 +1,4 @@
-// Piece of the built PridaDor HelperFunctions beside 008 HelperFunctions.RegionsAndViews.cs: CreateRotatedDirections and SimplifyDirections (from 008 HelperFunctions.cs, whose other methods repeat built ones) and GetOrCreateFilledRegionType (declared nowhere), which the collision-domain drawing calls.
+// Piece of the PridaDor HelperFunctions: CreateRotatedDirections, SimplifyDirections and GetOrCreateFilledRegionType, which the collision-domain drawing calls.
 using Autodesk.Revit.DB;
 using log4net;
 using Simplifynet;

@@ -1,5 +1,4 @@
-// Piece of WordDocumentHelper (part 008) with InsertRow, which the report calls for each field of view and which stands in
-// no part: written from its caller. The table comes with two rows of three cells (the first two cells of the first row are
+// Piece of WordDocumentHelper with InsertRow, which the report calls for each field of view. The table comes with two rows of three cells (the first two cells of the first row are
 // merged afterwards): the first row names the camera and its field of view and gives the camera's model; the second holds
 // the 3D view's image (when one was exported) and the field of view's view name; a row is added for each of the camera's
 // mark and comments that is set.

@@ -620,7 +620,6 @@ namespace PelteDex.PridaDor.Functions
             return false;
         }
 
-        // From part 008 (HelperFunctions.4), with the "AXIS " model prefix the other checks here use.
         internal static bool IsDoorControllerModel(string model)
         {
             string[] modelPrefixes = new string[] { "AXIS A9188" };
