@@ -97,39 +97,32 @@ namespace PelteDex
 
         internal static string GetApiProductsUrl()
         {
-            string url = PelteDex.Properties.Settings.Default.apiProductsURL;
-
-            return url;
+            return PelteDex.Properties.Settings.Default.apiProductsURL;
         }
 
         internal static string GetApiConfigUrl()
         {
-            string url = PelteDex.Properties.Settings.Default.apiConfigURL;
-
-            return url;
+            return PelteDex.Properties.Settings.Default.apiConfigURL;
         }
 
         internal static string GetReleaseYear()
         {
             System.Version version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
             int intRevitYr = int.Parse(STR_REVIT_VERSION) + 2000;
-            string revitYr = intRevitYr.ToString();
-            return revitYr;
+            return intRevitYr.ToString();
         }
         internal static string GetReleaseNumber()
         {
             System.Version version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
             // Returns the release without the century, so "21" stays "21".
             int intRevitYr = int.Parse(STR_REVIT_VERSION);
-            string revitYr = intRevitYr.ToString();
-            return revitYr;
+            return intRevitYr.ToString();
         }
         internal static string GetFullVersion()
         {
             // Returns the assembly version in major.minor.build.revision form.
             System.Version version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
-            string strVersion = version.ToString();
-            return strVersion;
+            return version.ToString();
         }
 
         /// <summary>
