@@ -123,8 +123,7 @@ namespace PelteDex.PridaDor.Functions
         /// </summary>
         public static XYZ PushDown(XYZ xyz)
         {
-            XYZ retVal = new XYZ(xyz.X, xyz.Y, 0);
-            return retVal;
+            return new XYZ(xyz.X, xyz.Y, 0);
         }
 
             /// <summary>
@@ -178,8 +177,7 @@ namespace PelteDex.PridaDor.Functions
                 double y = yParameter.AsDouble();
                 Parameter zParameter = elem.get_Parameter(BuiltInParameter.BASEPOINT_ELEVATION_PARAM);
                 double z = zParameter.AsDouble();
-                XYZ return_point = new XYZ(x, y, z);
-                return return_point;
+                return new XYZ(x, y, z);
             }
             return XYZ.Zero;
         }
@@ -193,13 +191,11 @@ namespace PelteDex.PridaDor.Functions
             Line myLine;
             myLine = Line.CreateUnbound(PushDown(eyeplane), PushDown(forwardplane));
             Transform rotation = Transform.CreateRotationAtPoint(new XYZ(0.0,0.0,1.0), d, PushDown(eyeplane));
-            Line newLine = myLine.CreateTransformed(rotation) as Line;
-            myLine = newLine;
+            myLine = myLine.CreateTransformed(rotation) as Line;
             // The line's origin is the eye, so parameters 0 to fovDistance run from the eye
             // outward along the rotated direction.
             myLine.MakeBound(0.0, fovDistance);
-            DetailCurve detailLine = doc.Create.NewDetailCurve(planview, myLine);
-            return detailLine;
+            return doc.Create.NewDetailCurve(planview, myLine);
         }
 
 
