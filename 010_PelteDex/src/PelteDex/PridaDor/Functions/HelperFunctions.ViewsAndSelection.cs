@@ -354,12 +354,12 @@ namespace PelteDex.PridaDor.Functions
 				// categories.
 				String FilterOnName = "Placeholder";
 
-				var catgories = new List<BuiltInCategory>();
-				catgories.Add(BuiltInCategory.OST_SecurityDevices);
-				catgories.Add(BuiltInCategory.OST_ElectricalEquipment);
+				var categories = new List<BuiltInCategory>();
+				categories.Add(BuiltInCategory.OST_SecurityDevices);
+				categories.Add(BuiltInCategory.OST_ElectricalEquipment);
 
-				var élements = uiDocument.Document.GetElements(catgories, true);
-				var cameras = élements.Where(p => { return p.Name.Contains(FilterOnName); }).ToList();
+				var elements = uiDocument.Document.GetElements(categories, true);
+				var cameras = elements.Where(p => { return p.Name.Contains(FilterOnName); }).ToList();
 				return cameras;
 			}
 			catch
@@ -374,13 +374,13 @@ namespace PelteDex.PridaDor.Functions
 			{
 				String FilterOnName = "Placeholder";
 
-				var catgories = new List<BuiltInCategory>();
-				catgories.Add(BuiltInCategory.OST_SecurityDevices);
-				catgories.Add(BuiltInCategory.OST_ElectricalEquipment);
+				var categories = new List<BuiltInCategory>();
+				categories.Add(BuiltInCategory.OST_SecurityDevices);
+				categories.Add(BuiltInCategory.OST_ElectricalEquipment);
 
 				// Same as the overload above, but limited to elements of the given view.
-				var élements = uiDocument.Document.GetElements(view, catgories, true);
-				var cameras = élements.Where(p => { return p.Name.Contains(FilterOnName); }).ToList();
+				var elements = uiDocument.Document.GetElements(view, categories, true);
+				var cameras = elements.Where(p => { return p.Name.Contains(FilterOnName); }).ToList();
 				return cameras;
 			}
 			catch
@@ -506,11 +506,11 @@ namespace PelteDex.PridaDor.Functions
 		{
 			try
 			{
-				var catgories = new List<BuiltInCategory>();
-				catgories.Add(BuiltInCategory.OST_SecurityDevices);
-				catgories.Add(BuiltInCategory.OST_ElectricalEquipment);
+				var categories = new List<BuiltInCategory>();
+				categories.Add(BuiltInCategory.OST_SecurityDevices);
+				categories.Add(BuiltInCategory.OST_ElectricalEquipment);
 
-				var elements = uiDocument.Document.GetElements(catgories, true).Where(p => { return p.Name.Contains(FilterOnName); }).ToList();
+				var elements = uiDocument.Document.GetElements(categories, true).Where(p => { return p.Name.Contains(FilterOnName); }).ToList();
 				return elements;
 			}
 			catch
