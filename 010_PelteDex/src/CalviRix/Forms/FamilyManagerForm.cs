@@ -346,7 +346,7 @@ namespace CalviRix.Forms
         /// </summary>
         private void HandleActionButton(TreeList treeList, ButtonPressedEventArgs e)
         {
-            BindingList<FamilyManagerActionBase> list = treeList.DataSource as BindingList<FamilyManagerActionBase>;
+            BindingList<FamilyManagerActionBase> actions = treeList.DataSource as BindingList<FamilyManagerActionBase>;
             FamilyManagerActionBase action = GetFocusedAction(treeList);
             if (action == null)
                 return;
@@ -354,7 +354,7 @@ namespace CalviRix.Forms
             if (e.Button.Tag.ToString() == "configure")
                 action.Configure();
             else if (e.Button.Kind == ButtonPredefines.Delete)
-                list.Remove(action);
+                actions.Remove(action);
         }
 
         /// <summary>
