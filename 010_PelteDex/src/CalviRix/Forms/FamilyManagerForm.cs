@@ -448,19 +448,19 @@ namespace CalviRix.Forms
         /// Both buttons start disabled, so every early return leaves them off. Up is enabled unless
         /// the node is first at the root level, and down unless it is last.
         /// </summary>
-        private void UpdateMoveButtons(TreeListNode digger, SimpleButton upBtn, SimpleButton dnBtn)
+        private void UpdateMoveButtons(TreeListNode node, SimpleButton upBtn, SimpleButton dnBtn)
         {
             upBtn.Enabled = false;
             dnBtn.Enabled = false;
-            if (digger == null)
+            if (node == null)
                 return;
 
-            var treeList = digger.TreeList;
+            var treeList = node.TreeList;
             int lastIndex = treeList.GetNodeIndex(treeList.Nodes.LastNode);
             if (treeList.FocusedNode == null)
                 return;
 
-            int nodeIndex = treeList.GetNodeIndex(digger);
+            int nodeIndex = treeList.GetNodeIndex(node);
             if (nodeIndex != 0)
                 upBtn.Enabled = true;
 
