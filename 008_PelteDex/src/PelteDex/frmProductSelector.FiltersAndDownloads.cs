@@ -125,7 +125,7 @@ namespace PelteDex
         /// </summary>
         private void ApplySeriesFilter(object sender, System.EventArgs e)
         {
-            Series selectedSeries = ((LookUpEdit)NavigationLookUp).EditValue as Series;
+            Series selectedSeries = NavigationLookUp.EditValue as Series;
             if (selectedSeries == null || string.IsNullOrEmpty(selectedSeries.value) || selectedSeries.value == "All")
             {
                 ProductGridView.Columns["Series"].FilterInfo = new ColumnFilterInfo();
@@ -162,7 +162,7 @@ namespace PelteDex
         {
             // "Metric" is not filtered literally. It is turned into the size string for the active
             // document's display unit system.
-            string selectedUnit = ((LookUpEdit)LookUp4).EditValue as string;
+            string selectedUnit = LookUp4.EditValue as string;
             string unitSize = string.Empty;
             if (selectedUnit == "Metric")
             {
