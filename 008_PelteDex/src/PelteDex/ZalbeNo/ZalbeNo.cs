@@ -260,7 +260,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
 
                     // When the operation has already been canceled, nothing is created or
                     // downloaded for this product.
-                    if (!((ILocked)Locker).IsCanceled)
+                    if (!Locker.IsCanceled)
                     {
                         if (!Directory.Exists(Path.GetDirectoryName(rfaFilePath)))
                         {
@@ -302,7 +302,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
                             }
                             // Cancellation is checked between the two downloads, so a cancel can
                             // leave a family file without its metadata file.
-                            if (((ILocked)Locker).IsCanceled) return;
+                            if (Locker.IsCanceled) return;
                             w.Stop();
 
                             if (!Directory.Exists(Path.GetDirectoryName(txtFilePath)))
@@ -313,7 +313,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
                             ws = new Stopwatch();
                             ws.Start();
 
-                            if (((ILocked)Locker).IsCanceled) return;
+                            if (Locker.IsCanceled) return;
 
                             try
                             {
@@ -329,7 +329,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
 {1}", ex.Message, fileUrlFakeMaybe));
                             }
                             ws.Stop();
-                            if (((ILocked)Locker).IsCanceled) return;
+                            if (Locker.IsCanceled) return;
 
                         }
 
@@ -565,7 +565,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
                     DownloadProductFiles(Locker, product, addinLocalFolder, ref downloadErrors);
                     // The local entry is replaced only after a download that was not cancelled and
                     // added no error.
-                    bool downloaded = !((ILocked)Locker).IsCanceled && downloadErrors.Count == errorCount;
+                    bool downloaded = !Locker.IsCanceled && downloadErrors.Count == errorCount;
 
                     // The local list entry is keyed by Filename, not Id. The entry for this file
                     // is replaced with a clone of the matching existing product, marked as up to
@@ -622,7 +622,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
 
                 // Cancellation is checked after the progress update, so the product being
                 // processed is counted before the loop stops.
-                if (((ILocked)Locker).IsCanceled) break;
+                if (Locker.IsCanceled) break;
 
             }
 
