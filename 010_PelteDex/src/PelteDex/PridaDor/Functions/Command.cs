@@ -77,7 +77,7 @@ namespace PelteDex.PridaDor.Functions
                     foreach (Element el in Pridador)
                     {
 
-                        if (((ILocked)locker).IsCanceled)
+                        if (locker.IsCanceled)
                         {
                             break;
                         }
