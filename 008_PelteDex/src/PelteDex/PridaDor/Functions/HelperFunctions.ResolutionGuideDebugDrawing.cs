@@ -30,11 +30,9 @@ namespace PelteDex.PridaDor.Functions
             double hslut;
             double awayPoint;
             List<XYZ> moveclouxuz2;
-            XYZDirection currentResult;
 
-            foreach (XYZDirection resultat in angleListReduced)
+            foreach (XYZDirection currentResult in angleListReduced)
             {
-                currentResult = resultat;
                 lineCrop = Line.CreateUnbound(eyeplane, currentResult.Direction);
                 lineCropRed = Line.CreateUnbound(eyeplane, currentResult.Direction);
                 #region värden implementering
@@ -254,11 +252,9 @@ namespace PelteDex.PridaDor.Functions
             double hslut;
             double awayPoint;
             List<XYZ> moveclouxuz2;
-            XYZDirection currentResult;
 
-            foreach (XYZDirection resultat in angleListReduced)
+            foreach (XYZDirection currentResult in angleListReduced)
             {
-                currentResult = resultat;
                 lineCrop = Line.CreateUnbound(eyeplane, currentResult.Direction);
                 lineCropRed = Line.CreateUnbound(eyeplane, currentResult.Direction);
                 #region värden implementering
