@@ -129,10 +129,9 @@ namespace PelteDex.ZalbeNo
             revitDocument = _CommandData.Application.ActiveUIDocument.Document;
             activeUiDocument = _CommandData.Application.ActiveUIDocument;
 
-            var asdf = revitDocument.GetElements<FillPatternElement>();
+            var fillPatterns = revitDocument.GetElements<FillPatternElement>();
 
-            var asdfzx = new BindingList<Patterns>();
-            this.patternLookUp.Properties.DataSource = asdfzx;
+            this.patternLookUp.Properties.DataSource = new BindingList<Patterns>();
         }
 
         public static BindingList<ProductNew> localProducts = new BindingList<ProductNew>();
