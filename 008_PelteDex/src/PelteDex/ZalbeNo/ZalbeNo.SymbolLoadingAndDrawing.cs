@@ -336,10 +336,10 @@ namespace PelteDex.ZalbeNo
 
             List<string> allLogs = new List<string>();
             // Matching may add log lines through allLogs.
-            var test = MatchElementsToProducts(telvonexUpdaterElements, _Products, ref allLogs);
+            var matchedProducts = MatchElementsToProducts(telvonexUpdaterElements, _Products, ref allLogs);
 
             var messages = new List<string>();
-            foreach (var matchedProduct in test)
+            foreach (var matchedProduct in matchedProducts)
             {
                 // The element id is parsed from its string form. Entries whose id does not parse
                 // as an int are passed over.
