@@ -57,8 +57,7 @@ namespace PelteDex.RenraBex.Functions
                 TelemetryReporter.TrackEvent(subFunction, method, properties, metrics);
 
                 trans.Start("Product Browser for Revit");
-                Form tmpFrmProject = IsFormAlreadyOpen(typeof(frmProductList));
-                _frmProjectList = (frmProductList)tmpFrmProject;
+                _frmProjectList = (frmProductList)IsFormAlreadyOpen(typeof(frmProductList));
                 if (_frmProjectList == null)
                 {
                     var stopWatch = Stopwatch.StartNew();
