@@ -84,8 +84,7 @@ namespace PelteDex.RenraBex.Functions
 
                     // Reusing an already open window keeps a single browser per session instead of
                     // stacking a new one on each click.
-                    Form tmpFrmProductSelector = IsFormAlreadyOpen(typeof(frmProductSelector));
-                    _frmProductSelector = (frmProductSelector)tmpFrmProductSelector;
+                    _frmProductSelector = (frmProductSelector)IsFormAlreadyOpen(typeof(frmProductSelector));
                     if (_frmProductSelector == null)
                     {
                         var stopWatch = Stopwatch.StartNew();
