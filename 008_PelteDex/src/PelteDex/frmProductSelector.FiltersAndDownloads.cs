@@ -454,18 +454,18 @@ namespace PelteDex
                         ProductCatalog.GetProductFiles(ProductCatalog.GetStandardFolder(), prod);
                     }
 
-                    ProductNew tmpProduct = Products.Where(p => p.Key == prod.Key).FirstOrDefault();
+                    ProductNew onlineProduct = Products.Where(p => p.Key == prod.Key).FirstOrDefault();
                     ProductNew newLocalProduct = localProducts.Where(p => p.Key == prod.Key).FirstOrDefault();
 
                     //remove product with old key
-                    if (newLocalProduct != null && tmpProduct != null)
+                    if (newLocalProduct != null && onlineProduct != null)
                         localProducts.Remove(newLocalProduct);
 
                     //add product with new key from Online
-                    if (tmpProduct != null)
+                    if (onlineProduct != null)
                     {
-                        tmpProduct.UpdateAvailable = false;
-                        newLocalProduct = tmpProduct.Clone();
+                        onlineProduct.UpdateAvailable = false;
+                        newLocalProduct = onlineProduct.Clone();
                         newLocalProduct.Selected = false;
                         localProducts.Add(newLocalProduct);
                     }
