@@ -31,13 +31,11 @@ public static class AzureBlobSync
         string path = "";
         try
         {
-            Task<string> t = Task.Run(() => AzureBlobSync.SyncLocalHelpFilesv12());
-            path = t.Result;
+            path = Task.Run(() => AzureBlobSync.SyncLocalHelpFilesv12()).Result;
         }
         catch (Exception e)
         {
-            var t2 = Task.Run(()=>AzureBlobSync.SyncLocalHelpFilesv11());
-            path = t2.Result;
+            path = Task.Run(()=>AzureBlobSync.SyncLocalHelpFilesv11()).Result;
         }
 
         return path;
@@ -244,14 +242,14 @@ public static class AzureBlobSync
 
                         var blobUri = blobClient.GetBlobClient(item.Name).Uri;
 
-                        var bl = new BlobClient(blobUri, credential);
+                        var fileBlobClient = new BlobClient(blobUri, credential);
                         try
                         {
                             localHelpFileInfo.Directory.Create();
                             
                             using (var file = File.Open(localHelpFileInfo.FullName, FileMode.Create))
                             {
-                                var result = await bl.DownloadToAsync(file);
+                                var result = await fileBlobClient.DownloadToAsync(file);
                             }
                             log.Info("Successfully downloaded " + localHelpFileInfo.FullName);
                         }
