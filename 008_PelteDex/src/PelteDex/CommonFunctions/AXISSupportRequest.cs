@@ -46,18 +46,18 @@ public class AXISSupportRequest : IExternalCommand
                     log.Logger.Repository.GetAppenders().OfType<RollingFileAppender>().FirstOrDefault();
                 if (fileAppender != null)
                 {
-                    FileInfo f = new FileInfo(fileAppender.File);
+                    FileInfo logFile = new FileInfo(fileAppender.File);
 
-                    if (f.Exists)
+                    if (logFile.Exists)
                     {
                         // The copy is named after the live log with a UTC timestamp before ".txt".
                         // For example, "axis.txt" becomes "axis03-07-24-9-05-12.txt". Replace acts
                         // on every ".txt" in the full path.
-                        FileInfo d = f.CopyTo(fileAppender.File.Replace(".txt",
+                        FileInfo logCopy = logFile.CopyTo(fileAppender.File.Replace(".txt",
                             DateTime.UtcNow.ToString("MM-dd-yy-H-mm-ss") + ".txt"));
-                        if (d.Exists)
+                        if (logCopy.Exists)
                         {
-                            logPath = d.FullName;
+                            logPath = logCopy.FullName;
                         }
                     }
                 }
