@@ -280,13 +280,13 @@ namespace PelteDex.PridaDor.Functions
 
         public static Line SetLength(this Line ln, double length)
         {
-            XYZ s = ln.GetEndPoint(0);
-            XYZ e = ln.GetEndPoint(1);
+            XYZ start = ln.GetEndPoint(0);
+            XYZ end = ln.GetEndPoint(1);
             XYZ direction = ln.Direction.Normalize();
             // Only the start point and the direction are kept. With a unit direction the line
             // parameter equals distance, so bounding it at 0 and length gives a segment of exactly
             // that length.
-            Line line = Line.CreateUnbound(s, direction);
+            Line line = Line.CreateUnbound(start, direction);
             line.MakeBound(0, length);
             return line;
         }
@@ -408,14 +408,14 @@ namespace PelteDex.PridaDor.Functions
 				else
 				{
 					// Cancelling the pick throws; the catch below turns that into an empty list.
-					Reference r = uiSelection.PickObject(ObjectType.Element, $"Select {description}?");
+					Reference pickedReference = uiSelection.PickObject(ObjectType.Element, $"Select {description}?");
 
-					Element e = uiDocument.Document.GetElement(r.ElementId);
-					if (e.Name.Contains(FilterOnName))
+					Element pickedElement = uiDocument.Document.GetElement(pickedReference.ElementId);
+					if (pickedElement.Name.Contains(FilterOnName))
 					{
-						var list = new List<Element>();
-						list.Add(e);
-						return list;
+						var selection = new List<Element>();
+						selection.Add(pickedElement);
+						return selection;
 					}
 				}
 
@@ -446,14 +446,14 @@ namespace PelteDex.PridaDor.Functions
 				}
 				else
 				{
-					Reference r = uiSelection.PickObject(ObjectType.Element, $"Select {description}?");
+					Reference pickedReference = uiSelection.PickObject(ObjectType.Element, $"Select {description}?");
 
-					Element e = uiDocument.Document.GetElement(r.ElementId);
-					if (AxisCamera.IsZenneRia(e as FamilyInstance))
+					Element pickedElement = uiDocument.Document.GetElement(pickedReference.ElementId);
+					if (AxisCamera.IsZenneRia(pickedElement as FamilyInstance))
 					{
-						var list = new List<Element>();
-						list.Add(e);
-						return list;
+						var selection = new List<Element>();
+						selection.Add(pickedElement);
+						return selection;
 					}
 				}
 
@@ -482,14 +482,14 @@ namespace PelteDex.PridaDor.Functions
 				}
 				else
 				{
-					Reference r = uiSelection.PickObject(ObjectType.Element, $"Select {description}?");
+					Reference pickedReference = uiSelection.PickObject(ObjectType.Element, $"Select {description}?");
 
-					Element e = uiDocument.Document.GetElement(r.ElementId);
-					if (AxisCamera.IsZenneRia(e as FamilyInstance))
+					Element pickedElement = uiDocument.Document.GetElement(pickedReference.ElementId);
+					if (AxisCamera.IsZenneRia(pickedElement as FamilyInstance))
 					{
-						var list = new List<Element>();
-						list.Add(e);
-						return list;
+						var selection = new List<Element>();
+						selection.Add(pickedElement);
+						return selection;
 					}
 				}
 
