@@ -213,7 +213,7 @@ namespace PelteDex
                 var products = sender as BindingList<ProductNew>;
                 // The count covers only products whose Local flag is false; the cast to bool
                 // throws if Local is null, and the empty catch then leaves the caption unchanged.
-                int count = products.Where(ProductNew => (bool)ProductNew.Local == false).ToList().Count;
+                int count = products.Where(product => (bool)product.Local == false).ToList().Count;
                 StatusItem.Caption = string.Format(ResourceStrings.GetString(271228255), count);
                 // Both overloads run: one without a count and one with the non-local count.
                 UpdateButtonStates();
@@ -460,8 +460,8 @@ namespace PelteDex
             // BeginUpdate and EndUpdate wrap the loop so the grid repaints once rather than once
             // per product.
             this.ProductGridView.BeginUpdate();
-            var list = GetFilteredProducts();
-            list.All(product =>
+            var filteredProducts = GetFilteredProducts();
+            filteredProducts.All(product =>
             {
                 product.Selected = false;
                 return true;
@@ -566,10 +566,10 @@ namespace PelteDex
         {
             foreach (var rowHandle in ProductGridView.GetSelectedRows())
             {
-                ProductNew ProductNew = ProductGridView.GetRow(rowHandle) as ProductNew;
-                if (ProductNew != null)
+                ProductNew product = ProductGridView.GetRow(rowHandle) as ProductNew;
+                if (product != null)
                 {
-                    ProductNew.Selected = false;
+                    product.Selected = false;
                 }
             }
 
