@@ -487,9 +487,8 @@ namespace PelteDex.PridaDor.Functions
 					trans.RollBack();
 					return;
 				}
-				foreach (Element e in SelectedAXISCameras)
+				foreach (Element cam in SelectedAXISCameras)
 				{
-					Element cam = e;
 					Int32 i = 0;
 					EnableShowFieldOfView(doc, cam, ref i);
 					var axisCam = new AxisCamera(cam);
