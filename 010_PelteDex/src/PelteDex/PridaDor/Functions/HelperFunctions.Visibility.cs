@@ -17,14 +17,14 @@ namespace PelteDex.PridaDor.Functions
         {
             // A null family name is treated as empty, so it never matches. The prefix test is
             // case-insensitive.
-            var abcd = familyName ?? "";
-            return new[] { "geoaxis" }.Any(abcd.ToLower().StartsWith);
+            var name = familyName ?? "";
+            return new[] { "geoaxis" }.Any(name.ToLower().StartsWith);
         }
         
         internal static bool IsAxisMotionLight(string familyName)
         {
-            var abcd = familyName ?? "";
-            return new[] { "axis-motionlight" }.Any(abcd.ToLower().StartsWith);
+            var name = familyName ?? "";
+            return new[] { "axis-motionlight" }.Any(name.ToLower().StartsWith);
         }
 
         public static UnitType GetUnityTypeFromCategory(string category)
