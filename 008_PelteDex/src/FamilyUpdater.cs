@@ -27,32 +27,29 @@ internal static partial class FamilyUpdater
     /// </summary>
     internal static BindingList<ProductNew> MatchProducts(BindingList<ProductNew> rowsIn)
     {
-        ProductNew? productOld = default;
         var groupedByName = rowsIn.GroupBy(item => item.RevitFullName);
         foreach (var product in rowsIn)
         {
-            productOld = product;
-            BindingList<FamilySymbolSelection> currentList = productOld.SymbolNames;
+            BindingList<FamilySymbolSelection> currentList = product.SymbolNames;
             foreach (FamilySymbolSelection symbol in currentList)
             {
-                int strCheck = StringDistance.Distance(productOld.RevitFamilySymbolName!, symbol.SymbolName);
-                symbol.LevDistance = strCheck;
+                symbol.LevDistance = StringDistance.Distance(product.RevitFamilySymbolName!, symbol.SymbolName);
             }
 
             var best = currentList.OrderBy(s => s.LevDistance).FirstOrDefault(); ;
             if (best != null)
             {
-                productOld.SelectedSymbol = best;
+                product.SelectedSymbol = best;
             }
             else
             {
-                string? checkName = productOld.RevitFamilySymbolName!.Split('_').LastOrDefault();
-                if (checkName != null && productOld.SymbolNames != null)
+                string? checkName = product.RevitFamilySymbolName!.Split('_').LastOrDefault();
+                if (checkName != null && product.SymbolNames != null)
                 {
-                    var checkHinge = productOld.SymbolNames.Where(s => s.SymbolName.Contains(checkName)).LastOrDefault();
+                    var checkHinge = product.SymbolNames.Where(s => s.SymbolName.Contains(checkName)).LastOrDefault();
                     if (checkHinge != null)
                     {
-                        productOld.SelectedSymbol = checkHinge;
+                        product.SelectedSymbol = checkHinge;
                     }
                 }
             }
