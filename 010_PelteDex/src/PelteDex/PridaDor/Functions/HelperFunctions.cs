@@ -436,21 +436,19 @@ namespace PelteDex.PridaDor.Functions
         {
             // Only need to do extra work if numerous FOVs are embedded in model.
             FamilyInstance fi = el as FamilyInstance;
-            bool bFI;
+            bool isFovFamily;
             if (fi != null && fi.Symbol != null && fi.Symbol.FamilyName != null)
             {
-                bFI = fi.Symbol.FamilyName.ToUpper().StartsWith("A _ FOV") || fi.Symbol.FamilyName.ToUpper().StartsWith("A_FOV");
+                isFovFamily = fi.Symbol.FamilyName.ToUpper().StartsWith("A _ FOV") || fi.Symbol.FamilyName.ToUpper().StartsWith("A_FOV");
             }
             else
             {
-                bFI = false;
+                isFovFamily = false;
             }
 
-            bool iscamera = bFI;
-
-            if (iscamera)
+            if (isFovFamily)
             {
-                return iscamera;
+                return isFovFamily;
             }
 
             // Only generic-model family instances get the style check. The reference must point
@@ -490,21 +488,19 @@ namespace PelteDex.PridaDor.Functions
 
             // Only need to do extra work if numerous FOVs are embedded in model.
             DirectShape ds = el as DirectShape;
-            bool bFI;
+            bool isCollisionShape;
             if (ds != null) 
             {
-                bFI = el.Name.ToUpper().StartsWith("COLLISION");
+                isCollisionShape = el.Name.ToUpper().StartsWith("COLLISION");
             }
             else
             {
-                bFI = false;
+                isCollisionShape = false;
             }
 
-            bool iscamera = bFI;
-
-            if (iscamera)
+            if (isCollisionShape)
             {
-                return iscamera;
+                return isCollisionShape;
             }
              
             return false;
