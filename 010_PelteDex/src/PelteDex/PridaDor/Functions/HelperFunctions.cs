@@ -212,11 +212,9 @@ namespace PelteDex.PridaDor.Functions
             try
             {
                 List<XYZ> neworder = new List<XYZ>();
-                XYZ pt;
                 bool first;
-                foreach (XYZ p in subregion)
+                foreach (XYZ pt in subregion)
                 {
-                    pt = p;
                     first = neworder.Count == 0;
                     if (first)
                     {
