@@ -181,8 +181,7 @@ namespace PelteDex.PridaDor.Functions
         {
             foreach ( var discreteRegion in regions )
             {
-                List<XYZ> points = discreteRegion;
-                FilledRegion region = CreateFilledRegion(doc, planview, points, regionType);
+                FilledRegion region = CreateFilledRegion(doc, planview, discreteRegion, regionType);
                 if (region != null)
                 {
                     // Regions are pinned so they are not moved by accident in the plan.
