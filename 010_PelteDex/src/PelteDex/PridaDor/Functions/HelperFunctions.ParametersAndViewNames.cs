@@ -277,15 +277,13 @@ namespace PelteDex.PridaDor.Functions
 		}
 		public static ElementId GetViewName(Document doc, AxisCamera cam, Schema schema, string fovIDName)
 		{
-			ElementId id = null;
 			string fovID;
 			Entity entity;
 
 			List<ElementId> viewIds = new FilteredElementCollector(doc).OfClass(typeof(View3D)).ToElementIds().ToList();
 			foreach (var viewId in viewIds)
 			{
-				id = viewId;
-				var view = doc.GetElement(id) as View3D;
+				var view = doc.GetElement(viewId) as View3D;
 				if (view == null) { continue; }
 				entity = view.GetEntity(schema);
 				if (entity != null && entity.IsValid())
@@ -301,7 +299,7 @@ namespace PelteDex.PridaDor.Functions
 							// FamilyInstance must not be null.
 							if (cam.FamilyInstance.Id == viewCameraID && fovID == fovIDName)
 							{
-								return id;
+								return viewId;
 							}
 						}
 					}
