@@ -10,10 +10,10 @@ namespace PelteDex.FenbeVos.Functions
         private XYZ _xyz;
         private double _angle;
 
-        public XYZDirection(XYZ xyz, double a)
+        public XYZDirection(XYZ xyz, double angle)
         {
             Direction = xyz;
-            Angle = a;
+            Angle = angle;
         }
 
         public XYZ Direction { get => _xyz; set => _xyz = value; }
