@@ -58,10 +58,10 @@ namespace CalviRix.Forms
         /// </summary>
         public static void RemoveItemsFromDataLayout(DataLayoutControl dlc)
         {
-            var findItem = dlc.Items.FindByName("emptySpaceItem2");
-            if (findItem != null)
+            var spacerItem = dlc.Items.FindByName("emptySpaceItem2");
+            if (spacerItem != null)
             {
-                dlc.Remove(findItem);
+                dlc.Remove(spacerItem);
             }
         }
 
@@ -129,11 +129,11 @@ namespace CalviRix.Forms
                 {
                     // Only an ExternalDefinition is accepted, since its GUID is copied into the
                     // data object.
-                    var findedDefinition = group.Definitions.Where(item => item.Name == sharedFamilyParameterData.DefinitionName).FirstOrDefault() as ExternalDefinition;
-                    if (findedDefinition != null)
+                    var foundDefinition = group.Definitions.Where(item => item.Name == sharedFamilyParameterData.DefinitionName).FirstOrDefault() as ExternalDefinition;
+                    if (foundDefinition != null)
                     {
-                        sharedFamilyParameterData.FamilyDefinition = findedDefinition;
-                        sharedFamilyParameterData.Guid = findedDefinition.GUID;
+                        sharedFamilyParameterData.FamilyDefinition = foundDefinition;
+                        sharedFamilyParameterData.Guid = foundDefinition.GUID;
                     }
                 }
             }
