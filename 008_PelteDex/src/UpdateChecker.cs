@@ -40,8 +40,7 @@ internal sealed class UpdateChecker
             args.Caption = ResourceStrings.GetString(271223837);
             args.Text = ResourceStrings.GetString(271223812) + Environment.NewLine + Environment.NewLine + ResourceStrings.GetString(271224244);
             // The current process's main window owns the dialog.
-            JtWindowHandle owner = new JtWindowHandle(Process.GetCurrentProcess().MainWindowHandle);
-            args.Owner = owner;
+            args.Owner = new JtWindowHandle(Process.GetCurrentProcess().MainWindowHandle);
 
             DialogResult result = XtraMessageBox.Show(args);
             // OK opens the download page and returns without saving the timestamp, so the reminder
