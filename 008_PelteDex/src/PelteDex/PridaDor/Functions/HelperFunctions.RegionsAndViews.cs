@@ -325,7 +325,7 @@ namespace PelteDex.PridaDor.Functions
             }
         }
 
-#if false // repeats the built GetSolids (002 HelperFunctions.2.cs)
+#if false // repeats the built GetSolids (002 HelperFunctions.CameraRegions.cs)
         public static List<Solid> GetSolids(Element element)
         {
             List<Solid> list = new List<Solid>();
