@@ -31,8 +31,8 @@ internal static partial class ProductCatalog
         try
         {
             productBindingList = downloadableOnly
-                ? PelteDex.CommonFunctions.ProductCacheService.GetDownloadableProducts(() => GetProductsFromPia(includeAll, downloadableOnly, collectedErrors), forceDownload)
-                : PelteDex.CommonFunctions.ProductCacheService.GetAllProducts(() => GetProductsFromPia(includeAll, downloadableOnly, collectedErrors), forceDownload);
+                ? PelteDex.CommonFunctions.ProductCacheService.GetDownloadableProducts(() => GetProductsFromCustomPape(includeAll, downloadableOnly, collectedErrors), forceDownload)
+                : PelteDex.CommonFunctions.ProductCacheService.GetAllProducts(() => GetProductsFromCustomPape(includeAll, downloadableOnly, collectedErrors), forceDownload);
 
             foreach (var warning in collectedErrors)
             {
@@ -69,7 +69,7 @@ internal static partial class ProductCatalog
         return productBindingList;
     }
 
-    private static BindingList<ProductNew> GetProductsFromPia(bool getSideFamilies, bool onlyLoadableFamilyFiles, Dictionary<string, string> ErrorReportStrings)
+    private static BindingList<ProductNew> GetProductsFromCustomPape(bool getSideFamilies, bool onlyLoadableFamilyFiles, Dictionary<string, string> ErrorReportStrings)
     {
         string productFileName = PelteDex.PluginSettings.Settings.UseAxisFileBlob ? "products_online_ribbon.json" : "products_online.json";
         string container = GetStandardFolder();
