@@ -363,19 +363,19 @@ namespace PelteDex.PridaDor.Functions
                 // A missing BehindWindow guide is created on first read, with DistanceToObject as
                 // its far distance. The version 2 guide created earlier has a far distance of 0
                 // and is found here first, so this default is not applied to it.
-                var bw = ResolutionGuides.Where(a => a.ZoneType == ResolutionGuideZoneType.BehindWindow).FirstOrDefault();
+                var behindWindow = ResolutionGuides.Where(a => a.ZoneType == ResolutionGuideZoneType.BehindWindow).FirstOrDefault();
                 {
-                    if (null == bw)
+                    if (null == behindWindow)
                     {
-                        bw = new ResolutionGuide();
-                        bw.ZoneType = ResolutionGuideZoneType.BehindWindow;
-                        bw.Visible = true;
-                        bw.FarDistance = DistanceToObject;
-                        ResolutionGuides.Add(bw);
+                        behindWindow = new ResolutionGuide();
+                        behindWindow.ZoneType = ResolutionGuideZoneType.BehindWindow;
+                        behindWindow.Visible = true;
+                        behindWindow.FarDistance = DistanceToObject;
+                        ResolutionGuides.Add(behindWindow);
                     }
                 }
 
-                return bw;
+                return behindWindow;
             }
         }
         /// <summary>
@@ -477,7 +477,7 @@ namespace PelteDex.PridaDor.Functions
                             if (identification.FarDistance > 0)
                                 resolutionGuides.Add(identification);
 
-                            var ud = new ResolutionGuide()
+                            var userDefined = new ResolutionGuide()
                             {
                                 FarDistance = FamilyInstance.LookupParameter(
                                     "Axis User Defined ResolutionGuide Range")?.AsDouble() ?? 0,
@@ -485,8 +485,8 @@ namespace PelteDex.PridaDor.Functions
                                     userDefinedVisibilityParameterNames)?.AsInteger() ?? 1) == 1),
                                 ZoneType = ResolutionGuideZoneType.UserDefined
                             };
-                            if (ud.FarDistance > 0)
-                                resolutionGuides.Add(ud);
+                            if (userDefined.FarDistance > 0)
+                                resolutionGuides.Add(userDefined);
                             // The Max zone reads the same "Distance" parameter as
                             // DistanceToObject. It is added only when that value is positive.
                             var range = new ResolutionGuide()
@@ -500,12 +500,12 @@ namespace PelteDex.PridaDor.Functions
                             // A BehindWindow zone is always added in version 2, with a far
                             // distance of 0. Because of that, VisibleResolutionGuidesInOrder never
                             // includes it until its far distance is set.
-                            var bw = new ResolutionGuide()
+                            var behindWindow = new ResolutionGuide()
                             {
                                 FarDistance = 0,
                                 ZoneType = ResolutionGuideZoneType.BehindWindow
                             };
-                            resolutionGuides.Add(bw);
+                            resolutionGuides.Add(behindWindow);
                             FOVVersion = 2;
                         }
                         else
@@ -513,9 +513,9 @@ namespace PelteDex.PridaDor.Functions
                             // Neither parameter set was found. FOVVersion 0 records the failed
                             // read so that the lookup is not repeated on every access.
                             MissingParameters.Add("Axis ResolutionGuide Distance");
-                            foreach (var p in defaultWarningResolutionGuideDistanceParameterNames)
+                            foreach (var parameterName in defaultWarningResolutionGuideDistanceParameterNames)
                             {
-                                MissingParameters.Add(p);
+                                MissingParameters.Add(parameterName);
                             }
                             FOVVersion = 0;
                         }
