@@ -58,10 +58,10 @@ internal static partial class ProductCatalog
                 productBindingList = TelnoBex.API.LoadJson(localPath + Path.DirectorySeparatorChar.ToString() + PelteDex.Properties.Settings.Default.ProductsOnlineFile);
                 #endregion
             }
-            catch (Exception ex2)
+            catch (Exception localLoadError)
             {
                 ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
-                log.Error(ex2.Message ?? string.Empty);
+                log.Error(localLoadError.Message ?? string.Empty);
 
                 productBindingList = new BindingList<ProductNew>();
             }
