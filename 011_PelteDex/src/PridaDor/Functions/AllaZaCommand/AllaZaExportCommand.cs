@@ -129,7 +129,7 @@ public class AllaZaExportCommand : IExternalCommand
         };
 
         // Open browser and navigate to page.
-        Process p = Process.Start(psi);
+        Process.Start(psi);
     }
 
     private void Disclaimer_Closed(object sender, XtraMessageBoxClosedArgs e)
