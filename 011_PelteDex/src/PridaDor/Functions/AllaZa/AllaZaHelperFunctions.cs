@@ -759,22 +759,20 @@ namespace PelteDex.PridaDor.Functions.AllaZa
             double rlat1 = Deg2rad(degree);
             // Adds a north offset in metres as an arc angle: 1000 m / 6378137 is about 0.000157
             // rad, about 0.009 degrees.
-            double radius = rlat1 + (meter / 6378137);
-            double lat2 = Rad2ddeg(radius);
-            return lat2;
+            double rlat2 = rlat1 + (meter / 6378137);
+            return Rad2ddeg(rlat2);
         }
 
         public static double DDEG2DegreeLong(double degrees, double latitudeDegrees, double meter)
         {
             double latitude = Deg2rad(latitudeDegrees);
-            double rlat1 = Deg2rad(degrees);
+            double rlong1 = Deg2rad(degrees);
 
             // An east offset is scaled by cos(latitude) because the longitude circles shrink
             // toward the poles; at 60 degrees, 1000 m is about 0.018 degrees. Near the poles the
             // cosine tends to zero and the result blows up.
-            double long_ = rlat1 + (meter / (6378137 * Math.Cos(latitude)));
-            double lon2 = Rad2ddeg(long_);
-            return lon2;
+            double rlong2 = rlong1 + (meter / (6378137 * Math.Cos(latitude)));
+            return Rad2ddeg(rlong2);
         }
 
         public static double DdegToM(double startLatitude, double endLatitude)
