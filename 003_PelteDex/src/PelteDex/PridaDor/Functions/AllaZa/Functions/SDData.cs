@@ -1178,8 +1178,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
                 data.Children.Add(door);
                 door.Name = "Door";
                 door.Type = "item";
-                SiteDesignerData.Door dorProp = new SiteDesignerData.Door();
-                door.Properties.Door = dorProp;
+                door.Properties.Door = new SiteDesignerData.Door();
                 door.Properties.Accessory = null;
                 door.Properties.Camera = null;
                 door.Properties.RadarDetector = null;
