@@ -1212,12 +1212,12 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
             }
             if (door == null) return;
             // Readers are counted by the door id in their path.
-            List<Child> dcReader = data.Children.Where(x => x.Type == "item" && x.Properties.Accessory != null && x.Properties.Accessory.Category == "readers" && x.Path.Contains(door.Id)).ToList();
+            List<Child> doorReaders = data.Children.Where(x => x.Type == "item" && x.Properties.Accessory != null && x.Properties.Accessory.Category == "readers" && x.Path.Contains(door.Id)).ToList();
             // Only two readers are linked to one door, one per side. Once two readers already
             // carry the door id in their path, a further reader is left without a door relation.
             // The current reader is not counted, because its path gets the door id only on the
             // next line.
-            if (dcReader.Count > 1) return;
+            if (doorReaders.Count > 1) return;
             // The reader's path becomes project, parent, door, reader, so SortData and the door
             // lookup above can find it under the door.
             cameraChild?.Path.Insert(2, door.Id ?? "");
