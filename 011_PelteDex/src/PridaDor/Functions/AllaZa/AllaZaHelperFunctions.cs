@@ -782,9 +782,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa
 
             // Only the latitude difference is used, so this is the north-south distance along a
             // meridian and the sign follows the direction.
-            double result = 6378137 * (lat2 - lat1);
-
-            return result;
+            return 6378137 * (lat2 - lat1);
         }
 
         public static double DdegDeltaToMLong(double startLongitude, double endLongitude, double latitude)
