@@ -22,7 +22,7 @@ internal static class SerializerConfig
 		} }
 	};
 }
-#if false // another version of ImportExportLog, built from part 001's ImportExportLog.cs (the owner's copy)
+#if false // another version of ImportExportLog, the one in ImportExportLog.cs
 internal sealed class ImportExportLog
 {
 	public ExportStatus status;
