@@ -298,19 +298,19 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             #region add the camera repository
 
             var revitColumn = gridView1.Columns.Where(n => n.FieldName == cameraCategoryFieldName).FirstOrDefault();
-            var existingCameras = new GridColumn();
-            existingCameras.Caption = "Existing Camera";
-            existingCameras.FieldName = elementCategoryFieldName;
-            existingCameras.UnboundDataType = typeof(SiteDesignerElement);
-            existingCameras.Visible = true;
-            gridView1.Columns.Add(existingCameras);
+            var existingCameraColumn = new GridColumn();
+            existingCameraColumn.Caption = "Existing Camera";
+            existingCameraColumn.FieldName = elementCategoryFieldName;
+            existingCameraColumn.UnboundDataType = typeof(SiteDesignerElement);
+            existingCameraColumn.Visible = true;
+            gridView1.Columns.Add(existingCameraColumn);
 
             revitColumn.VisibleIndex = 4;
             // The new column takes the same visible index as the Revit column, which moves that
             // column one place to the right.
-            existingCameras.VisibleIndex = revitColumn.VisibleIndex;
+            existingCameraColumn.VisibleIndex = revitColumn.VisibleIndex;
 
-            existingCameras.ColumnEdit = cameraRepository;
+            existingCameraColumn.ColumnEdit = cameraRepository;
             cameraRepository.DataSource = _existingCamerasAsElements;
             cameraRepository.EditValueChanged += CameraRepository_EditValueChanged;
             revitColumn.ColumnEdit.EditValueChanged += ColumnEdit_EditValueChanged;
