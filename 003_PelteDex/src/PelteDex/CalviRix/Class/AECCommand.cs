@@ -93,12 +93,12 @@ namespace PelteDex.CalviRix.Class
             return null;
         }
 
-        static System.Windows.Media.Imaging.BitmapSource GetImage(IntPtr bm)
+        static System.Windows.Media.Imaging.BitmapSource GetImage(IntPtr hBitmap)
         {
             // Int32Rect.Empty converts the whole bitmap, and the default size options keep its
             // pixel size.
             return Imaging.CreateBitmapSourceFromHBitmap(
-                bm, IntPtr.Zero, System.Windows.Int32Rect.Empty,
+                hBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty,
                 System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
         }
     }
