@@ -76,58 +76,58 @@ namespace CalviRix.Forms
             // options; a subclass not listed here is written as an object holding only the tag.
             if (actionBase is UpdateAction updateAction)
             {
-                foreach (var p in typeof(UpdateAction).GetProperties())
+                foreach (var property in typeof(UpdateAction).GetProperties())
                 {
-                    writer.WritePropertyName(p.Name);
-                    JsonSerializer.Serialize(writer, p.GetValue(updateAction), p.PropertyType, options);
+                    writer.WritePropertyName(property.Name);
+                    JsonSerializer.Serialize(writer, property.GetValue(updateAction), property.PropertyType, options);
                 }
             }
             else if (actionBase is CleanupFilesAction cleanupFiles)
             {
-                foreach (var p in typeof(CleanupFilesAction).GetProperties())
+                foreach (var property in typeof(CleanupFilesAction).GetProperties())
                 {
-                    writer.WritePropertyName(p.Name);
-                    JsonSerializer.Serialize(writer, p.GetValue(cleanupFiles), p.PropertyType, options);
+                    writer.WritePropertyName(property.Name);
+                    JsonSerializer.Serialize(writer, property.GetValue(cleanupFiles), property.PropertyType, options);
                 }
             }
             else if (actionBase is SetHostParameterLabelAction setHostParameterLabel)
             {
-                foreach (var p in typeof(SetHostParameterLabelAction).GetProperties())
+                foreach (var property in typeof(SetHostParameterLabelAction).GetProperties())
                 {
-                    writer.WritePropertyName(p.Name);
-                    JsonSerializer.Serialize(writer, p.GetValue(setHostParameterLabel), p.PropertyType, options);
+                    writer.WritePropertyName(property.Name);
+                    JsonSerializer.Serialize(writer, property.GetValue(setHostParameterLabel), property.PropertyType, options);
                 }
             }
             else if (actionBase is SetHostParameterSymbolAction setHostParameterSymbol)
             {
-                foreach (var p in typeof(SetHostParameterSymbolAction).GetProperties())
+                foreach (var property in typeof(SetHostParameterSymbolAction).GetProperties())
                 {
-                    writer.WritePropertyName(p.Name);
-                    JsonSerializer.Serialize(writer, p.GetValue(setHostParameterSymbol), p.PropertyType, options);
+                    writer.WritePropertyName(property.Name);
+                    JsonSerializer.Serialize(writer, property.GetValue(setHostParameterSymbol), property.PropertyType, options);
                 }
             }
             else if (actionBase is ParameterAction parameterAction)
             {
-                foreach (var p in typeof(ParameterAction).GetProperties())
+                foreach (var property in typeof(ParameterAction).GetProperties())
                 {
-                    writer.WritePropertyName(p.Name);
-                    JsonSerializer.Serialize(writer, p.GetValue(parameterAction), p.PropertyType, options);
+                    writer.WritePropertyName(property.Name);
+                    JsonSerializer.Serialize(writer, property.GetValue(parameterAction), property.PropertyType, options);
                 }
             }
             else if (actionBase is LoadFamilyAction loadFamily)
             {
-                foreach (var p in typeof(LoadFamilyAction).GetProperties())
+                foreach (var property in typeof(LoadFamilyAction).GetProperties())
                 {
-                    writer.WritePropertyName(p.Name);
-                    JsonSerializer.Serialize(writer, p.GetValue(loadFamily), p.PropertyType, options);
+                    writer.WritePropertyName(property.Name);
+                    JsonSerializer.Serialize(writer, property.GetValue(loadFamily), property.PropertyType, options);
                 }
             }
             else if (actionBase is RemoveFamilyAction removeFamily)
             {
-                foreach (var p in typeof(RemoveFamilyAction).GetProperties())
+                foreach (var property in typeof(RemoveFamilyAction).GetProperties())
                 {
-                    writer.WritePropertyName(p.Name);
-                    JsonSerializer.Serialize(writer, p.GetValue(removeFamily), p.PropertyType, options);
+                    writer.WritePropertyName(property.Name);
+                    JsonSerializer.Serialize(writer, property.GetValue(removeFamily), property.PropertyType, options);
                 }
             }
             // The object is always closed, even when no branch matched.
