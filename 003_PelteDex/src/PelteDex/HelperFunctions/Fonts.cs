@@ -105,19 +105,19 @@ namespace PelteDex.PridaDor.Functions
         {
             control.AppearanceGroup.Font = new System.Drawing.Font(font, control.AppearanceGroup.Font.Size, control.AppearanceGroup.Font.Style);
 
-            foreach (var p in control.Items)
+            foreach (var layoutItem in control.Items)
             {
-                p.AppearanceItemCaption.Font = new System.Drawing.Font(font, p.AppearanceItemCaption.Font.Size, p.AppearanceItemCaption.Font.Style);
+                layoutItem.AppearanceItemCaption.Font = new System.Drawing.Font(font, layoutItem.AppearanceItemCaption.Font.Size, layoutItem.AppearanceItemCaption.Font.Style);
 
-                if (p is LayoutControlItem l)
+                if (layoutItem is LayoutControlItem controlItem)
                 {
                     // Empty items and spacers have no hosted control.
-                    if (l.Control != null)
+                    if (controlItem.Control != null)
                     {
-                        l.Control.Font = new System.Drawing.Font(font, l.Control.Font.Size, l.Control.Font.Style);
+                        controlItem.Control.Font = new System.Drawing.Font(font, controlItem.Control.Font.Size, controlItem.Control.Font.Style);
                     }
 
-                    if (l.Control is DevExpress.XtraBars.Navigation.AccordionControl accordion)
+                    if (controlItem.Control is DevExpress.XtraBars.Navigation.AccordionControl accordion)
                     {
                         // ForEachElement reaches nested accordion elements, which a loop over
                         // top-level elements would miss.
@@ -131,7 +131,7 @@ namespace PelteDex.PridaDor.Functions
                         });
                     }
 
-                    if (l.Control is DevExpress.XtraBars.Ribbon.RibbonControl rc)
+                    if (controlItem.Control is DevExpress.XtraBars.Ribbon.RibbonControl rc)
                     {
                         foreach (var item in rc.Items)
                         {
@@ -143,7 +143,7 @@ namespace PelteDex.PridaDor.Functions
                     }
                 }
 
-                if (p is LayoutControlGroup lg)
+                if (layoutItem is LayoutControlGroup lg)
                 {
                     SetFont(lg, font);
                 }
