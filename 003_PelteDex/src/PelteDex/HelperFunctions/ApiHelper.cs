@@ -139,11 +139,11 @@ namespace PelteDex.PridaDor.Functions
             }
 
             // Add the Config file to each product
-            foreach (var p in fetchedProducts)
+            foreach (var product in fetchedProducts)
             {
                 // Every product holds the same Config instance, so a change through one product is
                 // seen by all.
-                p.Config = OnlineConfig;
+                product.Config = OnlineConfig;
             }
 
             // This file is written from the Config object, separate from the raw online JSON saved
