@@ -530,9 +530,9 @@ namespace PelteDex.PridaDor.Functions
 
         public void CloseAllRsolutionGuideRegions(Document doc)
         {
-            foreach (var rg in ResolutionGuides)
+            foreach (var resolutionGuide in ResolutionGuides)
             {
-                rg.CloseCurrentRegion(doc);
+                resolutionGuide.CloseCurrentRegion(doc);
             }
         }
 
