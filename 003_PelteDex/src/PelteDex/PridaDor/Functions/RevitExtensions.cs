@@ -256,9 +256,9 @@ namespace PelteDex.PridaDor.Functions
         public static List<AxisCamera> ToAxisCameraList(this List<Autodesk.Revit.DB.Element> elements)
         {
             List<AxisCamera> axisCameraList = new List<AxisCamera>();
-            foreach (var el in elements)
+            foreach (var element in elements)
             {
-                var camera = new AxisCamera(el);
+                var camera = new AxisCamera(element);
                 if(camera != null)
                 {
                     axisCameraList.Add(camera);
