@@ -229,11 +229,11 @@ namespace PelteDex.RenraBex
               /// </summary>
               public static System.Collections.Generic.List<Autodesk.Revit.DB.BuiltInCategory> GetCollisionCategoriesList2()
               {
-                     System.Collections.Generic.List<Autodesk.Revit.DB.BuiltInCategory> newList = new System.Collections.Generic.List<Autodesk.Revit.DB.BuiltInCategory>();
-                     System.Collections.Generic.List<long> oldList = GetCollisionCategoriesList();
-                     if (oldList == null) return null;
+                     System.Collections.Generic.List<Autodesk.Revit.DB.BuiltInCategory> categories = new System.Collections.Generic.List<Autodesk.Revit.DB.BuiltInCategory>();
+                     System.Collections.Generic.List<long> categoryIds = GetCollisionCategoriesList();
+                     if (categoryIds == null) return null;
 
-                     foreach (long item in oldList)
+                     foreach (long item in categoryIds)
                      {
                             // The long is narrowed to int before the enum check. In the default
                             // unchecked context, a value outside the int range keeps only its low
@@ -241,29 +241,29 @@ namespace PelteDex.RenraBex
                             int value = (int)item;
                             if (Enum.IsDefined(typeof(Autodesk.Revit.DB.BuiltInCategory), Enum.ToObject(typeof(Autodesk.Revit.DB.BuiltInCategory), value)))
                             {
-                                   newList.Add((Autodesk.Revit.DB.BuiltInCategory)((long)value));
+                                   categories.Add((Autodesk.Revit.DB.BuiltInCategory)((long)value));
                             }
                      }
-                     return newList;
+                     return categories;
               }
               /// <summary>
               /// Same conversion as GetCollisionCategoriesList2, for the sub-zone list.
               /// </summary>
               public static System.Collections.Generic.List<Autodesk.Revit.DB.BuiltInCategory> GetCollisionCategoriesSubZonesList2()
               {
-                     System.Collections.Generic.List<Autodesk.Revit.DB.BuiltInCategory> newList = new System.Collections.Generic.List<Autodesk.Revit.DB.BuiltInCategory>();
-                     System.Collections.Generic.List<long> oldList = GetCollisionCategoriesSubZonesList();
-                     if (oldList == null) return null;
+                     System.Collections.Generic.List<Autodesk.Revit.DB.BuiltInCategory> categories = new System.Collections.Generic.List<Autodesk.Revit.DB.BuiltInCategory>();
+                     System.Collections.Generic.List<long> categoryIds = GetCollisionCategoriesSubZonesList();
+                     if (categoryIds == null) return null;
 
-                     foreach (long item in oldList)
+                     foreach (long item in categoryIds)
                      {
                             int value = (int)item;
                             if (Enum.IsDefined(typeof(Autodesk.Revit.DB.BuiltInCategory), Enum.ToObject(typeof(Autodesk.Revit.DB.BuiltInCategory), value)))
                             {
-                                   newList.Add((Autodesk.Revit.DB.BuiltInCategory)((long)value));
+                                   categories.Add((Autodesk.Revit.DB.BuiltInCategory)((long)value));
                             }
                      }
-                     return newList;
+                     return categories;
               }
 
               public static void SetCollisionCategoriesList(System.Collections.Generic.List<long> CategoriesList)
