@@ -102,7 +102,7 @@ internal sealed class SettingsService : ISettingsService
 
     /// <summary>
     /// Reads favorite products from Windows Registry (HKEY_CURRENT_USER\Software\Axis\AddinRevit\AxisBrowser\FavoriteProducts).
-    /// Uses subkey enumeration approach as specified in technical design.
+    /// Each value of that subkey holds one favorite.
     /// </summary>
     /// <returns>List of favorite product paths</returns>
     internal List<string> ReadFavoriteProducts()
@@ -112,7 +112,7 @@ internal sealed class SettingsService : ISettingsService
         {
             _logger.Debug("Reading favorite products from Registry");
             
-            // Use subkey enumeration approach as specified in design
+            // The favorites live in a subkey of the add-in's key
             using RegistryKey favoriteKey = Registry.CurrentUser.OpenSubKey(REGISTRY_NAMESPACE);
             if (favoriteKey is null)
             {
@@ -120,7 +120,7 @@ internal sealed class SettingsService : ISettingsService
                 return favorites;
             }
 
-            // Read all values as favorites (technical design approach)
+            // Read all values as favorites
             using RegistryKey productsKey = favoriteKey.OpenSubKey(REGISTRY_FAVORITES_NAME);
             if (productsKey is null)
             {
@@ -174,7 +174,7 @@ internal sealed class SettingsService : ISettingsService
             using RegistryKey favoriteKey = addinRevitKey.CreateSubKey(REGISTRY_FAVORITES_NAME);
             
             // HKEY_CURRENT_USER\Software\Axis\AddinRevit\AxisBrowser\FavoriteProducts
-            // Use technical design: write with value name generated from timestamp
+            // Write with a value name generated from the timestamp
             string valueName = $"Product_{DateTime.Now.Ticks}"; // Create unique value name
             // Each call writes a new value named from the local clock ticks, so adding the same
             // path twice stores two entries and reads return it twice. Two calls within one tick
@@ -205,7 +205,7 @@ internal sealed class SettingsService : ISettingsService
         {
             _logger.Debug($"Removing favorite product: {productPath}");
             
-            // Find and remove the value containing the product path (technical design)
+            // Find and remove the value containing the product path
             using RegistryKey addinRevitKey = Registry.CurrentUser.OpenSubKey(REGISTRY_NAMESPACE, true);
             if (addinRevitKey is null)
             {
