@@ -767,50 +767,50 @@ namespace PelteDex.PridaDor.Functions
                 case 1:
                     if (HelperFunctions.CheckForParameter("FOV_Lens1_Option", this.FamilyInstance.ParametersMap))
                     {
-                        var param1 = this.FamilyInstance.LookupParameter("FOV_Lens1_Option");
-                        if (param1 != null)
+                        var lens1Parameter = this.FamilyInstance.LookupParameter("FOV_Lens1_Option");
+                        if (lens1Parameter != null)
                         {
-                            lensparam = param1;
+                            lensparam = lens1Parameter;
                         }
                     }
                     break;
                 case 2:
                     if (HelperFunctions.CheckForParameter("Lens 2 Option", this.FamilyInstance.ParametersMap))
                     {
-                        var param2 = this.FamilyInstance.LookupParameter("Lens 2 Option");
-                        if (param2 != null)
+                        var lens2Parameter = this.FamilyInstance.LookupParameter("Lens 2 Option");
+                        if (lens2Parameter != null)
                         {
-                            lensparam = param2;
+                            lensparam = lens2Parameter;
                         }
                     }
                     break;
                 case 3:
                     if (HelperFunctions.CheckForParameter("Lens 3 Option", this.FamilyInstance.ParametersMap))
                     {
-                        var param3 = this.FamilyInstance.LookupParameter("Lens 3 Option");
-                        if (param3 != null)
+                        var lens3Parameter = this.FamilyInstance.LookupParameter("Lens 3 Option");
+                        if (lens3Parameter != null)
                         {
-                            lensparam = param3;
+                            lensparam = lens3Parameter;
                         }
                     }
                     break;
                 case 4:
                     if (HelperFunctions.CheckForParameter("Lens 4 Option", this.FamilyInstance.ParametersMap))
                     {
-                        var param4 = this.FamilyInstance.LookupParameter("Lens 4 Option");
-                        if (param4 != null)
+                        var lens4Parameter = this.FamilyInstance.LookupParameter("Lens 4 Option");
+                        if (lens4Parameter != null)
                         {
-                            lensparam = param4;
+                            lensparam = lens4Parameter;
                         }
                     }
                     break;
                 default:
                     if (HelperFunctions.CheckForParameter("AXIS Lens Option", this.FamilyInstance.ParametersMap))
                     {
-                        var param = this.FamilyInstance.LookupParameter("AXIS Lens Option");
-                        if (param != null)
+                        var axisLensParameter = this.FamilyInstance.LookupParameter("AXIS Lens Option");
+                        if (axisLensParameter != null)
                         {
-                            lensparam = param;
+                            lensparam = axisLensParameter;
                         }
                     }
                     break;
@@ -848,50 +848,50 @@ namespace PelteDex.PridaDor.Functions
                 case 1:
                     if (HelperFunctions.CheckForParameter("FOV_Lens1_ID", this.FamilyInstance.ParametersMap))
                     {
-                        var param1 = this.FamilyInstance.LookupParameter("FOV_Lens1_ID");
-                        if (param1 != null)
+                        var lens1Parameter = this.FamilyInstance.LookupParameter("FOV_Lens1_ID");
+                        if (lens1Parameter != null)
                         {
-                            lensparam = param1;
+                            lensparam = lens1Parameter;
                         }
                     }
                     break;
                 case 2:
                     if (HelperFunctions.CheckForParameter("Lens 2 ID", this.FamilyInstance.ParametersMap))
                     {
-                        var param2 = this.FamilyInstance.LookupParameter("Lens 2 ID");
-                        if (param2 != null)
+                        var lens2Parameter = this.FamilyInstance.LookupParameter("Lens 2 ID");
+                        if (lens2Parameter != null)
                         {
-                            lensparam = param2;
+                            lensparam = lens2Parameter;
                         }
                     }
                     break;
                 case 3:
                     if (HelperFunctions.CheckForParameter("Lens 3 ID", this.FamilyInstance.ParametersMap))
                     {
-                        var param3 = this.FamilyInstance.LookupParameter("Lens 3 ID");
-                        if (param3 != null)
+                        var lens3Parameter = this.FamilyInstance.LookupParameter("Lens 3 ID");
+                        if (lens3Parameter != null)
                         {
-                            lensparam = param3;
+                            lensparam = lens3Parameter;
                         }
                     }
                     break;
                 case 4:
                     if (HelperFunctions.CheckForParameter("Lens 4 ID", this.FamilyInstance.ParametersMap))
                     {
-                        var param4 = this.FamilyInstance.LookupParameter("Lens 4 ID");
-                        if (param4 != null)
+                        var lens4Parameter = this.FamilyInstance.LookupParameter("Lens 4 ID");
+                        if (lens4Parameter != null)
                         {
-                            lensparam = param4;
+                            lensparam = lens4Parameter;
                         }
                     }
                     break;
                 default:
                     if (HelperFunctions.CheckForParameter("AXIS Lens ID", this.FamilyInstance.ParametersMap))
                     {
-                        var param = this.FamilyInstance.LookupParameter("AXIS Lens ID");
-                        if (param != null)
+                        var axisLensParameter = this.FamilyInstance.LookupParameter("AXIS Lens ID");
+                        if (axisLensParameter != null)
                         {
-                            lensparam = param;
+                            lensparam = axisLensParameter;
                         }
                     }
                     break;
@@ -2578,16 +2578,16 @@ namespace PelteDex.PridaDor.Functions
             using (var doc = this.FamilyInstance.Document.EditFamily(this.FamilySymbol.Family))
             {
                 var familyManager = doc.FamilyManager;
-                var param = familyManager.get_Parameter("AXIS Lens ID");
-                if (param != null)
+                var axisLensIdParameter = familyManager.get_Parameter("AXIS Lens ID");
+                if (axisLensIdParameter != null)
                 {
-                    return param.Formula;
+                    return axisLensIdParameter.Formula;
                 }
 
-                var param2 = familyManager.get_Parameter("FOV_Lens1_ID");
-                if (param2 != null)
+                var lens1IdParameter = familyManager.get_Parameter("FOV_Lens1_ID");
+                if (lens1IdParameter != null)
                 {
-                    return param2.Formula;
+                    return lens1IdParameter.Formula;
                 }
             }
 
