@@ -404,8 +404,8 @@ namespace PelteDex.PridaDor.Functions
                 // Select the Collision Categories we need from Settings
                 cats = PelteDex.RenraBex.Settings.GetCollisionCategoriesList2();
 
-                List<BuiltInCategory> GenericModelsSetting = PelteDex.RenraBex.Settings.GetCollisionCategoriesList2();
-                cats.AddRange(GenericModelsSetting);
+                List<BuiltInCategory> collisionCategories = PelteDex.RenraBex.Settings.GetCollisionCategoriesList2();
+                cats.AddRange(collisionCategories);
 
                 // Duplicates are removed so each category is visited once.
                 cats = cats.Distinct().ToList();
