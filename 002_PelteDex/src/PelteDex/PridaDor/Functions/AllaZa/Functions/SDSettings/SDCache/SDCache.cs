@@ -290,8 +290,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache
             var products = GetRedisProducts(doc);
             var prod = products?.Where(p => p.Id == Id).FirstOrDefault();
             if (prod != null) return prod;
-            var products_local = GetLocalProducts(doc);
-            prod = products_local?.Where(p => p.Id == Id).FirstOrDefault();
+            var localProducts = GetLocalProducts(doc);
+            prod = localProducts?.Where(p => p.Id == Id).FirstOrDefault();
             return prod;
         }
         internal static BindingList<ProductNew> GetRedisProducts(Document doc)
