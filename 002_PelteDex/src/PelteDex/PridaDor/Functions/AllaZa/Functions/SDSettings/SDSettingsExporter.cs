@@ -104,9 +104,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
                         {
                             try
                             {
-                                var v = ParamToString(p);
-                                if (!string.IsNullOrEmpty(v))
-                                    instanceParams[p.Definition.Name] = v;
+                                var value = ParamToString(p);
+                                if (!string.IsNullOrEmpty(value))
+                                    instanceParams[p.Definition.Name] = value;
                             }
                             catch { }
                         }
@@ -118,9 +118,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
                         {
                             try
                             {
-                                var v = ParamToString(p);
-                                if (!string.IsNullOrEmpty(v))
-                                    typeParams[p.Definition.Name] = v;
+                                var value = ParamToString(p);
+                                if (!string.IsNullOrEmpty(value))
+                                    typeParams[p.Definition.Name] = value;
                             }
                             catch { }
                         }
