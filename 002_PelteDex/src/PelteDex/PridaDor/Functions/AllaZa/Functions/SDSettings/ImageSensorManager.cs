@@ -199,8 +199,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
             // Stays in internal units until after cam.Offset is added, so that both terms share
             // the same unit before conversion.
             double height = fov.DistanceToObject * Math.Cos(fov.Tilt) * Math.Tan(angleTiltRad);
-            double tempHeight = cam.Offset + height;
-            ims.targetHeight = UnitUtils.ConvertFromInternalUnits(tempHeight, UnitTypeId.Meters);
+            ims.targetHeight = UnitUtils.ConvertFromInternalUnits(cam.Offset + height, UnitTypeId.Meters);
         }
 
         /// <summary>
