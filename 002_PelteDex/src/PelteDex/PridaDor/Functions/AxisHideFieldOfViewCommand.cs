@@ -47,21 +47,21 @@ namespace PelteDex.PridaDor.Functions
             _logger.Info("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name);
             Telemetry.TrackEvent("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name, null, null);
 
-            Autodesk.Revit.DB.View v = commandData.Application.ActiveUIDocument.ActiveView;
+            Autodesk.Revit.DB.View activeView = commandData.Application.ActiveUIDocument.ActiveView;
 
             //Turn off the field of view in all cameras in the document
 
             try
             {
                 //Get the field of view elements
-                List<ElementId> fovIds = HelperFunctions.CollectFOVids(_doc, v, null);
+                List<ElementId> fovIds = HelperFunctions.CollectFOVids(_doc, activeView, null);
                 // The second set is collected by group name, so renaming that group in the
                 // families would leave those lines visible.
-                List<ElementId> groupLineIds = HelperFunctions.CollectFOXids(_doc, v, null, "IfcLineElement.AxisGroup");
+                List<ElementId> groupLineIds = HelperFunctions.CollectFOXids(_doc, activeView, null, "IfcLineElement.AxisGroup");
                 fovIds.AddRange(groupLineIds);
 
                 //check that the views can accomodate the hides
-                List<ElementId> acceptedBatch = HelperFunctions.GetCanHideElementIds(v, fovIds);
+                List<ElementId> acceptedBatch = HelperFunctions.GetCanHideElementIds(activeView, fovIds);
 
                 // Revit rejects HideElements for ids that cannot be hidden in this view. The ids
                 // are filtered first, and the transaction is skipped when nothing qualifies.
@@ -71,7 +71,7 @@ namespace PelteDex.PridaDor.Functions
                     using (Transaction trans = new Transaction(_doc.Document, "Hide FOV"))
                     {
                         trans.Start();
-                        v.HideElements(acceptedBatch);
+                        activeView.HideElements(acceptedBatch);
                         trans.Commit();
                     }
                 }

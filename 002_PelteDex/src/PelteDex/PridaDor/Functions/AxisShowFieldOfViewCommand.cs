@@ -46,20 +46,20 @@ namespace PelteDex.PridaDor.Functions
             _logger.Info("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name);
             Telemetry.TrackEvent("Starting " + MethodBase.GetCurrentMethod().DeclaringType.Name, MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name, null, null);
 
-            Autodesk.Revit.DB.View v = commandData.Application.ActiveUIDocument.ActiveView;
+            Autodesk.Revit.DB.View activeView = commandData.Application.ActiveUIDocument.ActiveView;
 
             //Turn on the field of view in all cameras in the document
             try
             {
                 //Get the field of view elements
-                List<ElementId> fovIds = HelperFunctions.CollectFOVids(_doc, v, null);
+                List<ElementId> fovIds = HelperFunctions.CollectFOVids(_doc, activeView, null);
                 // The second set is collected by group name and must match the group name used by
                 // the hide command, or these lines could be hidden but never shown again.
-                List<ElementId> groupLineIds = HelperFunctions.CollectFOXids(_doc, v, null, "IfcLineElement.AxisGroup");
+                List<ElementId> groupLineIds = HelperFunctions.CollectFOXids(_doc, activeView, null, "IfcLineElement.AxisGroup");
                 fovIds.AddRange(groupLineIds);
 
                 //check that the views can accomodate the unhides
-                List<ElementId> acceptedIds = HelperFunctions.GetHiddenElementIds(v, fovIds);
+                List<ElementId> acceptedIds = HelperFunctions.GetHiddenElementIds(activeView, fovIds);
 
                 // UnhideElements fails on ids that are not hidden, so the transaction is skipped
                 // when the filtered list is empty.
@@ -69,7 +69,7 @@ namespace PelteDex.PridaDor.Functions
                     using (Transaction trans = new Transaction(_doc.Document, "Unhide FOV"))
                     {
                         trans.Start();
-                        v.UnhideElements(acceptedIds);
+                        activeView.UnhideElements(acceptedIds);
                         trans.Commit();
                     }
                 }
