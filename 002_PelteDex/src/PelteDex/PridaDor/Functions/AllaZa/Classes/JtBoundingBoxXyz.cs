@@ -25,10 +25,10 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes
         //convert to Revit BoundingBoxXYZ with optionally larger box by margin
         public BoundingBoxXYZ BoundingBoxXYZ(double margin = 0)
         {
-            BoundingBoxXYZ bb = new BoundingBoxXYZ();
-            bb.Min = new XYZ(xmin - margin, ymin - margin, zmin - margin);
-            bb.Max = new XYZ(xmax + margin, ymax + margin, zmax + margin);
-            return bb;
+            BoundingBoxXYZ box = new BoundingBoxXYZ();
+            box.Min = new XYZ(xmin - margin, ymin - margin, zmin - margin);
+            box.Max = new XYZ(xmax + margin, ymax + margin, zmax + margin);
+            return box;
         }
 
         public XYZ Min => new XYZ(xmin, ymin, zmin);
