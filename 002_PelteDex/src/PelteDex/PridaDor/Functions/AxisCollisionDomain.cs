@@ -77,16 +77,16 @@ namespace PelteDex.PridaDor.Functions
             }
 
             // Get List of elements with Axis Detection Domain
-            List<Autodesk.Revit.DB.Element> CameraElements = new List<Autodesk.Revit.DB.Element>();
+            List<Autodesk.Revit.DB.Element> selectedCameras = new List<Autodesk.Revit.DB.Element>();
 
             //First do selected FamilyInstances
-            CameraElements = HelperFunctions.GetSelectedPridaDor(_doc, Globals.COLLISION_PROMPT);
+            selectedCameras = HelperFunctions.GetSelectedPridaDor(_doc, Globals.COLLISION_PROMPT);
 
             bool warning = false;
 
             // A null or empty selection ends the command as Succeeded without opening a
             // transaction.
-            if ((CameraElements != null) && (CameraElements.Count > 0))
+            if ((selectedCameras != null) && (selectedCameras.Count > 0))
             {
                 Transaction subTran = new Transaction(doc);
                 // Make sure we can create the view
@@ -107,7 +107,7 @@ namespace PelteDex.PridaDor.Functions
 
                     // Unsupported families are listed once by family name. Invalid cameras and
                     // cameras without FOVs are skipped without stopping the loop.
-                    foreach (Autodesk.Revit.DB.Element cameraElement in CameraElements)
+                    foreach (Autodesk.Revit.DB.Element cameraElement in selectedCameras)
                     {
                         int paramValue = 0;
 
@@ -187,7 +187,7 @@ namespace PelteDex.PridaDor.Functions
                     // Hide any Camera FOVs
                     View activeView = commandData.Application.ActiveUIDocument.ActiveView;
 
-                    List<ElementId> fovIds = HelperFunctions.CollectFOVids(_doc, activeView, CameraElements);
+                    List<ElementId> fovIds = HelperFunctions.CollectFOVids(_doc, activeView, selectedCameras);
 
                     // Figure out which one need to be hidden
                     List<ElementId> hideableIds = HelperFunctions.GetCanHideElementIds(activeView, fovIds);
