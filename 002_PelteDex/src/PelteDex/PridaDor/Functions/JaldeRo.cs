@@ -42,7 +42,7 @@ namespace PelteDex.PridaDor.Functions
         public static JaldeRo GetFromSelection(List<Element> PridaDor, ILog Log)
         {
             Parameter param;
-            int ParamCount = 0;
+            int paramCount = 0;
             List<string> parameterNames = HelperFunctions.GetKnownParameters();
             List<System.Tuple<string, string>> updatedParameterNames = HelperFunctions.GetUpdatedParameterNames();
 
@@ -61,13 +61,13 @@ namespace PelteDex.PridaDor.Functions
                     Name = e.Name
                 };
                 cameraParameters.cameras.Add(camera);
-                ParamCount = 0;
+                paramCount = 0;
                 foreach (string parameterName in parameterNames)
                 {
                     param = e.LookupParameter(parameterName);
                     if (param != null && param.HasValue && !param.IsReadOnly)
                     {
-                        ParamCount++;
+                        paramCount++;
                         AxisParameter axisparam = new AxisParameter { Name = param.Definition?.Name ?? String.Empty };
                         camera.Parameters.Add(axisparam);
                         // Only the field for the storage type is filled; the others keep their
@@ -103,7 +103,7 @@ namespace PelteDex.PridaDor.Functions
                     param = e.LookupParameter(renamedParameter.Item1);
                     if (param != null && param.HasValue && !param.IsReadOnly)
                     {
-                        ParamCount++;
+                        paramCount++;
                         AxisParameter axisparam = new AxisParameter { Name = renamedParameter.Item2 ?? String.Empty };
                         camera.Parameters.Add(axisparam);
                         switch (param.StorageType)
@@ -129,7 +129,7 @@ namespace PelteDex.PridaDor.Functions
                         }
                     }
                 }
-                Log.Info($"Retrieved {ParamCount} parameters from camera.");
+                Log.Info($"Retrieved {paramCount} parameters from camera.");
             }
             return cameraParameters;
         }
