@@ -519,11 +519,11 @@ namespace PelteDex.PridaDor.Functions.AllaZaCommand
         {
             // Application.OpenForms lists only forms currently open in this process, so a closed
             // editor is not returned; the first exact type match wins and subclasses do not match.
-            foreach (Form OpenForm in System.Windows.Forms.Application.OpenForms)
+            foreach (Form openForm in System.Windows.Forms.Application.OpenForms)
             {
-                if (OpenForm.GetType() == FormType)
+                if (openForm.GetType() == FormType)
                 {
-                    return OpenForm;
+                    return openForm;
                 }
             }
 
