@@ -337,14 +337,14 @@ namespace PelteDex.PridaDor.Functions
 
             List<BuiltInCategory> cats = new List<BuiltInCategory>();
 
-            List<Element> setElems = new FilteredElementCollector(doc)
+            List<Element> viewElements = new FilteredElementCollector(doc)
               .WhereElementIsNotElementType()
               .WherePasses(new ElementCategoryFilter(BuiltInCategory.OST_Views))
               .ToElements().ToList();
 
             // Views are matched by name only. If the name belongs to a view that isn't a View3D,
             // the cast yields null and a new perspective view is created instead.
-            actView3D = setElems.Where(q => q.Name == viewName).FirstOrDefault() as View3D;
+            actView3D = viewElements.Where(q => q.Name == viewName).FirstOrDefault() as View3D;
 
             // Check that actView3D is not used for Schedule etc.
             bool newActview3d = false;
