@@ -64,7 +64,7 @@ public partial class XtraFormAxisExportImportParameters : XtraForm
             if(cameraNumber != null)
                 number = cameraNumber.AsString();
             
-            AxisBasicCameraExtended _axisBasicCamera = new AxisBasicCameraExtended()
+            AxisBasicCameraExtended basicCamera = new AxisBasicCameraExtended()
             {
                 Selected = select,
                 Name = e.Name,
@@ -81,7 +81,7 @@ public partial class XtraFormAxisExportImportParameters : XtraForm
 
             #region Добавление объекта AxisBasicCameraExtended в список
 
-            _axisProducts.Add(_axisBasicCamera);
+            _axisProducts.Add(basicCamera);
 
 
             #endregion
