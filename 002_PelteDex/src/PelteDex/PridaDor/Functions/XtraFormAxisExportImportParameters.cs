@@ -104,12 +104,10 @@ public partial class XtraFormAxisExportImportParameters : XtraForm
     public List<Element> SelectedCameras()
     {
         // Список выделенных камер
-        List<Element> _selectedCameras = _axisProducts
+        return _axisProducts
             .Where(a => a.Selected == true)
             .Select(a => a.Element)
             .ToList();
-
-        return _selectedCameras;
     }
 
 
