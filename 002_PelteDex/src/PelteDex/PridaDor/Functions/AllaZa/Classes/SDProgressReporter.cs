@@ -282,8 +282,7 @@ public class SDProgressReporter
 		}
 		
 		//ensure percentage doesnt exceed 100%
-		int totalPercentageFinal = (int)Math.Min(100, basePercentage + stagePercentage);
-		return totalPercentageFinal;
+		return (int)Math.Min(100, basePercentage + stagePercentage);
 	}
 	
 	/// <summary>
@@ -321,8 +320,7 @@ public class SDProgressReporter
 		}
 		
 		//ensure percentage doesnt exceed 100%
-		int totalPercentage = (int)Math.Min(100, percentage);
-		return totalPercentage;
+		return (int)Math.Min(100, percentage);
 	}
 	
 	/// <summary>
