@@ -165,16 +165,12 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 
         public string GetCameraTypeName( string modelName, string environment )
         {
-            string cameraTypeName = GetCameraTypeName( modelName, environment, this );
-
-            return cameraTypeName;
+            return GetCameraTypeName( modelName, environment, this );
         }
 
         public string GetCameraTypeName( string modelName, long? environmentId )
         {
-            string cameraTypeName = GetCameraTypeName( modelName, environmentId, this );
-
-            return cameraTypeName;
+            return GetCameraTypeName( modelName, environmentId, this );
         }
 
         /// <summary>
