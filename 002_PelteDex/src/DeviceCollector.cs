@@ -5,9 +5,8 @@ using PelteDex.Classes.RevitExtensions;
 using PelteDex.PridaDor.Functions;
 
 /// <summary>
-/// Collects the devices whose extent the floor plan export frames (written from its caller
-/// FloorPlanExporter; no copy was in the repo). The exporter asks the sources in turn and takes
-/// the first that finds anything.
+/// Collects the devices whose extent the floor plan export (FloorPlanExporter) frames. The
+/// exporter asks the sources in turn and takes the first that finds anything.
 /// </summary>
 internal static class DeviceCollector
 {

@@ -8,9 +8,8 @@ using Autodesk.Revit.UI;
 using CalviRix.Class.Extensions;
 
 /// <summary>
-/// Exports a plan view as an image file for the site designer (written from its caller
-/// FloorPlanExporter; no copy was in the repo; it follows the repo's older SDSettings bitmap
-/// export: crop to the box, hide categories, export, re-encode).
+/// Exports a plan view as an image file for the site designer, for FloorPlanExporter, as the
+/// SDSettings bitmap export does: crop to the box, hide categories, export, re-encode.
 /// </summary>
 internal static class RevitView
 {
