@@ -1,6 +1,6 @@
 /// <summary>
-/// How a site designer import treats the settings items (written from its callers; no copy was in
-/// the repo): UpdateExisting only updates the elements already placed, CreateMissing also places
+/// How a site designer import treats the settings items: UpdateExisting only updates the
+/// elements already placed, CreateMissing also places
 /// the items that have no element yet; SingleItem is what the form passes when it imports the one
 /// item chosen in it.
 /// </summary>

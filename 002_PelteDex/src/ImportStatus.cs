@@ -1,6 +1,6 @@
 /// <summary>
-/// Outcome of a site designer import or export run, kept by ImportExportLog2.Status (written from
-/// its caller; no copy was in the repo, and no caller reads or sets a value other than the default).
+/// Outcome of a site designer import or export run, kept by ImportExportLog2.Status (no caller
+/// reads or sets a value other than the default).
 /// </summary>
 internal enum ImportStatus
 {

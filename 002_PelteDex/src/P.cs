@@ -1,7 +1,7 @@
 /// <summary>
-/// The default door CameraInfoLookup gives a door controller that has none (written from its
-/// callers; no copy was in the repo; CameraInfoReader writes the same values in place): its
-/// linkedId is Prefix followed by the controller id, for example "d-42".
+/// The default door CameraInfoLookup gives a door controller that has none (CameraInfoReader
+/// writes the same values in place): its linkedId is Prefix followed by the controller id, for
+/// example "d-42".
 /// </summary>
 internal static class P
 {

@@ -1,6 +1,6 @@
 /// <summary>
-/// The accessory slots AccessoryPlacer sets on a camera type (written from its callers; no copy was
-/// in the repo). Each slot is named by the type parameter that holds it: the names are the ones
+/// The accessory slots AccessoryPlacer sets on a camera type. Each slot is named by the type
+/// parameter that holds it: the names are the ones
 /// AxisCamera reads the same slots from (MountingTypePIA, HousingAccessoriesTypePIA,
 /// MountingAccessoriesTypePIA, AccessoriesTypePIA) and Constants.FamilyPIAID_Housing, paired as
 /// AccessoryPlacer.GetCurrentPIAID pairs them; so each slot name and its _VALUE are the same text.

@@ -2,9 +2,9 @@ namespace AxisActions
 {
     /// <summary>
     /// Keys and tooltips of the Axis tab's settings, backup and field-of-view buttons
-    /// (RibbonButtons), written from its callers; no copy was in the repo. A key is the button's
-    /// internal name and the command class it runs: the full class name where the repo holds the
-    /// command; settings information has no command class in the repo, so its key is a plain name.
+    /// (RibbonButtons). A key is the button's internal name and the command class it runs: the
+    /// full class name where the add-in has the command; settings information has no command
+    /// class, so its key is a plain name.
     /// </summary>
     public static class CommandKeys
     {

@@ -1,10 +1,9 @@
 namespace AxisActions
 {
     /// <summary>
-    /// Command keys of the Axis tab's ribbon buttons (RibbonButtons), written from its callers; no
-    /// copy was in the repo (RibbonButtonFactory3 holds the same buttons with hidden strings). A key
-    /// is the button's internal name and the command class it runs, so it is the full name of the
-    /// command class.
+    /// Command keys of the Axis tab's ribbon buttons (RibbonButtons; RibbonButtonFactory3 holds the
+    /// same buttons with hidden strings). A key is the button's internal name and the command class
+    /// it runs, so it is the full name of the command class.
     /// </summary>
     public static class Commands
     {
