@@ -12,10 +12,9 @@ internal sealed class ButtonFactory
 		// The command class is given by its full name as a string: the settings command of the build.
 		PushButtonData pushButtonData = new PushButtonData("Insights_Settings_Basic", "Insights_Settings_Basic", ribbonPanelName, "PelteDex.PridaDor.Functions.AxisSettingsCommand");
 		pushButtonData.ToolTip = "Setting for Insights Panel";
-		PushButtonData result = pushButtonData;
 		// Both icon sizes come from the same 32x32 resource.
-		result.LargeImage = Images.Get(Resources.General_Settings_32x32_yellow.GetHbitmap());
-		result.Image = Images.Get(Resources.General_Settings_32x32_yellow.GetHbitmap());
-		return result;
+		pushButtonData.LargeImage = Images.Get(Resources.General_Settings_32x32_yellow.GetHbitmap());
+		pushButtonData.Image = Images.Get(Resources.General_Settings_32x32_yellow.GetHbitmap());
+		return pushButtonData;
 	}
 }
