@@ -84,11 +84,11 @@ internal sealed class ProductService2 : IProductService
     /// </summary>
     /// <param name="useRedis">Redis-Cache verwenden</param>
     /// <param name="onlyLoadableFamilies">Nur ladbare Familien einschließen</param>
-    /// <param name="dictionary">Dictionary für Fehlerinformationen</param>
+    /// <param name="errorDetails">Dictionary für Fehlerinformationen</param>
     /// <returns>BindingList der PIA-Produkte</returns>
-    public BindingList<ProductNew> LoadProductsFromAzurePIA(bool useRedis, bool onlyLoadableFamilies, ref Dictionary<string, string> dictionary)
+    public BindingList<ProductNew> LoadProductsFromAzurePIA(bool useRedis, bool onlyLoadableFamilies, ref Dictionary<string, string> errorDetails)
     {
-        var products = LoadProductsFromPia(useRedis, onlyLoadableFamilies, ref dictionary);
+        var products = LoadProductsFromPia(useRedis, onlyLoadableFamilies, ref errorDetails);
         Products = products;
         return products;
     }
@@ -97,10 +97,10 @@ internal sealed class ProductService2 : IProductService
     /// Fügt PIA-spezifische Daten zu den vorhandenen Produkten hinzu (Enrichment).
     /// </summary>
     /// <param name="products">Referenz auf die zu erweiternde Produktliste</param>
-    /// <param name="dictionary">Dictionary für Fehlerinformationen</param>
-    public void EnrichProductsWithPiaData(ref List<ProductNew> products, ref Dictionary<string, string> dictionary)
+    /// <param name="errorDetails">Dictionary für Fehlerinformationen</param>
+    public void EnrichProductsWithPiaData(ref List<ProductNew> products, ref Dictionary<string, string> errorDetails)
     {
-        AddPiaData(ref products, ref dictionary);
+        AddPiaData(ref products, ref errorDetails);
     }
 
     /// <summary>
@@ -378,7 +378,7 @@ internal sealed class ProductService2 : IProductService
             _logger.Info("LoadProductFromAutoDetectedSource...");
 
             List<ProductNew> products = new();
-            Dictionary<string, string> dictionary = new Dictionary<string, string>();
+            Dictionary<string, string> errorDetails = new Dictionary<string, string>();
 
             // 1. Prüfe Offline-Modus
             var isConnected = !PluginSettings.Settings.OfflineMode && API.IsInternetConnected()
@@ -387,13 +387,13 @@ internal sealed class ProductService2 : IProductService
             // 2. Versuche über Redis/Azure PIA zu laden, wenn nicht offline
             if (isConnected)
             {
-                var queryFromPia = LoadProductsFromPia(PluginSettings.Settings.UseRedisCache, PluginSettings.Settings.OnlyLoadableFamilies, ref dictionary);
+                var queryFromPia = LoadProductsFromPia(PluginSettings.Settings.UseRedisCache, PluginSettings.Settings.OnlyLoadableFamilies, ref errorDetails);
 
                 // The dictionary collects error details from the download; telemetry is sent only
                 // when at least one entry was added.
-                if (dictionary.Count > 0)
+                if (errorDetails.Count > 0)
                 {
-                    Telemetry.TrackEvent("GetProductSerialNumber", MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + "::" + MethodBase.GetCurrentMethod()?.Name, dictionary, null);
+                    Telemetry.TrackEvent("GetProductSerialNumber", MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + "::" + MethodBase.GetCurrentMethod()?.Name, errorDetails, null);
                 }
 
                 return queryFromPia;
@@ -430,21 +430,21 @@ internal sealed class ProductService2 : IProductService
     /// <summary>
     /// Lädt Produkte von Azure PIA
     /// </summary>
-    internal BindingList<ProductNew> LoadProductsFromPia(bool useRedis, bool onlyLoadableFamilies, ref Dictionary<string, string> dictionary)
+    internal BindingList<ProductNew> LoadProductsFromPia(bool useRedis, bool onlyLoadableFamilies, ref Dictionary<string, string> errorDetails)
     {
         try
         {
             _logger.Info("GetProductFromAzurePIA...");
 
             // The last argument is passed as false on every call made from this class.
-            return ProductDownloader.LoadProducts(useRedis, onlyLoadableFamilies, ref dictionary, false);
+            return ProductDownloader.LoadProducts(useRedis, onlyLoadableFamilies, ref errorDetails, false);
         }
         catch (Exception ex)
         {
             _logger.Error("Error loading products from Azure PIA", ex);
             // Add throws if the key already exists, so this catch can itself throw when the
             // dictionary already holds an "Exception" entry.
-            dictionary.Add("Exception", ex.Message);
+            errorDetails.Add("Exception", ex.Message);
 
             return new BindingList<ProductNew>();
         }
@@ -453,14 +453,14 @@ internal sealed class ProductService2 : IProductService
     /// <summary>
     /// Fügt PIA-spezifische Daten zu den vorhandenen Produkten hinzu (Enrichment)
     /// </summary>
-    internal void AddPiaData(ref List<ProductNew> products, ref Dictionary<string, string> dictionary)
+    internal void AddPiaData(ref List<ProductNew> products, ref Dictionary<string, string> errorDetails)
     {
         try
         {
             _logger.Info("ProcessProducts...");
 
             var productIds = products.Select(p => p.Id).Distinct().ToList();
-            var items = TelnoBex.PIAAPI.PIAAPI.GetItems(ref dictionary);
+            var items = TelnoBex.PIAAPI.PIAAPI.GetItems(ref errorDetails);
             
             
             // The list is passed by ref, so the method called here may replace the caller's list
@@ -473,7 +473,7 @@ internal sealed class ProductService2 : IProductService
         {
             _logger.Error("Error enriching products with PIA data", ex);
             // As above, Add throws when the key "Exception" is already present in the dictionary.
-            dictionary.Add("Exception", ex.Message);
+            errorDetails.Add("Exception", ex.Message);
         }
     }
 
@@ -866,7 +866,7 @@ internal sealed class ProductService2 : IProductService
 
         var token = TelnoBex.API.GetToken();
         var json = string.Empty;
-        var dictionary = new Dictionary<string, string>();
+        var errorDetails = new Dictionary<string, string>();
         TelnoBex.Classes.Config config;
         
         // The "is string" check means a Uri object or other non-string value is treated as
@@ -878,16 +878,16 @@ internal sealed class ProductService2 : IProductService
         
         if (hasValidApiUrl)
         {
-            config = TelnoBex.API.GetConfig(token, ref json, Global.apiConfigURL, loadFromRedis, "apiConfig.json", ref dictionary, configUrl.ToString());
+            config = TelnoBex.API.GetConfig(token, ref json, Global.apiConfigURL, loadFromRedis, "apiConfig.json", ref errorDetails, configUrl.ToString());
         }
         else
         {
-            config = TelnoBex.API.GetConfig(token, ref json, Global.apiConfigURL, loadFromRedis, "apiConfig.json", ref dictionary, null);
+            config = TelnoBex.API.GetConfig(token, ref json, Global.apiConfigURL, loadFromRedis, "apiConfig.json", ref errorDetails, null);
         }
 
-        if (dictionary.Count > 0)
+        if (errorDetails.Count > 0)
         {
-            Telemetry.TrackEvent("GetAPIProductInformation", MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + "::" + MethodBase.GetCurrentMethod()?.Name, dictionary, null);
+            Telemetry.TrackEvent("GetAPIProductInformation", MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + "::" + MethodBase.GetCurrentMethod()?.Name, errorDetails, null);
         }
 
         // The fetched JSON is saved first so that a later failure can fall back to this local
@@ -920,13 +920,13 @@ internal sealed class ProductService2 : IProductService
 
         if (!PluginSettings.Settings.OfflineMode && TelnoBex.API.IsInternetConnected())
         {
-            Dictionary<string, string> dictionary;
-            dictionary = new Dictionary<string, string>();
-            var products2 = LoadProductsFromPia(loadFromRedis, PluginSettings.Settings.OnlyLoadableFamilies, ref dictionary);
+            Dictionary<string, string> errorDetails;
+            errorDetails = new Dictionary<string, string>();
+            var products2 = LoadProductsFromPia(loadFromRedis, PluginSettings.Settings.OnlyLoadableFamilies, ref errorDetails);
 
-            if (dictionary.Count > 0)
+            if (errorDetails.Count > 0)
             {
-                Telemetry.TrackEvent("GetProductSerialNumber", MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + "::" + MethodBase.GetCurrentMethod()?.Name, dictionary, null);
+                Telemetry.TrackEvent("GetProductSerialNumber", MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + "::" + MethodBase.GetCurrentMethod()?.Name, errorDetails, null);
             }
 
             products = products2;
