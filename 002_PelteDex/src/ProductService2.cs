@@ -899,9 +899,9 @@ internal sealed class ProductService2 : IProductService
 
         // The local copy is read only when the online config could not be built, and it may be the
         // file just written above.
-        if (config == null && TelnoBex.API.LoadConfigJSON(out var config2, PluginSettings.Settings.LocalFolder + "\\" + Settings.Default.ConfigOnlineFile))
+        if (config == null && TelnoBex.API.LoadConfigJSON(out var localConfig, PluginSettings.Settings.LocalFolder + "\\" + Settings.Default.ConfigOnlineFile))
         {
-            config = config2;
+            config = localConfig;
         }
 
         var products = LoadProductsWithFallback(config, apiConfigUrl);
@@ -922,14 +922,14 @@ internal sealed class ProductService2 : IProductService
         {
             Dictionary<string, string> errorDetails;
             errorDetails = new Dictionary<string, string>();
-            var products2 = LoadProductsFromPia(loadFromRedis, PluginSettings.Settings.OnlyLoadableFamilies, ref errorDetails);
+            var piaProducts = LoadProductsFromPia(loadFromRedis, PluginSettings.Settings.OnlyLoadableFamilies, ref errorDetails);
 
             if (errorDetails.Count > 0)
             {
                 Telemetry.TrackEvent("GetProductSerialNumber", MethodBase.GetCurrentMethod()?.DeclaringType?.FullName + "::" + MethodBase.GetCurrentMethod()?.Name, errorDetails, null);
             }
 
-            products = products2;
+            products = piaProducts;
         }
         else
         {
