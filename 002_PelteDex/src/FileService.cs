@@ -35,8 +35,7 @@ internal sealed class FileService : IFileService
     /// <returns>True if locked, otherwise false.</returns>
     public bool IsFileLocked(FileInfo file)
     {
-        bool toReturn = CheckFileLocked(file);
-        return toReturn;
+        return CheckFileLocked(file);
     }
 
     /// <summary>
@@ -46,8 +45,7 @@ internal sealed class FileService : IFileService
     /// <returns>DataTable containing the CSV data.</returns>
     public DataTable ConvertCsvToDataTable(string filePath)
     {
-        DataTable toReturn = ReadCsvTable(filePath);
-        return toReturn;
+        return ReadCsvTable(filePath);
     }
 
     /// <summary>
@@ -59,8 +57,7 @@ internal sealed class FileService : IFileService
     /// <returns>True if write succeeded, false otherwise</returns>
     public async Task<bool> WriteTextAsync(string filePath, string content, CancellationToken cancellationToken)
     {
-        bool toReturn = await WriteTextCore(filePath, content, cancellationToken);
-        return toReturn;
+        return await WriteTextCore(filePath, content, cancellationToken);
     }
 
     /// <summary>
@@ -71,8 +68,7 @@ internal sealed class FileService : IFileService
     /// <returns>File content as string</returns>
     public async Task<string> ReadTextAsync(string filePath, CancellationToken cancellationToken)
     {
-        string toReturn = await ReadTextCore(filePath, cancellationToken);
-        return toReturn;
+        return await ReadTextCore(filePath, cancellationToken);
     }
 
     /// <summary>
@@ -87,8 +83,7 @@ internal sealed class FileService : IFileService
     /// <returns>Operation result</returns>
     public bool CopyFile(string sourcePath, string destPath, bool overwrite)
     {
-        bool toReturn = CopyFileCore(sourcePath, destPath, overwrite);
-        return toReturn;
+        return CopyFileCore(sourcePath, destPath, overwrite);
     }
 
     /// <summary>
@@ -102,8 +97,7 @@ internal sealed class FileService : IFileService
     /// <returns>Operation result</returns>
     public bool MoveFile(string sourcePath, string destPath)
     {
-        bool toReturn = MoveFileCore(sourcePath, destPath);
-        return toReturn;
+        return MoveFileCore(sourcePath, destPath);
     }
 
     /// <summary>
@@ -116,8 +110,7 @@ internal sealed class FileService : IFileService
     /// <returns>Operation result</returns>
     public bool DeleteFile(string filePath)
     {
-        bool toReturn = DeleteFileCore(filePath);
-        return toReturn;
+        return DeleteFileCore(filePath);
     }
 
     /// <summary>
@@ -130,8 +123,7 @@ internal sealed class FileService : IFileService
     /// <returns>Operation result</returns>
     public bool EnsureFolder(string directoryPath)
     {
-        bool toReturn = EnsureDirectoryCore(directoryPath);
-        return toReturn;
+        return EnsureDirectoryCore(directoryPath);
     }
 
     /// <summary>
@@ -148,8 +140,7 @@ internal sealed class FileService : IFileService
     /// <returns>Operation result</returns>
     public bool DeleteDirectory(string directoryPath, bool recursive)
     {
-        bool toReturn = DeleteDirectoryCore(directoryPath, recursive);
-        return toReturn;
+        return DeleteDirectoryCore(directoryPath, recursive);
     }
 
     /// <summary>
@@ -163,8 +154,7 @@ internal sealed class FileService : IFileService
     /// <returns>Size of the file in bytes or -1 if the operation produced any error</returns>
     public long GetFileSize(string filePath)
     {
-        long toReturn = GetFileSizeCore(filePath);
-        return toReturn;
+        return GetFileSizeCore(filePath);
     }
 
     /// <summary>
@@ -178,8 +168,7 @@ internal sealed class FileService : IFileService
     /// <returns>Last modified datetime of the file or DateTime.MinValue if the operation produced any error</returns>
     public DateTime GetLastWriteTime(string filePath)
     {
-        DateTime toReturn = GetLastWriteTimeCore(filePath);
-        return toReturn;
+        return GetLastWriteTimeCore(filePath);
     }
 
     /// <summary>
@@ -189,8 +178,7 @@ internal sealed class FileService : IFileService
     /// <returns>Result of the check</returns>
     public bool IsValidPath(string path)
     {
-        bool toReturn = IsValidPathCore(path);
-        return toReturn;
+        return IsValidPathCore(path);
     }
 
     /// <summary>
@@ -200,8 +188,7 @@ internal sealed class FileService : IFileService
     /// <returns>Valid file name</returns>
     public string SanitizeFileName(string name)
     {
-        string toReturn = SanitizeFileNameCore(name);
-        return toReturn;
+        return SanitizeFileNameCore(name);
     }
 
     /// <summary>
@@ -213,8 +200,7 @@ internal sealed class FileService : IFileService
     /// <returns>True if write succeeded, false otherwise</returns>
     public async Task<bool> WriteBytesAsync(string filePath, byte[] content, CancellationToken cancellationToken)
     {
-        bool toReturn = await WriteBytesCore(filePath, content, cancellationToken);
-        return toReturn;
+        return await WriteBytesCore(filePath, content, cancellationToken);
     }
 
     /// <summary>
@@ -225,8 +211,7 @@ internal sealed class FileService : IFileService
     /// <returns>File content as bytes</returns>
     public async Task<byte[]> ReadBytesAsync(string filePath, CancellationToken cancellationToken)
     {
-        byte[] toReturn = await ReadBytesCore(filePath, cancellationToken);
-        return toReturn;
+        return await ReadBytesCore(filePath, cancellationToken);
     }
 
     /// <summary>
@@ -240,8 +225,7 @@ internal sealed class FileService : IFileService
     public bool EnsureDirectoryExists(string directoryPath)
     {
         // Same core as EnsureFolder; the two methods behave identically.
-        bool toReturn = EnsureDirectoryCore(directoryPath);
-        return toReturn;
+        return EnsureDirectoryCore(directoryPath);
     }
 
     /// <summary>
@@ -252,8 +236,7 @@ internal sealed class FileService : IFileService
     /// <returns>Operation result</returns>
     public bool SaveAsJson(object data, string filePath)
     {
-        bool toReturn = WriteJsonFile(data, filePath);
-        return toReturn;
+        return WriteJsonFile(data, filePath);
     }
 
     public T LoadFromJson<T>(string filePath)
@@ -269,8 +252,7 @@ internal sealed class FileService : IFileService
     /// <returns>Operation result</returns>
     public bool WriteFileAtomically(string filePath, string content)
     {
-        bool toReturn = WriteTextAtomically(filePath, content);
-        return toReturn;
+        return WriteTextAtomically(filePath, content);
     }
 
     /// <summary>
@@ -281,8 +263,7 @@ internal sealed class FileService : IFileService
     /// <returns>Operation result</returns>
     public bool WriteFileAtomically(string filePath, byte[] content)
     {
-        bool toReturn = WriteBytesAtomically(filePath, content);
-        return toReturn;
+        return WriteBytesAtomically(filePath, content);
     }
 
     internal bool CheckFileLocked(FileInfo file)
@@ -1013,7 +994,6 @@ internal sealed class FileService : IFileService
     /// <returns>True if the URL answers with OK, false otherwise</returns>
     public bool RemoteUrlExists(string url)
     {
-        bool toReturn = CheckRemoteUrl(url);
-        return toReturn;
+        return CheckRemoteUrl(url);
     }
 }
