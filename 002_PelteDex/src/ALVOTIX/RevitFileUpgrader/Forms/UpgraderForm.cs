@@ -398,8 +398,7 @@ public class UpgraderForm : Form
 
     private bool HasExtension(FileInfo fileInfo)
     {
-        bool isNotBackupFile = Utils.IsNotBackupFile(fileInfo);
-        return isNotBackupFile;
+        return Utils.IsNotBackupFile(fileInfo);
     }
 
     /// <summary>
@@ -945,8 +944,7 @@ public class UpgraderForm : Form
         string directory = Path.GetDirectoryName(path);
         string nameWithoutExtension = Path.GetFileNameWithoutExtension(path);
         string extension = Path.GetExtension(path);
-        string text = Path.Combine(directory, nameWithoutExtension + suffix + extension);
-        return text;
+        return Path.Combine(directory, nameWithoutExtension + suffix + extension);
     }
 
     /// <summary>
