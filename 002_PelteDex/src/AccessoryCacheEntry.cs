@@ -27,8 +27,7 @@ internal sealed class AccessoryCacheEntry
 
     public FamilyTypeAccessoryInfo GetAccessoryInfo()
     {
-        var tipos = _accessoryInfo;
-        return tipos;
+        return _accessoryInfo;
     }
 
     public void SetAccessoryInfo(FamilyTypeAccessoryInfo value)
