@@ -75,8 +75,7 @@ internal static class BoundingBoxes
 
         // Example: 500 mm becomes about 1.64 ft of margin.
         double   uomSize=UnitUtils.ConvertToInternalUnits(uom, UnitTypeId.Millimeters);
-        var result = hasBoundingBox ? B.BoundingBoxXYZ(uomSize) : null;
-        return result;
+        return hasBoundingBox ? B.BoundingBoxXYZ(uomSize) : null;
     }
 
     /// <summary>
@@ -135,8 +134,7 @@ internal static class BoundingBoxes
             }
         }
 
-        var boundingBoxOfRevitView = bbObj.BoundingBoxXYZ(uomSize);
-        return boundingBoxOfRevitView;
+        return bbObj.BoundingBoxXYZ(uomSize);
     }
 
     private static BoundingBoxXYZ TransformBox(BoundingBoxXYZ bb, Transform tf)
