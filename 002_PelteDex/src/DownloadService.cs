@@ -188,14 +188,12 @@ internal sealed class DownloadService : IDownloadService
 
     public string GetOrDownloadLocalRevitFiles(ProductNew product, WinExplorerView winExplorerView, string outputFolder, ref List<string> errors)
     {
-        string result = ComputeLocalFilePath(product, winExplorerView, outputFolder, ref errors);
-        return result;
+        return ComputeLocalFilePath(product, winExplorerView, outputFolder, ref errors);
     }
 
     public List<string> UpdateProductSymbol(List<string> errors, ProductNew product, ProductNew revitDocProduct, string outputFolder)
     {
-        List<string> result = ApplyProductSymbol(errors, product, revitDocProduct, outputFolder);
-        return result;
+        return ApplyProductSymbol(errors, product, revitDocProduct, outputFolder);
     }
 
     /// <summary>
@@ -234,8 +232,7 @@ internal sealed class DownloadService : IDownloadService
 
     public DownloadStatistics GetDownloadStatistics()
     {
-        DownloadStatistics result = CreateEmptyStatistics();
-        return result;
+        return CreateEmptyStatistics();
     }
 
     /// <summary>
@@ -393,8 +390,7 @@ internal sealed class DownloadService : IDownloadService
 
     private ILocked CreateLocker()
     {
-        ILocked result = new Locker();
-        return result;
+        return new Locker();
     }
 
     /// <summary>
