@@ -33,8 +33,7 @@ internal sealed class OfflineModeService : IOfflineModeService
                 Telemetry.TrackEvent("BROWSER", "Offline mode activated", null, null);
                 // Offline mode passes the products through unchanged; only the status text is
                 // built.
-                var result = InitOfflineMode(products, "[BROWSER] Products load from offline-products.json");
-                return result;
+                return InitOfflineMode(products, "[BROWSER] Products load from offline-products.json");
             }
             var initOnlineResult = InitOnlineMode(localProducts, "[BROWSER] Products load from offline-products.json");
             Telemetry.TrackEvent("BROWSER", "Online mode activated", null, null);
@@ -52,8 +51,7 @@ internal sealed class OfflineModeService : IOfflineModeService
     {
         // The strings join with no separator, giving "...offline-products.json[BROWSER] Products
         // load from remote configuration".
-        var result = (Products: products, Dbh: dbh + "[BROWSER] Products load from remote configuration");
-        return result;
+        return (Products: products, Dbh: dbh + "[BROWSER] Products load from remote configuration");
     }
 
     private (BindingList<ProductNew> Products, string Dbh) InitOnlineMode(BindingList<ProductNew>? products, string dbh)
@@ -71,8 +69,7 @@ internal sealed class OfflineModeService : IOfflineModeService
             products = new BindingList<ProductNew>();
         }
 
-        var result = (Products: products, Dbh: dbh);
-        return result;
+        return (Products: products, Dbh: dbh);
     }
 
     /// <summary>
@@ -87,8 +84,7 @@ internal sealed class OfflineModeService : IOfflineModeService
         // Any failure logs only the message and returns an empty list.
         try
         {
-            var result = LoadOfflineProducts(offlinePath, tenantProducts, isUsingRecentFallback);
-            return result;
+            return LoadOfflineProducts(offlinePath, tenantProducts, isUsingRecentFallback);
         }
         catch (Exception ex)
         {
