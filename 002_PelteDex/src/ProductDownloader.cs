@@ -146,8 +146,7 @@ internal static class ProductDownloader
             DesignStandard.DoriLegacy => string.Empty ,
             _ => string.Empty,
         };
-        var path = @"catalogs/" + categoryPath;
-        return path;
+        return @"catalogs/" + categoryPath;
     }
 
     /// <summary>
