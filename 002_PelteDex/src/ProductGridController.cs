@@ -20,8 +20,7 @@ internal sealed class ProductGridController : IProductBrowserView {
     }
     
     public System.ComponentModel.BindingList<TelnoBex.Classes.ProductNew> LoadProducts(PelteDex.ZalbeNo.ZalbeNo updateTool) {
-        System.ComponentModel.BindingList<TelnoBex.Classes.ProductNew> OriginalExpressionResult = PelteDex.ZalbeNo.ZalbeNo.SelectedItems(updateTool);
-        return OriginalExpressionResult;
+        return PelteDex.ZalbeNo.ZalbeNo.SelectedItems(updateTool);
     }
     
     public void ConfigureRepositoryItems(RepositoryItemCheckEdit checkEditSelected, RepositoryItemTextEdit repositoryItemTextEdit, RepositoryItemLookUpEdit repositoryItemLookup, RepositoryItemCheckEdit repositoryItemProductInstalled) {
