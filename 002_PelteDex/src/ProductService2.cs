@@ -109,8 +109,7 @@ internal sealed class ProductService2 : IProductService
     /// <returns>Liste der gefilterten Produkte</returns>
     public List<ProductNew> GetAllProductsWithSystemFilter()
     {
-        var filteredProducts = GetFilteredProducts();
-        return filteredProducts;
+        return GetFilteredProducts();
     }
 
     /// <summary>
@@ -120,8 +119,7 @@ internal sealed class ProductService2 : IProductService
     /// <returns>Das gefundene Produkt oder null falls nicht gefunden</returns>
     public ProductNew GetProductById(long productId)
     {
-        var product = FindProductById(productId);
-        return product;
+        return FindProductById(productId);
     }
 
     /// <summary>
@@ -141,8 +139,7 @@ internal sealed class ProductService2 : IProductService
     /// <returns>Die ermittelte URL oder leerer String bei Fehlern</returns>
     public string GetProductUrlFromBackup(ProductNew product)
     {
-        var productUrl = ResolveBackupFilePath(product);
-        return productUrl;
+        return ResolveBackupFilePath(product);
     }
 
     /// <summary>
@@ -904,8 +901,7 @@ internal sealed class ProductService2 : IProductService
             config = localConfig;
         }
 
-        var products = LoadProductsWithFallback(config, apiConfigUrl);
-        return products; // Return all products from config
+        return LoadProductsWithFallback(config, apiConfigUrl); // Return all products from config
     }
 
     /// <summary>
@@ -959,8 +955,7 @@ internal sealed class ProductService2 : IProductService
             {
                 // Reaching LoadProductsWithFallback again means another online attempt and, on
                 // error, the local products file, so this list may not be empty.
-                var emptyProducts = LoadProductsWithFallback(lastConfig, null);
-                return emptyProducts;
+                return LoadProductsWithFallback(lastConfig, null);
             }
         }
         catch (Exception ex)
