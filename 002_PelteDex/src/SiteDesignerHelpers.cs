@@ -141,8 +141,7 @@ internal static class SiteDesignerHelpers
     /// </summary>
     public static List<FamilySymbol> FilterFamilySymbols(UIDocument uiDocument, List<ProductNew> groupedForTypeCreation, List<ProductNew> productsForTypeCreation, string typeIdentityText, SettingsItem settings, out bool placementFailed)
     {
-        List<FamilySymbol> resultSymbols = FamilySymbolHelper.LoadFamilySymbols(uiDocument, groupedForTypeCreation, productsForTypeCreation, typeIdentityText, settings, out placementFailed);
-        return resultSymbols;
+        return FamilySymbolHelper.LoadFamilySymbols(uiDocument, groupedForTypeCreation, productsForTypeCreation, typeIdentityText, settings, out placementFailed);
     }
 
     public static List<FamilySymbol> GetAccessoryFamilySymbols(SettingsItem settingsItem, List<FamilySymbol> familySymbols)
@@ -151,14 +150,12 @@ internal static class SiteDesignerHelpers
 
         // Passes the symbols through the helper's exclusion using accessory info built from the
         // settings item.
-        List<FamilySymbol> resultSymbols = FamilySymbolHelper.ExcludeMatchingSymbols(rInfo, familySymbols);
-        return resultSymbols;
+        return FamilySymbolHelper.ExcludeMatchingSymbols(rInfo, familySymbols);
     }
 
     public static FamilySymbol GetFamilySymbol(SettingsItem settings, List<FamilySymbol> symbolsOnLevel)
     {
-        var resultSymbol = FamilySymbolHelper.SelectSymbol(settings, symbolsOnLevel);
-        return resultSymbol;
+        return FamilySymbolHelper.SelectSymbol(settings, symbolsOnLevel);
     }
 
     public static void ApplyFamilySymbol(SettingsItem settings, FamilyInstance familyInstance, List<FamilySymbol> symbolsOnLevel)
@@ -168,27 +165,23 @@ internal static class SiteDesignerHelpers
 
     public static FamilyInstance CreateFamilyInstance(UIDocument uiDocument, SettingsItem settings, XYZ location, List<FamilySymbol> symbolsOnLevel)
     {
-        var instance = FamilySymbolHelper.CreateFamilyInstance(uiDocument, settings, location, symbolsOnLevel);
-        return instance;
+        return FamilySymbolHelper.CreateFamilyInstance(uiDocument, settings, location, symbolsOnLevel);
     }
 
     public static Schema GetSchema(Document doc)
     {
         // The schema comes from the document, and is defined there if it does not already exist.
-        Schema schemaStore = CameraInfoLookup.GetOrCreateSchema(doc);
-        return schemaStore;
+        return CameraInfoLookup.GetOrCreateSchema(doc);
     }
 
     public static Dictionary<ElementId, CameraItemInfo> GetCameraItemInfos(UIDocument uiDocument, List<ElementId> cameraLevelIds, Transaction transaction)
     {
-        var cameraInformationFromStore = CameraInfoLookup.ReadCameraInfos(uiDocument, cameraLevelIds, transaction);
-        return cameraInformationFromStore;
+        return CameraInfoLookup.ReadCameraInfos(uiDocument, cameraLevelIds, transaction);
     }
 
     public static CameraItemInfo GetCameraItemInfo(UIDocument uiDocument, ElementId levelId)
     {
-        var cameraInformationFromStore = CameraInfoLookup.ReadCameraInfo(uiDocument, levelId);
-        return cameraInformationFromStore;
+        return CameraInfoLookup.ReadCameraInfo(uiDocument, levelId);
     }
 
     public static void SaveCameraItemInfo(Document document, Schema schemaStore, ElementId levelId, string xmlInformation)
@@ -220,7 +213,6 @@ internal static class SiteDesignerHelpers
     internal static SiteDesignerSettings LoadSettings(UIDocument uiDocument)
     {
         // The settings are read from the per-document cache, not rebuilt from the model.
-        var cachedDocument = CameraInfoLookup.LoadSettings(uiDocument);
-        return cachedDocument;
+        return CameraInfoLookup.LoadSettings(uiDocument);
     }
 }
