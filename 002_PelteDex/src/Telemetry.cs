@@ -77,14 +77,12 @@ static class Telemetry
     {
         // The same user on the same machine always yields the same id; the same user on another
         // machine yields a different one.
-        string userId = ToGuid(DeriveKey(Environment.UserName, Environment.MachineName)).ToString();
-        return userId;
+        return ToGuid(DeriveKey(Environment.UserName, Environment.MachineName)).ToString();
     }
 
     private static string GetHashedDomain(string domain)
     {
-        string hashedDomain = ToGuid(DeriveKey(domain, Environment.MachineName)).ToString();
-        return hashedDomain;
+        return ToGuid(DeriveKey(domain, Environment.MachineName)).ToString();
     }
 
     private static Guid ToGuid(string text)
@@ -95,8 +93,7 @@ static class Telemetry
             hash = md5.ComputeHash(Encoding.Default.GetBytes(text));
 
         // An MD5 hash is 16 bytes, which is exactly the length the Guid constructor requires.
-        Guid guid = new Guid(hash);
-        return guid;
+        return new Guid(hash);
     }
 
     private static string DeriveKey(string value, string salt)
@@ -106,8 +103,7 @@ static class Telemetry
         byte[] saltBytes = Encoding.ASCII.GetBytes(salt);
         var deriveBytes = new Rfc2898DeriveBytes(value, saltBytes, 1000);
         // 20 bytes encode to a 28-character Base64 string.
-        string key = Convert.ToBase64String(deriveBytes.GetBytes(20));
-        return key;
+        return Convert.ToBase64String(deriveBytes.GetBytes(20));
     }
 
     public static void TrackPageView(string name, string operationName)
