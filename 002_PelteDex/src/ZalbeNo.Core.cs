@@ -56,14 +56,12 @@ internal sealed class ProductFileService : IProductUpdateTool, IDisposable
 
     public string GetLocalProductFile(Locker sender, ProductNew product, string path, ref List<string> logfile)
     {
-        string result = FindProductFile(sender, product, path, ref logfile);
-        return result;
+        return FindProductFile(sender, product, path, ref logfile);
     }
 
     public ProductFileInfo BuildProductFileInfo(ProductNew product, string path, ref List<string> logfile, bool empty, bool check)
     {
-        ProductFileInfo productFileInfo = BuildProductFileInfo2(product, path, ref logfile, empty, check);
-        return productFileInfo;
+        return BuildProductFileInfo2(product, path, ref logfile, empty, check);
     }
 
     /// <summary>
