@@ -53,9 +53,7 @@ internal static class GeoMath
 		double newLongitude = rlat + distance / (6378137 * Math.Cos(theta));
 
 		// Convert the longitude back to degrees
-		double newLatitude = RadiansToDegrees(newLongitude);
-
-		return newLatitude;
+		return RadiansToDegrees(newLongitude);
 	}
 
 	public static double LatitudeDistance(double latitude1, double latitude2)
