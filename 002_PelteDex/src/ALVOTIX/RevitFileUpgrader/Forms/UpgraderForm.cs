@@ -409,40 +409,40 @@ public class UpgraderForm : Form
     public void TraverseAll(DirectoryInfo source, DirectoryInfo target)
     {
         Application.DoEvents();
-        string text;
+        string accessMessage;
         if (!Directory.Exists(target.FullName))
         {
             Directory.CreateDirectory(target.FullName);
         }
 
-        var fileInfos = source.GetFiles();
-        foreach (var fileInfos1 in fileInfos)
+        var sourceFiles = source.GetFiles();
+        foreach (var sourceFile in sourceFiles)
         {
             Application.DoEvents();
             if (!_isCanceled)
             {
-                bool isValidFileExtension = !fileInfos1.GetAccessControl().AreAccessRulesProtected;
-                if (isValidFileExtension)
+                bool isAccessUnprotected = !sourceFile.GetAccessControl().AreAccessRulesProtected;
+                if (isAccessUnprotected)
                 {
-                    bool isExtensionExist = HasExtension(fileInfos1);
+                    bool isExtensionExist = HasExtension(sourceFile);
                     if (isExtensionExist)
                     {
                         // A name already present in target is logged and skipped, never
                         // overwritten at this step.
-                        bool isNotExist = !DoesFileExist(target, fileInfos1);
+                        bool isNotExist = !DoesFileExist(target, sourceFile);
                         if (isNotExist)
                         {
-                            CopyNoneFamilyDocument(fileInfos1, target.FullName);
+                            CopyNoneFamilyDocument(sourceFile, target.FullName);
                         }
                         else
                         {
-                            text = " without asynchronous read/write access.";
+                            accessMessage = " without asynchronous read/write access.";
                             _errorLogFile.WriteLine("-----------------------------------------------------------");
-                            _errorLogFile.WriteLine($"Source: {target.FullName}\\{fileInfos1.Name}, Exception {text}");
+                            _errorLogFile.WriteLine($"Source: {target.FullName}\\{sourceFile.Name}, Exception {accessMessage}");
                             _errorLogFile.WriteLine("-----------------------------------------------------------");
                             _errorLogFile.Flush();
                             listBoxEventLogs.Items.Add("-----------------------------------------------------------");
-                            listBoxEventLogs.Items.Add($"Source: {target.FullName}\\{fileInfos1.Name}, Exception {text}");
+                            listBoxEventLogs.Items.Add($"Source: {target.FullName}\\{sourceFile.Name}, Exception {accessMessage}");
                             listBoxEventLogs.Items.Add("-----------------------------------------------------------");
                             listBoxEventLogs.TopIndex = listBoxEventLogs.Items.Count - 1;
                         }
@@ -450,13 +450,13 @@ public class UpgraderForm : Form
                 }
                 else
                 {
-                    text = " without asynchronous read/write access.";
+                    accessMessage = " without asynchronous read/write access.";
                     _errorLogFile.WriteLine("-----------------------------------------------------------");
-                    _errorLogFile.WriteLine("Source: " + fileInfos1.FullName + text);
+                    _errorLogFile.WriteLine("Source: " + sourceFile.FullName + accessMessage);
                     _errorLogFile.WriteLine("-----------------------------------------------------------");
                     _errorLogFile.Flush();
                     listBoxEventLogs.Items.Add("-----------------------------------------------------------");
-                    listBoxEventLogs.Items.Add("Source: " + fileInfos1.FullName + text);
+                    listBoxEventLogs.Items.Add("Source: " + sourceFile.FullName + accessMessage);
                     listBoxEventLogs.Items.Add("-----------------------------------------------------------");
                     listBoxEventLogs.TopIndex = listBoxEventLogs.Items.Count - 1;
                 }
@@ -468,38 +468,38 @@ public class UpgraderForm : Form
         {
             // Collected across the whole source subtree again at every level of recursion.
             var familyFiles = Utils.GetFamilyFiles(source, SearchOption.AllDirectories);
-            var fileInfos2 = target.GetFiles();
-            foreach (var fileInfos3 in fileInfos2)
+            var targetFiles = target.GetFiles();
+            foreach (var targetFile in targetFiles)
             {
                 Application.DoEvents();
                 if (!_isCanceled)
                 {
-                    bool isValidFileExtension = !fileInfos3.GetAccessControl().AreAccessRulesProtected;
-                    if (isValidFileExtension)
+                    bool isAccessUnprotected = !targetFile.GetAccessControl().AreAccessRulesProtected;
+                    if (isAccessUnprotected)
                     {
-                        bool isExtensionExist = HasExtension(fileInfos3);
+                        bool isExtensionExist = HasExtension(targetFile);
                         if (isExtensionExist)
                         {
-                            bool isExist = DoesFileExist(target, fileInfos3);
+                            bool isExist = DoesFileExist(target, targetFile);
                             if (isExist)
                             {
-                                bool isConvertedFile = fileInfos3.Name.Contains(StringTable.bwk(-1962640364)) &&
-                                                       fileInfos3.Extension == ".rvt";
+                                bool isConvertedFile = targetFile.Name.Contains(StringTable.bwk(-1962640364)) &&
+                                                       targetFile.Extension == ".rvt";
                                 if (isConvertedFile)
                                 {
-                                    var sharedFamilyParameters = GetSharedFamilyParameters(familyFiles, fileInfos3);
-                                    GenerateImperialMetricFile(fileInfos3, target.FullName, sharedFamilyParameters);
+                                    var sharedFamilyParameters = GetSharedFamilyParameters(familyFiles, targetFile);
+                                    GenerateImperialMetricFile(targetFile, target.FullName, sharedFamilyParameters);
                                 }
                             }
                             else
                             {
-                                text = " without asynchronous read/write access.";
+                                accessMessage = " without asynchronous read/write access.";
                                 _errorLogFile.WriteLine("-----------------------------------------------------------");
-                                _errorLogFile.WriteLine($"Source: {target.FullName}\\{fileInfos3.Name}, Exception {text}");
+                                _errorLogFile.WriteLine($"Source: {target.FullName}\\{targetFile.Name}, Exception {accessMessage}");
                                 _errorLogFile.WriteLine("-----------------------------------------------------------");
                                 _errorLogFile.Flush();
                                 listBoxEventLogs.Items.Add("-----------------------------------------------------------");
-                                listBoxEventLogs.Items.Add($"Source: {target.FullName}\\{fileInfos3.Name}, Exception {text}");
+                                listBoxEventLogs.Items.Add($"Source: {target.FullName}\\{targetFile.Name}, Exception {accessMessage}");
                                 listBoxEventLogs.Items.Add("-----------------------------------------------------------");
                                 listBoxEventLogs.TopIndex = listBoxEventLogs.Items.Count - 1;
                             }
@@ -515,12 +515,12 @@ public class UpgraderForm : Form
         {
             // Created before anything is known to land in it, and deleted below if it stays empty,
             // so the output tree keeps only folders that received files.
-            var target2 = target.CreateSubdirectory(directoryInfo.Name);
-            TraverseAll(directoryInfo, target2);
-            bool isValid = target2.GetFiles().Count() == 0 && target2.GetDirectories().Count() == 0;
-            if (isValid)
+            var targetSubfolder = target.CreateSubdirectory(directoryInfo.Name);
+            TraverseAll(directoryInfo, targetSubfolder);
+            bool isEmpty = targetSubfolder.GetFiles().Count() == 0 && targetSubfolder.GetDirectories().Count() == 0;
+            if (isEmpty)
             {
-                Directory.Delete(target2.FullName);
+                Directory.Delete(targetSubfolder.FullName);
             }
         }
     }
