@@ -601,24 +601,24 @@ public class UpgraderForm : Form
                     bool isRvt = _extensionsToUpgrade.Contains(".rvt");
                     if (isRvt)
                     {
-                        bool isFileFount = false;
+                        bool isCompanionFound = false;
                         // The companion lookup runs over every candidate collected from all
                         // folders, not only this file's folder, and compares names without their
                         // last four characters.
                         foreach (var fileInfo in _sourceFilexPaths)
                         {
-                            bool isNameExist = fileInfo.Name.Remove(fileInfo.Name.Length - 4, 4)
+                            bool isSameName = fileInfo.Name.Remove(fileInfo.Name.Length - 4, 4)
                                 .Equals(sourceFilePath.Name.Remove(sourceFilePath.Name.Length - 4, 4));
-                            bool isExtensionExist = !fileInfo.Extension.Equals(sourceFilePath.Extension);
-                            bool allLikeThat = isNameExist && isExtensionExist;
-                            if (allLikeThat)
+                            bool isOtherExtension = !fileInfo.Extension.Equals(sourceFilePath.Extension);
+                            bool isCompanion = isSameName && isOtherExtension;
+                            if (isCompanion)
                             {
-                                isFileFount = true;
+                                isCompanionFound = true;
                                 break;
                             }
                         }
 
-                        bool isCorrFile = isFileFount;
+                        bool isCorrFile = isCompanionFound;
                         if (isCorrFile)
                         {
                             File.Copy(
@@ -662,8 +662,8 @@ public class UpgraderForm : Form
                     // document has been opened and activated, because Revit will not close the
                     // active document. On the first file _workingDoc is null and nothing is
                     // closed.
-                    bool isApplicationSaveAndClose = _workingDoc != null;
-                    if (isApplicationSaveAndClose)
+                    bool hasWorkingDoc = _workingDoc != null;
+                    if (hasWorkingDoc)
                     {
                         _workingDoc.SaveAndClose();
                     }
@@ -673,65 +673,65 @@ public class UpgraderForm : Form
                     // _Imperial-Metric. That copy, if it was written, is reopened and saved as
                     // imperial to _Metric-Imperial. The source is then reopened so the -D pair
                     // starts from the original again. A metric source runs the same chain with the
-                    // units flipped. For Wall.rvt, path2 is Wall_Imperial-Metric.rvt.
+                    // units flipped. For Wall.rvt, imperialMetricPath is Wall_Imperial-Metric.rvt.
                     if (chkGenerateImperialMetric.Checked && chkProcessRecursive.Checked)
                     {
-                        string path2 = GetRevFilePath(dest, "_Imperial-Metric");
-                        string revFilePath = GetRevFilePath(dest, "_Metric-Imperial");
-                        string str2 = GetRevFilePath(dest, "_Metric-Imperial-D");
-                        string str3 = GetRevFilePath(dest, "_Imperial-Metric-D");
-                        bool isUnitChanged = doc.DisplayUnitSystem == DisplayUnit.IMPERIAL;
-                        if (isUnitChanged)
+                        string imperialMetricPath = GetRevFilePath(dest, "_Imperial-Metric");
+                        string metricImperialPath = GetRevFilePath(dest, "_Metric-Imperial");
+                        string metricImperialDPath = GetRevFilePath(dest, "_Metric-Imperial-D");
+                        string imperialMetricDPath = GetRevFilePath(dest, "_Imperial-Metric-D");
+                        bool isImperial = doc.DisplayUnitSystem == DisplayUnit.IMPERIAL;
+                        if (isImperial)
                         {
-                            ProcessImperialToMetric(uiDoc, doc, saveAsOptions, path2, UnitSystem.Metric, false,
+                            ProcessImperialToMetric(uiDoc, doc, saveAsOptions, imperialMetricPath, UnitSystem.Metric, false,
                                 string.Empty, string.Empty);
-                            bool isExist = File.Exists(path2);
-                            if (isExist)
+                            bool imperialMetricExists = File.Exists(imperialMetricPath);
+                            if (imperialMetricExists)
                             {
-                                uiDoc = _commandData.Application.OpenAndActivateDocument(path2);
+                                uiDoc = _commandData.Application.OpenAndActivateDocument(imperialMetricPath);
                                 doc = uiDoc.Document;
-                                ProcessImperialToMetric(uiDoc, doc, saveAsOptions, revFilePath, UnitSystem.Imperial,
+                                ProcessImperialToMetric(uiDoc, doc, saveAsOptions, metricImperialPath, UnitSystem.Imperial,
                                     true, "_Imperial-Metric", "_Metric-Imperial");
                             }
 
                             uiDoc = _commandData.Application.OpenAndActivateDocument(sourceFilePath.FullName);
                             _workingDoc.SaveAndClose();
                             doc = uiDoc.Document;
-                            ProcessImperialToMetric(uiDoc, doc, saveAsOptions, str2, UnitSystem.Metric, false,
+                            ProcessImperialToMetric(uiDoc, doc, saveAsOptions, metricImperialDPath, UnitSystem.Metric, false,
                                 string.Empty, string.Empty);
-                            bool isUrlExist = File.Exists(str2);
-                            if (isUrlExist)
+                            bool metricImperialDExists = File.Exists(metricImperialDPath);
+                            if (metricImperialDExists)
                             {
-                                uiDoc = _commandData.Application.OpenAndActivateDocument(str2);
+                                uiDoc = _commandData.Application.OpenAndActivateDocument(metricImperialDPath);
                                 doc = uiDoc.Document;
-                                ProcessImperialToMetric(uiDoc, doc, saveAsOptions, str3, UnitSystem.Imperial, true,
+                                ProcessImperialToMetric(uiDoc, doc, saveAsOptions, imperialMetricDPath, UnitSystem.Imperial, true,
                                     "_Metric-Imperial-D", "_Imperial-Metric-D");
                             }
                         }
                         else
                         {
-                            ProcessImperialToMetric(uiDoc, doc, saveAsOptions, revFilePath, UnitSystem.Imperial, false,
+                            ProcessImperialToMetric(uiDoc, doc, saveAsOptions, metricImperialPath, UnitSystem.Imperial, false,
                                 string.Empty, string.Empty);
-                            bool isFileExist = File.Exists(revFilePath);
-                            if (isFileExist)
+                            bool metricImperialExists = File.Exists(metricImperialPath);
+                            if (metricImperialExists)
                             {
-                                uiDoc = _commandData.Application.OpenAndActivateDocument(revFilePath);
+                                uiDoc = _commandData.Application.OpenAndActivateDocument(metricImperialPath);
                                 doc = uiDoc.Document;
-                                ProcessImperialToMetric(uiDoc, doc, saveAsOptions, path2, UnitSystem.Metric, true,
+                                ProcessImperialToMetric(uiDoc, doc, saveAsOptions, imperialMetricPath, UnitSystem.Metric, true,
                                     "_Metric-Imperial", "_Imperial-Metric");
                             }
 
                             uiDoc = _commandData.Application.OpenAndActivateDocument(sourceFilePath.FullName);
                             _workingDoc.SaveAndClose();
                             doc = uiDoc.Document;
-                            ProcessImperialToMetric(uiDoc, doc, saveAsOptions, str3, UnitSystem.Imperial, false,
+                            ProcessImperialToMetric(uiDoc, doc, saveAsOptions, imperialMetricDPath, UnitSystem.Imperial, false,
                                 string.Empty, string.Empty);
-                            bool isPathExist = File.Exists(str3);
-                            if (isPathExist)
+                            bool imperialMetricDExists = File.Exists(imperialMetricDPath);
+                            if (imperialMetricDExists)
                             {
-                                uiDoc = _commandData.Application.OpenAndActivateDocument(str3);
+                                uiDoc = _commandData.Application.OpenAndActivateDocument(imperialMetricDPath);
                                 doc = uiDoc.Document;
-                                ProcessImperialToMetric(uiDoc, doc, saveAsOptions, str2, UnitSystem.Metric, true, "_Imperial-Metric-D",
+                                ProcessImperialToMetric(uiDoc, doc, saveAsOptions, metricImperialDPath, UnitSystem.Metric, true, "_Imperial-Metric-D",
                                     "_Metric-Imperial-D");
                             }
                         }
@@ -739,34 +739,34 @@ public class UpgraderForm : Form
 
                     // With only the generate option, one converted copy (_Metric-D or _Imperial-D)
                     // is written, and, if it exists, a copy converted back from it.
-                    bool isIDifferent = chkGenerateImperialMetric.Checked && !chkProcessRecursive.Checked;
-                    if (isIDifferent)
+                    bool isGenerateOnly = chkGenerateImperialMetric.Checked && !chkProcessRecursive.Checked;
+                    if (isGenerateOnly)
                     {
-                        string revFilePath2 = GetRevFilePath(dest, "_Metric-D");
-                        string str5 = GetRevFilePath(dest, "_Imperial-D");
-                        bool isUtilityManagerChanged = doc.DisplayUnitSystem == DisplayUnit.IMPERIAL;
-                        if (isUtilityManagerChanged)
+                        string metricDPath = GetRevFilePath(dest, "_Metric-D");
+                        string imperialDPath = GetRevFilePath(dest, "_Imperial-D");
+                        bool isImperial = doc.DisplayUnitSystem == DisplayUnit.IMPERIAL;
+                        if (isImperial)
                         {
-                            ProcessImperialToMetric(uiDoc, doc, saveAsOptions, revFilePath2, UnitSystem.Metric, false,
+                            ProcessImperialToMetric(uiDoc, doc, saveAsOptions, metricDPath, UnitSystem.Metric, false,
                                 string.Empty, string.Empty);
-                            bool isDataExist = File.Exists(revFilePath2);
-                            if (isDataExist)
+                            bool metricDExists = File.Exists(metricDPath);
+                            if (metricDExists)
                             {
-                                uiDoc = _commandData.Application.OpenAndActivateDocument(revFilePath2);
+                                uiDoc = _commandData.Application.OpenAndActivateDocument(metricDPath);
                                 doc = uiDoc.Document;
-                                ProcessImperialToMetric(uiDoc, doc, saveAsOptions, str5, UnitSystem.Imperial, true, "_Metric-D", "_Imperial-D");
+                                ProcessImperialToMetric(uiDoc, doc, saveAsOptions, imperialDPath, UnitSystem.Imperial, true, "_Metric-D", "_Imperial-D");
                             }
                         }
                         else
                         {
-                            ProcessImperialToMetric(uiDoc, doc, saveAsOptions, str5, UnitSystem.Imperial, false,
+                            ProcessImperialToMetric(uiDoc, doc, saveAsOptions, imperialDPath, UnitSystem.Imperial, false,
                                 string.Empty, string.Empty);
-                            bool isManagerExist = File.Exists(str5);
-                            if (isManagerExist)
+                            bool imperialDExists = File.Exists(imperialDPath);
+                            if (imperialDExists)
                             {
-                                uiDoc = _commandData.Application.OpenAndActivateDocument(str5);
+                                uiDoc = _commandData.Application.OpenAndActivateDocument(imperialDPath);
                                 doc = uiDoc.Document;
-                                ProcessImperialToMetric(uiDoc, doc, saveAsOptions, revFilePath2, UnitSystem.Metric, true,
+                                ProcessImperialToMetric(uiDoc, doc, saveAsOptions, metricDPath, UnitSystem.Metric, true,
                                     "_Imperial-D", "_Metric-D");
                             }
                         }
@@ -776,13 +776,13 @@ public class UpgraderForm : Form
                     // system: metric when it shows METRIC, otherwise imperial. With only subfolder
                     // processing checked, none of the three branches saves, so the file is neither
                     // counted nor stepped.
-                    bool doesGenerateMetric = !chkGenerateImperialMetric.Checked && !chkProcessRecursive.Checked;
-                    bool doesUnitChanged;
-                    if (doesGenerateMetric)
+                    bool isSaveOnly = !chkGenerateImperialMetric.Checked && !chkProcessRecursive.Checked;
+                    bool isMetric;
+                    if (isSaveOnly)
                     {
                         var unitSystem = UnitSystem.Metric;
-                        doesUnitChanged = doc.DisplayUnitSystem == DisplayUnit.METRIC;
-                        if (doesUnitChanged)
+                        isMetric = doc.DisplayUnitSystem == DisplayUnit.METRIC;
+                        if (isMetric)
                         {
                             unitSystem = UnitSystem.Metric;
                         }
