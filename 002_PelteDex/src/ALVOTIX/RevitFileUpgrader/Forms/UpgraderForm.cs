@@ -618,8 +618,7 @@ public class UpgraderForm : Form
                             }
                         }
 
-                        bool isCorrFile = isCompanionFound;
-                        if (isCorrFile)
+                        if (isCompanionFound)
                         {
                             File.Copy(
                                 sourceFilePath.DirectoryName + "\\" + sourceFilePath.Name,
