@@ -21,7 +21,7 @@ internal static class FamilySymbolHelper
         // Lookup order is local products matching both id and series (case-insensitive), then
         // local by id alone, then the online catalogue in the same two steps.
         ProductNew productNew = products.FirstOrDefault(d => d.Id == settingsItem.piaId && d.ProductSystem.ToLower() == family_name.ToLower());
-        List<Autodesk.Revit.DB.FamilySymbol> list = new ();
+        List<Autodesk.Revit.DB.FamilySymbol> familySymbols = new ();
         Autodesk.Revit.DB.Document doc = revitAppUiDocument.Document;
         tracker.LogInfo($"Looking for product '{settingsItem?.piaId}'");
         tracker.LogInfo($"Series '{family_name}'");
@@ -37,22 +37,22 @@ internal static class FamilySymbolHelper
         if (productNew == null)
         {
             tracker.LogInfo("Looking in online catalog");
-            ProductNew productNew2 = filteredProductsX.FirstOrDefault(d => d.Id == settingsItem.piaId && d.ProductSystem.ToLower() == family_name.ToLower());
-            if (productNew2 == null)
+            ProductNew onlineProduct = filteredProductsX.FirstOrDefault(d => d.Id == settingsItem.piaId && d.ProductSystem.ToLower() == family_name.ToLower());
+            if (onlineProduct == null)
             {
-                productNew2 = filteredProductsX.FirstOrDefault(d => d.Id == settingsItem.piaId);
+                onlineProduct = filteredProductsX.FirstOrDefault(d => d.Id == settingsItem.piaId);
             }
-            if (productNew2 == null)
+            if (onlineProduct == null)
             {
                 tracker.LogWarning($"Product '{settingsItem.piaId}' not found");
                 success = false;
-                return list;
+                return familySymbols;
             }
-            tracker.LogInfo($"Found product '{productNew2.Name}' and category '{productNew2.Category}'");
+            tracker.LogInfo($"Found product '{onlineProduct.Name}' and category '{onlineProduct.Category}'");
           
             ProjectSettingsStore.LoadProjectSettings(revitAppUiDocument.Document);
             tracker.LogInfo($"design_std: '{design_std}'");
-            string text = string.Empty;
+            string prefix = string.Empty;
             
             DesignStandard orDefault = design_std;
 
@@ -63,16 +63,16 @@ internal static class FamilySymbolHelper
             switch (designStandard)
             {
                 case DesignStandard.Dori:
-                    text = "Spectrum";
+                    prefix = "Spectrum";
                     break;
                 case DesignStandard.Iec62676Standard2025:
-                    text = "Revit";
+                    prefix = "Revit";
                     break;
             }
-            tracker.LogInfo("Prefix: '" + text + "'");
+            tracker.LogInfo("Prefix: '" + prefix + "'");
             string folder = "cameras";
             string cameraLibraryFolder = "cameras";
-            string productSystem = productNew2.Category;
+            string productSystem = onlineProduct.Category;
             string value = productSystem;
             if (value == "Indoor Cameras")
             {
@@ -81,15 +81,15 @@ internal static class FamilySymbolHelper
             }
             // The library file name drops "Camera " from the product name, so "Camera X1" becomes
             // "camerasX1_Combine.3dm".
-            string text2 = productNew2.Name.Replace("Camera ", string.Empty);
-            productNew2.Files = new Files
+            string cameraName = onlineProduct.Name.Replace("Camera ", string.Empty);
+            onlineProduct.Files = new Files
             {
-                Filename = $"{cameraLibraryFolder}{text2}_Combine.3dm",
-                Rfa = $"{folder}{text}\\{family_name}.rfa",
-                Txt = $"{folder}{text}\\{family_name}.txt",
-                File = $"{folder}{text}\\{family_name}.rfa"
+                Filename = $"{cameraLibraryFolder}{cameraName}_Combine.3dm",
+                Rfa = $"{folder}{prefix}\\{family_name}.rfa",
+                Txt = $"{folder}{prefix}\\{family_name}.txt",
+                File = $"{folder}{prefix}\\{family_name}.rfa"
             };
-            productNew = productNew2;
+            productNew = onlineProduct;
             tracker.LogInfo("File: " + productNew.Files.File);
         }
         else
@@ -110,28 +110,28 @@ internal static class FamilySymbolHelper
         // Failure here returns null rather than an empty list, so callers must check both null and
         // the out flag.
         tracker.LogInfo("Root Folder exists");
-        List<FileInfo> list2 = ProductDownloader.DownloadProductFiles(destinationPath, productNew);
+        List<FileInfo> productFiles = ProductDownloader.DownloadProductFiles(destinationPath, productNew);
         // At least two files are expected, the .rfa and its .txt type catalogue; one file alone is
         // treated as incomplete and yields an empty list with success still true.
-        if (list2 != null && list2.Count > 1)
+        if (productFiles != null && productFiles.Count > 1)
         {
-            FileInfo fileInfo = list2.FirstOrDefault((FileInfo log) => log.Extension.ToLower().Contains(".rfa"));
-            FileInfo fileInfo2 = list2.FirstOrDefault((FileInfo log) => log.Extension.ToLower().Contains(".txt"));
-            tracker.LogInfo($"Found {list2.Count} files. RFA: {fileInfo?.Name}, TXT: {fileInfo2?.Name}");
+            FileInfo rfaFile = productFiles.FirstOrDefault((FileInfo log) => log.Extension.ToLower().Contains(".rfa"));
+            FileInfo txtFile = productFiles.FirstOrDefault((FileInfo log) => log.Extension.ToLower().Contains(".txt"));
+            tracker.LogInfo($"Found {productFiles.Count} files. RFA: {rfaFile?.Name}, TXT: {txtFile?.Name}");
             Autodesk.Revit.DB.Family family = null;
             // The reload options let a family already in the project be loaded again from the
             // downloaded file instead of being skipped.
-            IFamilyLoadOptions val = new AlwaysReloadFamilyOptions();
-            if (fileInfo == null)
+            IFamilyLoadOptions reloadOptions = new AlwaysReloadFamilyOptions();
+            if (rfaFile == null)
             {
                 tracker.LogWarning("GetFamilySymbols: Couldn't find the family file");
-                return list;
+                return familySymbols;
             }
-            string fileName = FamilyResolver.ResolveFamilyPath("Cameras", doc, productNew?.Id ?? 0, productNew?.Name, fileInfo.FullName, tracker);
-            if (!revitAppUiDocument.Document.LoadFamily(fileName, val, out family) || family == null)
+            string fileName = FamilyResolver.ResolveFamilyPath("Cameras", doc, productNew?.Id ?? 0, productNew?.Name, rfaFile.FullName, tracker);
+            if (!revitAppUiDocument.Document.LoadFamily(fileName, reloadOptions, out family) || family == null)
             {
-                tracker.LogError("LoadFamily : " + fileInfo?.FullName, null);
-                return list;
+                tracker.LogError("LoadFamily : " + rfaFile?.FullName, null);
+                return familySymbols;
             }
             tracker.LogInfo($"Family {family.Name} loaded");
             // Every type of the loaded family is collected; the choice among them is made later by
@@ -139,15 +139,15 @@ internal static class FamilySymbolHelper
             foreach (ElementId item in family.GetFamilySymbolIds())
             {
                 Autodesk.Revit.DB.FamilySymbol familySymbol = revitAppUiDocument.Document.GetElement(item) as Autodesk.Revit.DB.FamilySymbol;
-                list.Add(familySymbol);
+                familySymbols.Add(familySymbol);
             }
-            tracker.LogInfo($"Found {list.Count} family symbols to choose from");
+            tracker.LogInfo($"Found {familySymbols.Count} family symbols to choose from");
         }
         else
         {
-            tracker.LogWarning($"GetFamilySymbols: Couldn't find all files({list2?.Count ?? 0})");
+            tracker.LogWarning($"GetFamilySymbols: Couldn't find all files({productFiles?.Count ?? 0})");
         }
-        return list;
+        return familySymbols;
     }
 
     /// <summary>
