@@ -54,13 +54,9 @@ internal static class FamilySymbolHelper
             tracker.LogInfo($"design_std: '{design_std}'");
             string prefix = string.Empty;
             
-            DesignStandard orDefault = design_std;
-
-            DesignStandard designStandard   = orDefault;
-
             // The prefix picks the library subfolder for the design standard; any other standard
             // leaves it empty, giving paths such as "cameras\\name.rfa".
-            switch (designStandard)
+            switch (design_std)
             {
                 case DesignStandard.Dori:
                     prefix = "Spectrum";
@@ -72,9 +68,7 @@ internal static class FamilySymbolHelper
             tracker.LogInfo("Prefix: '" + prefix + "'");
             string folder = "cameras";
             string cameraLibraryFolder = "cameras";
-            string productSystem = onlineProduct.Category;
-            string value = productSystem;
-            if (value == "Indoor Cameras")
+            if (onlineProduct.Category == "Indoor Cameras")
             {
                 folder = "Indoor_cameras";
                 cameraLibraryFolder = "Indoor_cameras";
