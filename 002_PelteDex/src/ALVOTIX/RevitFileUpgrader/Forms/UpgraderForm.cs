@@ -795,8 +795,7 @@ public class UpgraderForm : Form
                     }
                 }
 
-                bool isNoFamilyFile = _isNoFamilyFile;
-                if (isNoFamilyFile)
+                if (_isNoFamilyFile)
                 {
                     string text = " converted successfully to 2014";
                     listBoxEventLogs.Items.Add(
