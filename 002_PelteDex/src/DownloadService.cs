@@ -94,8 +94,7 @@ internal sealed class DownloadService : IDownloadService
                 bool downloaded = errors.Count == errorCountBefore;
                 BindingList<ProductNew> onlineProducts = _productService.Products;
                 ProductNew onlineProduct = onlineProducts?.Where(productNew => productNew.Name == product.Name && productNew.ProductSystem == product.ProductSystem).FirstOrDefault();
-                BindingList<ProductNew> localProducts = _localProducts;
-                ProductNew localProduct = localProducts?.Where(productNew => productNew.Name == product.Name && productNew.ProductSystem == product.ProductSystem).FirstOrDefault();
+                ProductNew localProduct = _localProducts?.Where(productNew => productNew.Name == product.Name && productNew.ProductSystem == product.ProductSystem).FirstOrDefault();
                 // Products are matched on Name plus ProductSystem, not Id. The local entry is
                 // removed first, and it is replaced only when the catalogue has a match. With no
                 // catalogue match, the product leaves the local list.
