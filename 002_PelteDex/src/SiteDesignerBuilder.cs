@@ -846,8 +846,7 @@ internal sealed class SiteDesignerBuilder
             if (!canvasDefinitions.ContainsKey(value))
             {
                 var guid = $"PROFILE-{Guid.NewGuid()}";
-                var newValue = value;
-                canvasDefinitions.Add(newValue, guid);
+                canvasDefinitions.Add(value, guid);
             }
         }
 
