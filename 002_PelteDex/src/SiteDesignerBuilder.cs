@@ -1266,16 +1266,14 @@ internal sealed class SiteDesignerBuilder
 
         foreach (var electricalSystem in list)
         {
-            ElectricalSystem es = electricalSystem;
-
-            var checkNull = es != null;
+            var checkNull = electricalSystem != null;
 
             if (!checkNull)
                 continue;
 
             var elements = new List<Element>();
 
-            var connectorSet = ((MEPSystem)es)?.ConnectorManager?.Connectors;
+            var connectorSet = ((MEPSystem)electricalSystem)?.ConnectorManager?.Connectors;
 
             foreach (Connector connector in connectorSet)
             {
@@ -1292,7 +1290,7 @@ internal sealed class SiteDesignerBuilder
             {
                 // Panel names are matched against the system's panel name without regard to case.
                 // The first match wins, and the outer loop stops once a panel is found.
-                var isPanelExists = electricalPanel != null && electricalPanel.Name.ToLower() == es.PanelName.ToLower();
+                var isPanelExists = electricalPanel != null && electricalPanel.Name.ToLower() == electricalSystem.PanelName.ToLower();
 
                 if (isPanelExists)
                 {
@@ -1345,16 +1343,14 @@ internal sealed class SiteDesignerBuilder
 
         foreach (var electricalSystem in list)
         {
-            ElectricalSystem es = electricalSystem;
-
-            var checkNull = es != null;
+            var checkNull = electricalSystem != null;
 
             if (!checkNull)
                 continue;
 
             var elements = new List<Element>();
 
-            var connectorSet = es?.ConnectorManager?.Connectors;
+            var connectorSet = electricalSystem?.ConnectorManager?.Connectors;
 
             foreach (Connector connector in connectorSet)
             {
@@ -1368,7 +1364,7 @@ internal sealed class SiteDesignerBuilder
 
             foreach (var electricalPanel in electricalPanels)
             {
-                var isPanelExists = electricalPanel != null && electricalPanel.Name.ToLower() == es.PanelName.ToLower();
+                var isPanelExists = electricalPanel != null && electricalPanel.Name.ToLower() == electricalSystem.PanelName.ToLower();
 
                 if (isPanelExists)
                 {
