@@ -1273,7 +1273,7 @@ internal sealed class SiteDesignerBuilder
 
             var elements = new List<Element>();
 
-            var connectorSet = ((MEPSystem)electricalSystem)?.ConnectorManager?.Connectors;
+            var connectorSet = electricalSystem?.ConnectorManager?.Connectors;
 
             foreach (Connector connector in connectorSet)
             {
