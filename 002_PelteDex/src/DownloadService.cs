@@ -315,16 +315,16 @@ internal sealed class DownloadService : IDownloadService
                 {
                     if (!_fileService.IsFileLocked(new FileInfo(companionPath)))
                     {
-                        HttpResponseMessage httpResponseMessage2 = _httpClient.GetAsync(companionUrl).Result;
-                        httpResponseMessage2.EnsureSuccessStatusCode();
-                        byte[] content2 = httpResponseMessage2.Content.ReadAsByteArrayAsync().Result;
-                        File.WriteAllBytes(companionPath, content2);
+                        HttpResponseMessage companionResponse = _httpClient.GetAsync(companionUrl).Result;
+                        companionResponse.EnsureSuccessStatusCode();
+                        byte[] companionContent = companionResponse.Content.ReadAsByteArrayAsync().Result;
+                        File.WriteAllBytes(companionPath, companionContent);
                     }
                 }
-                catch (Exception errorException2)
+                catch (Exception companionException)
                 {
-                    _logger.Error(StringTable.bwk(-1962583257) + errorException2.Message);
-                    errors.Add(errorException2.Message + StringTable.bwk(-1962649176) + companionUrl);
+                    _logger.Error(StringTable.bwk(-1962583257) + companionException.Message);
+                    errors.Add(companionException.Message + StringTable.bwk(-1962649176) + companionUrl);
                 }
             }
         }
@@ -349,19 +349,19 @@ internal sealed class DownloadService : IDownloadService
             splashscreenManager.SendCommand(WaitFormCommand.SendObject, CreateLocker());
             splashscreenManager.SendCommand(WaitFormCommand.SetMaxValue, productList.Count);
         }
-        int num = 0;
+        int doneCount = 0;
         if (splashscreenManager != null)
         {
-            splashscreenManager.SendCommand(WaitFormCommand.SetProgress, num);
-            splashscreenManager.SendCommand(WaitFormCommand.SetProgressText, $"{num}{StringTable.bwk(-1962578637)}{productList.Count}");
+            splashscreenManager.SendCommand(WaitFormCommand.SetProgress, doneCount);
+            splashscreenManager.SendCommand(WaitFormCommand.SetProgressText, $"{doneCount}{StringTable.bwk(-1962578637)}{productList.Count}");
         }
         foreach (ProductNew item in productList)
         {
             if (splashscreenManager != null)
             {
-                splashscreenManager.SendCommand(WaitFormCommand.SetProgress, num);
+                splashscreenManager.SendCommand(WaitFormCommand.SetProgress, doneCount);
                 splashscreenManager.SendCommand(WaitFormCommand.SetDisplayText, StringTable.bwk(-1962583625) + item.Name);
-                splashscreenManager.SendCommand(WaitFormCommand.SetProgressText, $"{num}{StringTable.bwk(-1962578637)}{productList.Count}");
+                splashscreenManager.SendCommand(WaitFormCommand.SetProgressText, $"{doneCount}{StringTable.bwk(-1962578637)}{productList.Count}");
             }
             try
             {
@@ -372,12 +372,12 @@ internal sealed class DownloadService : IDownloadService
                 _logger.Error(StringTable.bwk(-1962583676) + item.Name + StringTable.bwk(-1962649176) + exception.Message, exception);
                 errors.Add(StringTable.bwk(-1962583676) + item.Name + StringTable.bwk(-1962649176) + exception.Message);
             }
-            num++;
+            doneCount++;
             if (splashscreenManager != null)
             {
-                splashscreenManager.SendCommand(WaitFormCommand.SetProgress, num);
+                splashscreenManager.SendCommand(WaitFormCommand.SetProgress, doneCount);
                 splashscreenManager.SendCommand(WaitFormCommand.SetDisplayText, StringTable.bwk(-1962583625) + item.Name);
-                splashscreenManager.SendCommand(WaitFormCommand.SetProgressText, $"{num}{StringTable.bwk(-1962578637)}{productList.Count}");
+                splashscreenManager.SendCommand(WaitFormCommand.SetProgressText, $"{doneCount}{StringTable.bwk(-1962578637)}{productList.Count}");
             }
         }
         if (splashscreenManager != null)
@@ -430,14 +430,14 @@ internal sealed class DownloadService : IDownloadService
         try
         {
             _logger.Info(StringTable.bwk(-1962588871));
-            List<ProductNew> list = new List<ProductNew>();
+            List<ProductNew> selectedProducts = new List<ProductNew>();
             int[] selectedRows = winExplorerView.GetSelectedRows();
             foreach (int rowHandle in selectedRows)
             {
                 ProductNew selectedProduct = winExplorerView.GetRow(rowHandle) as ProductNew;
                 if (selectedProduct != null)
                 {
-                    list.Add(selectedProduct);
+                    selectedProducts.Add(selectedProduct);
                 }
             }
             // allProductList and localProductList must not be null. A null list throws here, and
@@ -448,12 +448,12 @@ internal sealed class DownloadService : IDownloadService
             List<ProductNew> selectedLocal = (from productNew in localProductList
                                               where productNew.Selected
                                               select productNew).ToList();
-            list.AddRange(selectedOnline);
-            list.AddRange(selectedLocal);
+            selectedProducts.AddRange(selectedOnline);
+            selectedProducts.AddRange(selectedLocal);
             // Duplicates are grouped on Name plus ProductSystem and the first one is kept. Grid
             // rows come before catalogue picks, which come before local picks, so a grid row wins
             // over the others.
-            List<ProductNew> distinctProducts = (from g in list.GroupBy(productNew => new { productNew.Name, productNew.ProductSystem })
+            List<ProductNew> distinctProducts = (from g in selectedProducts.GroupBy(productNew => new { productNew.Name, productNew.ProductSystem })
                                                  select g.First()).ToList();
             _logger.Info($"{StringTable.bwk(-1962660448)}{distinctProducts.Count}{StringTable.bwk(-1962582034)}");
             OrchestrateBulkDownload(outputFolder, new BindingList<ProductNew>(distinctProducts), ref errors, splashscreenManager);
@@ -477,8 +477,8 @@ internal sealed class DownloadService : IDownloadService
             // The returned path is built under outputFolder, while the files are fetched into the
             // standard folder. Whether a file exists at the returned path is not checked.
             string filePath = $"{outputFolder}{StringTable.bwk(-1962582756)}{product.ProductSystem}{StringTable.bwk(-1962640350)}{product.Files.Filename}{StringTable.bwk(-1962642967)}";
-            string text = ProductDownloader.GetStandardFolder();
-            ProductDownloader.DownloadProductFiles(text, product);
+            string standardFolder = ProductDownloader.GetStandardFolder();
+            ProductDownloader.DownloadProductFiles(standardFolder, product);
             result = filePath;
         }
         catch (Exception ex)
@@ -648,21 +648,21 @@ internal sealed class DownloadService : IDownloadService
         try
         {
             _logger.Info(StringTable.bwk(-1962582221));
-            List<ProductNew> list = new List<ProductNew>();
+            List<ProductNew> selectedProducts = new List<ProductNew>();
             int[] selectedRows = winExplorerView.GetSelectedRows();
             foreach (int rowHandle in selectedRows)
             {
                 ProductNew selectedProduct = winExplorerView.GetRow(rowHandle) as ProductNew;
                 if (selectedProduct != null)
                 {
-                    list.Add(selectedProduct);
+                    selectedProducts.Add(selectedProduct);
                 }
             }
             List<ProductNew> selectedOnline = allProductList.Where(productNew => productNew.Selected).ToList();
             List<ProductNew> selectedLocal = localProductList.Where(productNew => productNew.Selected).ToList();
-            list.AddRange(selectedOnline);
-            list.AddRange(selectedLocal);
-            List<ProductNew> distinctProducts = list.GroupBy(productNew => new { productNew.Name, productNew.ProductSystem })
+            selectedProducts.AddRange(selectedOnline);
+            selectedProducts.AddRange(selectedLocal);
+            List<ProductNew> distinctProducts = selectedProducts.GroupBy(productNew => new { productNew.Name, productNew.ProductSystem })
                 .Select(g => g.First())
                 .ToList();
             _logger.Info($"{StringTable.bwk(-1962660448)}{distinctProducts.Count}{StringTable.bwk(-1962582034)}");
