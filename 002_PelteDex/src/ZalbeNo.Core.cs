@@ -304,38 +304,38 @@ internal sealed class ProductFileService : IProductUpdateTool, IDisposable
     /// </summary>
     internal ProductFileInfo BuildProductFileInfo2(ProductNew product, string path, ref List<string> logfile, bool empty, bool check)
     {
-        bool flag = default(bool);
+        bool lacksTrailingSeparator = default(bool);
         List<FileInfo> selectedProductFiles;
         ProductFileInfo productFileInfo = new ProductFileInfo();
-        FileInfo fileInfo;
-        FileInfo fileInfo2;
-        string text;
-        bool flag2;
+        FileInfo txtFile;
+        FileInfo rfaFile;
+        string standardFolder;
+        bool hasEnoughFiles;
         
         try
         {
             // A trailing backslash is appended, so "C:\Lib" becomes "C:\Lib\".
-            flag = !path.EndsWith("\\");
-            if (flag)
+            lacksTrailingSeparator = !path.EndsWith("\\");
+            if (lacksTrailingSeparator)
             {
-                string text2 = path + "\\";
-                path = text2;
+                string pathWithSeparator = path + "\\";
+                path = pathWithSeparator;
             }
             
-            text = ProductDownloader.GetStandardFolder();
-            selectedProductFiles = ProductDownloader.DownloadProductFiles(text, product);
+            standardFolder = ProductDownloader.GetStandardFolder();
+            selectedProductFiles = ProductDownloader.DownloadProductFiles(standardFolder, product);
             // With fewer than two files, TXT and RFA stay null, but a non-null ProductFileInfo is
             // still returned.
-            flag2 = selectedProductFiles != null && selectedProductFiles.Count > 1;
+            hasEnoughFiles = selectedProductFiles != null && selectedProductFiles.Count > 1;
             
-            if (flag2)
+            if (hasEnoughFiles)
             {
                 // Contains matches any extension holding "txt", not only ".txt". The same applies
                 // to "rfa" below.
-                fileInfo = selectedProductFiles?.Where((FileInfo x) => x.Extension.ToLower().Contains("txt")).FirstOrDefault();
-                fileInfo2 = selectedProductFiles?.Where((FileInfo x) => x.Extension.ToLower().Contains("rfa")).FirstOrDefault();
-                productFileInfo.TXT = fileInfo?.FullName;
-                productFileInfo.RFA = fileInfo2?.FullName;
+                txtFile = selectedProductFiles?.Where((FileInfo x) => x.Extension.ToLower().Contains("txt")).FirstOrDefault();
+                rfaFile = selectedProductFiles?.Where((FileInfo x) => x.Extension.ToLower().Contains("rfa")).FirstOrDefault();
+                productFileInfo.TXT = txtFile?.FullName;
+                productFileInfo.RFA = rfaFile?.FullName;
             }
         }
         catch
