@@ -318,8 +318,7 @@ internal sealed class ProductFileService : IProductUpdateTool, IDisposable
             lacksTrailingSeparator = !path.EndsWith("\\");
             if (lacksTrailingSeparator)
             {
-                string pathWithSeparator = path + "\\";
-                path = pathWithSeparator;
+                path = path + "\\";
             }
             
             standardFolder = ProductDownloader.GetStandardFolder();
