@@ -46,13 +46,13 @@ internal static class FamilyResolver
 						continue;
 					}
 
-					if (!familiesByPiaId.TryGetValue(piaId, out var families2))
+					if (!familiesByPiaId.TryGetValue(piaId, out var piaFamilies))
 					{
-						families2 = new List<Family>();
-						familiesByPiaId.Add(piaId, families2);
+						piaFamilies = new List<Family>();
+						familiesByPiaId.Add(piaId, piaFamilies);
 					}
 
-					families2.Add(family);
+					piaFamilies.Add(family);
 				}
 
 				foreach (var familyGroup in familiesByPiaId)
@@ -73,13 +73,13 @@ internal static class FamilyResolver
 						.OrderByDescending(candidate => usageCounts.TryGetValue(candidate.Id, out int count) ? count : 0)
 						.ThenBy(candidate => candidate.Name, StringComparer.OrdinalIgnoreCase)
 						.ToList();
-					var family2 = orderedFamilies[0];
+					var chosenFamily = orderedFamilies[0];
 					string alternativeNames = string.Join(", ", familyGroup.Value.Select(candidate =>
 						$"'{candidate.Name}' ({(usageCounts.TryGetValue(candidate.Id, out int count) ? count : 0)} uses)"));
 					string warningMessage =
 						$"Duplicate families found with PIA ID {familyGroup.Key}. ("
 						+ $"Count: {familyGroup.Value.Count}, Names: [{alternativeNames}]). "
-						+ $"Using latest used family '{family2.Name}'.";
+						+ $"Using latest used family '{chosenFamily.Name}'.";
 
 					Log.Warn(warningMessage);
 					tracker?.LogWarning(warningMessage);
@@ -89,12 +89,12 @@ internal static class FamilyResolver
 						new Dictionary<string, string>
 						{
 							{ "PiaId", familyGroup.Key.ToString() },
-							{ "FamilyName", family2.Name },
+							{ "FamilyName", chosenFamily.Name },
 							{ "AlternativeFamilies", alternativeNames },
 							{ "DesignStandard", GetDesignStandardName(document) }
 						});
 
-					piaIdToFamily.Add(familyGroup.Key, family2.Name);
+					piaIdToFamily.Add(familyGroup.Key, chosenFamily.Name);
 				}
 			}
 			catch (Exception ex)
@@ -178,7 +178,7 @@ internal static class FamilyResolver
 		IntegrityTracker intgObj)
 	{
 		string stored;
-		string text3 = null;
+		string fileFamilyName = null;
 		string tempPath, log1, log2;
 
 		if (string.IsNullOrEmpty(currentFamilyName) || string.IsNullOrEmpty(originalRfaPath))
@@ -195,16 +195,16 @@ internal static class FamilyResolver
 				}
 				else
 				{
-					text3 = Path.GetFileNameWithoutExtension(originalRfaPath);
+					fileFamilyName = Path.GetFileNameWithoutExtension(originalRfaPath);
 
 					// Original stored RFA still exists, so just confirm its name matches the live family
-					if (string.Equals(text3, currentFamilyName, StringComparison.OrdinalIgnoreCase))
+					if (string.Equals(fileFamilyName, currentFamilyName, StringComparison.OrdinalIgnoreCase))
 					{
 						stored = originalRfaPath;
 					}
 					else
 					{
-						log1 = $"PIA: {pia}, Stored Name: {storedFamilyName}, Current Name: {currentFamilyName}, File Name: {text3}.";
+						log1 = $"PIA: {pia}, Stored Name: {storedFamilyName}, Current Name: {currentFamilyName}, File Name: {fileFamilyName}.";
 
 						Log.Warn("[BuildSafeRFA] Context: " + context + ", " + log1);
 
@@ -218,7 +218,7 @@ internal static class FamilyResolver
 						// away from the stored RFA from here on.
 						tempPath = CopyToRenamedFile(originalRfaPath, currentFamilyName);
 
-						log2 = $"[Resolving new rfa] Old Name: {text3}, New Name: {currentFamilyName}.";
+						log2 = $"[Resolving new rfa] Old Name: {fileFamilyName}, New Name: {currentFamilyName}.";
 
 						Log.Info("[BuildSafeRFA] Context: " + context + ", " + log2);
 
@@ -228,7 +228,7 @@ internal static class FamilyResolver
 							intgObj.LogInfo(log2);
 						}
 
-						TrackRename(context, pia, storedFamilyName, text3, currentFamilyName, "originalRfaPath", doc);
+						TrackRename(context, pia, storedFamilyName, fileFamilyName, currentFamilyName, "originalRfaPath", doc);
 
 						// tempPath is already derived from currentFamilyName + extension, so return it directly
 						stored = tempPath;
@@ -247,7 +247,7 @@ internal static class FamilyResolver
 
 				// Here the file name may still be null if the failure came before it was read; the
 				// tracker call turns null into an empty string.
-				TrackRename(context, pia, storedFamilyName, text3, currentFamilyName, "copyFailed", doc);
+				TrackRename(context, pia, storedFamilyName, fileFamilyName, currentFamilyName, "copyFailed", doc);
 				stored = originalRfaPath;
 			}
 		}
@@ -389,12 +389,12 @@ internal static class FamilyResolver
 	{
 		try
 		{
-			string eventName2 = context + " " + eventName;
+			string fullEventName = context + " " + eventName;
 			// Underscores are dropped only from the operation name: "Family_Renamed" gives
 			// "FamilyRenamed", while the event name keeps the underscore.
 			string operationName = typeof(FamilyResolver).FullName + " " + eventName.Replace("_", string.Empty);
 
-			Telemetry.TrackEvent(eventName2, operationName, properties, null);
+			Telemetry.TrackEvent(fullEventName, operationName, properties, null);
 		}
 		catch (Exception) { }
 	}
@@ -407,11 +407,11 @@ internal static class FamilyResolver
 		{
 			// With no document given, the global current document is used; any failure yields an
 			// empty name so tracking never throws.
-			Document? document2 = doc ?? PelteDex.Global.CurrentDocument;
+			Document? document = doc ?? PelteDex.Global.CurrentDocument;
 
-			if (document2 != null)
+			if (document != null)
 			{
-				result = PelteDex.RenraBex.Functions.DesignStandardHelper.GetDesignStandard(document2).ToString();
+				result = PelteDex.RenraBex.Functions.DesignStandardHelper.GetDesignStandard(document).ToString();
 			}
 			else
 			{
