@@ -46,9 +46,9 @@ internal static class SiteDesignerCameraImporter
             var allCamerasDict = new Dictionary<string, AxisCamera>();
             var pacsWithCamera = new List<Physicalaccesscontroller>();
             var missingCamerasId = 0;
-            foreach (var obj in allCameras)
+            foreach (var cameraElement in allCameras)
             {
-                var cameraObj = new AxisCamera(obj);
+                var cameraObj = new AxisCamera(cameraElement);
                 // Elements with a PIAID of 0 are skipped before any settings lookup.
                 if (cameraObj?.PIAID == 0)
                 {
@@ -63,7 +63,7 @@ internal static class SiteDesignerCameraImporter
                     // missing.
                     var cameraSettings =
                         sdSettings.Settings.items.All.FirstOrDefault(settingsItem =>
-                           settingsItem.linkedId == "RevitId." + obj.UniqueId);
+                           settingsItem.linkedId == "RevitId." + cameraElement.UniqueId);
                     if (cameraSettings == null)
                     {
                         continue;
@@ -76,7 +76,7 @@ internal static class SiteDesignerCameraImporter
                         if (string.IsNullOrEmpty(cameraSettings.id))
                         {
                             missingCamerasId++;
-                            logger.Warning("Element: " + obj.UniqueId + " added or reloaded.");
+                            logger.Warning("Element: " + cameraElement.UniqueId + " added or reloaded.");
                             continue;
                         }
 
