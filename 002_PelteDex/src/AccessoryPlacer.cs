@@ -92,9 +92,9 @@ internal static class AccessoryPlacer {
 
             // when camera model does not have a mount, we undo the mount
             mountTypeParameter = familySymbol.LookupParameter(builtInParameterName);
-            var temp = GetTargetSpecificType(uIDocument, family, SiteDesignerConstants.DEFAULT_SYMBOL);
-            if (temp != null && mountTypeParameter != null) {
-                mountTypeParameter.Set(temp.Id);
+            var defaultSymbol = GetTargetSpecificType(uIDocument, family, SiteDesignerConstants.DEFAULT_SYMBOL);
+            if (defaultSymbol != null && mountTypeParameter != null) {
+                mountTypeParameter.Set(defaultSymbol.Id);
             }
 
 
@@ -276,8 +276,8 @@ internal static class AccessoryPlacer {
         };
 
         // 
-        foreach (var str in parameterNames) {
-            var builtInParameterName = GetBuiltInParameterName(str);
+        foreach (var parameterName in parameterNames) {
+            var builtInParameterName = GetBuiltInParameterName(parameterName);
             modificationTypeParameter = builtInParameterName;
 
             // do
