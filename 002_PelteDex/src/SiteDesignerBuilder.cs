@@ -1262,9 +1262,9 @@ internal sealed class SiteDesignerBuilder
         var FamilyInstance = camera.FamilyInstance;
         var mEPModel = FamilyInstance.MEPModel;
 
-        ICollection<ElectricalSystem> list = mEPModel.GetElectricalSystems();
+        ICollection<ElectricalSystem> electricalSystems = mEPModel.GetElectricalSystems();
 
-        foreach (var electricalSystem in list)
+        foreach (var electricalSystem in electricalSystems)
         {
             var checkNull = electricalSystem != null;
 
@@ -1339,9 +1339,9 @@ internal sealed class SiteDesignerBuilder
         var FamilyInstance = camera.FamilyInstance;
         var mEPModel = FamilyInstance.MEPModel;
 
-        ICollection<ElectricalSystem> list = mEPModel.GetElectricalSystems();
+        ICollection<ElectricalSystem> electricalSystems = mEPModel.GetElectricalSystems();
 
-        foreach (var electricalSystem in list)
+        foreach (var electricalSystem in electricalSystems)
         {
             var checkNull = electricalSystem != null;
 
@@ -1468,13 +1468,13 @@ internal sealed class SiteDesignerBuilder
         return -1;
     }
 
-    private void GenericParent(DateTime currentTime, SiteDesignerData siteDesignerData, AxisCamera camera, Child child2)
+    private void GenericParent(DateTime currentTime, SiteDesignerData siteDesignerData, AxisCamera camera, Child child)
     {
         // The detector is shared per Path[1], which is the panel when one was found, otherwise the
         // reader itself. Matching is by the fixed name "Generic Detector" and type, so a device
         // given that exact name would also match.
         var family = siteDesignerData.Children.Where(e => e.Type == "ProductInstance" && e.Name == "Generic Detector" &&
-                                                          e.Path.Contains(child2?.Path[1]))
+                                                          e.Path.Contains(child?.Path[1]))
             .ToList();
         Child childObject = null;
 
@@ -1501,8 +1501,8 @@ internal sealed class SiteDesignerBuilder
             childObject.Properties.Lens = null;
             childObject.Quantity = 1;
 
-            childObject.Path.Add(child2?.Path[0]);
-            childObject.Path.Add(child2?.Path[1]);
+            childObject.Path.Add(child?.Path[0]);
+            childObject.Path.Add(child?.Path[1]);
 
             Guid guid = Guid.NewGuid();
 
@@ -1520,7 +1520,7 @@ internal sealed class SiteDesignerBuilder
 
             // This relates Path[1], the panel or the reader, to the new detector, and not the
             // reader's own child entry.
-            TransmitterAndReceiver(currentTime, siteDesignerData, child2?.Path[1], childObject.Id,
+            TransmitterAndReceiver(currentTime, siteDesignerData, child?.Path[1], childObject.Id,
                 "FlushIntegrationEnvironmentalProduct");
         }
         else
@@ -1549,18 +1549,18 @@ internal sealed class SiteDesignerBuilder
 
         // After this insert the reader's path reads PROJECT-, Path[1], the detector id, then the
         // reader. Index 2 assumes the path already holds at least two entries.
-        child2?.Path.Insert(2, childObject.Id ?? string.Empty);
+        child?.Path.Insert(2, childObject.Id ?? string.Empty);
 
         // A newly created detector links the reader as a located asset. A detector that already
         // existed links it as a located product instead.
         if (family.Count == 0)
         {
-            TransmitterAndReceiver(currentTime, siteDesignerData, childObject.Id, child2?.Id,
+            TransmitterAndReceiver(currentTime, siteDesignerData, childObject.Id, child?.Id,
                 "FlushIntegrationObjectLocatedAsset");
         }
         else
         {
-            TransmitterAndReceiver(currentTime, siteDesignerData, childObject.Id, child2?.Id,
+            TransmitterAndReceiver(currentTime, siteDesignerData, childObject.Id, child?.Id,
                 "FlushIntegrationProductLocated");
         }
     }
