@@ -83,9 +83,9 @@ internal static class CameraSiteAligner
         // Tolerance is one degree in radians, so small drift is left as is and causes no write.
         if (Math.Abs(delta) > Math.PI / 180)
         {
-            if (((Element)cam.FamilyInstance).ParametersMap.Contains(tiltName))
+            if (cam.FamilyInstance.ParametersMap.Contains(tiltName))
             {
-                paramTilt = ((Element)cam.FamilyInstance).LookupParameter(tiltName);
+                paramTilt = cam.FamilyInstance.LookupParameter(tiltName);
                 try
                 {
                     if (paramTilt != null)
@@ -136,17 +136,17 @@ internal static class CameraSiteAligner
     {
         Parameter paramFovAngle = null;
 
-        if (HelperFunctions.CheckForParameter(angleName, ((Element)fov.FamilyInstance).ParametersMap))
+        if (HelperFunctions.CheckForParameter(angleName, fov.FamilyInstance.ParametersMap))
         {
-            paramFovAngle = ((Element)fov.FamilyInstance).LookupParameter(angleName);
+            paramFovAngle = fov.FamilyInstance.LookupParameter(angleName);
         }
-        else if (HelperFunctions.CheckForParameter(angleName2, ((Element)fov.FamilyInstance).ParametersMap))
+        else if (HelperFunctions.CheckForParameter(angleName2, fov.FamilyInstance.ParametersMap))
         {
-            paramFovAngle = ((Element)fov.FamilyInstance).LookupParameter(angleName2);
+            paramFovAngle = fov.FamilyInstance.LookupParameter(angleName2);
         }
-        else if (HelperFunctions.CheckForParameter(angleName3, ((Element)fov.FamilyInstance).ParametersMap))
+        else if (HelperFunctions.CheckForParameter(angleName3, fov.FamilyInstance.ParametersMap))
         {
-            paramFovAngle = ((Element)fov.FamilyInstance).LookupParameter(angleName3);
+            paramFovAngle = fov.FamilyInstance.LookupParameter(angleName3);
         }
 
         if (paramFovAngle != null)
@@ -168,9 +168,9 @@ internal static class CameraSiteAligner
     private static void SetImageFormat(AxisCamera cam, Imagesensor imageSensor, string formatName)
     {
         Parameter paramFormat = null;
-        if (HelperFunctions.CheckForParameter(formatName, ((Element)cam.FamilyInstance).ParametersMap))
+        if (HelperFunctions.CheckForParameter(formatName, cam.FamilyInstance.ParametersMap))
         {
-            paramFormat = ((Element)cam.FamilyInstance).LookupParameter(formatName);
+            paramFormat = cam.FamilyInstance.LookupParameter(formatName);
         }
 
         if (paramFormat != null)
@@ -197,9 +197,9 @@ internal static class CameraSiteAligner
     private static void SetObjectDistance(FieldOfView fov, Imagesensor imageSensor, string distanceName)
     {
         Parameter paramDistance = null;
-        if (HelperFunctions.CheckForParameter(distanceName, ((Element)fov.FamilyInstance).ParametersMap))
+        if (HelperFunctions.CheckForParameter(distanceName, fov.FamilyInstance.ParametersMap))
         {
-            paramDistance = ((Element)fov.FamilyInstance).LookupParameter(distanceName);
+            paramDistance = fov.FamilyInstance.LookupParameter(distanceName);
         }
         if (paramDistance != null)
         {
@@ -240,9 +240,9 @@ internal static class CameraSiteAligner
         if (Math.Abs(targetHeightInMetric - imageSensor.targetHeight) > 0.1)
         {
             paramHeight = null;
-            if (HelperFunctions.CheckForParameter(heightName, ((Element)fov.FamilyInstance).ParametersMap))
+            if (HelperFunctions.CheckForParameter(heightName, fov.FamilyInstance.ParametersMap))
             {
-                paramHeight = ((Element)fov.FamilyInstance).LookupParameter(heightName);
+                paramHeight = fov.FamilyInstance.LookupParameter(heightName);
             }
 
             var camHeight = settings.height;
