@@ -272,7 +272,7 @@ internal static class FamilyResolver
 			// looked at.
 			foreach (var symbolId in family.GetFamilySymbolIds())
 			{
-				var fs = ((Element)family).Document.GetElement(symbolId) as FamilySymbol;
+				var fs = family.Document.GetElement(symbolId) as FamilySymbol;
 
 				if (fs == null)
 				{
