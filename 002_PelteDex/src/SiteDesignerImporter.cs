@@ -302,14 +302,14 @@ internal static class SiteDesignerImporter
         // Lookup order here is the same as in GetCameraItemSetting: a match by the stored link
         // takes precedence over the UniqueId match. storedItem is used only for lens options and
         // door lists.
-        var storedItem = savedImportSettings?.Settings?.items?.All?.Where(i => i.linkedId == $"item_0000_{((Autodesk.Revit.DB.Element)cameraInstance).UniqueId}")
+        var storedItem = savedImportSettings?.Settings?.items?.All?.Where(i => i.linkedId == $"item_0000_{cameraInstance.UniqueId}")
                 .FirstOrDefault();
 
         {
-            var cameraItemInfo = CameraInfoLookup.ReadCameraInfo(uiDoc, ((Autodesk.Revit.DB.Element)cameraInstance).Id);
+            var cameraItemInfo = CameraInfoLookup.ReadCameraInfo(uiDoc, cameraInstance.Id);
 
             if (cameraItemInfo != null && cameraItemInfo.ElementId.HasValue && 
-                    cameraItemInfo.ElementId.Value != ((Autodesk.Revit.DB.Element)cameraInstance).Id.GetValue())
+                    cameraItemInfo.ElementId.Value != cameraInstance.Id.GetValue())
             {
                 cameraItemInfo = null;
             }
@@ -412,7 +412,7 @@ internal static class SiteDesignerImporter
                     // Without that link it is not added anywhere.
                     var sensorCameraItemInfo = CameraInfoLookup.ReadCameraInfo(
                         uiDoc, 
-                        ((Autodesk.Revit.DB.Element)cameraInstance).Id
+                        cameraInstance.Id
                     );
 
                     var hasValidParentLink = sensorCameraItemInfo != null && !string.IsNullOrEmpty(sensorCameraItemInfo.ParentLinkId);
