@@ -231,7 +231,7 @@ internal static class SiteDesignerPlacer
             if (zenneRiasInDoc.Count == 0)
                 return false;
 
-            var cameraItemsInfo = CameraInfoLookup.ReadCameraInfos(uIDocument, zenneRiasInDoc.Select(x => x.Id).ToList(), (Transaction)null);
+            var cameraItemsInfo = CameraInfoLookup.ReadCameraInfos(uIDocument, zenneRiasInDoc.Select(x => x.Id).ToList(), null);
 
             // The match must have the same SiteDesignerLinkId. When an ElementId is also stored,
             // it must equal the element's own id, so copies that carry a stale link id do not
@@ -294,7 +294,7 @@ internal static class SiteDesignerPlacer
                 return false;
 
             // Get camera items info for all Axis objects
-            var cameraItemsInfo = CameraInfoLookup.ReadCameraInfos(uIDocument, zenneRiasInDoc.Select(x => x.Id).ToList(), (Transaction)null);
+            var cameraItemsInfo = CameraInfoLookup.ReadCameraInfos(uIDocument, zenneRiasInDoc.Select(x => x.Id).ToList(), null);
 
             // Find if any Zenneria has the SiteDesignerLinkId matching our element (and ElementId if available)
             return cameraItemsInfo.Any(kvp =>
