@@ -21,16 +21,16 @@ internal sealed class SiteDesignerBuilder
     {
     }
 
-    public SiteDesignerData Build(UIDocument a)
+    public SiteDesignerData Build(UIDocument uiDocument)
     {
-        SiteDesignerData siteDesignerData = CreateSiteDesignerData(a);
+        SiteDesignerData siteDesignerData = CreateSiteDesignerData(uiDocument);
 
         return siteDesignerData;
     }
 
-    private SiteDesignerData CreateSiteDesignerData(UIDocument a)
+    private SiteDesignerData CreateSiteDesignerData(UIDocument uiDocument)
     {
-        UiDocument = a;
+        UiDocument = uiDocument;
         DateTime currentDateTime = DateTime.Now;
         string currentProfile = $"PROFILE-{Guid.NewGuid()}";
         var currentDefinition = "Scenario";
@@ -48,7 +48,7 @@ internal sealed class SiteDesignerBuilder
         canvasDefinitions.Add(outputDefinition, outputProfile);
         var schedule = $"DA-{Guid.NewGuid()}";
         var categories = new List<BuiltInCategory> { BuiltInCategory.OST_SecurityDevices, BuiltInCategory.OST_ElectricalEquipment };
-        var families = a.Document.GetElements(categories, true).Where(e => AxisCamera.IsZenneRia(e as FamilyInstance)).ToList();
+        var families = uiDocument.Document.GetElements(categories, true).Where(e => AxisCamera.IsZenneRia(e as FamilyInstance)).ToList();
         // Loads the product cache. GetUnitType and IsExpired read from it, so this has to run
         // before the device loop.
         SDCache.GetItemCache();
@@ -77,7 +77,7 @@ internal sealed class SiteDesignerBuilder
         siteDesignerData.Project.State = string.Empty;
         siteDesignerData.Project.PowerCalcMethod = "TotalPowerMethod";
         // Display unit systems other than these two leave UnitSystem unset.
-        switch (a.Document.DisplayUnitSystem)
+        switch (uiDocument.Document.DisplayUnitSystem)
         {
             case DisplayUnit.METRIC:
                 siteDesignerData.Project.UnitSystem = "Metric";
