@@ -23,9 +23,7 @@ internal sealed class SiteDesignerBuilder
 
     public SiteDesignerData Build(UIDocument uiDocument)
     {
-        SiteDesignerData siteDesignerData = CreateSiteDesignerData(uiDocument);
-
-        return siteDesignerData;
+        return CreateSiteDesignerData(uiDocument);
     }
 
     private SiteDesignerData CreateSiteDesignerData(UIDocument uiDocument)
