@@ -69,9 +69,9 @@ static class Telemetry
     }
 
     public static bool IsEnabled() { return enabled; }
-    public static void SetEnabled(bool a) { enabled = a; }
+    public static void SetEnabled(bool isEnabled) { enabled = isEnabled; }
     public static bool IsDomainIdentity() { return domainIdentity; }
-    public static void SetDomainIdentity(bool a) { domainIdentity = a; }
+    public static void SetDomainIdentity(bool useDomainIdentity) { domainIdentity = useDomainIdentity; }
 
     private static string GetHashedUserId()
     {
