@@ -87,28 +87,28 @@ internal sealed class SiteDesignerBuilder
 
         siteDesignerData.Project.Children = new List<string>();
 
-        foreach (var families1 in families)
+        foreach (var cameraElement in families)
         {
             // This is the fallback profile. Any element whose canvas name is in the dictionary is
             // switched to that name's profile below; because LoadCanvasDefinitions has already
             // added every name found, the lookup only misses when the name differs from all keys.
             var parameterValue = currentProfile;
 
-            var camera = new AxisCamera(families1);
+            var camera = new AxisCamera(cameraElement);
 
 
-            var v = GetParameterValue(families1);
+            var canvasName = GetParameterValue(cameraElement);
 
-            var keyExists = canvasDefinitions.ContainsKey(v);
+            var keyExists = canvasDefinitions.ContainsKey(canvasName);
 
             if (keyExists)
             {
-                var parameterValue1 = string.Empty;
-                var tryGetResult = canvasDefinitions.TryGetValue(v, out parameterValue1);
+                var canvasProfile = string.Empty;
+                var tryGetResult = canvasDefinitions.TryGetValue(canvasName, out canvasProfile);
 
                 if (tryGetResult)
                 {
-                    parameterValue = parameterValue1;
+                    parameterValue = canvasProfile;
                 }
             }
 
@@ -120,16 +120,16 @@ internal sealed class SiteDesignerBuilder
                 continue;
             }
 
-            siteDesignerData.Project.Children.Add("FAMILY-" + families1.UniqueId);
+            siteDesignerData.Project.Children.Add("FAMILY-" + cameraElement.UniqueId);
 
             var child = new Child();
             child.CreationDate = new DateTimeOffset(currentDateTime);
             child.Type = "ProductInstance";
             child.EntityVersion = 13;
-            child.Id = "FAMILY-" + families1.UniqueId;
-            child.UniqueSoftwareId = families1.UniqueId;
+            child.Id = "FAMILY-" + cameraElement.UniqueId;
+            child.UniqueSoftwareId = cameraElement.UniqueId;
             child.Path.Add("PROJECT-" + UiDocument.Document.ProjectInformation.UniqueId);
-            child.Path.Add("FAMILY-" + families1.UniqueId);
+            child.Path.Add("FAMILY-" + cameraElement.UniqueId);
             child.UpdatedDate = new DateTimeOffset(currentDateTime);
 
             var name = camera.FamilySymbol.FamilyName;
