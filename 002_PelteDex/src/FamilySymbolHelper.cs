@@ -150,11 +150,9 @@ internal static class FamilySymbolHelper
     /// </summary>
     public static List<Autodesk.Revit.DB.FamilySymbol> ExcludeMatchingSymbols(SiteDesignerSettings.AccessoryInfo ai, List<Autodesk.Revit.DB.FamilySymbol> familySymbols)
     {
-        Autodesk.Revit.DB.FamilySymbol familySymbol = null;
         List<Autodesk.Revit.DB.FamilySymbol> list = new List<Autodesk.Revit.DB.FamilySymbol>();
-        foreach (Autodesk.Revit.DB.FamilySymbol familySymbol2 in familySymbols)
+        foreach (Autodesk.Revit.DB.FamilySymbol familySymbol in familySymbols)
         {
-            familySymbol = familySymbol2;
             if (familySymbol == null)
             {
                 continue;
