@@ -150,7 +150,7 @@ internal static class FamilySymbolHelper
     /// </summary>
     public static List<Autodesk.Revit.DB.FamilySymbol> ExcludeMatchingSymbols(SiteDesignerSettings.AccessoryInfo ai, List<Autodesk.Revit.DB.FamilySymbol> familySymbols)
     {
-        List<Autodesk.Revit.DB.FamilySymbol> list = new List<Autodesk.Revit.DB.FamilySymbol>();
+        List<Autodesk.Revit.DB.FamilySymbol> matchingSymbols = new List<Autodesk.Revit.DB.FamilySymbol>();
         foreach (Autodesk.Revit.DB.FamilySymbol familySymbol in familySymbols)
         {
             if (familySymbol == null)
@@ -161,9 +161,9 @@ internal static class FamilySymbolHelper
             {
                 continue;
             }
-            list.Add(familySymbol);
+            matchingSymbols.Add(familySymbol);
         }
-        return list;
+        return matchingSymbols;
     }
 
     public static Autodesk.Revit.DB.FamilySymbol SelectSymbol(SiteDesignerSettings.SettingsItem si, List<Autodesk.Revit.DB.FamilySymbol> familySymbols)
@@ -179,31 +179,31 @@ internal static class FamilySymbolHelper
         }
         // Environment matching is a case-insensitive substring test on the type name, so "Outdoor"
         // also matches "Outdoor Wing".
-        List<Autodesk.Revit.DB.FamilySymbol> list = familySymbols.Where(d => d != null && d.Name != null && d.Name.Contains(name, StringComparison.OrdinalIgnoreCase)).ToList();
-        if (list.Count > 0)
+        List<Autodesk.Revit.DB.FamilySymbol> environmentSymbols = familySymbols.Where(d => d != null && d.Name != null && d.Name.Contains(name, StringComparison.OrdinalIgnoreCase)).ToList();
+        if (environmentSymbols.Count > 0)
         {
-            Autodesk.Revit.DB.FamilySymbol familySymbol2 = null;
+            Autodesk.Revit.DB.FamilySymbol selectedSymbol = null;
             // Accessory keywords are tried in the order Cone, Wing, Down, with Cone only when more
             // than one type fits the environment; the first hit wins.
-            if (list.Count > 1)
+            if (environmentSymbols.Count > 1)
             {
                 // The keyword search runs over all types, not just those matching the environment,
                 // so its pick may belong to another environment.
-                familySymbol2 = FindSymbolByAccessoryKeyword(si, familySymbols, "Cone");
+                selectedSymbol = FindSymbolByAccessoryKeyword(si, familySymbols, "Cone");
             }
-            if (familySymbol2 == null)
+            if (selectedSymbol == null)
             {
-                familySymbol2 = FindSymbolByAccessoryKeyword(si, familySymbols, "Wing");
+                selectedSymbol = FindSymbolByAccessoryKeyword(si, familySymbols, "Wing");
             }
-            if (familySymbol2 == null)
+            if (selectedSymbol == null)
             {
-                familySymbol2 = FindSymbolByAccessoryKeyword(si, familySymbols, "Down");
+                selectedSymbol = FindSymbolByAccessoryKeyword(si, familySymbols, "Down");
             }
-            if (familySymbol2 == null)
+            if (selectedSymbol == null)
             {
-                familySymbol2 = list.FirstOrDefault();
+                selectedSymbol = environmentSymbols.FirstOrDefault();
             }
-            return familySymbol2;
+            return selectedSymbol;
         }
         // With no type naming the environment, the first type is used as a fallback rather than
         // returning null.
@@ -217,10 +217,10 @@ internal static class FamilySymbolHelper
         // the keyword; a null category or model name throws here.
         if (si.accessories != null && si.accessories.Any(d => d.category.ToLower().Contains("cone") && d.modelName.ToLower().Contains(key)))
         {
-            List<Autodesk.Revit.DB.FamilySymbol> list = familySymbols.Where(d => d.Name.ToLower().Contains(key)).ToList();
-            if (list.Count > 0)
+            List<Autodesk.Revit.DB.FamilySymbol> keywordSymbols = familySymbols.Where(d => d.Name.ToLower().Contains(key)).ToList();
+            if (keywordSymbols.Count > 0)
             {
-                return list.FirstOrDefault();
+                return keywordSymbols.FirstOrDefault();
             }
         }
         return null;
