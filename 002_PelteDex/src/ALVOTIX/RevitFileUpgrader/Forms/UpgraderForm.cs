@@ -167,13 +167,13 @@ public class UpgraderForm : Form
                      _textBoxOutput.Text.Length > 0)
             {
                 directoryInfo = new DirectoryInfo(_textBoxOutput.Text);
-                var directoryInfo1 = new DirectoryInfo(_textBoxInput.Text);
+                var inputDirectory = new DirectoryInfo(_textBoxInput.Text);
                 // A missing folder just clears its box and ends the click without a message.
                 if (directoryInfo.Exists == false)
                 {
                     _textBoxOutput.Text = string.Empty;
                 }
-                else if (directoryInfo1.Exists == false)
+                else if (inputDirectory.Exists == false)
                 {
                     _textBoxInput.Text = string.Empty;
                 }
@@ -304,7 +304,7 @@ public class UpgraderForm : Form
                             bool isRvt = _extensionsToUpgrade.Contains(".rvt");
                             if (isRvt)
                             {
-                                foreach (var fileInfo1 in source.GetFiles())
+                                foreach (var companionFile in source.GetFiles())
                                 {
                                     // Remove(Length - 4, 4) drops a four-character extension:
                                     // "Wall.txt" and "Wall.rvt" both become "Wall". A .txt file is
@@ -312,9 +312,9 @@ public class UpgraderForm : Form
                                     // stem but another extension exists. A sibling name shorter
                                     // than four characters throws, and the catch below ends this
                                     // call's scan.
-                                    if (fileInfo1.Name.Remove(fileInfo1.Name.Length - 4, 4)
+                                    if (companionFile.Name.Remove(companionFile.Name.Length - 4, 4)
                                             .Equals(fileInfo.Name.Remove(fileInfo.Name.Length - 4, 4)) &&
-                                        !fileInfo1.Extension.Equals(fileInfo.Extension))
+                                        !companionFile.Extension.Equals(fileInfo.Extension))
                                     {
                                         _sourceFilexPaths.Add(fileInfo);
                                         break;
@@ -351,12 +351,12 @@ public class UpgraderForm : Form
                                 bool isRvt = _extensionsToUpgrade.Contains(".rvt");
                                 if (isRvt)
                                 {
-                                    foreach (var fileInfo1 in directoryInfo.GetFiles())
+                                    foreach (var companionFile in directoryInfo.GetFiles())
                                     {
                                         // Same companion rule as for the root folder.
-                                        if (fileInfo1.Name.Remove(fileInfo1.Name.Length - 4, 4)
+                                        if (companionFile.Name.Remove(companionFile.Name.Length - 4, 4)
                                                 .Equals(fileInfo.Name.Remove(fileInfo.Name.Length - 4, 4)) &&
-                                            !fileInfo1.Extension.Equals(fileInfo.Extension))
+                                            !companionFile.Extension.Equals(fileInfo.Extension))
                                         {
                                             _sourceFilexPaths.Add(fileInfo);
                                             break;
@@ -1005,15 +1005,15 @@ public class UpgraderForm : Form
         var documentView   = document.ActiveView;
         UIView uiView      = null;
         var openUiViews    = uiDoc.GetOpenUIViews();
-        foreach (var uiView1 in openUiViews)
+        foreach (var openUiView in openUiViews)
         {
-            if (uiView1.ViewId.Equals(documentView.Id))
+            if (openUiView.ViewId.Equals(documentView.Id))
             {
                 var transaction = new Transaction(document);
                 try
                 {
                     transaction.Start("Set crop region");
-                    uiView = uiView1;
+                    uiView = openUiView;
                     uiView.ZoomToFit();
                     document.Regenerate();
                     Utils.UpdatePreviewView(document);
