@@ -527,7 +527,7 @@ internal sealed class SiteDesignerBuilder
         long? productId)
     {
         var child = new Child();
-        var uniqueID1 = $"FAMILY-{Guid.NewGuid()}";
+        var childId = $"FAMILY-{Guid.NewGuid()}";
         child.Properties = new Properties();
         child.Properties.Accessory = new Accessory();
         child.Properties.Camera = null;
@@ -543,12 +543,12 @@ internal sealed class SiteDesignerBuilder
         child.Properties.Lens = null;
         child.Type = "ProductInstance";
         child.ProductId = productId;
-        child.Id = uniqueID1;
+        child.Id = childId;
         child.EntityVersion = 13;
         child.Path = new List<string>();
         child.Path.Add("PROJECT-" + UiDocument.Document.ProjectInformation.UniqueId);
         child.Path.Add(family.Id);
-        child.Path.Add(uniqueID1);
+        child.Path.Add(childId);
         child.UpdatedDate = new DateTimeOffset(currentTime);
         child.CreationDate = new DateTimeOffset(currentTime);
         child.Name = string.Empty;
@@ -569,17 +569,17 @@ internal sealed class SiteDesignerBuilder
         string relationship)
     {
         var childRelationship = new Child();
-        var uniqueID1 = $"RELATIONSHIP-{Guid.NewGuid()}";
+        var relationshipId = $"RELATIONSHIP-{Guid.NewGuid()}";
         childRelationship.Properties = null;
         childRelationship.ParentId = parent.Id;
         childRelationship.ChildId = child;
         childRelationship.Path = new List<string>();
         childRelationship.Path.Add("PROJECT-" + UiDocument.Document.ProjectInformation.UniqueId);
         childRelationship.Path.Add(parent.Id);
-        childRelationship.Path.Add(uniqueID1);
+        childRelationship.Path.Add(relationshipId);
         childRelationship.RelationType = relationship;
         childRelationship.Type = "Relationship";
-        childRelationship.Id = uniqueID1;
+        childRelationship.Id = relationshipId;
         childRelationship.EntityVersion = 13;
         childRelationship.UpdatedDate = new DateTimeOffset(currentTime);
         childRelationship.CreationDate = new DateTimeOffset(currentTime);
@@ -590,17 +590,17 @@ internal sealed class SiteDesignerBuilder
         string child, string relationship)
     {
         var childRelationship = new Child();
-        var uniqueID1 = $"RELATIONSHIP-{Guid.NewGuid()}";
+        var relationshipId = $"RELATIONSHIP-{Guid.NewGuid()}";
         childRelationship.Properties = null;
         childRelationship.ParentId = parent;
         childRelationship.ChildId = child;
         childRelationship.Path = new List<string>();
         childRelationship.Path.Add("PROJECT-" + UiDocument.Document.ProjectInformation.UniqueId);
         childRelationship.Path.Add(parent);
-        childRelationship.Path.Add(uniqueID1);
+        childRelationship.Path.Add(relationshipId);
         childRelationship.RelationType = relationship;
         childRelationship.Type = "Relationship";
-        childRelationship.Id = uniqueID1;
+        childRelationship.Id = relationshipId;
         childRelationship.EntityVersion = 13;
         childRelationship.UpdatedDate = new DateTimeOffset(currentTime);
         childRelationship.CreationDate = new DateTimeOffset(currentTime);
