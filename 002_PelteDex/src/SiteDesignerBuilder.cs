@@ -340,11 +340,11 @@ internal sealed class SiteDesignerBuilder
 
             var filter = new Child();
             filter.Properties = null;
-            var manufacture = $"DA-{Guid.NewGuid().ToString()}";
+            var filterId = $"DA-{Guid.NewGuid().ToString()}";
             filter.Type = "Filter";
             filter.Path.Add("PROJECT-" + UiDocument.Document.ProjectInformation.UniqueId);
             filter.Path.Add(uniqueId);
-            filter.Path.Add(manufacture);
+            filter.Path.Add(filterId);
             filter.Start = "Axis";
             filter.End = "Axis";
             filter.Days = 124;
@@ -352,42 +352,42 @@ internal sealed class SiteDesignerBuilder
             filter.CreationDate = new DateTimeOffset(currentDateTime);
             filter.UpdatedDate = new DateTimeOffset(currentDateTime);
             filter.EntityVersion = 13;
-            filter.Id = manufacture;
+            filter.Id = filterId;
             siteDesignerData.Children.Add(filter);
 
-            var folder1 = new Child();
-            folder1.Properties = null;
-            folder1.Path.Add("PROJECT-" + UiDocument.Document.ProjectInformation.UniqueId);
-            // The "Axis" folder reuses the schedule id, and filter1 nests under it.
-            folder1.Path.Add(schedule);
-            folder1.Name = "Axis";
-            folder1.UniqueSoftwareId = folder1.Name;
-            folder1.SystemDefined = true;
-            folder1.Locked = false;
-            folder1.CreationDate = new DateTimeOffset(currentDateTime);
-            folder1.UpdatedDate = new DateTimeOffset(currentDateTime);
-            folder1.EntityVersion = 13;
-            folder1.Id = schedule;
-            folder1.Type = "Folder";
-            siteDesignerData.Children.Add(folder1);
+            var axisFolder = new Child();
+            axisFolder.Properties = null;
+            axisFolder.Path.Add("PROJECT-" + UiDocument.Document.ProjectInformation.UniqueId);
+            // The "Axis" folder reuses the schedule id, and axisFilter nests under it.
+            axisFolder.Path.Add(schedule);
+            axisFolder.Name = "Axis";
+            axisFolder.UniqueSoftwareId = axisFolder.Name;
+            axisFolder.SystemDefined = true;
+            axisFolder.Locked = false;
+            axisFolder.CreationDate = new DateTimeOffset(currentDateTime);
+            axisFolder.UpdatedDate = new DateTimeOffset(currentDateTime);
+            axisFolder.EntityVersion = 13;
+            axisFolder.Id = schedule;
+            axisFolder.Type = "Folder";
+            siteDesignerData.Children.Add(axisFolder);
 
 
-            var filter1 = new Child();
-            filter1.Properties = null;
-            var manufacture1 = $"DA-{Guid.NewGuid().ToString()}";
-            filter1.Type = "Filter";
-            filter1.Path.Add("PROJECT-" + UiDocument.Document.ProjectInformation.UniqueId);
-            filter1.Path.Add(schedule);
-            filter1.Path.Add(manufacture1);
-            filter1.Start = "Bosch";
-            filter1.End = "Pelco";
-            filter1.Days = 127;
-            filter1.Locked = false;
-            filter1.CreationDate = new DateTimeOffset(currentDateTime);
-            filter1.UpdatedDate = new DateTimeOffset(currentDateTime);
-            filter1.EntityVersion = 13;
-            filter1.Id = manufacture1;
-            siteDesignerData.Children.Add(filter1);
+            var axisFilter = new Child();
+            axisFilter.Properties = null;
+            var axisFilterId = $"DA-{Guid.NewGuid().ToString()}";
+            axisFilter.Type = "Filter";
+            axisFilter.Path.Add("PROJECT-" + UiDocument.Document.ProjectInformation.UniqueId);
+            axisFilter.Path.Add(schedule);
+            axisFilter.Path.Add(axisFilterId);
+            axisFilter.Start = "Bosch";
+            axisFilter.End = "Pelco";
+            axisFilter.Days = 127;
+            axisFilter.Locked = false;
+            axisFilter.CreationDate = new DateTimeOffset(currentDateTime);
+            axisFilter.UpdatedDate = new DateTimeOffset(currentDateTime);
+            axisFilter.EntityVersion = 13;
+            axisFilter.Id = axisFilterId;
+            siteDesignerData.Children.Add(axisFilter);
         }
 
         return siteDesignerData;
