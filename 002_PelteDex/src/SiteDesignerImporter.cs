@@ -327,7 +327,7 @@ internal static class SiteDesignerImporter
         // Each cast is null unless the stored item is of that type, so only a matching stored
         // camera or controller supplies lens options or doors.
         var camItem = storedItem as SiteDesignerSettings.Camera;
-        var seLock = storedItem as SiteDesignerSettings.Physicalaccesscontroller;
+        var storedController = storedItem as SiteDesignerSettings.Physicalaccesscontroller;
         
         // } Part 1 - END
 
@@ -367,27 +367,27 @@ internal static class SiteDesignerImporter
                     break;
 
                 case UnitType.DoorController:
-                    var se = new SiteDesignerSettings.Physicalaccesscontroller(savedItem);
+                    var doorController = new SiteDesignerSettings.Physicalaccesscontroller(savedItem);
 
                     // Saved doors are kept only when the stored controller had at least one,
                     // otherwise the new controller's own doors stay.
-                    if (seLock?.doors != null && seLock.doors.Count > 0)
+                    if (storedController?.doors != null && storedController.doors.Count > 0)
                     {
-                        se.doors = seLock.doors;
+                        doorController.doors = storedController.doors;
                     }
-                    importedSettingsData.items.physicalAccessControllers.Add(se);
+                    importedSettingsData.items.physicalAccessControllers.Add(doorController);
                     break;
 
                 case UnitType.NetworkIORelay:
                 case UnitType.NetworkReaders:
                 case UnitType.NetworkSwitches:
-                    var se2 = new SiteDesignerSettings.Physicalaccesscontroller(savedItem);
+                    var networkDevice = new SiteDesignerSettings.Physicalaccesscontroller(savedItem);
 
-                    if (seLock?.doors != null && seLock.doors.Count > 0)
+                    if (storedController?.doors != null && storedController.doors.Count > 0)
                     {
-                        se2.doors = seLock.doors;
+                        networkDevice.doors = storedController.doors;
                     }
-                    importedSettingsData.items.physicalAccessControllers.Add(se2);
+                    importedSettingsData.items.physicalAccessControllers.Add(networkDevice);
                     break;
                 
                 case UnitType.PeopleCounter:
