@@ -9,7 +9,7 @@ internal sealed class ButtonFactory
 	/// </summary>
 	public static PushButtonData CreateSettingsButton(string ribbonPanelName)
 	{
-		// The command class is given by its full name as a string: the settings command of the build.
+		// The command class is given by its full name as a string: the add-in's settings command.
 		PushButtonData pushButtonData = new PushButtonData("Insights_Settings_Basic", "Insights_Settings_Basic", ribbonPanelName, "PelteDex.PridaDor.Functions.AxisSettingsCommand");
 		pushButtonData.ToolTip = "Setting for Insights Panel";
 		// Both icon sizes come from the same 32x32 resource.
