@@ -293,7 +293,7 @@ public class UpgraderForm : Form
             {
                 foreach (var fileInfo in source.GetFiles())
                 {
-                    bool isExtensionExist = HasExtension(fileInfo) &&
+                    bool isExtensionExist = IsNotBackupFile(fileInfo) &&
                                             (_extensionsToUpgrade.Contains(fileInfo.Extension) ||
                                              fileInfo.Extension.Equals(".txt"));
                     if (isExtensionExist)
@@ -340,7 +340,7 @@ public class UpgraderForm : Form
                 {
                     foreach (var fileInfo in directoryInfo.GetFiles())
                     {
-                        bool isNotBackupFile = HasExtension(fileInfo);
+                        bool isNotBackupFile = IsNotBackupFile(fileInfo);
                         bool isExtensionExist = _extensionsToUpgrade.Contains(fileInfo.Extension) ||
                                                 fileInfo.Extension.Equals(".txt");
                         if (isNotBackupFile && isExtensionExist)
@@ -396,7 +396,7 @@ public class UpgraderForm : Form
         }
     }
 
-    private bool HasExtension(FileInfo fileInfo)
+    private bool IsNotBackupFile(FileInfo fileInfo)
     {
         return Utils.IsNotBackupFile(fileInfo);
     }
@@ -424,7 +424,7 @@ public class UpgraderForm : Form
                 bool isAccessUnprotected = !sourceFile.GetAccessControl().AreAccessRulesProtected;
                 if (isAccessUnprotected)
                 {
-                    bool isExtensionExist = HasExtension(sourceFile);
+                    bool isExtensionExist = IsNotBackupFile(sourceFile);
                     if (isExtensionExist)
                     {
                         // A name already present in target is logged and skipped, never
@@ -477,7 +477,7 @@ public class UpgraderForm : Form
                     bool isAccessUnprotected = !targetFile.GetAccessControl().AreAccessRulesProtected;
                     if (isAccessUnprotected)
                     {
-                        bool isExtensionExist = HasExtension(targetFile);
+                        bool isExtensionExist = IsNotBackupFile(targetFile);
                         if (isExtensionExist)
                         {
                             bool isExist = DoesFileExist(target, targetFile);
@@ -532,7 +532,7 @@ public class UpgraderForm : Form
     private List<FamilyParameter> GetSharedFamilyParameters(List<FileInfo> sourceFilePaths, FileInfo sourceFilePath)
     {
         var parameters = new List<FamilyParameter>();
-        bool isFamilyFile = HasExtension(sourceFilePath);
+        bool isFamilyFile = IsNotBackupFile(sourceFilePath);
         if (isFamilyFile)
         {
             // "BeamA_x.rvt" and "BeamA.rfa" both give "BeamA", so the first such file wins. The
