@@ -424,8 +424,8 @@ public class UpgraderForm : Form
                 bool isAccessUnprotected = !sourceFile.GetAccessControl().AreAccessRulesProtected;
                 if (isAccessUnprotected)
                 {
-                    bool isExtensionExist = IsNotBackupFile(sourceFile);
-                    if (isExtensionExist)
+                    bool isNotBackupFile = IsNotBackupFile(sourceFile);
+                    if (isNotBackupFile)
                     {
                         // A name already present in target is logged and skipped, never
                         // overwritten at this step.
@@ -477,8 +477,8 @@ public class UpgraderForm : Form
                     bool isAccessUnprotected = !targetFile.GetAccessControl().AreAccessRulesProtected;
                     if (isAccessUnprotected)
                     {
-                        bool isExtensionExist = IsNotBackupFile(targetFile);
-                        if (isExtensionExist)
+                        bool isNotBackupFile = IsNotBackupFile(targetFile);
+                        if (isNotBackupFile)
                         {
                             bool isExist = DoesFileExist(target, targetFile);
                             if (isExist)
