@@ -293,10 +293,10 @@ public class UpgraderForm : Form
             {
                 foreach (var fileInfo in source.GetFiles())
                 {
-                    bool isExtensionExist = IsNotBackupFile(fileInfo) &&
+                    bool isUpgradeCandidate = IsNotBackupFile(fileInfo) &&
                                             (_extensionsToUpgrade.Contains(fileInfo.Extension) ||
                                              fileInfo.Extension.Equals(".txt"));
-                    if (isExtensionExist)
+                    if (isUpgradeCandidate)
                     {
                         bool isTextFile = fileInfo.Extension.Equals(".txt");
                         if (isTextFile)
@@ -341,9 +341,9 @@ public class UpgraderForm : Form
                     foreach (var fileInfo in directoryInfo.GetFiles())
                     {
                         bool isNotBackupFile = IsNotBackupFile(fileInfo);
-                        bool isExtensionExist = _extensionsToUpgrade.Contains(fileInfo.Extension) ||
+                        bool isSelectedExtension = _extensionsToUpgrade.Contains(fileInfo.Extension) ||
                                                 fileInfo.Extension.Equals(".txt");
-                        if (isNotBackupFile && isExtensionExist)
+                        if (isNotBackupFile && isSelectedExtension)
                         {
                             bool isTextFile = fileInfo.Extension.Equals(".txt");
                             if (isTextFile)
