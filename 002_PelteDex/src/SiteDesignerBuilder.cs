@@ -217,27 +217,27 @@ internal sealed class SiteDesignerBuilder
             // its id contains "LENS" in capitals.
             if (camera.LensOption.HasValue && !string.IsNullOrEmpty(camera.LensID) && camera.LensID.Contains("LENS"))
             {
-                TransmitterAndReceiver1(currentDateTime, siteDesignerData, camera, child, 0);
+                AddLensProduct(currentDateTime, siteDesignerData, camera, child, 0);
             }
 
             if (camera.LensOption1.HasValue && !string.IsNullOrEmpty(camera.LensID1) && camera.LensID1.Contains("LENS"))
             {
-                TransmitterAndReceiver1(currentDateTime, siteDesignerData, camera, child, 1);
+                AddLensProduct(currentDateTime, siteDesignerData, camera, child, 1);
             }
 
             if (camera.LensOption2.HasValue && !string.IsNullOrEmpty(camera.LensID2) && camera.LensID2.Contains("LENS"))
             {
-                TransmitterAndReceiver1(currentDateTime, siteDesignerData, camera, child, 2);
+                AddLensProduct(currentDateTime, siteDesignerData, camera, child, 2);
             }
 
             if (camera.LensOption3.HasValue && !string.IsNullOrEmpty(camera.LensID3) && camera.LensID3.Contains("LENS"))
             {
-                TransmitterAndReceiver1(currentDateTime, siteDesignerData, camera, child, 3);
+                AddLensProduct(currentDateTime, siteDesignerData, camera, child, 3);
             }
 
             if (camera.LensOption4.HasValue && !string.IsNullOrEmpty(camera.LensID4) && camera.LensID4.Contains("LENS"))
             {
-                TransmitterAndReceiver1(currentDateTime, siteDesignerData, camera, child, 4);
+                AddLensProduct(currentDateTime, siteDesignerData, camera, child, 4);
             }
 
             if (camera.PlacementPIA != 0)
@@ -1568,7 +1568,7 @@ internal sealed class SiteDesignerBuilder
     /// Adds a lens product for one lens slot under the parent device, and relates it with the fixed
     /// type "Generic Detector".
     /// </summary>
-    private void TransmitterAndReceiver1(DateTime currentTime, SiteDesignerData siteDesignerData, AxisCamera camera,
+    private void AddLensProduct(DateTime currentTime, SiteDesignerData siteDesignerData, AxisCamera camera,
         Child parent, int index)
     {
         var targetID = GetTargetIDByLensOption(camera, index);
