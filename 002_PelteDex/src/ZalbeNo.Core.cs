@@ -61,7 +61,7 @@ internal sealed class ProductFileService : IProductUpdateTool, IDisposable
 
     public ProductFileInfo BuildProductFileInfo(ProductNew product, string path, ref List<string> logfile, bool empty, bool check)
     {
-        return BuildProductFileInfo2(product, path, ref logfile, empty, check);
+        return DownloadProductFileInfo(product, path, ref logfile, empty, check);
     }
 
     /// <summary>
@@ -302,7 +302,7 @@ internal sealed class ProductFileService : IProductUpdateTool, IDisposable
     /// <summary>
     /// Retrieves product files information
     /// </summary>
-    internal ProductFileInfo BuildProductFileInfo2(ProductNew product, string path, ref List<string> logfile, bool empty, bool check)
+    internal ProductFileInfo DownloadProductFileInfo(ProductNew product, string path, ref List<string> logfile, bool empty, bool check)
     {
         bool lacksTrailingSeparator = default(bool);
         List<FileInfo> selectedProductFiles;
@@ -463,7 +463,7 @@ internal sealed class ProductFileService : IProductUpdateTool, IDisposable
         {
             // A new selection is only built when no existing one matches. Its RFA is null if the
             // product has fewer than two files.
-            var productFileInfo = BuildProductFileInfo2(product, PluginSettings.Settings.LocalFolder, ref logfile, false, true);
+            var productFileInfo = DownloadProductFileInfo(product, PluginSettings.Settings.LocalFolder, ref logfile, false, true);
             folderInfo = new FamilySymbolSelection(name, name, productFileInfo.RFA, product);
             symbol.SymbolNames.Add(folderInfo);
         }
