@@ -208,7 +208,6 @@ internal static class FloorPlanExporter
         bool mIsSavePdfChecked,
         SDProgressReporter? progressReporter)
     {
-        View planView = null;
         int errorCount = 0;
         int sucessCount = 0;
 
@@ -231,10 +230,8 @@ internal static class FloorPlanExporter
 
         int levelProcessed = 0;
         int levelsTotal = plans.Count;
-        foreach (var element in plans)
+        foreach (var planView in plans)
         {
-            planView = element;
-
             try
             {
                 var plan = planView as ViewPlan;
