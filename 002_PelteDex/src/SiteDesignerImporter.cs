@@ -619,13 +619,11 @@ internal static class SiteDesignerImporter
         var avDevices = new List<Element>();
         var doorDevices = new List<Element>();
 
-        Element elComponent = null;
         AxisCamera cam = null;
         Item pia = null;
 
-        foreach (var symbol in elements)
+        foreach (var elComponent in elements)
         {
-            elComponent = symbol;
             cam = new AxisCamera(elComponent);
             if (cam.PIAID == 0) { continue; }
 
