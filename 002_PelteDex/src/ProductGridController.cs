@@ -24,7 +24,6 @@ internal sealed class ProductGridController : IProductBrowserView {
     }
     
     public void ConfigureRepositoryItems(RepositoryItemCheckEdit checkEditSelected, RepositoryItemTextEdit repositoryItemTextEdit, RepositoryItemLookUpEdit repositoryItemLookup, RepositoryItemCheckEdit repositoryItemProductInstalled) {
-        GridColumn column;
         bool shown;
         // PopulateColumns rebuilds every column from the bound data source, so all settings below
         // must be reapplied after each call; BeginUpdate/EndUpdate batch the changes into one
@@ -39,8 +38,7 @@ internal sealed class ProductGridController : IProductBrowserView {
         GridColumn colCategory = null;
         // The branches run in order, so any other field starting with "Select" takes the first
         // branch, stays visible and gets the text editor.
-        foreach (GridColumn col in this._grid.Columns) {
-            column = col;
+        foreach (GridColumn column in this._grid.Columns) {
             // The caption is set before the branch chain because the chain also matches this field
             // to assign its own editor.
             shown = (column.FieldName == "Product.Installed");
