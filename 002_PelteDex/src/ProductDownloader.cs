@@ -100,16 +100,16 @@ internal static class ProductDownloader
         var searchPath = GetStandardFolder();
 
         // Single call to GetProducts
-        var dDBG = new Dictionary<string, string>();
-        var lstProductsAll =
-        TelnoBex.PIAAPI.PIAAPI.GetProducts(ref dDBG, productFileName, searchPath, onlyLoadable, isUsaJob).ToList();
-        foreach (var kvp in dDBG)
+        var errorDetails = new Dictionary<string, string>();
+        var allProducts =
+        TelnoBex.PIAAPI.PIAAPI.GetProducts(ref errorDetails, productFileName, searchPath, onlyLoadable, isUsaJob).ToList();
+        foreach (var kvp in errorDetails)
         {
             // Later keys overwrite earlier ones in the caller's debug dictionary.
             dDict[kvp.Key] = kvp.Value;
         }
 
-        var finalList = ProductNew.ListToJson(lstProductsAll);
+        var finalList = ProductNew.ListToJson(allProducts);
 
         // A result of "Offline" or an empty string is not saved, so the last good local copy is
         // kept for the fallback path.
@@ -119,16 +119,16 @@ internal static class ProductDownloader
 
         // Normalization runs after saving, so the saved file holds the categories as returned by
         // the catalogue.
-        NormalizeCategories(ref lstProductsAll);
-        var deBugged = dDBG.Count > 0;
+        NormalizeCategories(ref allProducts);
+        var hasErrorDetails = errorDetails.Count > 0;
         // Deep-debug telemetry is written only when GetProducts filled in at least one debug
         // entry.
-        if (deBugged)
+        if (hasErrorDetails)
         {
             Telemetry.TrackEvent("Deep Debug", System.Reflection.MethodBase.GetCurrentMethod()?.DeclaringType?.FullName
-                                                            + "." + System.Reflection.MethodBase.GetCurrentMethod()?.Name, dDBG, null);
+                                                            + "." + System.Reflection.MethodBase.GetCurrentMethod()?.Name, errorDetails, null);
         }
-        return new BindingList<ProductNew>(lstProductsAll);
+        return new BindingList<ProductNew>(allProducts);
     }
 
     internal static string GetStandardFolder()
@@ -171,7 +171,7 @@ internal static class ProductDownloader
     public static BindingList<ProductNew> LoadLoadableProducts(bool isUsaJob, ref Dictionary<string, string> dDict)
     {
         BindingList<ProductNew> externalServerProducts = new BindingList<ProductNew>();
-        var lstProductsAll = new List<ProductNew>();
+        var allProducts = new List<ProductNew>();
 
         try
         {
@@ -179,8 +179,8 @@ internal static class ProductDownloader
             var searchPath = GetStandardFolder();
             // The loadable filter comes from the OnlyLoadableFamilies setting, not from a
             // parameter.
-            lstProductsAll = TelnoBex.PIAAPI.PIAAPI.GetProducts(ref dDict, productFileName, searchPath, PelteDex.RenraBex.Settings.OnlyLoadableFamilies, isUsaJob).ToList();
-            externalServerProducts = new BindingList<ProductNew>(lstProductsAll);
+            allProducts = TelnoBex.PIAAPI.PIAAPI.GetProducts(ref dDict, productFileName, searchPath, PelteDex.RenraBex.Settings.OnlyLoadableFamilies, isUsaJob).ToList();
+            externalServerProducts = new BindingList<ProductNew>(allProducts);
         }
         catch (Exception ex)
         {
@@ -224,10 +224,10 @@ internal static class ProductDownloader
             }
 
 
-            var cat = item.Category;
+            var category = item.Category;
             // The match is case-insensitive through ToUpper. Unlisted categories are left as they
             // are, and a null category skips the switch.
-            switch (cat?.ToUpper())
+            switch (category?.ToUpper())
             {
                 case "GREEN & BLUE TECHNOLOGY":
                     {
@@ -325,8 +325,8 @@ internal static class ProductDownloader
         {
             productNew.CategoryOriginal = productNew.Category;
 
-            var cat = productNew.Category;
-            switch (cat?.ToUpper())
+            var category = productNew.Category;
+            switch (category?.ToUpper())
             {
                 case "GREEN & BLUE TECHNOLOGY":
                     {
@@ -463,10 +463,10 @@ internal static class ProductDownloader
                 // UpdateFilePaths must run first, because the blob base name is read from
                 // Files.File after it.
                 var azureData = new FileInfo(prod.Files.File);
-                var testName = Path.GetFileNameWithoutExtension(azureData.Name);
-                integrityTracker.LogInfo($"Processing main file: {testName}");
-                value.Add(ProductDownloader.DownLoadFromBlobTemp(container, testName + ".pln", Path.Combine(fileInfo.Directory.FullName,  name + ".pln"), integrityTracker));
-                value.Add(ProductDownloader.DownLoadFromBlobTemp(container, testName + ".xml", Path.Combine(fileInfo.Directory!.FullName, name + ".xml"), integrityTracker));
+                var blobBaseName = Path.GetFileNameWithoutExtension(azureData.Name);
+                integrityTracker.LogInfo($"Processing main file: {blobBaseName}");
+                value.Add(ProductDownloader.DownLoadFromBlobTemp(container, blobBaseName + ".pln", Path.Combine(fileInfo.Directory.FullName,  name + ".pln"), integrityTracker));
+                value.Add(ProductDownloader.DownLoadFromBlobTemp(container, blobBaseName + ".xml", Path.Combine(fileInfo.Directory!.FullName, name + ".xml"), integrityTracker));
 
 
 
@@ -488,10 +488,10 @@ internal static class ProductDownloader
         ProductFileUpdater.UpdateFilePaths(prod, null);
 
         var azureData = new FileInfo(prod?.Files.File);
-        var testName = Path.GetFileNameWithoutExtension(azureData.Name);
+        var blobBaseName = Path.GetFileNameWithoutExtension(azureData.Name);
         // Only the .pln blob decides the result; the .xml lookup does not change the return value.
-        var fileExistForPln = AzureBlobRestAPI.HelperFunctions.DoesBlobExist(container, testName + ".pln");
-        var fileExistForXml = AzureBlobRestAPI.HelperFunctions.DoesBlobExist(container, testName + ".xml");
+        var fileExistForPln = AzureBlobRestAPI.HelperFunctions.DoesBlobExist(container, blobBaseName + ".pln");
+        var fileExistForXml = AzureBlobRestAPI.HelperFunctions.DoesBlobExist(container, blobBaseName + ".xml");
 
         return fileExistForPln;
     }
