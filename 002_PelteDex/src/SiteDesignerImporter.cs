@@ -334,8 +334,8 @@ internal static class SiteDesignerImporter
         // Part 2: Create items for the settings out of the family instances from the model, that we do not have back from the SD cache
         // {
         
-            var unityType = SiteDesignerBuilder.GetUnitType(camera.PIAID);
-            switch (unityType)
+            var unitType = SiteDesignerBuilder.GetUnitType(camera.PIAID);
+            switch (unitType)
             {
                 case UnitType.Camera:
                     var newCamera = new SiteDesignerSettings.Camera(savedItem);
@@ -403,8 +403,8 @@ internal static class SiteDesignerImporter
                     break;
 
                 case UnitType.MainUnit:
-                    var mu = new SiteDesignerSettings.MainUnit(savedItem);
-                    importedSettingsData.items.mainUnits.Add(mu);
+                    var newMainUnit = new SiteDesignerSettings.MainUnit(savedItem);
+                    importedSettingsData.items.mainUnits.Add(newMainUnit);
                     break;
 
                 case UnitType.SensorUnit:
@@ -634,7 +634,7 @@ internal static class SiteDesignerImporter
                 continue;
             }
 
-            var unityType = SiteDesignerBuilder.GetUnitType(cam.PIAID);
+            var unitType = SiteDesignerBuilder.GetUnitType(cam.PIAID);
             
             // The product category is checked before unit type, so an item in the main unit
             // category always counts as a main unit. Only unit type MainUnit items outside that
@@ -643,15 +643,15 @@ internal static class SiteDesignerImporter
             {
                 mainUnits.Add(elComponent);
             }
-            else if (unityType == UnitType.SensorUnit)
+            else if (unitType == UnitType.SensorUnit)
             {
                 sensorUnits.Add(elComponent);
             }
-            else if (unityType == UnitType.MainUnit)
+            else if (unitType == UnitType.MainUnit)
             {
                 avDevices.Add(elComponent);
             }
-            else if (unityType == UnitType.DoorController || unityType == UnitType.NetworkIORelay || unityType == UnitType.NetworkReaders)
+            else if (unitType == UnitType.DoorController || unitType == UnitType.NetworkIORelay || unitType == UnitType.NetworkReaders)
             {
                 doorDevices.Add(elComponent);
             }
