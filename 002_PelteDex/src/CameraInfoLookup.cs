@@ -143,12 +143,12 @@ internal static class CameraInfoLookup
         categories.Add(BuiltInCategory.OST_SecurityDevices);
         categories.Add(BuiltInCategory.OST_ElectricalEquipment);
 
-        var gens = doc.Document.GetElements(categories, true).Where(_ => AxisCamera.IsZenneRia(_ as FamilyInstance)).ToList();
-        Logger.Debug($"- found {gens.Count} axis devices");
+        var axisDevices = doc.Document.GetElements(categories, true).Where(_ => AxisCamera.IsZenneRia(_ as FamilyInstance)).ToList();
+        Logger.Debug($"- found {axisDevices.Count} axis devices");
 
         // This runs in its own transaction, so it must stay outside any open one. Devices without
         // a stored entity are absent from the result.
-        var cameraInfo = ReadCameraInfos(doc, gens.Select(_ => _.Id).ToList(), null);
+        var cameraInfo = ReadCameraInfos(doc, axisDevices.Select(_ => _.Id).ToList(), null);
 
         Logger.Debug($"- found {cameraInfo.Count} devices with storage");
 
@@ -161,7 +161,7 @@ internal static class CameraInfoLookup
             // equals this value count as its readers.
             var readers = cameraInfo
                 .Where(_ => _.Value.ParentLinkId == controller.linkedId && _.Value.ItemType == "F8FF5F06-B614-4FA7-A6A2-D41AAEC51035")
-                .Select(_ => new { Id = _.Key, Info = _.Value, Element = gens.FirstOrDefault(g => g.Id == _.Key) })
+                .Select(_ => new { Id = _.Key, Info = _.Value, Element = axisDevices.FirstOrDefault(g => g.Id == _.Key) })
                 .Where(_ => _.Element != null)
                 .ToList();
             Logger.Debug($"- found {readers.Count} readers hosted by '{controller.name}'");
