@@ -9,8 +9,8 @@ internal sealed class CounterState
     private long lastValue;
 
     /// <summary>
-    /// Never hidden from the debugger's variable views, so inspect the counter through GetLastValue
-    /// and GetValueMap instead.
+    /// Hidden from the debugger's variable views (DebuggerBrowsableState.Never), so inspect the
+    /// counter through GetLastValue and GetValueMap instead.
     /// </summary>
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     private Dictionary<int, long> valueMap = new Dictionary<int, long>();
