@@ -288,7 +288,7 @@ internal sealed class SiteDesignerBuilder
 
         PreCalcCapture(currentDateTime, preCalcProfile, schedule, siteDesignerData, preCalcDefinition);
 
-        HighLevelOtPutsector(currentDateTime, outputProfile, schedule, siteDesignerData, outputDefinition);
+        OutputCapture(currentDateTime, outputProfile, schedule, siteDesignerData, outputDefinition);
 
 
         // Entries from the canvas dictionary are taken to enumerate in insertion order, so
@@ -1012,7 +1012,7 @@ internal sealed class SiteDesignerBuilder
         siteDesignerData.Children.Add(scenario);
     }
 
-    private void HighLevelOtPutsector(DateTime currentTime, string currentProfile, string currentDefinition,
+    private void OutputCapture(DateTime currentTime, string currentProfile, string currentDefinition,
         SiteDesignerData siteDesignerData, string captureType)
     {
         var scenario = new Child();
