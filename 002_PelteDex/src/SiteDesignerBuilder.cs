@@ -296,8 +296,8 @@ internal sealed class SiteDesignerBuilder
         // built-in definitions already got their scenarios from the three calls above. If an entry
         // were removed, or the built-ins were added after the canvas names, this would skip the
         // wrong scenarios or emit one twice.
-        foreach (var v in canvasDefinitions.Skip(3))
-            Scenariocapture(currentDateTime, v.Value, schedule, siteDesignerData, v.Key);
+        foreach (var canvasDefinition in canvasDefinitions.Skip(3))
+            Scenariocapture(currentDateTime, canvasDefinition.Value, schedule, siteDesignerData, canvasDefinition.Key);
 
 
         var uniqueId = $"DA-{Guid.NewGuid().ToString()}";
