@@ -55,7 +55,7 @@ public class UpgraderForm : Form
     /// Candidate files. The count sets the progress bar maximum, and the list is the lookup for
     /// .txt companions.
     /// </summary>
-    private IList<FileInfo> _sourceFilexPaths = new List<FileInfo>();
+    private IList<FileInfo> _sourceFiles = new List<FileInfo>();
     /// <summary>
     /// Extensions with a leading dot. Contains uses ordinal string equality, so ".RVT" does not
     /// match ".rvt".
@@ -198,17 +198,17 @@ public class UpgraderForm : Form
                         File.CreateText(_textBoxInput.Text + "\\upgrade_log_" + errorLogName + ".txt");
 
                     listBoxEventLogs.Items.Clear();
-                    _sourceFilexPaths.Clear();
+                    _sourceFiles.Clear();
                     _upgraderMainProgressBar.Minimum = 1;
                     var searchOption = SearchOption.AllDirectories;
                     var familyFiles = Utils.GetFamilyFiles(directoryInfo, searchOption);
                     TraverseInputFolders(directoryInfo, true);
                     foreach (var fileInfos in familyFiles)
                     {
-                        _sourceFilexPaths.Add(fileInfos);
+                        _sourceFiles.Add(fileInfos);
                     }
 
-                    bool isExist = _sourceFilexPaths.Count == 0;
+                    bool isExist = _sourceFiles.Count == 0;
                     if (isExist)
                     {
                         TaskDialog.Show("Upgrader", "Files details not found to upgrade.");
@@ -217,7 +217,7 @@ public class UpgraderForm : Form
                     {
                         // One step per file that either succeeds or throws. PerformStep stops at
                         // Maximum, so the bar never goes past it.
-                        _upgraderMainProgressBar.Maximum = _sourceFilexPaths.Count;
+                        _upgraderMainProgressBar.Maximum = _sourceFiles.Count;
                         _upgraderMainProgressBar.Value = 1;
                         _upgraderMainProgressBar.Step = 1;
                         TraverseAll(new DirectoryInfo(_textBoxOutput.Text), new DirectoryInfo(_textBoxInput.Text));
@@ -316,7 +316,7 @@ public class UpgraderForm : Form
                                             .Equals(fileInfo.Name.Remove(fileInfo.Name.Length - 4, 4)) &&
                                         !companionFile.Extension.Equals(fileInfo.Extension))
                                     {
-                                        _sourceFilexPaths.Add(fileInfo);
+                                        _sourceFiles.Add(fileInfo);
                                         break;
                                     }
                                 }
@@ -324,7 +324,7 @@ public class UpgraderForm : Form
                         }
                         else
                         {
-                            _sourceFilexPaths.Add(fileInfo);
+                            _sourceFiles.Add(fileInfo);
                         }
                     }
                 }
@@ -358,7 +358,7 @@ public class UpgraderForm : Form
                                                 .Equals(fileInfo.Name.Remove(fileInfo.Name.Length - 4, 4)) &&
                                             !companionFile.Extension.Equals(fileInfo.Extension))
                                         {
-                                            _sourceFilexPaths.Add(fileInfo);
+                                            _sourceFiles.Add(fileInfo);
                                             break;
                                         }
                                     }
@@ -366,7 +366,7 @@ public class UpgraderForm : Form
                             }
                             else
                             {
-                                _sourceFilexPaths.Add(fileInfo);
+                                _sourceFiles.Add(fileInfo);
                             }
                         }
                     }
@@ -605,7 +605,7 @@ public class UpgraderForm : Form
                         // The companion lookup runs over every candidate collected from all
                         // folders, not only this file's folder, and compares names without their
                         // last four characters.
-                        foreach (var fileInfo in _sourceFilexPaths)
+                        foreach (var fileInfo in _sourceFiles)
                         {
                             bool isSameName = fileInfo.Name.Remove(fileInfo.Name.Length - 4, 4)
                                 .Equals(sourceFilePath.Name.Remove(sourceFilePath.Name.Length - 4, 4));
