@@ -49,7 +49,7 @@ internal sealed class CacheWriter
     /// um Probleme mit Fremdherstellern oder fremden Projekten besser aufnehmen zu können
     /// 
     /// </summary>
-    private string? _activeTitel;
+    private string? _activeTitle;
 
 
 
@@ -65,7 +65,7 @@ internal sealed class CacheWriter
     public void Initialize(UIApplication uiApplication, Document? activeDocument)
     {
       // um Probleme mit Fremdherstellern oder fremden Projekten besser aufnehmen zu können
-      this._activeTitel = activeDocument?.Title;
+      this._activeTitle = activeDocument?.Title;
       // An unsaved project has an empty path, so ModelChanged then matches documents by title
       // instead.
       this._activePath  = activeDocument == null ? null : activeDocument.PathName;
@@ -99,10 +99,10 @@ internal sealed class CacheWriter
       // Verbindung löschen
       this._revitApplication = null;
 
-      this.Logger.Debug("ReverseAPI - Projektprodukt-Liste - Listener stopped for active document: " + (this._activeTitel ?? "-"));
+      this.Logger.Debug("ReverseAPI - Projektprodukt-Liste - Listener stopped for active document: " + (this._activeTitle ?? "-"));
 
       #region temporär zur Fehleranalyse
-      this._activeTitel = null;
+      this._activeTitle = null;
       this._activePath  = null;
       #endregion // temporär zur Fehleranalyse
 
@@ -136,14 +136,14 @@ internal sealed class CacheWriter
       }
       // Documents are matched by path when one was known at Initialize, otherwise by title.
       bool isFile = !string.IsNullOrEmpty(this._activePath);
-      bool isActive = isFile ? doc.PathName == this._activePath : doc.Title == this._activeTitel;
+      bool isActive = isFile ? doc.PathName == this._activePath : doc.Title == this._activeTitle;
 
       #region Debug-Ausgabe
       // Changes in any other document are dropped here; nothing is queued for them.
       if (!isActive)
       {
         this.Logger.Debug(
-          $"ReverseAPI - ModelChanged triggered,wrong document: {(isFile ? "0K" : "Title")} {(isFile ? this._activePath : this._activeTitel)}) ...  {(isFile ? doc.PathName : doc.Title)})");
+          $"ReverseAPI - ModelChanged triggered,wrong document: {(isFile ? "0K" : "Title")} {(isFile ? this._activePath : this._activeTitle)}) ...  {(isFile ? doc.PathName : doc.Title)})");
         return;
       }
 
