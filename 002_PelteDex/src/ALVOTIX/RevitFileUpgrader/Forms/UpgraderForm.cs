@@ -40,7 +40,7 @@ public class UpgraderForm : Form
     public CheckBox CleanupBackupFiles;
     public CheckBox chkGenerateImperialMetric;
     private CheckBox chkProcessRecursive;
-    private bool _isNoFamilyFile = false;
+    private bool _isFileSaved = false;
     /// <summary>
     /// Set only by the Cancel button and never reset, so after a cancel this form instance
     /// processes no further file.
@@ -590,7 +590,7 @@ public class UpgraderForm : Form
         // Reset per file. It is set by the text copy or by any ProcessImperialToMetric call, and
         // only then is the file counted as converted. Files whose extension is not selected leave
         // the counters and the progress bar untouched.
-        _isNoFamilyFile = false;
+        _isFileSaved = false;
         if (_extensionsToUpgrade.Contains(sourceFilePath.Extension) || sourceFilePath.Extension.Equals(".txt"))
         {
             try
@@ -623,7 +623,7 @@ public class UpgraderForm : Form
                             File.Copy(
                                 sourceFilePath.DirectoryName + "\\" + sourceFilePath.Name,
                                 targetFilePath + "\\" + sourceFilePath.Name, true);
-                            _isNoFamilyFile = true;
+                            _isFileSaved = true;
                         }
                     }
                 }
@@ -795,7 +795,7 @@ public class UpgraderForm : Form
                     }
                 }
 
-                if (_isNoFamilyFile)
+                if (_isFileSaved)
                 {
                     string text = " converted successfully to 2014";
                     listBoxEventLogs.Items.Add(
@@ -990,7 +990,7 @@ public class UpgraderForm : Form
         // Marks this document to be closed when the next file starts, and flags the current file
         // as saved, which is what counts it as a success.
         _workingDoc = uiDoc;
-        _isNoFamilyFile = true;
+        _isFileSaved = true;
         OpenAndForceViewUpdate(filePath);
     }
 
