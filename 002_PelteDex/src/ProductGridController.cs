@@ -152,15 +152,15 @@ internal sealed class ProductGridController : IProductBrowserView {
         if ((view.GetRowCellValue(e.RowHandle, "SelectedSymbol.Name") == null)) {
             foundSymbol = false;
         }
-        bool updateRequire = false;
+        bool isInstalled = false;
         // A null install state counts as not installed.
         if ((view.GetRowCellValue(e.RowHandle, "Product.Installed") != null)) {
-            updateRequire = Convert.ToBoolean(view.GetRowCellValue(e.RowHandle, "Product.Installed"));
+            isInstalled = Convert.ToBoolean(view.GetRowCellValue(e.RowHandle, "Product.Installed"));
         }
         // A green cell means a symbol is chosen. Without one, installed products turn red and the
         // rest light salmon.
         if ((e.Column.FieldName == "Product.Installed")) {
-            if (updateRequire) {
+            if (isInstalled) {
                 e.Appearance.BackColor = foundSymbol ? Color.FromArgb(136, 209, 136) : Color.Red;
             }
             else {
@@ -213,14 +213,14 @@ internal sealed class ProductGridController : IProductBrowserView {
     internal void CheckSelectedProducts(TreeList excludeTreeList) {
         // Commits any open cell edit so the loop reads current values.
         this._grid.PostEditor();
-        BindingList<ProductNew> pp = this._grid.GridControl.DataSource as BindingList<ProductNew>;
+        BindingList<ProductNew> products = this._grid.GridControl.DataSource as BindingList<ProductNew>;
         this._grid.SelectAll();
         // Only products whose chosen symbol links back to a product are marked; the rest keep
         // their current Selected value.
-        foreach (ProductNew p in pp) {
-            ProductNew selectedProduct = p?.SelectedSymbol?.ProductNew;
+        foreach (ProductNew product in products) {
+            ProductNew selectedProduct = product?.SelectedSymbol?.ProductNew;
             if (selectedProduct != null) {
-                p.Selected = true;
+                product.Selected = true;
             }
         }
         // The tree list's pending edit is committed before every node is checked, so the check-all
@@ -233,10 +233,10 @@ internal sealed class ProductGridController : IProductBrowserView {
         // Commits any open cell edit first so it cannot restore a Selected value after the loop
         // clears it.
         this._grid.PostEditor();
-        BindingList<ProductNew> pp = this._grid.GridControl.DataSource as BindingList<ProductNew>;
+        BindingList<ProductNew> products = this._grid.GridControl.DataSource as BindingList<ProductNew>;
         this._grid.SelectAll();
-        foreach (ProductNew p in pp) {
-            p.Selected = false;
+        foreach (ProductNew product in products) {
+            product.Selected = false;
         }
         excludeTreeList.PostEditor();
         excludeTreeList.UncheckAll();
