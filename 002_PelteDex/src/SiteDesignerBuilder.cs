@@ -1264,9 +1264,9 @@ internal sealed class SiteDesignerBuilder
 
         foreach (var electricalSystem in electricalSystems)
         {
-            var checkNull = electricalSystem != null;
+            var hasSystem = electricalSystem != null;
 
-            if (!checkNull)
+            if (!hasSystem)
                 continue;
 
             var elements = new List<Element>();
@@ -1303,9 +1303,9 @@ internal sealed class SiteDesignerBuilder
                 }
             }
 
-            var checkElectrical = panel != null;
+            var isPanelFound = panel != null;
 
-            if (checkElectrical)
+            if (isPanelFound)
             {
                 break;
             }
@@ -1341,9 +1341,9 @@ internal sealed class SiteDesignerBuilder
 
         foreach (var electricalSystem in electricalSystems)
         {
-            var checkNull = electricalSystem != null;
+            var hasSystem = electricalSystem != null;
 
-            if (!checkNull)
+            if (!hasSystem)
                 continue;
 
             var elements = new List<Element>();
@@ -1376,9 +1376,9 @@ internal sealed class SiteDesignerBuilder
                 }
             }
 
-            var checkElectrical = panel != null;
+            var isPanelFound = panel != null;
 
-            if (checkElectrical)
+            if (isPanelFound)
             {
                 break;
             }
@@ -1456,9 +1456,9 @@ internal sealed class SiteDesignerBuilder
                 return -1;
         }
 
-        var checkId = long.TryParse(lensID, out theRealID);
+        var isNumericId = long.TryParse(lensID, out theRealID);
 
-        if (checkId)
+        if (isNumericId)
         {
             return theRealID;
         }
