@@ -208,8 +208,8 @@ public class UpgraderForm : Form
                         _sourceFiles.Add(fileInfos);
                     }
 
-                    bool isExist = _sourceFiles.Count == 0;
-                    if (isExist)
+                    bool hasNoFiles = _sourceFiles.Count == 0;
+                    if (hasNoFiles)
                     {
                         TaskDialog.Show("Upgrader", "Files details not found to upgrade.");
                     }
@@ -335,8 +335,8 @@ public class UpgraderForm : Form
             {
                 // A folder whose access rules are protected from inheritance is logged and
                 // skipped, together with everything below it.
-                bool isValid = !directoryInfo.GetAccessControl().AreAccessRulesProtected;
-                if (isValid)
+                bool isAccessUnprotected = !directoryInfo.GetAccessControl().AreAccessRulesProtected;
+                if (isAccessUnprotected)
                 {
                     foreach (var fileInfo in directoryInfo.GetFiles())
                     {
@@ -532,8 +532,8 @@ public class UpgraderForm : Form
     private List<FamilyParameter> GetSharedFamilyParameters(List<FileInfo> sourceFilePaths, FileInfo sourceFilePath)
     {
         var parameters = new List<FamilyParameter>();
-        bool isFamilyFile = IsNotBackupFile(sourceFilePath);
-        if (isFamilyFile)
+        bool isNotBackupFile = IsNotBackupFile(sourceFilePath);
+        if (isNotBackupFile)
         {
             // "BeamA_x.rvt" and "BeamA.rfa" both give "BeamA", so the first such file wins. The
             // matched family is opened and left active.
@@ -566,9 +566,9 @@ public class UpgraderForm : Form
     public string GetFirstFiveChars(string fileName)
     {
         string stringWithoutExtension = Path.GetFileNameWithoutExtension(fileName);
-        bool applyCondition = stringWithoutExtension.Length <= 5;
+        bool isShortName = stringWithoutExtension.Length <= 5;
         string result;
-        if (applyCondition)
+        if (isShortName)
         {
             result = stringWithoutExtension;
         }
