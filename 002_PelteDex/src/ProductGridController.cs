@@ -24,7 +24,7 @@ internal sealed class ProductGridController : IProductBrowserView {
     }
     
     public void ConfigureRepositoryItems(RepositoryItemCheckEdit checkEditSelected, RepositoryItemTextEdit repositoryItemTextEdit, RepositoryItemLookUpEdit repositoryItemLookup, RepositoryItemCheckEdit repositoryItemProductInstalled) {
-        bool shown;
+        bool isInstalledColumn;
         // PopulateColumns rebuilds every column from the bound data source, so all settings below
         // must be reapplied after each call; BeginUpdate/EndUpdate batch the changes into one
         // repaint.
@@ -41,8 +41,8 @@ internal sealed class ProductGridController : IProductBrowserView {
         foreach (GridColumn column in this._grid.Columns) {
             // The caption is set before the branch chain because the chain also matches this field
             // to assign its own editor.
-            shown = (column.FieldName == "Product.Installed");
-            if (shown) {
+            isInstalledColumn = (column.FieldName == "Product.Installed");
+            if (isInstalledColumn) {
                 column.Caption = "Is Installed";
                 column.CustomizationCaption = "Is Installed";
             }
