@@ -319,11 +319,11 @@ internal sealed class ProductService2 : IProductService
 
             // 2. Versuche über Redis/Azure PIA zu laden, wenn nicht offline
             var useRedis = PluginSettings.Settings.UseRedisCache;
-            var hasRedisValue = useRedis;
-            if (hasRedisValue)
+            var canUseRedis = useRedis;
+            if (canUseRedis)
             {
                 var isConnected = API.IsRedisConnected();
-                hasRedisValue = isConnected;
+                canUseRedis = isConnected;
                 _logger.Info("Redis downloads - isconnected: " + isConnected);
             }
 
@@ -332,7 +332,7 @@ internal sealed class ProductService2 : IProductService
                 // This returns an empty list, not an exception, when offline mode is on or no
                 // internet connection is found, so the removal steps below also run on an empty
                 // list.
-                var products = LoadProductsFromPiaOrLocal(hasRedisValue);
+                var products = LoadProductsFromPiaOrLocal(canUseRedis);
 
                 // All() is used only to run the assignment on every element; the lambda always
                 // returns true, so no product is skipped and the result is discarded.
