@@ -416,9 +416,9 @@ internal sealed class ProductService2 : IProductService
                 }
                 return TelnoBex.API.LoadJson(localFolder + "\\" + Settings.Default.ProductsOnlineFile);
             }
-            catch (Exception ex3)
+            catch (Exception fallbackEx)
             {
-                _logger.Error("1. and 2. Loading also failed: ", ex3);
+                _logger.Error("1. and 2. Loading also failed: ", fallbackEx);
                 return new BindingList<ProductNew>();
             }
         }
