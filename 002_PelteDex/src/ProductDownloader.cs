@@ -73,10 +73,10 @@ internal static class ProductDownloader
                 farProducts = TelnoBex.API.LoadJson(
                     localFolder + @"\" + PelteDex.Properties.Settings.Default.ProductsOnlineFile);
             }
-            catch (Exception ex1)
+            catch (Exception fallbackEx)
             {
                 var logger = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
-                logger.Error(ex1.Message ?? string.Empty);
+                logger.Error(fallbackEx.Message ?? string.Empty);
 
                 // If the local copy is also missing or unreadable, the caller gets an empty list,
                 // never null.
