@@ -638,9 +638,7 @@ internal static class CameraInfoLookup
 
         var dataStorage = GetOrCreateMetadataStorage(document, schema);
         var entity = dataStorage.GetEntity(schema);
-        var schemaString = entity.Get<string>(schema.GetField(("jsonString")));
-
-        return schemaString;
+        return entity.Get<string>(schema.GetField(("jsonString")));
     }
 
     /// <summary>
