@@ -69,17 +69,17 @@ internal sealed class ProductFileService : IProductUpdateTool, IDisposable
     /// </summary>
     internal void CheckProductFiles(Locker sender, ProductNew product, string path, ref List<string> logfile)
     {
-        string empty = default(string);
+        string standardFolder = default(string);
         List<FileInfo> selectedProductFiles = default(List<FileInfo>);
-        bool result = default(bool);
+        bool hasEnoughFiles = default(bool);
         
         try
         {
-            empty = ProductDownloader.GetStandardFolder();
-            selectedProductFiles = ProductDownloader.DownloadProductFiles(empty, product);
-            result = (selectedProductFiles?.Count > 1);
+            standardFolder = ProductDownloader.GetStandardFolder();
+            selectedProductFiles = ProductDownloader.DownloadProductFiles(standardFolder, product);
+            hasEnoughFiles = (selectedProductFiles?.Count > 1);
             
-            if (result)
+            if (hasEnoughFiles)
             {
                 selectedProductFiles.Where((FileInfo x) => x.Extension.ToLower().Contains("txt")).FirstOrDefault();
                 selectedProductFiles.Where((FileInfo x) => x.Extension.ToLower().Contains("rfa")).FirstOrDefault();
