@@ -272,8 +272,8 @@ internal sealed class ProductFileService : IProductUpdateTool, IDisposable
 
         try
         {
-            string empty = ProductDownloader.GetStandardFolder();
-            selectedProductFiles = ProductDownloader.DownloadProductFiles(empty, product);
+            string standardFolder = ProductDownloader.GetStandardFolder();
+            selectedProductFiles = ProductDownloader.DownloadProductFiles(standardFolder, product);
             // A product needs at least two files, such as a .txt and a .rfa. With zero or one file
             // the result is null.
             bool validSelection = (selectedProductFiles?.Count > 1);
