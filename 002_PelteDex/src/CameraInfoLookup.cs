@@ -334,8 +334,8 @@ internal static class CameraInfoLookup
                         controller.doors.Add(new Door(new SettingsItem())
                         {
                             id = Guid.NewGuid().ToString(),
-                            linkedId = $"{P.Prefix}{controller.id}", // the container
-                            name = $"{P.DefaultName}",
+                            linkedId = $"{DefaultDoor.Prefix}{controller.id}", // the container
+                            name = $"{DefaultDoor.DefaultName}",
                             sideA = new DoorSide() { readers = new List<SettingsItem>() },
                             sideB = new DoorSide() { readers = new List<SettingsItem>() }
                         });
@@ -374,8 +374,8 @@ internal static class CameraInfoLookup
                         controller.doors.Add(new Door(new SettingsItem())
                         {
                             id = Guid.NewGuid().ToString(),
-                            linkedId = $"{P.Prefix}{controller.id}", // the container
-                            name = $"{P.DefaultName}",
+                            linkedId = $"{DefaultDoor.Prefix}{controller.id}", // the container
+                            name = $"{DefaultDoor.DefaultName}",
                             sideA = new DoorSide() { readers = new List<SettingsItem>() },
                             sideB = new DoorSide() { readers = new List<SettingsItem>() }
                         });

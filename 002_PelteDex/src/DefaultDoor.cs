@@ -3,7 +3,7 @@
 /// writes the same values in place): its linkedId is Prefix followed by the controller id, for
 /// example "d-42".
 /// </summary>
-internal static class P
+internal static class DefaultDoor
 {
     public const string Prefix = "d-";
     public const string DefaultName = "Door A";
