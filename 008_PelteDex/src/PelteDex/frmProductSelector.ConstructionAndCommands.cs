@@ -460,8 +460,8 @@ namespace PelteDex
             // BeginUpdate and EndUpdate wrap the loop so the grid repaints once rather than once
             // per product.
             this.ProductGridView.BeginUpdate();
-            var filteredProducts = GetFilteredProducts();
-            filteredProducts.All(product =>
+            var gridProducts = GetFilteredProducts();
+            gridProducts.All(product =>
             {
                 product.Selected = false;
                 return true;
