@@ -256,10 +256,8 @@ namespace PelteDex
 
         private BindingList<ProductNew> GetFilteredProducts()
         {
-            BindingList<ProductNew> results;
             var products = ProductGrid.DataSource as BindingList<ProductNew>;
-            results = new BindingList<ProductNew>(products.Where(x => true).ToList());
-            return results;
+            return new BindingList<ProductNew>(products.Where(x => true).ToList());
         }
 
         private string ReadProductCsvValue(ProductNew selectedRow)
