@@ -294,8 +294,7 @@ public static class AzureBlobSync
 
     public static byte[] getByteArray(string hash)
     {
-        byte[] stringBytes =  System.Text.Encoding.Default.GetBytes(hash);
-        return stringBytes;
+        return System.Text.Encoding.Default.GetBytes(hash);
     }
     
     public static byte[] checkMD5bytes(string filename)
