@@ -137,8 +137,7 @@ namespace PelteDex.PridaDor.Functions
 
                 double actualIntervalsNeeded = Math.Ceiling(fixedIntervalsRatio);
 
-                double niceInterval = TotalAngleDegrees / actualIntervalsNeeded;
-                return niceInterval;
+                return TotalAngleDegrees / actualIntervalsNeeded;
             }
 
             /// <summary>
@@ -151,8 +150,7 @@ namespace PelteDex.PridaDor.Functions
                 double TotalAngleDegrees = TotalAngleRad * 360 / 2 / Math.PI;
                 double niceInterval = GetNiceInterval(ApproxDegrees, TotalAngleDegrees);
 
-                double niceIntervalRad = ( niceInterval * 2 * Math.PI )/ 360;
-                return niceIntervalRad;
+                return ( niceInterval * 2 * Math.PI )/ 360;
 
 
             }
