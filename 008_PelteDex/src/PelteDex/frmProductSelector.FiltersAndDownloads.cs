@@ -264,10 +264,10 @@ namespace PelteDex
         private void OnCustomDrawItem(WinExplorerViewCustomDrawItemEventArgs e)
         {
             e.Draw();
-            ProductNew p = ProductGridView.GetRow(e.RowHandle) as ProductNew;
-            if (p != null)
+            ProductNew product = ProductGridView.GetRow(e.RowHandle) as ProductNew;
+            if (product != null)
             {
-                if (p.UpdateAvailable)
+                if (product.UpdateAvailable)
                 {
                     // For products with an update, the image, check box and text are redrawn, and
                     // the info icon is placed at the bottom-left corner of the image bounds. For
@@ -284,7 +284,7 @@ namespace PelteDex
                 // Products whose State is false get a light coral background over the whole item.
                 // The image, check box and text are then redrawn on top so they are not hidden by
                 // the fill.
-                if (!p.State)
+                if (!product.State)
                 {
                     e.Cache.FillRectangle(Brushes.LightCoral, e.Bounds);
                     e.DrawItemImage();
