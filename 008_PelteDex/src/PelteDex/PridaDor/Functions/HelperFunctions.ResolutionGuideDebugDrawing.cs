@@ -29,7 +29,7 @@ namespace PelteDex.PridaDor.Functions
             double hstart;
             double hslut;
             double awayPoint;
-            List<XYZ> moveclouxuz2;
+            List<XYZ> subregionPoints;
 
             foreach (XYZDirection currentResult in angleListReduced)
             {
@@ -151,14 +151,14 @@ namespace PelteDex.PridaDor.Functions
                         // thrown away.
                         if (awayPointsOriginalList.Count >= 2 && currentRegionNear != null && currentRegionNear.Count >= 2)
                         {
-                            moveclouxuz2 = new List<XYZ>();
+                            subregionPoints = new List<XYZ>();
                             // The glass side is reversed so that the glass points followed by the
                             // outer points go round the strip as a single closed loop.
                             awayPointsOriginalList.Reverse();
-                            moveclouxuz2.AddRange(awayPointsOriginalList);
-                            moveclouxuz2.AddRange(currentRegionNear);
-                            moveclouxuz2 = ClenupPointsList(doc, moveclouxuz2, ClosenessToLineToBeRemoved);
-                            subregions.Add(moveclouxuz2);
+                            subregionPoints.AddRange(awayPointsOriginalList);
+                            subregionPoints.AddRange(currentRegionNear);
+                            subregionPoints = ClenupPointsList(doc, subregionPoints, ClosenessToLineToBeRemoved);
+                            subregions.Add(subregionPoints);
 
                         }
                         awayPointsOriginalList = null;
@@ -251,7 +251,7 @@ namespace PelteDex.PridaDor.Functions
             double hstart;
             double hslut;
             double awayPoint;
-            List<XYZ> moveclouxuz2;
+            List<XYZ> subregionPoints;
 
             foreach (XYZDirection currentResult in angleListReduced)
             {
@@ -360,12 +360,12 @@ namespace PelteDex.PridaDor.Functions
                     {
                         if (awayPointsOriginalList.Count >= 2 && currentRegionNear != null && currentRegionNear.Count >= 2)
                         {
-                            moveclouxuz2 = new List<XYZ>();
+                            subregionPoints = new List<XYZ>();
                             awayPointsOriginalList.Reverse();
-                            moveclouxuz2.AddRange(awayPointsOriginalList);
-                            moveclouxuz2.AddRange(currentRegionNear);
-                            moveclouxuz2 = ClenupPointsList(doc, moveclouxuz2, ClosenessToLineToBeRemoved);
-                            subregions.Add(moveclouxuz2);
+                            subregionPoints.AddRange(awayPointsOriginalList);
+                            subregionPoints.AddRange(currentRegionNear);
+                            subregionPoints = ClenupPointsList(doc, subregionPoints, ClosenessToLineToBeRemoved);
+                            subregions.Add(subregionPoints);
 
                         }
                         awayPointsOriginalList = null;
