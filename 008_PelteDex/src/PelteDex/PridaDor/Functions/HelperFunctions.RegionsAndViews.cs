@@ -82,8 +82,8 @@ namespace PelteDex.PridaDor.Functions
 
             // The loop is closed from the last point back to the first. An empty list throws at
             // First(), and a single point has no segment to close.
-            Line curve2 = Line.CreateBound(PushDown(last), PushDown(points.First()));
-            curveLoop.Append(curve2);
+            Line closingCurve = Line.CreateBound(PushDown(last), PushDown(points.First()));
+            curveLoop.Append(closingCurve);
             fiCurveloops.Add(curveLoop);
 
             return FilledRegion.Create(
@@ -388,21 +388,21 @@ namespace PelteDex.PridaDor.Functions
                         // the rest are still created.
                         try
                         {
-                            var frgv2 = CreateFilledRegion(doc, planview, subregion, pd.FilledRegionType);
-                            frgv2.Pinned = true;
+                            var filledRegion = CreateFilledRegion(doc, planview, subregion, pd.FilledRegionType);
+                            filledRegion.Pinned = true;
                             // Only user-defined zones keep a visible outline. Every other zone
                             // gets the invisible line style.
                             if (pd.ZoneType == ResolutionGuideZoneType.UserDefined)
                             {
-                                frgv2.SetLineStyle(lineStyle);
+                                filledRegion.SetLineStyle(lineStyle);
                             }
                             else
                             {
-                                frgv2.SetLineStyle(invisibleLineStyle);
+                                filledRegion.SetLineStyle(invisibleLineStyle);
                             }
 
-                            frgv2.SetComment((cam.FamilyInstance.Id.IntegerValue).ToString());
-                            regions.Add(frgv2);
+                            filledRegion.SetComment((cam.FamilyInstance.Id.IntegerValue).ToString());
+                            regions.Add(filledRegion);
                         }
                         catch (Exception ex)
                         {
