@@ -135,11 +135,11 @@ namespace PelteDex.PridaDor.Functions
                             // lastView is overwritten on every call, so after the loops it holds
                             // the last view produced, which is activated once the transaction has
                             // committed.
-                            Result r = Create3Dview(axisCamera, viewName, associated3dView, doc, fov, trans, view, schema, capturefov, out lastView, ref message);
+                            Result result = Create3Dview(axisCamera, viewName, associated3dView, doc, fov, trans, view, schema, capturefov, out lastView, ref message);
 
                             // Returning Failed leaves the outer transaction uncommitted, so every
                             // view made earlier in this run is discarded.
-                            if (r == Autodesk.Revit.UI.Result.Failed)
+                            if (result == Autodesk.Revit.UI.Result.Failed)
                             {
                                 SplashScreenManager.CloseForm(false);
                                 return Autodesk.Revit.UI.Result.Failed;
