@@ -29,11 +29,11 @@ namespace PelteDex.PridaDor.Functions
             var log = LogManager.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
             log.Info("AZ01.Commands.AxisCamera.AxisUnpinCameraCommand");
 
-            string q = "AZ01.Commands.AxisCamera.AxisUnpinCameraCommand";
+            string commandName = "AZ01.Commands.AxisCamera.AxisUnpinCameraCommand";
             // Null-conditional access keeps the event name from throwing if reflection yields no
             // declaring type.
             string eventName = $"{MethodInfo.GetCurrentMethod()?.DeclaringType?.FullName}.{MethodInfo.GetCurrentMethod()?.Name}";
-            TelemetryReporter.TrackEvent(q, eventName, null, null);
+            TelemetryReporter.TrackEvent(commandName, eventName, null, null);
 
             // get selected cameras
             HelperFunctions.SetCameraViewPin(doc, "Unlock Camera", false);
