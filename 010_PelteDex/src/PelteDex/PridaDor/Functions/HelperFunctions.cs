@@ -180,15 +180,15 @@ namespace PelteDex.PridaDor.Functions
             return XYZ.Zero;
         }
         /// <summary>
-        /// Draws the sight line for angle d (radians) in plan. Points are flattened to z = 0,
+        /// Draws the sight line for angle (radians) in plan. Points are flattened to z = 0,
         /// rotated about the vertical axis through the eye, and cut to fovDistance from the eye.
         /// NewDetailCurve needs an open transaction and a view that accepts detail curves.
         /// </summary>
-        public static DetailCurve DebugDrawDetailLine(Document doc, View planview, double fovDistance, XYZ eyeplane, XYZ forwardplane, double d)
+        public static DetailCurve DebugDrawDetailLine(Document doc, View planview, double fovDistance, XYZ eyeplane, XYZ forwardplane, double angle)
         {
             Line myLine;
             myLine = Line.CreateUnbound(PushDown(eyeplane), PushDown(forwardplane));
-            Transform rotation = Transform.CreateRotationAtPoint(new XYZ(0.0,0.0,1.0), d, PushDown(eyeplane));
+            Transform rotation = Transform.CreateRotationAtPoint(new XYZ(0.0,0.0,1.0), angle, PushDown(eyeplane));
             myLine = myLine.CreateTransformed(rotation) as Line;
             // The line's origin is the eye, so parameters 0 to fovDistance run from the eye
             // outward along the rotated direction.
