@@ -18,9 +18,9 @@ namespace PelteDex.RenraBex.Functions
     public class JtWindowHandle : IWin32Window
     {
         IntPtr _hWnd;
-        public JtWindowHandle(IntPtr h)
+        public JtWindowHandle(IntPtr hWnd)
         {
-            _hWnd = h;
+            _hWnd = hWnd;
         }
         public IntPtr Handle
         {

@@ -10,9 +10,9 @@ namespace PelteDex.ZalbeNo.Functions
     {
         private IntPtr _hWnd;
 
-        public JtWindowHandle(IntPtr h)
+        public JtWindowHandle(IntPtr hWnd)
         {
-            _hWnd = h;
+            _hWnd = hWnd;
         }
 
         public IntPtr Handle { get { return _hWnd; } }
