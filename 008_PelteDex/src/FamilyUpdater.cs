@@ -64,14 +64,14 @@ internal static partial class FamilyUpdater
         int top = 0;
         foreach (var symbolName in rowsIn)
         {
-            int strLenght = symbolName.SymbolName.Length;
-            if (top > strLenght)
+            int nameLength = symbolName.SymbolName.Length;
+            if (top > nameLength)
             {
                 continue;
             }
             else
             {
-                top = strLenght;
+                top = nameLength;
             }
         }
         // The result is computed from the longest name length. For example, a longest name of 11
@@ -80,7 +80,7 @@ internal static partial class FamilyUpdater
         int displayWidth = rowsIn.Count.ToString().Length;
         for (int i = 0; i < rowsIn.Count; i++)
         {
-            int stringLenght = rowsIn[i].SymbolName.Length;
+            int nameLength = rowsIn[i].SymbolName.Length;
         }
     }
 
