@@ -37,9 +37,9 @@ namespace PelteDex.ZalbeNo
             SplashScreenManager.ShowForm((System.Windows.Forms.Form)null, typeof(ZalbeNoWaitForm1), true, true, false);
 
             var stopwatch = new Stopwatch();
-            var sw2 = new Stopwatch();
+            var stepStopwatch = new Stopwatch();
             stopwatch.Start();
-            sw2.Start();
+            stepStopwatch.Start();
             symbolList.Clear();
 
             Dictionary<string, string> productFilter = new Dictionary<string, string>();
@@ -77,9 +77,9 @@ namespace PelteDex.ZalbeNo
             elementList = revitDocument.GetElements(categoryList, true).Where(IsZenneRiaElement).ToList();
             var testNames = new List<string>();
             var results = MatchElementsToProducts(elementList, _Products, ref testNames);
-            sw2.Restart();
+            stepStopwatch.Restart();
             var products = FamilyUpdater.MatchProducts(results);
-            sw2.Restart();
+            stepStopwatch.Restart();
             // Only products whose IsEndOfLife check passes are added here, and only if
             // FamilyUpdater.MatchProducts did not already return them, so each product appears in
             // the grid at most once.
@@ -102,7 +102,7 @@ namespace PelteDex.ZalbeNo
                 }
             }
             UpdateLog(products);
-            sw2.Restart();
+            stepStopwatch.Restart();
             dataGrid.DataSource = products;
             gridView.BeginUpdate();
             gridView.PopulateColumns();
