@@ -347,7 +347,7 @@ namespace PelteDex
 
                     string from = product.Config.Urls.File + product.Files.File;
                     string fileTo = product.Config.Urls.File + product.Files.File;
-                    string fileTo2 = fileTo.Replace(".json", ".xml");
+                    string xmlFileUrl = fileTo.Replace(".json", ".xml");
                     string localFile = tmpFolder + "file\\" + product.ProductSystem + "\\" + product.Files.Filename + ".json";
                     string localTmpFile = tmpFolder + "file\\" + product.ProductSystem + "\\" + product.Files.Filename + ".xml";
 
@@ -400,7 +400,7 @@ namespace PelteDex
                             // existing copy is kept.
                             if (!IsFileLocked(new FileInfo(localTmpFile)))
                             {
-                                wc.DownloadFile(fileTo2, localTmpFile);
+                                wc.DownloadFile(xmlFileUrl, localTmpFile);
                             }
                         }
                         catch (Exception ex)
@@ -408,7 +408,7 @@ namespace PelteDex
                             var logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
                             logger.Error(ex.Message ?? string.Empty);
 
-                            errors.Add(ex.Message + "\n From: " + fileTo2);
+                            errors.Add(ex.Message + "\n From: " + xmlFileUrl);
                         }
                         stopwatchXmlDownload.Stop();
                         #endregion XmlDownload
