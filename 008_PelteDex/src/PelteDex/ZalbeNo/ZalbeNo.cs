@@ -282,11 +282,11 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
                         // version numbers say it is current.
                         if ((local == null || local != null && product.IsNewerThan(local) || !File.Exists(rfaFilePath)) | isEmptyFile)
                         {
-                            Stopwatch w = new Stopwatch();
-                            Stopwatch ws = new Stopwatch();
+                            Stopwatch rfaStopwatch = new Stopwatch();
+                            Stopwatch txtStopwatch = new Stopwatch();
 
 
-                            w.Start();
+                            rfaStopwatch.Start();
                             try
                             {
                                 // A failed family download is logged and recorded, but it does not
@@ -302,15 +302,15 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
                             // Cancellation is checked between the two downloads, so a cancel can
                             // leave a family file without its metadata file.
                             if (Locker.IsCanceled) return;
-                            w.Stop();
+                            rfaStopwatch.Stop();
 
                             if (!Directory.Exists(Path.GetDirectoryName(txtFilePath)))
                             {
                                 Directory.CreateDirectory(Path.GetDirectoryName(txtFilePath));
                             }
 
-                            ws = new Stopwatch();
-                            ws.Start();
+                            txtStopwatch = new Stopwatch();
+                            txtStopwatch.Start();
 
                             if (Locker.IsCanceled) return;
 
@@ -327,7 +327,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
                                 downloadErrors.Add(string.Format(@"{0}
 {1}", ex.Message, fileUrlFakeMaybe));
                             }
-                            ws.Stop();
+                            txtStopwatch.Stop();
                             if (Locker.IsCanceled) return;
 
                         }
@@ -463,8 +463,8 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
                             // metadata, or both. The paths are returned either way.
                             if (downloadFileIfNewer)
                             {
-                                Stopwatch w = new Stopwatch();
-                                w.Start();
+                                Stopwatch rfaStopwatch = new Stopwatch();
+                                rfaStopwatch.Start();
                                 try
                                 {
                                     wc.DownloadFile(fileUrl, rfaFilePath);
@@ -476,7 +476,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
 {1}", ex.Message, fileUrl));
                                 }
 
-                                w.Stop();
+                                rfaStopwatch.Stop();
                             }
 
                             if (!Directory.Exists(Path.GetDirectoryName(txtFilePath)))
@@ -486,8 +486,8 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
 
                             if (downloadTxtIfNewer)
                             {
-                                Stopwatch ws = new Stopwatch();
-                                ws.Start();
+                                Stopwatch txtStopwatch = new Stopwatch();
+                                txtStopwatch.Start();
                                 try
                                 {
                                     if (!IsFileLocked(new FileInfo(txtFilePath)))
@@ -499,7 +499,7 @@ Continue with ""Download"" and ""Download and Update"" for selected products?", 
                                     downloadErrors.Add(string.Format(@"{0}
 {1}", ex.Message, fileUrlFakeMaybe));
                                 }
-                                ws.Stop();
+                                txtStopwatch.Stop();
 
                             }
                         }
