@@ -266,8 +266,8 @@ namespace PelteDex
             // The detail file is expected at LocalFolder\ProductDetail\<system>\<filename>.pub and
             // is fetched once when it is absent.
             var localPath = Settings.LocalFolder + @"\ProductDetail\" + selectedRow.ProductSystem + @"\" + selectedRow.Files.Filename + ".pub";
-            var fi = new FileInfo(localPath);
-            if (!fi.Exists)
+            var detailFile = new FileInfo(localPath);
+            if (!detailFile.Exists)
             {
                 var problemFiles = new List<string>();
 
@@ -280,23 +280,23 @@ namespace PelteDex
                     ProductCatalog.GetProductFiles(ProductCatalog.GetStandardFolder(), selectedRow);
                 }
                 // The FileInfo is recreated because an existing instance caches its Exists state.
-                fi = new FileInfo(localPath);
+                detailFile = new FileInfo(localPath);
             }
-            if (!fi.Exists)
+            if (!detailFile.Exists)
                 return result;
 
-            var dt = ConvertCSVtoDataTable(fi.FullName);
-            if (dt.Rows.Count > 0)
+            var detailTable = ConvertCSVtoDataTable(detailFile.FullName);
+            if (detailTable.Rows.Count > 0)
             {
                 try
                 {
                     // Column names are matched without regard to case, first against the preferred
                     // image columns and then against any column containing "_image"; the value
                     // comes from the first data row only.
-                    var col = dt.Columns.Cast<DataColumn>().Where(c => c.ColumnName.ToLower() == @"axis_thumb" || c.ColumnName.ToLower() == @"axis_image" || c.ColumnName.ToLower().Contains(@"_city_image")).FirstOrDefault();
-                    if (col == null) col = dt.Columns.Cast<DataColumn>().Where(c => c.ColumnName.ToLower().Contains(@"_image")).FirstOrDefault();
-                    if (col == null) return string.Empty;
-                    return dt.Rows[0][col].ToString();
+                    var imageColumn = detailTable.Columns.Cast<DataColumn>().Where(c => c.ColumnName.ToLower() == @"axis_thumb" || c.ColumnName.ToLower() == @"axis_image" || c.ColumnName.ToLower().Contains(@"_city_image")).FirstOrDefault();
+                    if (imageColumn == null) imageColumn = detailTable.Columns.Cast<DataColumn>().Where(c => c.ColumnName.ToLower().Contains(@"_image")).FirstOrDefault();
+                    if (imageColumn == null) return string.Empty;
+                    return detailTable.Rows[0][imageColumn].ToString();
                 }
                 catch (Exception)
                 {
