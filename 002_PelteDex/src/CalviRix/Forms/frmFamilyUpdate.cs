@@ -62,8 +62,7 @@ namespace CalviRix.Forms
             var buttonObj = e.Button;
             if (buttonObj.Kind == ButtonPredefines.Ellipsis)
             {
-                DialogResult res = folderBrowserDialog1.ShowDialog(this);
-                if (res == DialogResult.OK)
+                if (folderBrowserDialog1.ShowDialog(this) == DialogResult.OK)
                 {
                     this.Path.EditValue = folderBrowserDialog1.SelectedPath;
                 }
@@ -76,8 +75,7 @@ namespace CalviRix.Forms
             var buttonObj = e.Button;
             if (buttonObj.Kind == ButtonPredefines.Ellipsis)
             {
-                DialogResult res = openFileDialog1.ShowDialog(this);
-                if (res == DialogResult.OK)
+                if (openFileDialog1.ShowDialog(this) == DialogResult.OK)
                 {
                     this.SourceFamily.EditValue = openFileDialog1.FileName;
                 }
