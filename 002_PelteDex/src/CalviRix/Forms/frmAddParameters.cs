@@ -157,8 +157,7 @@ namespace CalviRix.Forms
             // EditValueChanged like typing does.
             if (selectedButton.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Ellipsis)
             {
-                var result = folderBrowserDialog1.ShowDialog(this);
-                if (result == DialogResult.OK)
+                if (folderBrowserDialog1.ShowDialog(this) == DialogResult.OK)
                 {
                     Path.EditValue = folderBrowserDialog1.SelectedPath;
                 }
@@ -211,7 +210,7 @@ namespace CalviRix.Forms
             openSharedParameterFile.Title = "Select Shared Parameter File";
             // Loading happens in openSharedParameterFile_FileOk, which runs before ShowDialog
             // returns. A cancelled dialog loads nothing.
-            var result = openSharedParameterFile.ShowDialog();
+            openSharedParameterFile.ShowDialog();
         }
 
         private void fileDialogOpen_OnExceed(object sender, System.ComponentModel.CancelEventArgs e)
