@@ -29,9 +29,8 @@ namespace CalviRix.Forms
             if (eventButton.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Ellipsis)
             {
 
-                var dialogResult = this.folderBrowserDialog1.ShowDialog(this);
                 // Cancelling the picker leaves the current path unchanged.
-                if(dialogResult == System.Windows.Forms.DialogResult.OK)
+                if(this.folderBrowserDialog1.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
                 {
                     this.Path.EditValue = this.folderBrowserDialog1.SelectedPath;
                 }
