@@ -142,8 +142,7 @@ public class RemoveFamilyAction : FamilyManagerActionBase
 	public override bool Configure()
 	{
 		ConfigRemoveFamilyActionForm configRemoveFamilyActionForm = new ConfigRemoveFamilyActionForm(this);
-		bool result = configRemoveFamilyActionForm.ShowDialog() == global::System.Windows.Forms.DialogResult.OK;
-		if (result)
+		if (configRemoveFamilyActionForm.ShowDialog() == global::System.Windows.Forms.DialogResult.OK)
 		{
 			// Only the prefix list is read back from the dialog.
 			FamilyNames = configRemoveFamilyActionForm.FamilyNames.Text;
