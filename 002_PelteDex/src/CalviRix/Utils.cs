@@ -125,7 +125,7 @@ namespace CalviRix
                                     .FirstOrDefault();
             if (previewView != null)
             {
-                var HiddenCategoriesIds = new List<ElementId>();
+                var hiddenInstanceIds = new List<ElementId>();
                 var filteredElementCollector = new FilteredElementCollector(famDocument, previewView.Id);
                 ICollection<ElementId> elementIds = filteredElementCollector.OfCategory(BuiltInCategory.OST_SketchLines).ToElementIds();
                 // HideElements is called only with a non-empty set.
@@ -139,13 +139,13 @@ namespace CalviRix
                                             .ToList();
                 // Family instances whose family name starts with this prefix are hidden in the
                 // preview.
-                HiddenCategoriesIds = allPreviewFamilyInstances.Where(
+                hiddenInstanceIds = allPreviewFamilyInstances.Where(
                                         a => a.Symbol.FamilyName.StartsWith("beforebefore"))
                                         .Select(a => a.Id)
                                         .ToList();
-                if (HiddenCategoriesIds.Count > 0)
+                if (hiddenInstanceIds.Count > 0)
                 {
-                    previewView.HideElements(HiddenCategoriesIds);
+                    previewView.HideElements(hiddenInstanceIds);
                 }
 
                 previewView.AreAnnotationCategoriesHidden = true;
@@ -213,11 +213,11 @@ namespace CalviRix
             var openUIViews = uIDocument.GetOpenUIViews();
             // The save only happens when the active view is among the open UI views. Only the
             // first match is used.
-            foreach (var activeUIView in openUIViews)
+            foreach (var openView in openUIViews)
             {
-                if (activeUIView.ViewId.Equals(view.Id))
+                if (openView.ViewId.Equals(view.Id))
                 {
-                    uIView = activeUIView;
+                    uIView = openView;
                     uIView.ZoomToFit();
                     using (Transaction previewTransaction = new(document, "Update Preview"))
                     {
