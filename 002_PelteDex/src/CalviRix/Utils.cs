@@ -166,9 +166,7 @@ namespace CalviRix
         /// </summary>
         public static List<T> GetElements<T>(this Document doc)
         {
-            var elements = new List<T>();
-            var collector = new FilteredElementCollector(doc);
-            return collector.OfClass(typeof(T)).AsEnumerable().Cast<T>().ToList();
+            return new FilteredElementCollector(doc).OfClass(typeof(T)).AsEnumerable().Cast<T>().ToList();
         }
 
         /// <summary>
