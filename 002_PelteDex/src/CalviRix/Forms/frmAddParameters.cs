@@ -186,15 +186,15 @@ namespace CalviRix.Forms
 
             // A new shared row defaults to the first group and the first definition in that group.
             // For an empty file, the group and name stay unset.
-            var exisitngGroup = sharedParameterFile.Groups.FirstOrDefault();
-            if (exisitngGroup != null)
+            var existingGroup = sharedParameterFile.Groups.FirstOrDefault();
+            if (existingGroup != null)
             {
-                parameter.DefinitionGroup = exisitngGroup.Name;
-                var exisitngDefinition = exisitngGroup.Definitions.FirstOrDefault() as ExternalDefinition;
-                if (exisitngDefinition != null)
+                parameter.DefinitionGroup = existingGroup.Name;
+                var existingDefinition = existingGroup.Definitions.FirstOrDefault() as ExternalDefinition;
+                if (existingDefinition != null)
                 {
-                    parameter.DefinitionName = exisitngDefinition.Name;
-                    parameter.Guid = exisitngDefinition.GUID;
+                    parameter.DefinitionName = existingDefinition.Name;
+                    parameter.Guid = existingDefinition.GUID;
                 }
             }
             ParameterList.Add(parameter);
