@@ -95,10 +95,10 @@ namespace CalviRix.Forms
                     if (sender is GridView gridView && e.Column.FieldName == "Value")
                     {
 
-                        var value = gridView.GetRow(e.RowHandle) as FamilyParameterData;
-                        if (value != null)
+                        var familyParameterData = gridView.GetRow(e.RowHandle) as FamilyParameterData;
+                        if (familyParameterData != null)
                         {
-                            switch (value.Type)
+                            switch (familyParameterData.Type)
                             {
                                 case SpecTypeEnum.Integer:
                                 case SpecTypeEnum.Number:
