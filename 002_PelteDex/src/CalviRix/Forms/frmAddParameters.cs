@@ -820,22 +820,22 @@ namespace CalviRix.Forms
             //will need to address the order at the building scale
 
             //Get parameters
-            var _orginalFamilyParameters = _manager.GetParameters();
+            var originalFamilyParameters = _manager.GetParameters();
 
             //VIEW the inital parameters Private
-            string _name = null;
+            string originalNames = null;
             // The string starts as null, and null concatenates as empty, so the text reads "A,B,"
             // with a trailing comma.
-            foreach (var _orginalFamilyParameter in _orginalFamilyParameters)
+            foreach (var originalFamilyParameter in originalFamilyParameters)
             {
-                _name = _name + _orginalFamilyParameter.Definition.Name.ToString() + ",";
+                originalNames = originalNames + originalFamilyParameter.Definition.Name.ToString() + ",";
             }
-            Autodesk.Revit.UI.TaskDialog.Show("Show Parameters", _name);
+            Autodesk.Revit.UI.TaskDialog.Show("Show Parameters", originalNames);
 
             List<FamilyParameter> _familyParameters = new List<FamilyParameter>();
 
             //Currently this is wrong, I would like to extract the family types specifically     
-            foreach (FamilyParameter item in _orginalFamilyParameters)
+            foreach (FamilyParameter item in originalFamilyParameters)
             {
 
                 if (item.Definition.Name.ToString() == "Description")
@@ -845,7 +845,7 @@ namespace CalviRix.Forms
                 }
             }
 
-            foreach (FamilyParameter item in _orginalFamilyParameters)
+            foreach (FamilyParameter item in originalFamilyParameters)
             {
                 if (item.Definition.Name.ToString() == "TYPE MARK")
                 {
@@ -854,7 +854,7 @@ namespace CalviRix.Forms
                 }
             }
 
-            foreach (FamilyParameter item in _orginalFamilyParameters)
+            foreach (FamilyParameter item in originalFamilyParameters)
             {
                 if (item.Definition.Name.ToString() == "TYPE COMMENTS")
                 {
@@ -863,7 +863,7 @@ namespace CalviRix.Forms
                 }
             }
 
-            foreach (FamilyParameter item in _orginalFamilyParameters)
+            foreach (FamilyParameter item in originalFamilyParameters)
             {
                 if (item.Definition.Name.ToString() == "Cost")
                 {
@@ -874,7 +874,7 @@ namespace CalviRix.Forms
 
             // Appends every parameter not already placed, so the list handed to ReorderParameters
             // holds each parameter exactly once.
-            foreach (FamilyParameter item in _orginalFamilyParameters)
+            foreach (FamilyParameter item in originalFamilyParameters)
             {
                 if (!_familyParameters.Contains(item))
                 {
@@ -884,12 +884,12 @@ namespace CalviRix.Forms
 
             //VIEW the reorderd parameters
 
-            string _names = null;
-            foreach (FamilyParameter _item in _familyParameters)
+            string reorderedNames = null;
+            foreach (FamilyParameter reorderedParameter in _familyParameters)
             {
-                _names = _names + _item.Definition.Name.ToString() + ",";
+                reorderedNames = reorderedNames + reorderedParameter.Definition.Name.ToString() + ",";
             }
-            Autodesk.Revit.UI.TaskDialog.Show("Show Parameters", _names);
+            Autodesk.Revit.UI.TaskDialog.Show("Show Parameters", reorderedNames);
             {
                 using (Transaction transSetSharedParameter = new Transaction(_doc, "Test Customer Data Bring in 2"))
                 {
