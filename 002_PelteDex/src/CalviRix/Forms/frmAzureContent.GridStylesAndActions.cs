@@ -367,8 +367,8 @@ namespace CalviRix.Forms
                     var prefix = Path.GetFileNameWithoutExtension(azureBlob.LocalFile.FullName);
                     // Lowercasing makes the test case-insensitive. The background is red unless
                     // the file name begins with "fam_" or "bnd_".
-                    bool start = prefix.ToLower().StartsWith("fam_") || prefix.ToLower().StartsWith("bnd_");
-                    if (start == false)
+                    bool hasRequiredPrefix = prefix.ToLower().StartsWith("fam_") || prefix.ToLower().StartsWith("bnd_");
+                    if (hasRequiredPrefix == false)
                     {
                         e.Appearance.BackColor = Color.Red;
                     }
@@ -378,8 +378,8 @@ namespace CalviRix.Forms
                     // Here a FamilyName ending in
                     // "fam_" or "bnd_" is red. The overridden blue applies only when the name is
                     // not red.
-                    bool match = azureBlob.FamilyName.ToLower().EndsWith("fam_") || azureBlob.FamilyName.ToLower().EndsWith("bnd_");
-                    if (match == true)
+                    bool isRestrictedName = azureBlob.FamilyName.ToLower().EndsWith("fam_") || azureBlob.FamilyName.ToLower().EndsWith("bnd_");
+                    if (isRestrictedName == true)
                     {
                         e.Appearance.BackColor = Color.Red;
                     }
@@ -436,8 +436,8 @@ namespace CalviRix.Forms
                 }
                 //required prefixes:
                 var prefix = Path.GetFileNameWithoutExtension(azureBlob.LocalFile.FullName);
-                bool start = prefix.ToLower().StartsWith("fam_") || prefix.ToLower().StartsWith("bnd_");
-                if (start == false)
+                bool hasRequiredPrefix = prefix.ToLower().StartsWith("fam_") || prefix.ToLower().StartsWith("bnd_");
+                if (hasRequiredPrefix == false)
                 {
                     tooltip += "<br><color=255,0,0> Filenames must begin with 'Fam_' or 'Bnd_'.";
                 }
@@ -445,8 +445,8 @@ namespace CalviRix.Forms
 
             if (field == "FamilyName")
             {
-                bool match = azureBlob.FamilyName.ToLower().EndsWith("fam_") || azureBlob.FamilyName.ToLower().EndsWith("bnd_");
-                if (match == true)
+                bool isRestrictedName = azureBlob.FamilyName.ToLower().EndsWith("fam_") || azureBlob.FamilyName.ToLower().EndsWith("bnd_");
+                if (isRestrictedName == true)
                 {
 
                     tooltip += "<color=255,0,0>Restricted family name.<br>";
