@@ -42,7 +42,7 @@ namespace CalviRix.Forms
         public override bool Execute(UIDocument uiDoc, Document document, ExternalCommandData commandData, FileInfo file)
         {
             Family loadedFamily;
-            var result = false;
+            var instancePlaced = false;
 
             // A missing file fails the step before any transaction is opened, so nothing in the
             // document changes.
@@ -125,7 +125,7 @@ namespace CalviRix.Forms
                             instance.VisibilityMedium(MediumDetailLevel);
                             instance.VisibilityFine(FineDetailLevel);
 
-                            result = true;
+                            instancePlaced = true;
                         }
                     }
                 }
@@ -142,11 +142,11 @@ namespace CalviRix.Forms
             }
 
             // The document is saved only when an instance was actually placed.
-            if (result)
+            if (instancePlaced)
                 document.Save();
 
             // Returns false when no instance was placed, as for a missing file or an exception.
-            return result;
+            return instancePlaced;
         }
 
         public override bool Configure()
