@@ -88,12 +88,12 @@ namespace CalviRix.Class.Extensions
         {
             var categories = new List<Category>();
 
-            var boundCategory = sharedParameter.GetCategories();
-            foreach (var bc in boundCategory)
+            var boundCategories = sharedParameter.GetCategories();
+            foreach (var boundCategory in boundCategories)
             {
                 // get_Item returns null for a category the document lacks, and that null is
                 // skipped.
-                var cat = doc.Settings.Categories.get_Item(bc);
+                var cat = doc.Settings.Categories.get_Item(boundCategory);
                 if (cat != null)
                     categories.Add(cat);
             }
