@@ -93,14 +93,14 @@ namespace PelteDex.CommonForms
             // lcMain
             // 
             lcMain.AllowCustomization = false;
-            ((System.Windows.Forms.Control)lcMain).Controls.Add((System.Windows.Forms.Control)(object)tbcCategories);
-            ((System.Windows.Forms.Control)lcMain).Controls.Add((System.Windows.Forms.Control)(object)btnCancel);
-            ((System.Windows.Forms.Control)lcMain).Controls.Add((System.Windows.Forms.Control)(object)btnOk);
-            ((System.Windows.Forms.Control)lcMain).Controls.Add((System.Windows.Forms.Control)(object)btnUncheckAll);
-            ((System.Windows.Forms.Control)lcMain).Controls.Add((System.Windows.Forms.Control)(object)btnCheckAll);
-            ((System.Windows.Forms.Control)lcMain).Controls.Add((System.Windows.Forms.Control)(object)btnResetToDefaults);
-            ((System.Windows.Forms.Control)lcMain).Controls.Add((System.Windows.Forms.Control)(object)tlSelection2);
-            ((System.Windows.Forms.Control)lcMain).Controls.Add((System.Windows.Forms.Control)(object)tlSelection1);
+            ((System.Windows.Forms.Control)lcMain).Controls.Add(tbcCategories);
+            ((System.Windows.Forms.Control)lcMain).Controls.Add(btnCancel);
+            ((System.Windows.Forms.Control)lcMain).Controls.Add(btnOk);
+            ((System.Windows.Forms.Control)lcMain).Controls.Add(btnUncheckAll);
+            ((System.Windows.Forms.Control)lcMain).Controls.Add(btnCheckAll);
+            ((System.Windows.Forms.Control)lcMain).Controls.Add(btnResetToDefaults);
+            ((System.Windows.Forms.Control)lcMain).Controls.Add(tlSelection2);
+            ((System.Windows.Forms.Control)lcMain).Controls.Add(tlSelection1);
             ((System.Windows.Forms.Control)lcMain).Dock = System.Windows.Forms.DockStyle.Fill;
             ((System.Windows.Forms.Control)lcMain).Location = new System.Drawing.Point(0, 0);
             ((System.Windows.Forms.Control)lcMain).Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
@@ -123,7 +123,7 @@ namespace PelteDex.CommonForms
             // 
             // xtraTabPage1
             // 
-            ((System.Windows.Forms.Control)xtraTabPage1).Controls.Add((System.Windows.Forms.Control)(object)layoutControl1);
+            ((System.Windows.Forms.Control)xtraTabPage1).Controls.Add(layoutControl1);
             ((System.Windows.Forms.Control)xtraTabPage1).Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             ((System.Windows.Forms.Control)xtraTabPage1).Name = "xtraTabPage1";
             xtraTabPage1.Size = new System.Drawing.Size(472, 128);
@@ -132,7 +132,7 @@ namespace PelteDex.CommonForms
             // layoutControl1
             // 
             layoutControl1.AllowCustomization = false;
-            ((System.Windows.Forms.Control)layoutControl1).Controls.Add((System.Windows.Forms.Control)(object)tlModelObstacles);
+            ((System.Windows.Forms.Control)layoutControl1).Controls.Add(tlModelObstacles);
             ((System.Windows.Forms.Control)layoutControl1).Dock = System.Windows.Forms.DockStyle.Fill;
             ((System.Windows.Forms.Control)layoutControl1).Location = new System.Drawing.Point(0, 0);
             ((System.Windows.Forms.Control)layoutControl1).Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
@@ -174,7 +174,7 @@ namespace PelteDex.CommonForms
             // 
             // xtraTabPage2
             // 
-            ((System.Windows.Forms.Control)xtraTabPage2).Controls.Add((System.Windows.Forms.Control)(object)layoutControl2);
+            ((System.Windows.Forms.Control)xtraTabPage2).Controls.Add(layoutControl2);
             ((System.Windows.Forms.Control)xtraTabPage2).Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             ((System.Windows.Forms.Control)xtraTabPage2).Name = "xtraTabPage2";
             xtraTabPage2.Size = new System.Drawing.Size(472, 160);
@@ -183,7 +183,7 @@ namespace PelteDex.CommonForms
             // layoutControl2
             // 
             layoutControl2.AllowCustomization = false;
-            ((System.Windows.Forms.Control)layoutControl2).Controls.Add((System.Windows.Forms.Control)(object)tlSubZones);
+            ((System.Windows.Forms.Control)layoutControl2).Controls.Add(tlSubZones);
             ((System.Windows.Forms.Control)layoutControl2).Dock = System.Windows.Forms.DockStyle.Fill;
             ((System.Windows.Forms.Control)layoutControl2).Location = new System.Drawing.Point(0, 0);
             ((System.Windows.Forms.Control)layoutControl2).Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
@@ -261,7 +261,7 @@ namespace PelteDex.CommonForms
             ((System.Windows.Forms.Control)btnCancel).Location = new System.Drawing.Point(340, 333);
             ((System.Windows.Forms.Control)btnCancel).Name = "btnCancel";
             ((System.Windows.Forms.Control)btnCancel).Size = new System.Drawing.Size(66, 23);
-            btnCancel.StyleController = (DevExpress.XtraEditors.IStyleController)(object)lcMain;
+            btnCancel.StyleController = lcMain;
             ((System.Windows.Forms.Control)btnCancel).TabIndex = 5;
             ((System.Windows.Forms.Control)btnCancel).Text = "Cancel";
             ((DevExpress.XtraEditors.BaseControl)btnCancel).Click += new System.EventHandler(Button3_Click);
@@ -272,7 +272,7 @@ namespace PelteDex.CommonForms
             ((System.Windows.Forms.Control)btnOk).Location = new System.Drawing.Point(420, 333);
             ((System.Windows.Forms.Control)btnOk).Name = "btnOk";
             ((System.Windows.Forms.Control)btnOk).Size = new System.Drawing.Size(66, 23);
-            btnOk.StyleController = (DevExpress.XtraEditors.IStyleController)(object)lcMain;
+            btnOk.StyleController = lcMain;
             ((System.Windows.Forms.Control)btnOk).TabIndex = 6;
             ((System.Windows.Forms.Control)btnOk).Text = "OK";
             // 
@@ -340,7 +340,7 @@ namespace PelteDex.CommonForms
             ((System.Windows.Forms.Control)btnUncheckAll).Location = new System.Drawing.Point(12, 333);
             ((System.Windows.Forms.Control)btnUncheckAll).Name = "btnUncheckAll";
             ((System.Windows.Forms.Control)btnUncheckAll).Size = new System.Drawing.Size(66, 23);
-            btnUncheckAll.StyleController = (DevExpress.XtraEditors.IStyleController)(object)lcMain;
+            btnUncheckAll.StyleController = lcMain;
             ((System.Windows.Forms.Control)btnUncheckAll).TabIndex = 5;
             ((System.Windows.Forms.Control)btnUncheckAll).Text = "&Uncheck All";
             ((DevExpress.XtraEditors.BaseControl)btnUncheckAll).Click += new System.EventHandler(OnCheckAllButtonClick);
@@ -350,7 +350,7 @@ namespace PelteDex.CommonForms
             ((System.Windows.Forms.Control)btnCheckAll).Location = new System.Drawing.Point(82, 333);
             ((System.Windows.Forms.Control)btnCheckAll).Name = "btnCheckAll";
             ((System.Windows.Forms.Control)btnCheckAll).Size = new System.Drawing.Size(66, 23);
-            btnCheckAll.StyleController = (DevExpress.XtraEditors.IStyleController)(object)lcMain;
+            btnCheckAll.StyleController = lcMain;
             ((System.Windows.Forms.Control)btnCheckAll).TabIndex = 6;
             ((System.Windows.Forms.Control)btnCheckAll).Text = "&Check All";
             ((DevExpress.XtraEditors.BaseControl)btnCheckAll).Click += new System.EventHandler(OnCheckNoneButtonClick);
@@ -394,7 +394,7 @@ namespace PelteDex.CommonForms
             ((System.Windows.Forms.Control)btnResetToDefaults).Location = new System.Drawing.Point(165, 333);
             ((System.Windows.Forms.Control)btnResetToDefaults).Name = "btnResetToDefaults";
             ((System.Windows.Forms.Control)btnResetToDefaults).Size = new System.Drawing.Size(66, 23);
-            btnResetToDefaults.StyleController = (DevExpress.XtraEditors.IStyleController)(object)lcMain;
+            btnResetToDefaults.StyleController = lcMain;
             ((System.Windows.Forms.Control)btnResetToDefaults).TabIndex = 5;
             ((System.Windows.Forms.Control)btnResetToDefaults).Text = "&Reset";
             ((DevExpress.XtraEditors.BaseControl)btnResetToDefaults).Click += new System.EventHandler(OnCheckDefaultButtonClick);
@@ -490,7 +490,7 @@ namespace PelteDex.CommonForms
             ((DevExpress.XtraEditors.XtraForm)this).AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             ((System.Windows.Forms.Form)this).AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             ((System.Windows.Forms.Form)this).ClientSize = new System.Drawing.Size(498, 368);
-            ((System.Windows.Forms.Control)this).Controls.Add((System.Windows.Forms.Control)(object)lcMain);
+            ((System.Windows.Forms.Control)this).Controls.Add(lcMain);
             ((System.Windows.Forms.Form)this).FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             ((DevExpress.XtraEditors.XtraForm)this).IconOptions.Image = global::PelteDex.Properties.Resources.Collision_Detection_32x32;
             ((System.Windows.Forms.Form)this).IsMdiContainer = true;
