@@ -38,785 +38,785 @@ namespace PelteDex.Properties {
         
         public static System.Drawing.Bitmap _3D_Camera_View {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962520493), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962520493), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap _3D_Camera_View_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962520539), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962520539), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap _3D_Camera_View_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962520575), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962520575), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap _3D_Camera_View_32x32_yellow {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962520339), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962520339), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap _3d_view_32_px {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962520382), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962520382), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap _3d_view_64_px {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962520363), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962520363), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap zenvarel {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962520392), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962520392), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap zenvarel_32x32px {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962520446), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962520446), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap SyviBex_Tooltip {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962520212), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962520212), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap SyviBex_x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962520243), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962520243), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap SyviBex_x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962520278), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962520278), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap azure32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962520265), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962520265), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Backup_32x32_yellow {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962520319), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962520319), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Camera_Report_32x32_yellow {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962520081), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962520081), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap check_32_px {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962520114), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962520114), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap check_64_px {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962520100), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962520100), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Close_Ribbon_btn1_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962520158), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962520158), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Close_Ribbon_btn1_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962520180), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962520180), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Close_Ribbon_btn2_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962519954), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962519954), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Collapse_All_Groups_Ribbon_btn1_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962519992), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962519992), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Collapse_All_Groups_Ribbon_btn1_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962520028), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962520028), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Collision_Detection_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962520048), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962520048), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Collision_Detection_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962519824), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962519824), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Collision_Detection_Clear_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962519856), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962519856), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Collision_Detection_Clear_No_Camera_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962519926), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962519926), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Collision_Domain {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962519686), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962519686), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap CollisionDetection_32x32_yellow {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962519741), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962519741), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap config_32x_32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962519771), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962519771), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap delete_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962519799), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962519799), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Delete_32x32_yellow {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962519778), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962519778), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Download_All_Ribbon_btn1_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962519580), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962519580), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Download_All_Ribbon_btn1_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962519585), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962519585), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Download_All_Ribbon_btn2_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962519630), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962519630), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Download_Selected_Ribbon_btn1_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962519659), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962519659), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Download_Selected_Ribbon_btn1_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517437), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517437), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Download_Selected_Ribbon_btn2_32_32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517447), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517447), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Expand_All_Groups_Ribbon_btn1_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517481), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517481), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Expand_All_Groups_Ribbon_btn1_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517299), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517299), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Export_Excel_Ribbon_btn1_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517317), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517317), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Export_Excel_Ribbon_btn1_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517346), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517346), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Export_Parameters_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517135), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517135), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Export_Parameters_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517165), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517165), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Export_Word_32x32_yellow {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517187), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517187), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap General_Settings_32x32_yellow {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517218), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517218), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap generic_help_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517006), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517006), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap generic_help_32x321 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517031), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517031), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Help_32x32_yellow {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517081), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517081), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Hide_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517105), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517105), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Hide_32x32_yellow {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517090), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517090), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap icons8_azure_color_32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962516890), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962516890), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Import_Parameters_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962516926), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962516926), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Import_Parameters_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962516948), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962516948), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap info_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962516978), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962516978), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap info_16x161 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962516963), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962516963), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap info_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962516765), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962516765), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Links_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962516750), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962516750), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Links_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962516800), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962516800), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Load_Ribbon_btn1_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962516778), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962516778), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Load_Ribbon_btn1_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962516815), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962516815), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Lock_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962516836), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962516836), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Lock_32x32_yellow {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962516637), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962516637), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap new_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962516661), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962516661), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Offline_Mode_Ribbon_btn1_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962516645), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962516645), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Offline_Mode_Ribbon_btn1_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962516674), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962516674), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap open_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962516719), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962516719), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap PinLarge {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962516512), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962516512), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap PinTab {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962516495), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962516495), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Place_Ribbon_btn1_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962516532), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962516532), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Place_Ribbon_btn1_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962516562), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962516562), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Product_Selector {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962516600), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962516600), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Product_Selector_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962516591), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962516591), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap product_selector_32_px {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962518404), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962518404), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Product_Selector_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962518433), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962518433), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap product_selector_64_px {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962518470), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962518470), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Product_Update_Tool_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962518523), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962518523), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Product_Update_Tool_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962518299), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962518299), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Product_update_tool_32x32_yellow {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962518331), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962518331), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Report_A_Problem_32x32_yellow {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962518338), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962518338), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Report_An_Issue_Ribbon_btn1_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962518382), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962518382), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Report_An_Issue_Ribbon_btn1_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962518198), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962518198), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap report_issue_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962518238), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962518238), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap report_issue_32x321 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962518263), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962518263), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Rescan_Project_Ribbon_btn1_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962518249), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962518249), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Rescan_Project_Ribbon_btn1_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962518072), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962518072), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Restore_32x32_yellow {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962518111), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962518111), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Revit_Portal {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962518130), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962518130), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Select_All_Ribbon_btn1_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962518125), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962518125), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Select_All_Ribbon_btn1_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517904), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517904), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Show_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517931), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517931), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Show_32x32_yellow {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517980), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517980), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Show_Type_Dialog_Ribbon_btn1_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962518004), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962518004), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Show_Type_Dialog_Ribbon_btn1_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517765), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517765), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Site_Designer_Clear_32x32_yellow {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517806), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517806), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Site_Designer_Export_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517877), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517877), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Site_Designer_Export_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517654), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517654), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Site_Designer_Export_32x32_yellow {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517687), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517687), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Site_Designer_Import_32x32_yellow {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517727), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517727), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Site_Designer_Settings_32x32_yellow {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517735), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517735), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap SiteDesignerExport_x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517513), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517513), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap ThreeDCollisionDetection_32x32_yellow {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517550), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517550), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap time_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517618), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517618), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap time2_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962517603), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962517603), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Unlock_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962523549), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962523549), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Unlock_32x32_yellow {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962523536), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962523536), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap UnPinLarge {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962523554), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962523554), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap UnpinTab {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962523603), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962523603), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Unselect_All_Ribbon_btn1_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962523586), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962523586), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Update_Product_Family_ribbon_btn1_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962523631), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962523631), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Update_Product_Family_ribbon_btn1_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962523453), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962523453), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Update_Products_Ribbon_btn1_16x16 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962523459), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962523459), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Update_Products_Ribbon_btn1_32x32 {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962523499), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962523499), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
         
         public static System.Drawing.Bitmap Update_Tool {
             get {
-                object a = ResourceManager.GetObject(StringTable.bwk(-1962523315), resourceCulture);
-                return ((System.Drawing.Bitmap)(a));
+                object resource = ResourceManager.GetObject(StringTable.bwk(-1962523315), resourceCulture);
+                return ((System.Drawing.Bitmap)(resource));
             }
         }
     }
