@@ -17,10 +17,8 @@ namespace PelteDex.Properties {
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
         public static global::System.Resources.ResourceManager ResourceManager {
             get {
-                global::System.Resources.ResourceManager b;
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    b = new global::System.Resources.ResourceManager(StringTable.bwk(-1962520456), typeof(Resources).Assembly);
-                    resourceMan = b;
+                    resourceMan = new global::System.Resources.ResourceManager(StringTable.bwk(-1962520456), typeof(Resources).Assembly);
                 }
                 return resourceMan;
             }
