@@ -84,15 +84,15 @@ namespace PelteDex.CommonFunctions
 
         private void CreateFillPatternImage(System.Drawing.Graphics g)
         {
-            var FillPattern = fillPattern;
-            if (FillPattern == null)
+            var pattern = fillPattern;
+            if (pattern == null)
             {
                 return;
             }
             float backgroundScale;
             // Pixels per pattern unit. For example, a grid Offset of 0.01 at scale 500 puts lines
             // 5 pixels apart.
-            if (FillPattern.Target == FillPatternTarget.Model)
+            if (pattern.Target == FillPatternTarget.Model)
             {
                 backgroundScale = 50f;
             }
@@ -127,7 +127,7 @@ namespace PelteDex.CommonFunctions
                 // Restore the original transformation
                 g.ResetTransform();
 
-                IList<FillGrid> grids = FillPattern.GetFillGrids();
+                IList<FillGrid> grids = pattern.GetFillGrids();
 
                 foreach (FillGrid grid in grids)
                 {
