@@ -55,11 +55,11 @@ namespace PelteDex.Classes.RevitExtensions
 
                 LevelType levelType = v.Document.GetElement( level.GetTypeId() ) as LevelType;
 
-                var para = levelType.get_Parameter( BuiltInParameter.LEVEL_RELATIVE_BASE_TYPE );
+                var elevationBaseParameter = levelType.get_Parameter( BuiltInParameter.LEVEL_RELATIVE_BASE_TYPE );
 
                 // For levels measured from the survey point the base point Z is not added; otherwise it is, e.g.
                 // 3.0 + 1.2 − 0.5 + 0.3 = 4.0.
-                if ( para.AsInteger() == 1 )
+                if ( elevationBaseParameter.AsInteger() == 1 )
                     cutHeight = baseLevelElevation + offset - elevation;
                 else
                     cutHeight = baseLevelElevation + offset - elevation + projectLocationVec.Z;
