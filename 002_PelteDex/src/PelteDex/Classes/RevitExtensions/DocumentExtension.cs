@@ -63,9 +63,9 @@ namespace PelteDex.Classes.RevitExtensions
                 // FamilyInstance test before being ORed with the others.
                 if (instanceFilter)
                 {
-                    var _instanceFilter = new ElementClassFilter(typeof(FamilyInstance));
-                    var _categoryfilter = new ElementCategoryFilter(bic);
-                    var logicalAndFilter = new LogicalAndFilter(_instanceFilter, _categoryfilter);
+                    var classFilter = new ElementClassFilter(typeof(FamilyInstance));
+                    var categoryFilter = new ElementCategoryFilter(bic);
+                    var logicalAndFilter = new LogicalAndFilter(classFilter, categoryFilter);
                     logicalFilters.Add(logicalAndFilter);
                 }
                 else
@@ -73,9 +73,9 @@ namespace PelteDex.Classes.RevitExtensions
                     // The inverted class filter keeps every element of the category that is not a
                     // FamilyInstance, so false gives the non-instance elements rather than all of
                     // them.
-                    var _instanceFilter = new ElementClassFilter(typeof(FamilyInstance), true);
-                    var _categoryfilter = new ElementCategoryFilter(bic);
-                    var logicalAndFilter = new LogicalAndFilter(_instanceFilter, _categoryfilter);
+                    var classFilter = new ElementClassFilter(typeof(FamilyInstance), true);
+                    var categoryFilter = new ElementCategoryFilter(bic);
+                    var logicalAndFilter = new LogicalAndFilter(classFilter, categoryFilter);
                     logicalFilters.Add(logicalAndFilter);
                 }
             }
@@ -107,16 +107,16 @@ namespace PelteDex.Classes.RevitExtensions
             {
                 if (instanceFilter)
                 {
-                    var _instanceFilter = new ElementClassFilter(typeof(FamilyInstance));
-                    var _categoryfilter = new ElementCategoryFilter(bic);
-                    var logicalAndFilter = new LogicalAndFilter(_instanceFilter, _categoryfilter);
+                    var classFilter = new ElementClassFilter(typeof(FamilyInstance));
+                    var categoryFilter = new ElementCategoryFilter(bic);
+                    var logicalAndFilter = new LogicalAndFilter(classFilter, categoryFilter);
                     logicalFilters.Add(logicalAndFilter);
                 }
                 else
                 {
-                    var _instanceFilter = new ElementClassFilter(typeof(FamilyInstance), true);
-                    var _categoryfilter = new ElementCategoryFilter(bic);
-                    var logicalAndFilter = new LogicalAndFilter(_instanceFilter, _categoryfilter);
+                    var classFilter = new ElementClassFilter(typeof(FamilyInstance), true);
+                    var categoryFilter = new ElementCategoryFilter(bic);
+                    var logicalAndFilter = new LogicalAndFilter(classFilter, categoryFilter);
                     logicalFilters.Add(logicalAndFilter);
                 }
             }
