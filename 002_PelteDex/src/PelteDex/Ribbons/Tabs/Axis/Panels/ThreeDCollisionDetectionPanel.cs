@@ -14,17 +14,17 @@ namespace PelteDex.Ribbons.Tabs.Axis.Panels
         {
             // This panel is separate from CollisionDetectionPanel and uses a different Global
             // name, since panel names on one tab must differ.
-            RibbonPanel axisCollisionDetectionPanel = application.CreateRibbonPanel(Global.TAB_NAME, Global.TAB_AXIS_3D_COLLISION_DETECTION_NAME);
-            axisCollisionDetectionPanel.AddItem(global::RibbonButtons.CreateThreeDCollisionDetectionButton(STR_ASSEMBLY_PATH));
+            RibbonPanel axisThreeDCollisionDetectionPanel = application.CreateRibbonPanel(Global.TAB_NAME, Global.TAB_AXIS_3D_COLLISION_DETECTION_NAME);
+            axisThreeDCollisionDetectionPanel.AddItem(global::RibbonButtons.CreateThreeDCollisionDetectionButton(STR_ASSEMBLY_PATH));
 
             var axisCollisionDetectionShowBtn = PelteDex.Features.CollisionDetection.RibbonButtons.Show(STR_ASSEMBLY_PATH);
             var axisCollisionDetectionHideBtn = PelteDex.Features.CollisionDetection.RibbonButtons.Hide(STR_ASSEMBLY_PATH);
             // This panel uses ClearTreeD, while CollisionDetectionPanel uses Clear.
             var axisCollisionDetectionClearBtn = PelteDex.Features.CollisionDetection.RibbonButtons.ClearTreeD(STR_ASSEMBLY_PATH);
 
-            axisCollisionDetectionPanel.AddItem(axisCollisionDetectionShowBtn);
-            axisCollisionDetectionPanel.AddItem(axisCollisionDetectionHideBtn);
-            axisCollisionDetectionPanel.AddItem(axisCollisionDetectionClearBtn);
+            axisThreeDCollisionDetectionPanel.AddItem(axisCollisionDetectionShowBtn);
+            axisThreeDCollisionDetectionPanel.AddItem(axisCollisionDetectionHideBtn);
+            axisThreeDCollisionDetectionPanel.AddItem(axisCollisionDetectionClearBtn);
         }
 
         #endregion
