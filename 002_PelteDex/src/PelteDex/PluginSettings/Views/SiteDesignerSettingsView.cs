@@ -288,8 +288,8 @@ namespace PelteDex.PluginSettings.Views
                             SiteDesignerHelpers.ResetStorage(uiDocument);
                             XtraMessageBox.Show("Features have been reset successfully!", "Reset Complete", MessageBoxButtons.OK, MessageBoxIcon.Information);
                             
-                            PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.SiteDesignerSettings SD = SiteDesignerHelpers.LoadSettings(uiDocument);
-                            if (SD != null)
+                            PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.SiteDesignerSettings reloadedSettings = SiteDesignerHelpers.LoadSettings(uiDocument);
+                            if (reloadedSettings != null)
                             {
                                 XtraMessageBox.Show("Site Designer settings were not discovered in the project so a new set have been saved from users settings. \n Please review Settingsand save ADSS Settings if desired", "Error Resetting Features", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             }
