@@ -138,10 +138,10 @@ namespace PelteDex.Classes.RevitExtensions
             List<ElementId> HiddenFilledRegionIds = HelperFunctions.GetHiddenElementIds(view, FilledRegionIds);
             foreach (ElementId EId in HiddenFilledRegionIds)
             {
-                Element Element = doc.GetElement(EId);
+                Element element = doc.GetElement(EId);
                 // Results are not deduplicated here; each region adds its id once at most because
                 // GetCollisionIds removes duplicates.
-                FilledRegions.AddRange(GetCollisionIds(doc, SelectedCameras, Element));
+                FilledRegions.AddRange(GetCollisionIds(doc, SelectedCameras, element));
             }
             return FilledRegions;
         }
@@ -156,8 +156,8 @@ namespace PelteDex.Classes.RevitExtensions
             List<ElementId> HiddenDirectShapeIds = HelperFunctions.GetHiddenElementIds(view, DirectShapeIds);
             foreach (ElementId EId in HiddenDirectShapeIds)
             {
-                Element Element = doc.GetElement(EId);
-                DirectShapes.AddRange(GetCollisionIds(doc, SelectedCameras, Element));
+                Element element = doc.GetElement(EId);
+                DirectShapes.AddRange(GetCollisionIds(doc, SelectedCameras, element));
             }
             return DirectShapes;
         }
