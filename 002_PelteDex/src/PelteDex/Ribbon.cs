@@ -460,22 +460,22 @@ namespace PelteDex
         _ = fileInfo.Exists;
         // load log config file
         XmlConfigurator.ConfigureAndWatch(fileInfo);
-        ILog log1 = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+        ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
         // Finding no RollingFileAppender after configuring is taken to mean the config file was
         // not found.
-        RollingFileAppender rollingFileAppender = ((log1.Logger.Repository.GetAppenders()).OfType<RollingFileAppender>().FirstOrDefault<RollingFileAppender>());
+        RollingFileAppender rollingFileAppender = ((log.Logger.Repository.GetAppenders()).OfType<RollingFileAppender>().FirstOrDefault<RollingFileAppender>());
         if (rollingFileAppender != null)
         {
-          log1.DebugFormat("Logging to '{0}'", rollingFileAppender.File);
+          log.DebugFormat("Logging to '{0}'", rollingFileAppender.File);
         }
         else
         {
-          log1.Error("UNABLE TO LOCATE CONFIGURATION FILE");
+          log.Error("UNABLE TO LOCATE CONFIGURATION FILE");
         }
-        ILog log2 = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
-        log2.Info("*****************");
-        log2.Info("* Starting Axis Ribbon... *");
-        log2.Info("*****************");
+        ILog startupLog = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+        startupLog.Info("*****************");
+        startupLog.Info("* Starting Axis Ribbon... *");
+        startupLog.Info("*****************");
         return true;
       }
       catch (Exception ex)
