@@ -165,7 +165,7 @@ namespace PelteDex.CommonForms
             // 
             // layoutControlItem3
             // 
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem3).Control = tlModelObstacles;
+            layoutControlItem3.Control = tlModelObstacles;
             layoutControlItem3.Location = new System.Drawing.Point(0, 0);
             layoutControlItem3.Name = "layoutControlItem1";
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem3).Size = new System.Drawing.Size(452, 108);
@@ -215,7 +215,7 @@ namespace PelteDex.CommonForms
             // 
             // layoutControlItem4
             // 
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem4).Control = tlSubZones;
+            layoutControlItem4.Control = tlSubZones;
             layoutControlItem4.Location = new System.Drawing.Point(0, 0);
             layoutControlItem4.Name = "layoutControlItem2";
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem4).Size = new System.Drawing.Size(452, 140);
@@ -247,7 +247,7 @@ namespace PelteDex.CommonForms
             // 
             // layoutControlItem5
             // 
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem5).Control = tbcCategories;
+            layoutControlItem5.Control = tbcCategories;
             layoutControlItem5.Location = new System.Drawing.Point(0, 164);
             layoutControlItem5.Name = "LayoutControlItemTabsCollidableCategories";
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem5).Size = new System.Drawing.Size(478, 157);
@@ -279,15 +279,15 @@ namespace PelteDex.CommonForms
             // layoutControlItem10
             // 
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem10).AppearanceItemCaption.Font = new System.Drawing.Font("Tahoma", 8.25f);
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem10).Control = btnCancel;
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem10).ControlAlignment = System.Drawing.ContentAlignment.TopLeft;
+            layoutControlItem10.Control = btnCancel;
+            layoutControlItem10.ControlAlignment = System.Drawing.ContentAlignment.TopLeft;
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem10).CustomizationFormText = "LayoutControlItemCancel";
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem10).Location = new System.Drawing.Point(328, 321);
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem10).MaxSize = new System.Drawing.Size(70, 27);
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem10).MinSize = new System.Drawing.Size(70, 27);
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem10).Name = "LayoutControlItemCancel";
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem10).Size = new System.Drawing.Size(70, 27);
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem10).SizeConstraintsType = DevExpress.XtraLayout.SizeConstraintsType.Custom;
+            layoutControlItem10.SizeConstraintsType = DevExpress.XtraLayout.SizeConstraintsType.Custom;
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem10).Text = "LayoutControlItemCancel";
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem10).TextLocation = DevExpress.Utils.Locations.Left;
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem10).TextSize = new System.Drawing.Size(0, 0);
@@ -296,15 +296,15 @@ namespace PelteDex.CommonForms
             // layoutControlItem11
             // 
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem11).AppearanceItemCaption.Font = new System.Drawing.Font("Tahoma", 8.25f);
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem11).Control = btnOk;
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem11).ControlAlignment = System.Drawing.ContentAlignment.TopLeft;
+            layoutControlItem11.Control = btnOk;
+            layoutControlItem11.ControlAlignment = System.Drawing.ContentAlignment.TopLeft;
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem11).CustomizationFormText = "LayoutControlItemOK";
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem11).Location = new System.Drawing.Point(408, 321);
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem11).MaxSize = new System.Drawing.Size(70, 27);
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem11).MinSize = new System.Drawing.Size(70, 27);
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem11).Name = "LayoutControlItemOK";
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem11).Size = new System.Drawing.Size(70, 27);
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem11).SizeConstraintsType = DevExpress.XtraLayout.SizeConstraintsType.Custom;
+            layoutControlItem11.SizeConstraintsType = DevExpress.XtraLayout.SizeConstraintsType.Custom;
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem11).Text = "LayoutControlItemOK";
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem11).TextLocation = DevExpress.Utils.Locations.Left;
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem11).TextSize = new System.Drawing.Size(0, 0);
@@ -358,15 +358,15 @@ namespace PelteDex.CommonForms
             // layoutControlItem17
             // 
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem17).AppearanceItemCaption.Font = new System.Drawing.Font("Tahoma", 8.25f);
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem17).Control = btnUncheckAll;
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem17).ControlAlignment = System.Drawing.ContentAlignment.TopLeft;
+            layoutControlItem17.Control = btnUncheckAll;
+            layoutControlItem17.ControlAlignment = System.Drawing.ContentAlignment.TopLeft;
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem17).CustomizationFormText = "LayoutControlItemCancel";
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem17).Location = new System.Drawing.Point(0, 321);
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem17).MaxSize = new System.Drawing.Size(70, 27);
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem17).MinSize = new System.Drawing.Size(70, 27);
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem17).Name = "LayoutControlItemUncheckAll";
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem17).Size = new System.Drawing.Size(70, 27);
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem17).SizeConstraintsType = DevExpress.XtraLayout.SizeConstraintsType.Custom;
+            layoutControlItem17.SizeConstraintsType = DevExpress.XtraLayout.SizeConstraintsType.Custom;
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem17).Text = "LayoutControlItemCancel";
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem17).TextLocation = DevExpress.Utils.Locations.Left;
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem17).TextSize = new System.Drawing.Size(0, 0);
@@ -375,15 +375,15 @@ namespace PelteDex.CommonForms
             // layoutControlItem18
             // 
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem18).AppearanceItemCaption.Font = new System.Drawing.Font("Tahoma", 8.25f);
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem18).Control = btnCheckAll;
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem18).ControlAlignment = System.Drawing.ContentAlignment.TopLeft;
+            layoutControlItem18.Control = btnCheckAll;
+            layoutControlItem18.ControlAlignment = System.Drawing.ContentAlignment.TopLeft;
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem18).CustomizationFormText = "LayoutControlItemOK";
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem18).Location = new System.Drawing.Point(70, 321);
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem18).MaxSize = new System.Drawing.Size(70, 27);
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem18).MinSize = new System.Drawing.Size(70, 27);
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem18).Name = "LayoutControlItemCheckAll";
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem18).Size = new System.Drawing.Size(70, 27);
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem18).SizeConstraintsType = DevExpress.XtraLayout.SizeConstraintsType.Custom;
+            layoutControlItem18.SizeConstraintsType = DevExpress.XtraLayout.SizeConstraintsType.Custom;
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem18).Text = "LayoutControlItemOK";
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem18).TextLocation = DevExpress.Utils.Locations.Left;
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem18).TextSize = new System.Drawing.Size(0, 0);
@@ -402,15 +402,15 @@ namespace PelteDex.CommonForms
             // layoutControlItem20
             // 
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem20).AppearanceItemCaption.Font = new System.Drawing.Font("Tahoma", 8.25f);
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem20).Control = btnResetToDefaults;
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem20).ControlAlignment = System.Drawing.ContentAlignment.TopLeft;
+            layoutControlItem20.Control = btnResetToDefaults;
+            layoutControlItem20.ControlAlignment = System.Drawing.ContentAlignment.TopLeft;
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem20).CustomizationFormText = "LayoutControlItemCancel";
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem20).Location = new System.Drawing.Point(153, 321);
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem20).MaxSize = new System.Drawing.Size(70, 27);
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem20).MinSize = new System.Drawing.Size(70, 27);
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem20).Name = "LayoutControlItemCheckDefault";
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem20).Size = new System.Drawing.Size(70, 27);
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem20).SizeConstraintsType = DevExpress.XtraLayout.SizeConstraintsType.Custom;
+            layoutControlItem20.SizeConstraintsType = DevExpress.XtraLayout.SizeConstraintsType.Custom;
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem20).Text = "LayoutControlItemCancel";
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem20).TextLocation = DevExpress.Utils.Locations.Left;
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem20).TextSize = new System.Drawing.Size(0, 0);
@@ -445,11 +445,11 @@ namespace PelteDex.CommonForms
             // 
             // layoutControlItem6
             // 
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem6).Control = tlSelection2;
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem6).ControlAlignment = System.Drawing.ContentAlignment.TopLeft;
+            layoutControlItem6.Control = tlSelection2;
+            layoutControlItem6.ControlAlignment = System.Drawing.ContentAlignment.TopLeft;
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem6).CustomizationFormText = "layoutControlItem1";
             layoutControlItem6.Location = new System.Drawing.Point(0, 0);
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem6).Name = "LayoutControlItemCancel";
+            layoutControlItem6.Name = "LayoutControlItemCancel";
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem6).Size = new System.Drawing.Size(454, 117);
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem6).Text = "layoutControlItem1";
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem6).TextSize = new System.Drawing.Size(0, 0);
@@ -475,11 +475,11 @@ namespace PelteDex.CommonForms
             // 
             // layoutControlItem7
             // 
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem7).Control = tlSelection1;
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem7).ControlAlignment = System.Drawing.ContentAlignment.TopLeft;
+            layoutControlItem7.Control = tlSelection1;
+            layoutControlItem7.ControlAlignment = System.Drawing.ContentAlignment.TopLeft;
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem7).CustomizationFormText = "layoutControlItem2";
             layoutControlItem7.Location = new System.Drawing.Point(0, 0);
-            ((DevExpress.XtraLayout.LayoutControlItem)layoutControlItem7).Name = "LayoutControlItemOK";
+            layoutControlItem7.Name = "LayoutControlItemOK";
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem7).Size = new System.Drawing.Size(454, 117);
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem7).Text = "layoutControlItem2";
             ((DevExpress.XtraLayout.BaseLayoutItem)layoutControlItem7).TextSize = new System.Drawing.Size(0, 0);
