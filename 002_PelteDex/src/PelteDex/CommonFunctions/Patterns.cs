@@ -122,8 +122,7 @@ namespace PelteDex.CommonFunctions
 
                 g.TranslateTransform(majorX, majorY);
 
-                System.Drawing.Rectangle o = new System.Drawing.Rectangle(-1, -1, 2, 2);
-                g.FillRectangle(System.Drawing.Brushes.Blue, o);
+                g.FillRectangle(System.Drawing.Brushes.Blue, new System.Drawing.Rectangle(-1, -1, 2, 2));
                 // Restore the original transformation
                 g.ResetTransform();
 
