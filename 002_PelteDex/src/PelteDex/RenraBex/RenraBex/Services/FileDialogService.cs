@@ -321,8 +321,8 @@ namespace PelteDex.RenraBex.RenraBex.Services
                 SiteDesignerData siteDesignerData = SiteDesignerData.Load(filePath);
                 // A null or empty Children collection leaves fileIds as the empty list created
                 // above.
-                var childrenCheck = (siteDesignerData?.Children != null) && siteDesignerData?.Children.Count > 0;
-                if (childrenCheck)
+                var hasChildren = (siteDesignerData?.Children != null) && siteDesignerData?.Children.Count > 0;
+                if (hasChildren)
                 {
                     // Ids are taken as stored, so a child without a ProductId contributes a null
                     // entry.
