@@ -1,4 +1,4 @@
-// ApiService (cache and network piece): the members ApiService.cs and API.cs call but no copy of ApiService in the repo holds
+// ApiService (cache and network piece): the members ApiService.cs and API.cs call
 // (Get_RedisProducts, Get_RedisConfig, GetPIAItemsFromCache, HasNetworkConnection, IsInternetConnected).
 // The three cache readers do what their plain-string copies in TelnoBex/Classes/Internal.cs do
 // (GetProductsFromCacheInternal, GetConfigFromCacheInternal, GetPIAItemsFromCacheInternal), through one reader on ApiService's own LazyConnection.
