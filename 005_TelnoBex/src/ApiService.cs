@@ -809,7 +809,7 @@ internal sealed partial class ApiService
 
    #region Token Manager
 
-   // Written from its callers (API.GetToken(key, secret, url); no copy was in the repo): the same
+   // API.GetToken(key, secret, url) calls this: the same
    // Basic-credentials POST as TestToken, its reply read as the token.
    internal static Token FetchToken(string P_UID, string P_PSS, string p_TokenServer)
    {
