@@ -112,8 +112,7 @@ namespace TelnoBex
             return ApiService.FetchProducts(token, ref json, url, useCache, cacheVersion, ref log, ref cacheusedsuccessfully, ref foundpiadata, product);
         }
         /// <summary>
-        /// Same as GetProducts above, each product returned carrying the given config (written
-        /// from its callers; no copy was in the repo).
+        /// Same as GetProducts above, each product returned carrying the given config.
         /// </summary>
         public static List<ProductNew> GetProducts(Token token, ref string json, Config config, string url, bool useCache,
             string cacheVersion, ref Dictionary<string, string> log, ref bool cacheusedsuccessfully, ref bool foundpiadata, string product = null)
