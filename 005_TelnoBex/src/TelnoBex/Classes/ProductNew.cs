@@ -9,7 +9,7 @@ using Newtonsoft.Json;
 namespace TelnoBex.Classes
 {
     /// <summary>
-    /// One product of the catalogue (written from its callers; no copy of it was in the repo).
+    /// One product of the catalogue.
     /// The catalogue JSON is a list of these records; the JSON names follow the camelCase keys of
     /// the sibling records (Files, Properties, AxisFamily). Members marked JsonIgnore/XmlIgnore are
     /// run-time state: the attached Config, the local folder, the list's UI flags and the
