@@ -1,4 +1,4 @@
-// Origin: where a relation comes from (written from its caller OriginConverter; no copy of it was in the repo).
+// Origin: where a relation comes from (read by OriginConverter).
 namespace TelnoBex.PIAAPI.Classes.DataSource
 {
     public enum Origin
