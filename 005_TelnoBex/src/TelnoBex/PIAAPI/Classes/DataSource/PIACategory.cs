@@ -1,8 +1,8 @@
 namespace TelnoBex.PIAAPI.Classes.DataSource
 {
     /// <summary>
-    /// The product categories of the PIA items (Item.Category) the add-in tells apart (written from
-    /// its callers; no copy was in the repo). ToApiString gives the text the PIA data uses.
+    /// The product categories of the PIA items (Item.Category) the add-in tells apart.
+    /// ToApiString gives the text the PIA data uses.
     /// </summary>
     public enum PIACategory
     {
