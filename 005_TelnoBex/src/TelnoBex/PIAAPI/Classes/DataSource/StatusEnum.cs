@@ -1,4 +1,4 @@
-// StatusEnum: an item's download status (written from its caller Item.Status; no copy of it was in the repo).
+// StatusEnum: an item's download status (Item.Status).
 namespace TelnoBex.PIAAPI.Classes.DataSource
 {
     public enum StatusEnum
