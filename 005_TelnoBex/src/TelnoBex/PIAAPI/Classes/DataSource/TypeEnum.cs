@@ -1,4 +1,4 @@
-// TypeEnum: the kind of a product-information item (written from its callers, TypeEnumConverter and Item/ItemSmall; no copy of it was in the repo).
+// TypeEnum: the kind of a product-information item (used by TypeEnumConverter and Item/ItemSmall).
 namespace TelnoBex.PIAAPI.Classes.DataSource
 {
     public enum TypeEnum
