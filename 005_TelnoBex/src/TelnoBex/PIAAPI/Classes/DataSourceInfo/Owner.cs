@@ -1,4 +1,4 @@
-// Owner: the service that owns a data-source property (written from its callers, OwnerConverter and DataSourceInfo.Properties; no copy of it was in the repo).
+// Owner: the service that owns a data-source property (used by OwnerConverter and DataSourceInfo.Properties).
 namespace TelnoBex.PIAAPI.Classes.DataSourceInfo
 {
     public enum Owner
