@@ -1,4 +1,4 @@
-// TypeEnum: the value type of a data-source property (written from its callers, DataSourceTypeConverter and DataSourceInfo.Properties; no copy of it was in the repo).
+// TypeEnum: the value type of a data-source property (used by DataSourceTypeConverter and DataSourceInfo.Properties).
 namespace TelnoBex.PIAAPI.Classes.DataSourceInfo
 {
     public enum TypeEnum
