@@ -34,7 +34,7 @@ namespace TelnoBex.PIAAPI
             return await ApiClient.GetCategoriesAsync();
         }
 
-#if false // no copy of RedisClient in the repo has this reader, and nothing calls this wrapper
+#if false // RedisClient has no such reader, and nothing calls this wrapper
         /// <summary>
         /// cacheVersion selects which cached copy is read; the log collects messages from the Redis
         /// read.
@@ -223,7 +223,7 @@ namespace TelnoBex.PIAAPI
             return items;
         }
 
-#if false // no copy of RedisClient in the repo has this reader, and nothing calls this wrapper
+#if false // RedisClient has no such reader, and nothing calls this wrapper
         public static List<Item> GetAllItemsRedis(string cacheVersion, ref Dictionary<string, string> log)
         {
             var results = RedisClient.GetAllProductItems(cacheVersion, ref log);
@@ -250,7 +250,7 @@ namespace TelnoBex.PIAAPI
             return ApiClient.GetPropertyGroups();
         }
 
-#if false // no copy of RedisClient in the repo has this reader, and nothing calls this wrapper
+#if false // RedisClient has no such reader, and nothing calls this wrapper
         public static List<PropertyGroup> GetAllPropertyGroupsRedis(string cacheVersion, ref Dictionary<string, string> log)
         {
             var properties = RedisClient.GetAllPropertyGroups(cacheVersion, ref log);
@@ -268,7 +268,7 @@ namespace TelnoBex.PIAAPI
             return ApiClient.GetPropertyInfos();
         }
 
-#if false // no copy of RedisClient in the repo has this reader, and nothing calls this wrapper
+#if false // RedisClient has no such reader, and nothing calls this wrapper
         /// <summary>
         /// Returns Property objects from the cache, while GetProperties returns Properties from the
         /// API, so the two sources are not interchangeable.
