@@ -1,4 +1,4 @@
-// SupportRequest: a support e-mail request (written from its callers, the support forms and ApiService.SendSupportRequest; no copy of it was in the repo).
+// SupportRequest: a support e-mail request (sent by the support forms through ApiService.SendSupportRequest).
 namespace TelnoBex
 {
     public class SupportRequest
