@@ -1,4 +1,4 @@
-// Token: the product service's access token (written from its callers, API.GetToken and ApiService's Authorization headers; no copy of it was in the repo).
+// Token: the product service's access token (from API.GetToken, used in ApiService's Authorization headers).
 namespace TelnoBex
 {
     public class Token
