@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// The argument checks RequestSigner calls (written from that caller, no copy was in the repo):
+/// The argument checks RequestSigner calls:
 /// NotNullOrEmpty rejects a null or empty string, NotNull a null reference, naming the argument.
 /// </summary>
 internal static class ArgumentGuards
