@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace AzureBlobRestAPI.DataTypes.Classes
 {
     /// <summary>
-    /// A blob of a container listing (written from its callers; no copy was in the repo). An empty
+    /// A blob of a container listing. An empty
     /// BlobItem (no name, no properties) stands for a local file that has no blob yet.
     /// </summary>
     public class BlobItem
