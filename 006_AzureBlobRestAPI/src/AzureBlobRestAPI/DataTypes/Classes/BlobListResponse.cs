@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace AzureBlobRestAPI.DataTypes.Classes
 {
     /// <summary>
-    /// The result of listing a container (HelperFunctions.ListAllBlobs; written from its callers, no
-    /// copy was in the repo): every blob of every page, or, when the listing failed, the blobs listed
+    /// The result of listing a container (HelperFunctions.ListAllBlobs):
+    /// every blob of every page, or, when the listing failed, the blobs listed
     /// before the failure and the Exception.
     /// </summary>
     public class BlobListResponse
