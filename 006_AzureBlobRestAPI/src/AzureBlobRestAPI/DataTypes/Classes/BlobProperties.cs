@@ -3,8 +3,8 @@ using System;
 namespace AzureBlobRestAPI.DataTypes.Classes
 {
     /// <summary>
-    /// The properties of a blob as the Blob service lists them (written from its callers; no copy was
-    /// in the repo). ContentMD5 is the base64 form of the content's 16-byte MD5 digest, empty when the
+    /// The properties of a blob as the Blob service lists them.
+    /// ContentMD5 is the base64 form of the content's 16-byte MD5 digest, empty when the
     /// service has none.
     /// </summary>
     public class BlobProperties
