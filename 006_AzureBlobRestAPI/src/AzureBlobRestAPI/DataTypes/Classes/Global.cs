@@ -6,8 +6,8 @@ namespace AzureBlobRestAPI.DataTypes.Classes
 {
     /// <summary>
     /// Library-wide state: which storage environment the requests go to, the container address of
-    /// each environment and the SAS token appended to every request (written from its callers; no
-    /// copy was in the repo). Every environment starts with the add-in's settings BlobContainerURL and
+    /// each environment and the SAS token appended to every request.
+    /// Every environment starts with the add-in's settings BlobContainerURL and
     /// BlobSasToken (PelteDex.Properties.Settings); OverrideSASToken replaces the current
     /// environment's token. The first argument of the HelperFunctions requests (the caller's
     /// "container" or "folder", e.g. "Products/") is a virtual folder of that container.
