@@ -6,7 +6,7 @@ using System.Linq;
 namespace AzureBlobRestAPI.DataTypes.Classes
 {
     /// <summary>
-    /// A family file of a content container (written from its callers; no copy was in the repo): the
+    /// A family file of a content container: the
     /// fields of LanvaBexItem, the family's type names (metadata FamilyTypes, comma-separated) and
     /// the product id its picture belongs to (metadata ImageId).
     /// </summary>
