@@ -1,7 +1,7 @@
 namespace AzureBlobRestAPI.DataTypes.Classes
 {
     /// <summary>
-    /// A picture of the images container (written from its callers; no copy was in the repo).
+    /// A picture of the images container.
     /// </summary>
     public class LanvaBexImageItem : LanvaBexItem
     {
