@@ -1,7 +1,7 @@
 namespace AzureBlobRestAPI.DataTypes.Classes
 {
     /// <summary>
-    /// An installer of the installers container (written from its callers; no copy was in the repo).
+    /// An installer of the installers container.
     /// </summary>
     public class LanvaBexInstallerItem : LanvaBexItem
     {
