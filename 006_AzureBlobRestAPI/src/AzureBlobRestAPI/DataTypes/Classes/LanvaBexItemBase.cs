@@ -6,8 +6,7 @@ using System.IO;
 namespace AzureBlobRestAPI.DataTypes.Classes
 {
     /// <summary>
-    /// What every row of the content manager holds (written from its callers; no copy was in the
-    /// repo): the blob (an empty BlobItem for a file that exists only locally), its local file, its
+    /// What every row of the content manager holds: the blob (an empty BlobItem for a file that exists only locally), its local file, its
     /// selection and the metadata written with it. The derived items map their own fields to and from
     /// Metadata.
     /// </summary>
