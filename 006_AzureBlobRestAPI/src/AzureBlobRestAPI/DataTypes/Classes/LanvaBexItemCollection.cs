@@ -3,7 +3,7 @@ using System.ComponentModel;
 namespace AzureBlobRestAPI.DataTypes.Classes
 {
     /// <summary>
-    /// The rows of one content container (written from its callers; no copy was in the repo).
+    /// The rows of one content container.
     /// </summary>
     public class LanvaBexItemCollection
     {
