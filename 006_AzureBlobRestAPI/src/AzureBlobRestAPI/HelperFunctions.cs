@@ -30,7 +30,7 @@ namespace AzureBlobRestAPI
         /// True when the release information of the current environment's container
         /// (versionupdate/peltedexupdate.json, a JSON object with a "version" key, as the add-in's
         /// other update check reads it) names a newer version than currentVersion. Any failure
-        /// counts as no newer version (written from its caller UpdateChecker; no copy was in the repo).
+        /// counts as no newer version (UpdateChecker calls it).
         /// </summary>
         public static bool NewerInstallAvailable(Version currentVersion)
         {
