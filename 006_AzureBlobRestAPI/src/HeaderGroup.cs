@@ -1,6 +1,5 @@
 /// <summary>
-/// A header name with its values, as RequestSigner groups them (written from that caller, no copy
-/// was in the repo): GetKey() gives the name, GetValue() the values.
+/// A header name with its values, as RequestSigner groups them: GetKey() gives the name, GetValue() the values.
 /// </summary>
 internal sealed class HeaderGroup<TKey, TValue>
 {
