@@ -933,7 +933,7 @@ internal sealed partial class ApiService
     internal static string GetCachedString(string key)
     {
        RedisValue value;
-       string val;
+       string result;
        try
        {
           value = LazyConnection.Value
@@ -946,15 +946,15 @@ internal sealed partial class ApiService
           }
           else
           {
-             val = string.Empty;
+             result = string.Empty;
           }
        }
        catch(Exception)
        {
-          val = string.Empty;
+          result = string.Empty;
        }
 
-       return val;
+       return result;
     }
 
    #endregion
