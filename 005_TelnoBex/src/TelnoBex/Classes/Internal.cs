@@ -355,7 +355,7 @@ namespace TelnoBex.Classes
         {
             try
             {
-                Config res = null;
+                Config config = null;
                 //indicate you want to receive Json
                 var request = new RestRequest();
                 request.Method = Method.Get;
@@ -379,9 +379,9 @@ namespace TelnoBex.Classes
                         throw new HttpException((int)response.Result.StatusCode, string.Format("{0} {1}: '{2}' {3}", "HttpException", (int)response.Result.StatusCode, _restClientConfig.BuildUri(request), response.Result.StatusCode.ToString()));
                     }
                     json = response.Result.Content;
-                    res = Config.FromJson(response.Result.Content);
+                    config = Config.FromJson(response.Result.Content);
                 }
-                return res;
+                return config;
             }
             catch
             {
