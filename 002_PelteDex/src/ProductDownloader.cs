@@ -100,10 +100,10 @@ internal static class ProductDownloader
         var searchPath = GetStandardFolder();
 
         // Single call to GetProducts
-        var errorDetails = new Dictionary<string, string>();
+        var debugEntries = new Dictionary<string, string>();
         var allProducts =
-        TelnoBex.PIAAPI.PIAAPI.GetProducts(ref errorDetails, productFileName, searchPath, onlyLoadable, isUsaJob).ToList();
-        foreach (var kvp in errorDetails)
+        TelnoBex.PIAAPI.PIAAPI.GetProducts(ref debugEntries, productFileName, searchPath, onlyLoadable, isUsaJob).ToList();
+        foreach (var kvp in debugEntries)
         {
             // Later keys overwrite earlier ones in the caller's debug dictionary.
             dDict[kvp.Key] = kvp.Value;
@@ -120,13 +120,13 @@ internal static class ProductDownloader
         // Normalization runs after saving, so the saved file holds the categories as returned by
         // the catalogue.
         NormalizeCategories(ref allProducts);
-        var hasErrorDetails = errorDetails.Count > 0;
+        var hasDebugEntries = debugEntries.Count > 0;
         // Deep-debug telemetry is written only when GetProducts filled in at least one debug
         // entry.
-        if (hasErrorDetails)
+        if (hasDebugEntries)
         {
             Telemetry.TrackEvent("Deep Debug", System.Reflection.MethodBase.GetCurrentMethod()?.DeclaringType?.FullName
-                                                            + "." + System.Reflection.MethodBase.GetCurrentMethod()?.Name, errorDetails, null);
+                                                            + "." + System.Reflection.MethodBase.GetCurrentMethod()?.Name, debugEntries, null);
         }
         return new BindingList<ProductNew>(allProducts);
     }
