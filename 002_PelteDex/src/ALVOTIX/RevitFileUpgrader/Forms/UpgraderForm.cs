@@ -335,8 +335,8 @@ public class UpgraderForm : Form
             {
                 // A folder whose access rules are protected from inheritance is logged and
                 // skipped, together with everything below it.
-                bool isAccessUnprotected = !directoryInfo.GetAccessControl().AreAccessRulesProtected;
-                if (isAccessUnprotected)
+                bool inheritsAccessRules = !directoryInfo.GetAccessControl().AreAccessRulesProtected;
+                if (inheritsAccessRules)
                 {
                     foreach (var fileInfo in directoryInfo.GetFiles())
                     {
@@ -421,8 +421,8 @@ public class UpgraderForm : Form
             Application.DoEvents();
             if (!_isCanceled)
             {
-                bool isAccessUnprotected = !sourceFile.GetAccessControl().AreAccessRulesProtected;
-                if (isAccessUnprotected)
+                bool inheritsAccessRules = !sourceFile.GetAccessControl().AreAccessRulesProtected;
+                if (inheritsAccessRules)
                 {
                     bool isNotBackupFile = IsNotBackupFile(sourceFile);
                     if (isNotBackupFile)
@@ -474,8 +474,8 @@ public class UpgraderForm : Form
                 Application.DoEvents();
                 if (!_isCanceled)
                 {
-                    bool isAccessUnprotected = !targetFile.GetAccessControl().AreAccessRulesProtected;
-                    if (isAccessUnprotected)
+                    bool inheritsAccessRules = !targetFile.GetAccessControl().AreAccessRulesProtected;
+                    if (inheritsAccessRules)
                     {
                         bool isNotBackupFile = IsNotBackupFile(targetFile);
                         if (isNotBackupFile)
