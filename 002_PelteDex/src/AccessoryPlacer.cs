@@ -181,28 +181,28 @@ internal static class AccessoryPlacer {
     }
 
     private static int? GetCurrentPIAID(AxisCamera? mostLog, string mountParameterName) {
-        int? bruh;
+        int? currentPIAID;
         switch (mountParameterName)
         {
             case SiteDesignerConstants.PARAMETER_MOUNTING:
-                bruh = mostLog?.MountingTypePIA;
+                currentPIAID = mostLog?.MountingTypePIA;
                 break;
             case SiteDesignerConstants.PARAMETER_HOUSING_MODIFICATIONHOUSING:
-                bruh = mostLog?.HousingAccessoriesTypePIA;
+                currentPIAID = mostLog?.HousingAccessoriesTypePIA;
                 break;
             case SiteDesignerConstants.PARAMETER_HOUSING_MODIFICATION2:
-                bruh = mostLog?.MountingAccessoriesTypePIA;
+                currentPIAID = mostLog?.MountingAccessoriesTypePIA;
                 break;
             case SiteDesignerConstants.PARAMETER_HOUSING_MODIFICATION1:
-                bruh = mostLog?.AccessoriesTypePIA;
+                currentPIAID = mostLog?.AccessoriesTypePIA;
                 break;
             // Names not listed, including PARAMETER_HOUSING_MODIFICATION3, read the mounting
             // value.
             default:
-                bruh = mostLog?.MountingTypePIA;
+                currentPIAID = mostLog?.MountingTypePIA;
                 break;
         }
-        return bruh;
+        return currentPIAID;
     }
 
     private static FamilySymbol? GetTargetSpecificType(UIDocument uIDocument, Family family, string? targetTypeName) {
