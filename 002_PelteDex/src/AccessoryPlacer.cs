@@ -28,20 +28,20 @@ internal static class AccessoryPlacer {
         // return
         return ret;
     }
-    public static void SetMountParameter(UIDocument uIDocument, Family family, AxisCamera? mostLog, string mountParameterName, SiteDesignerSettings.Accessory? currentSettingsOfMount) {
+    public static void SetMountParameter(UIDocument uIDocument, Family family, AxisCamera? camera, string mountParameterName, SiteDesignerSettings.Accessory? currentSettingsOfMount) {
         var builtInParameterName = GetBuiltInParameterName(mountParameterName);
         // The current id comes from the camera's stored value, not from the symbol parameter as in
         // SetAccessoryParameter.
-        var currentPIAID = GetCurrentPIAID(mostLog, mountParameterName);
+        var currentPIAID = GetCurrentPIAID(camera, mountParameterName);
         // decide
         if (currentSettingsOfMount == null) {
 
             // if a version is set but nothing is selected
             // reset to the default type
             if (currentPIAID != null && currentPIAID != 0) {
-                // A non-zero id can only come from a non-null mostLog, and its FamilySymbol must
+                // A non-zero id can only come from a non-null camera, and its FamilySymbol must
                 // also be set here.
-                var mountTypeParameter = mostLog!.FamilySymbol!.LookupParameter(builtInParameterName);
+                var mountTypeParameter = camera!.FamilySymbol!.LookupParameter(builtInParameterName);
                 // The reset target is the type named DEFAULT_SYMBOL. If it is absent, it is
                 // created from the family's first type.
                 var tempFamilySymbol = GetTargetSpecificType(uIDocument, family, SiteDesignerConstants.DEFAULT_SYMBOL);
@@ -54,7 +54,7 @@ internal static class AccessoryPlacer {
             // and it is different from existing version
             // change the setting
 
-            var mountTypeParameterOfHousing = mostLog?.FamilySymbol!.LookupParameter(builtInParameterName);
+            var mountTypeParameterOfHousing = camera?.FamilySymbol!.LookupParameter(builtInParameterName);
             // If the symbol lacks this parameter, the selection is ignored without error.
             if (mountTypeParameterOfHousing != null) {
                 var tempFamilySymbol = GetTargetSpecificType(uIDocument, family, currentSettingsOfMount.piaId.ToString());
@@ -180,26 +180,26 @@ internal static class AccessoryPlacer {
         return si;
     }
 
-    private static int? GetCurrentPIAID(AxisCamera? mostLog, string mountParameterName) {
+    private static int? GetCurrentPIAID(AxisCamera? camera, string mountParameterName) {
         int? currentPIAID;
         switch (mountParameterName)
         {
             case SiteDesignerConstants.PARAMETER_MOUNTING:
-                currentPIAID = mostLog?.MountingTypePIA;
+                currentPIAID = camera?.MountingTypePIA;
                 break;
             case SiteDesignerConstants.PARAMETER_HOUSING_MODIFICATIONHOUSING:
-                currentPIAID = mostLog?.HousingAccessoriesTypePIA;
+                currentPIAID = camera?.HousingAccessoriesTypePIA;
                 break;
             case SiteDesignerConstants.PARAMETER_HOUSING_MODIFICATION2:
-                currentPIAID = mostLog?.MountingAccessoriesTypePIA;
+                currentPIAID = camera?.MountingAccessoriesTypePIA;
                 break;
             case SiteDesignerConstants.PARAMETER_HOUSING_MODIFICATION1:
-                currentPIAID = mostLog?.AccessoriesTypePIA;
+                currentPIAID = camera?.AccessoriesTypePIA;
                 break;
             // Names not listed, including PARAMETER_HOUSING_MODIFICATION3, read the mounting
             // value.
             default:
-                currentPIAID = mostLog?.MountingTypePIA;
+                currentPIAID = camera?.MountingTypePIA;
                 break;
         }
         return currentPIAID;
