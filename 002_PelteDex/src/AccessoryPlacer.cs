@@ -168,7 +168,7 @@ internal static class AccessoryPlacer {
 
 
     private static string GetBuiltInParameterName(string name) {
-        var si = name switch {
+        return name switch {
             SiteDesignerConstants.PARAMETER_MOUNTING => SiteDesignerConstants.PARAMETER_MOUNTING_VALUE,
             SiteDesignerConstants.PARAMETER_HOUSING_MODIFICATIONHOUSING => SiteDesignerConstants.PARAMETER_HOUSING_MODIFICATIONHOUSING_VALUE,
             SiteDesignerConstants.PARAMETER_HOUSING_MODIFICATION2 => SiteDesignerConstants.PARAMETER_HOUSING_MODIFICATION2_VALUE,
@@ -177,7 +177,6 @@ internal static class AccessoryPlacer {
             // return
             _ => SiteDesignerConstants.PARAMETER_MOUNTING,
         };
-        return si;
     }
 
     private static int? GetCurrentPIAID(AxisCamera? camera, string mountParameterName) {
