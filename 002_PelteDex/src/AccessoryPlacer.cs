@@ -206,7 +206,7 @@ internal static class AccessoryPlacer {
 
     private static FamilySymbol? GetTargetSpecificType(UIDocument uIDocument, Family family, string? targetTypeName) {
         // build
-        var ret = null as FamilySymbol;
+        var targetSymbol = null as FamilySymbol;
         var defaultSymbol = null as FamilySymbol;
         // Any exception while scanning ends the search and returns whatever was found by then,
         // possibly null.
@@ -227,27 +227,27 @@ internal static class AccessoryPlacer {
 
                 // rebuild
                 if (currentSymbol!.Name == targetTypeName) {
-                    ret = currentSymbol;
+                    targetSymbol = currentSymbol;
                     break;
                 }
             }
 
             // decide
-            if (ret == null && defaultSymbol != null) {
+            if (targetSymbol == null && defaultSymbol != null) {
 
                 // duplicate quietly
                 try {
                     // The new type takes the target name, so a later lookup by that name finds it
                     // rather than duplicating again. Any failure is swallowed and leaves null, and
                     // every caller then skips the Set.
-                    ret = defaultSymbol.Duplicate(targetTypeName!) as FamilySymbol;
+                    targetSymbol = defaultSymbol.Duplicate(targetTypeName!) as FamilySymbol;
                 } catch (Exception) { }
             }
         } catch (Exception) { }
 
 
         // return
-        return ret;
+        return targetSymbol;
     }
 
 
