@@ -23,10 +23,7 @@ internal static class AccessoryPlacer {
         // get
         var nested = new FilteredElementCollector(document).OfCategory((BuiltInCategory)(-2008079)).WhereElementIsElementType();
         // Only NestedFamilyTypeReference elements are kept. A null document gives an empty list.
-        var ret = nested.OfType<NestedFamilyTypeReference>().ToList();
-
-        // return
-        return ret;
+        return nested.OfType<NestedFamilyTypeReference>().ToList();
     }
     public static void SetMountParameter(UIDocument uIDocument, Family family, AxisCamera? camera, string mountParameterName, SiteDesignerSettings.Accessory? currentSettingsOfMount) {
         var builtInParameterName = GetBuiltInParameterName(mountParameterName);
