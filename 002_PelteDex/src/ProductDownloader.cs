@@ -36,12 +36,12 @@ internal static class ProductDownloader
     /// Helper method to get all online products
     /// </summary>
     public static BindingList<ProductNew> LoadProducts(bool isUsaJob,bool downLoadable,
-        ref Dictionary<string, string> dDict, bool bRefresh)
+        ref Dictionary<string, string> debugLog, bool bRefresh)
     {
         BindingList<ProductNew> farProducts;
         // A ref parameter cannot be captured by a lambda, so the dictionary is copied to a local
         // before the catalogue delegates use it.
-        var debugInfo = dDict;
+        var debugInfo = debugLog;
         try
         {
             // The cache service decides whether to call the delegate; bRefresh is passed through
@@ -53,8 +53,8 @@ internal static class ProductDownloader
             // Merge debug info only
             foreach (var kvp in debugInfo)
             {
-                if (!dDict.ContainsKey(kvp.Key))
-                    dDict[kvp.Key] = kvp.Value;
+                if (!debugLog.ContainsKey(kvp.Key))
+                    debugLog[kvp.Key] = kvp.Value;
             }
         }
         catch (Exception ex)
@@ -92,7 +92,7 @@ internal static class ProductDownloader
     /// fallback branch.
     /// </summary>
     private static BindingList<ProductNew> GetAllProducts(bool isUsaJob,bool onlyLoadable, 
-        Dictionary<string,string> dDict)
+        Dictionary<string,string> debugLog)
     {
         // The container follows the UseAxisFileBlob setting; LoadLoadableProducts uses the same
         // rule.
@@ -106,7 +106,7 @@ internal static class ProductDownloader
         foreach (var kvp in debugEntries)
         {
             // Later keys overwrite earlier ones in the caller's debug dictionary.
-            dDict[kvp.Key] = kvp.Value;
+            debugLog[kvp.Key] = kvp.Value;
         }
 
         var finalList = ProductNew.ListToJson(allProducts);
@@ -168,7 +168,7 @@ internal static class ProductDownloader
     /// This skips the cache and the local fallback. On failure it shows the message and returns an
     /// empty list.
     /// </summary>
-    public static BindingList<ProductNew> LoadLoadableProducts(bool isUsaJob, ref Dictionary<string, string> dDict)
+    public static BindingList<ProductNew> LoadLoadableProducts(bool isUsaJob, ref Dictionary<string, string> debugLog)
     {
         BindingList<ProductNew> externalServerProducts = new BindingList<ProductNew>();
         var allProducts = new List<ProductNew>();
@@ -179,7 +179,7 @@ internal static class ProductDownloader
             var searchPath = GetStandardFolder();
             // The loadable filter comes from the OnlyLoadableFamilies setting, not from a
             // parameter.
-            allProducts = TelnoBex.PIAAPI.PIAAPI.GetProducts(ref dDict, productFileName, searchPath, PelteDex.RenraBex.Settings.OnlyLoadableFamilies, isUsaJob).ToList();
+            allProducts = TelnoBex.PIAAPI.PIAAPI.GetProducts(ref debugLog, productFileName, searchPath, PelteDex.RenraBex.Settings.OnlyLoadableFamilies, isUsaJob).ToList();
             externalServerProducts = new BindingList<ProductNew>(allProducts);
         }
         catch (Exception ex)
