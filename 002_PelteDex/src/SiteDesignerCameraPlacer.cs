@@ -255,14 +255,14 @@ internal static class SiteDesignerCameraPlacer
 
     private static bool ValidateDevicesExist(AccessGroup pac, List<SettingsItem> devices)
     {
-        string list = string.Join(",", devices.Select(d =>
+        string deviceList = string.Join(",", devices.Select(d =>
         {
             string deviceName = d.modelShortName ?? d.name ?? d.linkedId;
             // Any device that is neither the controller nor a side A reader is labelled side B.
             string role = pac.GetController().linkedId == d.linkedId ? "controller" : pac.GetSideAReaders().Any(x => x.linkedId == d.linkedId) ? "side A" : "side B";
             return deviceName + " (" + role + ")";
         }));
-        string msg = $"The devices {list} are in the newer standby update project T000021 but have not been uploaded to the webservice yet.{Environment.NewLine}Either remove the product from the standby project or upload it.{Environment.NewLine}Do you still want to proceed?";
+        string msg = $"The devices {deviceList} are in the newer standby update project T000021 but have not been uploaded to the webservice yet.{Environment.NewLine}Either remove the product from the standby project or upload it.{Environment.NewLine}Do you still want to proceed?";
 
         // The splash form is closed first so it cannot cover the modal question.
         if (SplashScreenManager.Default?.IsSplashFormVisible ?? false) SplashScreenManager.CloseForm(false);
