@@ -41,9 +41,9 @@ internal static class AccessoryPlacer {
                 var mountTypeParameter = camera!.FamilySymbol!.LookupParameter(builtInParameterName);
                 // The reset target is the type named DEFAULT_SYMBOL. If it is absent, it is
                 // created from the family's first type.
-                var tempFamilySymbol = GetTargetSpecificType(uIDocument, family, SiteDesignerConstants.DEFAULT_SYMBOL);
-                if (tempFamilySymbol != null && mountTypeParameter != null) {
-                    mountTypeParameter.Set(tempFamilySymbol.Id);
+                var defaultSymbol = GetTargetSpecificType(uIDocument, family, SiteDesignerConstants.DEFAULT_SYMBOL);
+                if (defaultSymbol != null && mountTypeParameter != null) {
+                    mountTypeParameter.Set(defaultSymbol.Id);
                 }
             }
         } else if (currentSettingsOfMount.piaId != currentPIAID) {
@@ -54,9 +54,9 @@ internal static class AccessoryPlacer {
             var mountTypeParameterOfHousing = camera?.FamilySymbol!.LookupParameter(builtInParameterName);
             // If the symbol lacks this parameter, the selection is ignored without error.
             if (mountTypeParameterOfHousing != null) {
-                var tempFamilySymbol = GetTargetSpecificType(uIDocument, family, currentSettingsOfMount.piaId.ToString());
-                if (tempFamilySymbol != null) {
-                    mountTypeParameterOfHousing.Set(tempFamilySymbol.Id);
+                var targetFamilySymbol = GetTargetSpecificType(uIDocument, family, currentSettingsOfMount.piaId.ToString());
+                if (targetFamilySymbol != null) {
+                    mountTypeParameterOfHousing.Set(targetFamilySymbol.Id);
                 }
             }
         }
