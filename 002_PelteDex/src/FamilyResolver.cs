@@ -123,7 +123,7 @@ internal static class FamilyResolver
 		string fam,
 		string rfa,
 		Document doc,
-		IntegrityTracker intgObj)
+		IntegrityTracker integrityTracker)
 	{
 		string result;
 
@@ -138,7 +138,7 @@ internal static class FamilyResolver
 		}
 		else
 		{
-			result = EnsureFamilyFile(context, latestFamilyName, pia, fam, rfa, doc, intgObj);
+			result = EnsureFamilyFile(context, latestFamilyName, pia, fam, rfa, doc, integrityTracker);
 		}
 
 		return result;
@@ -147,7 +147,7 @@ internal static class FamilyResolver
 	/// <summary>
 	/// Overload that builds a one-shot PIA ID-to-family-name map first.
 	/// </summary>
-	public static string ResolveFamilyPath(string context, Document doc, long pia, string fam, string rfa, IntegrityTracker intgObj)
+	public static string ResolveFamilyPath(string context, Document doc, long pia, string fam, string rfa, IntegrityTracker integrityTracker)
 	{
 		string result;
 
@@ -157,7 +157,7 @@ internal static class FamilyResolver
 		}
 		else
 		{
-			result = ResolveFamilyPath(context, GetUniqueFamilyNames(doc, intgObj), pia, fam, rfa, doc, intgObj);
+			result = ResolveFamilyPath(context, GetUniqueFamilyNames(doc, integrityTracker), pia, fam, rfa, doc, integrityTracker);
 		}
 
 		return result;
@@ -175,7 +175,7 @@ internal static class FamilyResolver
 		string storedFamilyName,
 		string originalRfaPath,
 		Document doc,
-		IntegrityTracker intgObj)
+		IntegrityTracker integrityTracker)
 	{
 		string stored;
 		string fileFamilyName = null;
@@ -208,10 +208,10 @@ internal static class FamilyResolver
 
 						Log.Warn("[BuildSafeRFA] Context: " + context + ", " + log1);
 
-						if (intgObj == null) { }
+						if (integrityTracker == null) { }
 						else
 						{
-							intgObj.LogWarning(log1);
+							integrityTracker.LogWarning(log1);
 						}
 
 						// The copy goes to the temp update folder, so the returned path points
@@ -222,10 +222,10 @@ internal static class FamilyResolver
 
 						Log.Info("[BuildSafeRFA] Context: " + context + ", " + log2);
 
-						if (intgObj == null) { }
+						if (integrityTracker == null) { }
 						else
 						{
-							intgObj.LogInfo(log2);
+							integrityTracker.LogInfo(log2);
 						}
 
 						TrackRename(context, pia, storedFamilyName, fileFamilyName, currentFamilyName, "originalRfaPath", doc);
@@ -239,10 +239,10 @@ internal static class FamilyResolver
 			{
 				Log.Warn($"[BuildSafeRFA] Context: {context}, PIA: {pia}, Stored Name: {storedFamilyName}, Current Name: {currentFamilyName}, Error: {ex.Message}", ex);
 
-				if (intgObj == null) { }
+				if (integrityTracker == null) { }
 				else
 				{
-					intgObj.LogWarning($"Failed to prepare RFA for '{storedFamilyName}' as '{currentFamilyName}': {ex.Message}");
+					integrityTracker.LogWarning($"Failed to prepare RFA for '{storedFamilyName}' as '{currentFamilyName}': {ex.Message}");
 				}
 
 				// Here the file name may still be null if the failure came before it was read; the
