@@ -251,7 +251,7 @@ internal sealed class SiteDesignerBuilder
                 // so each accessory kind stays tied to one host. Its own Id is a new FAMILY- guid.
                 var childObject = AXIS(child.UniqueSoftwareId + "MountingType", currentDateTime,
                     siteDesignerData, child, camera.MountingTypePIA);
-                TransmitterAndReceiver2(currentDateTime, siteDesignerData, child, childObject.Id,
+                AddRelationship(currentDateTime, siteDesignerData, child, childObject.Id,
                     "FlushIntegrationAccessory");
             }
 
@@ -259,7 +259,7 @@ internal sealed class SiteDesignerBuilder
             {
                 var childObject = AXIS(child.UniqueSoftwareId + "HousingAccessories", currentDateTime,
                     siteDesignerData, child, camera.HousingAccessoriesTypePIA);
-                TransmitterAndReceiver2(currentDateTime, siteDesignerData, child, childObject.Id,
+                AddRelationship(currentDateTime, siteDesignerData, child, childObject.Id,
                     "FlushIntegrationProductChildren");
             }
 
@@ -267,7 +267,7 @@ internal sealed class SiteDesignerBuilder
             {
                 var childObject = AXIS(child.UniqueSoftwareId + "MountingAccessories", currentDateTime,
                     siteDesignerData, child, camera.MountingAccessoriesTypePIA);
-                TransmitterAndReceiver2(currentDateTime, siteDesignerData, child, childObject.Id,
+                AddRelationship(currentDateTime, siteDesignerData, child, childObject.Id,
                     "FlushIntegrationProductMountKitChildren");
             }
 
@@ -275,7 +275,7 @@ internal sealed class SiteDesignerBuilder
             {
                 var childObject = AXIS(child.UniqueSoftwareId + "Accessories", currentDateTime,
                     siteDesignerData, child, camera.AccessoriesTypePIA);
-                TransmitterAndReceiver2(currentDateTime, siteDesignerData, child, childObject.Id,
+                AddRelationship(currentDateTime, siteDesignerData, child, childObject.Id,
                     "FlushIntegrationProductAccessoryChildren");
             }
         }
@@ -562,10 +562,10 @@ internal sealed class SiteDesignerBuilder
     }
 
     /// <summary>
-    /// TransmitterAndReceiver2 is the same as TransmitterAndReceiver below, except that the parent
+    /// This AddRelationship is the same as the one below, except that the parent
     /// is given as a child entry and its Id is used.
     /// </summary>
-    private void TransmitterAndReceiver2(DateTime currentTime, SiteDesignerData siteDesignerData, Child parent, string child,
+    private void AddRelationship(DateTime currentTime, SiteDesignerData siteDesignerData, Child parent, string child,
         string relationship)
     {
         var childRelationship = new Child();
@@ -586,7 +586,7 @@ internal sealed class SiteDesignerBuilder
         siteDesignerData.Children.Add(childRelationship);
     }
 
-    private void TransmitterAndReceiver(DateTime currentTime, SiteDesignerData siteDesignerData, string parent,
+    private void AddRelationship(DateTime currentTime, SiteDesignerData siteDesignerData, string parent,
         string child, string relationship)
     {
         var childRelationship = new Child();
@@ -1518,7 +1518,7 @@ internal sealed class SiteDesignerBuilder
 
             // This relates Path[1], the panel or the reader, to the new detector, and not the
             // reader's own child entry.
-            TransmitterAndReceiver(currentTime, siteDesignerData, child?.Path[1], childObject.Id,
+            AddRelationship(currentTime, siteDesignerData, child?.Path[1], childObject.Id,
                 "FlushIntegrationEnvironmentalProduct");
         }
         else
@@ -1553,12 +1553,12 @@ internal sealed class SiteDesignerBuilder
         // existed links it as a located product instead.
         if (family.Count == 0)
         {
-            TransmitterAndReceiver(currentTime, siteDesignerData, childObject.Id, child?.Id,
+            AddRelationship(currentTime, siteDesignerData, childObject.Id, child?.Id,
                 "FlushIntegrationObjectLocatedAsset");
         }
         else
         {
-            TransmitterAndReceiver(currentTime, siteDesignerData, childObject.Id, child?.Id,
+            AddRelationship(currentTime, siteDesignerData, childObject.Id, child?.Id,
                 "FlushIntegrationProductLocated");
         }
     }
