@@ -1124,23 +1124,23 @@ internal sealed class SiteDesignerBuilder
 
         // The filter defaults set above, 7 for distance, 55 for field of view and 3 for height,
         // stay in place when the camera has no field of view entry.
-        var firstOrDefaultAxisCamera = camera.FOV.FirstOrDefault();
-        if (firstOrDefaultAxisCamera != null)
+        var firstFov = camera.FOV.FirstOrDefault();
+        if (firstFov != null)
         {
             if (document.DisplayUnitSystem == DisplayUnit.METRIC)
             {
-                child.Properties.Camera.Filter.CorridorFormat = firstOrDefaultAxisCamera.CorridorFormat;
+                child.Properties.Camera.Filter.CorridorFormat = firstFov.CorridorFormat;
 
                 // The distance is rounded to whole meters here, and to whole feet in the imperial
                 // branch, so 7.5 m becomes 8.
                 child.Properties.Camera.Filter.DistanceToTarget =
-                    Convert.ToInt64(UnitUtils.ConvertFromInternalUnits(firstOrDefaultAxisCamera.DistanceToObject,
+                    Convert.ToInt64(UnitUtils.ConvertFromInternalUnits(firstFov.DistanceToObject,
                         UnitTypeId.Meters));
 
                 // The angle is scaled by 100 and rounded to a whole number; an angle of 0.55 gives
                 // 55. Convert.ToInt64 rounds halves to the even value.
                 child.Properties.Camera.Filter.HorizontalFov =
-                    Convert.ToInt64(firstOrDefaultAxisCamera.FOVHorisontalAngle * 100);
+                    Convert.ToInt64(firstFov.FOVHorisontalAngle * 100);
 
                 // Installation height is converted to meters in both unit systems. Only the
                 // distance to target follows the display unit.
@@ -1149,14 +1149,14 @@ internal sealed class SiteDesignerBuilder
             }
             else
             {
-                child.Properties.Camera.Filter.CorridorFormat = firstOrDefaultAxisCamera.CorridorFormat;
+                child.Properties.Camera.Filter.CorridorFormat = firstFov.CorridorFormat;
 
                 child.Properties.Camera.Filter.DistanceToTarget =
-                    Convert.ToInt64(UnitUtils.ConvertFromInternalUnits(firstOrDefaultAxisCamera.DistanceToObject,
+                    Convert.ToInt64(UnitUtils.ConvertFromInternalUnits(firstFov.DistanceToObject,
                         UnitTypeId.Feet));
 
                 child.Properties.Camera.Filter.HorizontalFov =
-                    Convert.ToInt64(firstOrDefaultAxisCamera.FOVHorisontalAngle * 100);
+                    Convert.ToInt64(firstFov.FOVHorisontalAngle * 100);
 
                 child.Properties.Camera.Filter.InstallationHeight =
                     UnitUtils.ConvertFromInternalUnits(camera.Offset, UnitTypeId.Meters);
@@ -1192,9 +1192,9 @@ internal sealed class SiteDesignerBuilder
 
         // The height is only converted when a field of view entry exists, although the speaker
         // height does not use it. Without one it stays at 3.
-        var firstOrDefaultAxisCamera = camera.FOV.FirstOrDefault() != null;
+        var hasFov = camera.FOV.FirstOrDefault() != null;
 
-        if (firstOrDefaultAxisCamera)
+        if (hasFov)
         {
             if (document.DisplayUnitSystem == DisplayUnit.METRIC)
             {
@@ -1218,7 +1218,7 @@ internal sealed class SiteDesignerBuilder
         child.Properties.Environment = null;
         child.Properties.Accessory = null;
 
-        var firstOrDefaultAxisCamera1 = camera.FOV.FirstOrDefault();
+        var firstFov = camera.FOV.FirstOrDefault();
     }
 
     private static void MainUnit(string currentDefinition, AxisCamera camera, Child child)
@@ -1229,7 +1229,7 @@ internal sealed class SiteDesignerBuilder
         child.Properties.MainUnit = new MainUnit();
         child.Properties.MainUnit.Filter = new MainUnitFilter();
 
-        var firstOrDefaultAxisCamera = camera.FOV.FirstOrDefault();
+        var firstFov = camera.FOV.FirstOrDefault();
     }
 
     /// <summary>
@@ -1312,7 +1312,7 @@ internal sealed class SiteDesignerBuilder
         }
 
 
-        var firstOrDefaultAxisCamera = camera.FOV.FirstOrDefault();
+        var firstFov = camera.FOV.FirstOrDefault();
     }
 
     private static void DoorController(string currentDefinition, AxisCamera camera, Child child)
@@ -1320,7 +1320,7 @@ internal sealed class SiteDesignerBuilder
         child.Properties.Environment = null;
         child.Properties.Accessory = null;
 
-        var firstOrDefaultAxisCamera = camera.FOV.FirstOrDefault();
+        var firstFov = camera.FOV.FirstOrDefault();
     }
 
     /// <summary>
@@ -1384,7 +1384,7 @@ internal sealed class SiteDesignerBuilder
             }
         }
 
-        var firstOrDefaultAxisCamera = camera.FOV.FirstOrDefault();
+        var firstFov = camera.FOV.FirstOrDefault();
     }
 
 
@@ -1400,7 +1400,7 @@ internal sealed class SiteDesignerBuilder
         child.Properties.Environment = null;
         child.Properties.Accessory = null;
 
-        var firstOrDefaultAxisCamera1 = camera.FOV.FirstOrDefault();
+        var firstFov = camera.FOV.FirstOrDefault();
     }
 
     private static void Decoder(string currentDefinition, AxisCamera camera, Child child)
@@ -1408,7 +1408,7 @@ internal sealed class SiteDesignerBuilder
         child.Properties.Environment = null;
         child.Properties.Accessory = null;
 
-        var firstOrDefaultAxisCamera = camera.FOV.FirstOrDefault();
+        var firstFov = camera.FOV.FirstOrDefault();
     }
 
     private static void RadarDetector(string currentDefinition, AxisCamera camera, Child child)
@@ -1416,7 +1416,7 @@ internal sealed class SiteDesignerBuilder
         child.Properties.Environment = null;
         child.Properties.Accessory = null;
 
-        var firstOrDefaultAxisCamera = camera.FOV.FirstOrDefault();
+        var firstFov = camera.FOV.FirstOrDefault();
     }
 
     private static void PeopleCounter(string currentDefinition, AxisCamera camera, Child child)
@@ -1424,7 +1424,7 @@ internal sealed class SiteDesignerBuilder
         child.Properties.Environment = null;
         child.Properties.Accessory = null;
 
-        var firstOrDefaultAxisCamera = camera.FOV.FirstOrDefault();
+        var firstFov = camera.FOV.FirstOrDefault();
     }
 
     private long GetTargetIDByLensOption(AxisCamera camera, int index)
