@@ -1429,7 +1429,7 @@ internal sealed class SiteDesignerBuilder
 
     private long GetTargetIDByLensOption(AxisCamera camera, int index)
     {
-        long theRealID = -1;
+        long parsedLensId = -1;
 
         string lensID = string.Empty;
 
@@ -1456,11 +1456,11 @@ internal sealed class SiteDesignerBuilder
                 return -1;
         }
 
-        var isNumericId = long.TryParse(lensID, out theRealID);
+        var isNumericId = long.TryParse(lensID, out parsedLensId);
 
         if (isNumericId)
         {
-            return theRealID;
+            return parsedLensId;
         }
 
         return -1;
