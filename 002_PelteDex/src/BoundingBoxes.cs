@@ -16,7 +16,7 @@ internal static class BoundingBoxes
     public static BoundingBoxXYZ GetCombinedBoundingBox(Document doc,double uom)
     {
         Element firstEle = null;
-        var B = new JtBoundingBoxXyz();
+        var combinedBox = new JtBoundingBoxXyz();
 
         bool hasBoundingBox = false;
 
@@ -33,7 +33,7 @@ internal static class BoundingBoxes
             var bb =firstEle.get_BoundingBox(null);
             if (bb == null) continue;
 
-            B.ExpandToContain(bb);
+            combinedBox.ExpandToContain(bb);
             hasBoundingBox = true;
         }
         //เป็น link
@@ -67,7 +67,7 @@ internal static class BoundingBoxes
                 newBB.Min = tf.OfPoint(bb.Min);
                 newBB.Max = tf.OfPoint(bb.Max);
 
-                B.ExpandToContain(newBB);
+                combinedBox.ExpandToContain(newBB);
                 hasBoundingBox = true;
             }
         }
@@ -75,7 +75,7 @@ internal static class BoundingBoxes
 
         // Example: 500 mm becomes about 1.64 ft of margin.
         double   uomSize=UnitUtils.ConvertToInternalUnits(uom, UnitTypeId.Millimeters);
-        return hasBoundingBox ? B.BoundingBoxXYZ(uomSize) : null;
+        return hasBoundingBox ? combinedBox.BoundingBoxXYZ(uomSize) : null;
     }
 
     /// <summary>
@@ -105,7 +105,7 @@ internal static class BoundingBoxes
         }
 
 
-        JtBoundingBoxXyz bbObj = new JtBoundingBoxXyz();
+        JtBoundingBoxXyz combinedBox = new JtBoundingBoxXyz();
         List<RevitLinkInstance> links = new FilteredElementCollector(doc)
             .OfClass(typeof(RevitLinkInstance))
             .Cast<RevitLinkInstance>()
@@ -121,7 +121,7 @@ internal static class BoundingBoxes
             }
             if (ele.Document.Equals(doc))
             {
-                bbObj.ExpandToContain(eleBb);
+                combinedBox.ExpandToContain(eleBb);
                 continue;
             }
             foreach (RevitLinkInstance link in links)
@@ -129,12 +129,12 @@ internal static class BoundingBoxes
                 Document linkedDoc = link.GetLinkDocument();
                 if (linkedDoc != null && linkedDoc.Equals(ele.Document))
                 {
-                    bbObj.ExpandToContain(TransformBox(eleBb, link.GetTotalTransform()));
+                    combinedBox.ExpandToContain(TransformBox(eleBb, link.GetTotalTransform()));
                 }
             }
         }
 
-        return bbObj.BoundingBoxXYZ(uomSize);
+        return combinedBox.BoundingBoxXYZ(uomSize);
     }
 
     private static BoundingBoxXYZ TransformBox(BoundingBoxXYZ bb, Transform tf)
