@@ -382,9 +382,9 @@ internal static class FloorPlanExporter
         // height in metres (millimetres / 1000). The bottom-right longitude is the reference
         // longitude moved east by the box width. For a box 20 000 mm by 10 000 mm, that is 10 m
         // north and 20 m east.
-        double stepy = GeoMath.DestinationLatitude(Latitude,  heightRange / 1000);
+        double topLatitude = GeoMath.DestinationLatitude(Latitude,  heightRange / 1000);
 
-        var step = GeoMath.DestinationLongitude(Longitude, Latitude, widthRange / 1000);
+        var rightLongitude = GeoMath.DestinationLongitude(Longitude, Latitude, widthRange / 1000);
 
         Map currentMap = new()
         {
@@ -403,8 +403,8 @@ internal static class FloorPlanExporter
             key = Guid.NewGuid().ToString(),
             imageBounds = new Imagebounds
             {
-                topLeft = new Topleft { lat = stepy, lng = Longitude },
-                bottomRight = new Bottomright { lat = Latitude, lng = step }
+                topLeft = new Topleft { lat = topLatitude, lng = Longitude },
+                bottomRight = new Bottomright { lat = Latitude, lng = rightLongitude }
 
             }
         };
