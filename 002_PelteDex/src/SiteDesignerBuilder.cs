@@ -825,7 +825,7 @@ internal sealed class SiteDesignerBuilder
     /// </summary>
     private bool LoadCanvasDefinitions(List<Element> elements, ref Dictionary<string, string> canvasDefinitions)
     {
-        var conditionLoop = false;
+        var hasCanvasParameter = false;
         foreach (var element in elements)
         {
             var parameter = element.LookupParameter("Axis Canvas Name");
@@ -834,7 +834,7 @@ internal sealed class SiteDesignerBuilder
                 continue;
             }
 
-            conditionLoop = true;
+            hasCanvasParameter = true;
             var value = parameter.AsString();
             if (string.IsNullOrEmpty(value))
             {
@@ -848,7 +848,7 @@ internal sealed class SiteDesignerBuilder
             }
         }
 
-        return conditionLoop;
+        return hasCanvasParameter;
     }
 
     private void Scenariocapture(DateTime currentTime, string currentProfile, string currentDefinition,
