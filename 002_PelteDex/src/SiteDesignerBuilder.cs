@@ -501,17 +501,17 @@ internal sealed class SiteDesignerBuilder
 
 
             var childRelationship = new Child();
-            var randomRelatonshipID = $"RELATIONSHIP-{Guid.NewGuid()}";
+            var relationshipId = $"RELATIONSHIP-{Guid.NewGuid()}";
             childRelationship.Properties = null;
             childRelationship.ParentId = currentFamily.Id;
             childRelationship.ChildId = currentChildID;
             childRelationship.Path = new List<string>();
             childRelationship.Path.Add("PROJECT-" + UiDocument.Document.ProjectInformation.UniqueId);
             childRelationship.Path.Add(currentFamily.Id);
-            childRelationship.Path.Add(randomRelatonshipID);
+            childRelationship.Path.Add(relationshipId);
             childRelationship.RelationType = "FlushIntegrationEnvironmentalProduct";
             childRelationship.Type = "Relationship";
-            childRelationship.Id = randomRelatonshipID;
+            childRelationship.Id = relationshipId;
             childRelationship.EntityVersion = 13;
             childRelationship.UpdatedDate = new DateTimeOffset(currentTime);
             childRelationship.CreationDate = new DateTimeOffset(currentTime);
@@ -1622,17 +1622,17 @@ internal sealed class SiteDesignerBuilder
 
 
             var childRelationship = new Child();
-            var randomRelatonshipID = $"RELATIONSHIP-{Guid.NewGuid()}";
+            var relationshipId = $"RELATIONSHIP-{Guid.NewGuid()}";
             childRelationship.Properties = null;
             childRelationship.ParentId = parent.Id;
             childRelationship.ChildId = currentChildID;
             childRelationship.Path = new List<string>();
             childRelationship.Path.Add("PROJECT-" + UiDocument.Document.ProjectInformation.UniqueId);
             childRelationship.Path.Add(parent.Id);
-            childRelationship.Path.Add(randomRelatonshipID);
+            childRelationship.Path.Add(relationshipId);
             childRelationship.RelationType = "Generic Detector";
             childRelationship.Type = "Relationship";
-            childRelationship.Id = randomRelatonshipID;
+            childRelationship.Id = relationshipId;
             childRelationship.EntityVersion = 13;
             childRelationship.UpdatedDate = new DateTimeOffset(currentTime);
             childRelationship.CreationDate = new DateTimeOffset(currentTime);
