@@ -1069,8 +1069,7 @@ public class UpgraderForm : Form
 
     protected override void Dispose(bool disposing)
     {
-        bool applyCondition = disposing && components != null;
-        if (applyCondition)
+        if (disposing && components != null)
         {
             components.Dispose();
         }
