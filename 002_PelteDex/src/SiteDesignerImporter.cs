@@ -554,8 +554,8 @@ internal static class SiteDesignerImporter
     /// </summary>
     internal static List<FamilySymbol> FilterNewFamilySymbols(List<Element> elements, SDProgressReporter progressReporter = null)
     {
-        var _DistinctAxisFamilyInstancesFromModel = new List<FamilySymbol>();
-        var _acceptedCameraList = new List<FamilySymbol>();
+        var distinctSymbols = new List<FamilySymbol>();
+        var acceptedSymbols = new List<FamilySymbol>();
 
         if (progressReporter != null)
         {
@@ -569,16 +569,16 @@ internal static class SiteDesignerImporter
 
             // Dedupe by symbol id, so many instances of one type are checked once. The scan is
             // linear per element.
-            var existing = _DistinctAxisFamilyInstancesFromModel.FirstOrDefault(known => known.Id.GetValue() == familyInstance.Symbol.Id.GetValue());
+            var existing = distinctSymbols.FirstOrDefault(known => known.Id.GetValue() == familyInstance.Symbol.Id.GetValue());
             
             if (existing != null) 
                 continue;
 
-            _DistinctAxisFamilyInstancesFromModel.Add(familyInstance.Symbol);
+            distinctSymbols.Add(familyInstance.Symbol);
         }
 
         // Progress is sized by distinct types, not by elements.
-        int total = _DistinctAxisFamilyInstancesFromModel.Count();
+        int total = distinctSymbols.Count();
 
         if (progressReporter != null)
         {
@@ -587,7 +587,7 @@ internal static class SiteDesignerImporter
 
         int idx = 0;
         
-        foreach (var symbol in _DistinctAxisFamilyInstancesFromModel)
+        foreach (var symbol in distinctSymbols)
         {
             idx++;
 
@@ -600,11 +600,11 @@ internal static class SiteDesignerImporter
 
             if (SiteDesignerBuilder.IsExpired(piaid))
             {
-                _acceptedCameraList.Add(symbol);
+                acceptedSymbols.Add(symbol);
             }
         }
 
-        return _acceptedCameraList;
+        return acceptedSymbols;
     }
 
     /// <summary>
