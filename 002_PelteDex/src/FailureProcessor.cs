@@ -12,58 +12,58 @@ internal static class FailureProcessor
     /// </summary>
     internal static FailureProcessingResult ProcessFailures(FailuresAccessor failuresAccessor)
     {
-        FailureProcessingResult f;
+        FailureProcessingResult result;
 
-        IList<FailureMessageAccessor> faves = failuresAccessor.GetFailureMessages();
-        if (0 == faves.Count)
+        IList<FailureMessageAccessor> failureMessages = failuresAccessor.GetFailureMessages();
+        if (0 == failureMessages.Count)
         {
-            f = FailureProcessingResult.Continue;
+            result = FailureProcessingResult.Continue;
         }
         else
         {
-            bool unhandled_errors_found = false;
+            bool hasUnhandledErrors = false;
 
-            foreach (FailureMessageAccessor m in faves)
+            foreach (FailureMessageAccessor message in failureMessages)
             {
-                FailureSeverity s = m.GetSeverity();
+                FailureSeverity severity = message.GetSeverity();
 
-                if (s.Equals(FailureSeverity.Warning))
+                if (severity.Equals(FailureSeverity.Warning))
                 {
-                    failuresAccessor.DeleteWarning(m);
+                    failuresAccessor.DeleteWarning(message);
                 }
                 else
                 {
-                    if (m.HasResolutions())
+                    if (message.HasResolutions())
                     {
                         // This error can be resolved,
                         // try to resolve it the first time it is reported.
 
-                        failuresAccessor.ResolveFailure(m);
+                        failuresAccessor.ResolveFailure(message);
                     }
                     else
                     {
                         // An error with no resolution cannot be fixed here, so one such error
                         // forces a rollback of the whole change.
-                        unhandled_errors_found = true;
+                        hasUnhandledErrors = true;
                     }
                 }
             }
-            if (!unhandled_errors_found)
+            if (!hasUnhandledErrors)
             {
                 // Reached only when every message was a warning or a resolvable error.
-                f = FailureProcessingResult.ProceedWithCommit;
+                result = FailureProcessingResult.ProceedWithCommit;
             }
             else
             {
-                FailureHandlingOptions o = failuresAccessor.GetFailureHandlingOptions();
+                FailureHandlingOptions options = failuresAccessor.GetFailureHandlingOptions();
                 // Clears the messages after rollback so the reported errors are discarded along
                 // with the change.
-                o.SetClearAfterRollback(true);
-                failuresAccessor.SetFailureHandlingOptions(o);
-                f = FailureProcessingResult.ProceedWithRollBack;
+                options.SetClearAfterRollback(true);
+                failuresAccessor.SetFailureHandlingOptions(options);
+                result = FailureProcessingResult.ProceedWithRollBack;
             }
         }
-        return f;
+        return result;
     }
 
     /// <summary>
@@ -72,26 +72,26 @@ internal static class FailureProcessor
     internal static FailureProcessingResult RollBackOnFailure(
       FailuresAccessor failuresAccessor)
     {
-        IList<FailureMessageAccessor> faves = failuresAccessor.GetFailureMessages();
+        IList<FailureMessageAccessor> failureMessages = failuresAccessor.GetFailureMessages();
 
-        FailureProcessingResult f;
+        FailureProcessingResult result;
 
-        if (0 == faves.Count)
+        if (0 == failureMessages.Count)
         {
             // With no messages there is nothing to handle, so processing continues normally.
-            f = FailureProcessingResult.Continue;
+            result = FailureProcessingResult.Continue;
         }
         else
         {
-            FailureHandlingOptions o = failuresAccessor
+            FailureHandlingOptions options = failuresAccessor
               .GetFailureHandlingOptions();
 
             // Any failure at all, even a single warning, rolls the change back here.
-            o.SetClearAfterRollback(true);
-            failuresAccessor.SetFailureHandlingOptions(o);
+            options.SetClearAfterRollback(true);
+            failuresAccessor.SetFailureHandlingOptions(options);
 
-            f = FailureProcessingResult.ProceedWithRollBack;
+            result = FailureProcessingResult.ProceedWithRollBack;
         }
-        return f;
+        return result;
     }
 }
