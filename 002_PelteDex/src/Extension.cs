@@ -22,23 +22,23 @@ internal static class Extension {
     /// collide.
     /// </summary>
     public static List<Element> getAllElementsExceptExpectedView(Document doc) {
-        List<Element> lst = new FilteredElementCollector(doc).WhereElementIsNotElementType().
+        List<Element> elements = new FilteredElementCollector(doc).WhereElementIsNotElementType().
             WhereElementIsViewIndependent().ToList();
 
-        var linkdocs = new FilteredElementCollector(doc)
+        var linkInstances = new FilteredElementCollector(doc)
                            .OfClass(typeof(RevitLinkInstance))
                            .Cast<RevitLinkInstance>();
 
-        foreach (var node in linkdocs) {
-            var linkedDoc = node.GetLinkDocument();
+        foreach (var linkInstance in linkInstances) {
+            var linkedDoc = linkInstance.GetLinkDocument();
             if (linkedDoc == null)
                 continue;
 
             var linkedElements = new FilteredElementCollector(linkedDoc).WhereElementIsNotElementType().
                 WhereElementIsViewIndependent().ToList();
-            lst.AddRange(linkedElements);
+            elements.AddRange(linkedElements);
         }
-        return lst;
+        return elements;
     }
 
     /// <summary>
