@@ -52,14 +52,14 @@ internal static class Extension {
                             .Where(wall => isExterior(wall.WallType))
                             .Cast<Element>()
                             .ToList();
-        var linkdocs = new FilteredElementCollector(doc)
+        var linkInstances = new FilteredElementCollector(doc)
                            .OfClass(typeof(RevitLinkInstance))
                            .Cast<RevitLinkInstance>();
 
         // Each link instance is visited separately, so a design linked twice contributes its
         // elements twice.
-        foreach (var node in linkdocs) {
-            var linkedDoc = node.GetLinkDocument();
+        foreach (var linkInstance in linkInstances) {
+            var linkedDoc = linkInstance.GetLinkDocument();
             // Unloaded links return no document and are skipped rather than failing the whole
             // collection.
             if (linkedDoc == null)
@@ -83,12 +83,12 @@ internal static class Extension {
                             .OfClass(typeof(Wall))
                             .WhereElementIsNotElementType().ToElements().ToList();
 
-        var linkdocs = new FilteredElementCollector(doc)
+        var linkInstances = new FilteredElementCollector(doc)
                            .OfClass(typeof(RevitLinkInstance))
                            .Cast<RevitLinkInstance>();
 
-        foreach (var node in linkdocs) {
-            var linkedDoc = node.GetLinkDocument();
+        foreach (var linkInstance in linkInstances) {
+            var linkedDoc = linkInstance.GetLinkDocument();
             if (linkedDoc == null)
                 continue;
 
