@@ -287,10 +287,10 @@ internal static class AccessoryPlacer {
 
 
                     // get
-                    var nsymbol = uIDocument!.Document.GetElement(parameter.AsElementId()) as NestedFamilyTypeReference;
+                    var nestedType = uIDocument!.Document.GetElement(parameter.AsElementId()) as NestedFamilyTypeReference;
 
                     // decide
-                    var breaksTheCycle = nsymbol == null;
+                    var breaksTheCycle = nestedType == null;
                     // The parameter may point to an element that is not a nested type reference,
                     // or to none. Such values are skipped.
                     if (breaksTheCycle)
@@ -298,7 +298,7 @@ internal static class AccessoryPlacer {
 
                     // The key is the pair of name and element id, so the same name under another
                     // id is indexed again.
-                    if (symbolIndices.FirstOrDefault(i => i.GetLabel() == nsymbol!.Name && i.GetElementId() == parameter.AsElementId()) == null) {
+                    if (symbolIndices.FirstOrDefault(i => i.GetLabel() == nestedType!.Name && i.GetElementId() == parameter.AsElementId()) == null) {
                         // decide
                         var currentSymbolIsModification = currentSymbol.Family.Name.ToLowerInvariant().Contains(MODIFICATION_CHECK_STRING);
                         // Types from families whose lowercased name contains the modification
@@ -306,9 +306,9 @@ internal static class AccessoryPlacer {
                         if (!currentSymbolIsModification) {
                             // wrap
                             var symbolIndex = new ElementDetails();
-                            symbolIndex.SetLabel(nsymbol!.Name);
+                            symbolIndex.SetLabel(nestedType!.Name);
                             symbolIndex.SetElementId(parameter.AsElementId());
-                            symbolIndex.SetDescription(nsymbol.FamilyName);
+                            symbolIndex.SetDescription(nestedType.FamilyName);
                             symbolIndices.Add(symbolIndex);
                         }
                     }
