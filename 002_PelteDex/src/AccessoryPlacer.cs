@@ -290,10 +290,10 @@ internal static class AccessoryPlacer {
                     var nestedType = uIDocument!.Document.GetElement(parameter.AsElementId()) as NestedFamilyTypeReference;
 
                     // decide
-                    var breaksTheCycle = nestedType == null;
+                    var isNotNestedType = nestedType == null;
                     // The parameter may point to an element that is not a nested type reference,
                     // or to none. Such values are skipped.
-                    if (breaksTheCycle)
+                    if (isNotNestedType)
                         continue;
 
                     // The key is the pair of name and element id, so the same name under another
