@@ -1,11 +1,17 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraGrid.Views.WinExplorer;
 using Newtonsoft.Json.Linq;
+using TelnoBex.Classes;
 using Xunit;
 using Row = PelteDex.frmProductList.ProductListRow;
 
@@ -74,6 +80,25 @@ namespace PelteDex.Tests
                 Assert.Empty(Rows(form));
                 form.Close();
             }
+        }
+
+        /// <summary>The product browser's grid events (GridEventService): a left click on an item's check box ticks it and selects its row.</summary>
+        [Fact]
+        public void ALeftClickOnAnItemsCheckBoxTicksItAndSelectsItsRow()
+        {
+            var view = new WinExplorerView();
+            new GridControl { MainView = view, DataSource = new List<ProductNew> { new ProductNew() } };
+            view.OptionsSelection.MultiSelect = true;
+            view.ColumnSet.CheckBoxColumn = view.Columns["Selected"];
+            var asm = typeof(PelteDex.RenraBex.Infrastructure.Logger.ProductSelectorLogger).Assembly;
+            object events = System.Activator.CreateInstance(asm.GetType("GridEventService"), BindingFlags.Instance | BindingFlags.NonPublic, null, new[] {
+                new PelteDex.RenraBex.Infrastructure.Logger.ProductSelectorLogger(), view,
+                FormatterServices.GetUninitializedObject(asm.GetType("FileService")), FormatterServices.GetUninitializedObject(asm.GetType("ProductService2")) }, null);
+
+            events.GetType().GetMethod("HandleMouseUpEvent").Invoke(events, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0), null });
+
+            Assert.Equal(true, view.GetRowCellValue(0, view.ColumnSet.CheckBoxColumn));
+            Assert.True(view.IsRowSelected(0));
         }
     }
 }

@@ -60,8 +60,8 @@ internal sealed class GridEventService : IGridEventService
     }
 
     /// <summary>
-    /// Only a right click does anything here; any other button returns success with a null product
-    /// and empty paths.
+    /// Only a right click selects a product and builds the paths; any other button returns success
+    /// with a null product and empty paths. A click of any button on a checkbox toggles it.
     /// </summary>
     private (bool success, ProductNew selectedProduct, string newPagePath, string oldPagePath, string remoteBackupUrlPath) HandleMouseUpEventInternal(MouseEventArgs e, PopupMenu productImageContextMenu)
     {
@@ -109,30 +109,30 @@ internal sealed class GridEventService : IGridEventService
 
                     productImageContextMenu.ShowPopup(_winExplorerView.GridControl.PointToScreen(e.Location));
                 }
+            }
 
-                // Checkbox click handling
-                WinExplorerViewHitInfo checkBoxHitInfo = _winExplorerView.CalcHitInfo(e.Location);
-                
-                if (checkBoxHitInfo.HitTest == WinExplorerViewHitTest.CheckBox)
+            // Checkbox click handling
+            WinExplorerViewHitInfo checkBoxHitInfo = _winExplorerView.CalcHitInfo(e.Location);
+            
+            if (checkBoxHitInfo.HitTest == WinExplorerViewHitTest.CheckBox)
+            {
+                bool isChecked = Convert.ToBoolean(_winExplorerView.GetRowCellValue(checkBoxHitInfo.RowHandle, _winExplorerView.ColumnSet.CheckBoxColumn));
+                _winExplorerView.SetRowCellValue(checkBoxHitInfo.RowHandle, _winExplorerView.ColumnSet.CheckBoxColumn, !isChecked);
+
+                // isChecked holds the state before the toggle, so a box that was checked is
+                // now cleared and its row is unselected.
+                if (isChecked)
                 {
-                    bool isChecked = Convert.ToBoolean(_winExplorerView.GetRowCellValue(checkBoxHitInfo.RowHandle, _winExplorerView.ColumnSet.CheckBoxColumn));
-                    _winExplorerView.SetRowCellValue(checkBoxHitInfo.RowHandle, _winExplorerView.ColumnSet.CheckBoxColumn, !isChecked);
-
-                    // isChecked holds the state before the toggle, so a box that was checked is
-                    // now cleared and its row is unselected.
-                    if (isChecked)
-                    {
-                        _winExplorerView.UnselectRow(checkBoxHitInfo.RowHandle);
-                    }
-                    else
-                    {
-                        _winExplorerView.SelectRow(checkBoxHitInfo.RowHandle);
-                    }
-
-                    // Marks the event handled so the grid does not run its own checkbox toggle as
-                    // well.
-                    DXMouseEventArgs.GetMouseArgs(e).Handled = true;
+                    _winExplorerView.UnselectRow(checkBoxHitInfo.RowHandle);
                 }
+                else
+                {
+                    _winExplorerView.SelectRow(checkBoxHitInfo.RowHandle);
+                }
+
+                // Marks the event handled so the grid does not run its own checkbox toggle as
+                // well.
+                DXMouseEventArgs.GetMouseArgs(e).Handled = true;
             }
 
             return (true, selectedProduct, productPagePath, productPageOldPath,productRemoteBackupUrlPath);

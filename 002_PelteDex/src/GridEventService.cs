@@ -96,29 +96,29 @@ internal sealed class GridEventService : IGridEventService
                         contextMenu.ShowPopup(_winExplorerView.GridControl.PointToScreen(e.Location));
                     }
                 }
+            }
 
-                // Hit info is computed a second time for the pin, independent of the image test
-                // above, so a click that misses the image can still toggle the pin.
-                WinExplorerViewHitInfo hitInfoPin = _winExplorerView.CalcHitInfo(e.Location);
-    
-                if (hitInfoPin.HitTest == WinExplorerViewHitTest.Pin)
+            // Hit info is computed a second time for the pin, independent of the image test
+            // above, so a click that misses the image can still toggle the pin.
+            WinExplorerViewHitInfo hitInfoPin = _winExplorerView.CalcHitInfo(e.Location);
+
+            if (hitInfoPin.HitTest == WinExplorerViewHitTest.Pin)
+            {
+                // The pin state lives in the checkbox column, and row selection is kept in
+                // step with it: pinning selects the row, unpinning unselects it.
+                bool isPinSet = Convert.ToBoolean(_winExplorerView.GetRowCellValue(hitInfoPin.RowHandle, _winExplorerView.ColumnSet.CheckBoxColumn));
+                _winExplorerView.SetRowCellValue(hitInfoPin.RowHandle, _winExplorerView.ColumnSet.CheckBoxColumn, !isPinSet);
+                if (isPinSet)
                 {
-                    // The pin state lives in the checkbox column, and row selection is kept in
-                    // step with it: pinning selects the row, unpinning unselects it.
-                    bool isPinSet = Convert.ToBoolean(_winExplorerView.GetRowCellValue(hitInfoPin.RowHandle, _winExplorerView.ColumnSet.CheckBoxColumn));
-                    _winExplorerView.SetRowCellValue(hitInfoPin.RowHandle, _winExplorerView.ColumnSet.CheckBoxColumn, !isPinSet);
-                    if (isPinSet)
-                    {
-                        _winExplorerView.UnselectRow(hitInfoPin.RowHandle);
-                    }
-                    else
-                    {
-                        _winExplorerView.SelectRow(hitInfoPin.RowHandle);
-                    }
-                    // Marking the mouse event handled stops the grid from also running its own
-                    // click handling on the pin.
-                    DXMouseEventArgs.GetMouseArgs(e).Handled = true;
+                    _winExplorerView.UnselectRow(hitInfoPin.RowHandle);
                 }
+                else
+                {
+                    _winExplorerView.SelectRow(hitInfoPin.RowHandle);
+                }
+                // Marking the mouse event handled stops the grid from also running its own
+                // click handling on the pin.
+                DXMouseEventArgs.GetMouseArgs(e).Handled = true;
             }
     
             // A call with no right-click or no hit still counts as valid, with a null product and

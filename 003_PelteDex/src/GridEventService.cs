@@ -88,28 +88,28 @@ internal sealed partial class GridEventService : IGridEventService
                     // The popup opens before the caller receives the links in the returned tuple.
                     sharedPopupMenu.ShowPopup(_gridView.GridControl.PointToScreen(e.Location));
                 }
+            }
 
-                // Check if the thumbnail checkbox is clicked
-                var hitInfo = _gridView.CalcHitInfo(e.Location);
-                if (hitInfo.HitTest == WinExplorerViewHitTest.Image)
+            // Check if the thumbnail checkbox is clicked
+            var hitInfo = _gridView.CalcHitInfo(e.Location);
+            if (hitInfo.HitTest == WinExplorerViewHitTest.Image)
+            {
+                var currentChecked = Convert.ToBoolean(_gridView.GetRowCellValue(hitInfo.RowHandle, _gridView.ColumnSet.CheckBoxColumn));
+                _gridView.SetRowCellValue(hitInfo.RowHandle, _gridView.ColumnSet.CheckBoxColumn, !currentChecked);
+
+                //AB-    clicked on the image for toggling the checkbox does not properly refresh the grid state
+                if (currentChecked)
                 {
-                    var currentChecked = Convert.ToBoolean(_gridView.GetRowCellValue(hitInfo.RowHandle, _gridView.ColumnSet.CheckBoxColumn));
-                    _gridView.SetRowCellValue(hitInfo.RowHandle, _gridView.ColumnSet.CheckBoxColumn, !currentChecked);
-
-                    //AB-    clicked on the image for toggling the checkbox does not properly refresh the grid state
-                    if (currentChecked)
-                    {
-                        _gridView.UnselectRow(hitInfo.RowHandle);
-                    }
-                    else
-                    {
-                        _gridView.SelectRow(hitInfo.RowHandle);
-                    }
-
-                    // Marking the event handled keeps DevExpress from applying its own click
-                    // handling on top of the toggle.
-                    DXMouseEventArgs.GetMouseArgs(e).Handled = true;
+                    _gridView.UnselectRow(hitInfo.RowHandle);
                 }
+                else
+                {
+                    _gridView.SelectRow(hitInfo.RowHandle);
+                }
+
+                // Marking the event handled keeps DevExpress from applying its own click
+                // handling on top of the toggle.
+                DXMouseEventArgs.GetMouseArgs(e).Handled = true;
             }
 
             // When the click misses the thumbnail, the product is null and all three links are
