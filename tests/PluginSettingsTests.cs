@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Autodesk.Revit.UI;
 using DevExpress.XtraEditors;
 using PelteDex.PluginSettings;
+using PelteDex.PluginSettings.Models;
 using PelteDex.PluginSettings.Views.Base;
 using Xunit;
 
@@ -53,6 +54,16 @@ namespace PelteDex.Tests
             Global.TemporarilyDisableUpdaters = before;
 
             Assert.True(shown[1]);
+        }
+
+        /// <summary>Project settings saved in a model by ProjectSettingsStorage load back from it.</summary>
+        [Fact]
+        public void ProjectSettingsSavedInAModelLoadBack()
+        {
+            var storage = typeof(ProjectSettingsData).Assembly.GetType("ProjectSettingsStorage");
+            var doc = new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(TestHost.CopyModel());
+            storage.GetMethod("SaveProjectSettings").Invoke(null, new object[] { doc, new ProjectSettingsData { DesignStandard = "Dori" } });
+            Assert.Equal("Dori", ((ProjectSettingsData)storage.GetMethod("LoadProjectSettings").Invoke(null, new object[] { doc })).DesignStandard);
         }
     }
 }

@@ -59,7 +59,7 @@ internal static class ProjectSettingsStorage
     {
         // The schema GUID must stay stable across releases, because existing models find their
         // stored settings only by this id.
-        var schemaId = new Guid("8F8E3A6C-2C6D-4B8E-9A1A-AXIS4SD2025");
+        var schemaId = new Guid("8F8E3A6C-2C6D-4B8E-9A1A-0A00040D2025");
 
         // Try to get existing schema
         var existingSchema = Schema.Lookup(schemaId);
