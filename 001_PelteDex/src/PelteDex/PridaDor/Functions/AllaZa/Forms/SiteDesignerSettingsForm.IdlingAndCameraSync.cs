@@ -98,9 +98,17 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                 return;
             }
 
-            // BeginInvoke posts the refresh to the grid's UI thread, so this method can be called
-            // from a background thread.
-            cameraGrid.BeginInvoke(new Action(() => tileView.RefreshData()));
+            // BeginInvoke posts the image and the refresh to the grid's UI thread, so this method
+            // can be called from a background thread.
+            cameraGrid.BeginInvoke(new Action(() =>
+            {
+                foreach (var item in settingsItems.Where(x => x.ProductNew?.Name == logPrefix))
+                {
+                    item.ProductNew.ImageInternal = productImage;
+                }
+
+                tileView.RefreshData();
+            }));
         }
 
         private void OnFormClosing(object sender, FormClosingEventArgs e)
