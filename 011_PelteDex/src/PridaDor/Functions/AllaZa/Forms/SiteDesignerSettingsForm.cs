@@ -747,7 +747,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                             }
                             catch (Exception)
                             {
-                                tran.RollBack();
+                                // Once committed, the transaction can no longer be rolled back.
+                                if (tran.GetStatus() == TransactionStatus.Started) tran.RollBack();
                             }
                         }
 

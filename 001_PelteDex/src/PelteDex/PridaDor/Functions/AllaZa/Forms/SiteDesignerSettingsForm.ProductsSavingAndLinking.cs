@@ -395,9 +395,11 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                 }
                 catch (Exception ex)
                 {
-                    // The transaction is rolled back before the error is shown, so the document is
-                    // left unchanged while the message box is open.
-                    transaction.RollBack();
+                    // A transaction still open is rolled back before the error is shown, so the
+                    // document is left unchanged while the message box is open. One already
+                    // committed (the settings write failed) cannot be rolled back and stays as is.
+                    if (transaction.GetStatus() == TransactionStatus.Started)
+                        transaction.RollBack();
                     logger.Error(StringTable.Get(-510963469) + selectedItem.Name + StringTable.Get(-510960441) + ex.Message, ex);
                     XtraMessageBox.Show(StringTable.Get(-510963504) + ex.Message, StringTable.Get(-510963428), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return false;

@@ -150,8 +150,9 @@ public partial class SiteDesignerSettingsForm : RibbonForm
 
     /// <summary>
     /// Frees the element from other items before binding it to the selected one, so each element
-    /// ends up linked to one item. Settings are stored only after Commit succeeds; on any failure
-    /// the model changes are rolled back and the user is shown the error.
+    /// ends up linked to one item. Settings are stored only after Commit succeeds; on a failure
+    /// before Commit the model changes are rolled back, and on any failure the user is shown the
+    /// error.
     /// </summary>
     private bool CommitItemTransaction()
     {
@@ -169,7 +170,8 @@ public partial class SiteDesignerSettingsForm : RibbonForm
         }
         catch (Exception arg)
         {
-            val.RollBack();
+            if (val.GetStatus() == TransactionStatus.Started)
+                val.RollBack();
             logger.Error(StringTable.bwk(-1962660595) + _selectedItem.Name + StringTable.bwk(-1962657147) + arg.Message, arg);
             XtraMessageBox.Show(StringTable.bwk(-1962660376) + arg.Message, StringTable.bwk(-1962660388),
                 MessageBoxButtons.OK, MessageBoxIcon.Error);

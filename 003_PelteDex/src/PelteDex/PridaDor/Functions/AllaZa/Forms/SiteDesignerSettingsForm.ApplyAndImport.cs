@@ -205,9 +205,11 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                 }
                 catch (Exception exception)
                 {
-                    // The rollback undoes both the unlinking and the new binding. The user sees
-                    // the message, and the method returns false.
-                    transaction.RollBack();
+                    // Before the commit, the rollback undoes both the unlinking and the new
+                    // binding; after it (the settings write failed) the transaction stays
+                    // committed. The user sees the message, and the method returns false.
+                    if (transaction.GetStatus() == TransactionStatus.Started)
+                        transaction.RollBack();
 
                     this.logger.Error(
                         "Failed to apply settings \"" + this.selectedSetting.Name + "\": " + exception.Message,
