@@ -95,5 +95,24 @@ namespace PelteDex.Tests
             // tan(30°) / (16 / 9) = 0.3248, and 2 * atan(0.3248) = 35.98 degrees.
             Assert.Equal(35.98, point.imageSensors.Single().verticalFov, 2);
         }
+
+        // The settings of a camera whose type names a mounting accessory (type "5507") but no mounting: the accessory
+        // keeps the mounting accessories' relation, not the mounting's.
+        [Fact]
+        public void AMountingAccessoryWithoutAMountingKeepsItsOwnRelation()
+        {
+            string model = TestHost.CopyModel();
+            JObject json = JObject.Parse(File.ReadAllText(model));
+            var elements = (JArray)json["elements"];
+            elements.Add(JObject.Parse("{ 'id': 95, 'class': 'FamilySymbol', 'name': '5507', 'family': 'Mount', 'category': 'OST_SecurityDevices' }"));
+            elements.First(e => (int)e["id"] == 50)["parameters"]["AXIS Mounting Accessories"] = JObject.Parse("{ 'value': 95, 'type': 'ElementId' }");
+            File.WriteAllText(model, json.ToString());
+            var cam = new AxisCamera(new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(model).GetElement(new ElementId(20)));
+
+            var built = (System.Collections.Generic.List<Accessory>)typeof(SiteDesignerSettings).GetMethod("BuildAccessories", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(null, new object[] { cam, cam.FamilyInstance, new SettingsItem() });
+
+            Assert.Equal(AccessoryRelationTypes.DeviceMount, built.Single(a => a.piaId == 5507).relationType);
+        }
     }
 }

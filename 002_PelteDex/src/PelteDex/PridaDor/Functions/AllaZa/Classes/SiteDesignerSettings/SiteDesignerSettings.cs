@@ -244,15 +244,17 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                 ("housing", (long)cam.HousingAccessoriesTypePIA),
             };
 
-            // prefixIndex only moves forward when an accessory is actually built. So if "location" is
-            // skipped, "mount" gets the first prefix, not the second. Reordering toProcess or the
-            // skip checks changes which prefix each relation receives.
+            // prefixIndex moves forward for every relation, built or skipped, so "location" always
+            // gets the first prefix, "mount" the second and "housing" the third. Reordering
+            // toProcess changes which prefix each relation receives.
             int prefixIndex = 0;
 
             List<Accessory> newAccessories = new List<Accessory>();
 
             foreach ((string accessoryType, long piaId) in toProcess)
             {
+                string relationType = prefixes[prefixIndex++];
+
                 // A PIA id of zero means no type is chosen for this relation, so nothing is built.
                 if (piaId == 0)
                 {
@@ -267,11 +269,11 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                 }
 
                 // The argument order here does not follow the parameter names. The accessory-type
-                // string goes in as prefix, the looked-up string as category, and prefixes[prefixIndex] as
+                // string goes in as prefix, the looked-up string as category, and the relation's prefix as
                 // relationType. In the later call the literal "Accessory of Element" lands in
                 // relationType, which is the value the else branch filters on.
                 newAccessories.Add(
-                    MakeAccessory(element, accessoryType, StringTable.bwk(-1962649675), prefixes[prefixIndex++], piaId, settingsItem));
+                    MakeAccessory(element, accessoryType, StringTable.bwk(-1962649675), relationType, piaId, settingsItem));
             }
 
             if (cam.AccessoriesTypePIA != 0)

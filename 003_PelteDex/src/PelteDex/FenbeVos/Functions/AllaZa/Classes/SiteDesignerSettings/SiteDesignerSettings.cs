@@ -226,17 +226,18 @@ namespace PelteDex.FenbeVos.Functions.AllaZa.Classes.SiteDesignerSettings
                 ("housingsAccessoriesType", (long)fenbeVo.HousingAccessoriesTypePIA)
             };
 
-            // idx only advances when an accessory is added. A skipped type therefore does not use
-            // up a relation name.
+            // idx advances for every type, added or skipped, so each type keeps the relation name at
+            // its own position.
             var idx = 0;
             foreach (var (settingsName, piaId) in piaIds)
             {
+                var relationName = relationNames[idx++];
                 if (piaId == 0 || IsAccessoryIncluded(fenbeVo.PIAID, piaId))
                 {
                     continue;
                 }
 
-                result.Add(CreateAccesoryHelperElement(element, settingsName, "item", relationNames[idx++], piaId,
+                result.Add(CreateAccesoryHelperElement(element, settingsName, "item", relationName, piaId,
                     settingsItem));
             }
 
