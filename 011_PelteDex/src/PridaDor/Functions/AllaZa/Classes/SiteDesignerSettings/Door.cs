@@ -30,6 +30,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             modelShortName = baseItem.modelShortName;
             productVariantName = baseItem.productVariantName;
             piaId = baseItem.piaId;
+            accessories = baseItem.accessories;
             environment = baseItem.environment;
         }
 

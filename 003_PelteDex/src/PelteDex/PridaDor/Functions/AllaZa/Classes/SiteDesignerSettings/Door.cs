@@ -5,8 +5,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
     public class Door : SettingsItem
     {
         /// <summary>
-        /// Unlike the other device copies, this leaves out accessories and ElementId, so a door
-        /// keeps an empty accessory list and a null ElementId.
+        /// Like the other device copies, this takes accessories and ElementId too.
         /// </summary>
         public Door(SettingsItem baseItem)
         {
@@ -24,6 +23,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             modelShortName = baseItem.modelShortName;
             productVariantName = baseItem.productVariantName;
             piaId = baseItem.piaId;
+            accessories = baseItem.accessories;
+            ElementId = baseItem.ElementId;
             environment = baseItem.environment;
             recordingScenarioName = baseItem.recordingScenarioName;
         }

@@ -9,8 +9,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
     public class Door : SettingsItem
     {
         /// <summary>
-        /// Unlike the other device constructors, this one does not copy accessories or ElementId,
-        /// so a new door keeps an empty accessory list and a null ElementId.
+        /// Like the other device constructors, this one copies accessories and ElementId too.
         /// </summary>
         public Door(SettingsItem baseItem) 
         {
@@ -29,6 +28,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             this.modelShortName = baseItem.modelShortName;
             this.productVariantName = baseItem.productVariantName;
             this.piaId = baseItem.piaId;
+            this.accessories = baseItem.accessories;
+            this.ElementId = baseItem.ElementId;
             this.environment = baseItem.environment;
             this.recordingScenarioName = baseItem.recordingScenarioName;
         }
