@@ -86,18 +86,21 @@ namespace PelteDex.Tests
         }
 
         /// <summary>Stamping the version (the upload's "use file version" off) keeps the accented type names of a
-        /// catalogue saved as UTF-8 without a byte order mark.</summary>
-        [Fact]
-        public void StampingTheVersionKeepsTheAccentedTypeNamesOfAUtf8Catalogue()
+        /// catalogue saved without a byte order mark, as UTF-8 or as ANSI (Windows-1252).</summary>
+        [Theory]
+        [InlineData(65001)]
+        [InlineData(1252)]
+        public void StampingTheVersionKeepsTheAccentedTypeNamesOfACatalogueWithoutAMark(int codePage)
         {
+            var encoding = System.Text.Encoding.GetEncoding(codePage);
             var file = new FileInfo(Path.Combine(Path.GetTempPath(), "PelteDexTests", Stem + ".txt"));
             file.Directory.Create();
-            File.WriteAllText(file.FullName, "Type,AXIS Version##OTHER##\r\nCaméra Nord,1\r\n", new System.Text.UTF8Encoding(false));
+            File.WriteAllBytes(file.FullName, encoding.GetBytes("Type,AXIS Version##OTHER##\r\nCaméra Nord,1\r\n"));
             var catalogue = global::CalviRix.Class.FamilyTypesFile.Read(file);
             Assert.True(catalogue.UpdateVersion("2"));
             catalogue.Save();
 
-            Assert.Equal("Caméra Nord,2", File.ReadAllLines(file.FullName)[1]);
+            Assert.Equal("Caméra Nord,2", File.ReadAllLines(file.FullName, encoding)[1]);
             file.Delete();
         }
 

@@ -175,7 +175,7 @@ namespace CalviRix.Class
 
 		/// <summary>
 		/// Only the first four bytes are checked; a file with no recognised marker is read and
-		/// written as UTF-8 without a mark.
+		/// written as Windows-1252 (ANSI), as a type catalog without a mark is.
 		/// </summary>
 		public static Encoding GetEncoding(string filename)
 		{
@@ -204,7 +204,7 @@ namespace CalviRix.Class
 			{
 				return Encoding.UTF32;
 			}
-			return new UTF8Encoding(false);
+			return Encoding.GetEncoding(1252);
 		}
 
 		/// <summary>

@@ -97,8 +97,8 @@ namespace CalviRix.Class
         /// </summary>
         public void Save()
         {
-            // Files read with no recognised byte order mark were detected as ASCII, so this
-            // default keeps the same encoding on the way back.
+            // ASCII is only the default for a file never read; a file read with no recognised byte
+            // order mark keeps the Windows-1252 that GetEncoding found.
             var encoding = Encoding.ASCII;
             StreamWriter ssw;
 
@@ -223,7 +223,7 @@ namespace CalviRix.Class
             if (bom[0] == 0xff && bom[1] == 0xfe) return Encoding.Unicode; //UTF-16LE
             if (bom[0] == 0xfe && bom[1] == 0xff) return Encoding.BigEndianUnicode; //UTF-16BE
             if (bom[0] == 0 && bom[1] == 0 && bom[2] == 0xfe && bom[3] == 0xff) return Encoding.UTF32;
-            return Encoding.ASCII;
+            return Encoding.GetEncoding(1252);
         }
         /// <summary>
         /// Split CSV Values

@@ -218,7 +218,7 @@ namespace CalviRix.Class
 
         /// <summary>
         /// Picks an encoding from the byte-order mark in the first four bytes; files without a
-        /// known mark are read as UTF-8 without a mark.
+        /// known mark are read as Windows-1252 (ANSI).
         /// </summary>
         public static Encoding GetEncoding(string filename)
         {
@@ -273,7 +273,7 @@ namespace CalviRix.Class
                             }
                             else
                             {
-                                result = new UTF8Encoding(false);
+                                result = Encoding.GetEncoding(1252);
                             }
                         }
                     }

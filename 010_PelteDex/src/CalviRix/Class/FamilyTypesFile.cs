@@ -209,7 +209,7 @@ namespace CalviRix.Class
         }
         /// <summary>
         /// Only the first four bytes are inspected. Files without a recognized byte order mark,
-        /// including ones shorter than four bytes, are treated as UTF-8 without a mark.
+        /// including ones shorter than four bytes, are treated as Windows-1252 (ANSI).
         /// </summary>
         public static Encoding GetEncoding(string filename)
         {
@@ -226,7 +226,7 @@ namespace CalviRix.Class
             if (bom[0] == 0xff && bom[1] == 0xfe) return Encoding.Unicode; //UTF-16LE
             if (bom[0] == 0xfe && bom[1] == 0xff) return Encoding.BigEndianUnicode; //UTF-16BE
             if (bom[0] == 0 && bom[1] == 0 && bom[2] == 0xfe && bom[3] == 0xff) return Encoding.UTF32;
-            return new UTF8Encoding(false);
+            return Encoding.GetEncoding(1252);
         }
 
         public static string[] SplitCSV(string input)
