@@ -94,7 +94,7 @@ namespace CalviRix.Forms
                         position++;
                         statusItem.Caption = $"{position} of {installerItems.Count} ({item.BlobName}";
 
-                        HelperFunctions.DeleteBlob(imageContainer, item.BlobName);
+                        HelperFunctions.DeleteBlob(installerContainer, item.BlobName);
                         Application.DoEvents();
                     }
                 }

@@ -77,7 +77,7 @@ namespace CalviRix.Forms
                     {
                         count++;
                         statusItem.Caption = $@"{count}/{installerItems.Count}: {installer.BlobName}";
-                        AzureBlobRestAPI.HelperFunctions.DeleteBlob( imagesContainer , installer.BlobName );
+                        AzureBlobRestAPI.HelperFunctions.DeleteBlob( installsContainer , installer.BlobName );
                         System.Windows.Forms.Application.DoEvents();
                     }
                     

@@ -81,7 +81,7 @@ public partial class frmAzureContent : RibbonForm
                 {
                     count++;
                     statusItem.Caption = $"{count} of {blobItems.Count} Deleting: {installer.BlobName}";
-                    HelperFunctions.DeleteBlob(ImageVersion, installer.BlobName);
+                    HelperFunctions.DeleteBlob(InstallerVersion, installer.BlobName);
                     Application.DoEvents();
                 }
             }

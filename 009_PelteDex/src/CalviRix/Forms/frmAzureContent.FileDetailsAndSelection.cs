@@ -365,7 +365,7 @@ namespace CalviRix.Forms
 					{
 						num++;
 						euy.Caption = $"{num} of {etr.Count} [{item3.BlobName}]";
-						HelperFunctions.DeleteBlob(etw, item3.BlobName);
+						HelperFunctions.DeleteBlob(etx, item3.BlobName);
 						System.Windows.Forms.Application.DoEvents();
 					}
 				}

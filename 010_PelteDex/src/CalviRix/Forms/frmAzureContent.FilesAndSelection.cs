@@ -380,9 +380,9 @@ namespace CalviRix.Forms
                     {
                         cnt++;
                         statusItem.Caption = $"{cnt}/{installerItems.Count} {updateToApply.BlobName}";
-                        // Installer blobs are deleted from ImagesContainer, the same container
-                        // used for images.
-                        HelperFunctions.DeleteBlob(ImagesContainer, updateToApply.BlobName);
+                        // Installer blobs are deleted from InstallsContainer, where they are
+                        // uploaded.
+                        HelperFunctions.DeleteBlob(InstallsContainer, updateToApply.BlobName);
                         Application.DoEvents();
                     }
 
