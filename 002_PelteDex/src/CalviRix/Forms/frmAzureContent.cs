@@ -376,13 +376,13 @@ namespace CalviRix.Forms
                 gridControl.DataSource = sasResponseObject.Files;
 
                 // Columns exist only after PopulateColumns runs against the bound Files list, so
-                // this must follow the DataSource assignment or the IsParentFolder lookup below
-                // finds no column.
+                // this must follow the DataSource assignment or the Selected lookup below finds
+                // no column.
                 gridView.PopulateColumns();
-                gridView.Columns["IsParentFolder"].Visible = false;
-                // The row checkbox reads and writes the IsParentFolder field, which is why that
-                // column is hidden rather than shown twice.
-                gridView.OptionsSelection.CheckBoxSelectorField = "IsParentFolder";
+                gridView.Columns["Selected"].Visible = false;
+                // The row checkbox reads and writes the Selected field, which is why that column
+                // is hidden rather than shown twice.
+                gridView.OptionsSelection.CheckBoxSelectorField = "Selected";
 
                 gridView.SelectionChanged += OnGridSelectionChanged;
             }
@@ -433,18 +433,18 @@ namespace CalviRix.Forms
 
             imagesGrid.DataSource = imageItems;
 
-            // PopulateColumns is not called for imagesView, so the IsParentFolder column must
-            // already be defined on it.
-            imagesView.Columns["IsParentFolder"].Visible = false;
-            imagesView.OptionsSelection.CheckBoxSelectorField = "IsParentFolder";
+            // PopulateColumns is not called for imagesView, so the Selected column must already
+            // be defined on it.
+            imagesView.Columns["Selected"].Visible = false;
+            imagesView.OptionsSelection.CheckBoxSelectorField = "Selected";
 
             filesGridView.OptionsSelection.MultiSelect = true;
             filesGridView.OptionsSelection.MultiSelectMode = GridMultiSelectMode.CheckBoxRowSelect;
 
             installersGrid.DataSource = installerItems;
 
-            filesGridView.Columns["IsParentFolder"].Visible = false;
-            filesGridView.OptionsSelection.CheckBoxSelectorField = "IsParentFolder";
+            filesGridView.Columns["Selected"].Visible = false;
+            filesGridView.OptionsSelection.CheckBoxSelectorField = "Selected";
 
             // dock to fill parent
             tabControl.Dock = System.Windows.Forms.DockStyle.Fill;

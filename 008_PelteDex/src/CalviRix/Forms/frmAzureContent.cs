@@ -187,8 +187,8 @@ namespace CalviRix.Forms
             this.blobGridView.OptionsSelection.MultiSelect = true;
             this.blobGridView.OptionsSelection.MultiSelectMode = GridMultiSelectMode.CheckBoxRowSelect;
             ItemGrid.DataSource = blobItems;
-            this.blobGridView.Columns["Will.Upload"].Visible = false;
-            blobGridView.OptionsSelection.CheckBoxSelectorField = "Will.Upload";
+            this.blobGridView.Columns["Selected"].Visible = false;
+            blobGridView.OptionsSelection.CheckBoxSelectorField = "Selected";
             // Ticking a PDF or TXT row also ticks or unticks its partner file, which has the same
             // full path with the other extension, so the two are uploaded together.
             this.blobGridView.SelectionChanged += (o, a) =>
@@ -238,13 +238,13 @@ namespace CalviRix.Forms
             imagesGridView.OptionsSelection.MultiSelect = true;
             this.imagesGridView.OptionsSelection.MultiSelectMode = GridMultiSelectMode.CheckBoxRowSelect;
             imagesGrid.DataSource = imageItems;
-            this.imagesGridView.Columns["Will.Upload"].Visible = false;
-            imagesGridView.OptionsSelection.CheckBoxSelectorField = "Will.Upload";
+            this.imagesGridView.Columns["Selected"].Visible = false;
+            imagesGridView.OptionsSelection.CheckBoxSelectorField = "Selected";
             InstallersView.OptionsSelection.MultiSelect = true;
             this.InstallersView.OptionsSelection.MultiSelectMode = GridMultiSelectMode.CheckBoxRowSelect;
             installsGrid.DataSource = installerItems;
-            this.InstallersView.Columns["Will.Upload"].Visible = false;
-            InstallersView.OptionsSelection.CheckBoxSelectorField = "Will.Upload";
+            this.InstallersView.Columns["Selected"].Visible = false;
+            InstallersView.OptionsSelection.CheckBoxSelectorField = "Selected";
             var msg = new Dictionary<string, string>();
 
             // If the product list cannot be loaded, an empty list is used and the message is shown
@@ -523,9 +523,9 @@ namespace CalviRix.Forms
             this.ItemGrid.RepositoryItems.Add(chk);
             this.imagesGrid.RepositoryItems.Add(chk);
             this.installsGrid.RepositoryItems.Add(chk);
-            blobGridView.Columns["Will.Upload"].ColumnEdit = chk;
-            imagesGridView.Columns["Will.Upload"].ColumnEdit = chk;
-            InstallersView.Columns["Will.Upload"].ColumnEdit = chk;
+            blobGridView.Columns["Selected"].ColumnEdit = chk;
+            imagesGridView.Columns["Selected"].ColumnEdit = chk;
+            InstallersView.Columns["Selected"].ColumnEdit = chk;
 
             this.blobGridView.RefreshData();
             this.imagesGridView.RefreshData();
@@ -537,7 +537,7 @@ namespace CalviRix.Forms
 
         /// <summary>
         /// This pushes a checkbox change into the bound item as soon as it is clicked, rather than
-        /// when the cell loses focus, so Will.Upload is current before an upload starts. It assumes
+        /// when the cell loses focus, so Selected is current before an upload starts. It assumes
         /// tab indexes 0, 1 and 2 are content, images and installers.
         /// </summary>
         private void CommitActiveEditor(object sender, EventArgs e)

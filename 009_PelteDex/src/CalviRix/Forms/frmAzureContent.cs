@@ -188,13 +188,13 @@ namespace CalviRix.Forms
         NewGridView.OptionsSelection.MultiSelect = true;
         NewGridView.OptionsSelection.MultiSelectMode = DevExpress.XtraGrid.Views.Grid.GridMultiSelectMode.CheckBoxRowSelect;
         NewGrid.DataSource = NewCollection.Files;
-        // Columns must be populated before "Path" is hidden and used as the checkbox field,
+        // Columns must be populated before "Selected" is hidden and used as the checkbox field,
         // because the indexer returns nothing for a column that does not exist yet.
         NewGridView.PopulateColumns();
-        NewGridView.Columns["Path"].Visible = false;
-        // The checkbox column is bound to "Path", so row selection is read and written through
-        // that field of each item.
-        NewGridView.OptionsSelection.CheckBoxSelectorField = "Path";
+        NewGridView.Columns["Selected"].Visible = false;
+        // The checkbox column is bound to "Selected", so row selection is read and written
+        // through that field of each item.
+        NewGridView.OptionsSelection.CheckBoxSelectorField = "Selected";
         NewGridView.SelectionChanged += FilesGridView_SelectionChanged;
       }
 
@@ -226,21 +226,21 @@ namespace CalviRix.Forms
       gvDyanmoRepo.OptionsSelection.MultiSelect = true;
       gvDyanmoRepo.OptionsSelection.MultiSelectMode = DevExpress.XtraGrid.Views.Grid.GridMultiSelectMode.CheckBoxRowSelect;
       grdDynamoRepo.DataSource = DataSourceInstaller;
-      gvDyanmoRepo.Columns["Path"].Visible = false;
-      gvDyanmoRepo.OptionsSelection.CheckBoxSelectorField = "Path";
+      gvDyanmoRepo.Columns["Selected"].Visible = false;
+      gvDyanmoRepo.OptionsSelection.CheckBoxSelectorField = "Selected";
 
       gvFiles.OptionsSelection.MultiSelect = true;
       gvFiles.OptionsSelection.MultiSelectMode = DevExpress.XtraGrid.Views.Grid.GridMultiSelectMode.CheckBoxRowSelect;
       grdFiles.DataSource = DataSourceDWG;
-      gvFiles.Columns["Path"].Visible = false;
-      gvFiles.OptionsSelection.CheckBoxSelectorField = "Path";
+      gvFiles.Columns["Selected"].Visible = false;
+      gvFiles.OptionsSelection.CheckBoxSelectorField = "Selected";
       gvFiles.SelectionChanged += FilesGridView_SelectionChanged;
 
       gvImages.OptionsSelection.MultiSelect = true;
       gvImages.OptionsSelection.MultiSelectMode = DevExpress.XtraGrid.Views.Grid.GridMultiSelectMode.CheckBoxRowSelect;
       grdImages.DataSource = DataSourceImage;
-      gvImages.Columns["Path"].Visible = false;
-      gvImages.OptionsSelection.CheckBoxSelectorField = "Path";
+      gvImages.Columns["Selected"].Visible = false;
+      gvImages.OptionsSelection.CheckBoxSelectorField = "Selected";
 
       // Runs after all grids are bound so loaded content has a view to show in.
       LoadContent(true);

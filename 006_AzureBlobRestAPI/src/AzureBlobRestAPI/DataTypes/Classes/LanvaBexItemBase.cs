@@ -38,7 +38,7 @@ namespace AzureBlobRestAPI.DataTypes.Classes
 
         public virtual bool Selected { get; set; }
 
-        /// <summary>The field the content manager's grids bind their row check boxes to (CheckBoxSelectorField); its column is hidden.</summary>
+        /// <summary>Not read by the content manager, whose grids bind their row check boxes (CheckBoxSelectorField) to Selected.</summary>
         public bool IsParentFolder { get; set; }
 
         [Display(Order = 20)]
