@@ -15,6 +15,7 @@ using PelteDex.PridaDor.Functions.AllaZa.Forms;
 using PelteDex.RenraBex.Functions;
 using Xunit;
 using RevitApp = Autodesk.Revit.ApplicationServices.Application;
+using SD = PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings;
 
 namespace PelteDex.Tests
 {
@@ -172,6 +173,26 @@ namespace PelteDex.Tests
 
             Assert.NotEmpty(first);
             Assert.Equal(first.OrderBy(i => i), second.OrderBy(i => i));
+        }
+
+        /// <summary>A camera placed indoors, with two indoor types and a cone accessory whose keyword (wing) names only an
+        /// outdoor type: an indoor type is chosen.</summary>
+        [Fact]
+        public void TheTypeChosenForACameraIsOfItsEnvironment()
+        {
+            Document doc = new RevitApp().OpenDocumentFile(TestHost.CopyModel());
+            var types = new System.Collections.Generic.List<FamilySymbol>();
+            using (var t = new Transaction(doc, "types"))
+            {
+                t.Start();
+                foreach (string name in new[] { "Outdoor Wing", "Indoor A", "Indoor B" })
+                    types.Add((FamilySymbol)((FamilySymbol)doc.GetElement(new ElementId(50))).Duplicate(name));
+                t.Commit();
+            }
+            var camera = new SD.SettingsItem { environment = new SD.MountingEnvironment { name = "Indoor" } };
+            camera.accessories.Add(new SD.Accessory(null) { category = "Cone mount", modelName = "Wing bracket" });
+            var chosen = (FamilySymbol)typeof(Ribbon).Assembly.GetType("FamilySymbolHelper").GetMethod("SelectSymbol").Invoke(null, new object[] { camera, types });
+            Assert.Equal("Indoor A", chosen.Name);
         }
 
         private static string ModelWithTargetedDevices()

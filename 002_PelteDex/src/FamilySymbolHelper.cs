@@ -187,17 +187,17 @@ internal static class FamilySymbolHelper
             // than one type fits the environment; the first hit wins.
             if (environmentSymbols.Count > 1)
             {
-                // The keyword search runs over all types, not just those matching the environment,
-                // so its pick may belong to another environment.
-                selectedSymbol = FindSymbolByAccessoryKeyword(si, familySymbols, "Cone");
+                // The keyword search runs over the types matching the environment only, so its
+                // pick never belongs to another environment.
+                selectedSymbol = FindSymbolByAccessoryKeyword(si, environmentSymbols, "Cone");
             }
             if (selectedSymbol == null)
             {
-                selectedSymbol = FindSymbolByAccessoryKeyword(si, familySymbols, "Wing");
+                selectedSymbol = FindSymbolByAccessoryKeyword(si, environmentSymbols, "Wing");
             }
             if (selectedSymbol == null)
             {
-                selectedSymbol = FindSymbolByAccessoryKeyword(si, familySymbols, "Down");
+                selectedSymbol = FindSymbolByAccessoryKeyword(si, environmentSymbols, "Down");
             }
             if (selectedSymbol == null)
             {
