@@ -70,6 +70,46 @@ namespace PelteDex.Tests
                 PelteDex.PluginSettings.Settings.Save();
             }
         }
+        /// <summary>Cancel closes the dialog with Cancel and stores nothing; OK closes it with OK and stores the checks.</summary>
+        [Fact]
+        public void CategorySelectorCancelKeepsTheStoredCategoriesAndOkStoresTheChecked()
+        {
+            string categories = PelteDex.PluginSettings.Settings.CollisionCategories, subZones = PelteDex.PluginSettings.Settings.CollisionCategoriesSubZones;
+            try
+            {
+                Autodesk.Revit.DB.Document doc = new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(TestHost.CopyModel());
+                long id = 0;
+                System.Collections.Generic.List<long> stored = null;
+                System.Windows.Forms.DialogResult Click(string button)
+                {
+                    using (var form = new xtraFormCategorySelector(doc))
+                    {
+                        T Field<T>(string name) => (T)typeof(xtraFormCategorySelector).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                        form.Shown += delegate
+                        {
+                            var tree = Field<DevExpress.XtraTreeList.TreeList>("tlModelObstacles");
+                            stored = PelteDex.PluginSettings.Settings.GetCollisionCategoriesList();
+                            tree.UncheckAll();
+                            tree.Nodes[1].Checked = true;
+                            id = ((PelteDex.Classes.RCategory)tree.Nodes[1].GetValue(0)).Id;
+                            Field<SimpleButton>(button).PerformClick();
+                        };
+                        return form.ShowDialog();
+                    }
+                }
+
+                Assert.Equal(System.Windows.Forms.DialogResult.Cancel, Click("btnCancel"));
+                Assert.Equal(stored, PelteDex.PluginSettings.Settings.GetCollisionCategoriesList());
+                Assert.Equal(System.Windows.Forms.DialogResult.OK, Click("btnOk"));
+                Assert.Equal(new[] { id }, PelteDex.PluginSettings.Settings.GetCollisionCategoriesList().Where(i => i != -1));
+            }
+            finally
+            {
+                PelteDex.PluginSettings.Settings.CollisionCategories = categories;
+                PelteDex.PluginSettings.Settings.CollisionCategoriesSubZones = subZones;
+                PelteDex.PluginSettings.Settings.Save();
+            }
+        }
         [Fact]
         public void CategorySelectorSaveWithNoObstacleCategoryCheckedReadsBackNoCategory()
         {

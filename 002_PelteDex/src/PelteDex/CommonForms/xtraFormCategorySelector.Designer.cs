@@ -257,14 +257,13 @@ namespace PelteDex.CommonForms
             // 
             // btnCancel
             // 
-            ((DevExpress.XtraEditors.BaseButton)btnCancel).DialogResult = System.Windows.Forms.DialogResult.OK;
+            ((DevExpress.XtraEditors.BaseButton)btnCancel).DialogResult = System.Windows.Forms.DialogResult.Cancel;
             ((System.Windows.Forms.Control)btnCancel).Location = new System.Drawing.Point(340, 333);
             ((System.Windows.Forms.Control)btnCancel).Name = "btnCancel";
             ((System.Windows.Forms.Control)btnCancel).Size = new System.Drawing.Size(66, 23);
             btnCancel.StyleController = lcMain;
             ((System.Windows.Forms.Control)btnCancel).TabIndex = 5;
             ((System.Windows.Forms.Control)btnCancel).Text = "Cancel";
-            ((DevExpress.XtraEditors.BaseControl)btnCancel).Click += new System.EventHandler(Button3_Click);
             // 
             // btnOk
             // 
@@ -275,6 +274,7 @@ namespace PelteDex.CommonForms
             btnOk.StyleController = lcMain;
             ((System.Windows.Forms.Control)btnOk).TabIndex = 6;
             ((System.Windows.Forms.Control)btnOk).Text = "OK";
+            ((DevExpress.XtraEditors.BaseControl)btnOk).Click += new System.EventHandler(Button3_Click);
             // 
             // layoutControlItem10
             // 
