@@ -136,6 +136,32 @@ namespace PelteDex.Tests
                 PelteDex.PluginSettings.Settings.Save();
             }
         }
+        /// <summary>Opened with no obstacle category stored but a sub-zone category stored: storing the obstacle defaults
+        /// keeps the stored sub-zone category.</summary>
+        [Fact]
+        public void CategorySelectorStoringObstacleDefaultsKeepsTheStoredSubZones()
+        {
+            string categories = PelteDex.PluginSettings.Settings.CollisionCategories, subZones = PelteDex.PluginSettings.Settings.CollisionCategoriesSubZones;
+            try
+            {
+                long walls = (long)Autodesk.Revit.DB.BuiltInCategory.OST_Walls;
+                PelteDex.PluginSettings.Settings.CollisionCategories = "empty";
+                PelteDex.PluginSettings.Settings.CollisionCategoriesSubZones = walls + ";";
+                PelteDex.PluginSettings.Settings.Save();
+                Autodesk.Revit.DB.Document doc = new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(TestHost.CopyModel());
+                using (var form = new xtraFormCategorySelector(doc))
+                    Handle(form, "XtraFormCategorySelector_Load");
+
+                Assert.NotEmpty(PelteDex.PluginSettings.Settings.GetCollisionCategoriesList());
+                Assert.Equal(new[] { walls }, PelteDex.PluginSettings.Settings.GetCollisionCategoriesSubZonesList());
+            }
+            finally
+            {
+                PelteDex.PluginSettings.Settings.CollisionCategories = categories;
+                PelteDex.PluginSettings.Settings.CollisionCategoriesSubZones = subZones;
+                PelteDex.PluginSettings.Settings.Save();
+            }
+        }
         [Fact]
         public void SiteDesignerPageShowsBothStoredMapChoicesAndSavesThem()
         {

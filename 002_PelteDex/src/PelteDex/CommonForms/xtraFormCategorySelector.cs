@@ -114,25 +114,6 @@ namespace PelteDex.CommonForms
             List<long> collidables = Settings.GetCollisionCategoriesList();
             List<long> subZones = Settings.GetCollisionCategoriesSubZonesList();
 
-            //Check if nothing defined in the settings
-            if (collidables.Count == 0)
-            {
-                // Defaults are applied only when no obstacle categories are stored. Save writes
-                // the checked nodes of both trees, and Settings.Load reads the stored values back.
-                // The local collidables list stays empty, so the loop below checks nothing more
-                // and the default checks remain.
-                CheckDefaults();
-                Save();
-                Settings.Load();
-            }
-
-            if (subZones.Count == 0)
-            {
-                CheckSubzoneDefaults();
-                Save();
-                Settings.Load();
-            }
-
             // Every root node holds an RCategory in column 0, because the trees are filled only
             // with RCategory values. Nodes are matched to the stored settings by category id
             // value, not by name.
@@ -144,6 +125,24 @@ namespace PelteDex.CommonForms
             foreach (var interiorSubZone in tlSubZones.Nodes.Where(checkedCategory => subZones.Contains((checkedCategory.GetValue(0) as RCategory).Category.Id.Value)).ToList())
             {
                 interiorSubZone.Checked = true;
+            }
+
+            //Check if nothing defined in the settings
+            if (collidables.Count == 0)
+            {
+                // Defaults are applied only when no obstacle categories are stored. Save writes
+                // the checked nodes of both trees, the stored sub-zone checks being set above, and
+                // Settings.Load reads the stored values back.
+                CheckDefaults();
+                Save();
+                Settings.Load();
+            }
+
+            if (subZones.Count == 0)
+            {
+                CheckSubzoneDefaults();
+                Save();
+                Settings.Load();
             }
         }
 

@@ -720,6 +720,16 @@ namespace PelteDex.CommonForms {
 
         List<int> cs = AxisProductBrowser.Settings.GetCollisionCategoriesList();
         List<int> csz = AxisProductBrowser.Settings.GetCollisionCategoriesSubZonesList();
+        /// setea los checked para cat collision
+        foreach (TreeListNode cj in treeListCollision.Nodes.Where(od => cs.Contains((od.GetValue(0) as RCategory).Category.Id.IntegerValue)).ToList()) {
+          cj.Checked = true;
+        }
+
+        /// setea los checked pars subzonas
+        foreach (TreeListNode cl in treeListSubZone.Nodes.Where(cld => csz.Contains((cld.GetValue(0) as RCategory).Category.Id.IntegerValue)).ToList()) {
+          cl.Checked = true;
+        }
+
         if (cs.Count == 0) {
           SetDefaultCollisionCategories();
           SaveSelection();
@@ -730,16 +740,6 @@ namespace PelteDex.CommonForms {
           SetDefaultSubZoneCategories();
           SaveSelection();
           AxisProductBrowser.Settings.Load();
-        }
-
-        /// setea los checked para cat collision
-        foreach (TreeListNode cj in treeListCollision.Nodes.Where(od => cs.Contains((od.GetValue(0) as RCategory).Category.Id.IntegerValue)).ToList()) {
-          cj.Checked = true;
-        }
-
-        /// setea los checked pars subzonas
-        foreach (TreeListNode cl in treeListSubZone.Nodes.Where(cld => csz.Contains((cld.GetValue(0) as RCategory).Category.Id.IntegerValue)).ToList()) {
-          cl.Checked = true;
         }
       };
       ((System.ComponentModel.ISupportInitialize)layoutControlMain).EndInit();
