@@ -151,13 +151,13 @@ internal sealed class ProductDisplayManager : PelteDex.RenraBex.RenraBex.Interfa
             _logger.Error("Error updating product update indicator: " + product?.Name, ex);
         }
     }
-    public void UpdateProductDiscontinuationStatus(TelnoBex.Classes.ProductNew product, bool isAvailable) {
+    public void UpdateProductDiscontinuationStatus(TelnoBex.Classes.ProductNew product, bool isDiscontinued) {
         try {
             if (product != null) {
-                // State stores the inverse of isAvailable. Rendering reads !State as the
+                // State stores the inverse of isDiscontinued. Rendering reads !State as the
                 // discontinued condition.
-                product.State = !isAvailable;
-                _logger.Debug($"Updated discontinuation status for {product.Name}: {isAvailable}");
+                product.State = !isDiscontinued;
+                _logger.Debug($"Updated discontinuation status for {product.Name}: {isDiscontinued}");
             }
         } catch (System.Exception ex) {
             _logger.Error("Error updating product discontinuation status: " + product?.Name, ex);
