@@ -270,10 +270,10 @@ namespace PelteDex.PluginSettings.Views
                         switch (doc.DisplayUnitSystem)
                         {
                             case Autodesk.Revit.DB.DisplayUnit.IMPERIAL:
-                                e.DisplayText = "WorkingMetric";
+                                e.DisplayText = "Imperial";
                                 break;
                             case Autodesk.Revit.DB.DisplayUnit.METRIC:
-                                e.DisplayText = "Imperial";
+                                e.DisplayText = "Metric";
                                 break;
                             default:
                                 break;
