@@ -43,6 +43,19 @@ namespace PelteDex.Tests
         }
 
         [Fact]
+        public void AMirroredFovGivesTheSameOrientationOnEveryRead()
+        {
+            string model = TestHost.CopyModel();
+            JObject json = JObject.Parse(File.ReadAllText(model));
+            json["elements"].First(e => (long)e["id"] == 43)["facingFlipped"] = true;
+            File.WriteAllText(model, json.ToString());
+
+            var fov = new PelteDex.PridaDor.Functions.FieldOfView(Open(model), new ElementId(43L), null);
+            XYZ first = fov.ViewOrientation3D.ForwardDirection;
+            Assert.True(first.IsAlmostEqualTo(fov.ViewOrientation3D.ForwardDirection));
+        }
+
+        [Fact]
         public void MakesNoViewWhenTheSelectionHoldsNoCamera()
         {
             string model = TestHost.CopyModel();

@@ -267,21 +267,24 @@ namespace PelteDex.PridaDor.Functions
         {
             get
             {
+                // A mirrored instance reads Forward and Up with the tilt reversed; the stored tilt
+                // is put back afterwards, so every read gives the same orientation.
+                double storedTilt = Tilt;
                 if (FamilyInstance.Mirrored)
                 {
-                    // The Tilt setter stores the negated value. Every read of this property on a
-                    // mirrored instance therefore flips the sign of the stored tilt again, and
-                    // this changes the later Forward and Up results as well.
                     Tilt = -Tilt;//We have to reverse the tilt
                 }
+                XYZ up = Up;
+                XYZ forward = Forward;
+                Tilt = storedTilt;
                 //Up vector must be valid, checking Z component
-                if (Up.Z < 0)
+                if (up.Z < 0)
                 {
-                    return new ViewOrientation3D(Eye, -Up, Forward);
+                    return new ViewOrientation3D(Eye, -up, forward);
                 }
                 else
                 {
-                    return new ViewOrientation3D(Eye, Up, Forward);
+                    return new ViewOrientation3D(Eye, up, forward);
                 }
             }
         }
