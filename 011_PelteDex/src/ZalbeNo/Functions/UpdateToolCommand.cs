@@ -270,7 +270,8 @@ namespace PelteDex.ZalbeNo.Functions
 
         private void MessageBoxArgsSave(object sender, XtraMessageBoxClosedArgs e)
         {
-            e.SaveToRegistry();
+            if (e.DialogResult == DialogResult.OK)
+                e.SaveToRegistry();
             if (e.DialogResult == DialogResult.OK)
             {
                 return;

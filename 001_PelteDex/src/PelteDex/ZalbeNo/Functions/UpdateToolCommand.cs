@@ -221,8 +221,9 @@ namespace PelteDex.ZalbeNo.Functions
         void OnUptoolConfirmMessageClosed(object sender, XtraMessageBoxClosedArgs e)
         {
             // Writes the do-not-show-again choice to the registry path and key set on the message
-            // box args.
-            e.SaveToRegistry();
+            // box args when OK is pressed, so a stored Cancel never locks the tool.
+            if (e.DialogResult == DialogResult.OK)
+                e.SaveToRegistry();
             if (e.DialogResult == DialogResult.OK)
             {
                 return;

@@ -174,8 +174,8 @@ namespace PelteDex.ZalbeNo.Functions
             // SmartTextWrap is static and affects every XtraMessageBox, so it is switched on only
             // for this box and reset after Show.
             XtraMessageBox.SmartTextWrap = true;
-            // The "do not show again" choice is restored on load and saved on close under this
-            // registry path and key. The path has the application name removed.
+            // The "do not show again" choice is restored on load and saved on close with OK under
+            // this registry path and key. The path has the application name removed.
             args.DoNotShowAgainCheckBoxVisible = true;
             //Set the location Where to save the Registry XTRAMessageAAA
             args.RegistryPath = Global.registryPath.Replace(Global.appName, string.Empty) ?? string.Empty;
@@ -261,7 +261,8 @@ namespace PelteDex.ZalbeNo.Functions
 
         private void Args_ClosedNew(object sender, XtraMessageBoxClosedArgs e)
         {
-            e.SaveToRegistry();
+            if (e.DialogResult == DialogResult.OK)
+                e.SaveToRegistry();
         }
 
         private void Args_LoadNew(object sender, XtraMessageBoxLoadArgs e)

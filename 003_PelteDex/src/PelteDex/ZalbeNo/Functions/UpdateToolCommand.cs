@@ -155,7 +155,7 @@ public class UpdateToolCommand : ExternalCommand, IDisposable, IExternalCommandA
             XtraMessageBox.SmartTextWrap = true;
             msgArgs.DoNotShowAgainCheckBoxVisible = true;
             // RegistryPath and RegistryKey store the "do not show again" choice; Load restores and
-            // Closed saves it through the handlers below.
+            // Closed saves it on OK through the handlers below.
             msgArgs.RegistryPath = Global.registryPath.Replace(@"Software\", string.Empty) ?? string.Empty;
             msgArgs.RegistryKey = "CabinetEXEWarning";
             msgArgs.Buttons = new DialogResult[]
@@ -242,7 +242,8 @@ public class UpdateToolCommand : ExternalCommand, IDisposable, IExternalCommandA
 
     private void OnMessageBoxClosed(object sender, XtraMessageBoxClosedArgs e)
     {
-        e.SaveToRegistry();
+        if (e.DialogResult == DialogResult.OK)
+            e.SaveToRegistry();
     }
 
     private void OnMsgFormLoad(object sender, XtraMessageBoxLoadArgs e)

@@ -170,8 +170,9 @@ namespace PelteDex.ZalbeNo.Functions
         private void OnClosed(object sender, DevExpress.XtraEditors.XtraMessageBoxClosedArgs e)
         {
             // This saves the "do not show again" state and the chosen button under RegistryPath
-            // and RegistryKey.
-            e.SaveToRegistry();
+            // and RegistryKey when OK is pressed, so a stored Cancel never locks the tool.
+            if (e.DialogResult == System.Windows.Forms.DialogResult.OK)
+                e.SaveToRegistry();
 
             if (e.DialogResult == System.Windows.Forms.DialogResult.OK)
             {
