@@ -479,8 +479,9 @@ namespace PelteDex
             }
             if (!metricDisplay)
             {
-                minimum = (int)TemperatureExtensions.ToFahrenheit(TemperatureExtensions.Celsius(minimum)).Value;
-                maximum = (int)TemperatureExtensions.ToFahrenheit(TemperatureExtensions.Celsius(maximum)).Value;
+                // Sizes are in millimetres; imperial display shows them in whole inches.
+                minimum = (int)(minimum / 25.4);
+                maximum = (int)(maximum / 25.4);
             }
             // The track bar and both spin editors get the same bounds, so they stay in step.
             cww.Properties.Minimum = minimum;
