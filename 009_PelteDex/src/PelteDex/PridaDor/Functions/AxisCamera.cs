@@ -391,9 +391,9 @@ namespace PelteDex.PridaDor.Functions
 					}
 				}
 
-				if (HelperFunctions.CheckForParameter("AXIS Lens Number Numeric 2", FamilyInstance.ParametersMap))
+				if (HelperFunctions.CheckForParameter("AXIS Lens Part Number Numeric 2", FamilyInstance.ParametersMap))
 				{
-					param = FamilyInstance.LookupParameter("AXIS Lens Number Numeric 2");
+					param = FamilyInstance.LookupParameter("AXIS Lens Part Number Numeric 2");
 					if (param != null)
 					{
 						LensID2 = param.AsString();
