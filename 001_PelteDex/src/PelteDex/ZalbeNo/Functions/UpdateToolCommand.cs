@@ -139,7 +139,7 @@ namespace PelteDex.ZalbeNo.Functions
             DevExpress.XtraEditors.XtraMessageBox.SmartTextWrap = true;
             args.DoNotShowAgainCheckBoxVisible = true;
             // The do-not-show-again choice is stored under this registry path and key. When the
-            // user has ticked it, the prompt is skipped and the saved result is used.
+            // user has ticked it and pressed OK, the prompt is skipped and OK is used.
             args.RegistryPath = Global.registryPath.Replace(FunctionConstants.registrySoftwarePath, string.Empty) ?? string.Empty;
             args.RegistryKey = RegistryKeys.UpdateTool;
             args.Buttons = [
