@@ -74,11 +74,10 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
                     var bytes = File.ReadAllBytes(fullPath);
                     // The file is read fully into memory first so the stream owns the bytes;
                     // Image.FromStream on a FileStream would keep the image file locked for the
-                    // image's lifetime.
-                    using (var stream = new MemoryStream(bytes))
-                    {
-                        productImage = System.Drawing.Image.FromStream(stream);
-                    }
+                    // image's lifetime. The stream stays open for the image's lifetime, because
+                    // GDI+ may read from it again when the image is drawn.
+                    var stream = new MemoryStream(bytes);
+                    productImage = System.Drawing.Image.FromStream(stream);
                 }
                 catch (Exception ex)
                 {
