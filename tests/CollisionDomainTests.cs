@@ -32,6 +32,19 @@ namespace PelteDex.Tests
             Assert.All(regions, r => Assert.Equal("Axis Field of view Type", doc.GetElement(r.GetTypeId()).Name));
         }
 
+        /// <summary>Camera 20 deletes only its own regions, not those of a camera whose id merely holds "20", such as 200.</summary>
+        [Fact]
+        public void KeepsTheRegionOfACameraWhoseIdHoldsTheSelectedId()
+        {
+            string model = TestHost.CopyModel();
+            JObject json = JObject.Parse(File.ReadAllText(model));
+            ((JArray)json["elements"]).Add(JObject.Parse("{ 'id': 900, 'class': 'FilledRegion', 'ownerViewId': 3, 'typeId': 94, 'parameters': { 'Comments': '200' } }"));
+            File.WriteAllText(model, json.ToString());
+
+            Assert.Equal(Result.Succeeded, TestHost.Host.RunCommand(Command, model, TextWriter.Null));
+            Assert.Contains(Regions(new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(model)), r => r.Id.Value == 900);
+        }
+
         [Fact]
         public void NotAPlanViewIsRefusedAndNothingIsDrawn()
         {

@@ -9,6 +9,7 @@ namespace PelteDex.PridaDor.Functions
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Linq;
+    using System.Text.RegularExpressions;
     using Autodesk.Revit.DB;
     using Autodesk.Revit.DB.ExtensibleStorage;
     using ProductNew = TelnoBex.Classes.ProductNew;
@@ -1256,8 +1257,8 @@ namespace PelteDex.PridaDor.Functions
         public void DeleteCollisionDetection(bool run3d, View activeView)
         {
             // A plan view removes only FilledRegions; every other view type removes only
-            // DirectShapes. Matching is a case-insensitive substring test of the element comment
-            // against this instance's id. Deleting and unpinning change the document, so an open
+            // DirectShapes. Matching finds this instance's id as a whole number in the element
+            // comment. Deleting and unpinning change the document, so an open
             // transaction is required.
             var isPlanView = activeView is ViewPlan;
 
@@ -1315,7 +1316,7 @@ namespace PelteDex.PridaDor.Functions
         {
             var elements = this.FamilyInstance.Document.GetElements<T>();
             var elementIds = elements
-                .Where(p => p.GetComment() != null && p.GetComment().ToLower().Contains(famId.ToLower()))
+                .Where(p => p.GetComment() != null && Regex.IsMatch(p.GetComment(), $@"(?<!\d){famId}(?!\d)"))
                 .Select(a => a.Id)
                 .ToList();
             if (elementIds.Count > 0)
@@ -1406,8 +1407,9 @@ namespace PelteDex.PridaDor.Functions
         {
             var id = this.FamilyInstance.Id.Value;
             // The instance id is compared as decimal text of Id.Value, the same form
-            // DeleteCollisionDetectionUppdate and GetCollisionDomains build.
-            return a.GetComment().ToLower().Contains(id.ToString().ToLower());
+            // DeleteCollisionDetectionUppdate and GetCollisionDomains build, and only as a whole
+            // number, so camera 20 does not match the comment of camera 200.
+            return Regex.IsMatch(a.GetComment(), $@"(?<!\d){id}(?!\d)");
         }
 
         /// <summary>
@@ -1418,7 +1420,7 @@ namespace PelteDex.PridaDor.Functions
         private bool UniqueNameCollisionDetection(DirectShape a)
         {
             var id = this.FamilyInstance.Id.Value;
-            return a.GetComment().ToLower().Contains(id.ToString().ToLower());
+            return Regex.IsMatch(a.GetComment(), $@"(?<!\d){id}(?!\d)");
         }
 
         /// <summary>

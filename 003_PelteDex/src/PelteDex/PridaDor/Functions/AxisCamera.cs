@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Text.RegularExpressions;
 using PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings.SDCache;
 using PelteDex.Classes.RevitExtensions;
 using TelnoBex.Classes;
@@ -1045,9 +1046,9 @@ namespace PelteDex.PridaDor.Functions
 
         private void DeleteDetection<T>(string cameraId) where T : Element
         {
-            // The "== true" comparison drops elements whose comment is null. The id match is a
-            // case-insensitive substring search, as in the other filters.
-            List<ElementId> existingObjects = FamilyInstance.Document.GetElements<T>().Where(a => a.GetComment()?.ToLower().Contains(cameraId.ToLower()) == true).Select(a => a.Id).ToList();
+            // Elements whose comment is null are dropped. The id must appear as a whole number,
+            // as in the other filters, so camera 20 does not match the comment of camera 200.
+            List<ElementId> existingObjects = FamilyInstance.Document.GetElements<T>().Where(a => Regex.IsMatch(a.GetComment() ?? string.Empty, $@"(?<!\d){cameraId}(?!\d)")).Select(a => a.Id).ToList();
 
             if (existingObjects.Count > 0)
             {
@@ -2335,19 +2336,19 @@ namespace PelteDex.PridaDor.Functions
         }
 
         /// <summary>
-        /// The same id substring rule as DeleteDetection, including the null guard on the
+        /// The same whole-number id rule as DeleteDetection, including the null guard on the
         /// comment.
         /// </summary>
         private bool FilterFilledRegions(FilledRegion arg)
         {
             long id = FamilyInstance.Id.Value;
-            return arg.GetComment()?.ToLower().Contains(id.ToString().ToLower()) == true;
+            return Regex.IsMatch(arg.GetComment() ?? string.Empty, $@"(?<!\d){id}(?!\d)");
         }
 
         private bool FilterDirectShape(DirectShape arg)
         {
             long id = FamilyInstance.Id.Value;
-            return arg.GetComment()?.ToLower().Contains(id.ToString().ToLower()) == true;
+            return Regex.IsMatch(arg.GetComment() ?? string.Empty, $@"(?<!\d){id}(?!\d)");
         }
         #endregion Methods
     }

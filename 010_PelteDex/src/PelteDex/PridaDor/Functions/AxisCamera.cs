@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace PelteDex.PridaDor.Functions
 {
@@ -923,7 +924,7 @@ namespace PelteDex.PridaDor.Functions
         /// <summary>
         /// Plan views remove filled regions, and every other view type removes direct shapes. A
         /// region or shape counts as this camera's when its comment contains the instance id as a
-        /// substring. Document.Delete modifies the model, so this must run inside an open
+        /// whole number. Document.Delete modifies the model, so this must run inside an open
         /// transaction.
         /// </summary>
         public void DeleteCollisionDetection(bool run3d, View activeView)
@@ -974,7 +975,7 @@ namespace PelteDex.PridaDor.Functions
         {
             // Elements without a comment are skipped here. The CheckComment overloads have no such
             // guard.
-            var Elements = FamilyInstance.Document.GetElements<T>().Where(a => a.GetComment() is not null && a.GetComment().ToLower().Contains(ElementString.ToLower())).Select(a => a.Id).ToList();
+            var Elements = FamilyInstance.Document.GetElements<T>().Where(a => a.GetComment() is not null && Regex.IsMatch(a.GetComment(), $@"(?<!\d){ElementString}(?!\d)")).Select(a => a.Id).ToList();
 
             if (Elements.Count > 0)
             {
@@ -1077,16 +1078,17 @@ namespace PelteDex.PridaDor.Functions
         }
 
         /// <summary>
-        /// Substring match on the instance id, so the id 12 also matches a comment that holds 123.
+        /// Whole-number match on the instance id, so the id 12 does not match a comment that holds
+        /// 123.
         /// </summary>
         private bool CheckComment(FilledRegion filledRegion)
         {
-            return filledRegion.GetComment().ToLower().Contains(FamilyInstance.Id.IntegerValue.ToString().ToLower());
+            return Regex.IsMatch(filledRegion.GetComment(), $@"(?<!\d){FamilyInstance.Id.IntegerValue}(?!\d)");
         }
 
         private bool CheckComment(DirectShape directShape)
         {
-            return directShape.GetComment().ToLower().Contains(FamilyInstance.Id.IntegerValue.ToString().ToLower());
+            return Regex.IsMatch(directShape.GetComment(), $@"(?<!\d){FamilyInstance.Id.IntegerValue}(?!\d)");
         }
 
         #endregion Methods
