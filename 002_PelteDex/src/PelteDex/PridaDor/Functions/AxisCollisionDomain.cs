@@ -404,8 +404,10 @@ namespace PelteDex.PridaDor.Functions
                 // Select the Collision Categories we need from Settings
                 cats = PelteDex.RenraBex.Settings.GetCollisionCategoriesList2();
 
-                List<BuiltInCategory> collisionCategories = PelteDex.RenraBex.Settings.GetCollisionCategoriesList2();
-                cats.AddRange(collisionCategories);
+                // Generic models too: the fields of view, the camera subcategories and the
+                // collision shapes belong to them.
+                List<BuiltInCategory> genericModelCategories = new List<BuiltInCategory> { BuiltInCategory.OST_GenericModel };
+                cats.AddRange(genericModelCategories);
 
                 // Duplicates are removed so each category is visited once.
                 cats = cats.Distinct().ToList();
