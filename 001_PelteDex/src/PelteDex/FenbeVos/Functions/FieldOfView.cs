@@ -311,7 +311,7 @@ namespace PelteDex.FenbeVos.Functions
                     _resolutionGuides.Add(identify);
                 var custom = new ResolutionGuide
                 {
-                    FarDistance = FamilyInstance.LookupParameter("Custom_Distance_visible")?.AsDouble() ?? 0,
+                    FarDistance = FamilyInstance.LookupParameter("Custom_Distance")?.AsDouble() ?? 0,
                     Visible =
                         ((FamilyInstance.LookupParameter(ParameterNameSetUserDefinedVisible)?.AsInteger() ?? 1) == 1),
                     ZoneType = ResolutionGuideZoneType.UserDefined
