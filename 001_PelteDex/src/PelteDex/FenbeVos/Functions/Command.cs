@@ -174,9 +174,11 @@ namespace PelteDex.FenbeVos.Functions
             finally
             {
                 t.Dispose();
+                // Closed here so a failed view or an exception in the camera loop does not leave
+                // the wait form open; false means no error when it was never shown.
+                SplashScreenManager.CloseForm(false);
             }
             // Switch to the last added view
-            SplashScreenManager.CloseForm(false);
             {
                 // The active view is switched only after the transaction is closed. CameraView3D
                 // holds the view from the last processed field of view.
