@@ -59,6 +59,16 @@ namespace PelteDex.Tests
             }
         }
 
+        [Fact]
+        public void AFolderButtonNamesItsFolderAndLoadsItsCommandFromTheAssembly()
+        {
+            var button = (PushButtonData)typeof(Ribbon).Assembly.GetType("RibbonButtonFactory2").GetMethod("CreateDescribedButton")
+                .Invoke(null, new object[] { @"C:\AddIns\PelteDex.dll", "Models" });
+
+            Assert.Equal("Open Models Folder", button.Text);
+            Assert.Equal(@"C:\AddIns\PelteDex.dll", button.AssemblyName);
+        }
+
         /// <summary>The titles of the message boxes the update check shows (each answered OK).</summary>
         private static List<string> UpdateCheckTitles()
         {

@@ -68,13 +68,13 @@ internal sealed class RibbonButtonFactory2
 
     public static PushButtonData CreateDescribedButton(string assemblyPath, string name)
     {
-        // For an assemblyPath of "Models", the label reads "Open Models Folder" and the tooltip
+        // For a name of "Models", the label reads "Open Models Folder" and the tooltip
         // reads "Opens Models Folder".
-        PushButtonData pushButtonData = new PushButtonData(name, "Open " + assemblyPath + " Folder", assemblyPath,
+        PushButtonData pushButtonData = new PushButtonData(name, "Open " + name + " Folder", assemblyPath,
             "PelteDex.AxisProductBrowser.9_CmdOpenRelativePath")
         {
-            ToolTip = "Opens " + assemblyPath + " Folder",
-            LongDescription = "Open " + assemblyPath + " Folder",
+            ToolTip = "Opens " + name + " Folder",
+            LongDescription = "Open " + name + " Folder",
             AvailabilityClassName = "PelteDex.AxisProductBrowser.1_CmdAvailabilityClass"
         };
         return pushButtonData;
