@@ -46,8 +46,8 @@ namespace PelteDex
 		private void OnGroupBoxButtonClick2(object a, BaseButtonEventArgs b)
 		{
 			GroupBoxButton groupBoxButton = b.Button as GroupBoxButton;
-			// Only the "metric" tag is handled; the caption then offers the other unit.
-			if (groupBoxButton.Tag.ToString() == "metric")
+			// Only the "feet" tag is handled, as in OnGroupBoxButtonClick; the caption then offers the other unit.
+			if (groupBoxButton.Tag.ToString() == "feet")
 			{
 				metricDisplay = true;
 				groupBoxButton.Caption = "Imperial";
