@@ -195,6 +195,16 @@ namespace PelteDex.Tests
             Assert.Equal("Indoor A", chosen.Name);
         }
 
+        /// <summary>Older-format site settings whose image sensor has a fractional vertical field of view, like its
+        /// horizontal one: the angle is read as given.</summary>
+        [Fact]
+        public void AnImageSensorsFractionalVerticalFovIsRead()
+        {
+            var settings = Newtonsoft.Json.JsonConvert.DeserializeObject<PelteDex.CommonFunctions.SiteDesigner.Settings.Settings>(
+                "{ 'maps': [ { 'installationPoints': [ { 'imageSensors': [ { 'horizontalFov': 60.5, 'verticalFov': 35.98 } ] } ] } ] }");
+            Assert.Equal(35.98, settings.maps.Single().installationPoints.Single().imageSensors.Single().verticalFov);
+        }
+
         private static string ModelWithTargetedDevices()
         {
             string model = Part001CommandsTests.ModelWithDesignStandard();

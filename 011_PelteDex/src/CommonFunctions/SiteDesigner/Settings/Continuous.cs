@@ -180,10 +180,9 @@ namespace PelteDex.CommonFunctions.SiteDesigner.Settings
         public double rotation { get; set; }
         public double horizontalFov { get; set; }
         /// <summary>
-        /// This is an int while horizontalFov is a double, so any fractional vertical value in the
-        /// input cannot be held here.
+        /// A double like horizontalFov, so a fractional vertical value in the input is kept.
         /// </summary>
-        public int verticalFov { get; set; }
+        public double verticalFov { get; set; }
         public bool corridorFormat { get; set; }
     }
 

@@ -14,7 +14,7 @@ namespace PelteDex.CommonFunctions.SiteDesigner.Settings
 
         public double horizontalFov { get; set; }
 
-        public int verticalFov { get; set; }
+        public double verticalFov { get; set; }
 
         public bool corridorFormat { get; set; }
     }

@@ -24,17 +24,16 @@ namespace PelteDex.CommonFunctions.SiteDesigner.Settings
         private double rotationField;
         
         /// <summary>
-        /// A double, while verticalFov is an int. Fractional vertical values would be cut off if
-        /// converted.
+        /// A double, like verticalFov.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private double horizontalFovField;
 
         /// <summary>
-        /// Holds whole numbers only.
+        /// A double, like horizontalFov, so fractional angles are kept.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private int verticalFovField;
+        private double verticalFovField;
 
         /// <summary>
         /// A flag only. Nothing here swaps horizontalFov and verticalFov when it is set.
@@ -105,7 +104,7 @@ namespace PelteDex.CommonFunctions.SiteDesigner.Settings
             }
         }
 
-        public int verticalFov
+        public double verticalFov
         {
             get
             {
