@@ -96,6 +96,27 @@ namespace PelteDex.Tests
             Assert.Equal(35.98, point.imageSensors.Single().verticalFov, 2);
         }
 
+        // The SD export of a camera with a field of view in a model with imperial display units: the filter's
+        // installation height is in feet, like its distance to target.
+        [Theory]
+        [InlineData("PelteDex.PridaDor.Functions.AllaZa.Functions.SDData", "SetCameraProperties")]
+        [InlineData("SiteDesignerBuilder", "CameraUnit")]
+        public void AnImperialCameraFiltersInstallationHeightIsInFeet(string type, string method)
+        {
+            string model = TestHost.CopyModel();
+            JObject json = JObject.Parse(File.ReadAllText(model));
+            json["units"] = "Imperial";
+            File.WriteAllText(model, json.ToString());
+            var cam = new AxisCamera(new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(model).GetElement(new ElementId(20)));
+            var child = new PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerData.Child();
+
+            typeof(AxisCamera).Assembly.GetType(type).GetMethod(method, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(null, new object[] { "Scenario", cam, child });
+
+            Assert.Equal(33, child.Properties.Camera.Filter.DistanceToTarget); // 32.8 ft
+            Assert.Equal(UnitUtils.ConvertFromInternalUnits(cam.Offset, UnitTypeId.Feet), child.Properties.Camera.Filter.InstallationHeight.Value, 6);
+        }
+
         // The settings of a camera whose type names a mounting accessory (type "5507") but no mounting: the accessory
         // keeps the mounting accessories' relation, not the mounting's.
         [Fact]

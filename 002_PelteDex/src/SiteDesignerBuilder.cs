@@ -1142,8 +1142,8 @@ internal sealed class SiteDesignerBuilder
                 child.Properties.Camera.Filter.HorizontalFov =
                     Convert.ToInt64(firstFov.FOVHorisontalAngle * 100);
 
-                // Installation height is converted to meters in both unit systems. Only the
-                // distance to target follows the display unit.
+                // Installation height is converted to meters here, and to feet in the imperial
+                // branch, like the distance to target.
                 child.Properties.Camera.Filter.InstallationHeight =
                     UnitUtils.ConvertFromInternalUnits(camera.Offset, UnitTypeId.Meters);
             }
@@ -1159,7 +1159,7 @@ internal sealed class SiteDesignerBuilder
                     Convert.ToInt64(firstFov.FOVHorisontalAngle * 100);
 
                 child.Properties.Camera.Filter.InstallationHeight =
-                    UnitUtils.ConvertFromInternalUnits(camera.Offset, UnitTypeId.Meters);
+                    UnitUtils.ConvertFromInternalUnits(camera.Offset, UnitTypeId.Feet);
             }
         }
 

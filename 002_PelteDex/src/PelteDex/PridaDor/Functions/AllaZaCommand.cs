@@ -768,7 +768,7 @@ namespace PelteDex.PridaDor.Functions
 
                     child.Properties.Camera.Filter.HorizontalFov = Convert.ToInt64(fov.FOVHorisontalAngle * 100);
 
-                    child.Properties.Camera.Filter.InstallationHeight = UnitUtils.ConvertFromInternalUnits(axisCamera.Offset, UnitTypeId.Meters);
+                    child.Properties.Camera.Filter.InstallationHeight = UnitUtils.ConvertFromInternalUnits(axisCamera.Offset, UnitTypeId.Feet);
                 }
             }
 

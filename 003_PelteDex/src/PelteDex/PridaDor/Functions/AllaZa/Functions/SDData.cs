@@ -943,9 +943,8 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions
                     // The distance is converted to feet for imperial models.
                     cameraChild.Properties.Camera.Filter.DistanceToTarget = Convert.ToInt64(UnitUtils.ConvertFromInternalUnits(fov.DistanceToObject, UnitTypeId.Feet));
                     cameraChild.Properties.Camera.Filter.HorizontalFov = Convert.ToInt64(fov.FOVHorisontalAngle * 100);
-                    // Installation height is converted to meters in both branches and kept as a
-                    // fraction.
-                    cameraChild.Properties.Camera.Filter.InstallationHeight = UnitUtils.ConvertFromInternalUnits(cam.Offset, UnitTypeId.Meters);
+                    // Installation height is converted to feet too, and kept as a fraction.
+                    cameraChild.Properties.Camera.Filter.InstallationHeight = UnitUtils.ConvertFromInternalUnits(cam.Offset, UnitTypeId.Feet);
                 }
             }
             // Outdoor is always exported as false, whatever the field of view says.
