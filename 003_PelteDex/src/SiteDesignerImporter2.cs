@@ -84,7 +84,8 @@ internal static class SiteDesignerImporter2
 
         int elementNumber = 0;
 
-        foreach (var element in elements)
+        // Sensor units come last, so that the main unit they are attached to is already in the settings.
+        foreach (var element in elements.OrderBy(e => { var c = new AxisCamera(e); return c.PIAID != 0 && SiteDesignerExporter.GetUnitType(c.PIAID) == UnitType.SensorUnit; }))
         {
             elementNumber++;
             string categoryName = element.Category?.Name ?? "NULL";
