@@ -56,6 +56,22 @@ namespace PelteDex.Tests
             Assert.True(shown[1]);
         }
 
+        /// <summary>The project page as built for a model without project settings, its design standard box empty: picking the legacy
+        /// standard saves it in the model.</summary>
+        [Fact]
+        public void PickingTheLegacyStandardInAnEmptyBoxSavesIt()
+        {
+            TestHost.Host.UIApplication.OpenAndActivateDocument(TestHost.CopyModel());
+            var data = new ExternalCommandData(TestHost.Host.UIApplication);
+            using (var view = new PelteDex.PluginSettings.Views.ProjectSettingsView(
+                (PelteDex.PluginSettings.Core.Services.ISettingsStorageService)System.Activator.CreateInstance(typeof(ProjectSettingsData).Assembly.GetType("RegistrySettingsStorageService"), true), data))
+            {
+                Assert.Null(Field<LookUpEdit>(view, "lueDesignOption").EditValue);
+                Field<LookUpEdit>(view, "lueDesignOption").EditValue = "DoriLegacy";
+            }
+            Assert.True(PelteDex.PluginSettings.Core.Services.DocumentContextService.HasProjectSettings(data));
+        }
+
         /// <summary>Project settings saved in a model by ProjectSettingsStorage load back from it.</summary>
         [Fact]
         public void ProjectSettingsSavedInAModelLoadBack()

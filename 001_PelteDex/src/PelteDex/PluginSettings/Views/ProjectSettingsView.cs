@@ -244,8 +244,8 @@ namespace PelteDex.PluginSettings.Views
 
                 lueDesignOption.EditValue = null;
 
-                // When the project has no settings, the box stays empty, yet the baseline is
-                // DoriLegacy, whereas LoadCustomSettings uses None for the same case.
+                // When the project has no settings, the box stays empty and the baseline is
+                // None, as in LoadCustomSettings.
                 bool hasSettings = DocumentContextService.HasProjectSettings(projectSettings.CommandData);
                 if (hasSettings)
                 {
@@ -255,7 +255,7 @@ namespace PelteDex.PluginSettings.Views
                 }
                 else
                 {
-                    _initialDesignStandard = DesignStandard.DoriLegacy;
+                    _initialDesignStandard = DesignStandard.None;
                 }
 
                 ValidateDesignStandard();

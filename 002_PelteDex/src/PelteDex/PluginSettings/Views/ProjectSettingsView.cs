@@ -266,7 +266,7 @@ namespace PelteDex.PluginSettings.Views
         var hasProjectSettings = DocumentContextService.HasProjectSettings(projectSettings.CommandData);
 
         // With stored project settings, the dropdown reflects the document's standard. Without
-        // them, the dropdown stays empty while currentDesignStandard defaults to DoriLegacy.
+        // them, the dropdown stays empty and currentDesignStandard is None.
         if (hasProjectSettings)
         {
           var udStandard = DocumentContextService.GetDesignStandard(projectSettings?.CommandData?.Application?.ActiveUIDocument?.Document); 
@@ -275,8 +275,8 @@ namespace PelteDex.PluginSettings.Views
         }
         else
         {
-          // 프로젝트 설정 없음: DoriLegacy 기본값 사용
-          currentDesignStandard = DesignStandard.DoriLegacy;
+          // 프로젝트 설정 없음: 아무 것도 선택하지 않기
+          currentDesignStandard = DesignStandard.None;
         }
 
         ValidateDesignStandard();
@@ -534,8 +534,7 @@ namespace PelteDex.PluginSettings.Views
       {
         // 문서에서 최신 DD Standard 로드
         var hasProjectSettings = DocumentContextService.HasProjectSettings(projectSettings.CommandData);
-        // Unlike LoadDesignStandardOptions, a document without project settings resets to None
-        // here, not DoriLegacy.
+        // As in LoadDesignStandardOptions, a document without project settings resets to None.
         if (hasProjectSettings)
         {
           // 문서에서 현재 DD Standard 확인

@@ -367,8 +367,7 @@ namespace PelteDex.PluginSettings.Views
                     isLoading = true;
 
                     // When the document has no explicit settings, the control stays empty and the
-                    // loaded value is None. This differs from LoadDesignStandards, which uses
-                    // DoriLegacy.
+                    // loaded value is None, as in LoadDesignStandards.
                     bool hasExplicit = DocumentContextService.HasProjectSettings(projectSettings.CommandData);
                     if (hasExplicit)
                     {
@@ -970,10 +969,9 @@ namespace PelteDex.PluginSettings.Views
                 }
                 else
                 {
-                    // With no explicit project settings the combo stays empty, but the loaded
-                    // value is DoriLegacy. The first pick of Pcvs therefore counts as a change,
-                    // while picking DoriLegacy does not.
-                    loadedDesignStandard = DesignStandard.DoriLegacy;
+                    // With no explicit project settings the combo stays empty and the loaded
+                    // value is None, so the first pick of either standard counts as a change.
+                    loadedDesignStandard = DesignStandard.None;
                 }
 
                 UpdateDesignStandardValidation();
