@@ -72,6 +72,32 @@ namespace PelteDex.Tests
             Assert.True(PelteDex.PluginSettings.Core.Services.DocumentContextService.HasProjectSettings(data));
         }
 
+        /// <summary>Saving all pages when one page fails to write: the failure reaches the caller.</summary>
+        [Fact]
+        public void APageThatFailsToSaveIsReportedWhenAllPagesAreSaved()
+        {
+            var manager = (PelteDex.PluginSettings.Core.Managers.IViewManager)System.Activator.CreateInstance(
+                typeof(ProjectSettingsData).Assembly.GetType("SettingViewManager"), new PanelControl());
+            manager.RegisterView(new FailingView());
+
+            Assert.Throws<IOException>(() => manager.SaveAllViews());
+        }
+
+        private sealed class FailingView : UserControl, ISettingView
+        {
+            public string ViewName => "Failing";
+            public string ViewDisplayName => ViewName;
+            public UserControl ViewControl => this;
+            public bool HasUnsavedChanges => true;
+            public void LoadSettings() { }
+            public void SaveSettings() => throw new IOException("write error");
+            public void ResetSettings() { }
+            public bool ValidateSettings() => true;
+            public bool ValidateSettings(out string validationMessage) { validationMessage = ""; return true; }
+            public event System.EventHandler SettingsChanged { add { } remove { } }
+            public event System.EventHandler ValidationStateChanged { add { } remove { } }
+        }
+
         /// <summary>Project settings saved in a model by ProjectSettingsStorage load back from it.</summary>
         [Fact]
         public void ProjectSettingsSavedInAModelLoadBack()

@@ -124,19 +124,23 @@ internal sealed class SettingViewManager : IViewManager
     /// </summary>
     public void SaveAllViews()
     {
+        Exception failure = null;
         foreach (var view in _views.Values)
         {
             try
             {
-                // A failure in one page does not stop the remaining pages from saving, and the
-                // caller gets no indication of which page failed.
+                // A failure in one page does not stop the remaining pages from saving; the first
+                // failure is thrown to the caller once every page was tried.
                 view.SaveSettings();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // 忽略错误，继续处理其他视图
+                // 记下第一个错误，继续处理其他视图
+                failure ??= ex;
             }
         }
+        if (failure != null)
+            throw failure;
     }
 
     /// <summary>
