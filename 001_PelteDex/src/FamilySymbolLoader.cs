@@ -154,10 +154,13 @@ internal static class FamilySymbolLoader
                 var path = PathMapper.MapDriveToUnc(@"J:\", document, productNew?.Id ?? 0, productNew?.Name, rfaFile.FullName, integrityView);
 
                 var loaded = uidoc.Document.LoadFamily(path, aO, out temp);
-                // True means the load failed: LoadFamily returned false or gave no family, which
-                // also happens when the family is already in the document and nothing changed.
-                var familyFound = !loaded || temp == null;
-                if (familyFound)
+                // LoadFamily returns false and no family when the family is already in the
+                // document and nothing changed; the loaded family named after the file is used then.
+                if (!loaded || temp == null)
+                    temp = new FilteredElementCollector(uidoc.Document).OfClass(typeof(Family)).Cast<Family>()
+                        .FirstOrDefault(f => f.Name == IO.Path.GetFileNameWithoutExtension(path));
+                var familyMissing = temp == null;
+                if (familyMissing)
                 {
                     integrityView.LogError($"Family file not found: {rfaFile?.FullName}");
                     // integrityOK stays true on this failure, so callers see only the empty list.

@@ -122,7 +122,12 @@ internal static class FamilySymbolHelper
                 return familySymbols;
             }
             string fileName = FamilyResolver.ResolveFamilyPath("Cameras", doc, productNew?.Id ?? 0, productNew?.Name, rfaFile.FullName, tracker);
+            // LoadFamily returns false and no family when the family is already in the document
+            // and nothing changed; the loaded family named after the file is used then.
             if (!revitAppUiDocument.Document.LoadFamily(fileName, reloadOptions, out family) || family == null)
+                family = new FilteredElementCollector(revitAppUiDocument.Document).OfClass(typeof(Autodesk.Revit.DB.Family)).Cast<Autodesk.Revit.DB.Family>()
+                    .FirstOrDefault(f => f.Name == Path.GetFileNameWithoutExtension(fileName));
+            if (family == null)
             {
                 tracker.LogError("LoadFamily : " + rfaFile?.FullName, null);
                 return familySymbols;

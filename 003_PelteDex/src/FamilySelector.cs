@@ -125,7 +125,12 @@ internal static class FamilySelector
                 // extension.
                 string rfaPath = FamilyResolver.ResolveFamilyPath(StringLookup.Get(996060895), doc, product?.Id ?? 0L, product?.Name, rfa.FullName, tracker);
                 bool loaded = uidoc.Document.LoadFamily(rfaPath, options, out family);
+                // LoadFamily returns false and no family when the family is already in the
+                // document and nothing changed; the loaded family named after the file is used then.
                 if (!loaded || family == null)
+                    family = new FilteredElementCollector(uidoc.Document).OfClass(typeof(Family)).Cast<Family>()
+                        .FirstOrDefault(f => f.Name == Path.GetFileNameWithoutExtension(rfaPath));
+                if (family == null)
                 {
                     tracker.LogError($"Error while loading Family at {rfa?.FullName}");
                     return symbols;
