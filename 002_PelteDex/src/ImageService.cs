@@ -1100,7 +1100,7 @@ internal sealed partial class ImageService : PelteDex.CommonFunctions.IImageServ
             return path;
         }
 
-        var pattern = @"[^a-zA-Z0-9._-]";
+        var pattern = @"[^a-zA-Z0-9 ._:-]";
         var regex = new System.Text.RegularExpressions.Regex(pattern, RegexOptions.IgnoreCase);
 
         // Both separators are outside the allowed set, so any path with a separator goes on to the
@@ -1116,9 +1116,9 @@ internal sealed partial class ImageService : PelteDex.CommonFunctions.IImageServ
             Path.AltDirectorySeparatorChar
         });
 
-        // Every segment that holds a character outside letters, digits, '.', '_' and '-' is
-        // dropped, and the remaining segments are joined with the platform separator. For example,
-        // "data/my docs/cache" becomes "data\cache" on Windows because "my docs" contains a space.
+        // Every segment that holds a character outside letters, digits, spaces, '.', '_', ':' and
+        // '-' is dropped, and the remaining segments are joined with the platform separator. For
+        // example, "C:/my docs/cache#1" becomes "C:\my docs" on Windows because "cache#1" contains a '#'.
         var sanitized = System.Linq.Enumerable.Where<string>(parts, (string p) => !regex.IsMatch(p));
 
         return string.Join(Path.DirectorySeparatorChar.ToString(), sanitized);
