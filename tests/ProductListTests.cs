@@ -100,5 +100,27 @@ namespace PelteDex.Tests
             Assert.Equal(true, view.GetRowCellValue(0, view.ColumnSet.CheckBoxColumn));
             Assert.True(view.IsRowSelected(0));
         }
+
+        /// <summary>The product browser's tiles (ProductDrawingService): a tile's text is drawn in the custom font it is given.</summary>
+        [Fact]
+        public void AProductTilesTextIsDrawnInTheCustomFont()
+        {
+            int[] Draw(string font)
+            {
+                var view = new WinExplorerView();
+                new GridControl { MainView = view, DataSource = new List<ProductNew> { new ProductNew { Name = "Dome camera" } } };
+                var asm = typeof(PelteDex.RenraBex.Infrastructure.Logger.ProductSelectorLogger).Assembly;
+                var drawing = (PelteDex.RenraBex.RenraBex.Interfaces.Services.IDrawingService)System.Activator.CreateInstance(asm.GetType("ProductDrawingService"),
+                    BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { new PelteDex.RenraBex.Infrastructure.Logger.ProductSelectorLogger(), view }, null);
+                using (var bitmap = new System.Drawing.Bitmap(200, 40))
+                {
+                    using (var g = System.Drawing.Graphics.FromImage(bitmap))
+                        drawing.DrawGridItem(new WinExplorerViewCustomDrawItemEventArgs(view, 0, g, new System.Drawing.Rectangle(0, 0, 200, 40), false), (ProductNew)view.GetRow(0), font);
+                    return Enumerable.Range(0, 200 * 40).Select(i => bitmap.GetPixel(i % 200, i / 200).ToArgb()).ToArray();
+                }
+            }
+
+            Assert.NotEqual(Draw(System.Drawing.FontFamily.GenericSerif.Name), Draw(System.Drawing.FontFamily.GenericMonospace.Name));
+        }
     }
 }

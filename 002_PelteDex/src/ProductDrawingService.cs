@@ -38,6 +38,9 @@ internal sealed class ProductDrawingService : IDrawingService
     {
       this.Logger.Debug("\nResource Gui: " + product?.Name);
 
+      // Apply the custom font first, so the text drawn below uses it
+      this.ApplyCustomFont(e, customFont);
+
       // Draw the item with the default settings
       e.Draw();
 
@@ -58,9 +61,6 @@ internal sealed class ProductDrawingService : IDrawingService
         // area where that icon was drawn.
         this.DrawProductStateIndicator(e);
       }
-
-      // Apply the custom font
-      this.ApplyCustomFont(e, customFont);
     }
     catch (Exception ex)
     {
