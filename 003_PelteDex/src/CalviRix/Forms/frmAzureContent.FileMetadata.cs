@@ -72,7 +72,7 @@ namespace CalviRix.Forms {
                                             if (file?.LocalFile?.Name?.ToLower().Contains(".rvtback") == true || file?.LocalFile?.Name?.ToLower().Contains(".rfaback") == true) {
                                                 file.FamilyFileName = file.FamilyName + ".rvtback";
                                             } else if (file?.LocalFile?.Name?.ToLower().Contains(".rvt") == true || file?.LocalFile?.Name?.ToLower().Contains(".rfa") == true) {
-                                                file.FamilyFileName = file.FamilyName + ".rvt";
+                                                file.FamilyFileName = file.FamilyName + (file.LocalFile.Name.ToLower().Contains(".rfa") ? ".rfa" : ".rvt");
                                             }
 
 
