@@ -104,6 +104,21 @@ namespace PelteDex.Tests
             file.Delete();
         }
 
+        /// <summary>A row that leaves out its trailing version cell is stamped like the others.</summary>
+        [Fact]
+        public void StampingTheVersionFillsARowWithoutItsTrailingVersionCell()
+        {
+            var file = new FileInfo(Path.Combine(Path.GetTempPath(), "PelteDexTests", Stem + ".txt"));
+            file.Directory.Create();
+            File.WriteAllText(file.FullName, "Type,AXIS Version##OTHER##\r\nNord\r\n");
+            var catalogue = global::CalviRix.Class.FamilyTypesFile.Read(file);
+            Assert.True(catalogue.UpdateVersion("2"));
+            catalogue.Save();
+
+            Assert.Equal("Nord,2", File.ReadAllLines(file.FullName)[1]);
+            file.Delete();
+        }
+
         [Fact]
         public void RefreshListsTheContainersBlobsAsRowsLinkedToTheLocalContentFolder()
         {

@@ -81,7 +81,7 @@ namespace CalviRix.Class
 
 		/// <summary>
 		/// The first line is the header and is split on bare commas, while every later line goes
-		/// through SplitCSV. An empty line still yields one type with a single empty value.
+		/// through SplitCSV. An empty line still yields one type, with every value empty.
 		/// </summary>
 		public static FamilyTypesFile Read(FileInfo TextFile)
 		{
@@ -102,8 +102,9 @@ namespace CalviRix.Class
 				familyTypesFile.FamilyTypeLines.Add(familyTypeLine);
 				int column = 0;
 				string[] fields = SplitCSV(input);
-				// Sized to the fields actually found on this line, not to the header count.
-				familyTypeLine.Values = new List<string>(new string[fields.Length]);
+				// Sized to the header count at least, so a row missing its trailing cells still has a
+				// slot for every column (the version one included).
+				familyTypeLine.Values = new List<string>(new string[Math.Max(fields.Length, familyTypesFile._headers.Count)]);
 				foreach (string field in fields)
 				{
 					string header = familyTypesFile._headers[column];

@@ -174,9 +174,9 @@ namespace CalviRix.Class
 
                 var strIdx = 0;
                 var rowValues = SplitCSV(line);
-                var valueList = new string[rowValues.Length];
-                // The value list is sized to the parsed field count, so each row can hold a
-                // different number of values than the header has.
+                var valueList = new string[Math.Max(rowValues.Length, returnValue.ColumnNames.Count)];
+                // The value list is sized to the header count at least, so a row missing its
+                // trailing fields still has a slot for every column (the version one included).
                 typeLine.Values = new List<string>(valueList);
 
                 //Parse CSV Values

@@ -61,7 +61,7 @@ namespace CalviRix.Class
                     {
                         flag = true;
                         value.Version = Version;
-                        // Values must be at least num+1 long here; a short row throws.
+                        // Read gives every row a slot for each header column, so num is in range.
                         value.Values[num] = Version;
                     }
                 }
@@ -185,9 +185,9 @@ namespace CalviRix.Class
                 fileObject.GetValues().Add(fileLine);
                 columnIndex = 0;
                 array = SplitCSV(text);
-                // Sized to the row's own cell count, not the header count, so rows may differ in
-                // length.
-                fileLine.Values = new List<string>(new string[array.Length]);
+                // Sized to the header count at least, so a row missing its trailing cells still has
+                // a slot for every column (the version one included).
+                fileLine.Values = new List<string>(new string[Math.Max(array.Length, fileObject.GetHeaders().Count)]);
                 string[] array2 = array;
                 foreach (string value in array2)
                 {

@@ -182,7 +182,7 @@ namespace CalviRix.Class
                     returnfile.FamilyTypeLines.Add(familyType);
                     var ft_index = 0;
                     var values = FamilyTypesFile.SplitCSV(line);
-                    var nullvalues = new String[values.Length];
+                    var nullvalues = new String[Math.Max(values.Length, returnfile.GetHeaders().Count)];
                     familyType.Values = new List<string>(nullvalues);
                     foreach (var value in values)
                     {
