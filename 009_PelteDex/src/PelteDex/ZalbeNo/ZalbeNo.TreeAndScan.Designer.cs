@@ -150,13 +150,13 @@ namespace PelteDex.ZalbeNo
 	        update_ribbon_btn.ImageOptions.LargeImage = Properties.Resources.Update_Products_Ribbon_btn1_32x32;
 	        update_ribbon_btn.Name = "update_ribbon_btn";
 	        update_ribbon_btn.ItemClick += (a, b) => {
+	            gridView1.PostEditor();
+	            gridView1.CloseEditor();
+	            gridView1.UpdateCurrentRow();
 	            BindingList<ProductNew> products = GetSelectedProducts(this);
 	            if (products.Count > 5 && XtraMessageBox.Show("More than five products will be updated. Do you want to continue?", "Update Family Symbols", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
 	                return;
 	            UpdateFamilySymbols(products);
-	            gridView1.PostEditor();
-	            gridView1.CloseEditor();
-	            gridView1.UpdateCurrentRow();
 	            method = Method.Load;
 	            LoadProducts();
 	            pendingChanges.Clear();
