@@ -418,19 +418,19 @@ namespace PelteDex.ZalbeNo
         }
 
         /// <summary>
-        /// Despite the name, this casts the sender to TreeList, returns early when the cast fails,
-        /// and then reads the focused row of the grid.
+        /// Looks up the tree node of the grid's focused row and takes the product from that row.
+        /// With no matching tree node it does nothing.
         /// </summary>
         private void OnGridReplacementButtonPressed(object sender, ButtonPressedEventArgs e)
         {
             ia symbolFilter = new ia();
-            TreeList treeList = sender as TreeList;
+            TreeList treeList = cnq;
             if (treeList == null)
             {
                 return;
             }
 
-            TreeListNode node = treeList.FocusedNode;
+            TreeListNode node = treeList.FindNodeByKeyID((cmi.GetRow(cmi.FocusedRowHandle) as ProductNew)?.NodeId);
             if (node == null)
             {
                 return;
