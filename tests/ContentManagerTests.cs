@@ -119,6 +119,21 @@ namespace PelteDex.Tests
             file.Delete();
         }
 
+        /// <summary>A row that leaves out only a cell after the version one is stamped and written back as long as it was.</summary>
+        [Fact]
+        public void StampingTheVersionKeepsTheLengthOfARowWithoutALaterCell()
+        {
+            var file = new FileInfo(Path.Combine(Path.GetTempPath(), "PelteDexTests", Stem + ".txt"));
+            file.Directory.Create();
+            File.WriteAllText(file.FullName, "Type,AXIS Version##OTHER##,Note\r\nNord,1\r\n");
+            var catalogue = global::CalviRix.Class.FamilyTypesFile.Read(file);
+            Assert.True(catalogue.UpdateVersion("2"));
+            catalogue.Save();
+
+            Assert.Equal("Nord,2", File.ReadAllLines(file.FullName)[1]);
+            file.Delete();
+        }
+
         [Fact]
         public void RefreshListsTheContainersBlobsAsRowsLinkedToTheLocalContentFolder()
         {

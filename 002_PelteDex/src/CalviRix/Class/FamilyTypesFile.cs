@@ -81,7 +81,7 @@ namespace CalviRix.Class
 
 		/// <summary>
 		/// The first line is the header and is split on bare commas, while every later line goes
-		/// through SplitCSV. An empty line still yields one type, with every value empty.
+		/// through SplitCSV. An empty line still yields one type, with its values empty.
 		/// </summary>
 		public static FamilyTypesFile Read(FileInfo TextFile)
 		{
@@ -102,9 +102,9 @@ namespace CalviRix.Class
 				familyTypesFile.FamilyTypeLines.Add(familyTypeLine);
 				int column = 0;
 				string[] fields = SplitCSV(input);
-				// Sized to the header count at least, so a row missing its trailing cells still has a
-				// slot for every column (the version one included).
-				familyTypeLine.Values = new List<string>(new string[Math.Max(fields.Length, familyTypesFile._headers.Count)]);
+				// Long enough for the version column at least, so a row missing its trailing cells can
+				// still be stamped; a row that holds the version cell keeps its own length.
+				familyTypeLine.Values = new List<string>(new string[Math.Max(fields.Length, familyTypesFile.VersionColumnIndex + 1)]);
 				foreach (string field in fields)
 				{
 					string header = familyTypesFile._headers[column];

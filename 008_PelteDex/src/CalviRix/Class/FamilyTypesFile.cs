@@ -174,9 +174,10 @@ namespace CalviRix.Class
 
                 var strIdx = 0;
                 var rowValues = SplitCSV(line);
-                var valueList = new string[Math.Max(rowValues.Length, returnValue.ColumnNames.Count)];
-                // The value list is sized to the header count at least, so a row missing its
-                // trailing fields still has a slot for every column (the version one included).
+                var valueList = new string[Math.Max(rowValues.Length, returnValue.GetVersionIndex() + 1)];
+                // The value list is long enough for the version column at least, so a row missing
+                // its trailing fields can still be stamped; a row that holds the version field keeps
+                // its own length.
                 typeLine.Values = new List<string>(valueList);
 
                 //Parse CSV Values

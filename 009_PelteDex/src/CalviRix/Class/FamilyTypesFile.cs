@@ -61,7 +61,7 @@ namespace CalviRix.Class
                     {
                         flag = true;
                         value.Version = Version;
-                        // Read gives every row a slot for each header column, so num is in range.
+                        // Read gives every row a slot up to the version column, so num is in range.
                         value.Values[num] = Version;
                     }
                 }
@@ -185,9 +185,9 @@ namespace CalviRix.Class
                 fileObject.GetValues().Add(fileLine);
                 columnIndex = 0;
                 array = SplitCSV(text);
-                // Sized to the header count at least, so a row missing its trailing cells still has
-                // a slot for every column (the version one included).
-                fileLine.Values = new List<string>(new string[Math.Max(array.Length, fileObject.GetHeaders().Count)]);
+                // Long enough for the version column at least, so a row missing its trailing cells
+                // can still be stamped; a row that holds the version cell keeps its own length.
+                fileLine.Values = new List<string>(new string[Math.Max(array.Length, fileObject.VersionHeaderIndex() + 1)]);
                 string[] array2 = array;
                 foreach (string value in array2)
                 {

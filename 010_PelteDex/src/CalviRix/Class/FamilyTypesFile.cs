@@ -182,7 +182,7 @@ namespace CalviRix.Class
                     returnfile.FamilyTypeLines.Add(familyType);
                     var ft_index = 0;
                     var values = FamilyTypesFile.SplitCSV(line);
-                    var nullvalues = new String[Math.Max(values.Length, returnfile.GetHeaders().Count)];
+                    var nullvalues = new String[Math.Max(values.Length, returnfile.versionColumnIndex() + 1)];
                     familyType.Values = new List<string>(nullvalues);
                     foreach (var value in values)
                     {
