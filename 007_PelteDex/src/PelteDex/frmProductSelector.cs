@@ -901,13 +901,13 @@ namespace PelteDex
         }
 
         /// <summary>
-        /// Handles the ItemClick event of the barButtonPrint control.
+        /// Handles the Load event of the frmProductSelector control.
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param>
-        private void barButtonPrint_ItemClick(object sender, EventArgs e)
+        private void frmProductSelector_Load(object sender, EventArgs e)
         {
-            // The print dialog opens only when printing is available for the memo.
+            // The print dialog opens on load only when printing is available for the memo.
             if (memoEdit1.IsPrintingAvailable)
             {
                 memoEdit1.ShowPrintDialog();
