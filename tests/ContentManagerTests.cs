@@ -104,33 +104,19 @@ namespace PelteDex.Tests
             file.Delete();
         }
 
-        /// <summary>A row that leaves out its trailing version cell is stamped like the others.</summary>
+        /// <summary>A row that leaves out its trailing version cell is stamped like the others, and a row
+        /// that leaves out only a later cell is written back as long as it was.</summary>
         [Fact]
         public void StampingTheVersionFillsARowWithoutItsTrailingVersionCell()
         {
             var file = new FileInfo(Path.Combine(Path.GetTempPath(), "PelteDexTests", Stem + ".txt"));
             file.Directory.Create();
-            File.WriteAllText(file.FullName, "Type,AXIS Version##OTHER##\r\nNord\r\n");
+            File.WriteAllText(file.FullName, "Type,AXIS Version##OTHER##,Note\r\nNord\r\nSud,1\r\n");
             var catalogue = global::CalviRix.Class.FamilyTypesFile.Read(file);
             Assert.True(catalogue.UpdateVersion("2"));
             catalogue.Save();
 
-            Assert.Equal("Nord,2", File.ReadAllLines(file.FullName)[1]);
-            file.Delete();
-        }
-
-        /// <summary>A row that leaves out only a cell after the version one is stamped and written back as long as it was.</summary>
-        [Fact]
-        public void StampingTheVersionKeepsTheLengthOfARowWithoutALaterCell()
-        {
-            var file = new FileInfo(Path.Combine(Path.GetTempPath(), "PelteDexTests", Stem + ".txt"));
-            file.Directory.Create();
-            File.WriteAllText(file.FullName, "Type,AXIS Version##OTHER##,Note\r\nNord,1\r\n");
-            var catalogue = global::CalviRix.Class.FamilyTypesFile.Read(file);
-            Assert.True(catalogue.UpdateVersion("2"));
-            catalogue.Save();
-
-            Assert.Equal("Nord,2", File.ReadAllLines(file.FullName)[1]);
+            Assert.Equal(new[] { "Nord,2", "Sud,2" }, File.ReadAllLines(file.FullName).Skip(1));
             file.Delete();
         }
 
