@@ -291,13 +291,15 @@ namespace CalviRix.Forms
 
     private void FilesGridView_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
+      var view = (GridView)sender;
+      var files = (BindingList<LanvaBexFileItem>)view.GridControl.DataSource;
       // Every exit path must call EndUpdate, or the grid stays frozen and stops painting.
-      gvFiles.BeginUpdate();
+      view.BeginUpdate();
       var row = e.ControllerRow;
-      var file = gvFiles.GetRow(row) as LanvaBexFileItem;
+      var file = view.GetRow(row) as LanvaBexFileItem;
       if (file == null || file.LocalFile == null)
       {
-        gvFiles.EndUpdate();
+        view.EndUpdate();
         return;
       }
       var similarpath = string.Empty;
@@ -312,24 +314,24 @@ namespace CalviRix.Forms
 
       else
       {
-        gvFiles.EndUpdate();
+        view.EndUpdate();
         return;
       }
 
       // Paths are compared in lower case, so pairing ignores case on both sides; the partner takes
       // the same Selected value as the clicked row.
-      foreach (var FileItem in DataSourceDWG.ToList().Where(r => r.Path.ToLower() == similarpath))
+      foreach (var FileItem in files.ToList().Where(r => r.Path.ToLower() == similarpath))
       {
         FileItem.Selected = file.Selected;
         // The list index of the partner is turned into a row handle so the grid redraws the right
         // row even when sorted or filtered.
-        var rowindex = gvFiles.GetRowHandle(DataSourceDWG.IndexOf(FileItem));
-        gvFiles.RefreshRow(rowindex);
-        gvFiles.RefreshRow(row);
-        grdFiles.RefreshDataSource();
+        var rowindex = view.GetRowHandle(files.IndexOf(FileItem));
+        view.RefreshRow(rowindex);
+        view.RefreshRow(row);
+        view.GridControl.RefreshDataSource();
       }
 
-      gvFiles.EndUpdate();
+      view.EndUpdate();
 
     }
     private void lookUpEdit1DataSourceChanged(object sender, System.EventArgs e)
