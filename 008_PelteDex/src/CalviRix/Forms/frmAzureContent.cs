@@ -166,10 +166,11 @@ namespace CalviRix.Forms
             // other value leaves ItemVersion unchanged and no refresh takes place.
             this.sourceLookUp.DataSourceChanged += (lookUp, changed) =>
             {
-                var editor = lookUp as LookUpEdit;
-                if (editor == null) return;
+                // The sender is the repository item, which holds no value; the ribbon item holds it.
+                var value = this.sourceEditItem.EditValue;
+                if (value == null) return;
 
-                var txt = editor.EditValue.ToString();
+                var txt = value.ToString();
 
                 if (folderNames.Contains(txt))
                 {

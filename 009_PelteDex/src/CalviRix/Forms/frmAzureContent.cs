@@ -336,12 +336,12 @@ namespace CalviRix.Forms
     }
     private void lookUpEdit1DataSourceChanged(object sender, System.EventArgs e)
     {
-      var value = sender as DevExpress.XtraEditors.LookUpEdit;
+      // The sender is the repository item, which holds no value; the ribbon item that shows it
+      // holds the chosen query type, and is empty until one is picked.
+      var value = barEditItem1.EditValue;
       if (value == null)
         return;
-      // EditValue is used without a null check, so the lookup must hold a value when its data
-      // source changes.
-      string type = value.EditValue.ToString();
+      string type = value.ToString();
       // Only the known query names trigger a reload; any other value keeps the current query type.
       if (QueryType.Contains(type) == true)
       {
