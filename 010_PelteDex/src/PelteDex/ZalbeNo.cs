@@ -161,8 +161,8 @@ namespace PelteDex
                         repositoryItemLookUpEdit.Buttons.Add(new EditorButton(ButtonPredefines.Combo));
                         treeList.ShowButtonMode = DevExpress.XtraTreeList.ShowButtonModeEnum.ShowAlways;
                         repositoryItemLookUpEdit.DataSource = product.SymbolNames;
-                        repositoryItemLookUpEdit.AsComboBox("DisplayName", "DisplayName");
-                        repositoryItemLookUpEdit.DisplayMember = "DisplayName";
+                        repositoryItemLookUpEdit.AsComboBox("SymbolName", "SymbolName");
+                        repositoryItemLookUpEdit.DisplayMember = "SymbolName";
 
 
                         e.RepositoryItem = repositoryItemLookUpEdit;

@@ -231,9 +231,9 @@ namespace PelteDex.ZalbeNo
                     d.Buttons[1].Image = (System.Drawing.Image)new System.ComponentModel.ComponentResourceManager(typeof(ZalbeNo)).GetObject("In_out_clear_16x16");
                     this.cnm.ShowButtonMode = DevExpress.XtraTreeList.ShowButtonModeEnum.ShowAlways;
                     d.DataSource = m.SymbolNames;
-                    d.AsComboBox("DisplayText", "DisplayText", false, false);
+                    d.AsComboBox("SymbolName", "SymbolName", false, false);
                     
-                    d.DisplayMember = "DisplayText";
+                    d.DisplayMember = "SymbolName";
                     b.RepositoryItem = d;
                     d.EditValueChanged += delegate (object by, System.EventArgs cc)
                     {

@@ -213,8 +213,8 @@ namespace PelteDex.ZalbeNo
 				repo.Buttons[1].Image = (global::System.Drawing.Image)new ComponentResourceManager(typeof(ZalbeNo)).GetObject("small_edit_24x24");
 				treeList.ShowButtonMode = DevExpress.XtraTreeList.ShowButtonModeEnum.ShowAlways;
 				repo.DataSource = nd.SymbolNames;
-				repo.AsComboBox("asdasdasd", "asdasdasd");
-				repo.DisplayMember = "asdasdasd";
+				repo.AsComboBox("SymbolName", "SymbolName");
+				repo.DisplayMember = "SymbolName";
 				e.RepositoryItem = repo;
 				repo.EditValueChanged += SymbolNames_ValueChanged;
 				repo.ButtonClick += RepositoryItem_ButtonClick;

@@ -181,9 +181,9 @@ namespace PelteDex.ZalbeNo
 
                 ri.DataSource = prod.SymbolNames;
 
-                RepositoryLookupEditExtension.AsComboBox(ri, "DisplayValue", "DisplayValue", false, false);
+                RepositoryLookupEditExtension.AsComboBox(ri, "SymbolName", "SymbolName", false, false);
 
-                ri.DisplayMember = "DisplayValue";
+                ri.DisplayMember = "SymbolName";
 
                 e.RepositoryItem = ri;
 
