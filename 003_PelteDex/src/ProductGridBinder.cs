@@ -156,8 +156,8 @@ internal sealed class ProductGridBinder : BinderBase {
             RepositoryItemLookUpEdit editor = new RepositoryItemLookUpEdit();
             editor.Buttons.Add(new EditorButton(ButtonPredefines.Combo));
             editor.DataSource = product.SymbolNames;
-            editor.AsComboBox("Symbol_Name", "Symbol_Name", false, false);
-            editor.DisplayMember = "Symbol_Name";
+            editor.AsComboBox("Name", "Name", false, false);
+            editor.DisplayMember = "Name";
             y.RepositoryItem = editor;
         }
     }
