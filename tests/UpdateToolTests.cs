@@ -52,6 +52,19 @@ namespace PelteDex.Tests
             }
         }
 
+        /// <summary>The form's pattern lookup lists the model's fill patterns (example/model.json holds "Solid fill").</summary>
+        [Fact]
+        public void PatternLookupListsTheModelsFillPatterns()
+        {
+            var uiApp = TestHost.Host.UIApplication;
+            uiApp.OpenAndActivateDocument(TestHost.CopyModel());
+            using (var form = new ZalbeNo.ZalbeNo(new ExternalCommandData(uiApp)))
+            {
+                var lookUp = (DevExpress.XtraEditors.LookUpEdit)typeof(ZalbeNo.ZalbeNo).GetField("patternLookUp", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                Assert.Equal(new[] { "Solid fill" }, ((BindingList<Patterns>)lookUp.Properties.DataSource).Select(p => p.Name));
+            }
+        }
+
         /// <summary>Cancel on the command's first message leaves without opening the tool.</summary>
         [Fact]
         public void CancelOnTheOpeningMessageOpensNothing()

@@ -133,8 +133,8 @@ namespace PelteDex.ZalbeNo
             doc = _CommandData.Application.ActiveUIDocument.Document;
             uidoc = _CommandData.Application.ActiveUIDocument;
 
-            doc.GetElements<FillPatternElement>();
-            var patterns = new BindingList<Patterns>();
+            var fillPatterns = doc.GetElements<FillPatternElement>();
+            var patterns = new BindingList<Patterns>(fillPatterns.Select(p => new Patterns { Name = p.Name, FillPattern = p.GetFillPattern() }).ToList());
             lookUpEditPatterns.Properties.DataSource = patterns;
         }
 

@@ -1023,8 +1023,8 @@ public class ZalbeNo : RibbonForm
                 return;
             }
 
-            doc.GetElements<FillPatternElement>();
-            var patterns = new BindingList<Patterns>();
+            var fillPatterns = doc.GetElements<FillPatternElement>();
+            var patterns = new BindingList<Patterns>(fillPatterns.Select(p => new Patterns { Name = p.Name, FillPattern = p.GetFillPattern() }).ToList());
             lookUpEdit1.Properties.DataSource = patterns;
         }
         catch (Exception ex)

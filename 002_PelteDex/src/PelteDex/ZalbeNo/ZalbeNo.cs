@@ -1105,7 +1105,7 @@ public class ZalbeNo : DevExpress.XtraBars.Ribbon.RibbonForm
     }
 
     /// <summary>
-    /// Resets the pattern list of the given document.
+    /// Fills the pattern list with the fill patterns of the given document.
     /// </summary>
     private void LoadPatterns(Autodesk.Revit.DB.Document document)
     {
@@ -1113,10 +1113,10 @@ public class ZalbeNo : DevExpress.XtraBars.Ribbon.RibbonForm
         {
             if (_isDisposing) return;
 
-            DocumentExtension.GetElements<Autodesk.Revit.DB.FillPatternElement>(document);
+            var fillPatterns = DocumentExtension.GetElements<Autodesk.Revit.DB.FillPatternElement>(document);
 
-            // The pattern editor is bound to a new empty list. Its layout item is hidden.
-            var patterns = new BindingList<Patterns>();
+            // The pattern editor is bound to a new list of the document's fill patterns. Its layout item is hidden.
+            var patterns = new BindingList<Patterns>(fillPatterns.Select(p => new Patterns { Name = p.Name, FillPattern = p.GetFillPattern() }).ToList());
 
             patternLookUpEdit.Properties.DataSource = patterns;
         }

@@ -131,7 +131,7 @@ namespace PelteDex.ZalbeNo
 
             var fillPatterns = revitDocument.GetElements<FillPatternElement>();
 
-            this.patternLookUp.Properties.DataSource = new BindingList<Patterns>();
+            this.patternLookUp.Properties.DataSource = new BindingList<Patterns>(fillPatterns.Select(p => new Patterns { Name = p.Name, FillPattern = p.GetFillPattern() }).ToList());
         }
 
         public static BindingList<ProductNew> localProducts = new BindingList<ProductNew>();

@@ -72,8 +72,8 @@ namespace PelteDex.ZalbeNo
             SetupCommandData(_CommandData);
             activeDocument = _CommandData.Application.ActiveUIDocument.Document;
             activeUiDocument = _CommandData.Application.ActiveUIDocument;
-            activeDocument.GetElements<FillPatternElement>();
-            var ElementPatterns = new BindingList<PelteDex.CommonFunctions.Patterns>();
+            var fillPatterns = activeDocument.GetElements<FillPatternElement>();
+            var ElementPatterns = new BindingList<PelteDex.CommonFunctions.Patterns>(fillPatterns.Select(p => new PelteDex.CommonFunctions.Patterns { Name = p.Name, FillPattern = p.GetFillPattern() }).ToList());
             productLookUp.Properties.DataSource = ElementPatterns;
         }
 

@@ -147,8 +147,8 @@ namespace PelteDex.ZalbeNo
 
             RevitDocument = _CommandData.Application.ActiveUIDocument.Document;
             ActiveUiDocument = _CommandData.Application.ActiveUIDocument;
-            RevitDocument.GetElements<FillPatternElement>();
-            BindingList<Patterns> value = new BindingList<Patterns>();
+            var fillPatterns = RevitDocument.GetElements<FillPatternElement>();
+            BindingList<Patterns> value = new BindingList<Patterns>(fillPatterns.Select(p => new Patterns { Name = p.Name, FillPattern = p.GetFillPattern() }).ToList());
             ProductLookUp2.Properties.DataSource = value;
         }
 
