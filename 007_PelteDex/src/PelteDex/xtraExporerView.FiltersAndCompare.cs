@@ -511,13 +511,14 @@ public partial class xtraExporerView : RibbonForm
 		checkBox8.Checked = false;
 		// The slider spans whole numbers around the prices, floor of the minimum to ceiling of the
 		// maximum. For example, 99.5 and 420.2 give 99..421. With no products it is 0..0.
-		// _Products is used even in offline mode.
+		// In offline mode the local products are used, as they are the ones shown.
+		BindingList<ProductNew> products = (offlineMode ? localProducts : _Products);
 		int price = 0;
 		int num = 0;
-		if (_Products.Count > 0)
+		if (products.Count > 0)
 		{
-			num = _Products.Max((ProductNew f) => (int)Math.Ceiling(f.NetPrice));
-			price = _Products.Min((ProductNew f) => (int)Math.Floor(f.NetPrice));
+			num = products.Max((ProductNew f) => (int)Math.Ceiling(f.NetPrice));
+			price = products.Min((ProductNew f) => (int)Math.Floor(f.NetPrice));
 		}
 		trackBarRange.Value = new TrackBarRange(price, num);
 		// Applies the filter once, after every editor has been reset.
