@@ -159,7 +159,7 @@ public partial class frmProductSelector : RibbonForm
 
 	private void cbxDisplayUnit_EditValueChanging(object sender, EventArgs e)
 	{
-		string text = ((BaseEdit)cbxDisplayUnit).EditValue as string;
+		string text = (e is ChangingEventArgs changing ? changing.NewValue : ((BaseEdit)cbxDisplayUnit).EditValue) as string;
 		string text3 = string.Empty;
 		// "Millimeters" means following the active document's unit system. Without an active
 		// document the current filter is left unchanged.
