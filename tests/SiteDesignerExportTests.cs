@@ -74,6 +74,21 @@ namespace PelteDex.Tests
             Assert.Equal(doc.Title, (string)json["project"]["name"]);
         }
 
+        // A save over an existing file that fails partway (here the serializer meets a camera filter that lists
+        // itself) returns false and leaves the old file as it was.
+        [Fact]
+        public void AFailedSaveKeepsTheFileItWouldReplace()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".ausde");
+            File.WriteAllText(path, "{ \"old\": true }");
+            var child = new PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerData.Child();
+            child.Properties.Camera.Filter.CameraTypes.Add(child.Properties.Camera.Filter);
+            var data = new PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerData.SiteDesignerData { Children = { child } };
+
+            Assert.False(data.ToJson(path, JsonFormat.Pretty));
+            Assert.Equal("{ \"old\": true }", File.ReadAllText(path));
+        }
+
         // The SD export of a placed camera: its image sensor's vertical field of view is the one the
         // horizontal field of view and the image's aspect ratio give.
         [Fact]

@@ -82,20 +82,9 @@ namespace PelteDex.CommonFunctions.SiteDesigner
 		}
 		public bool ToJson(string path, JsonFormat jsonFormat)
 		{
-            // An existing file is deleted up front, and a failed delete is rethrown to the caller,
-            // unlike write errors below, which return false. If the later write fails, the old
-            // file is already gone.
-            if (File.Exists(path))
-            {
-                try
-                {
-                    File.Delete(path);
-                }
-                catch (Exception)
-                {
-                    throw;
-                }
-            }
+            // The JSON is written to a .tmp file beside the path first, so a failed write leaves an
+            // existing file as it was.
+            string tmp = path + ".tmp";
 
 			JsonSerializer jsonSerializer = new JsonSerializer();
 			// Dates are written with a fixed format after conversion to UTC, so files read the
@@ -109,7 +98,7 @@ namespace PelteDex.CommonFunctions.SiteDesigner
 			bool result;
 			try
 			{
-				using (StreamWriter streamWriter = new StreamWriter(path))
+				using (StreamWriter streamWriter = new StreamWriter(tmp))
 				{
 					using (JsonTextWriter jsonTextWriter = new JsonTextWriter(streamWriter))
 					{
@@ -138,6 +127,20 @@ namespace PelteDex.CommonFunctions.SiteDesigner
 				result = false;
 				return result;
 			}
+            // Only then is an existing file deleted, and a failed delete is rethrown to the caller,
+            // unlike write errors above, which return false.
+            if (File.Exists(path))
+            {
+                try
+                {
+                    File.Delete(path);
+                }
+                catch (Exception)
+                {
+                    throw;
+                }
+            }
+			File.Move(tmp, path);
 			result = true;
 			return result;
 		}

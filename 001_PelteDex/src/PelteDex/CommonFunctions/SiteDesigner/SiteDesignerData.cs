@@ -33,12 +33,9 @@ namespace PelteDex.CommonFunctions.SiteDesigner
 
         public bool ToJson(string path, JsonFormat jsonFormat)
         {
-            // An existing file is deleted before writing; an exception from the delete reaches the
-            // caller rather than returning false.
-            if (File.Exists(path))
-            {
-                try { File.Delete(path); } catch { throw; }
-            }            
+            // The JSON is written to a .tmp file beside the path first, so a failed write leaves an
+            // existing file as it was.
+            string tmp = path + ".tmp";
             // This serializer does not use JsonSettingsHolder.JsonSettings, so output can differ from the
             // string ToJson extension; dates are written as UTC without fractional seconds or
             // offset.
@@ -47,7 +44,7 @@ namespace PelteDex.CommonFunctions.SiteDesigner
             jsonSerializer.NullValueHandling = NullValueHandling.Ignore;
             try
             {
-                using (StreamWriter streamWriter = new StreamWriter(path))
+                using (StreamWriter streamWriter = new StreamWriter(tmp))
                 using (JsonTextWriter writer = new JsonTextWriter(streamWriter))
                 {
                     // Pretty indents with four spaces; PrettyTabbed indents with the writer's
@@ -70,10 +67,17 @@ namespace PelteDex.CommonFunctions.SiteDesigner
             }
             catch
             {
-                // Any write or serialization failure returns false; a partly written file may
-                // remain.
+                // Any write or serialization failure returns false; a partly written .tmp file
+                // may remain.
                 return false;
             }
+            // Only then is an existing file deleted; an exception from the delete reaches the
+            // caller rather than returning false.
+            if (File.Exists(path))
+            {
+                try { File.Delete(path); } catch { throw; }
+            }
+            File.Move(tmp, path);
             return true;
         }
 

@@ -29,8 +29,9 @@ namespace PelteDex.CommonFunctions.SiteDesigner
 
         public bool ToJson(string path, JsonFormat jsonFormat)
         {
-            // A failed delete is rethrown to the caller; only failures while writing return false.
-            if (File.Exists(path)) { try { File.Delete(path); } catch { throw; } }
+            // The JSON is written to a .tmp file beside the path first, so a failed write leaves an
+            // existing file as it was.
+            string tmp = path + ".tmp";
 
             JsonSerializer serializer = new JsonSerializer()
             {
@@ -48,7 +49,7 @@ namespace PelteDex.CommonFunctions.SiteDesigner
 
             try
             {
-                using StreamWriter sw = new StreamWriter(path);
+                using StreamWriter sw = new StreamWriter(tmp);
                 using JsonTextWriter writer = new JsonTextWriter(sw);
                 // Any other format leaves Formatting at None, which gives compact single-line
                 // output.
@@ -66,15 +67,18 @@ namespace PelteDex.CommonFunctions.SiteDesigner
                         break;
                 }
 
-                // Disposing the writers flushes the file after the return value is set. Errors
-                // raised then are still inside the try, so the method returns false.
+                // Disposing the writers at the end of the try flushes the file. Errors raised
+                // then are still inside the try, so the method returns false.
                 serializer.Serialize(writer, this);
-                return true;
             }
             catch 
             {
                 return false;
             }
+            // A failed delete is rethrown to the caller; only failures while writing return false.
+            if (File.Exists(path)) { try { File.Delete(path); } catch { throw; } }
+            File.Move(tmp, path);
+            return true;
 
         }
 

@@ -33,17 +33,9 @@ namespace PelteDex.CommonFunctions.SiteDesigner
         /// </summary>
         public bool ToJson(string path, JsonFormat jsonFormat)
         {
-            if (System.IO.File.Exists(path))
-            {
-                try
-                {
-                    System.IO.File.Delete(path);
-                }
-                catch
-                {
-                    throw;
-                }
-            }
+            // The JSON is written to a .tmp file beside the path first, so a failed write leaves an
+            // existing file as it was.
+            string tmp = path + ".tmp";
 
             JsonSerializer serializer = new JsonSerializer();
             // Dates are converted to UTC and written with millisecond precision and a trailing Z.
@@ -52,7 +44,7 @@ namespace PelteDex.CommonFunctions.SiteDesigner
             serializer.NullValueHandling = NullValueHandling.Ignore;
             try
             {
-                using (var streamWriter = new StreamWriter(path))
+                using (var streamWriter = new StreamWriter(tmp))
                 {
                     using (var jsonWriter = new JsonTextWriter(streamWriter))
                     {
@@ -85,6 +77,18 @@ namespace PelteDex.CommonFunctions.SiteDesigner
                 // detail is dropped.
                 return false;
             }
+            if (System.IO.File.Exists(path))
+            {
+                try
+                {
+                    System.IO.File.Delete(path);
+                }
+                catch
+                {
+                    throw;
+                }
+            }
+            System.IO.File.Move(tmp, path);
             return true;
         }
 

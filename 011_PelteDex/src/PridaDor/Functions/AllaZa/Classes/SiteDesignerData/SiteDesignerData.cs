@@ -52,9 +52,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerData
 
         public bool ToJson(string path, JsonFormat jsonFormat)
         {
-            // Any existing file is removed first; if the delete fails the exception propagates
-            // instead of returning false.
-            if (File.Exists(path)) { try { File.Delete(path); } catch { throw; } }
+            // The JSON is written to a .tmp file beside the path first, so a failed write leaves an
+            // existing file as it was.
+            var tmp = path + ".tmp";
 
             var json = new JsonSerializer()
             {
@@ -72,11 +72,11 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerData
                 NullValueHandling = NullValueHandling.Ignore,
             };
 
-            // Any failure while writing returns false, and the partly written file is left on
+            // Any failure while writing returns false, and the partly written .tmp file is left on
             // disk.
             try
             {
-                using (var sw = new StreamWriter(path))
+                using (var sw = new StreamWriter(tmp))
                 using (var jw = new JsonTextWriter(sw))
                 {
                     // Any other format value keeps the writer's default, which is compact output
@@ -97,6 +97,11 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerData
                 }
             }
             catch { return false; }
+
+            // Only then is an existing file removed; if the delete fails the exception propagates
+            // instead of returning false.
+            if (File.Exists(path)) { try { File.Delete(path); } catch { throw; } }
+            File.Move(tmp, path);
 
             return true;
         }

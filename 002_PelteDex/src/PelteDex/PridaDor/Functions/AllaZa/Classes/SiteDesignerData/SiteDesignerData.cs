@@ -41,19 +41,9 @@ public class SiteDesignerData
     /// <returns>True if the file was successfully written, false otherwise.</returns>
     public bool ToJson(string path, JsonFormat jsonFormat)
     {
-        // An existing file is deleted first; if the delete fails, the exception is rethrown to the
-        // caller, not turned into false.
-        if (File.Exists(path))
-        {
-            try
-            {
-                File.Delete(path);
-            }
-            catch
-            {
-                throw;
-            }
-        }
+        // The JSON is written to a .tmp file beside the path first, so a failed write leaves an
+        // existing file as it was.
+        string tmp = path + ".tmp";
         Newtonsoft.Json.JsonSerializer serializer = new Newtonsoft.Json.JsonSerializer();
         // Dates are shifted to UTC and written with millisecond precision, for example
         // 2024-05-01T08:30:00.000Z.
@@ -62,7 +52,7 @@ public class SiteDesignerData
         try
         {
             // StreamWriter creates the file or overwrites it and writes UTF-8.
-            using (StreamWriter sw = new StreamWriter(path))
+            using (StreamWriter sw = new StreamWriter(tmp))
             using (Newtonsoft.Json.JsonTextWriter writer = new Newtonsoft.Json.JsonTextWriter(sw))
             {
                 // Any other format value leaves the writer's default of no indentation, which
@@ -87,6 +77,20 @@ public class SiteDesignerData
         {
             return false;
         }
+        // Only then is an existing file deleted; if the delete fails, the exception is rethrown to
+        // the caller, not turned into false.
+        if (File.Exists(path))
+        {
+            try
+            {
+                File.Delete(path);
+            }
+            catch
+            {
+                throw;
+            }
+        }
+        File.Move(tmp, path);
         return true;
     }
 

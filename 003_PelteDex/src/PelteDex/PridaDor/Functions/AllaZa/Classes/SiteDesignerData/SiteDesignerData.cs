@@ -30,19 +30,9 @@ public class SiteDesignerData
     /// <param name="path">Path to save json</param>
     public bool ToJson(string path, JsonFormat jsonFormat)
     {
-        // An existing file is removed first; a failure to delete propagates to the caller instead
-        // of returning false.
-        if (IO.File.Exists(path))
-         {
-               try
-               {
-                     IO.File.Delete(path);
-               }
-               catch
-               {
-                     throw;
-               }
-         }
+        // The JSON is written to a .tmp file beside the path first, so a failed write leaves an
+        // existing file as it was.
+        var tmp = path + ".tmp";
          
         // Create a new formatting settings to set the DateTimeFormat from the origin
         // from the planner of "2023-06-01T14:18:49.900484+02:00"
@@ -65,7 +55,7 @@ public class SiteDesignerData
         
         try
         {
-               using var streamWriter = new IO.StreamWriter(path);
+               using var streamWriter = new IO.StreamWriter(tmp);
                using var jsonTextWriter = new JsonTextWriter(streamWriter);
                // Any other format leaves the writer's default, unindented output.
                switch (jsonFormat)
@@ -88,14 +78,28 @@ public class SiteDesignerData
                    }
                }
                jsonSerializer.Serialize(jsonTextWriter, this);
-               return true;
         }
         catch(Exception e)
         {
                // Serialization or write errors are reported only through the return value; a
-               // partially written file may remain.
+               // partially written .tmp file may remain.
                return false;
         }
+        // Only then is an existing file removed; a failure to delete propagates to the caller
+        // instead of returning false.
+        if (IO.File.Exists(path))
+         {
+               try
+               {
+                     IO.File.Delete(path);
+               }
+               catch
+               {
+                     throw;
+               }
+         }
+        IO.File.Move(tmp, path);
+        return true;
     }
     
     /// <summary>

@@ -36,16 +36,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerData
         /// </summary>
         public bool ToJson(string path, Classes.SiteDesignerData.JsonFormat jsonFormat)
         {
-            try
-            {
-
-                // Any existing file is removed first, so a failed write afterwards leaves no file
-                // at that path.
-                if (File.Exists(path))
-                    File.Delete(path);
-
-            }
-            catch { throw; }
+            // The JSON is written to a .tmp file beside the path first, so a failed write leaves
+            // an existing file as it was.
+            var tmp = path + ".tmp";
 
             var serializer = new JsonSerializer();
             serializer.Converters.Add(new IsoDateTimeConverter()
@@ -60,7 +53,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerData
             try
             {
 
-                using (StreamWriter sw = new StreamWriter(path))
+                using (StreamWriter sw = new StreamWriter(tmp))
                 {
                     using (JsonTextWriter writer = new JsonTextWriter(sw))
                     {
@@ -91,6 +84,17 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerData
             {
                 return false;
             }
+
+            try
+            {
+
+                // Only then is an existing file removed and the written one put in its place.
+                if (File.Exists(path))
+                    File.Delete(path);
+
+            }
+            catch { throw; }
+            File.Move(tmp, path);
 
             return true;
         }
