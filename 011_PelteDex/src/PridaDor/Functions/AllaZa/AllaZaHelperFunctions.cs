@@ -406,10 +406,13 @@ namespace PelteDex.PridaDor.Functions.AllaZa
 
                 Family family = null;
                 FamilyLoadOptions loadOptions = new FamilyLoadOptions();
-                // LoadFamily returns false when the family is already loaded and unchanged, and an
-                // empty list is returned in that case.
+                // LoadFamily returns false and no family when the family is already loaded and
+                // unchanged; the loaded family named after the file is used then.
                 bool success = uidoc.Document.LoadFamily(fileInfo.FullName, loadOptions, out family);
                 if (!success || null == family)
+                    family = new FilteredElementCollector(uidoc.Document).OfClass(typeof(Family)).Cast<Family>()
+                        .FirstOrDefault(f => f.Name == Path.GetFileNameWithoutExtension(fileInfo.FullName));
+                if (null == family)
                 {
                     return result;
                 }
