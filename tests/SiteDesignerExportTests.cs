@@ -111,6 +111,31 @@ namespace PelteDex.Tests
             Assert.Equal(35.98, point.imageSensors.Single().verticalFov, 2);
         }
 
+        // The SD export of a two-lens camera whose lens options are -1 (keep the stored lens): each lens takes the
+        // stored lens of its own zero-based sensor index.
+        [Fact]
+        public void LensOptionMinusOneKeepsEachSensorsOwnStoredLens()
+        {
+            string model = TestHost.CopyModel();
+            JObject json = JObject.Parse(File.ReadAllText(model));
+            var elements = (JArray)json["elements"];
+            var view = elements.First(e => (int)e["id"] == 43);
+            var second = (JObject)view.DeepClone();
+            second["id"] = 45;
+            view["parameters"]["ID_FOV"] = "lens-Lens-0 [V]";
+            second["parameters"]["ID_FOV"] = "lens-Lens-1 [V]";
+            elements.Add(second);
+            var parameters = elements.First(e => (int)e["id"] == 20)["parameters"];
+            parameters["FOV_Lens1_Option"] = -1; parameters["FOV_Lens1_ID"] = "Lens:1"; parameters["Lens 2 Option"] = -1; parameters["Lens 2 ID"] = "Lens:2";
+            File.WriteAllText(model, json.ToString());
+            var cam = new AxisCamera(new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(model).GetElement(new ElementId(20)));
+            var settings = new Camera();
+
+            ImageSensorManager.AddLensOptions(cam, settings, new Camera { lenses = new System.Collections.Generic.List<Lens> { new Lens(11, "A", 0), new Lens(22, "B", 1) } });
+
+            Assert.Equal(new long?[] { 11, 22 }, settings.lenses.Select(l => l.piaId));
+        }
+
         // The SD export of a camera with a field of view in a model with imperial display units: the filter's
         // installation height is in feet, like its distance to target.
         [Theory]

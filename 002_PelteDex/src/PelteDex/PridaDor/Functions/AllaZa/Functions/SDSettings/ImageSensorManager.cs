@@ -382,9 +382,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
                     {
                         if (storedsettingscamera != null && storedsettingscamera.lenses != null)
                         {
-                            // Stored lenses are looked up by sensorIndex 1 here, while new entries
-                            // are written with fovindex - 1.
-                            var storedLens = storedsettingscamera.lenses.FirstOrDefault(lens => lens.sensorIndex == 1);
+                            // Stored lenses carry the zero-based sensorIndex they were written with
+                            // (fovindex - 1).
+                            var storedLens = storedsettingscamera.lenses.FirstOrDefault(lens => lens.sensorIndex == 0);
                             if (storedLens != null)
                             {
                                 sitedesignersettingscamera.lenses.Add(new Lens(storedLens.piaId, storedLens.name, fovindex - 1));
@@ -399,13 +399,13 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
                         sitedesignersettingscamera.lenses.Add(new Lens(lensId, lensName, fovindex - 1));
                     }
                 }
-                else if (fovAxis.IDFOV.Contains("lens-Lens-1 [V]") && cam.LensOption2 != null && cam.LensOption2 > 0 && !string.IsNullOrEmpty(cam.LensID2) && cam.LensID2.Contains("Lens"))
+                else if (fovAxis.IDFOV.Contains("lens-Lens-1 [V]") && cam.LensOption2 != null && !string.IsNullOrEmpty(cam.LensID2) && cam.LensID2.Contains("Lens"))
                 {
                     if (cam.LensOption2 == -1)
                     {
                         if (storedsettingscamera != null && storedsettingscamera.lenses != null)
                         {
-                            var storedLens = storedsettingscamera.lenses.FirstOrDefault(lens => lens.sensorIndex == 2);
+                            var storedLens = storedsettingscamera.lenses.FirstOrDefault(lens => lens.sensorIndex == 1);
                             if (storedLens != null)
                             {
                                 sitedesignersettingscamera.lenses.Add(new Lens(storedLens.piaId, storedLens.name, fovindex - 1));
@@ -419,13 +419,13 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
                         sitedesignersettingscamera.lenses.Add(new Lens(lensId, lensName, fovindex - 1));
                     }
                 }
-                else if (fovAxis.IDFOV.Contains("lens-Lens-3 [V]") && cam.LensOption3 != null && cam.LensOption3 > 0 && !string.IsNullOrEmpty(cam.LensID3) && cam.LensID3.Contains("Lens"))
+                else if (fovAxis.IDFOV.Contains("lens-Lens-3 [V]") && cam.LensOption3 != null && !string.IsNullOrEmpty(cam.LensID3) && cam.LensID3.Contains("Lens"))
                 {
                     if (cam.LensOption3 == -1)
                     {
                         if (storedsettingscamera != null && storedsettingscamera.lenses != null)
                         {
-                            var storedLens = storedsettingscamera?.lenses?.FirstOrDefault(lens => lens.sensorIndex == 3);
+                            var storedLens = storedsettingscamera?.lenses?.FirstOrDefault(lens => lens.sensorIndex == 2);
                             if (storedLens != null)
                             {
                                 sitedesignersettingscamera.lenses.Add(new Lens(storedLens.piaId, storedLens.name, fovindex - 1));
@@ -439,13 +439,13 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Functions.SDSettings
                         sitedesignersettingscamera.lenses.Add(new Lens(lensId, lensName, fovindex - 1));
                     }
                 }
-                else if (fovAxis.IDFOV.Contains("lens-Lens-7 [V]") && cam.LensOption4 != null && cam.LensOption4 > 0 && !string.IsNullOrEmpty(cam.LensID4) && cam.LensID4.Contains("Lens"))
+                else if (fovAxis.IDFOV.Contains("lens-Lens-7 [V]") && cam.LensOption4 != null && !string.IsNullOrEmpty(cam.LensID4) && cam.LensID4.Contains("Lens"))
                 {
                     if (cam.LensOption4 == -1)
                     {
                         if (storedsettingscamera != null && storedsettingscamera.lenses != null)
                         {
-                            var storedLens = storedsettingscamera.lenses.FirstOrDefault(lens => lens.sensorIndex == 4);
+                            var storedLens = storedsettingscamera.lenses.FirstOrDefault(lens => lens.sensorIndex == 3);
                             if (storedLens != null)
                             {
                                 sitedesignersettingscamera.lenses.Add(new Lens(storedLens.piaId, storedLens.name, fovindex - 1));
