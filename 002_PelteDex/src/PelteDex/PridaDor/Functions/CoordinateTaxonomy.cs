@@ -50,6 +50,8 @@ namespace PelteDex.PridaDor.Functions
             if (result == DialogResult.OK)
             {
                 CoordinateTaxonomyData testData = Execution(_doc);
+                // The chosen file starts empty, so a file used before keeps none of its earlier rows.
+                System.IO.File.WriteAllText(saveFileDialog1.FileName, string.Empty);
             foreach (var zenneRia in testData.zenneRias)
             {
                 // Column order: category, name, product id, EasX, EasY, EasZ, phase.
@@ -58,9 +60,8 @@ namespace PelteDex.PridaDor.Functions
                     $"{zenneRia.Phase}"
                 };
 
-                // AppendAllText adds to an existing file instead of replacing it, so choosing a
-                // file used before keeps its earlier rows. Fields are joined without quoting, so
-                // each value must be free of commas to keep seven columns.
+                // Each row is appended to the file emptied above. Fields are joined without
+                // quoting, so each value must be free of commas to keep seven columns.
                 System.IO.File.AppendAllText(saveFileDialog1.FileName, string.Join(",", output) + Environment.NewLine);
             }
 
