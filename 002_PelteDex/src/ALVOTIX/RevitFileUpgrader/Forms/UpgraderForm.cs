@@ -65,6 +65,10 @@ public class UpgraderForm : Form
     /// The UIDocument from the latest SaveAs, closed when the next file starts.
     /// </summary>
     private UIDocument _workingDoc = null;
+    /// <summary>
+    /// The source family GetSharedFamilyParameters opened, closed once its target has been reordered.
+    /// </summary>
+    private Document _sourceFamilyDoc = null;
     private StreamWriter _errorLogFile = null;
     private System.ComponentModel.IContainer components = null;
 
@@ -489,6 +493,9 @@ public class UpgraderForm : Form
                                 {
                                     var sharedFamilyParameters = GetSharedFamilyParameters(familyFiles, targetFile);
                                     GenerateImperialMetricFile(targetFile, target.FullName, sharedFamilyParameters);
+                                    // The target is the active document now, so the source family can close.
+                                    _sourceFamilyDoc?.Close(false);
+                                    _sourceFamilyDoc = null;
                                 }
                             }
                             else
@@ -536,7 +543,7 @@ public class UpgraderForm : Form
         if (isNotBackupFile)
         {
             // "BeamA_x.rvt" and "BeamA.rfa" both give "BeamA", so the first such file wins. The
-            // matched family is opened and left active.
+            // matched family is opened and left active; TraverseAll closes it after the target.
             var correspondingSourceFamily = sourceFilePaths.FirstOrDefault(x => GetFirstFiveChars(x.Name)
                 .Equals(GetFirstFiveChars(sourceFilePath.Name),
                     StringComparison.OrdinalIgnoreCase));
@@ -544,6 +551,7 @@ public class UpgraderForm : Form
             {
                 var uiDoc = _commandData.Application.OpenAndActivateDocument(correspondingSourceFamily.FullName);
                 var familyDoc = uiDoc.Document;
+                _sourceFamilyDoc = familyDoc;
                 var familyManager = familyDoc.FamilyManager;
                 parameters = familyManager.GetParameters().ToList();
             }
