@@ -19,6 +19,22 @@ namespace PelteDex.Tests
             Assert.Contains(ComponentManager.Ribbon.Tabs, t => t.Id == "Axis");
         }
 
+        /// <summary>Telemetry's domain identity turned off after the start (the constructor has run): the context
+        /// then carries the plain user name.</summary>
+        [Fact]
+        public void TelemetryWithoutDomainIdentitySendsThePlainUserName()
+        {
+            Type telemetry = typeof(Ribbon).Assembly.GetType("Telemetry");
+            System.Reflection.MethodInfo set = telemetry.GetMethod("SetDomainIdentity");
+            set.Invoke(null, new object[] { false });
+            try
+            {
+                var client = (Microsoft.ApplicationInsights.TelemetryClient)telemetry.GetField("client", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
+                Assert.Equal(Environment.UserName, client.Context.User.Id);
+            }
+            finally { set.Invoke(null, new object[] { true }); }
+        }
+
         [Fact]
         public void TheHostRunsACommandOnAModelFileAndSavesIt()
         {

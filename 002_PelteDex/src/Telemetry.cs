@@ -41,7 +41,7 @@ static class Telemetry
             client.Context.Device.OperatingSystem = Environment.OSVersion.ToString();
 
             // Calling SetDomainIdentity runs this constructor first, so this branch always sees
-            // the field's initial true.
+            // the field's initial true; SetDomainIdentity then sets the context again itself.
             if (IsDomainIdentity())
             {
                 client.Context.User.AuthenticatedUserId = GetHashedUserId();
@@ -71,7 +71,13 @@ static class Telemetry
     public static bool IsEnabled() { return enabled; }
     public static void SetEnabled(bool isEnabled) { enabled = isEnabled; }
     public static bool IsDomainIdentity() { return domainIdentity; }
-    public static void SetDomainIdentity(bool useDomainIdentity) { domainIdentity = useDomainIdentity; }
+    public static void SetDomainIdentity(bool useDomainIdentity)
+    {
+        domainIdentity = useDomainIdentity;
+        if (client == null) return;
+        client.Context.User.AuthenticatedUserId = client.Context.User.Id = useDomainIdentity ? GetHashedUserId() : Environment.UserName;
+        client.Context.Cloud.RoleInstance = useDomainIdentity ? GetHashedDomain(Environment.UserDomainName) : Environment.UserDomainName;
+    }
 
     private static string GetHashedUserId()
     {

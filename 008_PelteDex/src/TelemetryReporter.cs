@@ -23,7 +23,7 @@ internal static class TelemetryReporter {
             client.Context.Session.Id = System.Guid.NewGuid().ToString();
             client.Context.Device.OperatingSystem = System.Environment.OSVersion.ToString();
             // This runs inside the static constructor, when userTrackingEnabled is always still
-            // true. Calling SetUserTrackingEnabled later does not change the ids already set here.
+            // true. Calling SetUserTrackingEnabled later sets the ids again itself.
             if (IsUserTrackingEnabled()) {
                 client.Context.User.AuthenticatedUserId = GetUserHash();
                 client.Context.User.Id = GetUserHash();
@@ -57,6 +57,9 @@ internal static class TelemetryReporter {
     }
     public static void SetUserTrackingEnabled(bool value) {
         userTrackingEnabled = value;
+        if (client == null) return;
+        client.Context.User.AuthenticatedUserId = client.Context.User.Id = value ? GetUserHash() : System.Environment.UserName;
+        client.Context.Cloud.RoleInstance = value ? GetMachineHash(System.Environment.UserDomainName) : System.Environment.UserDomainName;
     }
     /// <summary>
     /// The result is deterministic per user and machine: the same pair always yields the same GUID
@@ -83,6 +86,8 @@ internal static class TelemetryReporter {
     /// base64 string. Non-ASCII characters in the salt become '?' under ASCII encoding.
     /// </summary>
     private static string DeriveKey(string value, string salt) {
+        // Rfc2898DeriveBytes throws on a salt shorter than 8 bytes, so "PC1" becomes "PC100000".
+        if (salt.Length < 8) salt = salt.PadRight(8, '0');
         byte[] saltBytes = System.Text.Encoding.ASCII.GetBytes(salt);
         return System.Convert.ToBase64String(new System.Security.Cryptography.Rfc2898DeriveBytes(value, saltBytes, 1000).GetBytes(20));
     }
