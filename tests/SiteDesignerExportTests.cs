@@ -175,5 +175,18 @@ namespace PelteDex.Tests
 
             Assert.Equal(AccessoryRelationTypes.DeviceMount, built.Single(a => a.piaId == 5507).relationType);
         }
+
+        // A main unit's sensor unit, taken from the settings' items and removed (as the editor removes a deleted
+        // element's item): it leaves its main unit and the items.
+        [Fact]
+        public void ARemovedSensorUnitLeavesTheItems()
+        {
+            var items = new Items();
+            items.mainUnits.Add(new MainUnit(null) { sensorUnits = { new SettingsItem { id = "su-1" } } });
+
+            items.Remove(items.All.Single(i => i.id == "su-1"));
+
+            Assert.DoesNotContain(items.All, i => i.id == "su-1");
+        }
     }
 }

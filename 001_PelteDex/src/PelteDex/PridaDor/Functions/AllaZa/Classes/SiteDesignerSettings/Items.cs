@@ -311,8 +311,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 			    case Decoder decoder:
 				    decoders.Remove(decoder);
 				    break;
-			    // Any type not listed above is treated as a door reader and searched for on both
-			    // sides of every door; the search stops at the first controller that held it.
+			    // Any type not listed above is treated as a door reader or a sensor unit: it is
+			    // searched for on both sides of every door, then in every main unit's sensor units;
+			    // each search stops at the first controller or main unit that held it.
 			    default:
                     foreach (var controller in physicalAccessControllers)
                     {
@@ -321,6 +322,13 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                         var hasRemovedReader = RemoveReaderFromPac(controller, settingsItem);
 
                         if (hasRemovedReader)
+                        {
+                            break;
+                        }
+                    }
+                    foreach (var unit in mainUnits)
+                    {
+                        if (unit?.sensorUnits?.Remove(settingsItem) == true)
                         {
                             break;
                         }
