@@ -137,7 +137,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                 //readers are saved under doors
                 _allItems.AddRange(physicalAccessControllers.Where(a => a?.doors != null).SelectMany(a => a.doors.Where(d => d.sideA?.readers != null).SelectMany(d => d.sideA.readers)));
                 _allItems.AddRange(physicalAccessControllers.Where(a => a?.doors != null).SelectMany(a => a.doors.Where(d => d.sideB?.readers != null).SelectMany(d => d.sideB.readers)));
-                // Sensor units are listed but never handled by Add or Remove.
+                // Sensor units are listed but never handled by Add; Remove takes them from their main unit.
                 _allItems.AddRange(mainUnits.Where(a => a?.sensorUnits != null).SelectMany(a => a.sensorUnits));
                 return _allItems;
             }
@@ -180,13 +180,20 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                         break; 
                     }
                 case Decoder decoder: { decoders.Remove((Decoder)settingsItem); break; }
-                // Any item that is not one of the top-level kinds is treated as a reader. The
-                // search stops at the first controller that held it, so at most one reader is
-                // removed.
+                // Any item that is not one of the top-level kinds is treated as a reader or a
+                // sensor unit. Each search stops at the first controller or main unit that held
+                // it, so at most one reader and one sensor unit are removed.
                 default:
                     foreach (var physicalAccessController in this.physicalAccessControllers)
                     {
                         if (RemoveReader(physicalAccessController, settingsItem))
+                        {
+                            break;
+                        }
+                    }
+                    foreach (var unit in this.mainUnits)
+                    {
+                        if (unit?.sensorUnits?.Remove(settingsItem) == true)
                         {
                             break;
                         }

@@ -213,14 +213,19 @@ public class Items
 				CleanupControllerReferences(controller);
 				physicalAccessControllers.Remove((Physicalaccesscontroller)settingsItem); break;
 			case Decoder t when t != null: decoders.Remove((Decoder)settingsItem); break;
-			// Other items are treated as door readers and searched across every controller. The
-			// search stops at the first controller that held the item. If nothing matches, nothing
-			// changes.
+			// Other items are treated as door readers or sensor units and searched across every
+			// controller, then every main unit. Each search stops at the first one that held the
+			// item. If nothing matches, nothing changes.
 			default:
 				foreach (var pac in physicalAccessControllers)
 				{
 					var result = recursiveRemove(pac, settingsItem);
 					if (result)
+						break;
+				}
+				foreach (var unit in mainUnits)
+				{
+					if (unit?.sensorUnits?.Remove(settingsItem) == true)
 						break;
 				}
 				break;

@@ -308,10 +308,14 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                     decoders.Remove((Decoder)settingsItem);
                     break;
                 default:
-                    // The loop stops at the first controller holding the item. If no controller
-                    // holds it, nothing changes and no error is raised.
+                    // The loop stops at the first controller holding the item; the next loop
+                    // likewise at the first main unit holding it as a sensor unit. If none holds
+                    // it, nothing changes and no error is raised.
                     foreach (Physicalaccesscontroller controller in physicalAccessControllers)
                         if (RemoveDoorReader(controller, settingsItem))
+                            break;
+                    foreach (MainUnit unit in mainUnits)
+                        if (unit?.sensorUnits?.Remove(settingsItem) == true)
                             break;
                     break;
             }

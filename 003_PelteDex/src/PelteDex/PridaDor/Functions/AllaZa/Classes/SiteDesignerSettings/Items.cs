@@ -409,7 +409,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         }
 
 
-        // Removes the item from the list of its type. Any other item is removed as a reader from the doors of the Physical Access Controllers.
+        // Removes the item from the list of its type. Any other item is removed as a reader from the doors of the Physical Access Controllers, or as a sensor unit from its main unit.
         public void Remove(SettingsItem settingsItem)
         {
             SettingsItem item = settingsItem;
@@ -492,6 +492,14 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                     {
 
                         break; // Stop because we found and removed the item
+                    }
+                }
+                // A sensor unit is removed from the first main unit that holds it.
+                foreach (var mainUnit in mainUnits)
+                {
+                    if (mainUnit?.sensorUnits?.Remove(settingsItem) == true)
+                    {
+                        break;
                     }
                 }
             }

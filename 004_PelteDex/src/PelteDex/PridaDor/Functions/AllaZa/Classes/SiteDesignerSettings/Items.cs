@@ -425,12 +425,15 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
                 case Decoder _:
                     decoders.Remove((Decoder)settingsItem);
                     break;
-                // Any other type is treated as a reader or input. It is searched by reference
-                // across all controllers, and the search stops at the first controller that held
-                // it.
+                // Any other type is treated as a reader, input or sensor unit. It is searched by
+                // reference across all controllers, then all main units, and each search stops at
+                // the first one that held it.
                 default:
                     foreach (var psc in physicalAccessControllers)
                         if (UpdateReadersForObj(psc, settingsItem) == true)
+                            break;
+                    foreach (var unit in mainUnits)
+                        if (unit?.sensorUnits?.Remove(settingsItem) == true)
                             break;
                     break;
             }
