@@ -310,9 +310,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Forms
             {
                 if (File.Exists(openFileDialog.FileName))
                 {
-                    // Only names ending in .xml, in any letter case, are loaded. Any other
-                    // selection returns without changing the settings.
-                    if (openFileDialog.FileName.ToLower().EndsWith(".xml"))
+                    // Only names ending in .xml or .json, in any letter case, are loaded. Any
+                    // other selection returns without changing the settings.
+                    if (openFileDialog.FileName.ToLower().EndsWith(".xml") || openFileDialog.FileName.ToLower().EndsWith(".json"))
                     {
                         var previousSettings = designerSettings;
 
