@@ -235,6 +235,32 @@ namespace PelteDex.Tests
             }
         }
 
+        /// <summary>Add Axis image meta values on a row whose blob is gone from the store since the listing: its
+        /// metadata update fails, so the closing message does not count it as processed.</summary>
+        [Fact]
+        public void AddingMetaValuesDoesNotCountARowWhoseMetadataUpdateFailed()
+        {
+            string name = Stem + ".txt", local = Path.Combine(PelteDex.PluginSettings.Settings.LocalAzureContentFolder, Container, name);
+            using (var form = OpenOnContainerTab())
+            using (var answerer = new ModalAnswerer())
+            {
+                UploadAside("listed", Container, name);
+                Refresh(form);
+                HelperFunctions.DeleteBlob(Container, name);
+                File.WriteAllText(local, "Type,AXIS Version##OTHER##\nT1,1.0\n");
+                try
+                {
+                    Click(form, "btnAddAxisImageMetaValues");
+                    for (DateTime end = DateTime.Now.AddSeconds(20); !answerer.Texts.Any(t => t.EndsWith("-1962493710")) && DateTime.Now < end; )
+                        Application.DoEvents(); // the update's result comes back through the message loop
+
+                    // The closing message's text is hidden strings around the count: the stand-in gives their numbers.
+                    Assert.Contains("-19624937130-1962493710", answerer.Texts);
+                }
+                finally { File.Delete(local); }
+            }
+        }
+
         [Fact]
         public void ReloadShowsTheContentContainersRowsInItsOwnTabNotInTheAxiscontentTab()
         {

@@ -105,11 +105,11 @@ namespace CalviRix.Forms
                            azureItem.FamilyTypeNames = versionInfo.FamilyTypeNames;
                            var pairs = new Dictionary<string, string>();
                            pairs.Add(StringTable.Get(-1962493949), azureItem.FamilyTypes);
-                           await HelperFunctions.UpdateMetadataAsync(azureItemCollection.Container , azureItem.BlobName, pairs);
-                           processedCount++;
+                           if (await HelperFunctions.UpdateMetadataAsync(azureItemCollection.Container , azureItem.BlobName, pairs))
+                              processedCount++;
 
                            // Pumps the message loop so the status caption repaints between items.
-                           // It runs only after a successful update, so skipped items do not
+                           // It runs only after an update, failed or not, so skipped items do not
                            // trigger a repaint.
                            Application.DoEvents();
                         }
@@ -119,8 +119,8 @@ namespace CalviRix.Forms
                }
             }
 
-            // The total counts only items whose metadata update was awaited and completed, not
-            // every file listed in the confirmation.
+            // The total counts only items whose metadata update succeeded, not every file listed
+            // in the confirmation.
             XtraMessageBox.Show($"{StringTable.Get(-1962493713)}{processedCount}{StringTable.Get(-1962493710)}");
          }
          catch (Exception ex)
