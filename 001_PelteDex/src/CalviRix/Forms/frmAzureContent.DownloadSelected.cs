@@ -82,10 +82,11 @@ namespace CalviRix.Forms
                                 Dictionary<string,string> metadata = new Dictionary<string, string>();
                                 metadata.Add("revisions", currentFile.FamilyTypes);
 
-                                var hasError = await AzureBlobRestAPI.HelperFunctions.UpdateMetadataAsync(currentCollection.Container, currentFile.BlobName, metadata);
+                                var updated = await AzureBlobRestAPI.HelperFunctions.UpdateMetadataAsync(currentCollection.Container, currentFile.BlobName, metadata);
 
                                 //update listing
-                                completedCount++;
+                                if (updated)
+                                    completedCount++;
                                 // Pumps pending messages so the status caption repaints between
                                 // awaited updates.
                                 Application.DoEvents();

@@ -142,10 +142,9 @@ namespace CalviRix.Forms
                                         Dictionary<string, string> mdata = new Dictionary<string, string>();
                                         mdata.Add(jp.cow(-1140999548), itemFile.FamilyTypes);
                                         bool b = await AzureBlobRestAPI.HelperFunctions.UpdateMetadataAsync(selectedItem.Container, itemFile.BlobName, mdata);
-                                        // Counted whether or not the metadata update returned
-                                        // true, so the total is the number of attempts that did
-                                        // not throw.
-                                        _updated++;
+                                        // Counted only when the metadata update returned true.
+                                        if (b)
+                                            _updated++;
                                         // Lets the form repaint the progress caption between
                                         // uploads.
                                         Application.DoEvents();

@@ -373,10 +373,10 @@ namespace CalviRix.Forms
                                 return true;
                             }
                         }
-                        // The update result is stored but does not affect ProcessedCount. A file
-                        // counts as processed whenever the call completes without throwing.
+                        // A file counts as processed only when its update succeeded.
                         UpdateSucceeded = taskAwaiter.GetResult();
-                        ProcessedCount++;
+                        if (UpdateSucceeded)
+                            ProcessedCount++;
                         // DoEvents lets the status caption repaint between files when updates
                         // complete synchronously and nothing yields to the message loop.
                         Application.DoEvents();
