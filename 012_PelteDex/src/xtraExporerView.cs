@@ -218,7 +218,7 @@ namespace PelteDex
                 fileName = GetPlainFileName(fileName);
 
                 if (!string.IsNullOrEmpty(fileName))
-                    File.WriteAllBytes(fileName, fileBytes);
+                    File.WriteAllBytes(Path.Combine(fileFolder, fileName), fileBytes);
 
                 string filePathString = Path.GetDirectoryName(localRfaFileName);
                 if (!Directory.Exists(filePathString))
@@ -290,7 +290,7 @@ namespace PelteDex
                 fileName = GetPlainFileName(fileName);
 
                 if (!string.IsNullOrEmpty(fileName))
-                    File.WriteAllBytes(fileName, fileBytes);
+                    File.WriteAllBytes(Path.Combine(fileFolder, fileName), fileBytes);
 
                 string filePathString = Path.GetDirectoryName(localEstimatedFileName);
                 if (!Directory.Exists(filePathString))

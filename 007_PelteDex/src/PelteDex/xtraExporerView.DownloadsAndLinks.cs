@@ -237,7 +237,7 @@ namespace PelteDex
                 }
                 if (!string.IsNullOrEmpty(fileStream))
                 {
-                    File.WriteAllBytes(fileStream, fileContent);
+                    File.WriteAllBytes(Path.Combine(destinationPath, fileStream), fileContent);
                 }
                 string fileName = System.IO.Path.GetFileName(path);
                 string folderName = System.IO.Path.GetDirectoryName(path);
@@ -316,7 +316,7 @@ namespace PelteDex
                 }
                 if (!string.IsNullOrEmpty(fileStream))
                 {
-                    File.WriteAllBytes(fileStream, fileContent);
+                    File.WriteAllBytes(Path.Combine(destinationPath, fileStream), fileContent);
                 }
                 string fileName = System.IO.Path.GetFileName(path);
                 string folderName = System.IO.Path.GetDirectoryName(path);
