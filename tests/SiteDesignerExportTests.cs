@@ -89,6 +89,21 @@ namespace PelteDex.Tests
             Assert.Equal("{ \"old\": true }", File.ReadAllText(path));
         }
 
+        // The same for the .asds branch: the serializer meets a camera recording whose live stream is itself.
+        [Fact]
+        public void AFailedSettingsSaveKeepsTheFileItWouldReplace()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".asds");
+            File.WriteAllText(path, "{ \"old\": true }");
+            var recording = new Recording();
+            recording.live = recording;
+            var settings = new SiteDesignerSettings { Settings = new PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings.Settings() };
+            settings.Settings.items.cameras.Add(new Camera { recording = recording });
+
+            Assert.False(settings.ToJson(path, JsonFormat.Pretty));
+            Assert.Equal("{ \"old\": true }", File.ReadAllText(path));
+        }
+
         // The SD export of a placed camera: its image sensor's vertical field of view is the one the
         // horizontal field of view and the image's aspect ratio give.
         [Fact]

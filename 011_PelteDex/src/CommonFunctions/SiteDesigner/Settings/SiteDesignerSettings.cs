@@ -68,19 +68,9 @@ namespace PelteDex.CommonFunctions.SiteDesigner.Settings
         /// </summary>
         public bool ToJson(string path, JsonFormat jsonFormat)
         {
-            // An existing file is deleted first, so a failed write leaves no file rather than the
-            // old one.
-            if (File.Exists(path))
-            {
-                try
-                {
-                    File.Delete(path);
-                }
-                catch
-                {
-                    throw;
-                }
-            }
+            // The JSON is written to a .tmp file beside the path first, so a failed write leaves an
+            // existing file as it was.
+            string tmp = path + ".tmp";
 
             JsonSerializer jsonSerializer = new JsonSerializer();
             // Dates are converted to UTC before formatting, so a local exportDate is written
@@ -95,7 +85,7 @@ namespace PelteDex.CommonFunctions.SiteDesigner.Settings
 
             try
             {
-                using (StreamWriter streamWriter = new StreamWriter(path))
+                using (StreamWriter streamWriter = new StreamWriter(tmp))
                 {
                     using (JsonTextWriter writer = new JsonTextWriter(streamWriter))
                     {
@@ -119,6 +109,19 @@ namespace PelteDex.CommonFunctions.SiteDesigner.Settings
             {
                 return false;
             }
+            // Only then is an existing file deleted.
+            if (File.Exists(path))
+            {
+                try
+                {
+                    File.Delete(path);
+                }
+                catch
+                {
+                    throw;
+                }
+            }
+            File.Move(tmp, path);
             return true;
         }
 

@@ -38,19 +38,9 @@ namespace PelteDex.CommonFunctions.SiteDesigner.Settings
         {
             bool result;
             
-            // The existing file is removed before writing; if the delete throws, the exception
-            // reaches the caller instead of becoming a false return.
-            if (File.Exists(path))
-            {
-                try
-                {
-                    File.Delete(path);
-                }
-                catch
-                {
-                    throw;
-                }
-            }
+            // The JSON is written to a .tmp file beside the path first, so a failed write leaves an
+            // existing file as it was.
+            string tmp = path + ".tmp";
 
             var serializer = new JsonSerializer();
             // Dates are shifted to UTC and written with a literal Z suffix and second precision,
@@ -62,11 +52,11 @@ namespace PelteDex.CommonFunctions.SiteDesigner.Settings
             // Null properties are left out of the file entirely instead of being written as null.
             serializer.NullValueHandling = NullValueHandling.Ignore;
 
-            // Any failure while writing or serializing is reported as false; the target may
-            // already be deleted and partly written at that point.
+            // Any failure while writing or serializing is reported as false; the .tmp file may
+            // be partly written at that point.
             try
             {
-                using (StreamWriter sw = new StreamWriter(path))
+                using (StreamWriter sw = new StreamWriter(tmp))
                 using (JsonWriter writer = new JsonTextWriter(sw))
                 {
                     switch (jsonFormat)
@@ -97,6 +87,21 @@ namespace PelteDex.CommonFunctions.SiteDesigner.Settings
             {
                 return false;
             }
+
+            // Only then is the existing file removed; if the delete throws, the exception
+            // reaches the caller instead of becoming a false return.
+            if (File.Exists(path))
+            {
+                try
+                {
+                    File.Delete(path);
+                }
+                catch
+                {
+                    throw;
+                }
+            }
+            File.Move(tmp, path);
 
             return result;
         }

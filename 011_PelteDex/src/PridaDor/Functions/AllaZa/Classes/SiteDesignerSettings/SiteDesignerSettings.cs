@@ -130,19 +130,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             // caller, while a failed write only makes the method return false.
             bool success;
 
-            // Delete file if it already exists
-            bool fileExists = File.Exists(path);
-            if (fileExists) 
-            {
-                try
-                {
-                    File.Delete(path);
-                }
-                catch
-                {
-                    throw;
-                }
-            }
+            // The JSON is written to a .tmp file beside the path first, so a failed write leaves an
+            // existing file as it was.
+            string tmp = path + ".tmp";
 
             // serialization
             JsonSerializer serializer = new JsonSerializer();
@@ -155,9 +145,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 
             try
             {
-                // StreamWriter creates or truncates the file, and a throw during serialization can
-                // leave a partial file behind before false is returned.
-                using (var sw = new StreamWriter(path))
+                // StreamWriter creates or truncates the .tmp file, and a throw during serialization
+                // can leave a partial .tmp file behind before false is returned.
+                using (var sw = new StreamWriter(tmp))
                 using (var writer = new JsonTextWriter(sw))
                 {
                     switch (jsonFormat)
@@ -179,8 +169,23 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             }
             catch
             {
-                success = false;
+                return false;
             }
+
+            // Only then is an existing file deleted
+            bool fileExists = File.Exists(path);
+            if (fileExists) 
+            {
+                try
+                {
+                    File.Delete(path);
+                }
+                catch
+                {
+                    throw;
+                }
+            }
+            File.Move(tmp, path);
 
             return success;
         }

@@ -125,20 +125,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
         /// <returns><see cref="bool"/></returns>
         public bool ToJson(string path, JsonFormat jsonFormat)
         {
-            // An existing file is deleted before writing, and a failed delete throws to the
-            // caller. A failure during the write itself only returns false, and by then the old
-            // file is already gone.
-            if (File.Exists(path))
-            {
-                try
-                {
-                    File.Delete(path);
-                }
-                catch
-                {
-                    throw;
-                }
-            }
+            // The JSON is written to a .tmp file beside the path first, so a failed write leaves an
+            // existing file as it was.
+            string tmp = path + ".tmp";
 
             JsonSerializer jsonSerializer = new JsonSerializer();
             jsonSerializer.Converters.Add(new IsoDateTimeConverter
@@ -150,7 +139,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
 
             try
             {
-                using (var streamWriter = new StreamWriter(path))
+                using (var streamWriter = new StreamWriter(tmp))
                 using (JsonTextWriter jsonTextWriter = new JsonTextWriter(streamWriter))
                 {
                     switch (jsonFormat)
@@ -173,6 +162,20 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.SiteDesignerSettings
             {
                 return false;
             }
+
+            // Only then is an existing file deleted, and a failed delete throws to the caller.
+            if (File.Exists(path))
+            {
+                try
+                {
+                    File.Delete(path);
+                }
+                catch
+                {
+                    throw;
+                }
+            }
+            File.Move(tmp, path);
 
             return true;
         }

@@ -115,15 +115,9 @@ namespace PelteDex.FenbeVos.Functions.AllaZa.Classes.SiteDesignerSettings
         /// </summary>
         public bool ToJson(string path, JsonFormat jsonFormat)
         {
-            if (File.Exists(path))
-                try
-                {
-                    File.Delete(path);
-                }
-                catch
-                {
-                    throw;
-                }
+            // The JSON is written to a .tmp file beside the path first, so a failed write leaves an
+            // existing file as it was.
+            var tmp = path + ".tmp";
 
             var jsonSerializer = new JsonSerializer();
             jsonSerializer.Converters.Add(new IsoDateTimeConverter
@@ -134,7 +128,7 @@ namespace PelteDex.FenbeVos.Functions.AllaZa.Classes.SiteDesignerSettings
             jsonSerializer.NullValueHandling = NullValueHandling.Ignore;
             try
             {
-                using (var sw = new StreamWriter(path))
+                using (var sw = new StreamWriter(tmp))
                 using (JsonTextWriter w = new JsonTextWriter(sw))
                 {
                     var pretty = jsonFormat;
@@ -157,6 +151,17 @@ namespace PelteDex.FenbeVos.Functions.AllaZa.Classes.SiteDesignerSettings
             {
                 return false;
             }
+
+            if (File.Exists(path))
+                try
+                {
+                    File.Delete(path);
+                }
+                catch
+                {
+                    throw;
+                }
+            File.Move(tmp, path);
 
             return true;
         }
