@@ -109,29 +109,19 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.CameraItemInfo
         /// <returns>True if successful, false otherwise</returns>
         public bool ToJson(string path, JsonFormat jsonFormat)
         {
-            // The old file is removed first. A failure while deleting it is passed to the caller
-            // instead of returning false.
-            if (File.Exists(path))//delete old file if exists
-            {
-                try
-                {
-                    File.Delete(path);
-                }
-                catch
-                {
-                    throw;
-                }
-            }
+            // The JSON is written to a .tmp file beside the path first, so a failed write leaves an
+            // existing file as it was.
+            var tmp = path + ".tmp";
 
             var serialiser = new JsonSerializer();
             serialiser.Converters.Add(new IsoDateTimeConverter { DateTimeFormat = "yyyy-MM-dd'T'HH:mm:ss.fffK", DateTimeStyles = DateTimeStyles.AdjustToUniversal });
             serialiser.NullValueHandling = NullValueHandling.Ignore;
 
-            // Any failure while opening or writing returns false. The file may already have been
-            // created or partly written by then.
+            // Any failure while opening or writing returns false. The .tmp file may already have
+            // been created or partly written by then.
             try
             {
-                using (var sw = new StreamWriter(path))
+                using (var sw = new StreamWriter(tmp))
                 using (var writer = new JsonTextWriter(sw))
                 {
                     switch (jsonFormat)
@@ -153,6 +143,21 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.CameraItemInfo
             {
                 return false;
             }
+
+            // Only then is the old file removed. A failure while deleting it is passed to the
+            // caller instead of returning false.
+            if (File.Exists(path))//delete old file if exists
+            {
+                try
+                {
+                    File.Delete(path);
+                }
+                catch
+                {
+                    throw;
+                }
+            }
+            File.Move(tmp, path);
 
             return true;
         }

@@ -82,17 +82,9 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.CameraItemInfo
         /// </summary>
         public bool ToJson(string path, JsonFormat jsonFormat)
         {
-            if (File.Exists(path))
-            {
-                try
-                {
-                    File.Delete(path);
-                }
-                catch
-                {
-                    throw;
-                }
-            }
+            // The JSON is written to a .tmp file beside the path first, so a failed write leaves an
+            // existing file as it was.
+            var tmp = path + ".tmp";
             
             // Unlike ToJsonString, this does not switch the current culture while writing.
             var serializer = new JsonSerializer();
@@ -105,7 +97,7 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.CameraItemInfo
             {
                 // StreamWriter writes UTF-8, and the using blocks flush and close the file before
                 // true is returned.
-                using (var sw = new StreamWriter(path))
+                using (var sw = new StreamWriter(tmp))
                 {
                     using (var jw = new JsonTextWriter(sw))
                     {
@@ -130,6 +122,19 @@ namespace PelteDex.PridaDor.Functions.AllaZa.Classes.CameraItemInfo
             {
                 return false;
             }
+
+            if (File.Exists(path))
+            {
+                try
+                {
+                    File.Delete(path);
+                }
+                catch
+                {
+                    throw;
+                }
+            }
+            File.Move(tmp, path);
 
             return true;
         }
